@@ -1,0 +1,19 @@
+using MOD;
+using UnityEngine;
+using D;
+using SaveData;
+using Framework;
+using Game;
+using Animation = Game.Animation;
+using RPGCore.Save;
+
+/// <summary>
+/// One line stating the target's action was cut off.
+/// </summary>
+public class ActionClearEffectLogData : EffectLogBaseData
+{
+    public override string GetEffectLog()
+    {
+        return string.Format(Singleton<LocalizationHandler>.Instance.GetGlobalValue("战斗提示-行动中止"), TargetNameKey.GetValue());
+    }
+}

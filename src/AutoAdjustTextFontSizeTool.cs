@@ -1,0 +1,60 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class AutoAdjustTextFontSizeTool : MonoBehaviour
+{
+	public Text textComponent;
+
+	public int MinTextFontSize;
+
+	public int MaxTextFontSize;
+
+	private string _previousStr;
+
+	private void Start()
+	{
+		if (textComponent == null)
+		{
+			textComponent = GetComponent<Text>();
+		}
+		_previousStr = "";
+		if (textComponent == null)
+		{
+			Debug.LogError("Text组件未找到！");
+		}
+	}
+
+	private void Update()
+	{
+		if ((bool)textComponent && textComponent.text != _previousStr)
+		{
+			AdjustTextSize();
+			_previousStr = textComponent.text;
+		}
+	}
+
+	/// <summary>
+	/// Steps down from MaxTextFontSize one size per frame until preferredHeight fits the rect
+	/// height; if none fits, it stops at MinTextFontSize.
+	/// </summary>
+	private async void AdjustTextSize()
+	{
+		// Zero or negative bounds disable resizing.
+		if (!textComponent || MinTextFontSize <= 0 || MaxTextFontSize <= 0)
+		{
+			return;
+		}
+		int num = MaxTextFontSize;
+		float y = textComponent.rectTransform.sizeDelta.y;
+		while (num >= MinTextFontSize)
+		{
+			textComponent.fontSize = num;
+			if (!(textComponent.preferredHeight > y))
+			{
+				break;
+			}
+			num--;
+			await new WaitForEndOfFrame();
+		}
+	}
+}

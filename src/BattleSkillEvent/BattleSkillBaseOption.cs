@@ -1,0 +1,447 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Game;
+using Game.BattleCache;
+using MOD;
+using MOD.BattleManager;
+using MOD.DotStateMachine;
+using MOD.UI;
+using UnityEngine;
+using Sirenix.OdinInspector;
+using Sirenix.Serialization;
+using Game.UI;
+using UnityEngine.UI;
+using DynamicData = MOD.BattleManager.BattleData.DynamicData;
+
+namespace BattleSkillEvent
+{
+    /// <summary>
+    /// Base class for skill effect options. Run and OnClear do nothing here; subclasses override
+    /// them.
+    /// </summary>
+    public class BattleSkillBaseOption : MOD_ES3Data
+    {
+        public virtual async Task Run(BattleActiveBehaviorData data, ParamTransmitionData param)
+        {
+        }
+
+        public virtual async Task OnClear(BattleActiveBehaviorData data)
+        {
+        }
+
+        /// <summary>
+        /// Resolves the fighters an effect applies to. The result is always a new list, and it is
+        /// empty when data or data.Self is null.
+        /// </summary>
+        public List<BattleRole> GetTargets(BattleActiveBehaviorData data, ETargetType type,
+            ParamTransmitionData param, bool isClear)
+        {
+            var result = new List<BattleRole>();
+            if (data == null || data.Self == null)
+            {
+                return result;
+            }
+
+            //目标筛选类型是否为选敌
+            var isTargetSelectEnemy = data.TargetSelectType == ETargetSelect.Enemy_All ||
+                                      data.TargetSelectType == ETargetSelect.Enemy_Random ||
+                                      data.TargetSelectType == ETargetSelect.Enemy_Single;
+            // Only one target-select source is read. If the skill data has one, the magic data is
+            // ignored and isMagic stays false. Magic immunity therefore filters targets only for
+            // magic-driven behaviour.
+            var canChooseDeathRole = false;
+            var isMagic = false;
+            if (data.BattleSkillData != null && data.BattleSkillData.CurValidTargetSelectData != null)
+            {
+                canChooseDeathRole = data.BattleSkillData.CurValidTargetSelectData.CanChooseDeathRole;
+            }
+            else if (data.MagicData != null && data.MagicData.CurValidTargetSelectData != null)
+            {
+                canChooseDeathRole = data.MagicData.CurValidTargetSelectData.CanChooseDeathRole;
+                isMagic = true;
+            }
+
+            // During clearing, dead fighters are always included so their effects can be removed
+            // too.
+            if (isClear)
+            {
+                canChooseDeathRole = true;
+            }
+
+            //是否魅惑
+            var isCharm = data.Self.HaveRoleTag(ERoleTag.BeCharmed);
+            // Targets passed in by an earlier step replace the normal lookup for every type except
+            // Self. They are returned without death, selectability or immunity checks.
+            if (type != ETargetType.Self && param != null && param.ParamData != null && param.SourceType == ParamTransmitionData.EDataSourceType.Target)
+            {
+                var roles = param.ParamData as List<BattleRole>;
+                result.AddRange(roles);
+                return result;
+            }
+            switch (type)
+            {
+                case ETargetType.Self:
+                    if (!data.Self.IsDeath || canChooseDeathRole)
+                    {
+                        result.Add(data.Self);
+                    }
+
+                    break;
+                // Live targets are checked for selectability, but only under Enemy_Single, and for
+                // magic immunity, but only for magic that selects enemies. Dead targets skip both
+                // checks and are kept only when dead fighters may be chosen.
+                case ETargetType.SelectTarget:
+                    if (data.Targets != null)
+                    {
+                        for (var i = 0; i < data.Targets.Count; i++)
+                        {
+                            if (!data.Targets[i].IsDeath)
+                            {
+                                if (data.TargetSelectType == ETargetSelect.Enemy_Single &&
+                                    !data.Targets[i].CheckCanBeSelectedAsTarget(data.Self, false))
+                                {
+                                    continue;
+                                }
+
+                                if (isMagic && isTargetSelectEnemy &&
+                                    data.Targets[i].HaveRoleTag(ERoleTag.MagicImmu))
+                                {
+                                    continue;
+                                }
+
+                                result.Add(data.Targets[i]);
+                            }
+                            else if (canChooseDeathRole)
+                            {
+                                result.Add(data.Targets[i]);
+                            }
+                        }
+                    }
+
+                    break;
+                case ETargetType.AllAlly:
+                    // Outside battle, AllAlly uses the hero team and ignores charm.
+                    if (BattleHelper.IsInBattle)
+                    {
+                        if ((data.Self.IsAlly && !isCharm) || (!data.Self.IsAlly && isCharm))
+                        {
+                            for (var i = 0; i < BattleHelper.FightContent.Allies.Count; i++)
+                            {
+                                if (!BattleHelper.FightContent.Allies[i].IsDeath || canChooseDeathRole)
+                                {
+                                    result.Add(BattleHelper.FightContent.Allies[i]);
+                                }
+                            }
+                        }
+                        else
+                        {
+                            for (var i = 0; i < BattleHelper.FightContent.CurWaveEnemies.Count; i++)
+                            {
+                                if (!BattleHelper.FightContent.CurWaveEnemies[i].IsDeath || canChooseDeathRole)
+                                {
+                                    result.Add(BattleHelper.FightContent.CurWaveEnemies[i]);
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        var team = BattleHelper.GetHeroTeamRoleList();
+                        for (var i = 0; i < team.Count; i++)
+                        {
+                            if (!team[i].IsDeath || canChooseDeathRole)
+                            {
+                                result.Add(team[i]);
+                            }
+                        }
+                    }
+
+                    break;
+                // Outside battle there are no enemies, so the result stays empty.
+                case ETargetType.AllEnemy:
+                    // In battle, only the current wave of enemies is considered.
+                    if (BattleHelper.IsInBattle)
+                    {
+                        if ((data.Self.IsAlly && !isCharm) || (!data.Self.IsAlly && isCharm))
+                        {
+                            for (var i = 0; i < BattleHelper.FightContent.CurWaveEnemies.Count; i++)
+                            {
+                                if (!BattleHelper.FightContent.CurWaveEnemies[i].IsDeath || canChooseDeathRole)
+                                {
+                                    result.Add(BattleHelper.FightContent.CurWaveEnemies[i]);
+                                }
+                            }
+                        }
+                        else
+                        {
+                            for (var i = 0; i < BattleHelper.FightContent.Allies.Count; i++)
+                            {
+                                if (!BattleHelper.FightContent.Allies[i].IsDeath || canChooseDeathRole)
+                                {
+                                    result.Add(BattleHelper.FightContent.Allies[i]);
+                                }
+                            }
+                        }
+                    }
+
+                    break;
+                // Follows the same checks as SelectTarget, applied to the targets of the current
+                // dice check.
+                case ETargetType.CurDiceTarget:
+                    if (data.CurDiceCheckTargets != null)
+                    {
+                        for (var i = 0; i < data.CurDiceCheckTargets.Count; i++)
+                        {
+                            if (!data.CurDiceCheckTargets[i].IsDeath)
+                            {
+                                if (data.TargetSelectType == ETargetSelect.Enemy_Single &&
+                                    !data.CurDiceCheckTargets[i].CheckCanBeSelectedAsTarget(data.Self, false))
+                                {
+                                    continue;
+                                }
+
+                                if (isMagic && isTargetSelectEnemy &&
+                                    data.CurDiceCheckTargets[i].HaveRoleTag(ERoleTag.MagicImmu))
+                                {
+                                    continue;
+                                }
+
+                                result.Add(data.CurDiceCheckTargets[i]);
+                            }
+                            else if (canChooseDeathRole)
+                            {
+                                result.Add(data.CurDiceCheckTargets[i]);
+                            }
+                        }
+                    }
+                    break;
+                // Picks one fighter from the opposing side that is not already a selected target.
+                // Outside battle, or when every candidate is selected, the result is empty.
+                case ETargetType.RandomEnemyExceptSelectTarget:
+                    var list20 = new List<BattleRole>();
+                    if (BattleHelper.IsInBattle)
+                    {
+                        if ((data.Self.IsAlly && !isCharm) || (!data.Self.IsAlly && isCharm))
+                        {
+                            for (var i = 0; i < BattleHelper.FightContent.CurWaveEnemies.Count; i++)
+                            {
+                                // When data.Targets is null, no candidate passes, so the result is
+                                // empty rather than the whole side.
+                                if ((!BattleHelper.FightContent.CurWaveEnemies[i].IsDeath || canChooseDeathRole) &&
+                                    data.Targets != null && !data.Targets.Contains(BattleHelper.FightContent.CurWaveEnemies[i]))
+                                {
+                                    list20.Add(BattleHelper.FightContent.CurWaveEnemies[i]);
+                                }
+                            }
+                        }
+                        else
+                        {
+                            for (var i = 0; i < BattleHelper.FightContent.Allies.Count; i++)
+                            {
+                                if ((!BattleHelper.FightContent.Allies[i].IsDeath || canChooseDeathRole) &&
+                                    data.Targets != null && !data.Targets.Contains(BattleHelper.FightContent.Allies[i]))
+                                {
+                                    list20.Add(BattleHelper.FightContent.Allies[i]);
+                                }
+                            }
+                        }
+                    }
+
+                    // At most one fighter is added, chosen by BattleHelper.RandomRange over the
+                    // candidate indices.
+                    if (list20.Count > 0)
+                    {
+                        var index20 = BattleHelper.RandomRange(0, list20.Count);
+                        result.Add(list20[index20]);
+                    }
+
+                    break;
+                // Every fighter on the caster's own side except the selected targets. As above, a
+                // null data.Targets yields nothing.
+                case ETargetType.AllAllyExceptSelectTarget:
+                    var list21 = new List<BattleRole>();
+                    if (BattleHelper.IsInBattle)
+                    {
+                        if ((data.Self.IsAlly && !isCharm) || (!data.Self.IsAlly && isCharm))
+                        {
+                            for (var i = 0; i < BattleHelper.FightContent.Allies.Count; i++)
+                            {
+                                if ((!BattleHelper.FightContent.Allies[i].IsDeath || canChooseDeathRole) &&
+                                    data.Targets != null && !data.Targets.Contains(BattleHelper.FightContent.Allies[i]))
+                                {
+                                    list21.Add(BattleHelper.FightContent.Allies[i]);
+                                }
+                            }
+                        }
+                        else
+                        {
+                            for (var i = 0; i < BattleHelper.FightContent.CurWaveEnemies.Count; i++)
+                            {
+                                if ((!BattleHelper.FightContent.CurWaveEnemies[i].IsDeath || canChooseDeathRole) &&
+                                    data.Targets != null && !data.Targets.Contains(BattleHelper.FightContent.CurWaveEnemies[i]))
+                                {
+                                    list21.Add(BattleHelper.FightContent.CurWaveEnemies[i]);
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        var team = BattleHelper.GetHeroTeamRoleList();
+                        for (var i = 0; i < team.Count; i++)
+                        {
+                            if ((!team[i].IsDeath || canChooseDeathRole) &&
+                                data.Targets != null && !data.Targets.Contains(team[i]))
+                            {
+                                list21.Add(team[i]);
+                            }
+                        }
+                    }
+
+                    result.AddRange(list21);
+                    break;
+                // Every fighter on the opposing side except the selected targets. Outside battle
+                // the result is empty.
+                case ETargetType.AllEnemyExceptSelectTarget:
+                    var list22 = new List<BattleRole>();
+                    if (BattleHelper.IsInBattle)
+                    {
+                        if ((data.Self.IsAlly && !isCharm) || (!data.Self.IsAlly && isCharm))
+                        {
+                            for (var i = 0; i < BattleHelper.FightContent.CurWaveEnemies.Count; i++)
+                            {
+                                if ((!BattleHelper.FightContent.CurWaveEnemies[i].IsDeath || canChooseDeathRole) &&
+                                    data.Targets != null && !data.Targets.Contains(BattleHelper.FightContent.CurWaveEnemies[i]))
+                                {
+                                    list22.Add(BattleHelper.FightContent.CurWaveEnemies[i]);
+                                }
+                            }
+                        }
+                        else
+                        {
+                            for (var i = 0; i < BattleHelper.FightContent.Allies.Count; i++)
+                            {
+                                if ((!BattleHelper.FightContent.Allies[i].IsDeath || canChooseDeathRole) &&
+                                    data.Targets != null && !data.Targets.Contains(BattleHelper.FightContent.Allies[i]))
+                                {
+                                    list22.Add(BattleHelper.FightContent.Allies[i]);
+                                }
+                            }
+                        }
+                    }
+
+                    result.AddRange(list22);
+                    break;
+                // The fighter that Self is grabbing, added regardless of whether it is dead.
+                case ETargetType.GrabbedRole:
+                    if (data.Self.GrabData != null && data.Self.GrabData.Role != null)
+                    {
+                        result.Add(data.Self.GrabData.Role);
+                    }
+
+                    break;
+                // One random fighter from the caster's own side. Outside battle it comes from the
+                // hero team.
+                case ETargetType.RandomAlly:
+                    var list30 = new List<BattleRole>();
+                    if (BattleHelper.IsInBattle)
+                    {
+                        if ((data.Self.IsAlly && !isCharm) || (!data.Self.IsAlly && isCharm))
+                        {
+                            for (var i = 0; i < BattleHelper.FightContent.Allies.Count; i++)
+                            {
+                                if (!BattleHelper.FightContent.Allies[i].IsDeath || canChooseDeathRole)
+                                {
+                                    list30.Add(BattleHelper.FightContent.Allies[i]);
+                                }
+                            }
+                        }
+                        else
+                        {
+                            for (var i = 0; i < BattleHelper.FightContent.CurWaveEnemies.Count; i++)
+                            {
+                                if (!BattleHelper.FightContent.CurWaveEnemies[i].IsDeath || canChooseDeathRole)
+                                {
+                                    list30.Add(BattleHelper.FightContent.CurWaveEnemies[i]);
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        var team = BattleHelper.GetHeroTeamRoleList();
+                        for (var i = 0; i < team.Count; i++)
+                        {
+                            if (!team[i].IsDeath || canChooseDeathRole)
+                            {
+                                list30.Add(team[i]);
+                            }
+                        }
+                    }
+
+                    if (list30.Count > 0)
+                    {
+                        var index = BattleHelper.RandomRange(0, list30.Count);
+                        result.Add(list30[index]);
+                    }
+
+                    break;
+                // One random fighter from the opposing side. Outside battle the result is always
+                // empty.
+                case ETargetType.RandomEnemy:
+                    var list40 = new List<BattleRole>();
+                    if (BattleHelper.IsInBattle)
+                    {
+                        if ((data.Self.IsAlly && !isCharm) || (!data.Self.IsAlly && isCharm))
+                        {
+                            for (var i = 0; i < BattleHelper.FightContent.CurWaveEnemies.Count; i++)
+                            {
+                                if (!BattleHelper.FightContent.CurWaveEnemies[i].IsDeath || canChooseDeathRole)
+                                {
+                                    list40.Add(BattleHelper.FightContent.CurWaveEnemies[i]);
+                                }
+                            }
+                        }
+                        else
+                        {
+                            for (var i = 0; i < BattleHelper.FightContent.Allies.Count; i++)
+                            {
+                                if (!BattleHelper.FightContent.Allies[i].IsDeath || canChooseDeathRole)
+                                {
+                                    list40.Add(BattleHelper.FightContent.Allies[i]);
+                                }
+                            }
+                        }
+                    }
+
+                    if (list40.Count > 0)
+                    {
+                        var index = BattleHelper.RandomRange(0, list40.Count);
+                        result.Add(list40[index]);
+                    }
+
+                    break;
+                // Roles supplied by a filter are passed through as they are, with no death check.
+                case ETargetType.FilterRoles:
+                    if (data.FilterRoles != null)
+                    {
+                        result.AddRange(data.FilterRoles);
+                    }
+
+                    break;
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Scratch record for a behaviour run. It is excluded from Easy Save serialization.
+        /// </summary>
+        [ES3NonSerializable]
+        public class BattleSkillTmpRecordBaseData
+        {
+            public BattleRole SourceRole;
+        }
+    }
+}

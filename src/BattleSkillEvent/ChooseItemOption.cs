@@ -1,0 +1,116 @@
+using MOD;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Sirenix.OdinInspector;
+
+namespace BattleSkillEvent
+{
+    [LabelText("选取背包中的道具")]
+    [HelpLink("https://docs.example/battle-skill-options#ZR1Fz")]
+    public class ChooseItemOption : BattleSkillBaseOption
+    {
+        [LabelText("道具id"), ValueDropdown("@MODHelper.EditorConfigItemList")]
+        public int ItemId;
+
+        [LabelText("目标类型")]
+        public ETargetSelect TargetType;
+
+        /// <summary>
+        /// Puts the first bag item with ItemId into the skill's selection and picks the usage entry
+        /// whose target type matches.
+        /// </summary>
+        public override async Task Run(BattleActiveBehaviorData data, ParamTransmitionData param)
+        {
+            if (data == null || data.BattleSkillData == null) return;
+            List<MOD_Dynamic_Item> items = data.Self.AllItem;
+            if (items != null)
+            {
+                for (int i = 0; i < items.Count; i++)
+                {
+                    MOD_Dynamic_Item item = items[i];
+                    if (item.Id == ItemId)
+                    {
+                        if (item.InState == EItemInState.InBag)
+                        {
+                            data.BattleSkillData.AddSelectItem(new List<MOD_Dynamic_Item>() { item });
+                            // Stays None when neither the config flag nor valid target data
+                            // applies, so only entries targeting None can match.
+                            ETargetSelect targetType = ETargetSelect.None;
+                            //1. 道具使用目标选择
+                            if (data.BattleSkillData.Config.UseItemTargetType)
+                            {
+                                targetType = TargetType;
+                            }
+                            else if (data.BattleSkillData.CurValidTargetSelectData != null)
+                            {
+                                targetType = data.BattleSkillData.CurValidTargetSelectData.TargetType;
+                                //1.1 优先获取武器的目标类型
+                                if (data.BattleSkillData.CurValidTargetSelectData.UseWeaponTargetType &&
+                                    data.BattleSkillData.MasterHandWeapon != null &&
+                                    data.BattleSkillData.MasterHandWeapon.Config != null &&
+                                    data.BattleSkillData.MasterHandWeapon.Config.Weapon != null)
+                                {
+                                    targetType = data.BattleSkillData.MasterHandWeapon.Config.Weapon.TargetSelect;
+                                }
+                            }
+
+                            //2. 选择道具生效配置
+                            for (int j = 0; j < item.Config.ConfigData.Count; j++)
+                            {
+                                MOD.ItemInfoData data1 = item.Config.ConfigData[j];
+                                //2.1当前属性/状态的达成判定
+                                if (data1.UsageCheck != null && data1.UsageCheck.Count > 0)
+                                {
+                                    for (int k = 0; k < data1.UsageCheck.Count; k++)
+                                    {
+                                        ReachConditionParam isReachParam = data1.UsageCheck[k];
+                                        // The result of IsReach is discarded, so these checks
+                                        // never skip an entry.
+                                        isReachParam.IsReach(item, data.Self);
+                                    }
+                                }
+
+                                if (data1.TargetFilter != null && data1.TargetFilter.RoleFilter.Count > 0)
+                                {
+                                    List<Game.BattleRole> targetRoles = new List<Game.BattleRole>();
+                                    // Outside battle the candidates are the hero team and the
+                                    // backup team.
+                                    if (BattleHelper.IsInBattle)
+                                    {
+                                        targetRoles.AddRange(BattleHelper.FightContent.Allies);
+                                        targetRoles.AddRange(BattleHelper.FightContent.CurWaveEnemies);
+                                    }
+                                    else
+                                    {
+                                        targetRoles.AddRange(BattleHelper.GetHeroTeamRoleList());
+                                        targetRoles.AddRange(BattleHelper.GetHeroBackupTeamRoleList());
+                                    }
+                                    
+                                    data1.TargetFilter.Filter(BattleHelper.BattleHeroInfo, targetRoles);
+                                    if (data1.TargetFilter.FilterResult.Count == 0)
+                                    {
+                                        // An entry whose filter leaves no target is skipped in
+                                        // favour of the next one.
+                                        continue;
+                                    }
+                                }
+                                
+                                //2.2 行动前需要选择的道具列表
+                                if (data1.TargetSelect == targetType)
+                                {
+                                    // The first matching entry wins; later entries are ignored.
+                                    data.BattleSkillData.EffectItemInfo = data1;
+                                    break;
+                                }
+                            }
+
+                            // Stops after the first matching in-bag item, even when no entry
+                            // matched.
+                            break;
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

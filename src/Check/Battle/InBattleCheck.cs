@@ -1,0 +1,26 @@
+using Newtonsoft.Json;
+using Check;
+using Sirenix.OdinInspector;
+using Tutorial.Handle;
+
+namespace Check.Battle
+{
+    [LabelText("是否在战斗中检测")]
+    public class InBattleCheck : BaseBranchCheck
+    {
+        [LabelText("取反")]
+        public bool Not;
+
+        public override bool IsReach(MOD_Entity_BaseUnit element)
+        {
+            if (Not)
+            {
+                return !BattleHelper.IsInBattle;
+            }
+            else
+            {
+                return BattleHelper.IsInBattle;
+            }
+        }
+    }
+}

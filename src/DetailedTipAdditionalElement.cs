@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DetailedTipAdditionalElement
+{  
+    /// <summary>
+    /// Type decides how the entries of Params are read.
+    /// </summary>
+    public ETipAddtionalElementType Type;
+    public object[] Params;
+}

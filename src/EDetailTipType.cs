@@ -1,0 +1,11 @@
+/// <summary>
+/// Kinds of detail tip.
+/// </summary>
+public enum EDetailTipType
+{
+    None,
+
+    Common,
+    CommonItem,
+    FixedItem,
+}

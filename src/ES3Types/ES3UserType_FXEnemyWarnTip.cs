@@ -1,0 +1,52 @@
+using ES3Internal;
+using UnityEngine;
+using UnityEngine.Scripting;
+
+namespace ES3Types
+{
+	/// <summary>
+	/// Component converter for FXEnemyWarnTip. Only Sprite_Render is saved.
+	/// </summary>
+	[Preserve]
+	[ES3Properties(new string[]
+	{
+		"Sprite_Render",
+		"serializationData"
+	})]
+	public class ES3UserType_FXEnemyWarnTip : ES3ComponentType
+	{
+		public ES3UserType_FXEnemyWarnTip() : base(typeof(FXEnemyWarnTip))
+		{
+			ES3UserType_FXEnemyWarnTip.Instance = this;
+			this.priority = 1;
+		}
+
+		protected override void WriteComponent(object obj, ES3Writer writer)
+		{
+			FXEnemyWarnTip fxenemyWarnTip = (FXEnemyWarnTip)obj;
+			// The renderer is stored as a reference, so loading resolves it rather than
+			// duplicating it.
+			writer.WritePropertyByRef("Sprite_Render", fxenemyWarnTip.Sprite_Render);
+		}
+
+		protected override void ReadComponent<T>(ES3Reader reader, object obj)
+		{
+			FXEnemyWarnTip fxenemyWarnTip = (FXEnemyWarnTip)obj;
+			// Every key other than "Sprite_Render" is skipped.
+			foreach (object obj2 in reader.Properties)
+			{
+				string text = (string)obj2;
+				if (text == "Sprite_Render")
+				{
+					fxenemyWarnTip.Sprite_Render = reader.Read<SpriteRenderer>(ES3UserType_SpriteRenderer.Instance);
+				}
+				else
+				{
+					reader.Skip();
+				}
+			}
+		}
+
+		public static ES3Type Instance;
+	}
+}

@@ -1,0 +1,7 @@
+using Game;
+using ES3Internal;
+using GamePlayEvent;
+using GamePlayEvent.NPC;
+using Sirenix.OdinInspector;
+using UnityEngine;
+namespace ES3Types{[UnityEngine.Scripting.Preserve][ES3Properties(new string[]{"_baseKey"})]public class ES3UserType_GamePlayEvent_NPC_HeroCamouflageOption:ES3ObjectType{public static ES3Type Instance;public ES3UserType_GamePlayEvent_NPC_HeroCamouflageOption():base(typeof(GamePlayEvent.NPC.HeroCamouflageOption)) {Instance = this;priority=1;}protected override void WriteObject(object obj, global::ES3Writer writer){var instance = (GamePlayEvent.NPC.HeroCamouflageOption)obj;writer.WriteProperty("_baseKey", instance._baseKey, ES3Type_string.Instance);}protected override void ReadObject<T>(global::ES3Reader reader, object obj){var instance = (GamePlayEvent.NPC.HeroCamouflageOption)obj;foreach(string item in reader.Properties){switch(item){case "_baseKey":instance._baseKey = reader.Read<string>(ES3Type_string.Instance);break;default: reader.Skip(); break;}}}protected override object ReadObject<T>(global::ES3Reader reader){var instance = new GamePlayEvent.NPC.HeroCamouflageOption();ReadObject<T>(reader, instance);return instance;}}public class ES3UserType_GamePlayEvent_NPC_HeroCamouflageOptionArray:ES3ArrayType{public static ES3Type Instance;public ES3UserType_GamePlayEvent_NPC_HeroCamouflageOptionArray():base(typeof(GamePlayEvent.NPC.HeroCamouflageOption[]), ES3UserType_GamePlayEvent_NPC_HeroCamouflageOption.Instance){Instance = this;}}}

@@ -1,0 +1,19 @@
+using MOD;
+using UnityEngine;
+using D;
+using SaveData;
+using Framework;
+using Game;
+using Animation = Game.Animation;
+using RPGCore.Save;
+
+/// <summary>
+/// One line stating the target fled.
+/// </summary>
+public class EscapeEffectLogData : EffectLogBaseData
+{
+    public override string GetEffectLog()
+    {
+        return string.Format(Singleton<LocalizationHandler>.Instance.GetGlobalValue("战斗提示-逃跑"), TargetNameKey.GetValue());
+    }
+}

@@ -1,0 +1,72 @@
+using UnityEngine;
+using Spine.Unity;
+using Spine.Unity.AnimationTools;
+using Spine;
+using cfg.Event;
+using UnityEngine.UI;
+using TMPro;
+using HS.Framework;
+using Internal.Runtime.CompilerServices;
+using config.Item;
+using Config;
+using PathologicalGames;
+using Ost;
+using DarkTonic.MasterAudio;
+using Newtonsoft.Json;
+using DG.Tweening;
+using Obfuz;
+using MOD;
+
+namespace Game
+{
+    /// <summary>
+    /// Holds the grabbing role as Source and the grabbed role as Role.
+    /// </summary>
+    public class GrabRoleData
+    {
+        public BattleRole Source = null;
+        public BattleRole Role = null;
+
+    }
+    public class RoleHitData
+    {
+        public MOD.DamageData DamageData = new MOD.DamageData();
+        public DamageAdditionalData AddData = new DamageAdditionalData();
+        public int Damage = 0;
+
+        /// <summary>
+        /// -1 means no skill.
+        /// </summary>
+        public int SkillID = -1;
+        public bool IsMonsterSkill = false;
+        public BattleRole Attacker = null;
+        public BattleRole Target = null;
+
+
+
+        /// <summary>
+        /// The arguments replace the default DamageData and AddData instances; Attacker and Target
+        /// are left null for the caller to set.
+        /// </summary>
+        public RoleHitData(MOD.DamageData damageData, DamageAdditionalData addData,int damage,int skill,bool isMonsterSkill)
+        {
+            DamageData = damageData;
+            AddData = addData;
+            Damage = damage;
+            SkillID = skill;
+            IsMonsterSkill = isMonsterSkill;
+        }
+    }
+    public class OverridePassiveCheckData
+    {
+        public EHeroAttribute Attr;
+        public GamePlayEvent.EExploreSkill Skill;
+        public ERoleExtraAttribute ExtraAttr;
+    }
+    public class LuckAtkData
+    {
+        public bool UseLuckAtk;
+        public MOD.ELuckAtkResultType ResultType;
+        public int LuckAtkCHangeValue;
+    }
+}

@@ -1,0 +1,9 @@
+using DG.Tweening;
+using UnityEngine;
+
+namespace Game.TextParser
+{
+    public partial class DialogTextParser : BaseTextParser
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Animators;
+
+namespace Game.TextParser
+{
+    public partial class FreshPathCommandConversion
+    {
+    }
+}

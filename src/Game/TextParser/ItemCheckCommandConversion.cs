@@ -1,0 +1,8 @@
+using Map;
+
+namespace Game.TextParser
+{
+    public partial class ItemCheckCommandConversion
+    {
+    }
+}

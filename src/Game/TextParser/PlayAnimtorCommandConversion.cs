@@ -1,0 +1,10 @@
+using Animators;
+using Cinemachine;
+using Map;
+
+namespace Game.TextParser
+{
+    public partial class PlayAnimtorCommandConversion
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Game.TextParser
+{
+    public partial class PlayBGMCommandConversion
+    {
+    }
+}

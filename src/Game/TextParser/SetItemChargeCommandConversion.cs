@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Sirenix.OdinInspector;
+
+namespace Game.TextParser
+{
+    [LabelText("角色道具充能")]
+    public class SetItemChargeCommandConversion : BaseCommandConversion
+    {
+        public override GamePlayEvent.BaseOption TryConversion(string command, List<string> parameters)
+        {
+            if (parameters.Count < 3)
+            {
+                return null;
+            }
+
+            var data = new GamePlayEvent.Drop.ChangeItemChargeOption();
+            TextParserHelper.Assignment(data.Target_Role, parameters[0]);
+
+            var ids = TextParserHelper.GetIds(parameters[1], MODHelper.EditorConfigItemList);
+            if (ids.Count > 0)
+            {
+                data.Id = ids[0];
+            }
+            // Sets an absolute charge, unlike the add variant, which applies a delta.
+            data.SetChange = int.Parse(parameters[2]);
+
+            return data;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Concurrent;
+using System.Runtime.CompilerServices;
+using Cysharp.Threading.Tasks;
+using Game.Variant;
+using Steamworks;
+
+namespace Game.TextParser;
+
+/// <summary>
+/// Story line that adds content. It is saved only through the inherited StartLine and Contents.
+/// </summary>
+public class StoryAddContentCommandLine : CommandLine
+{
+}

@@ -1,0 +1,14 @@
+using System.Collections.Concurrent;
+using System.Runtime.CompilerServices;
+using Cysharp.Threading.Tasks;
+using Game.Variant;
+using Steamworks;
+
+namespace Game.TextParser;
+
+/// <summary>
+/// Story command line. Only the inherited StartLine and Contents survive a save and load.
+/// </summary>
+public class StoryCommandLine : CommandLine
+{
+}

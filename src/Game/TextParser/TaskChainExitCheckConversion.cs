@@ -1,0 +1,15 @@
+using System.Collections.Concurrent;
+using System.Runtime.CompilerServices;
+using Cysharp.Threading.Tasks;
+using Game.Variant;
+using Steamworks;
+
+namespace Game.TextParser;
+
+/// <summary>
+/// Stateless converter. Its save type needs a public parameterless constructor, because loading
+/// calls new on this class.
+/// </summary>
+public class TaskChainExitCheckConversion : ICommand
+{
+}

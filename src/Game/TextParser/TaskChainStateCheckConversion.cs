@@ -1,0 +1,14 @@
+using System.Collections.Concurrent;
+using System.Runtime.CompilerServices;
+using Cysharp.Threading.Tasks;
+using Game.Variant;
+using Steamworks;
+
+namespace Game.TextParser;
+
+/// <summary>
+/// Stateless converter. It persists only its presence, never any values.
+/// </summary>
+public class TaskChainStateCheckConversion : ICommand
+{
+}

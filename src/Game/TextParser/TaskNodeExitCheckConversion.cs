@@ -1,0 +1,14 @@
+using System.Collections.Concurrent;
+using System.Runtime.CompilerServices;
+using Cysharp.Threading.Tasks;
+using Game.Variant;
+using Steamworks;
+
+namespace Game.TextParser;
+
+/// <summary>
+/// Stateless converter, saved with no properties.
+/// </summary>
+public class TaskNodeExitCheckConversion : ICommand
+{
+}

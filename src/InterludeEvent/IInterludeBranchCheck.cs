@@ -1,0 +1,25 @@
+using DG.Tweening;
+using GamePlayClass;
+using HotUpdate.Scripts.InterlunadeEvent;
+using Spine;
+using Spine.Unity;
+using TaskTrack;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace InterludeEvent
+{
+    /// <summary>
+    /// Implementations decide whether an interlude branch's condition is met.
+    /// </summary>
+    public interface IInterludeBranchCheck
+    {
+        /// <summary>
+        /// 是否达成条件
+        /// </summary>
+        /// <param name="ctrl"></param>
+        /// <param name="roleData">null时 自动取调查员数据</param>
+        /// <returns></returns>
+        bool IsReach(InterludeControl ctrl, HeroRoleData roleData = null);
+    }
+}

@@ -1,0 +1,32 @@
+using MOD;
+using Sirenix.OdinInspector;
+using UnityEngine;
+
+#if UNITY_EDITOR
+#else
+using Game;
+#endif
+
+namespace MOD
+{
+	/// <summary>
+	/// 检测目标类型
+	/// </summary>
+	[LabelText("检测攻击目标类型")]
+	public class Buff_TargetRoleTypeheck : BaseBuffCheck
+	{
+		public ERoleType RoleType;
+
+		public override bool IsReach(BuffData buff, params object[] args)
+		{
+			if (args == null || args.Length < 2)
+				return false;
+
+			var role = args[0] as BattleRole;
+			if (role != null && role.Data.RoleType == RoleType)
+				return true;
+
+			return false;
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using EasySave2;
+
+namespace MOD
+{
+    [ES3Serializable]
+    public partial class MODValue
+    {
+        /// <summary>
+        /// A single string value.
+        /// </summary>
+        public string Value;
+    }
+}

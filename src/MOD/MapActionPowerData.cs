@@ -1,0 +1,13 @@
+using System;
+using EasySave2;
+
+namespace MOD
+{
+    [ES3Serializable, Serializable]
+    public partial class MapActionPowerData {
+        /// <summary>
+        /// 最大行动力
+        /// </summary>
+        public int MaxPower;
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using MOD;
+using UnityEngine;
+using D;
+using SaveData;
+using Framework;
+using Game;
+using Animation = Game.Animation;
+using RPGCore.Save;
+
+/// <summary>
+/// Saved record pairing a key with a value and a count.
+/// </summary>
+[Serializable]
+public class MapRecordValue : MOD_ES3Data
+{
+    public string Key;
+    public float Value;
+    public int Count;
+}

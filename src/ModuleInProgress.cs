@@ -1,0 +1,10 @@
+using Sirenix.OdinInspector;
+using UnityEngine;
+
+/// <summary>
+/// No override here, so the base class decides.
+/// </summary>
+[LabelText("正在进行的模组检测")]
+public class ModuleInProgress : BaseBranchCheck
+{
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Pairs a resource path with its loaded asset.
+/// </summary>
+public class PoolResData
+{
+    public string Path;
+
+    public Object Res;
+}

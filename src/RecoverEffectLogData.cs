@@ -1,0 +1,21 @@
+using MOD;
+using UnityEngine;
+using D;
+using SaveData;
+using Framework;
+using Game;
+using Animation = Game.Animation;
+using RPGCore.Save;
+
+/// <summary>
+/// One healing line naming the target and the amount restored.
+/// </summary>
+public class RecoverEffectLogData : EffectLogBaseData
+{
+    public int RecoverAmount;
+
+    public override string GetEffectLog()
+    {
+        return string.Format(Singleton<LocalizationHandler>.Instance.GetGlobalValue("战斗提示-恢复"), TargetNameKey.GetValue(), RecoverAmount);
+    }
+}

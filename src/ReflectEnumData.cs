@@ -1,0 +1,13 @@
+/// <summary>
+/// 获取 枚举转换通信类
+/// </summary>
+[UnityEngine.SerializeField]
+public class ReflectEnumData
+{
+    /// <summary>
+    /// Holds one enum value's index, name and display label.
+    /// </summary>
+    public int Index;
+    public string EnumName;
+    public string LabelName;
+}

@@ -1,0 +1,19 @@
+using MOD;
+using UnityEngine;
+using D;
+using SaveData;
+using Framework;
+using Game;
+using Animation = Game.Animation;
+using RPGCore.Save;
+
+/// <summary>
+/// Counterattack line; the source strikes back at the target.
+/// </summary>
+public class StrickBackEffectLogData : EffectLogBaseData
+{
+    public override string GetEffectLog()
+    {
+        return string.Format(Singleton<LocalizationHandler>.Instance.GetGlobalValue("战斗提示-反击"), SourceNameKey.GetValue(), TargetNameKey.GetValue());
+    }
+}
