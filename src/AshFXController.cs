@@ -1,4 +1,3 @@
-using Celeste.DialogModule;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Rendering;

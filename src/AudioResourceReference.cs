@@ -1,7 +1,6 @@
 using System.Reflection;
 using Cysharp.Threading.Tasks;
 using Sirenix.OdinInspector;
-using UI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using GamePlayEvent;
-using Localization;
-using Localization.OptionContentType;
 using MOD;
-using MOD.GameMechanics;
 using Sirenix.OdinInspector;
 using Sirenix.Utilities;
 using UnityEngine;

@@ -1,19 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BattleJsonData;
-using DragonBones;
 using Game;
 using GamePlayEvent;
 using GamePlayEvent.NPC;
-using I2.Loc;
 using MOD;
 using UnityEngine;
 using UnityEngine.UI;
-using LocalizeExtension;
 using System.Threading.Tasks;
-using JetBrains.Annotations;
-using MapEditor;
 
 [AutoCreateSingletonAttribute]
 public class AvgPresenter : MonoSingleton<AvgPresenter>

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Core;
 using Cysharp.Threading.Tasks;
 using Sirenix.OdinInspector;
-using UI;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

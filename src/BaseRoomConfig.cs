@@ -1,6 +1,4 @@
 using Cinemachine;
-using CreatorHelper;
-using HT.Framework;
 using Sirenix.OdinInspector;
 using System;
 using System.Collections.Generic;

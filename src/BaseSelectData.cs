@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using MOD_OSTA;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.Events;

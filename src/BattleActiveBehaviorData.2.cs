@@ -1,15 +1,11 @@
-using Config;
 using UnityEngine;
 using System.Threading.Tasks;
 using Cysharp.Threading.Tasks;
 using System.Collections.Generic;
 using System.Linq;
-using FancyScrollView;
 using Game;
-using FormulaBase;
 using GamePlayEvent;
 using Sirenix.Utilities;
-using UI;
 using MOD;
 using UnityEngine.UI.Extensions;
 

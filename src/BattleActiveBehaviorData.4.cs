@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Game;
-using Game.BuffEffect;
 using Game.SkillData;
 using MOD;
 using UnityEngine;
 using UnityEngine.Events;
-using Utils;
 
 public partial class BattleActiveBehaviorData : BattleActionData
 {

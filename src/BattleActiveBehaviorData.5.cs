@@ -1,9 +1,6 @@
 using System;
-using Cfg;
-using FairyGUI;
 using GamePlayEvent;
 using Game;
-using GPCombatCore;
 using Sirenix.OdinInspector;
 using Spine;
 using UnityEngine;

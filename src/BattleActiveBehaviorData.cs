@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using BattleSkillEvent;
 using DG.Tweening;
 using Game;
-using Game.FixedSkill;
 using Game.SkillData;
 using MOD;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using GameConfigs;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using UnityEngine;

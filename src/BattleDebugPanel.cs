@@ -4,19 +4,13 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using DG.Tweening;
-using Drawing;
-using Foundation;
-using Foundation.Inherit;
 using Game;
 using GamePlayEvent;
-using GamePlayEvent.Attribute;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
-using TortaRex.Extensions;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
-using EvtarixDebug;
 
 public class BattleDebugPanel : DebugPanel
 {

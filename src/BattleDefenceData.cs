@@ -1,6 +1,4 @@
 using System;
-using Cfg;
-using FairyGUI;
 using GamePlayEvent;
 using Game;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Battlehub.Utils;
-using Cfg;
 using Game;
 using GamePlayEvent;
 using UnityEngine;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Game;
 using UnityEngine;
 using MOD;
-using Game.UI;
-using SLua;
 using UnityEngine.Events;
 using System.Threading.Tasks;
 

@@ -4,8 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using Game;
-using Game.BattleEffect;
-using Game.FixedSkill;
 using MOD;
 
 /// <summary>

@@ -1,16 +1,13 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using MOD;
-using MuMuExtensions;
 using UnityEngine;
 using UnityEngine.AI;
 using Random = System.Random;
 using System.Data.Common;
 using System;
 using System.Linq;
-using Game.FixedSkill;
 using Game;
-using prilanor;
 
 
 public static partial class BattleHelper

@@ -4,7 +4,6 @@ using Game;
 using GamePlayEvent;
 using MOD;
 using Newtonsoft.Json;
-using ProcedureHeathenEngineering.HealthSystem;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using System;

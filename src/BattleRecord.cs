@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using _Scripts.RPG_LuaConfigSheets;
 using Game;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using Game;
-using HT.Framework;
 using MOD;
 using Sirenix.OdinInspector;
 using System;

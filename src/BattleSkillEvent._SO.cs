@@ -1,17 +1,9 @@
 using System.Collections.Generic;
-using BattleUI.BattleMap;
 using UnityEngine;
-using Framework.Animation;
 using Cysharp.Text;
 using GamePlayEvent;
-using Framework;
-using Framework.Resource;
-using Framework.Utility;
-using GameplayAnimatorPlayable;
 using MOD;
-using PartRecorder;
 using Sirenix.OdinInspector;
-using Unity.Collections;
 
 public partial class BattleSkillEvent
 {

@@ -1,12 +1,8 @@
 using System.Collections.Generic;
 using MOD;
 using UnityEngine;
-using D;
-using SaveData;
-using Framework;
 using Game;
 using Animation = Game.Animation;
-using RPGCore.Save;
 
 /// <summary>
 /// Builds one line for a skill, spell or item use. Physical skills name source, targets and skill;

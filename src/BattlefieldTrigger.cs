@@ -1,4 +1,3 @@
-using Gameplay.Config.Checks;
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
 

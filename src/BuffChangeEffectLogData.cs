@@ -1,11 +1,7 @@
 using MOD;
 using UnityEngine;
-using D;
-using SaveData;
-using Framework;
 using Game;
 using Animation = Game.Animation;
-using RPGCore.Save;
 
 /// <summary>
 /// Line for a buff gained or lost, using a three-slot pattern filled with target, the increase or

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using Game;
 using MOD;
-using Save;
 using UnityEngine;
 using DG.Tweening;
-using HedgehogTeam.EasyTouch;
 using System.Threading.Tasks;
 using System.Linq;
 

@@ -1,5 +1,4 @@
 using MOD;
-using MOD.GlobalEvent;
 using UnityEngine;
 
 //职业 通用公共属性加载器

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime;
 using System.Threading.Tasks;
-using MOD_OSTA;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Game;
-using _Scripts.RPG_LuaConfigSheets;
 
 /// <summary>
 /// A fight record: created when the fight begins, then finished by SetValue when it ends.

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
-using Celeste;
 using Cinemachine;
 
 #if UNITY_EDITOR

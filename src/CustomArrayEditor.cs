@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Battlehub.RTEditor;
 using Battlehub.RTEditor.ViewModels;
-using RTG;
 using TMPro;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System.Reflection;
 using Sirenix.OdinInspector;
-using Thunder;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Rendering.Universal;

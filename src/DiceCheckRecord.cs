@@ -1,5 +1,4 @@
 using UnityEngine;
-using _Scripts.RPG_LuaConfigSheets;
 using Game;
 
 /// <summary>

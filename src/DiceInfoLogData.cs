@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using MOD;
 using UnityEngine;
-using D;
-using SaveData;
-using Framework;
 using Game;
 using Animation = Game.Animation;
-using RPGCore.Save;
 
 /// <summary>
 /// Builds the check line. Normal checks log the source and each non-normal target check; opposed

@@ -1,11 +1,7 @@
 using MOD;
 using UnityEngine;
-using D;
-using SaveData;
-using Framework;
 using Game;
 using Animation = Game.Animation;
-using RPGCore.Save;
 
 /// <summary>
 /// Disarm line; with a weapon it names attacker, target and weapon, otherwise only the target.

@@ -1,6 +1,5 @@
 using LitJson;
 using Newtonsoft.Json;
-using OfflineDialogue;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.Playables;

@@ -18,11 +18,8 @@ using UnityEngine.Events;
 using UnityEngine.Networking;
 using UnityEngine.UI;
 using Heathen.Steamworks;
-using MOD.Battle;
 using Microsoft.International.Converters.PinYinConverter;
 using Debug = UnityEngine.Debug;
-using MOD.Battle.Place;
-using MOD.Battle.Scene;
 
 public static class GameHelper
 {

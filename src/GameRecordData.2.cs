@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using EGameConfig;
 using Game;
 using UnityEngine;
 

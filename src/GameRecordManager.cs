@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using _Scripts.RPG_LuaConfigSheets;
 using Game;
 using GameRecord;
 using MOD;
-using Player;
 
 
 

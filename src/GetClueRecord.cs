@@ -1,5 +1,4 @@
 using UnityEngine;
-using Player;
 
 /// <summary>
 /// A clue pickup; its localization data can also be built from plain string keys.

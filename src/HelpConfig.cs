@@ -1,7 +1,6 @@
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using UnityEngine;
-using static Core;
 
 /// <summary>
 /// 帮助手册配置表

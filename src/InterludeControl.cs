@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using MOD;
 using Sirenix.Utilities;
-using UI.Canvas;
 using UnityEngine;
 using System.Threading.Tasks;
 using System;

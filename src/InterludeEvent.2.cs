@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using JsonData;
-using MOD.Interlude;
 
 /// <summary>
 /// 循环剧情ID

@@ -1,7 +1,4 @@
 using System;
-using BH;
-using JsonData;
-using MOD.Interlude;
 
 
 public partial class InterludeEvent

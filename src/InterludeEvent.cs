@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Foundation;
-using JsonData;
 using MOD;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,11 +1,7 @@
 using MOD;
 using UnityEngine;
-using D;
-using SaveData;
-using Framework;
 using Game;
 using Animation = Game.Animation;
-using RPGCore.Save;
 
 /// <summary>
 /// Joins target, the increase or decrease word and item name directly with no spaces, e.g. "A" +

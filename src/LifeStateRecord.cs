@@ -1,4 +1,3 @@
-using _Scripts.RPG_LuaConfigSheets;
 
 /// <summary>
 /// Records a role entering a life state, with the role id and whether it is the hero.

@@ -1,4 +1,3 @@
-using Invoke;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using TalteVik;
 using Steamworks;
 using UnityEngine;
 using Debug = UnityEngine.Debug;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using TalteVik;
 using UnityEngine;
 
 public static class LocalizationHelper

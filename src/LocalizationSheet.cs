@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using TalteVik;
 using Sirenix.OdinInspector;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Game;
 using UnityEngine;
-using static GameResData;
 
 /// <summary>
 /// 结局记录数据

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameFramework.Network;
 using GamePlayEvent;
 using GamePlayTag;
 using MOD;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using MOD;
-using MOTH;
 using UnityEngine;
 #if UNITY_EDITOR
 using Sirenix.OdinInspector;

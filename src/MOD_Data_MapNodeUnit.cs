@@ -1,8 +1,6 @@
 using GamePlayEvent;
 using GamePlayEvent.Transfer;
-using GameVorbis.DataSerializer;
 using MOD;
-using MOD.DataEvent;
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using UnityEngine;

@@ -4,7 +4,6 @@ using UnityEngine;
 using Sirenix.OdinInspector;
 using System;
 using System.IO;
-using GameJsonData;
 using UnityEngine.UI;
 using Battlehub.RTEditor;
 using Battlehub.RTCommon;

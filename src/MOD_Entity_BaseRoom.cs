@@ -2,7 +2,6 @@ using System.IO;
 using System.Collections.Generic;
 using Battlehub.RTEditor.Models;
 using Cinemachine;
-using FullSerializer;
 using Game;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;

@@ -4,7 +4,6 @@ using UnityEngine;
 using System;
 using GamePlayEvent;
 using Sirenix.OdinInspector;
-using Y_2D_GameFramework;
 
 /// <summary>
 /// 基础单元

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using DG.Tweening;
-using Game.SceneLoad;
-using GamePlay;
 using GamePlayEvent;
 using GamePlayEvent.Check;
-using Scene;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.SceneManagement;

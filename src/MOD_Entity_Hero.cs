@@ -7,14 +7,12 @@ using DG.Tweening;
 using GamePlayEvent;
 using GamePlayEvent.NPC;
 using GamePlayEvent.Record;
-using GamePlayEvent.Role.Npc;
 using GamePlayEvent.TimeLine;
 using MOD;
 using Pathfinding;
 using Unity.VisualScripting;
 using UnityEngine;
 using Game;
-using GamePlayEvent.Map;
 
 public class MOD_Entity_Hero : MOD_Entity_Role
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Framework.UI;
 using Sirenix.OdinInspector;
 using UnityEngine;
 

@@ -4,12 +4,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using Game;
 using GamePlayEvent;
-using GamePlayEvent.ConfigBase;
 using GamePlayEvent.NPC;
 using GamePlayTag;
-using PathFind;
 using Pathfinding;
-using Char.Conversation;
 using Sirenix.OdinInspector;
 using UnityEngine;
 

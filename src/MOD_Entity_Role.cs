@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using BestHTTP.SecureProtocol.Org.BouncyCastle.Crypto;
-using Core.UI.Binding;
 using Pathfinding;
 using Pathfinding.RVO;
 using Sirenix.OdinInspector;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using MOD;
 using Sirenix.OdinInspector;
-using EVTEDEXGameCore.UI;
-using EVTEDEXGameCore;
 
 /// <summary>
 /// 扩展绑定基类

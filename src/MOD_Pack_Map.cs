@@ -1,4 +1,3 @@
-using GamePlayEvent.Trigger;
 using Newtonsoft.Json;
 using Sirenix.OdinInspector;
 using System.Collections.Generic;

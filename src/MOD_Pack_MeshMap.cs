@@ -1,4 +1,3 @@
-using GamePlayEvent.Trigger;
 using Sirenix.OdinInspector;
 using System;
 using System.Collections.Generic;

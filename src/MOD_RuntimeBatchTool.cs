@@ -4,7 +4,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using Game.Data;
 
 /// <summary>
 /// Walks an object graph depth-first, calling the callback on every nested value before descending

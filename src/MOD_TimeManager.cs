@@ -1,6 +1,4 @@
 using Game;
-using Game.Data;
-using Game.FixedSkill;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GamePlayTag;
 using MOD;
-using MOTH.DataEvent;
 using Newtonsoft.Json;
 using Sirenix.OdinInspector;
 using UnityEngine;

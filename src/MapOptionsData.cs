@@ -1,7 +1,5 @@
 using Game;
-using GameBattle;
 using GamePlayEvent.Record;
-using GamePlayEvent.Trigger;
 using Newtonsoft.Json;
 using Sirenix.OdinInspector;
 using System;

@@ -1,12 +1,8 @@
 using System;
 using MOD;
 using UnityEngine;
-using D;
-using SaveData;
-using Framework;
 using Game;
 using Animation = Game.Animation;
-using RPGCore.Save;
 
 /// <summary>
 /// Saved record pairing a key with a value and a count.

@@ -1,5 +1,3 @@
-using CreatorHelper;
-using HT.Framework;
 using MOD;
 using Sirenix.OdinInspector;
 using System;

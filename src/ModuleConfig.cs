@@ -1,6 +1,5 @@
 using Game;
 using GamePlayEvent.Record;
-using GamePlayEvent.Trigger;
 using Newtonsoft.Json;
 using Sirenix.OdinInspector;
 using System;

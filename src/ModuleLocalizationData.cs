@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TalteVik;
 using Sirenix.OdinInspector;
 using UnityEngine;
 

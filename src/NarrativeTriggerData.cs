@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Sirenix.OdinInspector;
-using OfflineDialogue;
 using UnityEngine.Playables;
 using UnityEngine.UI;
 using UnityEngine;

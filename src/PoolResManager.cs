@@ -1,5 +1,4 @@
 using UnityEngine;
-using PathologicalGames;
 
 /// <summary>
 /// Instantiated from the Prefabs/PoolResManager resource.

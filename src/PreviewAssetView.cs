@@ -2,18 +2,11 @@ using System.Collections;
 using System.Threading.Tasks;
 using Battlehub.RTSL;
 using Battlehub.RTSL.Interface;
-using RuntimeEditor.ProjectManager;
-using RuntimeEditor.SettingNamespace;
 using UnityEngine;
 using Battlehub.RTEditor.Views;
 using Battlehub.RTCommon;
 using Battlehub.RTSL.UI;
-using Gameplay_Ability;
-using GameSystem_Manager;
-using UI_Basic;
 using UnityEngine.UI;
-using RuntimeEditor.Model;
-using UI_Component;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 

@@ -6,7 +6,6 @@ using Cinemachine;
 using Sirenix.OdinInspector;
 using Sirenix.Utilities;
 using Sirenix.Serialization;
-using RoleEvent;
 
 /// <summary>
 /// Editor-only component: the class and its scene references are excluded from Easy Save, and Data

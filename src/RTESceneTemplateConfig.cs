@@ -9,7 +9,6 @@ using Battlehub.RTCommon;
 using UnityEngine.Rendering.PostProcessing;
 using System.Linq;
 using System.Threading.Tasks;
-using CreatorModule;
 
 public class RTESceneTemplateConfig : MOD_MonoBehaviour
 {

@@ -9,7 +9,6 @@ using DG.Tweening;
 using Newtonsoft.Json;
 using Sirenix.Utilities;
 using UnityEngine;
-using YSMOD;
 
 public class RTE_VoiceTool
 {

@@ -1,4 +1,3 @@
-using CreatorProject;
 using Newtonsoft.Json;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;

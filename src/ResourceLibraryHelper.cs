@@ -10,7 +10,6 @@ using UnityEngine.Events;
 using Battlehub.RTCommon;
 using Battlehub.RTSL;
 using Battlehub.RTSL.Interface;
-using Parameter.MOD;
 using Random = System.Random;
 using Sprite = UnityEngine.Sprite;
 using Task = System.Threading.Tasks.Task;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Parameter.MOD;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using Object = UnityEngine.Object;

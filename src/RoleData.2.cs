@@ -6,11 +6,8 @@ using MOD;
 using UnityEngine.UI;
 using Game;
 using System.Threading.Tasks;
-using Game.GamePlayEvent;
 using Game.SkillData;
-using I2.Loc;
 using LitJson;
-using Utils;
 
 public partial class RoleData : MOD_ES3Data
 {

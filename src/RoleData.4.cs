@@ -6,9 +6,7 @@ using Sirenix.OdinInspector;
 using UnityEngine;
 using System.Linq;
 using static MOD_Dynamic_Item;
-using W_Collection;
 using System.Threading.Tasks;
-using Game.FixedSkill;
 
 
 public partial class RoleData : MOD_ES3Data

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Game.SkillData;
-using Fenratro.Manager;
 using UnityEngine;
 
 // 角色数据

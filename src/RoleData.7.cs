@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Fungus;
-using Game.Editor;
 using Game.Role;
 using Game.Role.AI;
 using Game.SkillData;
-using JetBrains.Annotations;
 using LitJson;
 using MOD;
 using Sirenix.OdinInspector;

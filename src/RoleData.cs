@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using MOD;
-using MOD.Battle;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using System.Linq;
 using Battlehub.RTEditor;
 using Game;
-using Game.Hall;
 using Game.Role.AI;
 using Game.SkillData;
 using Heathen.Steamworks;

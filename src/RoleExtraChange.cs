@@ -1,5 +1,4 @@
 using UnityEngine;
-using MOD.MainScreen.Battle;
 
 /// <summary>
 /// 角色额外属性变化

@@ -6,7 +6,6 @@ using Battlehub.RTEditor.Views;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
-using VEF;
 using Object = UnityEngine.Object;
 
 [ResourceConfig("RTE/Views/RoleModelEditorView", false)]

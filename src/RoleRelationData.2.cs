@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using Unity.VisualScripting;
 using UnityEngine;
-using static ItemsIconmanager;
 
 /// <summary>
 /// 运行时配置数据（非场景中内容）

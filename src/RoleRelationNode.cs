@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GamePlayEvent;
 using MOD;
-using MOD_OSTA;
 using Sirenix.OdinInspector;
 using UnityEngine;
 [LabelText("关系效果触发器")]

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GamePlayEvent;
 using MOD;
-using MOD_OSTA;
 using Sirenix.OdinInspector;
 using UnityEngine;
 [LabelText("技能重载效果")]

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using GamePlayEvent;
-using Localization;
 using Sirenix.OdinInspector;
-using OfflineDialogue;
-using StepD;
 using UnityEngine;
 using UnityEngine.Playables;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MOD.MainScreen.Battle;
 
 /// <summary>
 /// 规则模块线索变化对象

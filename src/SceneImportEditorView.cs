@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
-using VEF;
 using Object = UnityEngine.Object;
 
 [ResourceConfig("RTE/Views/SceneImportEditorView", false)]

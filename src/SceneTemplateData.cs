@@ -4,8 +4,6 @@ using Sirenix.OdinInspector;
 using Sirenix.Utilities;
 using Sirenix.Serialization;
 using UnityEngine.Events;
-using CraftRole;
-using CreatorModule;
 
 /** 场景模板数据 */
 public class SceneTemplateData : BaseSheetData

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MOD.MainScreen.Battle;
 
 /// <summary>
 /// 技能成长

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Game;
-using Game.DB;
 using Game.SkillData;
 using UnityEngine;
 using UnityEngine.EventSystems;

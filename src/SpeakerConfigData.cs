@@ -1,6 +1,5 @@
 using System.IO;
 using Battlehub.RTSaveLoad2;
-using cfg;
 using Sirenix.OdinInspector;
 using UnityEngine;
 

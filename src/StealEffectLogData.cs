@@ -1,11 +1,7 @@
 using MOD;
 using UnityEngine;
-using D;
-using SaveData;
-using Framework;
 using Game;
 using Animation = Game.Animation;
-using RPGCore.Save;
 
 /// <summary>
 /// Theft line; a success names thief, victim and item, an empty steal names only the victim.

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using Sirenix.OdinInspector;
 using DG.Tweening;
 using Cinemachine;
-using RTEditor;
 
 /// <summary>
 /// 故事模组的存储数据

@@ -1,11 +1,7 @@
 using MOD;
 using UnityEngine;
-using D;
-using SaveData;
-using Framework;
 using Game;
 using Animation = Game.Animation;
-using RPGCore.Save;
 
 /// <summary>
 /// Counterattack line; the source strikes back at the target.

@@ -1,4 +1,3 @@
-using MOD.MainScreen.Battle;
 using UnityEngine;
 
 public class TaskChange : BaseChangeData

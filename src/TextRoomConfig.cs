@@ -1,4 +1,3 @@
-using HT.Framework;
 using MOD;
 using Sirenix.OdinInspector;
 using System;

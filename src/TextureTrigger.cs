@@ -1,5 +1,3 @@
-using Gameplay.Config.Checks;
-using Gameplay.Entity;
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -1,5 +1,4 @@
 using Game;
-using Game.DB;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

@@ -1,4 +1,3 @@
-using _Scripts.RPG_LuaConfigSheets;
 
 /// <summary>
 /// Records that a trait was gained; RemoveTraitRecord can take it away again.

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using MOD;
 using UnityEngine;
-using Game.RogueRoad;
 using Sirenix.Utilities;
 using GamePlayEvent.Record;
 

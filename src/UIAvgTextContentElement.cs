@@ -6,9 +6,6 @@ using GamePlayEvent.TimeLine;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using NetJsonManager.Plot;
-using Template;
-using VInspector;
 
 public class UIAvgTextContentElement : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
-using SwordAsset;
 using DG.Tweening;
 using System.Threading.Tasks;
 

@@ -1,7 +1,5 @@
-using BMDataStructs;
 using Battlehub.UIControls;
 using DG.Tweening;
-using Game.UI.Common;
 using UnityEngine;
 using UnityEngine.Rendering.Universal;
 using UnityEngine.UI;
@@ -11,13 +9,7 @@ using Random = UnityEngine.Random;
 using System;
 using System.Threading.Tasks;
 using UnityEngine.Rendering;
-using static GameEventManager;
-using static Game.HUDHelper;
-using static UIAnimationManager;
-using static Lean.Localization.LeanLocalization;
-using Game.UI;
 using static UIBattlePanel;
-using Game.Gameplay;
 
 public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
 {

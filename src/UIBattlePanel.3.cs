@@ -10,7 +10,6 @@ using Random = System.Random;
 using LitJson;
 using Object = UnityEngine.Object;
 using Game;
-using Helper;
 using MOD;
 using UnityEngine.Video;
 using System.Threading.Tasks;

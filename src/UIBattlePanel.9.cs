@@ -6,9 +6,7 @@ using System.Security.Cryptography;
 using System.Threading.Tasks;
 using Cinemachine;
 using DG.Tweening;
-using Talretix;
 using HeathenEngineering.SteamworksIntegration;
-using Zalletra;
 using MOD;
 using Rewired;
 using Sirenix.OdinInspector;
@@ -16,7 +14,6 @@ using Sirenix.Serialization;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Util;
 using Text = NPOI.SS.Formula.Functions.Text;
 
 public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using Game;
-using I2.Loc;
 using Sirenix.Serialization;
 using UnityEngine;
 using UnityEngine.UI;

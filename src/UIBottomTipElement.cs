@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using R2;
-using R2.Game.BaseFrame;
 using Rewired;
 using UnityEngine;
 using UnityEngine.UI;

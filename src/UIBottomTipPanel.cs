@@ -1,14 +1,11 @@
 using DG.Tweening;
 using Game;
-using Game.UI.Common;
 using Rewired;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using static Game.RouletteHelper;
 using static LocalizationHandler;
-using static TinyTimer;
 using System.Linq;
 
 /// <summary>

@@ -4,11 +4,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using MOD;
-using MOD.SkillData;
 using Game.SkillData;
 using Spine.Unity;
 using UnityWeld.Binding;
-using static Game.ExtendUniTask.ExtendSequence;
 using static GamePlayEvent;
 using Newtonsoft.Json.Linq;
 

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using QuadaRia;
 
 /// <summary>
 /// List entry for one character look. It shows the head icon and, once clicked, the first frame of

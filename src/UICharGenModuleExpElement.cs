@@ -4,14 +4,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using QuadaRia;
-using QuadaRia.Resource;
-using CallaRix.ConfigTable;
-using 游戏.UI.Container.Enum;
-using MivoLia.UI.Container;
 using GamePlayEvent;
-using static MOD.WebNetAPI.Message_ModuleInfo;
-using ACT.Resource;
 
 /// <summary>
 /// Row for one story module. It opens a dropdown of the module's endings so the player can pick one

@@ -4,8 +4,6 @@ using MOD;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using QuadaRia;
-using CallaRix.ConfigTable;
 
 /// <summary>
 /// Row for one career. It reports clicks and focus changes to its owner.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using MOD;
-using UI.Text;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using UI.Text;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

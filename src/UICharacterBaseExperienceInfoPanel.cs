@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Framework;
 using Game;
 using Sirenix.OdinInspector;
 using UnityEngine;

@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using OpenAI;
 using Rewired.UI.ControlMapper;
 using Sirenix.OdinInspector;
-using StarkUtility.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

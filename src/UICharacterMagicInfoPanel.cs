@@ -7,10 +7,7 @@ using System.Threading.Tasks;
 using MOD;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Trade.Data;
 using UnityEngine.EventSystems;
-using MapHelper;
-using BattleEvent;
 
 [ResourceConfig("UI/Prefabs/UINewCharacterInfoPanel/UICharacterMagicInfoPanel/UICharacterMagicInfoPanel")]
 [AsyncLoadEnable(false)]

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Config;
 using MOD;
 using UnityEngine;
 using UnityEngine.EventSystems;

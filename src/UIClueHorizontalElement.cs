@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
-using static MOD.CollectionCfgManager;
 using UnityEngine.Events;
 
 /// <summary>

@@ -11,7 +11,6 @@ using UnityEngine.UI;
 using Battlehub.RTCommon;
 using Rewired;
 using Game;
-using InputManage;
 using MOD;
 using UnityEngine.EventSystems;
 

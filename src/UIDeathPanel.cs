@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Rewired;
-using GameResource;
 using System.Threading.Tasks;
 using UnityEngine.Events;
 using System;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using DG.Tweening;
 using Game;
-using Game.FixedSkill;
 using MOD;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System;
 using Cinemachine;
 using Cysharp.Threading.Tasks;
-using Util.Singletons;
 
 /// <summary>
 /// 自定义编辑panel

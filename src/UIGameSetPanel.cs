@@ -3,14 +3,12 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using MOD;
-using MOD.BIG;
 using Rewired;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Game;
-using UI;
 
 /// <summary>
 /// 游戏内设置面板逻辑类

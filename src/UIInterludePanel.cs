@@ -1,7 +1,6 @@
 using Battlehub.UIControls.MenuControl;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using GameEventHandle;
 using GameRecord;
 using OpenAI.Voice;
 using Rewired.ComponentControls.Effects;
@@ -10,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.Dynamic;
 using System.Threading.Tasks;
-using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 

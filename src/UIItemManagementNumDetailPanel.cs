@@ -1,9 +1,5 @@
 using System.Collections.Generic;
-using Framework.UI;
-using Configs;
-using Framework;
 using System.Threading.Tasks;
-using Gameplay;
 using UnityEngine;
 using UnityEngine.UI;
 using Sirenix.OdinInspector;

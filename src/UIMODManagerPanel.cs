@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
-using EditorFramework.JsonEx;
 using Steamworks;
 using UnityEngine;
 using UnityEngine.Events;

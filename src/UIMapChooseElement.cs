@@ -1,4 +1,3 @@
-using cfg.Battle;
 using GamePlayEvent;
 using System.Collections.Generic;
 using System.Threading.Tasks;

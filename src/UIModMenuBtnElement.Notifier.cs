@@ -1,4 +1,3 @@
-using CorrosionHour;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using I2.Loc;
 using Steamworks;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using Game;
-using CFoundation;
 using DG.Tweening;
 using System.Threading.Tasks;
 using OpenAI;

@@ -8,7 +8,6 @@ using DG.Tweening;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using Rewired;
-using Coder.Adapter;
 using EventSystem = UnityEngine.EventSystems.EventSystem;
 using EventTrigger = UnityEngine.EventSystems.EventTrigger;
 using BaseEventData = UnityEngine.EventSystems.BaseEventData;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using Game;
 using MOD;
-using PixelCrushers;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

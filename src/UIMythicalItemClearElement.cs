@@ -1,9 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using DataTable;
 using MOD;
-using PixelCrushers;
-using PixelCrushers.DialogueSystem.SequencerCommands;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

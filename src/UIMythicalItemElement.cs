@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Cinemachine;
-using DataTable;
 using DG.Tweening;
 using MOD;
-using PixelCrushers;
 using Unity.VisualScripting;
 using UnityEngine;
 using Screen = Battlehub.RTCommon.Screen;

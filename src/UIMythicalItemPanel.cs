@@ -2,9 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Threading.Tasks;
 using System.Collections.Generic;
-using Framework;
 using Cysharp.Threading.Tasks;
-using DoozyUI;
 using MOD;
 
 [ResourceConfig("UI/Prefabs/UIMythicalItemPanel/UIMythicalItemPanel")]

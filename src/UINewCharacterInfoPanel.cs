@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Game;
-using RootMotion;
-using RootMotion.FinalIK;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.UI;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using GamePlayEvent;
 using GamePlayEvent.Record;
-using GamePlayEvent.Record.StoryBoard;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Sequence = DG.Tweening.Sequence;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DragonBones;
 using DG.Tweening;
 using MOD;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using Sirenix.OdinInspector;
 using DG.Tweening;
-using RTLTMPro;
 using Battlehub.RTCommon;
 using Battlehub.RTSaveLoad2;
 using Battlehub.RTSaveLoad2.Interface;
@@ -11,7 +10,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using Sirenix.Serialization;
 using System;
-using RenderHeads.Media.AVProVideo;
 
 [ResourceConfig("UI/Prefabs/UIRewardPanel/UIRewardPanel")]
 [AsyncLoadEnable(false)]

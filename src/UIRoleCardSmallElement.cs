@@ -1,6 +1,5 @@
 using System;
 using Cysharp.Threading.Tasks;
-using Game.DataManager;
 using GamePlayEvent;
 using LitJson;
 using MOD;

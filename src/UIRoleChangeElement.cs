@@ -7,8 +7,6 @@ using UnityEngine.Events;
 using UnityEngine.Rendering.Universal;
 using Cinemachine;
 using DG.Tweening;
-using MOD_COMMAND;
-using PRIVINEXTool;
 using MOD;
 using UnityEngine.UI.Extensions;
 

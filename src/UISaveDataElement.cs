@@ -1,6 +1,3 @@
-using CylaFen.Base;
-using CylaFen.UI;
-using CylaFen.UI.Extensions;
 using Sirenix.OdinInspector;
 using System;
 using System.Collections.Generic;

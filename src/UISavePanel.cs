@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Cinemachine;
 using DG.Tweening;
-using IxriLix.Mono;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using BestHTTP;

@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using IxriLix.Log;
-using IxriLix;
-using IxriLix.EventCenter;
-using IxriLix.Mono;
 using LitJson;
 using Sirenix.Utilities;
 using UnityEngine;

@@ -6,7 +6,6 @@ using UnityEngine.Events;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
 using System.Threading.Tasks;
-using cfg;
 using DG.Tweening;
 using Sirenix.OdinInspector;
 using UnityEngine.EventSystems;

@@ -1,7 +1,3 @@
-using Framework.Base;
-using CylaFen.Base;
-using CylaFen.Extension;
-using CylaFen.UI;
 using GamePlayEvent;
 using Sirenix.OdinInspector;
 using System.Threading.Tasks;

@@ -1,5 +1,3 @@
-using Framework;
-using Framework.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

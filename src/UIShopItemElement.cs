@@ -5,8 +5,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 using MOD;
-using EVTEDEXGameCore;
-using ArtNodeSystem;
 using UnityEngine.Events;
 /// <summary>
 /// 展示元素

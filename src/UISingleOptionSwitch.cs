@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
-using SOLNEREX.InputSystem;
-using SOLNEREX.InputSystem.Rewired.InputSourceSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using cfg;
-using SOLNEREX.MessageSystem;
 using UnityEngine.Serialization;
 using Sirenix.OdinInspector;
 

@@ -1,7 +1,5 @@
 using System;
-using GameData;
 using MOD;
-using SGF;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

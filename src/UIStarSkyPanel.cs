@@ -1,4 +1,3 @@
-using DesignData;
 using System;
 using System.Collections.Generic;
 using System.Linq;

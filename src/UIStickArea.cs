@@ -4,9 +4,7 @@ using UnityEngine.UI;
 using Heathen.SteamworksIntegration;
 using Rewired;
 using LitJson;
-using DesignData;
 using Heathen.SteamworksIntegration.API;
-using BH.UI;
 
 /// <summary>
 /// Passes each drag event on to the joystick on the map panel, so that panel must exist and hold a

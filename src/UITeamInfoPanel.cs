@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Cfg;
 using DG.Tweening;
-using GarraVia.Runtime;
 using Game;
 using MOD;
 using UnityEngine;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using cfg;
-using SOLNEREX.MessageSystem;
 
 /// <summary>
 /// 多文本件显示

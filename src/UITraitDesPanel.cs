@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using B1.FastUINode.Components;
-using JetBrains.Annotations;
 using MOD;
 using UnityEngine;
 using UnityEngine.UI;

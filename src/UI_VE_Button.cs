@@ -1,4 +1,3 @@
- using CommonLibrary;
  using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

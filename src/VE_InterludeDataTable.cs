@@ -1,4 +1,3 @@
-using Assets.Scripts.GameHelper;
 using MOD;
 using Sirenix.OdinInspector;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using HT.Framework;
 using Sirenix.OdinInspector;
 using System;
 using System.Threading.Tasks;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using BestHTTP;
-using cfg.common;
-using SOLNEREX.ProcCheck;
 using Newtonsoft.Json;
 using UnityEngine;
 

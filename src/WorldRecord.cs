@@ -1,4 +1,3 @@
-using Celeste;
 using Game;
 using MOD;
 using System;

@@ -1,15 +1,12 @@
-using Battle.Spawn.Biology.Addon.Combat;
 using Game;
 using Game.SkillData;
 using LitJson;
 using MOD;
-using Score;
 using Sirenix.OdinInspector;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Tutorial.Handle;
 using UnityEngine;
 
 namespace BattleSkillEvent

@@ -1,7 +1,5 @@
-using Framework.EventSystem;
 using System.Collections.Generic;
 using UnityEngine;
-using static EventDefine;
 
 namespace BattleSkillEvent
 {

@@ -10,7 +10,6 @@ using GamePlayEvent;
 using Sirenix.OdinInspector;
 using MOD;
 using Game;
-using Game.AI;
 
 namespace BattleSkillEvent
 {

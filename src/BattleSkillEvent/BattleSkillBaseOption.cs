@@ -2,15 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Game;
-using Game.BattleCache;
 using MOD;
-using MOD.BattleManager;
-using MOD.DotStateMachine;
-using MOD.UI;
 using UnityEngine;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
-using Game.UI;
 using UnityEngine.UI;
 using DynamicData = MOD.BattleManager.BattleData.DynamicData;
 

@@ -5,14 +5,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
 using Game;
-using static Game.PeopleData.EventEffectsData;
 using MOD;
 using Game.SkillData;
-using static Game.PeopleData.MessageEventData;
-using TeldeRen.BattleSkillEvent;
 using UnityEngine.UI;
-using Game.UI.SkillWindow;
-using POpt;
 
 namespace BattleSkillEvent
 {

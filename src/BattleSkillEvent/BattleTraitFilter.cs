@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Game;
-using Game.BattleCache;
 using MOD;
-using MOD.BattleManager;
-using MOD.DotStateMachine;
 using UnityEngine;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;

@@ -1,9 +1,7 @@
 using System.Threading.Tasks;
 using Game;
-using GameData;
 using MOD;
 using Sirenix.OdinInspector;
-using SkillData;
 using UnityEngine;
 using UnityWeld.Binding;
 

@@ -1,7 +1,5 @@
-using Framework.EventSystem;
 using Sirenix.OdinInspector;
 using UnityEngine;
-using static EventDefine;
 
 namespace BattleSkillEvent
 {

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using GameData;
 using Game;
 using GamePlayEvent;
 using Sirenix.OdinInspector;
-using SkillData;
 using UnityEngine;
 
 

@@ -3,11 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sirenix.OdinInspector;
-using Tutorial.Handle;
 using Game;
 using System.Threading.Tasks;
-using Score;
-using Score.Utility;
 
 namespace BattleSkillEvent
 {

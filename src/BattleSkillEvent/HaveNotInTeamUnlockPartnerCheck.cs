@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Framework.EventSystem;
 using Sirenix.OdinInspector;
 using UnityEngine;
-using static EventDefine;
 
 namespace BattleSkillEvent
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using GameData;
 using MOD;
 using Sirenix.OdinInspector;
 

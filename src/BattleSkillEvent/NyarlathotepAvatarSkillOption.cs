@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Tutorial.Handle;
 using UnityEngine;
 
 namespace BattleSkillEvent

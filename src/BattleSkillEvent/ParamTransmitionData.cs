@@ -1,6 +1,5 @@
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
-using Tutorial.Handle;
 
 namespace BattleSkillEvent
 {

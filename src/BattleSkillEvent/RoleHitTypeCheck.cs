@@ -1,6 +1,5 @@
 using Sirenix.OdinInspector;
 using UnityEngine;
-using static MOD.MODHelper;
 
 namespace BattleSkillEvent
 {

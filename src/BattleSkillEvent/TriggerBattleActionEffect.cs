@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Game;
-using GUIPackage;
 using MOD;
 using Sirenix.OdinInspector;
-using SkillFilter;
 using UnityEngine;
 
 namespace BattleSkillEvent

@@ -4,7 +4,6 @@ using MOD;
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Tutorial.Handle;
 using UnityEngine;
 
 namespace BattleSkillEvent

@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Game;
 using Game.SkillData;
-using Game.UI;
 using Heathen.Steamworks;
 using MOD;
 using Newtonsoft.Json;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityWeld.Binding;
-using TeldeRen.BattleSkillEvent;
-using POpt;
 
 namespace BattleSkillEvent
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UReadOnly;
 using ES3Types;
 namespace ES3Types
 {

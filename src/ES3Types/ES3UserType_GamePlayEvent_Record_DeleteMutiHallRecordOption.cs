@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UReadOnly;
 using ES3Types;
 namespace ES3Types
 {

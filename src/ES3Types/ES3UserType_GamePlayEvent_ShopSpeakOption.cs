@@ -2,50 +2,9 @@
 
 using UnityEngine;
 using System;
-using VectorX;
-using HexTile;
-using HexRoleRoutines;
-using Thousandths;
-using ArchiveSystem;
-using yamlTemplate;
-using COSystem;
-using Actor_Behaviour;
-using Bhvr_Faction;
-using BuildingHelper;
-using HideActorUtils;
-using HotFix;
-using HotFix.HotFixDataSheet;
 using System.Linq;
-using Paths;
-using ReflectionData;
-using SaveDataSection;
-using SkinData;
-using StoryConv;
-using TileMap;
-using VirtualActorEmployer;
-using HotFix.HotFixClass;
-using ODate;
 using System.Xml.Serialization;
-using Action;
-using Bhvr_Building;
-using Communication;
-using FL;
-using PathPredicate;
-using ThousandthsUtils;
-using HotFix.HotFixActions;
-using LayerChain;
-using Actor_Interface;
 using TMPro;
-using SerializationFloat;
-using Bhvr_BuildingType;
-using BulletData;
-using RoleAction;
-using Serialize_Stadium;
-using Simple;
-using TileMapEditor;
-using Procedure;
-using Stadium;
-using Bhvr_StadiumPlan;
 
 
 #pragma warning restore CS0104

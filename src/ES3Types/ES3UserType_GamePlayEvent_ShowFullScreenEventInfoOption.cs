@@ -6,7 +6,6 @@ using UnityEngine.SceneManagement;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using DG.Tweening;
-using AOT;
 
 namespace ES3Types
 {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using ES3Types;
 using Game.TextParser;
 using Sirenix.OdinInspector;
-using TextParserConfig;
 using UnityEngine.Scripting;
 using UnityEngine.Serialization;
 using Object = UnityEngine.Object;

@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
 using GamePlayEvent;
-using R2CS;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Core;
-using Game.FixedSkill;
 using MOD;
 using UnityEngine;
 

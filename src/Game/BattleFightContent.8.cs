@@ -7,7 +7,6 @@ using System.Linq;
 using Sirenix.OdinInspector;
 using BestHTTP.SecureProtocol.Org.BouncyCastle.Asn1.Dvcs;
 using System.Threading.Tasks;
-using SimpleJSON;
 using BestHTTP.JSON;
 using BestHTTP.SecureProtocol.Org.BouncyCastle.Utilities;
 using static UnityEngine.GraphicsBuffer;

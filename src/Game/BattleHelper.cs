@@ -1,8 +1,4 @@
-using Cfg;
-using Cfg.Item;
-using Cfg.Role;
 using GamePlayEvent;
-using GameWizard;
 using MOD;
 using Sirenix.OdinInspector;
 using System;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using Sirenix.Serialization;
-using QFramework.Example;
 using Sirenix.OdinInspector;
 using System.Threading.Tasks;
 using GamePlayEvent;

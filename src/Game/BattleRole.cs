@@ -2,19 +2,11 @@ using UnityEngine;
 using Spine.Unity;
 using Spine.Unity.AnimationTools;
 using Spine;
-using cfg.Event;
 using UnityEngine.UI;
 using TMPro;
-using HS.Framework;
-using Internal.Runtime.CompilerServices;
-using config.Item;
-using Config;
-using PathologicalGames;
-using Ost;
 using DarkTonic.MasterAudio;
 using Newtonsoft.Json;
 using DG.Tweening;
-using Obfuz;
 using MOD;
 
 namespace Game

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System;
-using GameExtensions;
-using GamePlay;
 using UnityEngine;
 
 //名称 UnActiveNodeCommand 

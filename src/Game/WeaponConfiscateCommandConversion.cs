@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using GameExtensions;
-using GamePlay;
 using System;
 using UnityEngine;
 

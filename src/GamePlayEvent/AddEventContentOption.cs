@@ -3,10 +3,8 @@ using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.UI;
 using Cinemachine;
-using GameFramework.Localization;
 using TMPro;
 using Game;
-using Game.Battle;
 
 namespace GamePlayEvent
 {

@@ -4,10 +4,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Game;
-using Game.Battle;
-using Game.RenderCenter;
-using GameFramework.Resource;
-using YooAsset;
 using Sirenix.OdinInspector;
 
 namespace GamePlayEvent

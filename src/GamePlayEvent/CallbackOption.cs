@@ -1,11 +1,9 @@
 using System.Threading.Tasks;
 using Sirenix.OdinInspector;
-using GameFramework.Event;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Game;
-using Game.Battle;
 
 namespace GamePlayEvent
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using UnityEngine;
 using Game;
-using Game.Battle;
 using Sirenix.OdinInspector;
 using Debug = UnityEngine.Debug;
 using System;

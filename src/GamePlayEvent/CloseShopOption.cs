@@ -2,10 +2,6 @@ using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using Game;
-using Game.Battle;
-using Game.RenderCenter;
-using GameFramework.Resource;
-using YooAsset;
 using Sirenix.OdinInspector;
 
 namespace GamePlayEvent

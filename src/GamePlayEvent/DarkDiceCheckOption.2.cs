@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TaskExtensions.Extensions;
 using Sirenix.OdinInspector;
 using System.Threading.Tasks;
 using System.Xml.Serialization;

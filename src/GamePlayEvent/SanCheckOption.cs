@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using Game;
-using Game.Battle;
 
 namespace GamePlayEvent
 {

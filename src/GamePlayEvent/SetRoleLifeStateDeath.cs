@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using Sirenix.OdinInspector;
-using Game.Battle;
 
 namespace GamePlayEvent
 {

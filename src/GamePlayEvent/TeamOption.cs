@@ -4,7 +4,6 @@ using Sirenix.OdinInspector;
 using Cinemachine;
 using Game;
 using UnityEngine;
-using Game.Battle;
 
 namespace GamePlayEvent
 {

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using GamePlayEvent;
 using MOD;
-using MOD.BaseElement;
-using OperationViewData;
 using Sirenix.OdinInspector;
-using TPSBR.UI;
 using UnityEngine.Events;
 
 namespace GamePlayTag

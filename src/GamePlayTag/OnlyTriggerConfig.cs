@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using GamePlayEvent;
-using MOD.BaseElement;
-using OperationViewData;
 using Sirenix.OdinInspector;
-using TPSBR.UI;
 
 namespace GamePlayTag
 {

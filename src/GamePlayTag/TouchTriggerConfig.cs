@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using GamePlayEvent;
 using GamePlayEvent.ModuleGamePlay;
-using MOD.BaseElement;
-using OperationViewData;
 using Sirenix.OdinInspector;
 
 namespace GamePlayTag

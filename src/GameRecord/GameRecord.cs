@@ -1,8 +1,6 @@
 using System;
 using LitJson;
-using GameConfig;
 using System.IO.Compression;
-using EGameConfig;
 using Game;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,9 +1,6 @@
 using DG.Tweening;
-using GamePlayClass;
-using HotUpdate.Scripts.InterlunadeEvent;
 using Spine;
 using Spine.Unity;
-using TaskTrack;
 using UnityEngine;
 using UnityEngine.UI;
 

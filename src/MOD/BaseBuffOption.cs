@@ -1,7 +1,4 @@
 using BestHTTP;
-using Config;
-using DungeonGame;
-using Dreamteck.Forever;
 using Game;
 using OpenAI.Runtime;
 using Rewired;
@@ -14,7 +11,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using ES3Types;
 using Sirenix.Serialization;
-using SRF;
 using Spine;
 
 namespace MOD

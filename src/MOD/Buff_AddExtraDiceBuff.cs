@@ -1,6 +1,5 @@
 using Game;
 using System.Threading.Tasks;
-using Game.GamePlayEvent;
 using UnityEngine;
 using Sirenix.OdinInspector;
 

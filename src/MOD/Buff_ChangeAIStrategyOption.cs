@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using Game;
 using System.Threading.Tasks;
 using Game.SkillData;
-using Game.GamePlayEvent;
-using Game.GamePlayEvent.Battle;
 using Sirenix.OdinInspector;
 
 namespace MOD

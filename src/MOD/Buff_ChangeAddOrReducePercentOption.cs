@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Game;
 using System.Threading.Tasks;
 using Game.SkillData;
-using Game.GamePlayEvent;
 using Sirenix.OdinInspector;
 
 namespace MOD

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Game.Battle;
 using Sirenix.OdinInspector;
 using UnityEngine;
 

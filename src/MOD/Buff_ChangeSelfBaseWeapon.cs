@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Config;
 using Sirenix.OdinInspector;
 namespace MOD
 {

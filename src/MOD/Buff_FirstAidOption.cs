@@ -4,7 +4,6 @@ using Sirenix.OdinInspector;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using PathologicalGames;
 using UnityEngine;
 
 namespace MOD

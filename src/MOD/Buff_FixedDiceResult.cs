@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Game;
 using System.Threading.Tasks;
-using Game.GamePlayEvent;
 using UnityEngine;
 using Sirenix.OdinInspector;
 

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Foundation;
 using Game;
 using Sirenix.OdinInspector;
 using UnityEngine;

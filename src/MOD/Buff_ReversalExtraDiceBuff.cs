@@ -1,7 +1,6 @@
 using System;
 using Game;
 using System.Threading.Tasks;
-using Game.GamePlayEvent;
 using UnityEngine;
 using Sirenix.OdinInspector;
 

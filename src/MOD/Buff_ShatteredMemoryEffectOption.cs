@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Threading.Tasks;
-using Game.Battle;
 using Sirenix.OdinInspector;
 
 namespace MOD

@@ -1,6 +1,5 @@
 using Game;
 using GamePlayEvent;
-using PathologicalGames;
 using Sirenix.OdinInspector;
 using System;
 using System.Collections.Generic;

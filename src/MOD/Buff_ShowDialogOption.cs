@@ -2,9 +2,7 @@ using System;
 using Game;
 using System.Threading.Tasks;
 using Game.SkillData;
-using Game.GamePlayEvent;
 using Sirenix.OdinInspector;
-using Game.GamePlayEvent.TimeLine;
 
 namespace MOD
 {

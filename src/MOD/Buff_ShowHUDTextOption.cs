@@ -2,7 +2,6 @@ using System;
 using Game;
 using System.Threading.Tasks;
 using Game.SkillData;
-using Game.GamePlayEvent;
 using Sirenix.OdinInspector;
 
 namespace MOD

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Game.Battle;
 using Sirenix.OdinInspector;
 using UnityEngine;
 

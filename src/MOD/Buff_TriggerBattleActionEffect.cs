@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using MOD.BATTLE;
 using Sirenix.OdinInspector;
 using Debug = UnityEngine.Debug;
 

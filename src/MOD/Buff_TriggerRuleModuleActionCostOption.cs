@@ -1,4 +1,3 @@
-using CustomPackage;
 using Game;
 using GamePlayEvent;
 using Sirenix.OdinInspector;

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Game.Battle;
 using Sirenix.OdinInspector;
 using UnityEngine;
 

@@ -2,8 +2,6 @@ using System;
 using Game;
 using System.Threading.Tasks;
 using Game.SkillData;
-using Game.GamePlayEvent;
-using Game.GamePlayEvent.TimeLine;
 using Sirenix.OdinInspector;
 
 namespace MOD

@@ -1,7 +1,6 @@
 using Game;
 using System.Threading.Tasks;
 using Game.SkillData;
-using Game.GamePlayEvent;
 using Sirenix.OdinInspector;
 
 namespace MOD

@@ -1,4 +1,3 @@
-using Censorship;
 using Game;
 
 using Sirenix.OdinInspector;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Censorship;
 using DG.Tweening;
 using Game;
-using Game.Proto;
 using Sirenix.OdinInspector;
 using UnityEngine;
 namespace MOD;

@@ -1,4 +1,3 @@
-using FMG;
 using Game;
 using NPOI.SS.Formula.Functions;
 using Sirenix.OdinInspector;

@@ -1,4 +1,3 @@
-using FMG;
 using Game;
 using Sirenix.OdinInspector;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Censorship;
 using Game;
 using Sirenix.OdinInspector;
 

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using Cysharp.Threading.Tasks;
 using Game;
-using GameCore;
 using MOD;
 
 namespace MOD

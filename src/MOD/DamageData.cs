@@ -1,6 +1,4 @@
 using Game;
-using Game.Action;
-using GlobalGame;
 using Sirenix.OdinInspector;
 using System;
 using System.Collections.Generic;
@@ -8,7 +6,6 @@ using System.Threading.Tasks;
 using DG.Tweening;
 using LitJson;
 using UnityEngine;
-using Extensions;
 namespace MOD
 {
     [OnStateUpdate("@$property.State.Expanded = true")]

@@ -1,6 +1,5 @@
 using Battlehub.RTSaveLoad2.Interface;
 using Game;
-using Randomdice;
 using Sirenix.OdinInspector;
 using LitJson;
 using UnityEngine;

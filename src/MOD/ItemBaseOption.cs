@@ -3,10 +3,8 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Sirenix.OdinInspector;
 using ES3Internal;
-using static ES3;
 using UnityEngine.Profiling;
 using GamePlayEvent;
-using GamePlayEvent.Module;
 using Game;
 
 namespace MOD

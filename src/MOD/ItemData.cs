@@ -4,10 +4,7 @@ using UnityEngine;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using static GamePlayEvent;
-using static BattleFormula;
-using Game_Core;
 using Game;
-using Effect;
 
 namespace MOD
 {

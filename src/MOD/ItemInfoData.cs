@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using static GamePlayEvent;
-using Game.BattleSkillEvent;
 using System.Threading.Tasks;
-using Game_Core;
 using Game;
 
 namespace MOD

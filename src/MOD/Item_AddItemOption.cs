@@ -1,4 +1,3 @@
-using Client;
 using Game;
 using GamePlayEvent;
 using Sirenix.OdinInspector;

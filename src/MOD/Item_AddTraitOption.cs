@@ -1,7 +1,6 @@
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Client;
 using Game;
 
 namespace MOD

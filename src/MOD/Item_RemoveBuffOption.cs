@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using UnityEngine;
 using Sirenix.OdinInspector;
-using Client;
 using Game;
-using GamePlayEvent.Module;
 using LitJson;
 
 namespace MOD

@@ -1,4 +1,3 @@
-using Client;
 using Game;
 using System.Threading.Tasks;
 using UnityEngine;

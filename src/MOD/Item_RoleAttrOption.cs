@@ -5,7 +5,6 @@ using Sirenix.OdinInspector;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using static ES3;
 
 namespace MOD
 {

@@ -1,4 +1,3 @@
-using Client;
 using Game;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using UnityEngine;
 using GamePlayEvent;
 using Sirenix.OdinInspector;
-using GamePlayEvent.Module;
 using Game;
 
 namespace MOD

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using LitJson;
 using Rewired.Utils;
-using SLW;
 using UnityEngine;
 using ES3Types;
 using Sirenix.OdinInspector;

@@ -1,4 +1,3 @@
-using EasySave2;
 
 namespace MOD
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BattleSkillEvent;
-using EasySave2;
 
 namespace MOD
 {

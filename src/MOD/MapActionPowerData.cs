@@ -1,5 +1,4 @@
 using System;
-using EasySave2;
 
 namespace MOD
 {

@@ -1,4 +1,3 @@
-using EasySave2;
 using UnityEngine;
 using UnityEngine.Scripting;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using EasySave2;
 using UnityEngine.Scripting;
 
 namespace MOD

@@ -5,8 +5,6 @@ using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using UnityEngine;
-using static LayerCotrolObjView;
-using static LogConst;
 
 namespace MOD
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Game;
-using Game.UI;
-using GameCore;
 using Sirenix.OdinInspector;
 using UnityEngine;
 

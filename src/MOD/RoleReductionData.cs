@@ -1,5 +1,4 @@
 using Battlehub.RTSaveLoad2.Interface;
-using Randomdice;
 using UnityEngine;
 using GamePlayEvent;
 using Sirenix.OdinInspector;

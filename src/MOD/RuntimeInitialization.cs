@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MOD.Interlude;
 using UnityEngine;
 using Sirenix.OdinInspector;
 using Object = UnityEngine.Object;
 using DG.Tweening;
-using MOD.InterludeEvent;
 using Sirenix.Utilities;
 
 namespace MOD

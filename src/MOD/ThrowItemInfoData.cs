@@ -1,7 +1,6 @@
 using UnityEngine;
 using LitJson;
 using Rewired.Utils;
-using SLW;
 using ES3Types;
 using Sirenix.OdinInspector;
 using UnityWeld.Binding;

@@ -8,7 +8,6 @@ using Sirenix.OdinInspector;
 using Game;
 using Game.SkillData;
 using MOD.TraitEvent;
-using MOD.TraitEvent.Option;
 using Newtonsoft.Json;
 
 

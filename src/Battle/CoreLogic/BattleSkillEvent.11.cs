@@ -1,6 +1,4 @@
 using System;
-using Framework;
-using Battle.Effect;
 using MOD;
 
 namespace Battle.CoreLogic

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Framework.Logic;
 using MOD;
-using Proto;
 using UnityEngine;
 
 namespace Battle.CoreLogic

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Battle.LevelBattle;
 using MOD;
 using Vector2 = Battle.CoreLogic.Attribute.Vector2;
 

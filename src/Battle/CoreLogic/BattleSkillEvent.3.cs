@@ -1,5 +1,4 @@
 using System;
-using Framework.DataClass;
 using Sirenix.Utilities;
 
 namespace Battle.CoreLogic

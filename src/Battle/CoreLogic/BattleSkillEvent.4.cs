@@ -1,8 +1,5 @@
 using System;
-using Battle.CoreLogic.Buff;
-using Framework.EffectPlayer;
 using MOD;
-using Proto;
 using UnityEngine;
 
 namespace Battle.CoreLogic

@@ -1,6 +1,4 @@
 using System;
-using Battle.Effect;
-using Battle.CoreLogic.Buff;
 
 namespace Battle.CoreLogic
 {

@@ -1,6 +1,4 @@
 using System;
-using Framework;
-using Proto;
 using UnityEngine;
 
 namespace Battle.CoreLogic

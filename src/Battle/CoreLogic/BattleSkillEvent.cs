@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Battle.CoreLogic.Buff;
 using Cysharp.Text;
-using Framework;
 using UnityEngine;
-using YooAsset;
 
 namespace Battle.CoreLogic
 {

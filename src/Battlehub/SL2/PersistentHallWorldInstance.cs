@@ -1,4 +1,3 @@
-using MailSystem;
 using ProtoBuf;
 using Battlehub.RTSL;
 using Battlehub.RTSL.Interface;

@@ -1,4 +1,3 @@
-using MailSystem;
 using System;
 using ProtoBuf;
 using Battlehub.RTSL;

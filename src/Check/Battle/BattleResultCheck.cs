@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using Check;
 using Game;
 using Sirenix.OdinInspector;
-using Tutorial.Handle;
 
 namespace Check.Battle
 {

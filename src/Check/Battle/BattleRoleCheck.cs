@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using Check;
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
-using Tutorial.Handle;
 
 namespace Check.Battle
 {

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Check;
 using Sirenix.OdinInspector;
-using Tutorial.Handle;
 
 namespace Check.Battle
 {

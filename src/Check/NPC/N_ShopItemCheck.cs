@@ -1,9 +1,7 @@
 using Game;
 using MOD;
 using Newtonsoft.Json;
-using Score;
 using Sirenix.OdinInspector;
-using Tutorial.Handle;
 using UnityEngine;
 
 namespace Check.NPC

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Game;
-using Score;
 using Sirenix.OdinInspector;
-using Tutorial.Handle;
 using GamePlayEvent.Record;
 
 namespace Check.NPC

@@ -1,5 +1,4 @@
 using ES3Types;
-using ExcelData;
 using MOD;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Animators;
 
 namespace Game.TextParser
 {

@@ -1,6 +1,4 @@
-using Animators;
 using Cinemachine;
-using Map;
 
 namespace Game.TextParser
 {

@@ -1,7 +1,6 @@
 using System.Collections.Concurrent;
 using System.Runtime.CompilerServices;
 using Cysharp.Threading.Tasks;
-using Game.Variant;
 using Steamworks;
 
 namespace Game.TextParser;

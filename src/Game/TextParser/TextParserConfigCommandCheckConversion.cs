@@ -1,9 +1,6 @@
-using Game.Check.NPC;
-using Game.GamePlayEvent.Record;
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using System.Linq;
-using static Game.TextParser.TextParserConfig;
 
 namespace Game.TextParser
 {

@@ -1,9 +1,3 @@
-using Game.GamePlayEvent;
-using Game.GamePlayEvent.Explore;
-using Game.GamePlayEvent.Hero;
-using Game.GamePlayEvent.NPC;
-using Game.GamePlayEvent.Record;
-using Game.GamePlayEvent.Transfer;
 using Sirenix.OdinInspector;
 using System;
 using System.Collections.Generic;

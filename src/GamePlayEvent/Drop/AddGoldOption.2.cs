@@ -4,7 +4,6 @@ namespace GamePlayEvent.Drop
     using Sirenix.OdinInspector;
     using Game;
     using System.Threading.Tasks;
-    using MOD.UI;
     using UnityEngine;
 
     [LabelText("主人公增减资金选项"), HelpLink("https://docs.example/mod-options#V1CJt")]

@@ -1,8 +1,6 @@
 using System;
 
 using System.Threading.Tasks;
-using AppBase;
-using Fenratro.Data;
 using Sirenix.OdinInspector;
 using UnityWeld;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using AppBase;
 using GamePlayEvent.Record;
 using Sirenix.OdinInspector;
 using UnityEngine;

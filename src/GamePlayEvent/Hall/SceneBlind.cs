@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using AppBase;
 using Sirenix.OdinInspector;
 
 namespace GamePlayEvent.Hall

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Game;
-using RogueKnight.Proto.EventPlat;
 using Sirenix.OdinInspector;
 using UnityEngine;
 

@@ -1,10 +1,8 @@
 using GamePlayEvent;
-using GamePlayEvent.Common;
 using GamePlayEvent.TimeLine;
 using MOD;
 using Sirenix.OdinInspector;
 using System;
-using static Game.GameWorld;
 using System.Threading.Tasks;
 
 namespace GamePlayEvent.ModuleGamePlay

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using GamePlayEvent;
-using GamePlayEvent.Common;
 using MOD;
 using Sirenix.OdinInspector;
 using System;

@@ -3,14 +3,11 @@ using DG.Tweening;
 using Game;
 using GamePlayEvent.Check;
 using GamePlayEvent.Record;
-using HBL;
 using MOD;
-using Rendering;
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using UI.Entity;
 using UnityEngine;
 using UnityEngine.Rendering.Universal;
 

@@ -4,7 +4,6 @@ namespace GamePlayEvent.Record
     using Sirenix.OdinInspector;
     using Game;
     using System.Threading.Tasks;
-    using MOD.UI;
     using UnityEngine;
 
     /// <summary>

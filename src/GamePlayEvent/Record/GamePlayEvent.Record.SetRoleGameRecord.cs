@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using MOD;
-using Dreamteck.Splines;
 using Sirenix.OdinInspector;
 using LitJson;
 using System.Threading.Tasks;
 using Game;
-using Game.Drawing;
-using Game.FixedSkill;
 namespace GamePlayEvent.Record 
 {
     #region 主角存档数值

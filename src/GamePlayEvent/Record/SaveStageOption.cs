@@ -5,15 +5,11 @@ namespace GamePlayEvent.Record
     using Sirenix.OdinInspector;
     using Game;
     using System.Threading.Tasks;
-    using MOD.UI;
     using UnityEngine;
     using System;
     using Battlehub.RTCommon;
     using DG.Tweening;
-    using Framework;
-    using Jyx2;
     using Sirenix.Utilities;
-    using UnityCommunity.UnitySingleton;
     using UnityEngine.UI;
     using Newtonsoft.Json;
     // 切换模组阶段

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using GamePlayEvent.TimeLine;
-using Module.Renderer;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using UnityEngine;

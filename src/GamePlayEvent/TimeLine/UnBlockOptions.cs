@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using GamePlayEvent.Common;
 using Sirenix.OdinInspector;
 using Sirenix.Utilities;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using GamePlayEvent;
-using GamePlayEvent.Option;
 using LitJson;
 using Newtonsoft.Json;
 using Sirenix.OdinInspector;

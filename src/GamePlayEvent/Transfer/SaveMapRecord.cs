@@ -1,8 +1,5 @@
 using System.Threading.Tasks;
 using GamePlayEvent;
-using GamePlayEvent.Dialogue;
-using GamePlayEvent.Gift;
-using GamePlayEvent.Option;
 using GamePlayEvent.Record;
 using LitJson;
 using Newtonsoft.Json;

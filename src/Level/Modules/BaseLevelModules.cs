@@ -1,4 +1,3 @@
-using Run.RuleSystem;
 using UnityEngine;
 
 namespace Level.Modules;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Run.RuleSystem;
 using Sirenix.Serialization;
 using UnityEngine;
 

@@ -1,7 +1,4 @@
 using Battlehub.RTHandles;
-using Config;
-using cfg.Event;
-using Ost;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using System;
@@ -13,7 +10,6 @@ using System.Threading.Tasks;
 using DarkTonic.MasterAudio;
 using UnityEngine.UI;
 using TMPro;
-using PathologicalGames;
 using Game;
 
 namespace MOD.MythicalItemEven

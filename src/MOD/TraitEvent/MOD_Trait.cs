@@ -1,8 +1,6 @@
 using Battlehub.RTCommon;
 using Cinemachine;
-using HS.Framework;
 using GamePlayEvent;
-using Config;
 using DarkTonic.MasterAudio;
 using Game;
 using NPOI.OpenXmlFormats.Dml;

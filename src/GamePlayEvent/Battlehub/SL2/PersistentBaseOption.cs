@@ -1,9 +1,5 @@
 using GamePlayEvent;
-using GamePlayEvent.Option;
-using GamePlayEvent.Option.Battle;
-using GamePlayEvent.Option.Transfer;
 using GamePlayEvent.Record;
-using GamePlayEvent.Tag;
 using ProtoBuf;
 using System;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Ext;
 using Level.Modules;
 using UnityEngine;
 

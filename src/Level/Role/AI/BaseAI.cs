@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Run.RuleSystem;
 using Sirenix.OdinInspector;
 
 namespace Level.Role.AI;
