@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Rendering;
+using MOD;
 
 /// <summary>
 /// Base for fading one kind of volume effect between its off and on values over Duration seconds.

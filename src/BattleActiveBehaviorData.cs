@@ -8,6 +8,7 @@ using Game;
 using Game.SkillData;
 using MOD;
 using UnityEngine;
+using static Game.FixedSkill;
 
 public partial class BattleActiveBehaviorData : BattleActionData
 {

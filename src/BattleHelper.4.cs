@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using System;
 using Game;
 using MOD;
+using static Game.FixedSkill;
 
 /// <summary>
 /// 战斗相关辅助函数

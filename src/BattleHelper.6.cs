@@ -8,6 +8,7 @@ using System.Data.Common;
 using System;
 using System.Linq;
 using Game;
+using static Game.FixedSkill;
 
 
 public static partial class BattleHelper

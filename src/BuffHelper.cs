@@ -397,7 +397,7 @@ public static class BuffHelper
     /// <param name="type"></param>
     /// <param name="attacker"></param>
     /// <returns></returns>
-    public static bool HaveImmunizationDamageType(this BattleRole unit, SkillData.EDamageType type, BattleRole attacker)
+    public static bool HaveImmunizationDamageType(this BattleRole unit, Game.SkillData.EDamageType type, BattleRole attacker)
     {
         if (unit == null)
         {
@@ -560,7 +560,7 @@ public static class BuffHelper
         return unit.Data.ImmuneDamageData.ImmuneFall;
     }
 
-    public static int CalculateReducDamage(this BattleRole unit, SkillData.EDamageType damageType, int damage, DamageAdditionalData addData = null)
+    public static int CalculateReducDamage(this BattleRole unit, Game.SkillData.EDamageType damageType, int damage, DamageAdditionalData addData = null)
     {
         if (unit == null)
         {

@@ -9,7 +9,7 @@ using Animation = Game.Animation;
 public class DamageEffectLogData : EffectLogBaseData
 {
     public int Damage;
-    public SkillData.EDamageType DamageType;
+    public Game.SkillData.EDamageType DamageType;
 
     public override string GetEffectLog()
     {

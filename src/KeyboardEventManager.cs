@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using MOD;
 
 /// <summary>
 /// Auto-created singleton that polls Rewired and Unity input each frame, then dispatches to
@@ -877,10 +878,4 @@ public class KeyboardEventManager : MonoSingleton<KeyboardEventManager>
         Cursor.visible = true;
     }
     private Vector2 _lastPostion;
-}
-
-public enum EInputCtrlMode
-{
-    KeyBoard,
-    JoyStick
 }

@@ -5,6 +5,7 @@ using System;
 using Battlehub.RTEditor;
 using Battlehub.RTCommon;
 using System.Threading.Tasks;
+using MOD;
 
 /// <summary>
 /// 节点数据

@@ -602,10 +602,3 @@ public class MOD_Data_Npc : MOD_Data_BaseUnit
         return true;
     }
 }
-
-public enum ENpcType
-{
-    [LabelText("剧情人物")] DrawNpc, 
-    [LabelText("任务人物")] Npc, 
-    [LabelText("路人")] Transect
-}

@@ -4,6 +4,7 @@ using UnityEngine;
 using System;
 using GamePlayEvent;
 using Sirenix.OdinInspector;
+using MOD;
 
 /// <summary>
 /// 基础单元

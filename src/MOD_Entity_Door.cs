@@ -6,6 +6,7 @@ using GamePlayEvent.Check;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using MOD;
 
 public class MOD_Entity_Door : MOD_Entity_Node
 {

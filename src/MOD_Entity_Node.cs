@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Sirenix.OdinInspector;
 using UnityEngine;
+using MOD;
 
 /// <summary>
 /// Map point whose state (location, scene item visibility, map power data) lives in a save record

@@ -9,6 +9,7 @@ using GamePlayTag;
 using Pathfinding;
 using Sirenix.OdinInspector;
 using UnityEngine;
+using MOD;
 
 public class MOD_Entity_Npc : MOD_Entity_Role
 {

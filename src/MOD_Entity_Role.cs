@@ -10,6 +10,7 @@ using Unity.VisualScripting;
 using UnityEngine;
 using Coroutine = UnityEngine.Coroutine;
 using Random = UnityEngine.Random;
+using MOD;
 
 public class MOD_Entity_Role : MOD_Entity_BaseUnit
 {

@@ -2,6 +2,7 @@ using Game;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using UnityEngine;
+using static Game.FixedSkill;
 public class MOD_TimeManager : MonoSingleton<MOD_TimeManager>
 {
     /// <summary>

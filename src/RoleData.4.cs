@@ -7,6 +7,7 @@ using UnityEngine;
 using System.Linq;
 using static MOD_Dynamic_Item;
 using System.Threading.Tasks;
+using static Game.FixedSkill;
 
 
 public partial class RoleData : MOD_ES3Data

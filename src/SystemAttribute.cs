@@ -404,7 +404,7 @@ public class DamageChangePercentData : MOD_ES3Data
         /// <summary>
         /// 伤害类型
         /// </summary>
-        public List<SkillData.EDamageType> DamageTypes = new List<SkillData.EDamageType>();
+        public List<Game.SkillData.EDamageType> DamageTypes = new List<SkillData.EDamageType>();
     }
 
     /// <summary>
@@ -454,7 +454,7 @@ public class DamageChangePercentData : MOD_ES3Data
     /// <param name="sourceKey">添加地址</param>
     /// <param name="changePercent">伤害增加百分比</param>
     /// <param name="damageTypes">伤害类型</param>
-    public void Add(string sourceKey, bool changeByValue, float changePercent, int changeValue, int floorDamageValue, List<SkillData.EDamageType> damageTypes)
+    public void Add(string sourceKey, bool changeByValue, float changePercent, int changeValue, int floorDamageValue, List<Game.SkillData.EDamageType> damageTypes)
     {
         // damageTypes is stored by reference, so later changes to the caller's list change this
         // record. Adding twice with the same source key creates two records.
@@ -922,7 +922,7 @@ public class FixedDamageTypeData : MOD_ES3Data
     /// <summary>
     /// 固定的伤害类型
     /// </summary>
-    public SkillData.EDamageType DamageType;
+    public Game.SkillData.EDamageType DamageType;
     /// <summary>
     /// 添加地址
     /// </summary>

@@ -24,40 +24,6 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     
     private List<UIBattleRandomEventElement> _battleRandomEventElements= new();
 
-    public async Task UpdateAllCharacterElements()
-    {
-        UpdateCharacterCorePanel();
-
-        // Waiting one frame lets the layout rebuild before the content is shown; otherwise the
-        // panels keep their old layout.
-        await new WaitForEndOfFrame();      //延迟刷新 解决Layout不刷新的问题
-        
-        Trans_Content.gameObject.SetActive(true);
-        
-        // A controlled role that cannot act, skips its action or is grabbed goes straight to the
-        // perform view instead of action selection.
-        if (BattleHelper.FightContent.CurControlRole!=null&&(BattleHelper.FightContent.CurControlRole.IsUnableAct||BattleHelper.FightContent.CurControlRole.SkipBattleAction||BattleHelper.FightContent.CurControlRole.IsGrabbed))
-           await SwitchToShow(EShowType.ActionPerform);
-        else
-            await SwitchToShow(EShowType.ActionShow);
-        
-        Image_Continue.gameObject.SetActive(false);
-
-        var animator = Image_Continue.GetComponent<Animator>();
-        animator.enabled = false;
-        
-        BattleHelper.EnableNavigation(Button_NextPhase,true);
-        // Old listeners are cleared first so that repeated refreshes never stack several
-        // OnNextClick handlers on the button.
-        Button_NextPhase.onClick.RemoveAllListeners();
-        Button_NextPhase.onClick.AddListener(OnNextClick);
-
-        Trans_SpaceImage.gameObject.SetActive(true);
-        
-        //还原配置
-        _showUnselectableSkills = false;
-    }
-    
     public async Task UpdateBattlePhaseInfo(Game.EFightPhase fp)
     {
         switch (fp)

@@ -7,7 +7,7 @@ using MOD;
 using Game.SkillData;
 using Spine.Unity;
 using UnityWeld.Binding;
-using static GamePlayEvent;
+using GamePlayEvent;
 using Newtonsoft.Json.Linq;
 
 /// <summary>

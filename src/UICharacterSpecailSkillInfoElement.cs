@@ -5,13 +5,13 @@ using UnityEngine.UI;
 
 public class UICharacterSpecailSkillInfoElement : MonoBehaviour
 {
-    public SkillData.BattleSkillData Data;
+    public Game.SkillData.BattleSkillData Data;
 
     /// <summary>
     /// Shows the data view and fills texts at once; the icon arrives later through the callback, so
     /// the previous sprite may show until then.
     /// </summary>
-    public async Task Fresh(SkillData.BattleSkillData data)
+    public async Task Fresh(Game.SkillData.BattleSkillData data)
     {
         Trans_Data.gameObject.SetActive(true);
         Trans_NoData.gameObject.SetActive(false);

@@ -19,7 +19,7 @@ public class UICharacterSpecailSkillInfoPanel : PrefabSingleton<UICharacterSpeca
 
     public RoleLibraryData CurLibraryData;
 
-    public List<SkillData.BattleSkillData> battleSkillDatas = new List<SkillData.BattleSkillData>();
+    public List<Game.SkillData.BattleSkillData> battleSkillDatas = new List<SkillData.BattleSkillData>();
 
     public bool IsOpen = false;
 

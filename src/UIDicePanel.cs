@@ -7,6 +7,7 @@ using MOD;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using static Game.FixedSkill;
 
 /// <summary>
 /// Modal dice-check panel. Roll handles a single check against a difficulty and RollCompare handles

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 /// </summary>
 public class UIMagicInfoButtonElement : MonoBehaviour
 {
-    public SkillData.MagicSkillData Data;   //魔法数据
+    public Game.SkillData.MagicSkillData Data;   //魔法数据
     public bool Select;   //是否被选中
     public bool Locked = false; //是否是锁定状态
     private UnityAction<UIMagicInfoButtonElement> _callBack;
@@ -33,7 +33,7 @@ public class UIMagicInfoButtonElement : MonoBehaviour
     /// <summary>
     /// Null data returns early and leaves the previous binding and visuals in place.
     /// </summary>
-    public void SetElement(SkillData.MagicSkillData data,UnityAction<UIMagicInfoButtonElement> callback, UnityAction<UIMagicInfoButtonElement> selectCallBack, ScrollRect scroll, bool isLocked)
+    public void SetElement(Game.SkillData.MagicSkillData data,UnityAction<UIMagicInfoButtonElement> callback, UnityAction<UIMagicInfoButtonElement> selectCallBack, ScrollRect scroll, bool isLocked)
     {
         if (data == null)
         {

@@ -827,7 +827,7 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
         ImageSwitch_CurLuckValueUnit.SetImage(unit);
     }
 
-    private async void _UpdateMagicInfoShow(SkillData.MagicSkillData data, bool locked)
+    private async void _UpdateMagicInfoShow(Game.SkillData.MagicSkillData data, bool locked)
     {
         if (data == null)
         {
@@ -1064,7 +1064,7 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
         }
     }
 
-    private string _GetExtraCostString(SkillData.MagicSkillData data)
+    private string _GetExtraCostString(Game.SkillData.MagicSkillData data)
     {
         string extraCostStr = "<color=#886540>EXTRA COST:</color> ";
         
@@ -1218,7 +1218,7 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
         extraCostStr = costStr;
     }
 
-    private bool _CheckCostSatisfy(SkillData.MagicSkillData data)
+    private bool _CheckCostSatisfy(Game.SkillData.MagicSkillData data)
     {
         if (data == null)
         {
@@ -1336,7 +1336,7 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
     /// them to its own results. The outcome is false when a cost cannot be paid or the checks fail,
     /// and true without narrowing when the spell has no check list.
     /// </summary>
-    private bool _CheckMagicDataSatisfy(SkillData.MagicSkillData data, out List<BattleRole> filterResult)
+    private bool _CheckMagicDataSatisfy(Game.SkillData.MagicSkillData data, out List<BattleRole> filterResult)
     {
         filterResult = new List<BattleRole>();
 

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using MOD;
 
 /// <summary>
 /// One selectable map entry: name, cost pips and node state. Bound either to a MOD_Data_MapNode

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using MOD;
 
 /// <summary>
 /// Map marker for a transfer node: follows the node's position in the room camera and lists the

@@ -8,6 +8,7 @@ using Sirenix.OdinInspector;
 using TMPro;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using MOD;
 
 /// <summary>
 /// 大地图面板

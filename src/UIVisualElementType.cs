@@ -290,7 +290,7 @@ public class UIVisualElementPool : PrefabSingleton<UIVisualElementPool>
                 showValue = string.Empty;
             }
             UI_VE_ComboboxInputField comboboxInputField = Pool_ComboboxInputField.Alloc<UI_VE_ComboboxInputField>(parent);
-            if (bindAttr.BindResourceType == ERuntimeBindDataType.Method)
+            if (bindAttr.BindResourceType == EValueDropdownType.Method)
             {
                 // The bound method is looked up by name on the parent object; it is null if no
                 // public method matches.

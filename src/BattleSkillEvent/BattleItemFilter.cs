@@ -228,7 +228,7 @@ namespace BattleSkillEvent
             public EDamageAttr DamageAttr;
             [ShowIf("@FilterType == EItemFilterType.AttackTypeFilter")]
             [LabelText("武器攻击类型")]
-            public SkillData.EAttackType AttackType;
+            public Game.SkillData.EAttackType AttackType;
             [ShowIf("@FilterType == EItemFilterType.AttackCountFilter")]
             [LabelText("武器单回合最大攻击次数")]
             public int MaxAttackCount;

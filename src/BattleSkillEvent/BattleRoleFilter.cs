@@ -4,6 +4,7 @@ using Game;
 using MOD;
 using Sirenix.OdinInspector;
 using UnityEngine;
+using GamePlayEvent;
 
 namespace BattleSkillEvent
 {

@@ -6,6 +6,7 @@ using Game;
 using MOD;
 using Sirenix.OdinInspector;
 using UnityEngine;
+using Game.SkillData;
 
 namespace BattleSkillEvent
 {

@@ -2,7 +2,7 @@ using ES3Internal;
 using MOD;
 using UnityEngine;
 using UnityEngine.Scripting;
-using static Game.SkillData;
+using Game.SkillData;
 
 namespace ES3Types
 {

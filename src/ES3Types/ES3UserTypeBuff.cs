@@ -3,7 +3,7 @@ using MOD;
 using System;
 using System.Collections.Generic;
 using UnityEngine.Scripting;
-using static Game.SkillData;
+using Game.SkillData;
 
 namespace ES3Types
 {

@@ -16,6 +16,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using Action = System.Action;
 using Debug = UnityEngine.Debug;
+using static Game.FixedSkill;
 
 namespace Game
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using MOD;
 using UnityEngine;
+using static Game.FixedSkill;
 
 namespace Game
 {

@@ -4,6 +4,7 @@ namespace Game
     using System.Linq;
     using System.Threading.Tasks;
     using UnityEngine;
+    using MOD;
 
     public partial class BattleFightContent
     {

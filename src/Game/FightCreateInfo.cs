@@ -3,6 +3,7 @@ using DG.Tweening;
 using DG.Tweening.Core;
 using GamePlayEvent;
 using UnityEngine;
+using MOD;
 
 namespace Game
 {

@@ -189,7 +189,7 @@ namespace GamePlayTag
         /// <summary>
         /// Returning null hides the interaction, which is how the skill threshold gates this tag.
         /// </summary>
-        public override OptionViewData GetOption(MOD_Entity_BaseUnit element)
+        public override OperationViewData.OptionViewData GetOption(MOD_Entity_BaseUnit element)
         {
             if (!_CheckTarVaule())
             {

@@ -72,7 +72,7 @@ namespace GamePlayTag
             }
         }
 
-        public override OptionViewData GetOption(MOD_Entity_BaseUnit element)
+        public override OperationViewData.OptionViewData GetOption(MOD_Entity_BaseUnit element)
         {
             // Null means no menu option; IsCloseEnter is cleared on every query.
             IsCloseEnter = false;

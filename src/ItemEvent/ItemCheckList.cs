@@ -410,7 +410,7 @@ namespace ItemEvent
         [Sirenix.OdinInspector.LabelText("是否主手武器")]
         public bool IsMasterHandWeapon = true;
         [Sirenix.OdinInspector.LabelText("武器类型")]
-        public SkillData.EAttackType AttackType;
+        public Game.SkillData.EAttackType AttackType;
 
 
         public override bool IsReach(MOD_Dynamic_Item itemData, BattleRole source)

@@ -2,7 +2,7 @@ using System.Threading.Tasks;
 using Game;
 using Sirenix.OdinInspector;
 using UnityEngine;
-using static GamePlayEvent;
+using GamePlayEvent;
 
 namespace MOD
 {

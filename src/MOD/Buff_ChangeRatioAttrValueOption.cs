@@ -3,7 +3,7 @@ using Game;
 using Sirenix.OdinInspector;
 using UnityEngine;
 
-using static GamePlayEvent;
+using GamePlayEvent;
 namespace MOD
 {
     /// <summary>

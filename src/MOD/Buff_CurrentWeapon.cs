@@ -1,6 +1,6 @@
 using Game;
 using Sirenix.OdinInspector;
-using static Game.SkillData;
+using Game.SkillData;
 
 namespace MOD
 {

@@ -1,6 +1,6 @@
 using MOD;
 using Sirenix.OdinInspector;
-using static Game.SkillData;
+using Game.SkillData;
 
 #if UNITY_EDITOR
 using System;

@@ -15,7 +15,7 @@ namespace MOD
         [LabelText("目标类型额外配置")]
         public BuffTargetAdditionalData TargetAddData = new BuffTargetAdditionalData();
         [ShowIf("@IsRemove == false"), LabelText("伤害类型")]
-        public SkillData.EDamageType DamageType;
+        public Game.SkillData.EDamageType DamageType;
         [LabelText("移除效果")]
         public bool IsRemove;
 

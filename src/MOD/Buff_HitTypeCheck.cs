@@ -1,7 +1,7 @@
 using MOD;
 using Sirenix.OdinInspector;
 using UnityEngine;
-using static Game.SkillData;
+using Game.SkillData;
 
 #if UNITY_EDITOR
 using System;

@@ -5,7 +5,7 @@ using Game;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using UnityEngine;
-using static GamePlayEvent;
+using GamePlayEvent;
 using Random = UnityEngine.Random;
 
 namespace MOD

@@ -19,7 +19,7 @@ public class Career_DamageCheck : CareerBaseCheck
         
     [ShowIf("@CheckDamageType == true")]
     [LabelText("伤害类型检查")]
-    public SkillData.EDamageType DamageType;
+    public Game.SkillData.EDamageType DamageType;
 
     [ShowIf("@CheckDamageType == false " +
             "&& CheckWeapon == false " +
@@ -55,7 +55,7 @@ public class Career_DamageCheck : CareerBaseCheck
 
     [ShowIf("@CheckWeapon == true")]
     [LabelText("武器攻击类型")]
-    public SkillData.EAttackType WeaponAttackType = SkillData.EAttackType.None;
+    public Game.SkillData.EAttackType WeaponAttackType = SkillData.EAttackType.None;
         
     [ShowIf("@CheckWeapon == true")]
     [ValueDropdown("@MODHelper.EditorConfigItemList")]

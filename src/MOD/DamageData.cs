@@ -13,9 +13,9 @@ namespace MOD
     public class DamageData : MOD_ES3Data
     {
         [LabelText("伤害类型")]
-        public SkillData.EDamageType DamageType;
+        public Game.SkillData.EDamageType DamageType;
         [LabelText("抵抗类型")]
-        public SkillData.EAttackEffectType AttackType;
+        public Game.SkillData.EAttackEffectType AttackType;
         [LabelText("伤害值")]
         public string Value;
         [LabelText("DB伤害倍数")]

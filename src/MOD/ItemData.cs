@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
-using static GamePlayEvent;
+using GamePlayEvent;
 using Game;
 
 namespace MOD

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
-using static GamePlayEvent;
+using GamePlayEvent;
 using System.Threading.Tasks;
 using Game;
 

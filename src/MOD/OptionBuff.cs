@@ -5,6 +5,8 @@ using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using UnityEngine;
+using GamePlayEvent;
+using Game.SkillData;
 
 namespace MOD
 {

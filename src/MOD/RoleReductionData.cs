@@ -14,7 +14,7 @@ namespace MOD
     {
         [LabelText("排除附加类型")]
         public EBattleAttackAddEffectType AddEffectType;
-        public SkillData.EDamageType Type;
+        public Game.SkillData.EDamageType Type;
         [LabelText("减免数值")]
         public int ReduceValue;
     }

@@ -6,6 +6,7 @@ using Sirenix.OdinInspector;
 using Object = UnityEngine.Object;
 using DG.Tweening;
 using Sirenix.Utilities;
+using InterludeEvent;
 
 namespace MOD
 {

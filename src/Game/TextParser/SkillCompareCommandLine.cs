@@ -10,7 +10,7 @@ namespace Game.TextParser;
 /// Parsed skill-comparison command line. On top of the opening line and content lines it inherits,
 /// it keeps two pattern lists, one for each side of the comparison.
 /// </summary>
-public class SkillCompareCommandLine : CommandLine
+public class SkillCompareCommandLine : RangeCommandLine
 {
 	/// <summary>
 	/// Patterns for the initiating side. The save serializer writes and restores this list under

@@ -9,6 +9,6 @@ namespace Game.TextParser;
 /// Stateless converter. It has no fields, so its save type writes no properties and only restores
 /// an instance of this class.
 /// </summary>
-public class SkillGrowUpCommandConversion : ICommand
+public class SkillGrowUpCommandConversion : BaseCommandConversion
 {
 }

@@ -9,6 +9,6 @@ namespace Game.TextParser;
 /// Stateless converter. Its save type writes nothing but the object itself, so adding fields here
 /// needs a matching change there.
 /// </summary>
-public class StopPlaySoundCommandConversion : ICommand
+public class StopPlaySoundCommandConversion : BaseCommandConversion
 {
 }

@@ -8,6 +8,6 @@ namespace Game.TextParser;
 /// <summary>
 /// Story line that adds content. It is saved only through the inherited StartLine and Contents.
 /// </summary>
-public class StoryAddContentCommandLine : CommandLine
+public class StoryAddContentCommandLine : RangeCommandLine
 {
 }

@@ -8,6 +8,6 @@ namespace Game.TextParser;
 /// <summary>
 /// Story command line. Only the inherited StartLine and Contents survive a save and load.
 /// </summary>
-public class StoryCommandLine : CommandLine
+public class StoryCommandLine : RangeCommandLine
 {
 }

@@ -9,6 +9,6 @@ namespace Game.TextParser;
 /// Stateless converter. Its save type records no members, so any state added here would be lost on
 /// load.
 /// </summary>
-public class SwitchAVGCoverCommandConversion : ICommand
+public class SwitchAVGCoverCommandConversion : BaseCommandConversion
 {
 }

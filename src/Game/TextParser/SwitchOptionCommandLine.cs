@@ -8,6 +8,6 @@ namespace Game.TextParser;
 /// <summary>
 /// Option command line. Only the inherited StartLine and Contents are written to saves.
 /// </summary>
-public class SwitchOptionCommandLine : CommandLine
+public class SwitchOptionCommandLine : RangeCommandLine
 {
 }

@@ -9,6 +9,6 @@ namespace Game.TextParser;
 /// Stateless converter, saved with no properties. On load a new instance is built with the
 /// parameterless constructor.
 /// </summary>
-public class SwitchRoomIndexCommandConversion : ICommand
+public class SwitchRoomIndexCommandConversion : BaseCommandConversion
 {
 }

@@ -8,6 +8,6 @@ namespace Game.TextParser;
 /// <summary>
 /// Stage option command line. Only the inherited StartLine and Contents are persisted.
 /// </summary>
-public class SwitchStageOptionCommandLine : CommandLine
+public class SwitchStageOptionCommandLine : RangeCommandLine
 {
 }

@@ -9,6 +9,6 @@ namespace Game.TextParser;
 /// Stateless converter. Its save type needs a public parameterless constructor, because loading
 /// calls new on this class.
 /// </summary>
-public class TaskChainExitCheckConversion : ICommand
+public class TaskChainExitCheckConversion : BaseCheckCommandConversion
 {
 }

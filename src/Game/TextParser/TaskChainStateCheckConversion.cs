@@ -8,6 +8,6 @@ namespace Game.TextParser;
 /// <summary>
 /// Stateless converter. It persists only its presence, never any values.
 /// </summary>
-public class TaskChainStateCheckConversion : ICommand
+public class TaskChainStateCheckConversion : BaseCheckCommandConversion
 {
 }

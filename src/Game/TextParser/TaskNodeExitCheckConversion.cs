@@ -8,6 +8,6 @@ namespace Game.TextParser;
 /// <summary>
 /// Stateless converter, saved with no properties.
 /// </summary>
-public class TaskNodeExitCheckConversion : ICommand
+public class TaskNodeExitCheckConversion : BaseCheckCommandConversion
 {
 }

@@ -9,6 +9,6 @@ namespace Game.TextParser;
 /// Stateless converter, saved with no properties. Loading creates it through the parameterless
 /// constructor.
 /// </summary>
-public class TaskNodeExitCheck_VariantsConversion : ICommand
+public class TaskNodeExitCheck_VariantsConversion : BaseCheckCommandConversion
 {
 }

@@ -8,6 +8,6 @@ namespace Game.TextParser;
 /// <summary>
 /// Stateless converter, saved with no properties.
 /// </summary>
-public class TeamCheckConversion : ICommand
+public class TeamCheckConversion : BaseCheckCommandConversion
 {
 }

@@ -125,7 +125,7 @@ namespace Game.TextParser
     /// Parameters: [0] role, [1] item name fragment, [2] existence keyword.
     /// </summary>
     [LabelText("道具检测")]
-    public class ItemCheckCommandConversion : BaseCheckCommandConversion
+    public partial class ItemCheckCommandConversion : BaseCheckCommandConversion
     {
         public override BaseBranchCheck TryConversion(string command, List<string> parameters)
         {

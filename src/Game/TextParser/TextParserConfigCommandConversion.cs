@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using GamePlayEvent;
 
 namespace Game.TextParser
 {
@@ -18,7 +19,7 @@ namespace Game.TextParser
     /// Parameters: [0] the node the camera follows to.
     /// </summary>
     [LabelText("镜头移动")]
-    public class MoveCameraCommandConversion : BaseCommandConversion
+    public partial class MoveCameraCommandConversion : BaseCommandConversion
     {
         public override BaseOption TryConversion(string command, List<string> parameters)
         {
@@ -170,7 +171,7 @@ namespace Game.TextParser
     /// Parameters: [0] BGM key. An optional Duration parameter in the command sets the fade time.
     /// </summary>
     [LabelText("播放背景音乐")]
-    public class PlayBGMCommandConversion : BaseCommandConversion
+    public partial class PlayBGMCommandConversion : BaseCommandConversion
     {
         public override BaseOption TryConversion(string command, List<string> parameters)
         {
@@ -243,7 +244,7 @@ namespace Game.TextParser
     /// letter with the rest lower case, so "WALK" becomes "Walk".
     /// </summary>
     [LabelText("播放角色动画")]
-    public class PlayAnimtorCommandConversion : BaseCommandConversion
+    public partial class PlayAnimtorCommandConversion : BaseCommandConversion
     {
         public override BaseOption TryConversion(string command, List<string> parameters)
         {

@@ -320,7 +320,7 @@ namespace Game.TextParser
     }
 
     [LabelText("隐藏角色名字")]
-    public class HideNpcNameCommandConversion : BaseCommandConversion
+    public partial class HideNpcNameCommandConversion : BaseCommandConversion
     {
         public override BaseOption TryConversion(string command, List<string> parameters)
         {
@@ -469,7 +469,7 @@ namespace Game.TextParser
     }
 
     [LabelText("离开队伍")]
-    public class LeaveTeamCommandConversion : BaseCommandConversion
+    public partial class LeaveTeamCommandConversion : BaseCommandConversion
     {
         public override BaseOption TryConversion(string command, List<string> parameters)
         {
@@ -589,7 +589,7 @@ namespace Game.TextParser
     }
 
     [LabelText("刷新寻路")]
-    public class FreshPathCommandConversion : BaseCommandConversion
+    public partial class FreshPathCommandConversion : BaseCommandConversion
     {
         public override BaseOption TryConversion(string command, List<string> parameters)
         {
@@ -796,7 +796,7 @@ namespace Game.TextParser
     }
 
     [LabelText("进入房间剧情分支")]
-    public class EnterRoomPlotIndexCommandConversion : BaseCommandConversion
+    public partial class EnterRoomPlotIndexCommandConversion : BaseCommandConversion
     {
         public override BaseOption TryConversion(string command, List<string> parameters)
         {
@@ -901,7 +901,7 @@ namespace Game.TextParser
     }
 
     [LabelText("地图自动移动开关")]
-    public class MapTransferOpenCommandConversion : BaseCommandConversion
+    public partial class MapTransferOpenCommandConversion : BaseCommandConversion
     {
         public override BaseOption TryConversion(string command, List<string> parameters)
         {

@@ -6,6 +6,7 @@ using Sirenix.OdinInspector;
 using LitJson;
 using System.Threading.Tasks;
 using Game;
+using static Game.FixedSkill;
 namespace GamePlayEvent.Record 
 {
     #region 主角存档数值

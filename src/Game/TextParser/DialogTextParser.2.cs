@@ -1,9 +1,0 @@
-using DG.Tweening;
-using UnityEngine;
-
-namespace Game.TextParser
-{
-    public partial class DialogTextParser : BaseTextParser
-    {
-    }
-}

@@ -1,7 +1,0 @@
-
-namespace Game.TextParser
-{
-    public partial class EnterFirestAnimCommandConversion
-    {
-    }
-}

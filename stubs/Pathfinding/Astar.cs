@@ -1,0 +1,144 @@
+// Stand-in for A* Pathfinding (Pathfinding.AstarPath, AstarData, graphs, paths): keeps saved graph bytes as they are but reads no graphs from them, so no graph is searched.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Pathfinding
+{
+    /// <summary>A node position in millimetres, as A* stores it.</summary>
+    public struct Int3
+    {
+        public int x, y, z;
+        public static explicit operator Vector3(Int3 p) => new Vector3(p.x * 0.001f, p.y * 0.001f, p.z * 0.001f);
+    }
+
+    public abstract class GraphNode
+    {
+        public Int3 position;
+        public bool Walkable { get; set; } = true;
+    }
+
+    public struct NNInfo
+    {
+        public GraphNode node;
+        public Vector3 position;
+    }
+
+    public class NNConstraint
+    {
+        public bool constrainWalkability;
+        public bool walkable = true;
+        public static NNConstraint None => new NNConstraint();
+    }
+
+    public struct GraphMask
+    {
+        public int value;
+        public static implicit operator GraphMask(int mask) => new GraphMask { value = mask };
+    }
+
+    public abstract class NavGraph
+    {
+        public NNInfo GetNearest(Vector3 position, NNConstraint constraint = null) => default;
+        public NNInfo GetNearestForce(Vector3 position, NNConstraint constraint) => default;
+        public void GetNodes(Action<GraphNode> action) { }
+        public void Scan() { }
+    }
+
+    /// <summary>A grid graph's settings; its nodes are never built here.</summary>
+    public class GridGraph : NavGraph
+    {
+        public Vector3 center;
+        public int width, depth;
+        public float nodeSize = 1f;
+        public int Width { get => width; set => width = value; }
+        public int Depth { get => depth; set => depth = value; }
+        public void SetDimensions(int width, int depth, float nodeSize) { this.width = width; this.depth = depth; this.nodeSize = nodeSize; }
+    }
+
+    /// <summary>The serialized graphs: the bytes are kept and handed back, but no graph is read from them.</summary>
+    public class AstarData
+    {
+        byte[] _data = Array.Empty<byte>();
+        public NavGraph[] graphs = Array.Empty<NavGraph>();
+        public GridGraph gridGraph => null;
+
+        public byte[] GetData() => _data;
+        public void SetData(byte[] data) => _data = data ?? Array.Empty<byte>();
+        public byte[] SerializeGraphs() => _data;
+        public byte[] SerializeGraphs(Serialization.SerializeSettings settings, out uint checksum)
+        {
+            checksum = 0;
+            foreach (var b in _data) checksum = checksum * 31 + b;
+            return _data;
+        }
+        public void DeserializeGraphs(byte[] bytes) => SetData(bytes);
+        public void GetNodes(Action<GraphNode> action) { foreach (var g in graphs) g.GetNodes(action); }
+    }
+
+    public delegate void OnPathDelegate(Path p);
+
+    public class Path
+    {
+        public List<Vector3> vectorPath = new List<Vector3>();
+        public bool error { get; private set; }
+        public string errorLog { get; private set; } = string.Empty;
+        public bool IsDone() => _done;
+        protected OnPathDelegate callback;
+        bool _done;
+
+        internal void Fail(string message)
+        {
+            error = true; errorLog = message; _done = true;
+            callback?.Invoke(this);
+        }
+
+        public float GetTotalLength()
+        {
+            float total = 0f;
+            for (int i = 1; i < vectorPath.Count; i++) total += Vector3.Distance(vectorPath[i - 1], vectorPath[i]);
+            return total;
+        }
+
+        public void BlockUntilCalculated() { }
+
+        public IEnumerator WaitForPath()
+        {
+            while (!_done) yield return null;
+        }
+    }
+
+    public class ABPath : Path
+    {
+        public Vector3 startPoint, endPoint;
+        public static ABPath Construct(Vector3 start, Vector3 end, OnPathDelegate callback = null)
+            => new ABPath { startPoint = start, endPoint = end, callback = callback };
+    }
+}
+
+/// <summary>The scene's pathfinder (global namespace, as in A*): its graphs are those read from its data, none here.</summary>
+public class AstarPath : MonoBehaviour
+{
+    public static AstarPath active;
+    public Pathfinding.AstarData data = new Pathfinding.AstarData();
+    public Pathfinding.NavGraph[] graphs => data.graphs;
+
+    void Awake() { if (active == null) active = this; }
+    void OnDestroy() { if (active == this) active = null; }
+
+    public void Scan() { foreach (var g in graphs) g.Scan(); }
+
+    /// <summary>Searches the path; with no graph to search it fails at once.</summary>
+    public static void StartPath(Pathfinding.Path path, bool pushToFront = false) => path.Fail("No graph can be searched: the path data is not read here.");
+}
+
+namespace Pathfinding.Serialization
+{
+    public class SerializeSettings
+    {
+        public bool nodes = true;
+        public bool editorSettings;
+        public static SerializeSettings Settings => new SerializeSettings();
+    }
+}

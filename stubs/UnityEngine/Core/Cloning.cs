@@ -1,0 +1,162 @@
+// Stand-in for the Unity engine's serializer: serialized fields get Unity's defaults, Instantiate copies a GameObject tree and its components' fields, prefab templates get plain child objects for their Component and GameObject fields.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+    internal static class Cloning
+    {
+        static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>(), s_Serialized = new Dictionary<Type, FieldInfo[]>();
+        static readonly HashSet<Type> s_Core = new HashSet<Type> { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(ScriptableObject), typeof(Transform), typeof(RectTransform), typeof(object), typeof(ValueType) };
+
+        /// <summary>The fields Unity serializes: public or [SerializeField], not readonly or [NonSerialized], of a type it can write.</summary>
+        static FieldInfo[] Serialized(Type type)
+        {
+            if (s_Serialized.TryGetValue(type, out var fields)) return fields;
+            return s_Serialized[type] = Array.FindAll(Fields(type), f => (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
+                && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && IsSerializable(f.FieldType));
+        }
+
+        /// <summary>The instance fields declared below the engine's own classes.</summary>
+        static FieldInfo[] Fields(Type type)
+        {
+            if (s_Fields.TryGetValue(type, out var fields)) return fields;
+            var list = new List<FieldInfo>();
+            for (var t = type; t != null && !s_Core.Contains(t); t = t.BaseType)
+                list.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly));
+            return s_Fields[type] = list.ToArray();
+        }
+
+        static bool IsPlainClass(Type t) => t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t)
+            && !typeof(Delegate).IsAssignableFrom(t) && !(t.Namespace ?? "").StartsWith("System") && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+
+        /// <summary>What Unity's serializer leaves in a new object: "" for strings, empty arrays and lists, new [Serializable] class instances.</summary>
+        internal static void FillDefaults(object target, int depth)
+        {
+            foreach (var f in Serialized(target.GetType()))
+            {
+                if (f.GetValue(target) != null) continue;
+                var t = f.FieldType;
+                if (t == typeof(string)) f.SetValue(target, "");
+                else if (t.IsArray && t.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(t));
+                else if (depth < 7 && IsPlainClass(t))
+                {
+                    var value = Activator.CreateInstance(t, true);
+                    FillDefaults(value, depth + 1);
+                    f.SetValue(target, value);
+                }
+            }
+        }
+
+        /// <summary>The field types Unity's serializer writes: primitives, enums, strings, engine objects, serializable structs and classes, and arrays and lists of them.</summary>
+        static bool IsSerializable(Type t)
+        {
+            if (t.IsArray) return t.GetArrayRank() == 1 && IsSerializable(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializable(t.GetGenericArguments()[0]);
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || IsPlainClass(t)
+                || t.IsValueType && (t.Namespace == "UnityEngine" || t.IsDefined(typeof(SerializableAttribute), false));
+        }
+
+        /// <summary>Copies the fields that Unity would copy (serialized ones, and all of a stand-in's own), with references into the copied tree redirected.</summary>
+        internal static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth = 0)
+        {
+            var type = from.GetType();
+            foreach (var f in type.Assembly == typeof(Object).Assembly ? Fields(type) : Serialized(type))
+                if (!f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+                    f.SetValue(to, CloneValue(f.GetValue(from), map, depth));
+        }
+
+        static object CloneValue(object value, Dictionary<Object, Object> map, int depth)
+        {
+            switch (value)
+            {
+                case null: return null;
+                case Object o: return map.TryGetValue(o, out var copy) ? copy : o;
+                case string _: return value;
+                case Array a when a.Rank == 1:
+                    var array = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
+                    for (int i = 0; i < a.Length; i++) array.SetValue(CloneValue(a.GetValue(i), map, depth), i);
+                    return array;
+            }
+            var t = value.GetType();
+            if (t.IsValueType || depth > 8) return value;
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var list = (IList)Activator.CreateInstance(t);
+                foreach (var item in (IList)value) list.Add(CloneValue(item, map, depth));
+                return list;
+            }
+            if (value is IDictionary dict && t.IsGenericType && t.GetConstructor(Type.EmptyTypes) != null)
+            {
+                var d = (IDictionary)Activator.CreateInstance(t);
+                foreach (DictionaryEntry e in dict) d[CloneValue(e.Key, map, depth)] = CloneValue(e.Value, map, depth);
+                return d;
+            }
+            if (!IsPlainClass(t)) return value;
+            var clone = Activator.CreateInstance(t, true);
+            CopyFields(value, clone, map, depth + 1);
+            return clone;
+        }
+
+        internal static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
+        {
+            var root = CloneObjects(source, null, map);
+            foreach (var pair in new List<KeyValuePair<Object, Object>>(map))
+                if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map);
+            if (source.m_Transform.m_Parent != null) { root.m_Transform.position = source.m_Transform.position; root.m_Transform.rotation = source.m_Transform.rotation; }
+            return root;
+        }
+
+        static GameObject CloneObjects(GameObject source, Transform parent, Dictionary<Object, Object> map)
+        {
+            var go = new GameObject(source.m_Name, source.m_Transform.GetType(), false) { layer = source.layer, tag = source.tag, m_ActiveSelf = source.m_ActiveSelf };
+            map[source] = go;
+            map[source.m_Transform] = go.m_Transform;
+            go.m_Transform.CopyFrom(source.m_Transform);
+            if (parent != null)
+            {
+                EngineLoop.s_Roots.Remove(go);
+                go.m_Transform.m_Parent = parent;
+                parent.m_Children.Add(go.m_Transform);
+            }
+            foreach (var c in source.m_Components)
+            {
+                if (c is Transform || c.m_Destroyed) continue;
+                var copy = go.Create(c.GetType());
+                if (c is Behaviour b) ((Behaviour)copy).m_Enabled = b.m_Enabled;
+                go.m_Components.Add(copy);
+                map[c] = copy;
+            }
+            foreach (var child in source.m_Transform.m_Children) CloneObjects(child.m_GameObject, go.m_Transform, map);
+            return go;
+        }
+
+        /// <summary>A prefab stand-in: an inert GameObject with the component, and a plain child object for each of its serialized Component or GameObject fields.</summary>
+        internal static GameObject Template(string name, Type component)
+        {
+            var go = new GameObject(name, typeof(RectTransform), true);
+            if (component != null) FillReferences(go.AddComponent(component), new HashSet<Type> { component }, 0);
+            return go;
+        }
+
+        static void FillReferences(Component c, HashSet<Type> path, int depth)
+        {
+            foreach (var f in Serialized(c.GetType()))
+            {
+                var t = f.FieldType;
+                if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract || f.GetValue(c) is Object o && o != null) continue;
+                if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) continue;
+                var child = new GameObject(f.Name, typeof(RectTransform), true);
+                child.m_Transform.SetParentSilently(c.transform, false);
+                if (t == typeof(GameObject)) { f.SetValue(c, child); continue; }
+                var value = child.AddComponent(t);
+                f.SetValue(c, value);
+                if (depth < 3 && path.Add(t)) { FillReferences(value, path, depth + 1); path.Remove(t); }
+            }
+        }
+    }
+}

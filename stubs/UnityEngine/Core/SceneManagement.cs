@@ -1,0 +1,21 @@
+// Stand-in for the Unity engine (UnityEngine.SceneManagement): a scene load, on the next frame, destroys the loaded scene's root objects (not those kept by DontDestroyOnLoad) and leaves an empty scene.
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        internal const int s_DontDestroy = -1;
+        internal static int s_Active = 1;
+
+        public static AsyncOperation LoadSceneAsync(string sceneName)
+        {
+            var op = new AsyncOperation();
+            op.m_Work = () =>
+            {
+                foreach (var go in EngineLoop.Roots()) if (go.m_Scene != s_DontDestroy) Lifecycle.DestroyNow(go);
+                s_Active++;
+                return true;
+            };
+            return op;
+        }
+    }
+}
