@@ -1,7 +1,6 @@
 using MOD;
 using UnityEngine;
 using Game;
-using Animation = Game.Animation;
 
 /// <summary>
 /// One line stating the target's action was cut off.

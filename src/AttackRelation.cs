@@ -58,12 +58,12 @@ public class AttackRelation : BaseRelation
             // Hero DEX against NPC DEX; the NPC's fixed result is derived from the hero's so a
             // forced outcome on one side matches the other.
             CheckDiceData roleData = new CheckDiceData(BattleHelper
-                                                          .SceneHeroInfo.Data, MOD.EHeroAttribute.DEX, true);
+                                                          .SceneHeroInfo.Data, EHeroAttribute.DEX, true);
             EDiceResult relationIdFixedResult =
                     GetRelationIdFixedResult(BattleHelper.SceneHeroInfo);
             roleData.FixedResult = relationIdFixedResult;
 
-            CheckDiceData npcCheckData = new CheckDiceData(Role.BattleRole.Data, MOD.EHeroAttribute.DEX, true);
+            CheckDiceData npcCheckData = new CheckDiceData(Role.BattleRole.Data, EHeroAttribute.DEX, true);
             npcCheckData.FixedResult = GetCompareCheckFixedResult(relationIdFixedResult);
 
             await PrefabSingleton<UIDicePanel>.Instance.RollCompare(MOD.EDiceShowType.SkillCompare,
@@ -105,12 +105,12 @@ public class AttackRelation : BaseRelation
         }
         else
         {
-            conStruct.BGM = new MOD.AudioClipData()
+            conStruct.BGM = new AudioClipData()
                                 {
-                                    AudioReference = new MOD.AudioResourceReference()
+                                    AudioReference = new AudioResourceReference()
                                                          {
                                                              ReferenceType =
-                                                                     MOD.EAudioReferenceType
+                                                                     EAudioReferenceType
                                                                         .Bgm,
                                                              Key = "battle_lvl2_loop",
                                                          },

@@ -15,11 +15,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using UnityEngine.Scripting;
 using UnityEngine.UI;
-using CharacterData = Game.CharacterData;
-using CharAttributes = GameDataEditor.CharAttributes;
-using CommonCheatData = GameDataManager.CommonCheatData;
 using Task = System.Threading.Tasks.Task;
-using CheatConfigData = GameDataManager.CheatConfigData;
 
 
 
@@ -779,7 +775,7 @@ public static partial class BattleHelper
         /// <param name="trait"></param>
         /// <param name="param"></param>
         /// <returns></returns>
-        public async static Task ResultAction(this Dictionary<EDiceResult, List<TraitEvent.BaseTraitOption>> resultFuncs,
+        public async static Task ResultAction(this Dictionary<EDiceResult, List<MOD.TraitEvent.BaseTraitOption>> resultFuncs,
             EDiceResult result, RoleData role, MOD_Dynamic_Trait trait, params object[] param)
         {
             if (result == EDiceResult.None)

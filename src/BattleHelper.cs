@@ -542,7 +542,7 @@ public static partial class BattleHelper
     /// </summary>
     /// <param name="element"></param>
     /// <param name="type"></param>
-    public static async Task OnTrigger(this MOD_Entity_BaseUnit element, GamePlayEvent.EGameEvent_BattleTrigger type)
+    public static async Task OnTrigger(this MOD_Entity_BaseUnit element, EGameEvent_BattleTrigger type)
     {
         try
         {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using MOD;
 using UnityEngine;
 using Game;
-using Animation = Game.Animation;
 
 /// <summary>
 /// Builds one line for a skill, spell or item use. Physical skills name source, targets and skill;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 using Battlehub.RTEditor;
 using UnityEngine;
-using Battlehub.RTEditor.Models.TemplateSceneConfig;
 using UnityEngine.UI;
 using Battlehub.RTEditor.Views;
 using Battlehub.RTCommon;
@@ -12,8 +11,6 @@ using DG.Tweening;
 using UnityEngine.EventSystems;
 using TMPro;
 using UnityEngine.Rendering.Universal;
-using Battlehub.RTHandles.Objects;
-using Battlehub.RTTexturePainter;
 
 [ResourceConfig("RTE/Views/BrushDrawView", false)]
 public class BrushDrawView : View

@@ -1,7 +1,6 @@
 using MOD;
 using UnityEngine;
 using Game;
-using Animation = Game.Animation;
 
 /// <summary>
 /// Line for a buff gained or lost, using a three-slot pattern filled with target, the increase or

@@ -6,7 +6,6 @@ using Battlehub.UIControls.MenuControl;
 using Battlehub.RTSL.Interface;
 using Battlehub.RTEditor;
 using UnityEngine;
-using Battlehub.RTGizmos;
 using Battlehub.RTHandles;
 using Battlehub.UIControls;
 using UnityEngine.SceneManagement;

@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Linq;
 using Battlehub.RTCommon;
 using Battlehub.RTEditor;
-using Battlehub.SplitterControl;
 using UnityEngine.UI;
 using TMPro;
 using Sirenix.Serialization;

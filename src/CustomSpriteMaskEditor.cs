@@ -3,7 +3,6 @@ using Sirenix.OdinInspector;
 using UnityEngine;
 using Battlehub.RTCommon;
 using Battlehub.RTEditor;
-using Battlehub.SplitterControl;
 using UnityEngine.UI;
 using TMPro;
 using Sirenix.Serialization;

@@ -242,7 +242,7 @@ public class DiceResultData
     public string OverrideCheckString; //如果不为空，替换显示文本
     public LocalizationKeyData CheckNameKey;
     public int CheckValue;
-    public Game.GamePlayEvent.EExploreSkill UniteSkill;
+    public GamePlayEvent.EExploreSkill UniteSkill;
     public Sprite Icon;
     public int ResultValue;
     /// <summary>
@@ -260,7 +260,7 @@ public class DiceResultData
         
     public EHeroAttribute OriginAttr;
         
-    public Game.GamePlayEvent.EExploreSkill OriginSkill;
+    public GamePlayEvent.EExploreSkill OriginSkill;
     public ERoleExtraAttribute OriginExtraAttr;
 
     // 进站时会 + 当前 临时加多的骰子数，auto清除
@@ -286,8 +286,8 @@ public class DiceResultData
                     break;
                 case EDiceValueType.Skill:
                 case EDiceValueType.Unite:
-                    var skill = (Game.GamePlayEvent.EExploreSkill)CheckId;
-                    if (Role != null && Role.Data != null && skill != Game.GamePlayEvent.EExploreSkill.None)
+                    var skill = (GamePlayEvent.EExploreSkill)CheckId;
+                    if (Role != null && Role.Data != null && skill != GamePlayEvent.EExploreSkill.None)
                     {
                         result = Role.Data.GetSkillMaxValue(skill);
                     }
@@ -322,8 +322,8 @@ public class DiceResultData
                     break;
                 case EDiceValueType.Skill:
                 case EDiceValueType.Unite:
-                    var skill = (Game.GamePlayEvent.EExploreSkill)CheckId;
-                    if (Role != null && Role.Data != null && skill != Game.GamePlayEvent.EExploreSkill.None)
+                    var skill = (GamePlayEvent.EExploreSkill)CheckId;
+                    if (Role != null && Role.Data != null && skill != GamePlayEvent.EExploreSkill.None)
                     {
                         result = Role.Data.GetSkillMinValue(skill);
                     }
@@ -484,9 +484,9 @@ public class DiceResultData
         DiceType = EExDiceType.Normal;
         ExtraCount = 0;
         OriginAttr = EHeroAttribute.None;
-        OriginSkill = Game.GamePlayEvent.EExploreSkill.None;
+        OriginSkill = GamePlayEvent.EExploreSkill.None;
         OriginExtraAttr = ERoleExtraAttribute.None;
-        UniteSkill = Game.GamePlayEvent.EExploreSkill.None;
+        UniteSkill = GamePlayEvent.EExploreSkill.None;
     }
 
     public void ClearDiceCount()

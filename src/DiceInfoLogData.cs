@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using MOD;
 using UnityEngine;
 using Game;
-using Animation = Game.Animation;
 
 /// <summary>
 /// Builds the check line. Normal checks log the source and each non-normal target check; opposed

@@ -1,7 +1,6 @@
 using MOD;
 using UnityEngine;
 using Game;
-using Animation = Game.Animation;
 
 /// <summary>
 /// Disarm line; with a weapon it names attacker, target and weapon, otherwise only the target.

@@ -11,7 +11,7 @@ public class HallRecordCheck : BaseBranchCheck
     public EState State;
     [ShowIf("@State== EState.ResultNoSame||State== EState.ResultSame")]
     public float Value;
-    public MOD.GamePlayEvent.Record.ERecordType Type = GamePlayEvent.Record.ERecordType.World;
+    public GamePlayEvent.Record.ERecordType Type = GamePlayEvent.Record.ERecordType.World;
     public enum EState
     {
         Exit,

@@ -1,7 +1,6 @@
 using MOD;
 using UnityEngine;
 using Game;
-using Animation = Game.Animation;
 
 /// <summary>
 /// Joins target, the increase or decrease word and item name directly with no spaces, e.g. "A" +

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
+using Battlehub.RTEditor;
 
 /// <summary>
 /// Coordinates one list's drag reorder: gathers the drop markers of each entry and swaps data when

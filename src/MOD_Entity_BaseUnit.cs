@@ -1267,7 +1267,7 @@ public class MOD_Entity_BaseUnit : MOD_MonoBehaviour
     /// <param name="data"></param>
     /// <param name="model"></param>
     /// <param name="isClose"></param>
-    public async Task ShowRemoteDialog(TimeLine.DialogBoxData data,RoleModel model,bool isClose = false)
+    public async Task ShowRemoteDialog(GamePlayEvent.TimeLine.DialogBoxData data,RoleModel model,bool isClose = false)
     {
         //加速状态不发送对话
         if (Singleton<GamePlayStateManager>.Instance.IsPlotSpeedUp)

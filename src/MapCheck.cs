@@ -148,7 +148,7 @@ public class RecordCheck : BaseBranchCheck
 
 
     [LabelText("记录类型")]
-    public Record.ERecordType Type = Record.ERecordType.World;
+    public GamePlayEvent.Record.ERecordType Type = GamePlayEvent.Record.ERecordType.World;
 
 
     [LabelText("记录标识")]
@@ -192,7 +192,7 @@ public class RecordCheck : BaseBranchCheck
 
         curRecordValue = RecordHelper.LoadRecord(ElementKey, Type, element);
 
-        if(Type==Record.ERecordType.Element)
+        if(Type==GamePlayEvent.Record.ERecordType.Element)
         {
             curRecordValue = RecordHelper.LoadRecord(ElementKey, Type, element);
         }

@@ -2,7 +2,6 @@ using System;
 using MOD;
 using UnityEngine;
 using Game;
-using Animation = Game.Animation;
 
 /// <summary>
 /// Saved record pairing a key with a value and a count.

@@ -3,7 +3,6 @@ using System.Diagnostics.Tracing;
 using Game;
 using UnityEngine;
 using UnityEngine.UI;
-using EventType = GamePlayEvent.EventType;
 
 /// <summary>
 /// Relation for the healing skill, available only while the NPC is dead or severely wounded and the

@@ -54,7 +54,7 @@ public class PleaseRelation : BaseRelation
             selectRole     = r;
         }, Role.Model.MapModel, true, true, RelationData.Name, false, true, true);
 
-        var checkData = new CheckDiceData(Role.BattleRole.Data, MOD.EHeroAttribute.POW, true);
+        var checkData = new CheckDiceData(Role.BattleRole.Data, EHeroAttribute.POW, true);
         // Selection cancelled: return before any state is marked.
         if (useSkillSelect == null || selectRole == null)
         {

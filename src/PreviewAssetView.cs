@@ -5,7 +5,6 @@ using Battlehub.RTSL.Interface;
 using UnityEngine;
 using Battlehub.RTEditor.Views;
 using Battlehub.RTCommon;
-using Battlehub.RTSL.UI;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;

@@ -1,4 +1,4 @@
-using System; using System.Collections.Generic; using System.Linq; using System.Threading.Tasks; using Game.Battle.Mgr; using MOD; using UnityEngine.Events; using Debug = UnityEngine.Debug; public class ResourceConfigurationData {
+using System; using System.Collections.Generic; using System.Linq; using System.Threading.Tasks; using MOD; using UnityEngine.Events; using Debug = UnityEngine.Debug; public class ResourceConfigurationData {
     /// <summary>
     /// Holds every loaded configuration table; Install fills it, and ResManager exposes it through
     /// pass-through properties. The built-in-only tables load first, then career data, then the

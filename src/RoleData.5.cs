@@ -377,7 +377,7 @@ public partial class RoleData : MOD_ES3Data
         return 0;
     }
 
-    public MOD.ESanState GetRoleSanState()
+    public ESanState GetRoleSanState()
     {
         if (RoleType == ERoleType.Human || RoleType == ERoleType.Investigator || RoleType == ERoleType.Partner)
         {
@@ -390,20 +390,20 @@ public partial class RoleData : MOD_ES3Data
                 // 状态：理智满值
                 if (!BuffHelper.HaveImmunizationBuff(Role, GameConstants.SAN_FULL_BUFF_ID))
                 {
-                    return MOD.ESanState.Full;
+                    return ESanState.Full;
                 }
             }
             else if (currentSanValue >= GetSystemAttributeValue(ERoleSystemAttribute.SanWeaknessBorder) + 1 && currentSanValue <= GetSystemAttributeValue(ERoleSystemAttribute.SanNormalBorder))
             {
                 // 状态：中立
-                return MOD.ESanState.None;
+                return ESanState.None;
             }
             else if (currentSanValue >= GetSystemAttributeValue(ERoleSystemAttribute.SanCollapseBorder) + 1 && currentSanValue <= GetSystemAttributeValue(ERoleSystemAttribute.SanWeaknessBorder))
             {
                 // 状态：弱理智
                 if (!BuffHelper.HaveImmunizationBuff(Role, GameConstants.SAN_WEAK_BUFF_ID))
                 {
-                    return MOD.ESanState.Weak;
+                    return ESanState.Weak;
                 }
             }
             else if (currentSanValue <= GetSystemAttributeValue(ERoleSystemAttribute.SanCollapseBorder))
@@ -411,11 +411,11 @@ public partial class RoleData : MOD_ES3Data
                 // 状态：判疯
                 if (!BuffHelper.HaveImmunizationBuff(Role, GameConstants.SAN_COLLAPSE_BUFF_ID))
                 {
-                    return MOD.ESanState.Collapse;
+                    return ESanState.Collapse;
                 }
             }
         }
-        return MOD.ESanState.None;
+        return ESanState.None;
     }
 
     /// <summary>
@@ -429,22 +429,22 @@ public partial class RoleData : MOD_ES3Data
             // most one sanity buff is left on the role.
             switch (SanState)
             {
-                case MOD.ESanState.Full:
+                case ESanState.Full:
                     BuffHelper.RemoveBuff(Role, GameConstants.SAN_WEAK_BUFF_ID);
                     BuffHelper.RemoveBuff(Role, GameConstants.SAN_COLLAPSE_BUFF_ID);
                     BuffHelper.AddBuff(Role, Role, GameConstants.SAN_FULL_BUFF_ID);
                     break;
-                case MOD.ESanState.None:
+                case ESanState.None:
                     BuffHelper.RemoveBuff(Role, GameConstants.SAN_FULL_BUFF_ID);
                     BuffHelper.RemoveBuff(Role, GameConstants.SAN_WEAK_BUFF_ID);
                     BuffHelper.RemoveBuff(Role, GameConstants.SAN_COLLAPSE_BUFF_ID);
                     break;
-                case MOD.ESanState.Weak:
+                case ESanState.Weak:
                     BuffHelper.RemoveBuff(Role, GameConstants.SAN_FULL_BUFF_ID);
                     BuffHelper.RemoveBuff(Role, GameConstants.SAN_COLLAPSE_BUFF_ID);
                     BuffHelper.AddBuff(Role, Role, GameConstants.SAN_WEAK_BUFF_ID);
                     break;
-                case MOD.ESanState.Collapse:
+                case ESanState.Collapse:
                     BuffHelper.RemoveBuff(Role, GameConstants.SAN_FULL_BUFF_ID);
                     BuffHelper.RemoveBuff(Role, GameConstants.SAN_WEAK_BUFF_ID);
                     BuffHelper.AddBuff(Role, Role, GameConstants.SAN_COLLAPSE_BUFF_ID);
@@ -465,14 +465,14 @@ public partial class RoleData : MOD_ES3Data
         // Only full sanity restores magic; every other state leaves the value at 0.
         switch (GetRoleSanState())
         {
-            case MOD.ESanState.Full:
+            case ESanState.Full:
                 value = BattleConfig.Instance.SanRecoverMagic;
                 break;
-            case MOD.ESanState.None:
+            case ESanState.None:
                 break;
-            case MOD.ESanState.Weak:
+            case ESanState.Weak:
                 break;
-            case MOD.ESanState.Collapse:
+            case ESanState.Collapse:
                 break;
         }
         return value;
@@ -488,7 +488,7 @@ public partial class RoleData : MOD_ES3Data
         ESanState state = GetRoleSanState();
         switch (state)
         {
-            case MOD.ESanState.Collapse:
+            case ESanState.Collapse:
                 {
                     // The collapse recovery is rolled anew on every call from the configured dice
                     // expression, so two calls can return different values.

@@ -15,18 +15,18 @@ public class SkillSelectData : BaseSelectData
     /// </summary>
     public CheckDiceData GetDiceData(Game.BattleRole role, bool isCompareDice)
     {
-        Game.CheckDiceData checkDiceData = new Game.CheckDiceData();
+        CheckDiceData checkDiceData = new CheckDiceData();
         if (UseCheck.CheckAttr != 0)
         {
-            checkDiceData = new Game.CheckDiceData(UseCheck.CheckAttr, role, UseCheck.ExtraDiceValue, this, isCompareDice);
+            checkDiceData = new CheckDiceData(UseCheck.CheckAttr, role, UseCheck.ExtraDiceValue, this, isCompareDice);
         }
         else if (UseCheck.CheckSkillId != 0)
         {
-            checkDiceData = new Game.CheckDiceData(UseCheck.CheckSkillId, role, UseCheck.ExtraDiceValue, this, isCompareDice);
+            checkDiceData = new CheckDiceData(UseCheck.CheckSkillId, role, UseCheck.ExtraDiceValue, this, isCompareDice);
         }
         else if (UseCheck.CheckExtraId != 0)
         {
-            checkDiceData = new Game.CheckDiceData(UseCheck.CheckExtraId, role, UseCheck.ExtraDiceValue, this, isCompareDice);
+            checkDiceData = new CheckDiceData(UseCheck.CheckExtraId, role, UseCheck.ExtraDiceValue, this, isCompareDice);
         }
         return checkDiceData;
     }
@@ -38,7 +38,7 @@ public class SkillSelectData : BaseSelectData
         , PseudorandomDiceResultData pseudorandomDiceData = null) 
     {
         // Passing false marks this as a single roll rather than an opposed one.
-        Game.CheckDiceData checkDiceData = GetDiceData(role, false);
+        CheckDiceData checkDiceData = GetDiceData(role, false);
         // The fixed result and pseudorandom data are set on the dice data and also passed to Roll,
         // so both must be assigned before rolling.
         checkDiceData.FixedResult = fixedResult;
@@ -70,13 +70,13 @@ public class SkillSelectData : BaseSelectData
     /// <summary>
     /// 对抗检定
     /// </summary>
-    public override async Task GetResultByCompare(UnityAction<EDiceResult> callback, Game.BattleRole role, Game.CheckDiceData defDice,
+    public override async Task GetResultByCompare(UnityAction<EDiceResult> callback, Game.BattleRole role, CheckDiceData defDice,
         EDiceResult fixedResult = EDiceResult.None, PseudorandomDiceResultData pseudorandomDiceData = null)
     {
         EDiceResult diceResults = EDiceResult.None;
         // Passing true marks this as the attacking side of an opposed roll; defDice supplies the
         // other side and its own pseudorandom data.
-        Game.CheckDiceData checkDiceData = GetDiceData(role, true);
+        CheckDiceData checkDiceData = GetDiceData(role, true);
         checkDiceData.FixedResult = fixedResult;
         checkDiceData.PseudorandomDiceData = pseudorandomDiceData;
         await PrefabSingleton<UIDicePanel>.Instance.RollCompare(EDiceShowType.SkillCompare, checkDiceData, defDice, true, EDarkType.None, -1, -1, pseudorandomDiceData, defDice.PseudorandomDiceData);
@@ -115,15 +115,15 @@ public class SkillSelectData : BaseSelectData
         LocalizationKeyData nameValue = new LocalizationKeyData();
         if (UseCheck.CheckAttr != 0)
         {
-            nameValue = Game.BattleHelper.GetLocalizationKeyData(UseCheck.CheckAttr, false);
+            nameValue = BattleHelper.GetLocalizationKeyData(UseCheck.CheckAttr, false);
         }
         else if (UseCheck.CheckExtraId != 0)
         {
-            nameValue = Game.BattleHelper.GetLocalizationKeyData(UseCheck.CheckExtraId);
+            nameValue = BattleHelper.GetLocalizationKeyData(UseCheck.CheckExtraId);
         }
         else if (UseCheck.CheckSkillId != 0)
         {
-            nameValue = Game.BattleHelper.GetLocalizationKeyData(UseCheck.CheckSkillId);
+            nameValue = BattleHelper.GetLocalizationKeyData(UseCheck.CheckSkillId);
         }
         return string.Format(Singleton<LocalizationHandler>.Instance.GetGlobalValue("使用技能") , nameValue.GetValue());
     }

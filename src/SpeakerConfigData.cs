@@ -1,5 +1,4 @@
 using System.IO;
-using Battlehub.RTSaveLoad2;
 using Sirenix.OdinInspector;
 using UnityEngine;
 

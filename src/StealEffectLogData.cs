@@ -1,7 +1,6 @@
 using MOD;
 using UnityEngine;
 using Game;
-using Animation = Game.Animation;
 
 /// <summary>
 /// Theft line; a success names thief, victim and item, an empty steal names only the victim.

@@ -1,7 +1,6 @@
 using MOD;
 using UnityEngine;
 using Game;
-using Animation = Game.Animation;
 
 /// <summary>
 /// Counterattack line; the source strikes back at the target.

@@ -9,7 +9,7 @@ public class UIAvgInfoTitleElement: MonoBehaviour, IAvgPreCalc  {  public Canvas
 Transform> _costEles = new List<UnityEngine.Transform>();  public FastPrefabPool Pool_ActionCostElement;  public Text Text_TitTxt;  public UnityEngine.
 Transform Trans_CostGroup;  void Start() {} void Update() {}  public float CaclRectHeight(string text = default)  {  Clear();  return(base.transform
 as RectTransform).sizeDelta.y;} public void SetElementShow(bool isShow)  {if(ElementGroup == null) {ElementGroup = base.transform.GetComponent<
-CanvasGroup>(); } if(isShow) {ElementGroup.alpha = 1f; }else {ElementGroup.alpha = 0f; } }  public void SetElementShowState(bool isOldEle){}
+CanvasGroup>(); } if(isShow) {ElementGroup.alpha = 1f; }else {ElementGroup.alpha = 0f; } }  public void SetElementShowState(bool isOldEle){} public void SetElementDir(GamePlayEvent.TimeLine.NpcEachDialogOption.EachData.EDir dir){} public void ClearSpeakAnim(){}
  /// <summary>
  /// Hides the cost row when costCount is zero or negative, so the default of -1 means no cost.
  /// Unless isSkip is set, alpha starts at 0 and fades to 1 over 0.5 seconds, and the task ends

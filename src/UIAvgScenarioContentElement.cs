@@ -96,6 +96,13 @@ public class UIAvgScenarioContentElement : MonoBehaviour, IAvgPreCalc
             npcExpressionImg.color = Color.white;
         }
     }
+
+    /// <summary>
+    /// This element has no left or right layout, so the direction changes nothing.
+    /// </summary>
+    public void SetElementDir(GamePlayEvent.TimeLine.NpcEachDialogOption.EachData.EDir dir)
+    {
+    }
     
     public void ClearSpeakAnim()
     {

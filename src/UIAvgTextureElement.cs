@@ -62,6 +62,20 @@ public class UIAvgTextureElement : MonoBehaviour, IAvgPreCalc
             Image_CloseUpBg.color = Color.white;
         }
     }
+
+    /// <summary>
+    /// This element has no left or right layout, so the direction changes nothing.
+    /// </summary>
+    public void SetElementDir(GamePlayEvent.TimeLine.NpcEachDialogOption.EachData.EDir dir)
+    {
+    }
+
+    /// <summary>
+    /// This element has no speaking animation to return.
+    /// </summary>
+    public void ClearSpeakAnim()
+    {
+    }
     
     /// <summary>
     /// Resets to undimmed colours, then fades alpha to 1 over 0.5 seconds and waits that long;

@@ -82,6 +82,20 @@ public class UIAvgTxtNarratorElement : MonoBehaviour, IAvgPreCalc
     }
 
     /// <summary>
+    /// This element has no left or right layout, so the direction changes nothing.
+    /// </summary>
+    public void SetElementDir(GamePlayEvent.TimeLine.NpcEachDialogOption.EachData.EDir dir)
+    {
+    }
+
+    /// <summary>
+    /// This element has no speaking animation to return.
+    /// </summary>
+    public void ClearSpeakAnim()
+    {
+    }
+
+    /// <summary>
     /// Skip mode writes the whole text at once and returns before any audio or continue flag is
     /// touched.
     /// </summary>

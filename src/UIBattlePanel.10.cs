@@ -125,7 +125,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
                                 isShowReach = false;
                             }
 
-                            List<EBattleSkillCondition> conditionTypes = skill.Config.ShowCheck[i].GetConditionType();
+                            List<BattleSkillEvent.BattleSkillConditionData> conditionTypes = skill.Config.ShowCheck[i].GetConditionType();
                             if (conditionTypes.Count > 0)
                             {
                                 for (int j = 0; j < conditionTypes.Count; j++)

@@ -359,7 +359,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     /// <summary>
     /// 使用非消耗道具
     /// </summary>
-    public async Task UseItemProcess(MOD.MOD_Dynamic_Item item, int index, bool isNormalThrow, bool isWeaponThrow)
+    public async Task UseItemProcess(MOD_Dynamic_Item item, int index, bool isNormalThrow, bool isWeaponThrow)
     {
         if (item == null || item.Config == null) return;
 
@@ -689,7 +689,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     /// career UseItem trigger, clears the item selection, refreshes the waves and checks for fight
     /// end. _isUsingItem blocks a second use until this finishes.
     /// </summary>
-    public async Task TriggerReorganizeItemEffect(MOD.MOD_Dynamic_Item item, int index, List<BattleRole> targets)
+    public async Task TriggerReorganizeItemEffect(MOD_Dynamic_Item item, int index, List<BattleRole> targets)
     {
         if (item == null) return;
 

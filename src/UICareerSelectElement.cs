@@ -9,6 +9,7 @@ using Spine.Unity;
 using UnityWeld.Binding;
 using GamePlayEvent;
 using Newtonsoft.Json.Linq;
+using Game;
 
 /// <summary>
 /// One slot of the career screen. SetElement fills it for one unlock stage (Index 1..3) and shows

@@ -487,7 +487,7 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
     /// positive setVaule replaces the rolled value, and pseudorandom data is attached to chekData
     /// before the roll value is chosen.
     /// </summary>
-    public async Task Roll(EDiceShowType rollType, CheckDiceData chekData, bool isLoop, EDiceResult checkDiff = EDiceResult.Success, int setVaule = -1, PseudorandomDiceResultData pseudorandomDiceData = null)
+    public async Task Roll(EDiceShowType rollType, CheckDiceData chekData, bool isLoop = false, EDiceResult checkDiff = EDiceResult.Success, int setVaule = -1, PseudorandomDiceResultData pseudorandomDiceData = null)
     {
         if (IsOpen || checkDiff == EDiceResult.None)
         {

@@ -1267,14 +1267,14 @@ public class UIItemUsagePanel : PrefabSingleton<UIItemUsagePanel>
                 var data = _selectList[i];
                 if (i == 0)
                 {
-                    if (data.DamageAttr != EAttackAttr.None)
+                    if (data.DamageAttr != EDamageAttr.None)
                     {
                         locData0 = BattleHelper.GetLocalizationKey(_selectList[i].DamageAttr);
                     }
                 }
                 else
                 {
-                    if (data.DamageAttr != EAttackAttr.None)
+                    if (data.DamageAttr != EDamageAttr.None)
                     {
                         locData1 = BattleHelper.GetLocalizationKey(_selectList[i].DamageAttr);
                     }
@@ -1298,7 +1298,7 @@ public class UIItemUsagePanel : PrefabSingleton<UIItemUsagePanel>
             {
                 var filterData = _selectList[i];
 
-                if (filterData.DamageAttr != EAttackAttr.None)
+                if (filterData.DamageAttr != EDamageAttr.None)
                 {
                     if (SelectElements[0].ItemData.HaveWeaponDamageAttr(_selectList[i].DamageAttr))
                     {
@@ -1319,7 +1319,7 @@ public class UIItemUsagePanel : PrefabSingleton<UIItemUsagePanel>
 
                     // Other items that satisfy the already-covered requirement are masked so the
                     // second pick must cover the remaining one.
-                    if (firstMatchData != null && firstMatchData.DamageAttr != EAttackAttr.None && item.HaveWeaponDamageAttr(firstMatchData.DamageAttr))
+                    if (firstMatchData != null && firstMatchData.DamageAttr != EDamageAttr.None && item.HaveWeaponDamageAttr(firstMatchData.DamageAttr))
                     {
                         allElements[i].SetMasked(true);
                     }
@@ -1329,7 +1329,7 @@ public class UIItemUsagePanel : PrefabSingleton<UIItemUsagePanel>
             if (secondMatchData != null)
             {
                 Text_SelectItemInfo.gameObject.SetActive(true);
-                if (secondMatchData.DamageAttr != EAttackAttr.None)
+                if (secondMatchData.DamageAttr != EDamageAttr.None)
                 {
                     GameHelper.SetLocalization(Text_SelectItemInfo, "选择道具提示", BattleHelper.GetLocalizationKey(secondMatchData.DamageAttr));
                 }

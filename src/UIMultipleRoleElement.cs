@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System;
 using Unity.VisualScripting;
 using UnityEngine.UI;
+using Game;
 
 /// <summary>
 /// 对抗界面角色处理界面组件节点

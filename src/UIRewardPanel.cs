@@ -1,8 +1,6 @@
 using Sirenix.OdinInspector;
 using DG.Tweening;
 using Battlehub.RTCommon;
-using Battlehub.RTSaveLoad2;
-using Battlehub.RTSaveLoad2.Interface;
 using Battlehub.RTEditor;
 using System.Threading.Tasks;
 using UnityEngine;

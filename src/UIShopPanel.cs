@@ -6,7 +6,6 @@ using GamePlayEvent;
 using MOD;
 using Sirenix.OdinInspector;
 using Sirenix.Utilities;
-﻿using S_HotFix;
 using Random = UnityEngine.Random;
 using System.Threading.Tasks;
 using Game;

@@ -1,7 +1,6 @@
 using MOD;
 using UnityEngine;
 using Game;
-using Animation = Game.Animation;
 
 /// <summary>
 /// Picks the increase or decrease text by sign and shows the magnitude, e.g. -5 reads as a decrease

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
 
-using Action = GamePlayEvent.Action;
-using EActionType = GamePlayEvent.EActionType;
 using GamePlayEvent;
 using Sirenix.OdinInspector;
 using MOD;

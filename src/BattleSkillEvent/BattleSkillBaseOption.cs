@@ -7,7 +7,6 @@ using UnityEngine;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using UnityEngine.UI;
-using DynamicData = MOD.BattleManager.BattleData.DynamicData;
 
 namespace BattleSkillEvent
 {

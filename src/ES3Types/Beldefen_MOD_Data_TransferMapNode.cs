@@ -30,7 +30,7 @@ namespace ES3Types
 			writer.WriteProperty("ExtraDesList", instance.ExtraDesList, ES3Internal.ES3TypeMgr.GetES3Type(typeof(List<TransferMapDesData>)));
 			writer.WriteProperty("NodeType", instance.NodeType, ES3Type_enum.Instance);
 			writer.WriteProperty("IsStartNode", instance.IsStartNode, ES3Type_bool.Instance);
-			writer.WriteProperty("EnterRoomOpt", instance.EnterRoomOpt, ES3UserType_GamePlayEvent_Transfer_EnterRoomOption.Instance);
+			writer.WriteProperty("EnterRoomOpt", instance.EnterRoomOpt, ES3Internal.ES3TypeMgr.GetES3Type(typeof(GamePlayEvent.Transfer.EnterRoomOption)));
 			// Consume is stored as a plain int; any range rule on it is not checked here on either
 			// write or read.
 			writer.WriteProperty("Consume", instance.Consume, ES3Type_int.Instance);
@@ -97,7 +97,7 @@ namespace ES3Types
 						instance.IsStartNode= reader.Read<System.Boolean>(ES3Type_bool.Instance);
 						break;
 					case "EnterRoomOpt":
-						instance.EnterRoomOpt= reader.Read<GamePlayEvent.Transfer.EnterRoomOption>(ES3UserType_GamePlayEvent_Transfer_EnterRoomOption.Instance);
+						instance.EnterRoomOpt= reader.Read<GamePlayEvent.Transfer.EnterRoomOption>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(GamePlayEvent.Transfer.EnterRoomOption)));
 						break;
 					case "Consume":
 						instance.Consume= reader.Read<System.Int32>(ES3Type_int.Instance);

@@ -356,7 +356,7 @@ public class ES3UserType_CinemachineVirtualCamera : ES3ComponentType
 			
 		
 			
-				writer.WriteProperty("m_Transitions", instance.m_Transitions, ES3UserType_TransitionParams.Instance);
+				writer.WriteProperty("m_Transitions", instance.m_Transitions, ES3Internal.ES3TypeMgr.GetES3Type(typeof(Cinemachine.CinemachineVirtualCameraBase.TransitionParams)));
 			
 		
 			
@@ -400,7 +400,7 @@ public class ES3UserType_CinemachineVirtualCamera : ES3ComponentType
 			
 				
 													case "m_Transitions":
-							instance.m_Transitions = reader.Read<Cinemachine.CinemachineVirtualCameraBase.TransitionParams>(ES3UserType_TransitionParams.Instance);
+							instance.m_Transitions = reader.Read<Cinemachine.CinemachineVirtualCameraBase.TransitionParams>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(Cinemachine.CinemachineVirtualCameraBase.TransitionParams)));
 							break;
 						
 			

@@ -37,9 +37,9 @@ namespace ES3Types
 			writer.WriteProperty("UnlockItem3", instance.UnlockItem3, ES3Type_int.Instance);
 			// Slots 1 to 3 of the special-skill, focus-check and focus-effect data are written
 			// separately; renaming one of them breaks reading older saves for that slot.
-			writer.WriteProperty("UnlockSpecialSkillData1", instance.UnlockSpecialSkillData1, ES3UserType_MOD_SpecialSkillUnlockData.Instance);
-			writer.WriteProperty("UnlockSpecialSkillData2", instance.UnlockSpecialSkillData2, ES3UserType_MOD_SpecialSkillUnlockData.Instance);
-			writer.WriteProperty("UnlockSpecialSkillData3", instance.UnlockSpecialSkillData3, ES3UserType_MOD_SpecialSkillUnlockData.Instance);
+			writer.WriteProperty("UnlockSpecialSkillData1", instance.UnlockSpecialSkillData1, ES3Internal.ES3TypeMgr.GetES3Type(typeof(MOD.SpecialSkillUnlockData)));
+			writer.WriteProperty("UnlockSpecialSkillData2", instance.UnlockSpecialSkillData2, ES3Internal.ES3TypeMgr.GetES3Type(typeof(MOD.SpecialSkillUnlockData)));
+			writer.WriteProperty("UnlockSpecialSkillData3", instance.UnlockSpecialSkillData3, ES3Internal.ES3TypeMgr.GetES3Type(typeof(MOD.SpecialSkillUnlockData)));
 			writer.WriteProperty("FocusSkillCheckData1", instance.FocusSkillCheckData1, ES3UserType_MOD_FocusSkillCheckData.Instance);
 			writer.WriteProperty("FocusSkillCheckData2", instance.FocusSkillCheckData2, ES3UserType_MOD_FocusSkillCheckData.Instance);
 			writer.WriteProperty("FocusSkillCheckData3", instance.FocusSkillCheckData3, ES3UserType_MOD_FocusSkillCheckData.Instance);
@@ -113,13 +113,13 @@ namespace ES3Types
 					case "UnlockSpecialSkillData1":
 						// The nested serializer builds a new object, so any SpecialSkillUnlockData
 						// already on the instance is replaced.
-						instance.UnlockSpecialSkillData1 = reader.Read<MOD.SpecialSkillUnlockData>(ES3UserType_MOD_SpecialSkillUnlockData.Instance);
+						instance.UnlockSpecialSkillData1 = reader.Read<MOD.SpecialSkillUnlockData>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(MOD.SpecialSkillUnlockData)));
 						break;
 					case "UnlockSpecialSkillData2":
-						instance.UnlockSpecialSkillData2 = reader.Read<MOD.SpecialSkillUnlockData>(ES3UserType_MOD_SpecialSkillUnlockData.Instance);
+						instance.UnlockSpecialSkillData2 = reader.Read<MOD.SpecialSkillUnlockData>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(MOD.SpecialSkillUnlockData)));
 						break;
 					case "UnlockSpecialSkillData3":
-						instance.UnlockSpecialSkillData3 = reader.Read<MOD.SpecialSkillUnlockData>(ES3UserType_MOD_SpecialSkillUnlockData.Instance);
+						instance.UnlockSpecialSkillData3 = reader.Read<MOD.SpecialSkillUnlockData>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(MOD.SpecialSkillUnlockData)));
 						break;
 					case "FocusSkillCheckData1":
 						instance.FocusSkillCheckData1 = reader.Read<MOD.FocusSkillCheckData>(ES3UserType_MOD_FocusSkillCheckData.Instance);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Battle.CoreLogic;
 
 namespace ES3Types
 {

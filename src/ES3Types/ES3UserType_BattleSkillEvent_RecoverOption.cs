@@ -1,4 +1,3 @@
-using Battle.CoreLogic;
 
 namespace ES3Types
 {

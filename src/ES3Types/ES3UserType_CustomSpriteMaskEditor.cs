@@ -24,7 +24,7 @@ namespace ES3Types
 			
 			// The mask state is carried entirely by SpriteMaskConfig, so the other listed fields
 			// are not restored.
-			writer.WriteProperty("Config", instance.Config, ES3UserType_SpriteMaskConfig.Instance);
+			writer.WriteProperty("Config", instance.Config, ES3Internal.ES3TypeMgr.GetES3Type(typeof(global::SpriteMaskConfig)));
 		}
 
 		protected override void ReadComponent<T>(ES3Reader reader, object obj)
@@ -37,7 +37,7 @@ namespace ES3Types
 				{
 					
 					case "Config":
-						instance.Config = reader.Read<global::SpriteMaskConfig>(ES3UserType_SpriteMaskConfig.Instance);
+						instance.Config = reader.Read<global::SpriteMaskConfig>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(global::SpriteMaskConfig)));
 						break;
 					default:
 						// Every other key is skipped.

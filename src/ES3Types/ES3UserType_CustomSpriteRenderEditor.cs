@@ -25,7 +25,7 @@ namespace ES3Types
 			
 			// Render settings round-trip only through SpriteRenderConfig, so the cur* fields are
 			// not written here.
-			writer.WriteProperty("Config", instance.Config, ES3UserType_SpriteRenderConfig.Instance);
+			writer.WriteProperty("Config", instance.Config, ES3Internal.ES3TypeMgr.GetES3Type(typeof(global::SpriteRenderConfig)));
 		}
 
 		protected override void ReadComponent<T>(ES3Reader reader, object obj)
@@ -38,7 +38,7 @@ namespace ES3Types
 				{
 					
 					case "Config":
-						instance.Config = reader.Read<global::SpriteRenderConfig>(ES3UserType_SpriteRenderConfig.Instance);
+						instance.Config = reader.Read<global::SpriteRenderConfig>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(global::SpriteRenderConfig)));
 						break;
 					default:
 						// Any key other than Config is skipped.

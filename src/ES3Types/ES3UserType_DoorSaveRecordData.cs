@@ -30,7 +30,7 @@ namespace ES3Types
             // Nested records use their own user types, each of which must be constructed first or
             // a null serializer is passed.
             writer.WriteProperty("DoorRelation", instance.DoorRelation, ES3UserType_DoorRelationRecordData.Instance);
-			writer.WriteProperty("SearchRecord", instance.SearchRecord, ES3UserType_MOD_SearchRecord.Instance);
+			writer.WriteProperty("SearchRecord", instance.SearchRecord, ES3Internal.ES3TypeMgr.GetES3Type(typeof(MOD.SearchConfig.SearchRecord)));
 			writer.WriteProperty("MapPowerData", instance.MapPowerData, ES3UserType_NodeMapPowerData.Instance);
 			// Collection serializers are found through the type manager, so each generic list or
 			// dictionary type must be known to it.
@@ -66,7 +66,7 @@ namespace ES3Types
 						instance.DoorRelation = reader.Read<DoorRelationRecordData>(ES3UserType_DoorRelationRecordData.Instance);
 						break;
 					case "SearchRecord":
-						instance.SearchRecord = reader.Read<MOD.SearchConfig.SearchRecord>(ES3UserType_MOD_SearchRecord.Instance);
+						instance.SearchRecord = reader.Read<MOD.SearchConfig.SearchRecord>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(MOD.SearchConfig.SearchRecord)));
 						break;
 					case "MapPowerData":
 						instance.MapPowerData = reader.Read<global::NodeMapPowerData>(ES3UserType_NodeMapPowerData.Instance);

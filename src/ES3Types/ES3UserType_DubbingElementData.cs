@@ -34,7 +34,7 @@ namespace ES3Types
 			writer.WriteProperty("Content", instance.Content, ES3Type_string.Instance);
 			// The nested speaker settings need their own user type registered, or this write gets
 			// no serializer.
-			writer.WriteProperty("SpeakerParams", instance.SpeakerParams, ES3UserType_SpeakRoleParames.Instance);
+			writer.WriteProperty("SpeakerParams", instance.SpeakerParams, ES3Internal.ES3TypeMgr.GetES3Type(typeof(SpeakRoleParames)));
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -63,7 +63,7 @@ namespace ES3Types
 						instance.Content = reader.Read<System.String>(ES3Type_string.Instance);
 						break;
 					case "SpeakerParams":
-						instance.SpeakerParams = reader.Read<SpeakRoleParames>(ES3UserType_SpeakRoleParames.Instance);
+						instance.SpeakerParams = reader.Read<SpeakRoleParames>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(SpeakRoleParames)));
 						break;
 					default:
 						// Anything not listed is skipped, keeping older and newer saves loadable.

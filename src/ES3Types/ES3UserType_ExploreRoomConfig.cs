@@ -52,7 +52,7 @@ namespace ES3Types
 			writer.WriteProperty("CameraSizeType", exploreRoomConfig.CameraSizeType, ES3Type_enum.Instance);
 			writer.WriteProperty("CameraSize_PC", exploreRoomConfig.CameraSize_PC, ES3Type_float.Instance);
 			writer.WriteProperty("CameraSize_Phone", exploreRoomConfig.CameraSize_Phone, ES3Type_float.Instance);
-			writer.WriteProperty("BattleConfig", exploreRoomConfig.BattleConfig, ES3UserType_MOD_BattleRoomConfigData.Instance);
+			writer.WriteProperty("BattleConfig", exploreRoomConfig.BattleConfig, ES3Internal.ES3TypeMgr.GetES3Type(typeof(BattleRoomConfigData)));
 			// List fields get their converter by type from the manager, so the element types (for
 			// example RoomArtBranchData) must be registered as well.
 			writer.WriteProperty("ArtBranchConfig", exploreRoomConfig.ArtBranchConfig, ES3TypeMgr.GetES3Type(typeof(List<RoomArtBranchData>)));
@@ -93,7 +93,7 @@ namespace ES3Types
 					exploreRoomConfig.CameraSize_Phone = reader.Read<float>(ES3Type_float.Instance);
 					continue;
 				case "BattleConfig":
-					exploreRoomConfig.BattleConfig = reader.Read<BattleRoomConfigData>(ES3UserType_MOD_BattleRoomConfigData.Instance);
+					exploreRoomConfig.BattleConfig = reader.Read<BattleRoomConfigData>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(BattleRoomConfigData)));
 					continue;
 				case "ArtBranchConfig":
 					// The reader resolves the list converter from the generic type instead of

@@ -38,7 +38,7 @@ namespace ES3Types
 				string text = (string)obj2;
 				if (text == "Sprite_Render")
 				{
-					fxenemyWarnTip.Sprite_Render = reader.Read<SpriteRenderer>(ES3UserType_SpriteRenderer.Instance);
+					fxenemyWarnTip.Sprite_Render = reader.Read<SpriteRenderer>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(UnityEngine.SpriteRenderer)));
 				}
 				else
 				{

@@ -42,7 +42,7 @@ namespace ES3Types
 				{
 					
 					case "Render":
-						instance.Render = reader.Read<SpriteRenderer>(ES3UserType_SpriteRenderer.Instance);
+						instance.Render = reader.Read<SpriteRenderer>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(UnityEngine.SpriteRenderer)));
 						break;
 					case "Dir":
 						instance.Dir = reader.Read<FXTileMoveTip.EDir>(ES3Type_enum.Instance);

@@ -39,7 +39,7 @@ namespace ES3Types
             
             // Content is written with the SpeakerTextData user type, which must be registered so
             // its Instance is set.
-            writer.WriteProperty("Content", instance.Content, ES3UserType_MOD_SpeakerTextData.Instance);
+            writer.WriteProperty("Content", instance.Content, ES3Internal.ES3TypeMgr.GetES3Type(typeof(MOD.SpeakerTextData)));
             writer.WriteProperty("_baseKey", instance._baseKey, ES3Type_string.Instance);
         }
 
@@ -55,7 +55,7 @@ namespace ES3Types
                     case "Content":
                         // This must use the same type as the write, or the nested object will not
                         // read back.
-                        instance.Content = reader.Read<MOD.SpeakerTextData>(ES3UserType_MOD_SpeakerTextData.Instance);
+                        instance.Content = reader.Read<MOD.SpeakerTextData>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(MOD.SpeakerTextData)));
                         break;
                     case "_baseKey":
                         instance._baseKey = reader.Read<System.String>(ES3Type_string.Instance);

@@ -8,7 +8,6 @@ using GamePlayEvent_TimeLine_NpcEachDialogOption_EachData_EDir = global::GamePla
 using GamePlayEvent_TimeLine_DialogBoxData = global::GamePlayEvent.TimeLine.DialogBoxData;
 using ES3UserType_GamePlayEvent_TimeLine_DialogBoxData = global::ES3Types.ES3UserType_GamePlayEvent_TimeLine_DialogBoxData;
 using GamePlayEvent_BaseOption = global::GamePlayEvent.BaseOption;
-using GamePlayEvent_TargetData_RangeMode = global::GamePlayEvent.TargetData.RangeMode;
 using TextureResourceReference = global::TextureResourceReference;
 using ES3UserType_TextureResourceReference = global::ES3Types.ES3UserType_TextureResourceReference;
 using LocalizationKeyData = global::LocalizationKeyData;

@@ -1,7 +1,6 @@
 using System;
 using GamePlayEvent_TargetData = global::GamePlayEvent.TargetData;
 using GamePlayEvent_TimeLine_HideNodeOption = global::GamePlayEvent.TimeLine.HideNodeOption;
-using GamePlayEvent_TargetData_RangeMode = global::GamePlayEvent.TargetData.RangeMode;
 using ES3UserType_GamePlayEvent_TargetData = global::ES3Types.ES3UserType_GamePlayEvent_TargetData;
 
 namespace ES3Types

@@ -20,9 +20,9 @@ namespace ES3Types
 		{
 			var instance = (MOD.Buff_MagicCostChangeOption)obj;
 			
-			// ES3UserType_MOD_SwitchCostData.Instance must already be constructed, or the write
-			// gets a null type.
-			writer.WriteProperty("Data", instance.Data, ES3UserType_MOD_SwitchCostData.Instance);
+			// The type manager finds or makes the serializer of SwitchCostData, so the write
+			// never gets a null type.
+			writer.WriteProperty("Data", instance.Data, ES3Internal.ES3TypeMgr.GetES3Type(typeof(MOD.SwitchCostData)));
 			writer.WriteProperty("SourceKey", instance.SourceKey, ES3Type_string.Instance);
 		}
 
@@ -37,7 +37,7 @@ namespace ES3Types
 					// Reading Data uses the same nested serializer. Keep both sides on the same
 					// type.
 					case "Data":
-						instance.Data = reader.Read<MOD.SwitchCostData>(ES3UserType_MOD_SwitchCostData.Instance);
+						instance.Data = reader.Read<MOD.SwitchCostData>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(MOD.SwitchCostData)));
 						break;
 					case "SourceKey":
 						instance.SourceKey = reader.Read<System.String>(ES3Type_string.Instance);

@@ -35,7 +35,7 @@ namespace ES3Types
 			// members can change what old saves load as.
 			writer.WriteProperty("NodeType", instance.NodeType, ES3Type_enum.Instance);
 			writer.WriteProperty("IsStartNode", instance.IsStartNode, ES3Type_bool.Instance);
-			writer.WriteProperty("EnterRoomOpt", instance.EnterRoomOpt, ES3UserType_GamePlayEvent_Transfer_EnterRoomOption.Instance);
+			writer.WriteProperty("EnterRoomOpt", instance.EnterRoomOpt, ES3Internal.ES3TypeMgr.GetES3Type(typeof(GamePlayEvent.Transfer.EnterRoomOption)));
 			writer.WriteProperty("Consume", instance.Consume, ES3Type_int.Instance);
 			writer.WriteProperty("IsRepeatConsume", instance.IsRepeatConsume, ES3Type_bool.Instance);
 			writer.WriteProperty("IsRepeatedly", instance.IsRepeatedly, ES3Type_bool.Instance);
@@ -85,7 +85,7 @@ namespace ES3Types
 						instance.IsStartNode = reader.Read<System.Boolean>(ES3Type_bool.Instance);
 						break;
 					case "EnterRoomOpt":
-						instance.EnterRoomOpt = reader.Read<GamePlayEvent.Transfer.EnterRoomOption>(ES3UserType_GamePlayEvent_Transfer_EnterRoomOption.Instance);
+						instance.EnterRoomOpt = reader.Read<GamePlayEvent.Transfer.EnterRoomOption>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(GamePlayEvent.Transfer.EnterRoomOption)));
 						break;
 					case "Consume":
 						instance.Consume = reader.Read<System.Int32>(ES3Type_int.Instance);

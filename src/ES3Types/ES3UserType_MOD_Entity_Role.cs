@@ -72,7 +72,7 @@ namespace ES3Types
 						instance.TriggerAuthority = reader.Read<global::ETriggerAuthority>(ES3Type_enum.Instance);
 						break;
 					case "Seek":
-						instance.Seek = reader.Read<Pathfinding.Seeker>(ES3UserType_Seeker.Instance);
+						instance.Seek = reader.Read<Pathfinding.Seeker>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(Pathfinding.Seeker)));
 						break;
 					case "Model":
 						instance.Model = reader.Read<global::RoleModel>(ES3UserType_RoleModel.Instance);
@@ -81,7 +81,7 @@ namespace ES3Types
 						instance.PathFind = reader.Read<Pathfinding.AIPath>(ES3UserType_AIPath.Instance);
 						break;
 					case "RVO":
-						instance.RVO = reader.Read<Pathfinding.RVO.RVOController>(ES3UserType_RVOController.Instance);
+						instance.RVO = reader.Read<Pathfinding.RVO.RVOController>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(Pathfinding.RVO.RVOController)));
 						break;
 					case "IsAutoMove":
 						instance.IsAutoMove = reader.Read<System.Boolean>(ES3Type_bool.Instance);

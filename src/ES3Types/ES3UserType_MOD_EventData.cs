@@ -26,7 +26,7 @@ namespace ES3Types
 			
 		
 			writer.WriteProperty("Scenario", instance.Scenario, ES3UserType_MOD_ScenarioConfig.Instance);
-			writer.WriteProperty("Search", instance.Search, ES3UserType_MOD_SearchConfig.Instance);
+			writer.WriteProperty("Search", instance.Search, ES3Internal.ES3TypeMgr.GetES3Type(typeof(MOD.SearchConfig)));
 			writer.WriteProperty("RelationEvent", instance.RelationEvent, ES3UserType_RoleRelationEvent.Instance);
 			// The trigger list goes through the type manager, so each TriggerEvent element is
 			// handled by its registered type.
@@ -48,7 +48,7 @@ namespace ES3Types
 						instance.Scenario = reader.Read<MOD.ScenarioConfig>(ES3UserType_MOD_ScenarioConfig.Instance);
 						break;
 					case "Search":
-						instance.Search = reader.Read<MOD.SearchConfig>(ES3UserType_MOD_SearchConfig.Instance);
+						instance.Search = reader.Read<MOD.SearchConfig>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(MOD.SearchConfig)));
 						break;
 					case "RelationEvent":
 						instance.RelationEvent = reader.Read<global::RoleRelationEvent>(ES3UserType_RoleRelationEvent.Instance);

@@ -60,7 +60,7 @@ namespace ES3Types
 			writer.WriteProperty("ShopViewRecords", instance.ShopViewRecords, ES3Internal.ES3TypeMgr.GetES3Type(typeof(List<ShopViewRecord>)));
 			writer.WriteProperty("MapRecord", instance.MapRecord, ES3UserType_ChaptMapSaveRecord.Instance);
 			writer.WriteProperty("Teammates", instance.Teammates, ES3Internal.ES3TypeMgr.GetES3Type(typeof(List<EnterModuleTeammateData>)));
-			writer.WriteProperty("ModuleData", instance.ModuleData, ES3UserType_StoryModuleData.Instance);
+			writer.WriteProperty("ModuleData", instance.ModuleData, ES3Internal.ES3TypeMgr.GetES3Type(typeof(StoryModuleData)));
 			writer.WriteProperty("EnterModuleRoles", instance.EnterModuleRoles, ES3Internal.ES3TypeMgr.GetES3Type(typeof(List<BattleNpcRole>)));
 			writer.WriteProperty("ModuleBehaviorDataRecord", instance.ModuleBehaviorDataRecord, ES3UserType_GameRecord_PlayerGameWorldRecordData.Instance);
 			writer.WriteProperty("RuleModuleStageKey", instance.RuleModuleStageKey, ES3Type_string.Instance);
@@ -149,7 +149,7 @@ namespace ES3Types
 						instance.Teammates = reader.Read<System.Collections.Generic.List<EnterModuleTeammateData>>();
 						break;
 					case "ModuleData":
-						instance.ModuleData = reader.Read<StoryModuleData>(ES3UserType_StoryModuleData.Instance);
+						instance.ModuleData = reader.Read<StoryModuleData>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(StoryModuleData)));
 						break;
 					case "EnterModuleRoles":
 						instance.EnterModuleRoles = reader.Read<System.Collections.Generic.List<BattleNpcRole>>();

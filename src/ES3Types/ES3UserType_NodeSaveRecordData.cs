@@ -19,7 +19,7 @@ namespace ES3Types
 			
 			// SearchRecord and MapPowerData use their own serializers' Instance, which must
 			// already be set when this runs.
-			writer.WriteProperty("SearchRecord", instance.SearchRecord, ES3UserType_MOD_SearchRecord.Instance);
+			writer.WriteProperty("SearchRecord", instance.SearchRecord, ES3Internal.ES3TypeMgr.GetES3Type(typeof(MOD.SearchConfig.SearchRecord)));
 			writer.WriteProperty("MapPowerData", instance.MapPowerData, ES3UserType_NodeMapPowerData.Instance);
 			writer.WriteProperty("StorageData", instance.StorageData, ES3Internal.ES3TypeMgr.GetES3Type(typeof(List<global::ItemStorageSaveData>)));
 			writer.WriteProperty("Loaction", instance.Loaction, ES3UserType_LocationRecordData.Instance);
@@ -50,7 +50,7 @@ namespace ES3Types
 				{
 					
 					case "SearchRecord":
-						instance.SearchRecord = reader.Read<MOD.SearchConfig.SearchRecord>(ES3UserType_MOD_SearchRecord.Instance);
+						instance.SearchRecord = reader.Read<MOD.SearchConfig.SearchRecord>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(MOD.SearchConfig.SearchRecord)));
 						break;
 					case "MapPowerData":
 						instance.MapPowerData = reader.Read<global::NodeMapPowerData>(ES3UserType_NodeMapPowerData.Instance);

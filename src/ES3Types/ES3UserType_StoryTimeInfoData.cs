@@ -30,7 +30,7 @@ namespace ES3Types
 			writer.WriteProperty("IsCloseSpeak", instance.IsCloseSpeak, ES3Type_bool.Instance);
 			writer.WriteProperty("OverrideSpeaker", instance.OverrideSpeaker, ES3Type_string.Instance);
 			writer.WriteProperty("Localization_Desc", instance.Localization_Desc, ES3UserType_LocalizationKeyData.Instance);
-			writer.WriteProperty("CG", instance.CG, ES3UserType_StoryCGShowData.Instance);
+			writer.WriteProperty("CG", instance.CG, ES3Internal.ES3TypeMgr.GetES3Type(typeof(StoryCGShowData)));
 			writer.WriteProperty("Duartion", instance.Duartion, ES3Type_float.Instance);
 		}
 
@@ -54,7 +54,7 @@ namespace ES3Types
 						instance.Localization_Desc = reader.Read<LocalizationKeyData>(ES3UserType_LocalizationKeyData.Instance);
 						break;
 					case "CG":
-						instance.CG = reader.Read<StoryCGShowData>(ES3UserType_StoryCGShowData.Instance);
+						instance.CG = reader.Read<StoryCGShowData>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(StoryCGShowData)));
 						break;
 					case "Duartion":
 						instance.Duartion = reader.Read<System.Single>(ES3Type_float.Instance);

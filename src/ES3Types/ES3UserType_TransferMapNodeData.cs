@@ -30,7 +30,7 @@ namespace ES3Types
 			writer.WriteProperty("BindArea", instance.BindArea, ES3Type_string.Instance);
 			// Uses the nested EnterRoomOption serializer; its stored shape is shared with every
 			// record that writes it.
-			writer.WriteProperty("EnterRoomOpt", instance.EnterRoomOpt, ES3UserType_GamePlayEvent_Transfer_EnterRoomOption.Instance);
+			writer.WriteProperty("EnterRoomOpt", instance.EnterRoomOpt, ES3Internal.ES3TypeMgr.GetES3Type(typeof(GamePlayEvent.Transfer.EnterRoomOption)));
 			// Nests TransferMapDesData lists, so that type's keys are part of this record's save
 			// format too.
 			writer.WriteProperty("ExtraDesList", instance.ExtraDesList, ES3Internal.ES3TypeMgr.GetES3Type(typeof(System.Collections.Generic.List<global::TransferMapDesData>)));
@@ -59,7 +59,7 @@ namespace ES3Types
 						instance.BindArea = reader.Read<System.String>(ES3Type_string.Instance);
 						break;
 					case "EnterRoomOpt":
-						instance.EnterRoomOpt = reader.Read<GamePlayEvent.Transfer.EnterRoomOption>(ES3UserType_GamePlayEvent_Transfer_EnterRoomOption.Instance);
+						instance.EnterRoomOpt = reader.Read<GamePlayEvent.Transfer.EnterRoomOption>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(GamePlayEvent.Transfer.EnterRoomOption)));
 						break;
 					case "ExtraDesList":
 						instance.ExtraDesList = reader.Read<System.Collections.Generic.List<global::TransferMapDesData>>();

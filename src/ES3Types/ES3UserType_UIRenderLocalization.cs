@@ -43,7 +43,7 @@ namespace ES3Types
                     case "spriteRenderer":
                         // The SpriteRenderer is read through a project-level user type, while the
                         // Image uses the built-in type.
-                        instance.spriteRenderer = reader.Read<UnityEngine.SpriteRenderer>(ES3UserType_SpriteRenderer.Instance);
+                        instance.spriteRenderer = reader.Read<UnityEngine.SpriteRenderer>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(UnityEngine.SpriteRenderer)));
                         break;
                     case "SwitchDatas":
                         // The list serializer is resolved by the reader from the generic type,

@@ -34,7 +34,7 @@ namespace ES3Types
             // The scenario record type is nested in MOD.ScenarioConfig, and the full name is
             // needed to find its serializer.
             writer.WriteProperty("ScenarioRecords", instance.ScenarioRecords, ES3TypeMgr.GetES3Type(typeof(List<MOD.ScenarioConfig.ScenarioRecord>)));
-            writer.WriteProperty("SearchRecord", instance.SearchRecord, ES3UserType_MOD_SearchRecord.Instance);
+            writer.WriteProperty("SearchRecord", instance.SearchRecord, ES3Internal.ES3TypeMgr.GetES3Type(typeof(MOD.SearchConfig.SearchRecord)));
             writer.WriteProperty("FxRecords", instance.FxRecords, ES3TypeMgr.GetES3Type(typeof(List<FXRecordData>)));
             // The enum is written through the generic enum type; reordering ESeekerType members
             // could change what old saves load as.
@@ -102,7 +102,7 @@ namespace ES3Types
                         instance.ScenarioRecords = reader.Read<List<MOD.ScenarioConfig.ScenarioRecord>>();
                         break;
                     case "SearchRecord":
-                        instance.SearchRecord = reader.Read<MOD.SearchConfig.SearchRecord>(ES3UserType_MOD_SearchRecord.Instance);
+                        instance.SearchRecord = reader.Read<MOD.SearchConfig.SearchRecord>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(MOD.SearchConfig.SearchRecord)));
                         break;
                     case "FxRecords":
                         instance.FxRecords = reader.Read<List<FXRecordData>>();

@@ -343,7 +343,7 @@ namespace ES3Types
 						instance.Cam = reader.Read<UnityEngine.Camera>(ES3Type_Camera.Instance);
 						break;
 					case "CameraData":
-						instance.CameraData = reader.Read<UniversalAdditionalCameraData>(ES3UserType_UniversalAdditionalCameraData.Instance);
+						instance.CameraData = reader.Read<UniversalAdditionalCameraData>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(UniversalAdditionalCameraData)));
 						break;
 					default:
 						reader.Skip();

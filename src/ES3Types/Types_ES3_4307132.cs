@@ -83,10 +83,10 @@ namespace ES3Types
 						instance.Collider = reader.Read<UnityEngine.BoxCollider>(ES3Type_BoxCollider.Instance);
 						break;
 					case "SpriteRender":
-						instance.SpriteRender = reader.Read<UnityEngine.SpriteRenderer>(ES3UserType_SpriteRenderer.Instance);
+						instance.SpriteRender = reader.Read<UnityEngine.SpriteRenderer>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(UnityEngine.SpriteRenderer)));
 						break;
 					case "ShadowSprite":
-						instance.ShadowSprite = reader.Read<UnityEngine.SpriteRenderer>(ES3UserType_SpriteRenderer.Instance);
+						instance.ShadowSprite = reader.Read<UnityEngine.SpriteRenderer>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(UnityEngine.SpriteRenderer)));
 						break;
 					case "ExtendPoint":
 						instance.ExtendPoint = reader.Read<UnityEngine.Transform>(ES3Type_Transform.Instance);

@@ -17,9 +17,8 @@ using UnityEngine.Events;
 using Action = System.Action;
 using Debug = UnityEngine.Debug;
 using static Game.FixedSkill;
+using Game;
 
-namespace Game
-{
     public partial class BattleActiveBehaviorData : BattleActionData
     {
         /// <summary>
@@ -1015,4 +1014,3 @@ namespace Game
             }
         }
     }
-}

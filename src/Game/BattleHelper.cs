@@ -6,9 +6,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Unity.VisualScripting;
 using UnityEngine;
+using Game;
 
-namespace Game
-{
     public static partial class BattleHelper
     {
         #region 中英翻译
@@ -1145,4 +1144,3 @@ namespace Game
         #endregion
         #endregion
     }
-}

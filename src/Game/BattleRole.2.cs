@@ -2493,7 +2493,7 @@ namespace Game
         /// <param name="skill"></param>
         /// <param name="extraAttr"></param>
         /// <returns></returns>
-        public MOD.FixedDiceResultData.FixedResultElement GetFixedDiceElement(MOD.EHeroAttribute attr, EExploreSkill skill,
+        public MOD.FixedDiceResultData.FixedResultElement GetFixedDiceElement(EHeroAttribute attr, EExploreSkill skill,
             ERoleExtraAttribute extraAttr, bool isCustomSkill = false)
         {
             if (Data == null)

@@ -27,7 +27,7 @@ namespace GamePlayEvent
             // teammates; otherwise every party member rolls on the multi-dice panel.
             if (IsOnlyHero || teamMates == null || teamMates.Count <= 0)
             {
-                CheckDiceData checkDiceData = BattleHelper.GetDiceData(attr: ERoleExtraAttribute.CurrentSan);
+                CheckDiceData checkDiceData = BattleHelper.GetDiceData(extraType: ERoleExtraAttribute.CurrentSan);
                 PrefabSingleton<UIDicePanel>.Instance.SetSanCheckText(SuccessValue, FailValue);
                 checkDiceData.TypeName = Singleton<LocalizationHandler>.Instance.GetGlobalValue("理智");
                 checkDiceData.isBreakReward = true;
@@ -46,7 +46,7 @@ namespace GamePlayEvent
                         finalCheckValue = FailValue;
                         break;
                     default:
-                        GameHelper.MyDebug("错误的SanCheck结果", Color.red);
+                        GameHelper.MyDebug("错误的SanCheck结果", 5);
                         break;
                 }
 
@@ -81,16 +81,16 @@ namespace GamePlayEvent
                     var checkResult = resultData.CheckResult;
                     switch (checkResult)
                     {
-                        case EDiceResult.SuccessCritical:
+                        case EDiceResult.GreatSuccess:
                         case EDiceResult.Success:
                             finalCheckValue = SuccessValue;
                             break;
                         case EDiceResult.Fail:
-                        case EDiceResult.FailCritical:
+                        case EDiceResult.GreatFail:
                             finalCheckValue = FailValue;
                             break;
                         default:
-                            GameHelper.MyDebug("错误的SanCheck结果", Color.red);
+                            GameHelper.MyDebug("错误的SanCheck结果", 5);
                             continue;
                     }
 

@@ -97,7 +97,7 @@ namespace InterludeEvent
             rollResult = PrefabSingleton<UIDicePanel>.Instance.RollResultValue;
 
             //检定结果
-            if (endResult == EDiceResult.BigSuccess || endResult == EDiceResult.Success || endResult == EDiceResult.DiffSuc) {
+            if (endResult == EDiceResult.GreatSuccess || endResult == EDiceResult.Success || endResult == EDiceResult.DiffSuc) {
                 if (interludeCtrl != null) {
                     await interludeCtrl.ShowDiceCheckLog(HeroAttr, SkillType, rollResult, endResult);
                 }

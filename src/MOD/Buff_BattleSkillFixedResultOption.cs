@@ -30,7 +30,7 @@ namespace MOD
 		public bool IsMonsterSkill = false;
 
 		[LabelText("固定结果")]
-		public EDiceResult FixedResult = EDiceResult.Null;
+		public EDiceResult FixedResult = EDiceResult.None;
 
 		[ShowIf("@IsMagic == false && IsMonsterSkill == false && ChangeByActionType == true")]
 		[LabelText("技能类型筛选")]

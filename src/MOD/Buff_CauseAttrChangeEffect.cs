@@ -19,7 +19,7 @@ namespace MOD
         /// code Attribute wins, then Skill, then ExtraAttr.
         /// </summary>
         [ShowIf("@CheckAttr == true && Skill == EExploreSkill.None && ExtraAttr == ERoleExtraAttribute.None"), LabelText("基础属性")]
-        public Game.EHeroAttribute Attribute;
+        public EHeroAttribute Attribute;
         [ShowIf("@CheckAttr == true && Attribute == EHeroAttribute.None && ExtraAttr == ERoleExtraAttribute.None"), LabelText("技能")]
         public GamePlayEvent.EExploreSkill Skill;
         [ShowIf("@CheckAttr == true && Attribute == EHeroAttribute.None && Skill == EExploreSkill.None"), LabelText("额外属性")]

@@ -3,6 +3,7 @@ using Game;
 using System.Threading.Tasks;
 using Game.SkillData;
 using Sirenix.OdinInspector;
+using GamePlayEvent.Battle;
 
 namespace MOD
 {

@@ -11,7 +11,7 @@ namespace MOD
 		public int RelationId = 0;
 
 		[LabelText("固定结果")]
-		public EDiceResult FixedResult = EDiceResult.Null;
+		public EDiceResult FixedResult = EDiceResult.None;
 
 		[LabelText("是否移除")]
 		public bool IsRemove = false;

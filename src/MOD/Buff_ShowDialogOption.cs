@@ -14,7 +14,7 @@ namespace MOD
     public class Buff_ShowDialogOption : BaseBuffOption
     {
         [LabelText("对话配置")]
-        public DialogBoxData DialogData;
+        public GamePlayEvent.TimeLine.DialogBoxData DialogData;
         [LabelText("不显示头像")]
         public bool IsCloseHead;
         public override async Task OnAction(BuffData buff, BattleRole target, object[] paramArgs = null)

@@ -1,4 +1,3 @@
-using Battlehub.RTSaveLoad2.Interface;
 using Game;
 using Sirenix.OdinInspector;
 using LitJson;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Battlehub.RTSaveLoad2.Interface;
 using Game;
 using Sirenix.OdinInspector;
 using LitJson;

@@ -5,6 +5,8 @@ using Sirenix.Serialization;
 using GamePlayEvent;
 using System.Threading.Tasks;
 using Game;
+using UnityEngine;
+using BattleSkillEvent;
 
 namespace MOD
 {

@@ -20,10 +20,10 @@ namespace MOD
         public ERoleExtraAttribute ExtraAttr;
         [LabelText("技能")]
         [ShowIf("@DataType == ERoleDataChangeType.Skill")]
-        public Game.GamePlayEvent.EExploreSkill Skill;
+        public GamePlayEvent.EExploreSkill Skill;
         [LabelText("道具筛选")]
         [ShowIf("@DataType == ERoleDataChangeType.Item")]
-        public Game.BattleSkillEvent.BattleItemFilter.SelfItemFilterData ItemFilter;
+        public BattleSkillEvent.BattleItemFilter.SelfItemFilterData ItemFilter;
         [LabelText("消耗数量")]
         public string Count;
         [LabelText("消耗类型")]

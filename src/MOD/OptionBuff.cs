@@ -284,7 +284,7 @@ namespace MOD
                         for (int i = 0; i < Attributes.Count; i++)
                         {
                             EHeroAttribute o = Attributes[i];
-                            if (o is EHeroAttribute.Null)
+                            if (o is EHeroAttribute.None)
                             {
                                 continue;
                             }
@@ -305,7 +305,7 @@ namespace MOD
                     case EDiceAddType.SpecificSkill:
                         for (int i = 0; i < Skills.Count; i++)
                         {
-                            if (Skills[i] is EExploreSkill.Null)
+                            if (Skills[i] is EExploreSkill.None)
                             {
                                 continue;
                             }
@@ -330,7 +330,7 @@ namespace MOD
                     case EDiceAddType.SpecificExtraAttr:
                         for (int i = 0; i < ExtraAttrs.Count; i++)
                         {
-                            if (ExtraAttrs[i] is ERoleExtraAttribute.Null)
+                            if (ExtraAttrs[i] is ERoleExtraAttribute.None)
                             {
                                 continue;
                             }
@@ -398,7 +398,7 @@ namespace MOD
                     case EDiceAddType.SpecificAttr:
                         for (int i = 0; i < Attributes.Count; i++)
                         {
-                            if (Attributes[i] is EHeroAttribute.Null)
+                            if (Attributes[i] is EHeroAttribute.None)
                             {
                                 continue;
                             }
@@ -409,7 +409,7 @@ namespace MOD
                     case EDiceAddType.SpecificSkill:
                         for (int i = 0; i < Skills.Count; i++)
                         {
-                            if (Skills[i] is EExploreSkill.Null)
+                            if (Skills[i] is EExploreSkill.None)
                             {
                                 continue;
                             }
@@ -425,7 +425,7 @@ namespace MOD
                     case EDiceAddType.SpecificExtraAttr:
                         for (int i = 0; i < ExtraAttrs.Count; i++)
                         {
-                            if (ExtraAttrs[i] is ERoleExtraAttribute.Null)
+                            if (ExtraAttrs[i] is ERoleExtraAttribute.None)
                             {
                                 continue;
                             }

@@ -1,4 +1,3 @@
-using Battlehub.RTSaveLoad2.Interface;
 using UnityEngine;
 using GamePlayEvent;
 using Sirenix.OdinInspector;

@@ -68,7 +68,7 @@ namespace ES3Internal
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine("Easy Save: could not create " + t + ": " + (e.InnerException ?? e).Message);
+                    UnityEngine.Debug.LogWarning("Easy Save: could not create " + t + ": " + (e.InnerException ?? e).Message);
                 }
             }
         }

@@ -123,11 +123,15 @@ public class AstarPath : MonoBehaviour
     public static AstarPath active;
     public Pathfinding.AstarData data = new Pathfinding.AstarData();
     public Pathfinding.NavGraph[] graphs => data.graphs;
+    public float maxNearestNodeDistance = 100f;
 
     void Awake() { if (active == null) active = this; }
     void OnDestroy() { if (active == this) active = null; }
 
     public void Scan() { foreach (var g in graphs) g.Scan(); }
+
+    /// <summary>The node nearest to the point over all graphs (none: there are no graphs).</summary>
+    public Pathfinding.NNInfo GetNearest(Vector3 position) => default;
 
     /// <summary>Searches the path; with no graph to search it fails at once.</summary>
     public static void StartPath(Pathfinding.Path path, bool pushToFront = false) => path.Fail("No graph can be searched: the path data is not read here.");

@@ -11,6 +11,7 @@ namespace Rewired.Data
         public InputAction GetActionById(int actionId) => _actions.Find(a => a.id == actionId);
         public InputAction GetAction(string actionName) => _actions.Find(a => a.name == actionName);
         public int[] GetActionIds() => _actions.ConvertAll(a => a.id).ToArray();
+        public string[] GetActionNames() => _actions.ConvertAll(a => a.name).ToArray();
     }
 
     public abstract class UserDataStore : MonoBehaviour

@@ -33,10 +33,11 @@ namespace Sirenix.OdinInspector
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
     public class TabGroupAttribute : Attribute
     {
+        public string TabId;
         public string TabName;
         public bool UseFixedHeight;
         public float Order;
-        public TabGroupAttribute(string tab, bool useFixedHeight = false, float order = 0) { TabName = tab; UseFixedHeight = useFixedHeight; Order = order; }
+        public TabGroupAttribute(string tab, bool useFixedHeight = false, float order = 0) { TabId = TabName = tab; UseFixedHeight = useFixedHeight; Order = order; }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]

@@ -65,9 +65,17 @@ namespace UIWidgets
         public void Clear() { _data.Clear(); _selected = -1; }
     }
 
+    /// <summary>A combobox: a button that shows or hides its list view.</summary>
     public class ComboboxString : MonoBehaviour
     {
         public ListViewString ListView;
+        public UnityEngine.UI.Button ToggleButton;
+        public RectTransform ParentCanvas;
+
+        public void ToggleList()
+        {
+            if (ListView != null) ListView.gameObject.SetActive(!ListView.gameObject.activeSelf);
+        }
     }
 
     public class AutocompleteString : MonoBehaviour

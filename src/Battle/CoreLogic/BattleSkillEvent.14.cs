@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using MOD;
-using Vector2 = Battle.CoreLogic.Attribute.Vector2;
 
 namespace Battle.CoreLogic
 {

@@ -1,9 +1,7 @@
 using System;
 using Battlehub.RTCommon;
 using Battlehub.RTEditor;
-using Battlehub.RTEditor.Battlehub.Core;
 using Battlehub.RTSL;
-using Battlehub.RTSL.Battlehub.Dependencies;
 using Battlehub.RTSL.Battlehub.SL2;
 using UnityEngine;
 using ProtoBuf.Meta;
@@ -17,8 +15,6 @@ using GamePlayEvent.Battlehub.SL2;
 using Battlehub.ProBuilderIntegration.Battlehub.SL2;
 using Battlehub.ProBuilderIntegration;
 using Battlehub.RTEditor.Battlehub.SL2;
-using Battlehub.RTSL.Battlehub.ProBuilderIntegration;
-using Battlehub.RTSL.Battlehub.Terrain;
 using Battlehub.RTTerrain.Battlehub.SL2;
 using Battlehub.SL2;
 using Battlehub.RTCommon.Battlehub.SL2;

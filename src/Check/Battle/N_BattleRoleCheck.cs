@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using Check;
 using Sirenix.OdinInspector;
+using MOD;
 
 namespace Check.Battle
 {

@@ -4,6 +4,7 @@ using MOD;
 using Sirenix.OdinInspector;
 using System;
 using System.Threading.Tasks;
+using UnityEngine;
 
 namespace GamePlayEvent.ModuleGamePlay
 {

@@ -7,7 +7,6 @@ namespace GamePlayEvent.Record
     using System.Threading.Tasks;
     using UnityEngine;
     using System;
-    using Battlehub.RTCommon;
     using DG.Tweening;
     using Sirenix.Utilities;
     using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using Battlehub.RTSaveLoad2.Interface;
 using Cysharp.Threading.Tasks;
 using Game;
 using Newtonsoft.Json;

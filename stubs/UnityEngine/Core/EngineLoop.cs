@@ -19,6 +19,9 @@ namespace UnityEngine
         static Thread s_Thread;
         static float s_FixedDebt;
 
+        /// <summary>The async void methods (such as an async Start) that have begun on the loop and not yet ended or failed.</summary>
+        public static int PendingAsyncVoid => s_Context == null ? 0 : s_Context.m_Pending;
+
         /// <summary>Raised once a frame, after Update and the coroutines, before LateUpdate.</summary>
         public static event Action Updating;
 
@@ -158,6 +161,9 @@ namespace UnityEngine
                 done.Wait();
             }
             public override SynchronizationContext CreateCopy() => this;
+            internal int m_Pending;
+            public override void OperationStarted() => Interlocked.Increment(ref m_Pending);
+            public override void OperationCompleted() => Interlocked.Decrement(ref m_Pending);
             internal void RunPending()
             {
                 for (int n = m_Queue.Count; n > 0 && m_Queue.TryDequeue(out var item); n--)

@@ -108,6 +108,13 @@ namespace UnityEngine.Rendering.Universal
         public ClampedFloatParameter smoothness = new ClampedFloatParameter(0.2f, 0.01f, 1);
     }
 
+    public static class CameraExtensions
+    {
+        // The camera's URP data, added when it has none, as in URP.
+        public static UniversalAdditionalCameraData GetUniversalAdditionalCameraData(this Camera camera) =>
+            camera.GetComponent<UniversalAdditionalCameraData>() ?? camera.gameObject.AddComponent<UniversalAdditionalCameraData>();
+    }
+
     public class CompositeShadowCaster2D : MonoBehaviour { }
 
     public class UniversalAdditionalCameraData : MonoBehaviour

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
+    public enum AnimatorCullingMode { AlwaysAnimate = 0, CullUpdateTransforms = 1, CullCompletely = 2 }
+
     public class RuntimeAnimatorController : Object { }
     public class AnimationClip : Object { }
     public class Avatar : Object { }
@@ -25,6 +28,16 @@ namespace UnityEngine
         public float speed { get; set; } = 1;
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public Avatar avatar { get; set; }
+        public bool applyRootMotion { get; set; }
+        public AnimatorUpdateMode updateMode { get; set; }
+        public AnimatorCullingMode cullingMode { get; set; }
+        public Vector3 rootPosition { get; set; }
+        public Quaternion rootRotation { get; set; } = Quaternion.identity;
+        public Vector3 bodyPosition { get => bodyPositionInternal; set => bodyPositionInternal = value; }
+        public Quaternion bodyRotation { get => bodyRotationInternal; set => bodyRotationInternal = value; }
+        // Unity's private names, which saves reach by reflection.
+        Vector3 bodyPositionInternal { get; set; }
+        Quaternion bodyRotationInternal { get; set; } = Quaternion.identity;
 
         // A stable hash of the name (FNV-1a), the same in every run.
         public static int StringToHash(string name)

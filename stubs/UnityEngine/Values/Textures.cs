@@ -26,6 +26,8 @@ namespace UnityEngine
         }
         public Color[] GetPixels() => (Color[])(pixels ??= new Color[width * height]).Clone();
         public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); encoded = null; }
+        public Color32[] GetPixels32() => Array.ConvertAll(GetPixels(), c => (Color32)c);
+        public void SetPixels32(Color32[] colors) => SetPixels(Array.ConvertAll(colors, c => (Color)c));
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
         // There is no screen to read from: the pixels stay as they are.
@@ -50,7 +52,7 @@ namespace UnityEngine
     {
         public static RenderTexture active { get; set; }
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-        public static RenderTexture GetTemporary(int width, int height) => new RenderTexture(width, height, 0);
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0) => new RenderTexture(width, height, depthBuffer);
         public static void ReleaseTemporary(RenderTexture temp) { }
     }
 
@@ -58,6 +60,7 @@ namespace UnityEngine
     {
         // Nothing is drawn: the destination is left as it is.
         public static void Blit(Texture source, RenderTexture dest) { }
+        public static void Blit(Texture source, RenderTexture dest, Material mat, int pass = -1) { }
     }
 
     public class Sprite : Object
