@@ -446,7 +446,7 @@ public class AvgPresenter : MonoSingleton<AvgPresenter>
         CurShowPlotData = textPlot;
     }
 
-    public async Task ShowOptionList(EAvgPageSelectMode mode)
+    public async Task ShowOptionList(EAvgPageSelectMode mode = EAvgPageSelectMode.All)
     {
         // Selecting the page that is already selected toggles back to All. Selecting All again
         // stays All.

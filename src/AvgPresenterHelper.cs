@@ -843,7 +843,7 @@ public static class AvgPresenterHelper
         await MonoSingleton<AvgPresenter>.Instance.AddAndShowData(newData, true);
     }
     
-    public static async Task ShowRuleModuleOtherEffectToTextMode(string effectLocKey, List<string> args)
+    public static async Task ShowRuleModuleOtherEffectToTextMode(string effectLocKey, List<string> args = null)
     {
         if (string.IsNullOrEmpty(effectLocKey))
             return;

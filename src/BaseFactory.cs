@@ -150,7 +150,7 @@ public class BaseFactory<T> where T : BaseSheetData
     /// Resets the selected sources and hands back callbacks that refill them one file at a time.
     /// The merged cache stays empty until a read of All.
     /// </summary>
-    public virtual ResLoadInfoData GetLoadInfoData(EResLoadType loadType, string tarFolderName = "", bool disableUGCLoad = false)
+    public virtual ResLoadInfoData GetLoadInfoData(EResLoadType loadType, string tarFolderName = "", bool skipUGC = true)
     {
         _cacheList.Clear();
        
@@ -177,7 +177,7 @@ public class BaseFactory<T> where T : BaseSheetData
         }
         
         loadInfoData.FolderName = tarFolderName;
-        loadInfoData.DisableUGCLoad = disableUGCLoad;
+        loadInfoData.DisableUGCLoad = skipUGC;
         loadInfoData.AddDataFunc = AddDataToTarList;
         loadInfoData.LoadFileFunc = LoadDataFile;
 

@@ -7,7 +7,6 @@ using Game;
 using GamePlayEvent;
 using Sirenix.Utilities;
 using MOD;
-using UnityEngine.UI.Extensions;
 
 public partial class BattleActiveBehaviorData : BattleActionData
 {

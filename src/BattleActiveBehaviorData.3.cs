@@ -75,7 +75,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
         return 1;
     }
 
-    public async Task TriggeOptionEffect(MOD.EBattleSkillTrigger trigger, BattleSkillEvent.ParamTransmitionData data)
+    public async Task TriggeOptionEffect(MOD.EBattleSkillTrigger trigger, BattleSkillEvent.ParamTransmitionData data = null)
     {
         // When the game option flow is breaking, no trigger effects run at all.
         if (BattleHelper.GameOptionIsBreak)
@@ -246,7 +246,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
         _targetDiceTargetResult = global::EDiceResult.None;
     }
     
-    public async Task RunActionDice()
+    public async Task DiceCheckProcess()
     {
         _targetDices = new List<DiceResultData>();
         _selfDiceTargetResult = EDiceResult.None;

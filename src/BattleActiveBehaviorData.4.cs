@@ -15,7 +15,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
     /// </summary>
     /// <param name="isOffhandCheck">是否副手检定</param>
     /// <param name="isPursueAttack">是否追击</param>
-    public async Task TriggerDiceCheck(bool isOffhandCheck, bool isPursueAttack = false)
+    public async Task DiceShowAndTriggerEffectProcess(bool isOffhandCheck = false, bool isPursueAttack = false)
     {
         // A missing or incapacitated actor ends the check at once, with no effects, animations or
         // log entries.
@@ -34,7 +34,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                 await _TriggerSkillWeaponChargeCostCheck(isOffhandCheck);
             }
 
-            if (isOffhandCheck && RollDice != null && RollDice.CheckType != EDiceCheckType.None)
+            if (isOffhandCheck && RollDice != null && RollDice.CheckType != EDiceValueType.None)
             {
                 // An off-hand check adds one temporary penalty die to the attacker's roll. This
                 // only happens when the attacker actually rolls.
@@ -127,13 +127,13 @@ public partial class BattleActiveBehaviorData : BattleActionData
                         //在骰子检定流程前的效果处理
                         await TriggeOptionEffect(EBattleSkillTrigger.BeforeDiceCheck);
 
-                        if (isAttackSKill && RollDice != null && RollDice.CheckType != EDiceCheckType.None)
+                        if (isAttackSKill && RollDice != null && RollDice.CheckType != EDiceValueType.None)
                         {
                             await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType.BeforeAttackDiceCheck);
                         }
 
                         var diceList = new List<DiceResultData>();
-                        if (RollDice != null && RollDice.CheckType != EDiceCheckType.None)
+                        if (RollDice != null && RollDice.CheckType != EDiceValueType.None)
                         {
                             diceList.Add(RollDice);
                         }
@@ -199,7 +199,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                             {
                                 // If the attacker rolls and no target rolls, only the attacker's
                                 // result against its target value decides the outcome.
-                                if (RollDice != null && RollDice.CheckType != EDiceCheckType.None &&
+                                if (RollDice != null && RollDice.CheckType != EDiceValueType.None &&
                                     (_targetDices == null || _targetDices.Count == 0))
                                 {
                                     if (Self.IsDeath)
@@ -212,7 +212,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                     dicheck = _GetCheckResult(RollDice.Result, _selfDiceTargetResult);
                                     await ActionEffectProcess(dicheck, Targets, isOffhandCheck, true, null,
                                         isPursueAttack);
-                                    if (RollDice != null && RollDice.CheckType != EDiceCheckType.None)
+                                    if (RollDice != null && RollDice.CheckType != EDiceValueType.None)
                                     {
                                         switch (RollDice.Result)
                                         {
@@ -295,7 +295,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                                     if (diceType == EDiceType.Normal)
                                                     {
                                                         if (RollDice != null &&
-                                                            RollDice.CheckType != EDiceCheckType.None)
+                                                            RollDice.CheckType != EDiceValueType.None)
                                                         {
                                                             var checkResult = _GetCheckResult(
                                                                 RollDice.Result,
@@ -349,7 +349,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                     await ActionEffectProcess(dicheck, Targets, isOffhandCheck, true, null,
                                         isPursueAttack);
-                                    if (RollDice != null && RollDice.CheckType != EDiceCheckType.None)
+                                    if (RollDice != null && RollDice.CheckType != EDiceValueType.None)
                                     {
                                         switch (RollDice.Result)
                                         {
@@ -411,7 +411,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                             }
                             case EDiceResultCheckType.Any:
                             {
-                                if (RollDice != null && RollDice.CheckType != EDiceCheckType.None &&
+                                if (RollDice != null && RollDice.CheckType != EDiceValueType.None &&
                                     (_targetDices == null || _targetDices.Count == 0))
                                 {
                                     if (Self.IsDeath)
@@ -425,7 +425,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                     await ActionEffectProcess(dicheck, Targets, isOffhandCheck, true, null,
                                         isPursueAttack);
 
-                                    if (RollDice != null && RollDice.CheckType != EDiceCheckType.None)
+                                    if (RollDice != null && RollDice.CheckType != EDiceValueType.None)
                                     {
                                         switch (RollDice.Result)
                                         {
@@ -531,7 +531,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                                                                 EBattleDefenceType
                                                                                         .DodgeOnly;
                                                             if (RollDice != null &&
-                                                                RollDice.CheckType != EDiceCheckType.None)
+                                                                RollDice.CheckType != EDiceValueType.None)
                                                             {
                                                                 var checkResult = _GetCheckResult(
                                                                     RollDice.Result,
@@ -663,7 +663,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                         // The attacker's equipment result trigger fires once per
                                         // result group, not once per action. With two groups, the
                                         // trigger for RollDice.Result fires twice.
-                                        if (RollDice != null && RollDice.CheckType != EDiceCheckType.None)
+                                        if (RollDice != null && RollDice.CheckType != EDiceValueType.None)
                                         {
                                             switch (RollDice.Result)
                                             {
@@ -828,7 +828,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                     //在骰子检定流程前的效果处理
                                     await TriggeOptionEffect(EBattleSkillTrigger.BeforeDiceCheck);
 
-                                    if (isAttackSKill && RollDice != null && RollDice.CheckType != EDiceCheckType.None)
+                                    if (isAttackSKill && RollDice != null && RollDice.CheckType != EDiceValueType.None)
                                     {
                                         await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                             .BeforeAttackDiceCheck);
@@ -838,7 +838,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                     if (diceType == EDiceType.Normal)
                                     {
                                         var diceList = new List<DiceResultData>();
-                                        if (RollDice != null && RollDice.CheckType != EDiceCheckType.None)
+                                        if (RollDice != null && RollDice.CheckType != EDiceValueType.None)
                                         {
                                             diceList.Add(RollDice);
                                         }
@@ -867,7 +867,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                         // This placeholder is always replaced in one of the two
                                         // branches below.
                                         var pre = new BattleDiceData(false, false, null, null, EDiceResult.None);
-                                        if (RollDice != null && RollDice.CheckType != EDiceCheckType.None)
+                                        if (RollDice != null && RollDice.CheckType != EDiceValueType.None)
                                         {
                                             var checkResult = _GetCheckResult(RollDice.Result,
                                                 _selfDiceTargetResult, targetDice.Result, _targetDiceTargetResult);
@@ -914,7 +914,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                         targetDice.ClearDiceResultList();
                                     }
                                     else if (diceType == EDiceType.CompareDice && RollDice != null &&
-                                             RollDice.CheckType != EDiceCheckType.None)
+                                             RollDice.CheckType != EDiceValueType.None)
                                     {
                                         //对抗骰这里只检查有效性，没有检查武器使用触发，可能有不合适，直接触发会导致技能不是只触发一次
                                         var diceList = new List<DiceResultData>();
@@ -971,7 +971,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                 }
                             }
                         }
-                        else if (RollDice != null && RollDice.CheckType != EDiceCheckType.None)
+                        else if (RollDice != null && RollDice.CheckType != EDiceValueType.None)
                         {
                             for (var i = 0; i < Targets.Count; i++)
                             {
@@ -990,7 +990,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                 //在骰子检定流程前的效果处理
                                 await TriggeOptionEffect(EBattleSkillTrigger.BeforeDiceCheck);
 
-                                if (isAttackSKill && RollDice != null && RollDice.CheckType != EDiceCheckType.None)
+                                if (isAttackSKill && RollDice != null && RollDice.CheckType != EDiceValueType.None)
                                 {
                                     await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                         .BeforeAttackDiceCheck);
@@ -1044,7 +1044,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                         if (diceElements.Count > 0)
                         {
                             bool isCompare = diceType == EDiceType.CompareDice && RollDice != null &&
-                                             RollDice.CheckType != EDiceCheckType.None;
+                                             RollDice.CheckType != EDiceValueType.None;
 
                             // The dice elements are shown before the BeforeTrigger effects, and
                             // effects are only applied after that.
@@ -1129,7 +1129,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                     }
 
                                     if (self != null && d.SelfData != null &&
-                                        d.SelfData.CheckType != EDiceCheckType.None)
+                                        d.SelfData.CheckType != EDiceValueType.None)
                                     {
                                         switch (RollDice.Result)
                                         {
@@ -1258,7 +1258,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                             }, isPursueAttack,param);
                                     }
 
-                                    if (self != null && d.SelfData != null && d.SelfData.CheckType != EDiceCheckType.None)
+                                    if (self != null && d.SelfData != null && d.SelfData.CheckType != EDiceValueType.None)
                                     {
                                         switch (RollDice.Result)
                                         {

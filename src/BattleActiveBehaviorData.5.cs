@@ -2,7 +2,6 @@ using System;
 using GamePlayEvent;
 using Game;
 using Sirenix.OdinInspector;
-using Spine;
 using UnityEngine;
 
 public partial class BattleActiveBehaviorData : BattleActionData

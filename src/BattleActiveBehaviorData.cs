@@ -465,7 +465,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 					// log.
 					if (MagicData.TotalRound == MagicData.Config.CostRound)
 					{
-						bool skipDice = Self.HaveBattleSkillSkipDiceData(MagicData.Id);
+						bool skipDice = Self.HaveBattleSkillSkipDiceData(MagicData.Id, true, false);
 						if (MagicData.Config.NeedDice && !skipDice)
 						{
 							await DiceCheckProcess();
@@ -476,7 +476,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 							{
 								BattleHelper.FightContent.LogRecorder.SetBattleSkillInfoData(this, Self, Targets);
 							}
-							await ActionEffectProcess(EDiceResult.Success, Targets, needs: false, IsAOEAction, null);
+							await ActionEffectProcess(EDiceResult.Success, Targets, isOffhandEffect: false, IsAOEAction, null);
 						}
 						// The chant counter is reset after resolving, so the next cast starts
 						// counting from zero.
@@ -486,7 +486,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 						if (Self.Data.SanState == ESanState.Collapse)
 						{
 							int sanBuffRecover = Self.Data.GetSanBuffRecover();
-							await Self.Data.ChangeAttr(isWillChange: true, new ChangeAttrData(ERoleExtraAttribute.CurrentSan, sanBuffRecover.ToString()));
+							await Self.Data.ChangeAttr(true, new ChangeAttrData(ERoleExtraAttribute.CurrentSan, sanBuffRecover.ToString()));
 						}
 					}
 					else
@@ -508,7 +508,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 				if (IsThrowItemSkill && BattleSkillData.SelectItems != null && BattleSkillData.SelectItems.Count == 1)
 				{
 					MOD_Dynamic_Item item = BattleSkillData.SelectItems[0];
-					if (item.Config != null && item.Config.ThrowConfigData != null && item.Config.ThrowConfigData.ExploreSkill == ThrowExploreSkill.None)
+					if (item.Config != null && item.Config.ThrowConfigData != null && item.Config.ThrowConfigData.ExploreSkill == GamePlayEvent.EExploreSkill.None)
 					{
 						isPlainThrow = true;
 					}
@@ -528,18 +528,18 @@ public partial class BattleActiveBehaviorData : BattleActionData
 					await TriggeOptionEffect(EBattleSkillTrigger.BeforeTrigger);
 					for (int m = 0; m < skillEffectCount; m++)
 					{
-						await _TriggerSkillWeaponChargeCostCheck(isOffhandWeaponDice: false);
-						await ActionEffectProcess(EDiceResult.Success, Targets, needs: false, IsAOEAction, null);
+						await _TriggerSkillWeaponChargeCostCheck(false);
+						await ActionEffectProcess(EDiceResult.Success, Targets, isOffhandEffect: false, IsAOEAction, null);
 						// A follow-up attack runs at most once per effect repeat. The flag is
 						// cleared and the count lowered, so the effect has to request it again.
 						if (CanPursueAttack)
 						{
 							NeedPursueAttack = false;
 							PursueAttackCount--;
-							await ActionEffectProcess(EDiceResult.Success, Targets, needs: false, IsAOEAction, null, true);
+							await ActionEffectProcess(EDiceResult.Success, Targets, isOffhandEffect: false, IsAOEAction, null, true);
 						}
-						await _TriggerWeaponAttackFinishEffect(isOffhandWeaponDice: false);
-						await _PlayReloadEffectAfterAction(isOffhandWeaponDice: false);
+						await _TriggerWeaponAttackFinishEffect(false);
+						await _PlayReloadEffectAfterAction(false);
 					}
 				}
 			}

@@ -11,6 +11,7 @@ using Sirenix.Serialization;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
+using MOD;
 
 public class BattleDebugPanel : DebugPanel
 {

@@ -689,7 +689,7 @@ public static class BattleDiceHelper
     /// </summary>
     /// <param name="skillValue"></param>
     /// <returns></returns>
-    public static int GetGreatFailureValue(int skillValue, int addBorderValue)
+    public static int GetGreatFailureValue(int skillValue, int addBorderValue = 0)
     {
         // Great fail starts at skill/10+90 plus the border, capped at 100. Skill 50 gives 95, so
         // 95-100 are great fails.
@@ -701,7 +701,7 @@ public static class BattleDiceHelper
     /// </summary>
     /// <param name="skillValue"></param>
     /// <returns></returns>
-    public static int GetGreatSuccessValue(int skillValue, int addBorderValue)
+    public static int GetGreatSuccessValue(int skillValue, int addBorderValue = 0)
     {
         // Skill/10 uses integer division, and the floor of 1 means a roll of 1 is always a great
         // success here.

@@ -994,7 +994,7 @@ public static partial class BattleHelper
                         BattleSkillEffectLogData log = null;
                         if (IsInBattle && FightContent.LogRecorder != null)
                         {
-                            log = new BattleSkillEffectLogData() { LogType = Game.EBattleLogType.BattleSkill, EffectType = EBattleLogEffectType.Damage };
+                            log = new BattleSkillEffectLogData() { LogType = EBattleLogType.BattleSkill, EffectType = EBattleLogEffectType.Damage };
                         }
 
                         // Damage is worked out inside the modifier callback, at the moment the hit

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Game;
 using GamePlayEvent;
+using MOD;
 
 
 public static partial class BattleHelper
@@ -237,7 +238,7 @@ public static partial class BattleHelper
     /// </summary>
     public static void ActiveTargetRoom(this MOD_Entity_BaseUnit baseEntity)
     {
-        List<BattleRoom> list = WorldContent.Rooms.Where(o => o.IsActive).ToList();
+        List<MOD.BattleRoom> list = WorldContent.Rooms.Where(o => o.IsActive).ToList();
         list.Remove(baseEntity.Room);
         for (int i = 0; i < list.Count; i++)
         {
@@ -548,7 +549,7 @@ public static partial class BattleHelper
                     // Investigators, partners and roles with no type are capped at MaxDodgeValue
                     // and floored at 0, e.g. base 30, offset 25, max 50 gives 50. Other role types
                     // are only floored at 0.
-                    if (role.Data.RoleType == ERoleType.None || role.Data.RoleType == ERoleType.Investigator
+                    if (role.Data.RoleType == ERoleType.Human || role.Data.RoleType == ERoleType.Investigator
                         || role.Data.RoleType == ERoleType.Partner)
                     {
                         int maxValue = role.Data.MaxDodgeValue.Value;
@@ -566,7 +567,7 @@ public static partial class BattleHelper
     }
 
     public static List<MOD.CheckDetailData> GetValueChangeDetailList(
-        BattleRole role, VariableData<int> data, MOD.CheckDetailAdditionalData addData, int baseValue, bool isDodgeCheck)
+        BattleRole role, VariableData<int> data, MOD.CheckDetailAdditionalData addData, int baseValue, bool isDodgeCheck = false)
     {
         if (role == null)
         {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using MOD;
 using UnityEngine;
-using UnityEngine.AI;
 using Random = System.Random;
 using System.Data.Common;
 using System;
@@ -46,7 +45,7 @@ public static partial class BattleHelper
                 // Player-side roles (own hero, investigators, partners) are capped at
                 // MaxDodgeValue. Every other role is only floored at 0. For example, base dodge 20
                 // + value 50 with a max of 60 gives 60 for a hero, but 70 for an enemy.
-                if(role.Data.RoleType==ERoleType.MyHero||role.Data.RoleType==ERoleType.Investigator||role.Data.RoleType==ERoleType.Partner)
+                if(role.Data.RoleType==ERoleType.Human||role.Data.RoleType==ERoleType.Investigator||role.Data.RoleType==ERoleType.Partner)
                 {
                     int max = role.Data.MaxDodgeValue.Value;
                     finalValue = Mathf.Max(0,Mathf.Min(role.Data.BaseDodgeValue + finalValue,max));
@@ -82,7 +81,7 @@ public static partial class BattleHelper
     /// <summary>
     /// 计算成功率
     /// </summary>
-    public static float GetCheckDetailSuccessRate(BattleRole role, EDiceValueType valueType,int checkId,VariableData<int> valueData, int baseValue, List<CheckDetailData> valueDetailList,List<CheckDetailData> diceDetailList,bool onlyNeedFinalValue=false)
+    public static float GetCheckDetailSuccessRate(BattleRole role, EDiceValueType valueType,int checkId,VariableData<int> valueData, int baseValue, List<CheckDetailData> valueDetailList,List<CheckDetailData> diceDetailList = null,bool onlyNeedFinalValue=false)
     {
         //随机值是否固定命运
         if (role == null) return 0.01f;
@@ -314,9 +313,9 @@ public static partial class BattleHelper
         }
         // LuckAtk buffs fire even for Auto checks or a null result. Only the cost and roll changes
         // below need a real check.
-        await role.TriggerBuffs<object>(EBuffTriggerType.LuckAtk);
+        await role.TriggerBuffs(EBuffTriggerType.LuckAtk);
 
-        if (resultData != null && resultData.CheckType != EDiceValueType.Auto)
+        if (resultData != null && resultData.CheckType != EDiceValueType.None)
         {
             // IsLuckAtkEffected keeps the cost from being deducted more than once while the flag
             // stays set, even if this runs again.
@@ -330,7 +329,7 @@ public static partial class BattleHelper
                     changeData.RoleExAttr.Value = (-BattleConfig.Instance.LuckAtkCost).ToString();
                     // LuckCost buffs run before the attribute change and receive the same
                     // changeData. Anything they do to it affects the amount actually deducted.
-                    await role.TriggerBuffs<object>(EBuffTriggerType.LuckCost, changeData);
+                    await role.TriggerBuffs(EBuffTriggerType.LuckCost, changeData);
                     await role.Data.ChangeAttr(true, changeData);
                 }
                 role.IsLuckAtkEffected = true;

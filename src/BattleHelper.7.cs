@@ -8,7 +8,6 @@ using System.Linq;
 using String = System.String;
 using Random = UnityEngine.Random;
 using MOD;
-using static UnityEngine.Rendering.DebugUI;
 using System.Text;
 using Rewired;
 
@@ -288,7 +287,7 @@ public static partial class BattleHelper
                     }
                 }
                 //角色技能
-                if (changeAttrData.RoleSkill != null && changeAttrData.RoleSkill.Type != EExploreSkillType.None && !string.IsNullOrEmpty(changeAttrData.RoleSkill.Value))
+                if (changeAttrData.RoleSkill != null && changeAttrData.RoleSkill.Type != GamePlayEvent.EExploreSkill.None && !string.IsNullOrEmpty(changeAttrData.RoleSkill.Value))
                 {
                     string localizationStr = _GetValueChangeString(changeAttrData.RoleSkill.Value, BattleHelper.GetLocalizationKeyData(changeAttrData.RoleSkill.Type));
                     if (!string.IsNullOrEmpty(localizationStr))
@@ -318,7 +317,7 @@ public static partial class BattleHelper
                         }
                     }
                     //角色技能
-                    if (changeAttrData.ExDiceData.ExploreSkill != null && changeAttrData.ExDiceData.ExploreSkill.Type != EExploreSkillType.None)
+                    if (changeAttrData.ExDiceData.ExploreSkill != null && changeAttrData.ExDiceData.ExploreSkill.Type != GamePlayEvent.EExploreSkill.None)
                     {
                         string localizationStr = _GetDiceChangeString(changeAttrData.ExDiceData.ExploreSkill.Value, changeAttrData.ExDiceData.ExploreSkill.IsTemp, BattleHelper.GetLocalizationKeyData(changeAttrData.ExDiceData.ExploreSkill.Type));
                         if (!string.IsNullOrEmpty(localizationStr))
@@ -503,7 +502,7 @@ public static partial class BattleHelper
                     }
                 }
                 //角色技能
-                if (changeAttrData.RoleSkill != null && changeAttrData.RoleSkill.Type != EExploreSkillType.None)
+                if (changeAttrData.RoleSkill != null && changeAttrData.RoleSkill.Type != GamePlayEvent.EExploreSkill.None)
                 {
                     //添加
                     var data0 = new UIItemManagementNumDetailElementData();
@@ -565,7 +564,7 @@ public static partial class BattleHelper
                         }
                     }
                     //角色技能
-                    if (changeAttrData.ExDiceData.ExploreSkill != null && changeAttrData.ExDiceData.ExploreSkill.Type != EExploreSkillType.None &&
+                    if (changeAttrData.ExDiceData.ExploreSkill != null && changeAttrData.ExDiceData.ExploreSkill.Type != GamePlayEvent.EExploreSkill.None &&
                         !changeAttrData.ExDiceData.ExploreSkill.IsTemp)
                     {
                         //添加

@@ -730,6 +730,7 @@ public static partial class BattleHelper
         return 0;
     }
 
+#if OTHER_VERSION // another version's BranchContent.Action (Opts, FailOptions, IsCompleteOpts: not in this game's BranchContent); no callers
     public static async Task Action(this BranchContent content, MOD_Entity_BaseUnit element)
     {
         // Completed content runs its options without evaluating its checks.
@@ -753,6 +754,16 @@ public static partial class BattleHelper
         {
             await content.Opts.TriggerOpts(element);
         }
+    }
+#endif
+
+    /// <summary>
+    /// Plays a branch as a map event on element: the event panel shows its contents and runs the
+    /// chosen options.
+    /// </summary>
+    public static async Task Action(this GamePlayEvent.BranchContent content, MOD_Entity_BaseUnit element)
+    {
+        await PrefabSingleton<UIMapEventPanel>.Instance.Open(content, element);
     }
 
     private static void _FreshSkillContentKey(List<GamePlayEvent.SkillContent> skillContent)

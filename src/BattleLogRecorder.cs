@@ -95,7 +95,7 @@ public class BattleLogRecorder
     /// appended, even when everything was empty. Output is "info,dice,effect1,effect2", and
     /// separators are skipped around empty parts.
     /// </summary>
-    public string GetBattleSkillLog(bool withEffect)
+    public string GetBattleSkillLog(bool withEffect = true)
     {
         LogRecordData logData = new LogRecordData();
         logData.LogType = EBattleLogType.BattleSkill;
@@ -386,7 +386,7 @@ public class BattleLogRecorder
                     {
                         TargetNameKey = (param[0] as BattleRole).Data.NameKeyData,
                         Damage = (int)param[1],
-                        DamageType = (SkillData.EDamageType)param[2]
+                        DamageType = (Game.SkillData.EDamageType)param[2]
                     };
                 }
                 break;

@@ -371,7 +371,7 @@ public partial class BattleSkillEvent
     public class SkillTargetTypeCheck
     {
         //目标类型
-        public ETargetSelect TargetType = ETargetSelect.NONE;
+        public ETargetSelect TargetType = ETargetSelect.None;
 
         //true则判断当前不是目标类型
         public bool Not;

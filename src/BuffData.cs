@@ -851,11 +851,11 @@ public class BuffData : MOD_ES3Data
 
                                         // AllSuccess matches on attribute, skill, extra attribute
                                         // or custom skill alone, whatever the roll level.
-                                        if (diceCheckElement.CheckResult == EDiceResult.AllSuccess)
+                                        if (diceCheckElement.CheckResult == EDiceResult.None)
                                         {
-                                            bool attrEquals = temp.Attr != EAttribute.None && (diceCheckElement.Attr == temp.Attr || diceCheckElement.IncludeAllAttr);
-                                            bool skillEquals = temp.CheckSkill != ECheckSkill.None && (diceCheckElement.CheckSkill == temp.CheckSkill || diceCheckElement.IncludeAllSkill);
-                                            bool exAttrEquals = temp.ExtraAttr != EExtraAttribute.None && (diceCheckElement.ExtraAttr == temp.ExtraAttr || diceCheckElement.IncludeAllExtraAttr);
+                                            bool attrEquals = temp.Attr != EHeroAttribute.None && (diceCheckElement.Attr == temp.Attr || diceCheckElement.IncludeAllAttr);
+                                            bool skillEquals = temp.CheckSkill != GamePlayEvent.EExploreSkill.None && (diceCheckElement.CheckSkill == temp.CheckSkill || diceCheckElement.IncludeAllSkill);
+                                            bool exAttrEquals = temp.ExtraAttr != ERoleExtraAttribute.None && (diceCheckElement.ExtraAttr == temp.ExtraAttr || diceCheckElement.IncludeAllExtraAttr);
                                             bool costumeSkillEquals = temp.IncludeCustomSkill && diceCheckElement.IncludeCustomSkill;
                                             if (attrEquals || skillEquals || exAttrEquals || costumeSkillEquals)
                                             {
@@ -880,8 +880,8 @@ public class BuffData : MOD_ES3Data
                                             // An element with no attribute, skill or extra
                                             // attribute matches any check that meets the result
                                             // level.
-                                            if (diceCheckElement.Attr == EAttribute.None && diceCheckElement.CheckSkill == ECheckSkill.None
-                                                && diceCheckElement.ExtraAttr == EExtraAttribute.None)
+                                            if (diceCheckElement.Attr == EHeroAttribute.None && diceCheckElement.CheckSkill == GamePlayEvent.EExploreSkill.None
+                                                && diceCheckElement.ExtraAttr == ERoleExtraAttribute.None)
                                             {
                                                 if (resultCorrect)
                                                 {
@@ -890,9 +890,9 @@ public class BuffData : MOD_ES3Data
                                             }
                                             else
                                             {
-                                                bool attrEquals = temp.Attr != EAttribute.None && (diceCheckElement.Attr == temp.Attr || diceCheckElement.IncludeAllAttr);
-                                                bool skillEquals = temp.CheckSkill != ECheckSkill.None && (diceCheckElement.CheckSkill == temp.CheckSkill || diceCheckElement.IncludeAllSkill);
-                                                bool exAttrEquals = temp.ExtraAttr != EExtraAttribute.None && (diceCheckElement.ExtraAttr == temp.ExtraAttr || diceCheckElement.IncludeAllExtraAttr);
+                                                bool attrEquals = temp.Attr != EHeroAttribute.None && (diceCheckElement.Attr == temp.Attr || diceCheckElement.IncludeAllAttr);
+                                                bool skillEquals = temp.CheckSkill != GamePlayEvent.EExploreSkill.None && (diceCheckElement.CheckSkill == temp.CheckSkill || diceCheckElement.IncludeAllSkill);
+                                                bool exAttrEquals = temp.ExtraAttr != ERoleExtraAttribute.None && (diceCheckElement.ExtraAttr == temp.ExtraAttr || diceCheckElement.IncludeAllExtraAttr);
                                                 bool costumeSkillEquals = temp.IncludeCustomSkill && diceCheckElement.IncludeCustomSkill;
                                                 if ((attrEquals || skillEquals || exAttrEquals || costumeSkillEquals) && resultCorrect)
                                                 {

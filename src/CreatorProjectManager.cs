@@ -1144,7 +1144,7 @@ public class CreatorProjectManager : MonoSingleton<CreatorProjectManager>
         }
         // External modules get the room's own "Camera" child destroyed. The camera then comes from
         // the scene template that LoadSceneConfigTemplate attaches.
-        if (CreatorHelper.ModuleEditorInfo.ModuleType == ECreatorMode.External)
+        if (CreatorHelper.CreatorMode == ECreatorMode.External)
         {
             var camera = roomEditor.transform.Find("Camera");
             if (camera != null)

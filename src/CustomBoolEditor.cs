@@ -1,6 +1,5 @@
 using System.Reflection;
 using Battlehub.RTEditor;
-using Unity.VisualScripting.YamlDotNet.Core.Tokens;
 using UnityEngine;
 using  UnityEngine.Internal;
 using Sirenix.OdinInspector;

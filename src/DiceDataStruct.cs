@@ -91,7 +91,7 @@ public class DiceValueData
     /// </summary>
     /// <param name="str"></param>
     /// <param name="sourceKey"></param>
-    public void AddDiceValue(string str, string sourceKey)
+    public void AddDiceValue(string str, string sourceKey = "")
     {
         // Unlike FreshDiceValue this only adds; nothing already present is removed.
         if (string.IsNullOrEmpty(str))
@@ -414,7 +414,7 @@ public class DiceResultData
                 {
                     var weapon = Role.CurrentBehaviourData.CurDiceCheckWeapon;
                     if ((Role.CurrentBehaviourData.IsRangeWeaponAttack || (weapon != null && weapon.Config != null && weapon.Config.Weapon != null &&
-                                                                      weapon.Config.Weapon.AttackType == SkillData.EAttackType.Remote)))
+                                                                      weapon.Config.Weapon.AttackType == Game.SkillData.EAttackType.Remote)))
                     {
                         isNeedRemove = true;
                     }

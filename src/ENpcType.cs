@@ -9,5 +9,7 @@ public enum ENpcType
     [LabelText("NPC")]
     Npc,
     [LabelText("敌人")]
-    Enemey
+    Enemey,
+    Neutral,
+    Death
 }

@@ -17,7 +17,6 @@ using UnityEngine.UI;
 using UnityEngine.Serialization;
 using Cinemachine;
 using Pathfinding;
-using Unity.VisualScripting.FullSerializer;
 using Object = UnityEngine.Object;
 
 /// <summary>

@@ -17,7 +17,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using Heathen.Steamworks;
 using Microsoft.International.Converters.PinYinConverter;
 using Debug = UnityEngine.Debug;
 
@@ -132,7 +131,7 @@ public static class GameHelper
         return null;
     }
 
-    public static void Recycle(Transform o, bool isclear = false)
+    public static void Recycle(this Transform o, bool isclear = false)
     {
         GamePoolManager.Instance.Recycle(o, isclear);
     }
@@ -346,7 +345,7 @@ public static class GameHelper
                         {
                             // When both a skill and an attribute are set, the attribute check
                             // overwrites the skill name.
-                            if (skill.TrackData.CheckSkill != EIdBelongsTo.None)
+                            if (skill.TrackData.CheckSkill != GamePlayEvent.EExploreSkill.None)
                             {
                                 tempOption.OptionNameKey = new TextParamPlotViewData
                                 {
@@ -360,7 +359,7 @@ public static class GameHelper
                                     }
                                 };
                             }
-                            if (skill.TrackData.CheckAttr != EAttrType.None)
+                            if (skill.TrackData.CheckAttr != EHeroAttribute.None)
                             {
                                 tempOption.OptionNameKey = new TextParamPlotViewData
                                 {
@@ -401,7 +400,7 @@ public static class GameHelper
         string checkOption = "";
         // Falls back to the attribute whenever no skill is set, even if CheckAttr is None.
         // TrackData must not be null here.
-        if (tarSkill.TrackData.CheckSkill != EIdBelongsTo.None)
+        if (tarSkill.TrackData.CheckSkill != GamePlayEvent.EExploreSkill.None)
         {
             checkOption = string.Format(Singleton<LocalizationHandler>.Instance.GetGlobalValue("检定提示", ""), BattleHelper.GetLocalizationKeyData(tarSkill.TrackData.CheckSkill).GetValue());
         }
@@ -613,6 +612,17 @@ public static class GameHelper
                 break;
         }
         Debug.Log(string.Format(color,logStr));
+    }
+
+    /// <summary>
+    /// Logs the message as an error when the condition does not hold.
+    /// </summary>
+    public static void Assert(bool condition, string message)
+    {
+        if (!condition)
+        {
+            Debug.LogError(message);
+        }
     }
     #endregion
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using PathologicalGames;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,9 +1,7 @@
-using BestHTTP.WebSocket;
 using Cinemachine;
 using DG.Tweening;
 using Game;
 using MOD;
-using OpenAI;
 using Rewired;
 using Sirenix.OdinInspector;
 using Steamworks;

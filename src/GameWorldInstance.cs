@@ -10,6 +10,7 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.SocialPlatforms;
 using UnityWeld.Binding;
+using MOD;
 
 /// <summary>
 /// 游戏世界实例
@@ -259,7 +260,7 @@ public class GameWorldInstance
     /// <summary>
     /// 清理地图
     /// </summary>
-    public async Task ClearMap(bool uninstallRole)
+    public async Task ClearMap(bool uninstallRole = false)
     {
         if (World == null) return;
         if (World.HeroModel != null)

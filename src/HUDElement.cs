@@ -770,7 +770,7 @@ public class HUDElement : MonoBehaviour
         _changeShowTimer += Time.deltaTime;
     }
 
-    public void ShowSkillIcon(Sprite sprite, LocalizationKeyData name, LocalizationKeyData desc, bool enablePointerEvent = true, bool activeShow = true)
+    public void ShowSkillIcon(Sprite sprite, LocalizationKeyData name = null, LocalizationKeyData desc = null, bool enablePointerEvent = true, bool activeShow = true)
     {
         if (activeShow)
         {
@@ -1155,7 +1155,7 @@ public class HUDElement : MonoBehaviour
     {
         _canSelect = active;
     }
-    public void SetSelectCallback(UnityEngine.Events.UnityAction<HUDElement> selectCallback, UnityEngine.Events.UnityAction<HUDElement> deselectCallback)
+    public void SetSelectCallback(UnityEngine.Events.UnityAction<HUDElement> selectCallback, UnityEngine.Events.UnityAction<HUDElement> deselectCallback = null)
     {
         _selectCallback = selectCallback;
         _deselectCallback = deselectCallback;

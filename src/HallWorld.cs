@@ -1311,7 +1311,7 @@ public class HallWorld : Singleton<HallWorld>
             {
                 data.TriggerEven.Opts.ForEach(o =>
                 {
-                    var task = o as MythicalItemEven.AddExtraOption;
+                    var task = o as MOD.MythicalItemEven.AddExtraOption;
                     if (task != null)
                     {
                         itemIndexs.AddRange(task.ItemList);

@@ -4,4 +4,5 @@
 public interface IBranchCheck
 {
     bool IsReach(MOD_Entity_BaseUnit element);
+    string GetKey();
 }

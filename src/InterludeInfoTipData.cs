@@ -1,4 +1,3 @@
-using OpenAI;
 using UnityEngine.UI;
 
 /// <summary>

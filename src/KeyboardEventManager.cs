@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Cinemachine.Utility;
 using Rewired;
 using Rewired.Data;
 using UnityEngine;

@@ -50,8 +50,7 @@ public class LocalizationKeyData : MOD_ES3Data
         var key = GetTarKey();
         if (Singleton<LocalizationHandler>.HasInstance && Singleton<LocalizationHandler>.Instance.HasKey(key))
         {
-            var o = Singleton<LocalizationHandler>.Instance.GetValue(characteristic: Characteristic,
-                defaultValue: "", configKey: key);
+            var o = Singleton<LocalizationHandler>.Instance.GetValue(key, Characteristic);
             if (o == key && MonoSingleton<CreatorProjectManager>.HasInstance && !string.IsNullOrEmpty(InputText))
             {
                 o = InputText;

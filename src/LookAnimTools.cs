@@ -1,4 +1,3 @@
-using OpenAI;
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using UnityEngine;

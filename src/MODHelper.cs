@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using MOD;
 using Sirenix.OdinInspector;
-using Unity.VisualScripting;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Networking;
@@ -2994,7 +2993,7 @@ public static string GetInterludeStudySavePath()
             var tmpPath = tmpTemplater.PathRoot.GetComponent<AstarPath>();
             if (tmpPath == null)
             {
-                tmpPath = tmpTemplater.PathRoot.AddComponent<AstarPath>();
+                tmpPath = tmpTemplater.PathRoot.gameObject.AddComponent<AstarPath>();
             }
             byte[] info = new byte[0];
             await GameHelper.ESLoad<byte[]>("PathFindScript", path, (o) => { info = o; });

@@ -76,7 +76,7 @@ public class MOD_Data_Npc : MOD_Data_BaseUnit
     [TabGroup("基础")]
     [LabelText("重载模型")]
     [ShowIf("CheckIsShowModelReference")]
-    public PrefabResoureReference ModelRes = new PrefabResoureReference() { ReferenceType = MOD.EPrefabReferenceType.RoleModel };
+    public PrefabResoureReference ModelRes = new PrefabResoureReference() { ReferenceType = EPrefabReferenceType.RoleModel };
     [TabGroup("基础")]
     [LabelText("角色模型")]
     [ShowIf("CheckIsShowMapkeys")]
@@ -320,7 +320,7 @@ public class MOD_Data_Npc : MOD_Data_BaseUnit
                     Debug.LogError("当前人物不存在模型，返回默认模型数据  ID:" + tarRole.Data.ConfigId);
                     //人物方案数据中，默认生成模型
                     var res = new PrefabResoureReference();
-                    res.ReferenceType = MOD.EPrefabReferenceType.RoleModel;
+                    res.ReferenceType = EPrefabReferenceType.RoleModel;
                     res.Key = "Model_Custom_000";
                     tarRole.Data.Custom_ModelReference = res;
                     tarRole.Data.Custom_RoleModelName = "Model_Custom_000";

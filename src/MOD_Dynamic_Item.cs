@@ -176,7 +176,7 @@ public class MOD_Dynamic_Item : MOD_ES3Data
     {
         get
         {
-            return Config != null && Config.Weapon != null && Config.Weapon.AttackType == SkillData.EAttackType.Remote;
+            return Config != null && Config.Weapon != null && Config.Weapon.AttackType == Game.SkillData.EAttackType.Remote;
         }
     }
     /// <summary>
@@ -632,12 +632,12 @@ public class MOD_Dynamic_Item : MOD_ES3Data
                 // The check skill and the optional united check skill are joined with "+" and
                 // shown next to the attack title; if only the united skill is set, the text starts
                 // with "+".
-                if (Config.Weapon.CheckSkill != SkillData.ESkillType.None)
+                if (Config.Weapon.CheckSkill != GamePlayEvent.EExploreSkill.None)
                 {
                     expressionSkillsStr += BattleHelper.GetLocalizationKeyData(Config.Weapon.CheckSkill).GetValue();
                 }
 
-                if (Config.Weapon.UniteCheckSkill != SkillData.ESkillType.None)
+                if (Config.Weapon.UniteCheckSkill != GamePlayEvent.EExploreSkill.None)
                 {
                     expressionSkillsStr = expressionSkillsStr + "+" + BattleHelper.GetLocalizationKeyData(Config.Weapon.UniteCheckSkill).GetValue();
                 }

@@ -316,7 +316,7 @@ public class MOD_Entity_BaseRoom: SerializedMonoBehaviour
         
     }
 
-    public virtual async Task PreEnterRoom(MOD_Entity_Role role, bool isShowLoad)
+    public virtual async Task PreEnterRoom(MOD_Entity_Role role, bool isShowLoad = false)
     {
     }
     public virtual async Task LaterEnterRoom(MOD_Entity_Role role, bool isShowLoad)

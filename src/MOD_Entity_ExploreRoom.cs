@@ -163,7 +163,7 @@ public class MOD_Entity_ExploreRoom : MOD_Entity_BaseRoom
                     }
                 }
                 if (string.IsNullOrEmpty(anim))
-                    role.Model.PlayIdle(force:true);
+                    role.Model.PlayIdle(isFight:true);
                 else
                     role.Model.PlaySpriteAnim(anim);
             }
@@ -187,11 +187,11 @@ public class MOD_Entity_ExploreRoom : MOD_Entity_BaseRoom
             if (role.Model.SpriteAnim.CheckExitAnim("battle_idle"))
             {
                 role.Model.SpriteAnim.DefaultName = "battle_idle";
-                role.Model.PlayIdle(force:true);
+                role.Model.PlayIdle(isFight:true);
             }
             else
             {
-                role.Model.PlayIdle(force:false);
+                role.Model.PlayIdle(isFight:false);
             }
         }
     }

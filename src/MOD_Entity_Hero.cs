@@ -10,7 +10,6 @@ using GamePlayEvent.Record;
 using GamePlayEvent.TimeLine;
 using MOD;
 using Pathfinding;
-using Unity.VisualScripting;
 using UnityEngine;
 using Game;
 
@@ -281,7 +280,7 @@ public class MOD_Entity_Hero : MOD_Entity_Role
         for (int i = 0; i < BattleHelper.SceneHeroData.Info.TaskChainRecords.Count; i++)
         {
             var taskChainRecord = BattleHelper.SceneHeroData.Info.TaskChainRecords[i];
-            if (taskChainRecord.ChainStatus == MOD.ETaskChainStatus.Unstarted && taskChainRecord.NodeRecords != null)
+            if (taskChainRecord.ChainStatus == MOD.ETaskChainStatus.None && taskChainRecord.NodeRecords != null)
             {
                 var taskChainConfigs = Singleton<GameWorld>.Instance.GameInstance.World.RecordSign.TaskChainConfigs;
                 taskChainRecord.ChainStatus = ETaskChainStatus.Started;

@@ -25,7 +25,7 @@ public class OptionOperationPresenter : Singleton<OptionOperationPresenter>
         get { return PrefabSingleton<UIModuleClearPanel>.Instance.IsOpen; }
     }
 
-    public async Task OpenOptionOperationPanel(MOD_Entity_BaseUnit element, OperationViewData viewData, OperationViewData normalViewData,bool MoveNode = true, bool isForce = false, bool isPerson = false, bool isExplore = false)
+    public async Task OpenOptionOperationPanel(MOD_Entity_BaseUnit element, OperationViewData viewData, OperationViewData normalViewData = null,bool MoveNode = true, bool isForce = false, bool isPerson = false, bool isExplore = false)
     {
         if (element == null)
         {
@@ -106,7 +106,7 @@ public class OptionOperationPresenter : Singleton<OptionOperationPresenter>
             // normalViewData has options.
             if (element.IsExpandedOption() && !viewData.ActionType.HasFlag(EOperationActionType.SelectPanel))
             {
-                OperationViewData.OptionViewData op = new OperationViewData.OptionViewData(false);
+                OperationViewData.OptionViewData op = new OperationViewData.OptionViewData();
                 op.OptionNameKey = new TextParamPlotViewData();
                 op.OptionNameKey.KeyData = new LocalizationGlobalKeyData() { InputText = "退出交互" };
                 op.OptionIcon.Key = nameof(EUiIcon.optionPanel_exitMark);
@@ -378,7 +378,7 @@ public class OptionOperationPresenter : Singleton<OptionOperationPresenter>
                     triggerConceptSelectAward = true;
                     if (TraitHelper.CanTriggerConceptTraitEffect(BattleHelper.SceneHeroInfo))
                     {
-                        await trait.TriggerConceptTraitEffect();
+                        await trait.TriggerConceptTraitEffect(true);
                     }
                     await CareerHelper.TriggerCareerFocusSkillEffect(BattleHelper.SceneHeroInfo, ECareerEffectTrigger.ChooseConceptOption);
                     break;

@@ -1,6 +1,5 @@
 using Cinemachine;
 using Game;
-using Heathen.SteamworksIntegration.API;
 using LitJson;
 using NPOI.HSSF.Record;
 using Sirenix.OdinInspector;

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Battlehub.UIControls.Dialogs;
-using BestHTTP.SignalRCore.Messages;
 using DG.Tweening;
 using Newtonsoft.Json;
 using Sirenix.Utilities;

@@ -8,6 +8,7 @@ using Game;
 using System.Threading.Tasks;
 using Game.SkillData;
 using LitJson;
+using GamePlayEvent;
 
 public partial class RoleData : MOD_ES3Data
 {

@@ -18,7 +18,7 @@ public partial class RoleData : MOD_ES3Data
 	public async Task AddMagicSkill(int id, string sourceKey)
 	{
 		MOD.MagicData magicData = ResManager.Instance.MagicSkillData.Find(o => { return o.Id == id; });
-		SkillData.MagicSkillData magicSkillData = null;
+		Game.SkillData.MagicSkillData magicSkillData = null;
 		
 		if (MagicSkills != null)
 		{
@@ -50,7 +50,7 @@ public partial class RoleData : MOD_ES3Data
 			// adds the source key, so no duplicate entry is ever added.
 			if (magicSkillData == null)
 			{
-				SkillData.MagicSkillData data = new SkillData.MagicSkillData();
+				Game.SkillData.MagicSkillData data = new Game.SkillData.MagicSkillData();
 				data.Install(magicData);
 				data.AddRecordKey(sourceKey);
 				MagicSkills.Add(data);
@@ -74,7 +74,7 @@ public partial class RoleData : MOD_ES3Data
 	{
 		for (int i = 0; i < MagicSkills.Count; i++)
 		{
-			SkillData.MagicSkillData data = MagicSkills[i];
+			Game.SkillData.MagicSkillData data = MagicSkills[i];
 			
 			if (data.Id == id)
 			{

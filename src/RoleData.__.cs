@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using BestHTTP.JSON;
-using BestHTTP.JSON.LitJson;
 using DG.Tweening;
 using Newtonsoft.Json.Linq;
 using SkillType = GamePlayEvent.EExploreSkill;
@@ -17,7 +15,7 @@ using Random = UnityEngine.Random;
 public partial class RoleData : MOD_ES3Data
 {
     // 修改属性
-    public async Task UpdateAttributeByExDice(RebuildCmdData attrData, bool IsAdd, bool showChangeInfo, string sourceKey, ItemChangeInfo changeInfo, bool playAnim = true)
+    public async Task UpdateAttributeByExDice(MOD.ChangeAttrData attrData, bool IsAdd, bool showChangeInfo, string sourceKey, ChangeInfoData changeInfo, bool playAnim = true)
     {
         if (attrData == null)
             return;

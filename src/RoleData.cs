@@ -8,7 +8,6 @@ using Battlehub.RTEditor;
 using Game;
 using Game.Role.AI;
 using Game.SkillData;
-using Heathen.Steamworks;
 using Task = System.Threading.Tasks.Task;
 
 public partial class RoleData : MOD_ES3Data

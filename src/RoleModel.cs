@@ -1206,7 +1206,7 @@ public class RoleModel : MOD_MonoBehaviour
 		}
 	}
 
-	public float PlaySpriteAnim(string animName, float speed)
+	public float PlaySpriteAnim(string animName, float speed = 1)
 	{
 		if (SpriteAnim == null)
 		{

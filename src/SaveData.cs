@@ -1,7 +1,6 @@
 using Sirenix.OdinInspector;
 using System;
 using System.Threading.Tasks;
-using Unity.VisualScripting;
 using UnityEngine;
 using UnityWeld;
 
@@ -64,7 +63,7 @@ public class SaveData : MOD_ES3Data
         }
         Camera cam = null;
         // Outside a map type the UI camera is used, otherwise the active room's camera.
-        if (BattleHelper.CurModule != null && BattleHelper.CurModule.Config != null && BattleHelper.CurModule.Config.Type != EMap2DType.None)
+        if (BattleHelper.CurModule != null && BattleHelper.CurModule.Config != null && BattleHelper.CurModule.Config.Type != EModuleType.Exploration)
         {
             //当前未处于该地图，不勾选遮罩，使用Main相机截图
             cam = PrefabSingleton<UIRoot>.Instance.CurrentCamera;

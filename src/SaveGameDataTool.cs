@@ -895,7 +895,7 @@ public class SaveGameDataTool
             str += $"hc{FieldDataImportSymbol}{roleRelation.HoldingCoin}";
         }
 
-        if (roleRelation.State != ERelationState.NONE)
+        if (roleRelation.State != ERelationState.Normal)
         {
             if (!first)
                 str += FieldDataSplitSymbol;
@@ -910,7 +910,7 @@ public class SaveGameDataTool
         if (roleRelation.RecordData is not null)
         {
             // Each ERecord is stored as its integer value and left out when it is NONE.
-            if (roleRelation.RecordData.Steal != MOD.ERecord.NONE)
+            if (roleRelation.RecordData.Steal != MOD.ERecord.None)
             {
                 if (!first)
                     str += FieldDataSplitSymbol;
@@ -920,7 +920,7 @@ public class SaveGameDataTool
                 str += $"sl{FieldDataImportSymbol}{(int)roleRelation.RecordData.Steal}";
             }
 
-            if (roleRelation.RecordData.Trade != MOD.ERecord.NONE)
+            if (roleRelation.RecordData.Trade != MOD.ERecord.None)
             {
                 if (!first)
                     str += FieldDataSplitSymbol;
@@ -930,7 +930,7 @@ public class SaveGameDataTool
                 str += $"ta{FieldDataImportSymbol}{(int)roleRelation.RecordData.Trade}";
             }
 
-            if (roleRelation.RecordData.Team != MOD.ERecord.NONE)
+            if (roleRelation.RecordData.Team != MOD.ERecord.None)
             {
                 if (!first)
                     str += FieldDataSplitSymbol;
@@ -940,7 +940,7 @@ public class SaveGameDataTool
                 str += $"tm{FieldDataImportSymbol}{(int)roleRelation.RecordData.Team}";
             }
 
-            if (roleRelation.RecordData.Rescue != MOD.ERecord.NONE)
+            if (roleRelation.RecordData.Rescue != MOD.ERecord.None)
             {
                 if (!first)
                     str += FieldDataSplitSymbol;
@@ -950,7 +950,7 @@ public class SaveGameDataTool
                 str += $"rc{FieldDataImportSymbol}{(int)roleRelation.RecordData.Rescue}";
             }
 
-            if (roleRelation.RecordData.Attack != MOD.ERecord.NONE)
+            if (roleRelation.RecordData.Attack != MOD.ERecord.None)
             {
                 if (!first)
                     str += FieldDataSplitSymbol;
@@ -960,7 +960,7 @@ public class SaveGameDataTool
                 str += $"ak{FieldDataImportSymbol}{(int)roleRelation.RecordData.Attack}";
             }
 
-            if (roleRelation.RecordData.Appease != MOD.ERecord.NONE)
+            if (roleRelation.RecordData.Appease != MOD.ERecord.None)
             {
                 if (!first)
                     str += FieldDataSplitSymbol;
@@ -970,7 +970,7 @@ public class SaveGameDataTool
                 str += $"ap{FieldDataImportSymbol}{(int)roleRelation.RecordData.Appease}";
             }
 
-            if (roleRelation.RecordData.Bribe != MOD.ERecord.NONE)
+            if (roleRelation.RecordData.Bribe != MOD.ERecord.None)
             {
                 if (!first)
                     str += FieldDataSplitSymbol;
@@ -980,7 +980,7 @@ public class SaveGameDataTool
                 str += $"bd{FieldDataImportSymbol}{(int)roleRelation.RecordData.Bribe}";
             }
 
-            if (roleRelation.RecordData.Please != MOD.ERecord.NONE)
+            if (roleRelation.RecordData.Please != MOD.ERecord.None)
             {
                 if (!first)
                     str += FieldDataSplitSymbol;
@@ -990,7 +990,7 @@ public class SaveGameDataTool
                 str += $"pl{FieldDataImportSymbol}{(int)roleRelation.RecordData.Please}";
             }
 
-            if (roleRelation.RecordData.SeekHelp != MOD.ERecord.NONE)
+            if (roleRelation.RecordData.SeekHelp != MOD.ERecord.None)
             {
                 if (!first)
                     str += FieldDataSplitSymbol;
@@ -1000,7 +1000,7 @@ public class SaveGameDataTool
                 str += $"sp{FieldDataImportSymbol}{(int)roleRelation.RecordData.SeekHelp}";
             }
 
-            if (roleRelation.RecordData.Magic != MOD.ERecord.NONE)
+            if (roleRelation.RecordData.Magic != MOD.ERecord.None)
             {
                 if (!first)
                     str += FieldDataSplitSymbol;

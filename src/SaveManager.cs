@@ -192,6 +192,10 @@ public class SaveManager : Singleton<SaveManager>
     /// </summary>
     public PlayerSaveRecord GetStorageData()
     {
+        if (!Singleton<HallWorld>.HasInstance)
+        {
+            return null;
+        }
         var role = Singleton<HallWorld>.Instance.CurrentRole;
         if (role == null)
         {
@@ -326,7 +330,7 @@ public class SaveManager : Singleton<SaveManager>
     /// </summary>
     public void DeleteRoleSaveData()
     {
-        var role = Singleton<HallWorld>.Instance.CurrentRole;
+        var role = Singleton<HallWorld>.HasInstance ? Singleton<HallWorld>.Instance.CurrentRole : null;
         if (role == null)
         {
             return;
@@ -373,7 +377,7 @@ public class SaveManager : Singleton<SaveManager>
     /// </summary>
     public bool CheackHaveRoleSaveData(string roleKey, bool isAutoSave = false)
     {
-        var role = Singleton<HallWorld>.Instance.CurrentRole;
+        var role = Singleton<HallWorld>.HasInstance ? Singleton<HallWorld>.Instance.CurrentRole : null;
         if (role == null || string.IsNullOrEmpty(roleKey) || role.SaveKey != roleKey)
         {
             return false;

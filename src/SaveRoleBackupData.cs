@@ -1,5 +1,4 @@
 using UnityEngine;
-using BestHTTP.SignalRCore.Messages;
 using System.Collections.Generic;
 using Game.SkillData;
 using System.Dynamic;

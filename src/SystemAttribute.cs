@@ -404,7 +404,7 @@ public class DamageChangePercentData : MOD_ES3Data
         /// <summary>
         /// 伤害类型
         /// </summary>
-        public List<Game.SkillData.EDamageType> DamageTypes = new List<SkillData.EDamageType>();
+        public List<Game.SkillData.EDamageType> DamageTypes = new List<Game.SkillData.EDamageType>();
     }
 
     /// <summary>

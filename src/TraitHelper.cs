@@ -379,14 +379,14 @@ public static class TraitHelper
         MOD_Dynamic_Trait wakeTrait = null;
         List<MOD_Dynamic_Trait> currentRoleCrazyTraitList = role.Data.Traits.Where(o => o.IsCrazyTrait).ToList();
         List<MOD.TraitData> allCrazyTraitList = Singleton<ResManager>.Instance.TraitFactory.Traits.Where(o => o.Type == MOD.ETraitType.Crazy).ToList();
-        List<MOD_Dynamic_Trait> sleepTraitList = currentRoleCrazyTraitList.Where(o => o.CurrentState == MOD.ETraitState.Sleepy).ToList();
+        List<MOD_Dynamic_Trait> sleepTraitList = currentRoleCrazyTraitList.Where(o => o.CurrentState == ETraitState.Sleepy).ToList();
         if(sleepTraitList.Count > 0)
         {
             // Picks one sleeping madness trait at random; when none sleep, nothing after this
             // runs, so no debuff update, SAN change, tip or achievement.
             int randomIndex = BattleHelper.RandomRange(0, sleepTraitList.Count);
             MOD_Dynamic_Trait trait = sleepTraitList[randomIndex];
-            await trait.AwakeTrait(isShowStateChangeTip: false, isTriggerGetEvent: false, isAddRecord: false);
+            await trait.AwakeTrait(false, false, false);
             wakeTrait = trait;
         }
         else
@@ -463,7 +463,7 @@ public static class TraitHelper
         if (BattleHelper.IsInHall)//在大厅内，玩家并没有结算疯狂buff的接口，就不进行处理了
             return;
 
-        List<MOD_Dynamic_Trait> allCurrentWakeCrazyTrait = role.Data.Traits.Where(o => o.IsCrazyTrait && o.CurrentState == MOD.ETraitState.Wake).ToList();
+        List<MOD_Dynamic_Trait> allCurrentWakeCrazyTrait = role.Data.Traits.Where(o => o.IsCrazyTrait && o.CurrentState == ETraitState.Wake).ToList();
         int addBuffCount = 0;
         // One stack per three awake madness traits, capped at 3: 0-2 give 0, 3-5 give 1, 6-8 give
         // 2, 9 or more give 3.
@@ -513,7 +513,7 @@ public static class TraitHelper
         if (role.RoleType != ERoleType.Investigator)
             return;
 
-        List<MOD_Dynamic_Trait> allCurrentWakeCrazyTrait = role.Traits.Where(o => o.IsCrazyTrait && o.CurrentState == MOD.ETraitState.Wake).ToList();
+        List<MOD_Dynamic_Trait> allCurrentWakeCrazyTrait = role.Traits.Where(o => o.IsCrazyTrait && o.CurrentState == ETraitState.Wake).ToList();
         // Unlocks only for investigators with at least 10 awake madness traits, and only when
         // Steam has initialised; otherwise nothing is retried.
         if(allCurrentWakeCrazyTrait.Count >= 10) //唤醒10个疯狂特性的成就 

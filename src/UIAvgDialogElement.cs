@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using DG.Tweening.Plugins.Options;
-using Rewired.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 

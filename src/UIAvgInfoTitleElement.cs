@@ -1,5 +1,5 @@
 using System; using System.Collections; using System.Collections.Generic; using System.Linq; using System.Threading.Tasks; using Cysharp.Threading.Tasks; using DG.Tweening; using UnityEngine; using UnityEngine.
-UI; using UnityEngine.Rendering.PostProcessing; using Yarn; 
+UI; using UnityEngine.Rendering.PostProcessing; 
 /// <summary>
 /// Title line shown above a choice list, with an optional row of pooled action-cost icons.
 /// CaclRectHeight recycles those icons first, so the height it returns is the element without any

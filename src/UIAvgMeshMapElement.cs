@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Sirenix.Utilities;
-using Unity.VisualScripting;
 using UnityEngine;
 using UnityEngine.UI;
 

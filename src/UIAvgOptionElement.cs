@@ -1,5 +1,5 @@
 using System; using System.Collections; using System.Collections.Generic; using System.Linq; using System.Threading.Tasks; using Cysharp.Threading.Tasks; using DG.Tweening; using UnityEngine; using UnityEngine.
-Events; using UnityEngine.EventSystems; using UnityEngine.UI; using Yarn; 
+Events; using UnityEngine.EventSystems; using UnityEngine.UI; 
 /// <summary>
 /// One choice button in the options panel. It tracks lock state, action-cost icons, a selection
 /// mark and an optional character mood tip.

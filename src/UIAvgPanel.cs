@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using static OperationViewData;
+using MOD;
 
 [ResourceConfig("UI/Prefabs/UIAvgPanel/UIAvgPanel", false)]
 public class UIAvgPanel : PrefabSingleton<UIAvgPanel>

@@ -1,5 +1,5 @@
 using System; using System.Collections; using System.Collections.Generic; using System.Linq; using System.Threading.Tasks; using Cysharp.
-Threading.Tasks; using DG.Tweening; using UnityEngine; using UnityEngine.UI; using Yarn; 
+Threading.Tasks; using DG.Tweening; using UnityEngine; using UnityEngine.UI; 
 /// <summary>
 /// One cell in the item log. An id of 0 or less leaves the cell as it was, apart from hiding the
 /// frame.

@@ -1,5 +1,5 @@
 using System; using System.Collections; using System.Collections.Generic; using System.Linq; using System.Threading.Tasks; using Cysharp.
-Threading.Tasks; using DG.Tweening; using UnityEngine; using UnityEngine.Events; using UnityEngine.UI; using Yarn; 
+Threading.Tasks; using DG.Tweening; using UnityEngine; using UnityEngine.Events; using UnityEngine.UI; 
 /// <summary>
 /// Pads the grid to whole rows of 10 cells. For example, 13 items make 20 cells and 7 of them are
 /// empty.

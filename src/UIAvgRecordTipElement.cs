@@ -1,5 +1,5 @@
 using System; using System.Collections; using System.Collections.Generic; using System.Linq; using System.Threading.Tasks; using Cysharp.
-Threading.Tasks; using DG.Tweening; using UnityEngine; using UnityEngine.UI; using Yarn; 
+Threading.Tasks; using DG.Tweening; using UnityEngine; using UnityEngine.UI; 
 /// <summary>
 /// A text row in the log for a trait, spell, clue or achievement. Only the last Fresh call's data
 /// drives the hover tip.

@@ -133,7 +133,7 @@ public class UIAvgScenarioContentElement : MonoBehaviour, IAvgPreCalc
         }
     }
     
-    public async Task FreshContent(TextScenarioContentViewData data, Sprite defaultIcon, bool isMeshMap = false)
+    public async Task FreshContent(TextScenarioContentViewData data, Sprite defaultIcon = null, bool isMeshMap = false)
     {
         // Text before the refresh, compared later to decide whether the Show animation replays.
         var cacheStr = Text_ContentStr.text;

@@ -6,6 +6,7 @@ using GamePlayEvent.TimeLine;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
+using VInspector;
 
 public class UIAvgTextContentElement : MonoBehaviour
 {

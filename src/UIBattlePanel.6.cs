@@ -12,7 +12,6 @@ using Game;
 using GamePlayEvent;
 using Cysharp.Threading.Tasks;
 using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 
 public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
 {
@@ -1351,7 +1350,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
         }
     }
 
-    public void ActiveSwitchToRole(bool active)
+    public void ActiveSwitchToRole(bool active = true)
     {
         Trans_SwitchToRoleInfoState.gameObject.SetActive(active);
     }

@@ -12,7 +12,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     /// caches them in _curWaveData; with false it redraws the cached roll, so switching views does
     /// not reroll.
     /// </summary>
-    private async Task _ShowBattleEnhanceToSelectElements(bool triggerRandomFilter)
+    private async Task _ShowBattleEnhanceToSelectElements(bool triggerRandomFilter = false)
     {
         Trans_BattleEnhanceSelectElementRoot.gameObject.SetActive(false);
         Trans_BattleEnhanceButton.gameObject.SetActive(false);

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using MOD;
 using Game.SkillData;
-using Spine.Unity;
 using UnityWeld.Binding;
 using GamePlayEvent;
 using Newtonsoft.Json.Linq;

@@ -524,37 +524,37 @@ public class UICharGenPanel : PrefabSingleton<UICharGenPanel>
                 int max = Singleton<ResManager>.Instance.PeripheralFactory.Data.AttrPoint;
                 // The attribute tab starts with a fixed text. InitAll corrects it further down,
                 // once attributes are charged.
-                title.Fresh(arr[i], SwitchTab, text2: 75 + "/" + max);
+                title.Fresh(arr[i], SwitchTab, value: 75 + "/" + max);
             }
             else if (arr[i] == ECharGenTabType.Skill)
             {
                 int max = Singleton<ResManager>.Instance.PeripheralFactory.Data.SkillPoint;
-                title.Fresh(arr[i], SwitchTab, text2: 0 + "/" + max, isOpen: true);
+                title.Fresh(arr[i], SwitchTab, value: 0 + "/" + max, isEmpty: true);
             }
             else if (arr[i] == ECharGenTabType.Template)
             {
-                title.Fresh(arr[i], SwitchTab, text1: "自定义");
+                title.Fresh(arr[i], SwitchTab, str: "自定义");
             }
             else if (arr[i] == ECharGenTabType.Occupation)
             {
-                title.Fresh(arr[i], SwitchTab, text1: "未选择");
+                title.Fresh(arr[i], SwitchTab, str: "未选择");
             }
             else if (arr[i] == ECharGenTabType.Model) 
             {
-                title.Fresh(arr[i], SwitchTab, text1: "未选择");
+                title.Fresh(arr[i], SwitchTab, str: "未选择");
             }
             else if (arr[i] == ECharGenTabType.Spell)
             {
-                title.Fresh(arr[i], SwitchTab, text2: "0/5");
+                title.Fresh(arr[i], SwitchTab, value: "0/5");
             }
             else if (arr[i] == ECharGenTabType.Trait)
             {
-                title.Fresh(arr[i], SwitchTab, text2: "5/5");
+                title.Fresh(arr[i], SwitchTab, value: "5/5");
             }
             else if (arr[i] == ECharGenTabType.Exp)
             {
                 int max = Singleton<HallWorld>.Instance.HallData.HallModule.StoryModules.Count;
-                title.Fresh(arr[i], SwitchTab, text1: "-/-");
+                title.Fresh(arr[i], SwitchTab, str: "-/-");
             }
             else 
             {
@@ -1460,7 +1460,7 @@ public class UICharGenPanel : PrefabSingleton<UICharGenPanel>
         for (int i = 0; i < types.Length; i++)
         {
             EIdBelongsTo value = types[i];
-            if (value == EIdBelongsTo.none)
+            if (value == EIdBelongsTo.None)
             {
                 continue;
             }

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using MOD;
 
 /// <summary>
 /// One entry in a slot's spell list. Hover and selection report the id through ActiveInfoCallBack,

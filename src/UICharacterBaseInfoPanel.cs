@@ -2,7 +2,6 @@ using Battlehub.UIControls;
 using DG.Tweening;
 using Game;
 using Newtonsoft.Json.Linq;
-using OpenAI;
 using Rewired.UI.ControlMapper;
 using Sirenix.OdinInspector;
 using System;
@@ -153,7 +152,7 @@ public class UICharacterBaseInfoPanel : PrefabSingleton<UICharacterBaseInfoPanel
         // entries. Reordering or inserting enum members changes which attributes appear here.
         for (int i = 1; i < 7; i++)
         {
-            if (i != (int)EHeroAttribute.SAN)
+            if (i != 5)
             {
                 var element = Pool_BaseAttr.Alloc<UICharacterBaseInfoBaseAttrElement>();
 
@@ -165,7 +164,7 @@ public class UICharacterBaseInfoPanel : PrefabSingleton<UICharacterBaseInfoPanel
                     roleData.Attribute.AttrDict.ContainsKey(attrType) ? roleData.Attribute.AttrDict[attrType]._isExitMinMax : false;
                 // When the role has no entry for this attribute, dv and dvv keep the default
                 // instances created above.
-                if (attrType != EHeroAttribute.NONE && roleData.Attribute != null && roleData.Attribute.AttrDict != null
+                if (attrType != EHeroAttribute.None && roleData.Attribute != null && roleData.Attribute.AttrDict != null
                 && roleData.Attribute.AttrDict.ContainsKey(attrType))
                 {
                     // The same dictionary entry is read into both a VariableData<int> and a
@@ -278,7 +277,7 @@ public class UICharacterBaseInfoPanel : PrefabSingleton<UICharacterBaseInfoPanel
                         new WaitForEndOfFrame();
 
                         element.ActiveFrame(true);
-                        if (attrType != EHeroAttribute.NONE)
+                        if (attrType != EHeroAttribute.None)
                         {
                             _ShowAttrDetailPanel(attrType);
                             bool isCurExitMinMax = true;
@@ -391,7 +390,7 @@ public class UICharacterBaseInfoPanel : PrefabSingleton<UICharacterBaseInfoPanel
                     new WaitForEndOfFrame();
 
                     element.ActiveFrame(true);
-                    if (element.ExtraAttr != ERoleExtraAttribute.NONE)
+                    if (element.ExtraAttr != ERoleExtraAttribute.None)
                     {
                         _ShowAttrDetailPanel(element.ExtraAttr);
                     }
@@ -445,7 +444,7 @@ public class UICharacterBaseInfoPanel : PrefabSingleton<UICharacterBaseInfoPanel
                     new WaitForEndOfFrame();
 
                     element.ActiveFrame(true);
-                    if (element.ExtraAttr != ERoleExtraAttribute.NONE)
+                    if (element.ExtraAttr != ERoleExtraAttribute.None)
                     {
                         _ShowAttrDetailPanel(element.ExtraAttr);
                     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
+using MOD;
 
 /// <summary>
 /// 角色信息技能面板中的各技能条目

@@ -1,4 +1,3 @@
-using DarkTonic.MasterAudio;
 using Game;
 using MOD;
 using System.Collections.Generic;

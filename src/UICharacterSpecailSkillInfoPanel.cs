@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using DarkTonic.MasterAudio;
 using Game;
 using UnityEngine;
 using UnityEngine.UI;
@@ -19,7 +18,7 @@ public class UICharacterSpecailSkillInfoPanel : PrefabSingleton<UICharacterSpeca
 
     public RoleLibraryData CurLibraryData;
 
-    public List<Game.SkillData.BattleSkillData> battleSkillDatas = new List<SkillData.BattleSkillData>();
+    public List<Game.SkillData.BattleSkillData> battleSkillDatas = new List<Game.SkillData.BattleSkillData>();
 
     public bool IsOpen = false;
 
@@ -55,7 +54,7 @@ public class UICharacterSpecailSkillInfoPanel : PrefabSingleton<UICharacterSpeca
 
         for (int i = 0; i < battleSkillDatas.Count; i++)
         {
-            SkillData.BattleSkillData data = battleSkillDatas[i];
+            Game.SkillData.BattleSkillData data = battleSkillDatas[i];
             UICharacterSpecailSkillInfoElement element = Pool_SpecailSkill.Alloc<UICharacterSpecailSkillInfoElement>();
             // Elements are filled one after another; because Open is async void, Close during
             // these awaits can let the loop keep adding elements afterwards.
@@ -109,7 +108,7 @@ public class UICharacterSpecailSkillInfoPanel : PrefabSingleton<UICharacterSpeca
         Clear();
         for (int i = 0; i < _displayCount; i++)
         {
-            SkillData.BattleSkillData data = battleSkillDatas[_displayIndexes[i]];
+            Game.SkillData.BattleSkillData data = battleSkillDatas[_displayIndexes[i]];
             UICharacterSpecailSkillInfoElement element = Pool_SpecailSkill.Alloc<UICharacterSpecailSkillInfoElement>();
             await element.Fresh(data);
             _cacheSpecailSkilInfoElements.Add(element);

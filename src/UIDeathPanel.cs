@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using UnityEngine.Events;
 using System;
 using System.Collections.Generic;
+using MOD;
 /// <summary>
 /// Prefab loaded from this resource path; async loading is disabled, so the panel is ready
 /// synchronously when first accessed.

@@ -81,11 +81,11 @@ public class UIGameStartSetPanel : PrefabSingleton<UIGameStartSetPanel>
             }
         }
         var langeSetButton = Pool_Buttons.Alloc<UIGameSetButtonElement>();
-        langeSetButton.Fresh(languageList.Count,languageList,"多语言设置",SetLauguage,curIndex,null,onButtonEnter:(o)=>
+        langeSetButton.Fresh(languageList.Count,languageList,"多语言设置",SetLauguage,curIndex,null,pointEnterCallBack:(o)=>
         {
             ActiveElmentFrame(o);
             ActiveButtonFrame(false);
-        },onSelect:(o)=>
+        },selectedCallBack:(o)=>
         {
             ActiveElmentFrame(o);
             ActiveButtonFrame(false);
@@ -155,11 +155,11 @@ public class UIGameStartSetPanel : PrefabSingleton<UIGameStartSetPanel>
                 SetVoiceType(selectIndex);
                 Singleton<VoiceManager>.Instance.SetRealPersonPlay(string.Empty);
             }
-        }, curVoiceTypeIndex,null,onButtonEnter:(o)=>
+        }, curVoiceTypeIndex,null,pointEnterCallBack:(o)=>
         {
             ActiveElmentFrame(o);
             ActiveButtonFrame(false);
-        },onSelect:(o)=>
+        },selectedCallBack:(o)=>
         {
             ActiveElmentFrame(o);
             ActiveButtonFrame(false);

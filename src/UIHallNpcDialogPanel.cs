@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using OpenAI;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

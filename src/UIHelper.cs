@@ -4,12 +4,8 @@ using System.Threading.Tasks;
 using Rewired.UI.ControlMapper;
 using Sirenix.Serialization;
 using Rewired;
-using Rewired.Data.Mapping;
-using Rewired.Features;
-using Rewired.Integration.UnityUI;
 using Rewired.UI;
 using Rewired.Utils;
-using Rewired.Utils.Classes.Data;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.UI;
@@ -410,7 +406,7 @@ public static class UIHelper
     /// Searches map categories 0 and 1 only, across the current player's joystick and keyboard
     /// maps. Returns null when no element map matches.
     /// </summary>
-    public static ActionElementMap GetActionElementMap(int action, ControllerType controllerType, AxisRange axisRange,
+    public static ActionElementMap GetActionElementMap(int action, ControllerType controllerType, AxisRange axisRange = AxisRange.Full,
         bool allDisplay = false)
     {
         InputAction inputAction = GetAction(action);
@@ -636,7 +632,7 @@ public static class UIHelper
         if (PrefabSingleton<UIClueInfoPanel>.HasInstance)
             PrefabSingleton<UIClueInfoPanel>.Instance.Close();
         if (PrefabSingleton<UIItemManagementPanel>.HasInstance)
-            PrefabSingleton<UIItemManagementPanel>.Instance.Close(isForce: true);
+            PrefabSingleton<UIItemManagementPanel>.Instance.Close(false);
         if (PrefabSingleton<UISubMenuPanel>.HasInstance)
             PrefabSingleton<UISubMenuPanel>.Instance.Close();
         if (PrefabSingleton<UIItemProcessTypeMenuPanel>.HasInstance)

@@ -2,8 +2,6 @@ using Battlehub.UIControls.MenuControl;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using GameRecord;
-using OpenAI.Voice;
-using Rewired.ComponentControls.Effects;
 using Sirenix.OdinInspector;
 using System;
 using System.Collections.Generic;
@@ -11,6 +9,7 @@ using System.Dynamic;
 using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
+using MOD;
 
 [ResourceConfig("UI/Prefabs/UIInterludePanel/UIInterludePanel"), AsyncLoadEnable(false)]
 public class UIInterludePanel : PrefabSingleton<UIInterludePanel>

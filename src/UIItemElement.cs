@@ -106,7 +106,7 @@ public class UIItemElement : MonoBehaviour
 
     public Color32 WhiteColor = new Color32(234, 232, 227, 255);
 
-    public void SetClickEventCallback(UnityAction<UIItemElement> leftClickCallback, UnityAction<UIItemElement> rightClickCallback)
+    public void SetClickEventCallback(UnityAction<UIItemElement> leftClickCallback, UnityAction<UIItemElement> rightClickCallback = null)
     {
         _onLeftClick = leftClickCallback;
         _onRightClick = rightClickCallback;

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using Sirenix.OdinInspector;
+using GamePlayEvent;
 
 [ResourceConfig("UI/Prefabs/UIItemManagementNumDetailPanel/UIItemManagementNumDetailPanel", false)]
 [AsyncLoadEnable(false)]
@@ -212,11 +213,11 @@ public class UIItemManagementNumDetailPanel : PrefabSingleton<UIItemManagementNu
                 if (elementData.isMax)
                 {
                 
-                    if (elementData.eExploreSkill != ERoleLifeExplore.None)
+                    if (elementData.eExploreSkill != EExploreSkill.None)
                     {
                         elementData.startMaxValue = _role.Data.GetSkillMaxValue(elementData.eExploreSkill);
                     }
-                    if (elementData.eHeroAttribute != ERoleRanking.None)
+                    if (elementData.eHeroAttribute != EHeroAttribute.None)
                     {
                         elementData.startMaxValue = _role.Data.GetAttributeMaxValue(elementData.eHeroAttribute);
                     }
@@ -229,7 +230,7 @@ public class UIItemManagementNumDetailPanel : PrefabSingleton<UIItemManagementNu
                 else if (!elementData.isRatio)
                 {
            
-                    if (elementData.eExploreSkill != ERoleLifeExplore.None)
+                    if (elementData.eExploreSkill != EExploreSkill.None)
                     {
                         elementData.startValue = _role.Data.GetSkillValue(elementData.eExploreSkill);
                         var startMaxValue = _role.Data.GetSkillMaxValue(elementData.eExploreSkill);
@@ -237,7 +238,7 @@ public class UIItemManagementNumDetailPanel : PrefabSingleton<UIItemManagementNu
                         // The skill cap is raised by the first max-changing entry that targets any
                         // skill, not necessarily this one, so two max entries for different skills
                         // would both use the first one's change.
-                        var maxElementData = _itemNumElementData.Find(o => o.isMax && o.eExploreSkill != ERoleLifeExplore.None);
+                        var maxElementData = _itemNumElementData.Find(o => o.isMax && o.eExploreSkill != EExploreSkill.None);
                         if (maxElementData != null)
                         {
                             startMaxValue += maxElementData.changeMaxValue;
@@ -250,12 +251,12 @@ public class UIItemManagementNumDetailPanel : PrefabSingleton<UIItemManagementNu
                         // change can go below zero.
                         elementData.endValue = endVaule > startMaxValue ? startMaxValue : endVaule;
                     }
-                    if (elementData.eHeroAttribute != ERoleRanking.None)
+                    if (elementData.eHeroAttribute != EHeroAttribute.None)
                     {
                         elementData.startValue = _role.Data.GetAttributeValue(elementData.eHeroAttribute);
                         var startMaxValue = _role.Data.GetAttributeMaxValue(elementData.eHeroAttribute);
 
-                        var maxElementData = _itemNumElementData.Find(o => o.isMax && o.eHeroAttribute != ERoleRanking.None);
+                        var maxElementData = _itemNumElementData.Find(o => o.isMax && o.eHeroAttribute != EHeroAttribute.None);
                         if (maxElementData != null)
                         {
                             startMaxValue += maxElementData.changeMaxValue;
@@ -284,12 +285,12 @@ public class UIItemManagementNumDetailPanel : PrefabSingleton<UIItemManagementNu
                 else
                 {
             
-                    if (elementData.eExploreSkill != ERoleLifeExplore.None)
+                    if (elementData.eExploreSkill != EExploreSkill.None)
                     {
                         elementData.startValue = _role.Data.GetSkillValue(elementData.eExploreSkill);
                         var startMaxValue = _role.Data.GetSkillMaxValue(elementData.eExploreSkill);
 
-                        var maxElementData = _itemNumElementData.Find(o => o.isMax && o.eExploreSkill != ERoleLifeExplore.None);
+                        var maxElementData = _itemNumElementData.Find(o => o.isMax && o.eExploreSkill != EExploreSkill.None);
                         if (maxElementData != null)
                         {
                             startMaxValue += maxElementData.changeMaxValue;
@@ -301,12 +302,12 @@ public class UIItemManagementNumDetailPanel : PrefabSingleton<UIItemManagementNu
                         var endVaule = elementData.startValue + (int)Mathf.Floor(elementData.startValue * (elementData.changeValueRatio - 1f));
                         elementData.endValue = endVaule > startMaxValue ? startMaxValue : endVaule;
                     }
-                    if (elementData.eHeroAttribute != ERoleRanking.None)
+                    if (elementData.eHeroAttribute != EHeroAttribute.None)
                     {
                         elementData.startValue = _role.Data.GetAttributeValue(elementData.eHeroAttribute);
                         var startMaxValue = _role.Data.GetAttributeMaxValue(elementData.eHeroAttribute);
 
-                        var maxElementData = _itemNumElementData.Find(o => o.isMax && o.eHeroAttribute != ERoleRanking.None);
+                        var maxElementData = _itemNumElementData.Find(o => o.isMax && o.eHeroAttribute != EHeroAttribute.None);
                         if (maxElementData != null)
                         {
                             startMaxValue += maxElementData.changeMaxValue;

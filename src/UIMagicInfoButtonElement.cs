@@ -33,7 +33,7 @@ public class UIMagicInfoButtonElement : MonoBehaviour
     /// <summary>
     /// Null data returns early and leaves the previous binding and visuals in place.
     /// </summary>
-    public void SetElement(Game.SkillData.MagicSkillData data,UnityAction<UIMagicInfoButtonElement> callback, UnityAction<UIMagicInfoButtonElement> selectCallBack, ScrollRect scroll, bool isLocked)
+    public void SetElement(Game.SkillData.MagicSkillData data,UnityAction<UIMagicInfoButtonElement> callback, UnityAction<UIMagicInfoButtonElement> selectCallBack, ScrollRect scroll, bool isLocked = false)
     {
         if (data == null)
         {

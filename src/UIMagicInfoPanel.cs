@@ -551,7 +551,7 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
             Image_All.color = Color.white;
         }
 
-        List<SkillData.MagicSkillData> magicDatas = new List<SkillData.MagicSkillData>();
+        List<Game.SkillData.MagicSkillData> magicDatas = new List<Game.SkillData.MagicSkillData>();
         if (Role != null && Role.Data != null && Role.Data.MagicSkills != null)
         {
             if (type == MOD.EMagicType.None)
@@ -565,10 +565,10 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
 
             if (magicDatas != null)
             {
-                List<SkillData.MagicSkillData> cache = new List<SkillData.MagicSkillData>();
+                List<Game.SkillData.MagicSkillData> cache = new List<Game.SkillData.MagicSkillData>();
                 for (int i = 0; i < magicDatas.Count; i++)
                 {
-                    SkillData.MagicSkillData data = magicDatas[i];
+                    Game.SkillData.MagicSkillData data = magicDatas[i];
                     bool hitCheckReach = false;
                     // The valid target data is refreshed before filtering because the Self test
                     // above reads CurValidTargetSelectData.
@@ -643,7 +643,7 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
         // These are spells that are unlockable but not yet learned. They are built from the unlock
         // records, skipping ids the role already has or that are not found in the resource table.
         // They are listed after the learned spells with the locked flag set.
-        List<SkillData.MagicSkillData> newMagicDatas = new List<SkillData.MagicSkillData>();
+        List<Game.SkillData.MagicSkillData> newMagicDatas = new List<Game.SkillData.MagicSkillData>();
         if (Role != null && Role.Data != null && Role.Data.MagicUnlockRecord != null && Role.Data.MagicSkills != null)
         {
             for (int i = 0; i < Role.Data.MagicUnlockRecord.Count; i++)
@@ -658,7 +658,7 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
                             MOD.MagicData magicData = Singleton<ResManager>.Instance.MagicSkillData.Find(o => o.Id == magicId);
                             if (magicData != null)
                             {
-                                SkillData.MagicSkillData newData = new SkillData.MagicSkillData();
+                                Game.SkillData.MagicSkillData newData = new Game.SkillData.MagicSkillData();
                                 newData.Install(magicData);
                                 newData.UnlockLevel = Role.Data.MagicUnlockRecord[i].UnlockLevel;
                                 newMagicDatas.Add(newData);

@@ -5,7 +5,6 @@ using Cinemachine;
 using Game;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.InputSystem;
 using UnityEngine.UI;
 using GamePlayEvent;
 

@@ -205,7 +205,7 @@ public class UIMeshMapNodeElement : MonoBehaviour
 		UpdateSearchCountShow();
 	}
 
-	public void SetCurPos(bool enable)
+	public void SetCurPos(bool enable = true)
 	{
 		Image_CurPos.gameObject.SetActive(enable);
 	}
@@ -359,11 +359,11 @@ public class UIMeshMapNodeElement : MonoBehaviour
 					// flag; if either one is off, the avatar shows as visible.
 					if (npcUnitData != null && npcUnitData.IsNoVisibleInRuleModule && npcEntity.CurrentRecordData != null && npcEntity.CurrentRecordData.NpcRecord != null && npcEntity.CurrentRecordData.NpcRecord.IsNoVisibleInRuleModule)
 					{
-						npcElement.SetInvisibleState(isInvisible: true);
+						npcElement.SetInvisibleState(invisible: true);
 					}
 					else
 					{
-						npcElement.SetInvisibleState(isInvisible: false);
+						npcElement.SetInvisibleState(invisible: false);
 					}
 					_npcElements.Add(npcElement);
 				}

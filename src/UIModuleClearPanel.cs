@@ -513,7 +513,7 @@ public class UIModuleClearPanel : PrefabSingleton<UIModuleClearPanel>
         while (timeNum < 1.5f)
         {
             timeNum += Time.deltaTime;
-            await UnityUtility.WaitForEndOfFrame();
+            await new WaitForEndOfFrame();
         }
         await FreshDetailedInformation();
         Trans_NavArea.gameObject.SetActive(true);
@@ -598,7 +598,7 @@ public class UIModuleClearPanel : PrefabSingleton<UIModuleClearPanel>
         //点击任意位置跳过
         while (!IsCheckClickScreen)
         {
-            await UnityUtility.WaitForEndOfFrame();
+            await new WaitForEndOfFrame();
         }
         //在播放文字前，预先确认要说的话
         List<string> twoLine = new List<string>();
@@ -640,7 +640,7 @@ public class UIModuleClearPanel : PrefabSingleton<UIModuleClearPanel>
             //点击任意位置跳过
             while (!IsCheckClickScreen)
             {
-                await UnityUtility.WaitForEndOfFrame();
+                await new WaitForEndOfFrame();
             }
             PrefabSingleton<AudioManager>.Instance.StopVoice(idx);
         }
@@ -650,7 +650,7 @@ public class UIModuleClearPanel : PrefabSingleton<UIModuleClearPanel>
         IsCheckClickScreen = false;
         while (!IsCheckClickScreen)
         {
-            await UnityUtility.WaitForEndOfFrame();
+            await new WaitForEndOfFrame();
         }
     }
     private void _ClearDesText()
@@ -672,7 +672,7 @@ public class UIModuleClearPanel : PrefabSingleton<UIModuleClearPanel>
         move.MoveFunc();
         while (move.IsMove)
         {
-            await UnityUtility.WaitForEndOfFrame();
+            await new WaitForEndOfFrame();
         }
         Destroy(fx);
     }
@@ -726,7 +726,7 @@ public class UIModuleClearPanel : PrefabSingleton<UIModuleClearPanel>
             // loop never ends.
             while (_mythicalCount < MythicalItemList.Count)
             {
-                await UnityUtility.WaitForEndOfFrame();
+                await new WaitForEndOfFrame();
             }
             if (mythicalItemList.Count > 0)
             {
@@ -775,7 +775,7 @@ public class UIModuleClearPanel : PrefabSingleton<UIModuleClearPanel>
         // between the two waits, so the experience wait starts counting from zero.
         while (_desCount < HighlightList.Count)
         {
-            await UnityUtility.WaitForEndOfFrame();
+            await new WaitForEndOfFrame();
         }
         if (HighlightList.Count != 0)
         {
@@ -798,7 +798,7 @@ public class UIModuleClearPanel : PrefabSingleton<UIModuleClearPanel>
         });
         while (_desCount < ExpList.Count)
         {
-            await UnityUtility.WaitForEndOfFrame();
+            await new WaitForEndOfFrame();
         }
         if (clearData.Exp.Count > 0)
         {
@@ -825,7 +825,7 @@ public class UIModuleClearPanel : PrefabSingleton<UIModuleClearPanel>
         });
         while (_traitCount < TraitList.Count)
         {
-            await UnityUtility.WaitForEndOfFrame();
+            await new WaitForEndOfFrame();
         }
         // The traits section is shown only after the tally wait, unlike the other sections, which
         // are shown before it. Trait points are added only when there is at least one trait.
@@ -906,7 +906,7 @@ public class UIModuleClearPanel : PrefabSingleton<UIModuleClearPanel>
         });
         while (_itemCount < ItemList.Count)
         {
-            await UnityUtility.WaitForEndOfFrame();
+            await new WaitForEndOfFrame();
         }
         await _loadFx(Trans_ItemClear);
         // The label count covers story and normal items together, starting from currentPoint,

@@ -139,7 +139,7 @@ public class UIMsgConfirmPanel: PrefabSingleton<UIMsgConfirmPanel>
         _isClick = true;
     }
 
-    public async Task ShowOpt(string contentKey, string yesButtonKey, string noButtonKey, System.Action confirmCallbak, System.Action cancelCallback, bool isReset = true, bool activeCancel = true, bool enableKeyboard = true, string titleKey = "")
+    public async Task ShowOpt(string contentKey, string yesButtonKey = "确定", string noButtonKey = "取消", System.Action confirmCallbak = null, System.Action cancelCallback = null, bool isReset = true, bool activeCancel = true, bool enableKeyboard = true, string titleKey = "")
     {
         await ShowOpt(new LocalizationGlobalKeyData()
         {

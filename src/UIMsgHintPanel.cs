@@ -19,7 +19,7 @@ public class UIMsgHintPanel : PrefabSingleton<UIMsgHintPanel>
     public Transform Trans_Content;
     public Text Text_Content;
 
-    public async Task ShowPopup(string contentKey, bool needClick)
+    public async Task ShowPopup(string contentKey, bool needClick = false)
     {
         await ShowPopup(new LocalizationGlobalKeyData()
         {
@@ -27,7 +27,7 @@ public class UIMsgHintPanel : PrefabSingleton<UIMsgHintPanel>
         }, needClick);
     }
 
-    public async Task ShowPopup(LocalizationKeyData contentKey, bool needClick)
+    public async Task ShowPopup(LocalizationKeyData contentKey, bool needClick = false)
     {
         IsOpen = true;
         Text_Content.text = contentKey.GetValue();

@@ -5,7 +5,6 @@ using System;
 using Game;
 using DG.Tweening;
 using System.Threading.Tasks;
-using OpenAI;
 using LitJson;
 
 /// <summary>

@@ -3,7 +3,6 @@ using UnityEngine;
 using Sirenix.OdinInspector;
 using System.Threading.Tasks;
 using System;
-using Unity.VisualScripting;
 using UnityEngine.UI;
 using Game;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Cinemachine;
 using DG.Tweening;
 using MOD;
-using Unity.VisualScripting;
 using UnityEngine;
 using Screen = Battlehub.RTCommon.Screen;
 using UnityEngine.UI;

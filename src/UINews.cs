@@ -6,6 +6,7 @@ using GamePlayEvent.Record;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Sequence = DG.Tweening.Sequence;
+using MOD;
 
 /// <summary>
 /// Groups the change records under one title. Each Creat method fills a record, builds its

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
+using MOD;
 
 /// <summary>
 /// 通用对话界面

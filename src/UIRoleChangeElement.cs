@@ -2,13 +2,11 @@ using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Spine.Unity;
 using UnityEngine.Events;
 using UnityEngine.Rendering.Universal;
 using Cinemachine;
 using DG.Tweening;
 using MOD;
-using UnityEngine.UI.Extensions;
 
 /// <summary>
 /// One row in the role change list. It shows a single BaseChangeData: title, description, an icon

@@ -377,7 +377,7 @@ public class UIRoleSelectPanel : PrefabSingleton<UIRoleSelectPanel>
 					}
 					// In this branch the submenu is opened here and again at the end of the method
 					// with the same list and position.
-					PrefabSingleton<UISubMenuPanel>.Instance.Open(list, new Vector3(element.transform.position.x + 12f, element.transform.position.y + 5f, element.transform.position.z), ETipAlignmentType.RightBottom, immediately: true, delegate
+					PrefabSingleton<UISubMenuPanel>.Instance.Open(list, new Vector3(element.transform.position.x + 12f, element.transform.position.y + 5f, element.transform.position.z), ETipAlignmentType.RightBottom, select: true, delegate
 					{
 					});
 				}
@@ -444,7 +444,7 @@ public class UIRoleSelectPanel : PrefabSingleton<UIRoleSelectPanel>
 			};
 			list.Add(item);
 		}
-		PrefabSingleton<UISubMenuPanel>.Instance.Open(list, new Vector3(element.transform.position.x + 12f, element.transform.position.y + 5f, element.transform.position.z), ETipAlignmentType.RightBottom, immediately: true, delegate
+		PrefabSingleton<UISubMenuPanel>.Instance.Open(list, new Vector3(element.transform.position.x + 12f, element.transform.position.y + 5f, element.transform.position.z), ETipAlignmentType.RightBottom, select: true, delegate
 		{
 		});
 	}
@@ -468,7 +468,7 @@ public class UIRoleSelectPanel : PrefabSingleton<UIRoleSelectPanel>
 		{
 			await PrefabSingleton<UIMsgConfirmPanel>.Instance.ShowOpt("开始新旅程提示", "确定", "取消", delegate
 			{
-				PrefabSingleton<UIGameStartGetItemPanel>.Instance.Open(data, EGameStartItemState.All, isFirstLibRole: true, title);
+				PrefabSingleton<UIGameStartGetItemPanel>.Instance.Open(data, EGameStartItemState.All, activeButton: true, title);
 			}, delegate
 			{
 				PrefabSingleton<UIMsgConfirmPanel>.Instance.Close();
@@ -476,7 +476,7 @@ public class UIRoleSelectPanel : PrefabSingleton<UIRoleSelectPanel>
 		}
 		else
 		{
-			PrefabSingleton<UIGameStartGetItemPanel>.Instance.Open(data, EGameStartItemState.All, isFirstLibRole: true, title);
+			PrefabSingleton<UIGameStartGetItemPanel>.Instance.Open(data, EGameStartItemState.All, activeButton: true, title);
 		}
 	}
 
@@ -819,7 +819,7 @@ public class UIRoleSelectPanel : PrefabSingleton<UIRoleSelectPanel>
 				}
 			}
             string getItemTitle = BattleHelper.MapContent.CheckModuleType(EModuleType.Exploration) ? "额外道具" : "队长额外道具";
-            PrefabSingleton<UIGameStartGetItemPanel>.Instance.Open(currentRole, EGameStartItemState.All, isFirstLibRole: true, getItemTitle);
+            PrefabSingleton<UIGameStartGetItemPanel>.Instance.Open(currentRole, EGameStartItemState.All, activeButton: true, getItemTitle);
         }
     }
 

@@ -7,7 +7,6 @@ using Rewired;
 using Rewired.UI.ControlMapper;
 using Rewired.Data;
 using Sirenix.OdinInspector;
-using Unity.VisualScripting;
 
 /// <summary>
 /// Loaded as a prefab singleton and kept across scene loads, so the static CanvasList and the
@@ -306,7 +305,7 @@ public class UIRoot : PrefabSingleton<UIRoot>
         // UIScreenAdaptation's OnEnable runs after Awake has already cached its RectTransform.
         InputRoot.enabled = true;
         OutBoundPanel.gameObject.SetActive(false);
-        OutBoundPanel.AddComponent<UIScreenAdaptation>();
+        OutBoundPanel.gameObject.AddComponent<UIScreenAdaptation>();
         OutBoundPanel.gameObject.SetActive(true);
     }
 

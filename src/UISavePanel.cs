@@ -5,7 +5,6 @@ using DG.Tweening;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using BestHTTP;
-using BestHTTP.JSON;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;

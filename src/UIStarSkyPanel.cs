@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
+using MOD;
 
 [ResourceConfig("UI/Prefabs/UIStarSkyPanel/UIStarSkyPanel", false)]
 [AsyncLoadEnable(false)]

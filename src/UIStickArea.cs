@@ -1,10 +1,8 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Heathen.SteamworksIntegration;
 using Rewired;
 using LitJson;
-using Heathen.SteamworksIntegration.API;
 
 /// <summary>
 /// Passes each drag event on to the joystick on the map panel, so that panel must exist and hold a

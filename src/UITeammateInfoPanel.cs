@@ -251,7 +251,7 @@ public class UITeammateInfoPanel : PrefabSingleton<UITeammateInfoPanel>
         }
     }
 
-    public void EnableInputRespons(bool enable)
+    public void EnableInputRespons(bool enable = true)
     {
         var inputData = Anim_Content.GetComponent<InputResponseData>();
 

@@ -212,7 +212,7 @@ namespace BattleSkillEvent
                         SwitchCostTypesData.SwitchCostTypesRecord record = role.Data.SwitchCostData.Records.Find(o => o.Type == ESwitchCostType.Magic);
                         if (record != null && record.TargetAttr != null && record.OriginAttr != null)
                         {
-                            if (cost.DataType == ERoleDataChangeType.Attr && record.TargetAttr.Attr != EAttribute.None)
+                            if (cost.DataType == ERoleDataChangeType.Attr && record.TargetAttr.Attr != EHeroAttribute.None)
                             {
                                 if (cost.Attribute == record.OriginAttr.Attr)
                                 {

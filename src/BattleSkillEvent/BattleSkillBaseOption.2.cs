@@ -8,6 +8,7 @@ using GamePlayEvent;
 using Sirenix.OdinInspector;
 using MOD;
 using Game;
+using Game.SkillData;
 
 namespace BattleSkillEvent
 {
@@ -630,7 +631,7 @@ namespace BattleSkillEvent
                     // enough. A skill with no ShowCheck list always passes.
                     for (int i = 0; i < newSkill.Config.ShowCheck.Count; i++)
                     {
-                        DiceShowCheck d = newSkill.Config.ShowCheck[i];
+                        BattleSkillBaseCheck d = newSkill.Config.ShowCheck[i];
                         if (d.IsReach(curTarget) == false)
                         {
                             pass = false;
@@ -652,7 +653,7 @@ namespace BattleSkillEvent
                     // The record is written under sourceKey, presumably so this forced use
                     // bypasses the dice roll. It is removed again further down whether or not the
                     // skill ran.
-                    curTarget.AddBattleSkillSkipDiceRecord(sourceKey, newSkill.Id);
+                    curTarget.AddBattleSkillSkipDiceRecord(sourceKey, newSkill.Id, false, newSkill.IsMonsterSkill);
                 }
                 else
                 {
@@ -680,7 +681,7 @@ namespace BattleSkillEvent
                     {
                         for (int i = 0; i < newSkill.Config.ShowCheck.Count; i++)
                         {
-                            DiceShowCheck d = newSkill.Config.ShowCheck[i];
+                            BattleSkillBaseCheck d = newSkill.Config.ShowCheck[i];
                             if (d.IsReach(curTarget) == false)
                             {
                                 pass = false;
@@ -699,7 +700,7 @@ namespace BattleSkillEvent
                     if (pass || (newSkill.Config.AnyCheckReach && anyCheckReachResult))
                     {
                         hasNewSkill = true;
-                        curTarget.AddBattleSkillSkipDiceRecord(sourceKey, newSkill.Id);
+                        curTarget.AddBattleSkillSkipDiceRecord(sourceKey, newSkill.Id, false, newSkill.IsMonsterSkill);
                     }
                     else
                     {

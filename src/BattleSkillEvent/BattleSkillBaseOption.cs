@@ -29,7 +29,7 @@ namespace BattleSkillEvent
         /// empty when data or data.Self is null.
         /// </summary>
         public List<BattleRole> GetTargets(BattleActiveBehaviorData data, ETargetType type,
-            ParamTransmitionData param, bool isClear)
+            ParamTransmitionData param = null, bool isClear = false)
         {
             var result = new List<BattleRole>();
             if (data == null || data.Self == null)

@@ -105,13 +105,13 @@ namespace BattleSkillEvent
                             targetToAdd = BattleHelper.FightContent.CurWaveEnemies.Last();
                         }
                         // One summon per target, so several targets give several summons.
-                        await BattleHelper.FightContent.AddSummonRole(targetToAdd, characterId, false, this.AddPartner, "", null, FinalEffect: this.FinalEffect);
+                        await BattleHelper.FightContent.AddSummonRole(targetToAdd, characterId, false, this.AddPartner, "", null, finalEffect: this.FinalEffect);
                     }
                     else
                     {
                         // The third argument is the negation of IsBack: false puts the summon
                         // behind the target, true puts it in front.
-                        await BattleHelper.FightContent.AddSummonRole(target, characterId, !this.IsBack, this.AddPartner, "", null, FinalEffect: this.FinalEffect);
+                        await BattleHelper.FightContent.AddSummonRole(target, characterId, !this.IsBack, this.AddPartner, "", null, finalEffect: this.FinalEffect);
                     }
                 }
             }

@@ -722,7 +722,7 @@ namespace BattleSkillEvent
                         // without it they all start together and Run returns at once.
                         if (IsWait)
                         {
-                            await targets[i].Model.PlaySpriteAnim(sAnim);
+                            await targets[i].Model.PlaySpriteAnim(sAnim, false);
                         }
                         else
                         {

@@ -269,10 +269,10 @@ namespace BattleSkillEvent
                         {
                             // ChangeToMax works only for these four extra stats. For any other,
                             // value stays the raw Value text.
-                            if (ExtraAttribute == ERoleExtraAttribute.HP ||
-                                ExtraAttribute == ERoleExtraAttribute.MP ||
-                                ExtraAttribute == ERoleExtraAttribute.MSan ||
-                                ExtraAttribute == ERoleExtraAttribute.Hp2)
+                            if (ExtraAttribute == ERoleExtraAttribute.CurrentHp ||
+                                ExtraAttribute == ERoleExtraAttribute.CurrentMp ||
+                                ExtraAttribute == ERoleExtraAttribute.CurrentSan ||
+                                ExtraAttribute == ERoleExtraAttribute.Luck)
                             {
                                 var tmp =
                                     Mathf.CeilToInt(target.Data.GetRoleExtraAttrMaxValue(ExtraAttribute) * MaxRatio) -

@@ -63,7 +63,7 @@ namespace BattleSkillEvent
                                 {
                                     for (int k = 0; k < data1.UsageCheck.Count; k++)
                                     {
-                                        ReachConditionParam isReachParam = data1.UsageCheck[k];
+                                        ItemEvent.BaseItemCheck isReachParam = data1.UsageCheck[k];
                                         // The result of IsReach is discarded, so these checks
                                         // never skip an entry.
                                         isReachParam.IsReach(item, data.Self);

@@ -54,7 +54,7 @@ namespace BattleSkillEvent
                         else if (data.BattleSkillData.MasterHandWeapon.WeaponDamageAttr.Contains(EDamageAttr.Bleed) &&
                                  BuffHelper.HaveBuff(data.Self, GameConstants.KNIFE_ENCHANT_BUFF_ID))
                         {
-                            damageData.DamageType = SkillData.EDamageType.Magic;
+                            damageData.DamageType = Game.SkillData.EDamageType.Magic;
                         }
                         
                         await this._DamageProcess(data.Self, target, damageData, data.BattleSkillData.MasterHandWeapon);
@@ -71,7 +71,7 @@ namespace BattleSkillEvent
                         else if (data.BattleSkillData.OffHandWeapon.WeaponDamageAttr.Contains(EDamageAttr.Bleed) &&
                                  BuffHelper.HaveBuff(data.Self, GameConstants.KNIFE_ENCHANT_BUFF_ID))
                         {
-                            damageData.DamageType = SkillData.EDamageType.Magic;
+                            damageData.DamageType = Game.SkillData.EDamageType.Magic;
                         }
                         
                         await this._DamageProcess(data.Self, target, damageData, data.BattleSkillData.OffHandWeapon);

@@ -1125,7 +1125,7 @@ namespace BattleSkillEvent
                                                 UIBattlePanel.EShowType.ActionPerform)
                                             {
                                                 BattleHelper.FightContent.LogRecorder.SetBuffDiceLogData(
-                                                    p_diceType, recordData.SelfDice);
+                                                    p_diceType, recordData.SelfDice, null);
                                                 var _buffLogInfo = BattleHelper.FightContent.LogRecorder
                                                     .GetBuffLog(
                                                         false);

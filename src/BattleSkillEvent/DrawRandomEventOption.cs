@@ -4,6 +4,7 @@ using Sirenix.OdinInspector;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using MOD;
 
 namespace BattleSkillEvent
 {
@@ -19,12 +20,12 @@ namespace BattleSkillEvent
             // recorder and may be fewer than Count.
             if (this.Count > 0)
             {
-                List<BattleRandomEventData> eventDatas = BattleHelper.FightContent.RandomEventRecorder.GetRandomEvents(data.Self, this.Count);
+                List<MOD.BattleRandomEventData> eventDatas = BattleHelper.FightContent.RandomEventRecorder.GetRandomEvents(data.Self, this.Count);
                 if (eventDatas.Count > 0)
                 {
                     for (int i = 0; i < eventDatas.Count; i++)
                     {
-                        BattleRandomEventData eventData = eventDatas[i];
+                        MOD.BattleRandomEventData eventData = eventDatas[i];
                         if(eventData.EventEffects != null)
                         {
                             for (int j = 0; j < eventData.EventEffects.Count; j++)

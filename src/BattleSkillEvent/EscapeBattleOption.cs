@@ -52,7 +52,7 @@ namespace BattleSkillEvent
 
                     // Stops fleeing the rest once the battle has a result, for example after the
                     // last role has left.
-                    if (BattleHelper.FightContent.CurrentResult != EBattleResult.None)
+                    if (BattleHelper.FightContent.CurrentResult != EFightResult.None)
                     {
                         break;
                     }

@@ -4,6 +4,7 @@ using Sirenix.OdinInspector;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using MOD;
 
 namespace BattleSkillEvent
 {
@@ -94,7 +95,7 @@ namespace BattleSkillEvent
                     addDeathData.MaxRecoverHp = maxRecoverHp;
                     addDeathData.ToRemoveBuffs = new List<int>();
                     addDeathData.ToRemoveBuffs.AddRange(toRemoveBuff);
-                    await BuffHelper.AddBuff(target, target, GameConstants.FIRST_AID_BUFF_ID, true, addDeathData);
+                    await BuffHelper.AddBuff(target, target, GameConstants.FIRST_AID_BUFF_ID, true, new object[] { addDeathData });
                 }
                 else
                 { 
@@ -130,7 +131,7 @@ namespace BattleSkillEvent
                     if(BattleHelper.FightContent.CreateInfo != null &&
                         BattleHelper.FightContent.HaveBattleRecord(BattleFightContent.HEAL_TRAIT_TRIGGER_RECORD_KEY) == false)
                     {
-                        await TraitHelper.TriggerConceptTrait(data.Self, EConceptTraitTrigger.HealOtherInBattle, 0, 0, 
+                        await TraitHelper.TriggerConceptTrait(data.Self, MOD.EConceptTraitTrigger.HealOtherInBattle, 0, 0, 
                             BattleHelper.FightContent.CreateInfo.IsRoleRelationTrigger);
                         BattleHelper.FightContent.AddBattleRecord(BattleFightContent.HEAL_TRAIT_TRIGGER_RECORD_KEY, 1, 0);
                     }

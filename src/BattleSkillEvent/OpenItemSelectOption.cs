@@ -271,7 +271,7 @@ namespace BattleSkillEvent
                 // Passes no use effect and no item consumption; consumption is left to later
                 // steps.
                 PrefabSingleton<UIBattlePanel>.Instance.OnSelectItemFinish(ItemFilterList, seletEffectIndex,
-                    isShowUseEffect: false, isConsumeItem: false);
+                    false, false);
             }
         }
     }

@@ -436,7 +436,7 @@ namespace BattleSkillEvent
                                                         // come from it.
                                                         skillData.UpdateValidTargetSelectData(finalTarget);
 
-                                                        ValidTargetSelectData validTargetSelectData = skillData.CurValidTargetSelectData;
+                                                        TargetSelectData validTargetSelectData = skillData.CurValidTargetSelectData;
                                                         targetSelectType = validTargetSelectData.TargetType;
                                                         canChooseDeathRole = validTargetSelectData.CanChooseDeathRole;
                                                         if (skillData.HaveTargetSelectFilter)
@@ -541,7 +541,7 @@ namespace BattleSkillEvent
                                                                 await finalTarget.CurrentBehaviourData.Clear();
                                                                 await finalTarget.CurrentBehaviourData.EquipSkill(skillData);
                                                                 skillData.UpdateValidTargetSelectData(finalTarget);
-                                                                ValidTargetSelectData validTargetSelectData = skillData.CurValidTargetSelectData;
+                                                                TargetSelectData validTargetSelectData = skillData.CurValidTargetSelectData;
                                                                 finalTarget.CurrentBehaviourData.TargetSelectType = validTargetSelectData.TargetType;
                                                                 finalTarget.CurrentBehaviourData.ActionType = skillData.Config.ActionType;
                                                                 finalTarget.CurrentBehaviourData.Targets.Add(atkTarget);
@@ -730,11 +730,11 @@ namespace BattleSkillEvent
                                         bool isSwitch = BuffHelper.HaveSwitchCostType(role, ESwitchCostType.Magic);
                                         if (isSwitch)
                                         {
-                                                Game.SwitchCostTypesData.SwitchCostTypesRecord record = role.Data.SwitchCostData.Records.Find(o => o.Type == Game.ESwitchCostType.Magic);
+                                                SwitchCostTypesData.SwitchCostTypesRecord record = role.Data.SwitchCostData.Records.Find(o => o.Type == ESwitchCostType.Magic);
                                                 if (record != null && record.TargetAttr != null && record.OriginAttr != null)
                                                 {
                                                         //替换需求属性/额外需求属性
-                                                        if (cost.DataType == ERoleDataChangeType.Attr && record.TargetAttr.Attr != ERoleAttribute.None)
+                                                        if (cost.DataType == ERoleDataChangeType.Attr && record.TargetAttr.Attr != EHeroAttribute.None)
                                                         {
                                                                 //如果替换类型是属性 ，且需求数值类型原本类型是属性
                                                                 if (cost.Attribute == record.OriginAttr.Attr)

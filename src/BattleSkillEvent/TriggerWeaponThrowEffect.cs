@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Game;
 using Game.SkillData;
-using Heathen.Steamworks;
 using MOD;
 using Newtonsoft.Json;
 using Sirenix.OdinInspector;
@@ -49,7 +48,7 @@ namespace BattleSkillEvent
 
             // 如果是武器，且检定不是大失败
             if (data.BattleSkillData != null && data.BattleSkillData.IsItemSkill && data.BattleSkillData.SelectItems != null && data.BattleSkillData.SelectItems.Count == 1
-                && Result != EDiceResult.GreatFailure)
+                && Result != EDiceResult.GreatFail)
             {
                 // Only a single selected item is handled; the count check above guarantees index 0
                 // exists.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UIElements;
 using System;
 using ES3Internal;
 using UnityEngine.Scripting;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UIElements;
 using System;
 using System.Collections.Generic;
 using ES3Internal;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UIElements;
 using ES3Internal;
 using UnityEngine.Scripting;
 

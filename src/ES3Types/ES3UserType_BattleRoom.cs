@@ -1,9 +1,9 @@
 using UnityEngine;
-using UnityEngine.UIElements;
 using System;
 using System.Collections.Generic;
 using ES3Internal;
 using UnityEngine.Scripting;
+using MOD;
 
 namespace ES3Types
 {

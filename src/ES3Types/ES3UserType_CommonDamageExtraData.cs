@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.Scripting;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
-using Spine.Unity;
 using ES3Types;
 
 namespace ES3Types

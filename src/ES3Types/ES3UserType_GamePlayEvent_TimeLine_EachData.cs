@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UIDialogBoxElement = global::UIDialogBoxElement;
 using GamePlayEvent_TargetData = global::GamePlayEvent.TargetData;
 using GamePlayEvent_TimeLine_NpcEachDialogOption_EachData = global::GamePlayEvent.TimeLine.NpcEachDialogOption.EachData;
 using ES3UserType_GamePlayEvent_TargetData = global::ES3Types.ES3UserType_GamePlayEvent_TargetData;

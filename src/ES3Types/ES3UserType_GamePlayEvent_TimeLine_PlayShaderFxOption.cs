@@ -2,7 +2,6 @@ using System;
 using GamePlayEvent_TimeLine_PlayShaderFxOption = global::GamePlayEvent.TimeLine.PlayShaderFxOption;
 using GamePlayEvent_TargetData = global::GamePlayEvent.TargetData;
 using ES3UserType_GamePlayEvent_TargetData = global::ES3Types.ES3UserType_GamePlayEvent_TargetData;
-using ERolePointType = global::ERolePointType;
 
 namespace ES3Types
 {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.Scripting;
+using MOD;
 
 
 #pragma warning disable

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using MOD;
 
 namespace ES3Types {
 	/// <summary>

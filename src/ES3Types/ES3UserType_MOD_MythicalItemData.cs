@@ -1,5 +1,4 @@
 using MOD;
-using OpenAI.Runtime.Utilities;
 using Pathfinding;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;

@@ -1,5 +1,4 @@
 using MOD;
-using OpenAI.Runtime.Utilities;
 using Pathfinding;
 using Sirenix.Serialization;
 using UnityEngine;

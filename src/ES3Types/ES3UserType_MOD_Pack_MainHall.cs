@@ -1,6 +1,5 @@
 using Pathfinding;
 using UnityEngine;
-using OpenAI.Runtime.Utilities;
 using Sirenix.Serialization;
 using System.Collections.Generic;
 

@@ -20,7 +20,7 @@ namespace ES3Types
 		protected override void WriteComponent(object obj, ES3Writer writer)
 		{
             var instance = (PlaySpriteAnimation)obj;
-			// Only the animation list, names, flags, speed, duration and import settings are
+			// Only the animation list, names, flags and speed are
 			// written; runtime references are rebuilt by the component itself.
 			writer.WriteProperty("AnimationList", instance.AnimationList, ES3Internal.ES3TypeMgr.GetES3Type(typeof(List<SpriteAnimationData>)));
 			writer.WriteProperty("CurrentPlayAnimKey", instance.CurrentPlayAnimKey, ES3Type_string.Instance);
@@ -28,11 +28,6 @@ namespace ES3Types
 			writer.WriteProperty("IsAwakePlay", instance.IsAwakePlay, ES3Type_bool.Instance);
 			writer.WriteProperty("IsRandomNoise", instance.IsRandomNoise, ES3Type_bool.Instance);
 			writer.WriteProperty("AnimSpeed", instance.AnimSpeed, ES3Type_float.Instance);
-			// CurDuration is the only playback-progress value saved; the frame index and elapsed
-			// time are not.
-			writer.WriteProperty("CurDuration", instance.CurDuration, ES3Type_float.Instance);
-			writer.WriteProperty("OpenImportSet", instance.OpenImportSet, ES3Type_bool.Instance);
-			writer.WriteProperty("FolderPath", instance.FolderPath, ES3Type_string.Instance);
 		}
 
 		protected override void ReadComponent<T>(ES3Reader reader, object obj)
@@ -64,15 +59,6 @@ namespace ES3Types
 						break;
 					case "AnimSpeed":
 						instance.AnimSpeed = reader.Read<System.Single>(ES3Type_float.Instance);
-						break;
-					case "CurDuration":
-						instance.CurDuration = reader.Read<System.Single>(ES3Type_float.Instance);
-						break;
-					case "OpenImportSet":
-						instance.OpenImportSet = reader.Read<System.Boolean>(ES3Type_bool.Instance);
-						break;
-					case "FolderPath":
-						instance.FolderPath = reader.Read<System.String>(ES3Type_string.Instance);
 						break;
 					// Unknown keys are skipped, so removing a field from the writer stays
 					// load-compatible.

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Scripting;
+using MOD;
 
 namespace ES3Types
 {
@@ -74,7 +75,7 @@ namespace ES3Types
 						instance.CurrentStage = reader.Read<global::MOD_Pack_Stage>(ES3UserType_MOD_Pack_Stage.Instance);
 						break;
 					case "TransitStorageRoom":
-						instance.TransitStorageRoom = reader.Read<global::BattleRoom>(ES3UserType_BattleRoom.Instance);
+						instance.TransitStorageRoom = reader.Read<MOD.BattleRoom>(ES3UserType_BattleRoom.Instance);
 						break;
 					case "Rooms":
 						instance.Rooms = reader.Read<System.Collections.Generic.List<BattleRoom>>();

@@ -4,12 +4,9 @@ using System.Data;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using Cinemachine.Utility;
-using DarkTonic.MasterAudio;
 using DG.Tweening;
 using Game.SkillData;
 using MOD;
-using Spine.Unity;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using UnityEngine;
@@ -18,6 +15,7 @@ using Action = System.Action;
 using Debug = UnityEngine.Debug;
 using static Game.FixedSkill;
 using Game;
+using Game.FubenCreator;
 
     public partial class BattleActiveBehaviorData : BattleActionData
     {
@@ -867,7 +865,7 @@ using Game;
         /// This runs only for attack actions that deal weapon damage, and passes the chosen hand's
         /// weapon to the equipment triggers.
         /// </summary>
-        private async Task _TriggerWeaponAttackFinishEffect(bool isOffhandWeapon)
+        private async Task _TriggerWeaponAttackFinishEffect(bool isOffhandWeapon = false)
         {
             if (BattleSkillData != null && IsAttackAction && BattleSkillData.Config != null &&
                 BattleSkillData.Config.NeedDamage && BattleSkillData.Config.UseWeaponDamage)
@@ -880,7 +878,7 @@ using Game;
             }
         }
 
-        private async Task _PlayReloadEffectAfterAction(bool isOffhanWeapon)
+        private async Task _PlayReloadEffectAfterAction(bool isOffhanWeapon = false)
         {
             // Reload plays only while Self can act, and only when the bullet or charge weapon
             // still has charge left. It also needs the weapon configured to show a reload effect.

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Rewired;
 using DG.Tweening;
 using UnityEngine;
-using Unity.VisualScripting;
 using UnityEngine.Events;
 using Object = UnityEngine.Object;
 
@@ -13,6 +12,7 @@ namespace Game
 {
     public partial class BattleFightContent
     {
+#if OTHER_VERSION // another version's RoleComeToFront (RefreshRolePos); no callers, the game's InsertRoleToPosition is in BattleFightContent.3.cs
         /// <summary>
         /// 将指定角色换到前排, 并延迟更新前后排
         /// </summary>
@@ -59,6 +59,7 @@ namespace Game
                 await UpdateFrontAndBackBuff(role.IsAlly);
             }
         }
+#endif
         
         /// <summary>
         /// 两个位置互换
@@ -162,8 +163,8 @@ namespace Game
         /// <summary>
         /// 创建表演的静态模型 使用角色
         /// </summary>
-        public async Task CreateShowModel(BattleRole source, MOD_Entity_Role roleEntity,
-            PrefabResoureReference modelRes, ERoleDir dir, bool invisibleOnCreate = false)
+        public async Task CreateShowModule(BattleRole source, MOD_Entity_Role roleEntity,
+            PrefabResoureReference modelRes, bool invisibleOnCreate, ERoleDir dir)
         {
             if (source == null)
                 return;
@@ -308,8 +309,8 @@ namespace Game
             }
         }
         
-        public async Task CreateShowModelOnObserver(int obPosIndex, MOD_Entity_Role roleEntity,
-            PrefabResoureReference modelRes, ERoleDir dir, bool invisibleOnCreate = false)
+        public async Task CreateObserverModel(MOD_Entity_Role roleEntity,
+            PrefabResoureReference modelRes, bool invisibleOnCreate, ERoleDir dir, int obPosIndex)
         {
             #region 先清掉之前的表演模型以及记录 
 

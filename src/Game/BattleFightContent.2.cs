@@ -743,7 +743,7 @@ namespace Game
         /// <summary>
         /// 更新角色HUD显示/隐藏
         /// </summary>
-        private async Task _UpdateHUDSkillShow(bool beforeAction)
+        private async Task _UpdateHUDSkillShow(bool beforeAction = true)
         {
             for (int i = 0; i < Allies.Count; i++)
             {

@@ -19,7 +19,7 @@ namespace Game
         /// nothing earlier qualifies, or the current role is first or absent (IndexOf gives 0 or
         /// -1), control stays where it is.
         /// </summary>
-        public void UpdatePreviousControlRole(bool ignoreSelectFinish)
+        public void UpdatePreviousControlRole(bool ignoreSelectFinish = false)
         {
             if (CurRoundControlRoleList.Count > 0)
             {
@@ -240,6 +240,7 @@ namespace Game
             return source;
         }
 
+#if OTHER_VERSION // another version's RemoveBattleRole/RestoreBattleRole (ConfigData.PlaceHolder, no key); the game's are in BattleFightContent.8.cs
         /// <summary>
         /// Removes a role from AllAllies or AllEnemies only; Allies and CurWaveEnemies are left as
         /// they are. It plays the same exit animation as an escape, then reports through callBack
@@ -369,6 +370,7 @@ namespace Game
                 }
             }
         }
+#endif
 
         /// <summary>
         /// Summons a role beside target. If target is grabbed, its grabber is used as the anchor
@@ -494,6 +496,7 @@ namespace Game
             }
         }
 
+#if OTHER_VERSION // another version's summon (Data_NpcData, Init_Simple, BuffManager); the game's is in BattleFightContent.9.cs
         /// <summary>
         /// Builds a new NPC role from character config id and puts it at posIndex. It copies loot
         /// or limit break from orginRole, assigns a fight id and a global summon order, installs
@@ -638,6 +641,7 @@ namespace Game
                 }
             }
         }
+#endif
 
         /// <summary>
         /// Kills and uninstalls the summon with the lowest SummonIndex on the given side, then
@@ -855,7 +859,7 @@ namespace Game
         }
 
         //记录战斗信息。
-        public void AddBattleRecord(string key, int count, float value)
+        public void AddBattleRecord(string key, int count = 1, float value = 0)
         {
             if (string.IsNullOrEmpty(key))
             {
@@ -923,6 +927,7 @@ namespace Game
             return null;
         }
 
+#if OTHER_VERSION // another version's show models (RenderModel, WorldMapNpcModel, PrefabPoolManager); the game's are in BattleFightContent.10.cs
         /// <summary>
         /// Turns a world entity into a temporary show model tied to source. If source is holding a
         /// grabbed role, the model is loaded under the grabbed role's model; otherwise it is bound
@@ -1091,6 +1096,7 @@ namespace Game
                 TmpObserverModels.Add(obPosIndex,record);
             }
         }
+#endif
 
         /// <summary>
         /// Puts the entity back where it was when it used the current role; otherwise uninstalls

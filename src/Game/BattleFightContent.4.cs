@@ -104,6 +104,7 @@ namespace Game
 			}
 		}
 
+#if OTHER_VERSION // another version's OnBattleFinish (GameLogic.Core, WeaponInstance, DeleteSongRecord); no callers
 		/// <summary>
 		/// Runs as async void, so callers cannot await it and an exception after the first await is
 		/// not returned to them. Both role lists are reset before the temporary models are
@@ -216,6 +217,7 @@ namespace Game
             // This runs even when FightContent is null, because it sits outside the guard above.
             if (enableBattleEnhance) BattleHelper.TryAddBattleEnhanceValueIfHasPermission();
         }
+#endif
 
         /// <summary>
         /// Every entry is awaited one at a time, and each dictionary is cleared only after all its

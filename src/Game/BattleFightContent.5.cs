@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using MOD;
+using Record = GamePlayEvent.Record;
 
 namespace Game
 {
@@ -13,7 +15,7 @@ namespace Game
     public partial class BattleFightContent
     {
         //进入战斗
-        public async void EnterFight(bool isRestart, FightCreateInfo createInfo, bool enableBattleEnhance)
+        public async void Install(FightCreateInfo createInfo, bool isRestart = false, bool enableBattleEnhance = false)
         {
             // The method is async void, so a caller cannot await it or catch its errors. Every
             // failure lands in this catch and is shown as a message with its stack trace.
@@ -176,7 +178,7 @@ namespace Game
                 if (roomEntity != null)
                 {
                     RandomEventRecorder.InitCanUseRandomEventsByBattleSceneType(roomEntity.RoomConfig.SceneType);
-                    await roomEntity.SetRole(Singleton<GameWorld>.Instance.FightContent.Allies);
+                    await roomEntity.SetRole(Singleton<GameWorld>.Instance.FightContent.Allies, true);
                     // Only the current wave's enemies are seated. Later waves are placed when they
                     // start.
                     await roomEntity.SetRole(Singleton<GameWorld>.Instance.FightContent.CurWaveEnemies.Cast<BattleRole>().ToList(), false);
@@ -311,6 +313,7 @@ namespace Game
            
         }
 
+#if OTHER_VERSION // another version's item clean-up (BackPackItemList, GlobalEntityFactory, BagHelper); no callers, the game's is in BattleFightContent.RunFight.cs
         /// <summary>
         /// Deletes the items recorded for this role to be removed when the battle ends, both from
         /// its backpack and as entities.
@@ -341,5 +344,6 @@ namespace Game
                 }
             }
         }
+#endif
     }
 }

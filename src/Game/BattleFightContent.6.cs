@@ -12,6 +12,7 @@ namespace Game
     /// </summary>
     public enum EFightPhase
     {
+        None,
         /// <summary>
         /// 观察阶段
         /// </summary>
@@ -27,7 +28,9 @@ namespace Game
         /// <summary>
         /// 结算阶段
         /// </summary>
-        ResultStage
+        ResultStage,
+        UserActionStage,
+        EnemyAttackStage
     }
 
     public partial class BattleFightContent
@@ -36,7 +39,7 @@ namespace Game
         /// 回合开始
         /// </summary>
         /// <param name="phase"></param>
-        public async Task RoundStart(EFightPhase phase)
+        public async Task EnterPhase(EFightPhase phase)
         {
             // Re-entering the phase already running is a no-op, so a repeated call cannot run the
             // same phase's triggers twice.
@@ -51,7 +54,7 @@ namespace Game
             // The phase is recorded before the first await, so a second call for the same phase
             // that arrives during the round tip is turned away by the check above.
             CurrentPhase = phase;
-            await PrefabSingleton<UIBattlePanel>.Instance.ShowRoundTip(phase);
+            await PrefabSingleton<UIBattlePanel>.Instance.UpdateBattlePhaseInfo(phase);
             List<BattleRole> curAllies = new List<BattleRole>();
             curAllies.AddRange(Allies);
             List<BattleNpcRole> curEnemies = new List<BattleNpcRole>();

@@ -11,7 +11,7 @@ namespace Game
         /// Rolls recovery dice for every downed fighter on both sides together, so one dice
         /// animation shows the whole round.
         /// </summary>
-        private async Task _CheckConCheck()
+        private async Task _CheckRoleComaProcess()
         {
             List<DiceResultData> diceList = new List<DiceResultData>();
             List<DiceResultData> eDiceList = new List<DiceResultData>();
@@ -70,7 +70,7 @@ namespace Game
             }
         }
 	
-        private async Task _CheckEnemySpawnWaveToMap(bool setRoomPos = false)
+        public async Task UpdateCurrentWaveEnemies(bool setRoomPos = false)
         {   
             // A new wave is drawn when no wave is loaded, or when every current-wave enemy is dead
             // but some enemy in the full roster still lives; if the whole roster is dead, nothing
@@ -137,11 +137,11 @@ namespace Game
                     // the entity must be one of these two types.
                     if (entityBattleRoom == null)
                     {
-                        await entityExploreRoom.SetRole(roleList);
+                        await entityExploreRoom.SetRole(roleList, false);
                     }
                     else
                     {
-                        await entityBattleRoom.SetRole(roleList);
+                        await entityBattleRoom.SetRole(roleList, false);
                     }
                     
                     await UpdateEnemiesPos();
@@ -164,12 +164,12 @@ namespace Game
         /// loop ends on an empty list, a decided result, a restart or give-up request, or a
         /// finished fight.
         /// </summary>
-        public async Task RunBattle()
+        public async Task OnCalculationResult()
         {
             while (SequenceList.Count > 0)
             {
                 CurActionRole = null;
-                if (CurrentResult != BattleResults.None)
+                if (CurrentResult != EFightResult.None)
                 {
                     break;
                 }

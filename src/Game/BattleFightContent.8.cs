@@ -5,11 +5,7 @@ using System;
 using LitJson;
 using System.Linq;
 using Sirenix.OdinInspector;
-using BestHTTP.SecureProtocol.Org.BouncyCastle.Asn1.Dvcs;
 using System.Threading.Tasks;
-using BestHTTP.JSON;
-using BestHTTP.SecureProtocol.Org.BouncyCastle.Utilities;
-using static UnityEngine.GraphicsBuffer;
 
 namespace Game
 {
@@ -24,7 +20,7 @@ namespace Game
         /// consecutive slots, then files it under a fresh key that is handed to callBack.
         /// StartJoinRoleStage2 needs that key to bring the same role back.
         /// </summary>
-        public async Task RemoveRoleStage1(BattleRole role, UnityAction<string> callBack)
+        public async Task RemoveBattleRole(BattleRole role, UnityAction<string> callBack)
         {
             BattleRemovedRole removedRole = new BattleRemovedRole();
             // The side is recorded here, before the role is unlinked; the local isAlly further
@@ -87,7 +83,7 @@ namespace Game
             // shortening it cuts the animation off.
             if(role.Model != null)
             {
-                role.Model.PlayModelAnim(EntityEvent.FadeOut);
+                role.Model.PlayModelAnim("FadeOut");
                 await new WaitForSeconds(1.2f);
                 if (role.Model.Hud != null)
                 { 
@@ -145,7 +141,7 @@ namespace Game
         /// does nothing. The side comes from isAlly rather than from the stored IsAlly, so the
         /// caller chooses which team the role rejoins.
         /// </summary>
-        public async Task StartJoinRoleStage2(string key, bool isAlly)
+        public async Task RestoreBattleRole(string key, bool isAlly)
         {
             var removedRole = AllRemovedRoles.Find(o => o.LinkKey == key);
             if (removedRole != null)
@@ -211,7 +207,7 @@ namespace Game
                 }
                 if (removedRole.Role.Model != null)
                 {
-                    removedRole.Role.Model.PlayModelAnim(EntityEvent.FadeIn);
+                    removedRole.Role.Model.PlayModelAnim("FadeIn");
                     await new WaitForSeconds(1.2f);
                     if (removedRole.Role.Model.Hud != null)
                     { 
@@ -223,6 +219,7 @@ namespace Game
             }
 
         }
+#if OTHER_VERSION // another version's summon (AllyMainRole, RoleInfo, Entity_MapEntity_Builder); no callers, the game's is in BattleFightContent.9.cs
         /// <summary>
         /// Summons a partner or an enemy into posIndex. The last non-main ally, or the last enemy
         /// of the wave, is faded out first to free room for it. A partner gets 80% of the
@@ -392,5 +389,6 @@ namespace Game
                 callBack?.Invoke(enemyRole);
             }
         }
+#endif
     }
 }

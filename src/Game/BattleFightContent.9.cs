@@ -14,7 +14,7 @@ namespace Game
     public partial class BattleFightContent
     {
         //召唤角色： posIndex为角色站位(小于0时不设定站位)  isPartner 表示是否是伙伴  coverRoleKey用于同名npc的key覆盖  orginRole为外观来源角色  callBack成功回调  finalEffect为出场特效
-        public async Task CallRole(int id,int posIndex,bool isPartner=true,string coverRoleKey = "",BattleRole orginRole=null,UnityAction<BattleRole> callBack=null,BattleSkillEvent.RoleEffectShowData finalEffect = null)
+        public async Task AddSummonRole(int id,int posIndex,bool isPartner=true,string coverRoleKey = "",BattleRole orginRole=null,UnityAction<BattleRole> callBack=null,BattleSkillEvent.RoleEffectShowData finalEffect = null)
         {
             bool inAllies;
             BattleRole role;
@@ -116,7 +116,7 @@ namespace Game
                 callBack?.Invoke(role);
                 if (isPartner && role.Data!=null && Singleton<HallWorld>.Instance.HallData!=null &&Singleton<HallWorld>.Instance.HallData.PartnerData!=null)
                 {
-                    PartnerLibraryData plb = Singleton<HallWorld>.Instance.HallData.PartnerData.LibraryPartners.Find(o=>o.Id==id);
+                    PartnerLibraryData plb = Singleton<HallWorld>.Instance.HallData.PartnerData.LibraryPartners.Find(o=>o.BaseData.ConfigId==id);
                     if (plb != null && plb.BaseData!=null)
                     {
                         // A clone is used so battle changes to the summon do not write back into

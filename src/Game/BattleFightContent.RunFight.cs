@@ -10,7 +10,7 @@ namespace Game
         /// exceptions are not observed by any caller, and IsRunning is the only guard against
         /// overlapping runs.
         /// </summary>
-        private async void _RunFight()
+        private async void Run()
         {
             // Re-entry guard: a second call while a fight is in progress returns at once, so only
             // one phase loop drives the battle.
@@ -54,7 +54,7 @@ namespace Game
             // A fight may already be decided by start-of-battle effects, in which case the loop
             // below never runs.
             await CheckFightOver(false, true);
-            while (CurrentResult == EBattleFightResult.None)
+            while (CurrentResult == EFightResult.None)
             {
                 // Stops without any battle-end cleanup if the game world is gone, but still
                 // releases the running flag.
@@ -94,7 +94,7 @@ namespace Game
 
             //如果能跑出循环，说明战斗结束了
             //玩家输或者赢的梗概
-            if (CurrentResult != EBattleFightResult.None && IsFightOver)
+            if (CurrentResult != EFightResult.None && IsFightOver)
             {
                 ResetControlRole();
                 foreach (var pair in RemoveItemsOnBattleEnd)

@@ -109,6 +109,7 @@ namespace Game
             }
         }
 
+#if OTHER_VERSION // another version's Install (AllyIds, ClientPlayer, AddAlly: not in this game); the game's is in BattleFightContent.5.cs
         /// <summary>
         /// async void: callers cannot await completion. Resets per-fight state, builds allies
         /// according to BattleHeroInfo.Mode, then builds enemies wave by wave from CreateInfo.
@@ -391,6 +392,7 @@ namespace Game
             }
             return true;
         }
+#endif
 
         /// <summary>
         /// Ends the fight: writes the combat record, restores map models to their pre-battle
@@ -795,6 +797,7 @@ namespace Game
             BattleRecords.Clear();
         }
 
+#if OTHER_VERSION // another version's Run (Dispatcher, GameEventType); the game's is in BattleFightContent.RunFight.cs
         /// <summary>
         /// async void main loop. Each round goes control, order, round start, actions, action over,
         /// round over; IsFightOver is checked after each phase that can end the fight.
@@ -843,6 +846,7 @@ namespace Game
             }
             await EnterPhase(EFightPhase.BattleEnd);
         }
+#endif
 
         /// <summary>
         /// 检查战斗是否结束
@@ -1120,6 +1124,7 @@ namespace Game
             return false;
         }
 
+#if OTHER_VERSION // another version's EnterPhase and _CheckRoleComaProcess; the game's are in BattleFightContent.6.cs and .7.cs
         /// <summary>
         /// Sets CurrentPhase before running, so listeners see the new phase while its work is still
         /// in progress.
@@ -1327,6 +1332,7 @@ namespace Game
             await Task.WhenAll(loopAllyTasks);
             await Task.WhenAll(loopEnemyTasks);
         }
+#endif
 
         public async void RoleEnterActionStage(BattleRole role, UnityEngine.Events.UnityAction callback)
         {
@@ -1385,6 +1391,7 @@ namespace Game
             }
         }
 
+#if OTHER_VERSION // another version's OnCalculationResult; the game's is in BattleFightContent.7.cs
         public async Task OnCalculationResult()
         {
             BattleHelper.BattleHeroInfo.Sequence = 0;
@@ -1419,6 +1426,7 @@ namespace Game
             this.Dispatcher(GameEventType.Battle.BATTLE_AFTER_STAGE_OVER_EVENT);
             DestoryMissTextOfFormer();
         }
+#endif
 
         public async void OnActionReset()
         {

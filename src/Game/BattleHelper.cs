@@ -4,7 +4,6 @@ using Sirenix.OdinInspector;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Unity.VisualScripting;
 using UnityEngine;
 using Game;
 
@@ -1143,4 +1142,12 @@ using Game;
         }
         #endregion
         #endregion
+
+        /// <summary>
+        /// Puts a localized tip into the battle message log; the caller does not wait for it.
+        /// </summary>
+        public static async void ShowFlowLogTip(string tip)
+        {
+            await PrefabSingleton<UIBattlePanel>.Instance.ShowBattleLog(Singleton<LocalizationHandler>.Instance.GetGlobalValue(tip));
+        }
     }

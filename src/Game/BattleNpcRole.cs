@@ -29,7 +29,7 @@ namespace Game
 
         public string RoleLibraryKey;
 
-        public async void Install(RoleData data, bool isHeroNpc, string libraryKey = "", bool addListener = false,
+        public async void Install(RoleData data, bool isHeroNpc = false, string libraryKey = "", bool addListener = false,
             bool installConfigData = true)
         {
             // Install is async void, so FightCreateInfo.Install returns before these awaits

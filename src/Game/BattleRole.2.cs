@@ -599,7 +599,7 @@ namespace Game
                                "|" + RollConDice.ResultValue, 5);
             switch (RollConDice.Result)
             {
-                case EDiceResult.CritSuc:
+                case EDiceResult.GreatSuccess:
                 case EDiceResult.Success:
                 case EDiceResult.DiffSuc:
                     await SetAbnormalState(EAbnormalState.None);

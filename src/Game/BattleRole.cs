@@ -1,10 +1,6 @@
 using UnityEngine;
-using Spine.Unity;
-using Spine.Unity.AnimationTools;
-using Spine;
 using UnityEngine.UI;
 using TMPro;
-using DarkTonic.MasterAudio;
 using Newtonsoft.Json;
 using DG.Tweening;
 using MOD;

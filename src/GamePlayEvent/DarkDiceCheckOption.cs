@@ -19,22 +19,22 @@ public class DarkDiceCheckOption : IOptionFunction,IDataInit
 	/// 检测技能
 	/// </summary>
 	[OdinSerialize]
-    public EExploreSkill CheckSkill = EExploreSkill.NONE;
+    public EExploreSkill CheckSkill = EExploreSkill.None;
 	/// <summary>
 	/// 检测属性
 	/// </summary>
 	[OdinSerialize]
-    public EHeroAttribute CheckAttr = EHeroAttribute.NONE;
+    public EHeroAttribute CheckAttr = EHeroAttribute.None;
 	/// <summary>
 	/// 检测说服扩展
 	/// </summary>
 	[OdinSerialize]
-    public ERoleExtraAttribute CheckDialogSkill = ERoleExtraAttribute.NONE;
+    public ERoleExtraAttribute CheckDialogSkill = ERoleExtraAttribute.None;
 	/// <summary>
 	/// 检测难度
 	/// </summary>
 	[OdinSerialize]
-    public EDiceResult CheckDifficulty = EDiceResult.NONE;
+    public EDiceResult CheckDifficulty = EDiceResult.None;
 
 	//配置
 	/// <summary>

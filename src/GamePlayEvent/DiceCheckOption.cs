@@ -19,19 +19,19 @@ public class DiceCheckOption : IOptionFunction, IDataInit
 	/// 检定属性
 	/// </summary>
 	[OdinSerialize]
-	public EHeroAttribute CheckAttr = EHeroAttribute.NONE;
+	public EHeroAttribute CheckAttr = EHeroAttribute.None;
 
 	/// <summary>
 	/// 检定的技能 
 	/// </summary>
 	[OdinSerialize]
-	public EExploreSkill CheckSkillId = EExploreSkill.NONE;
+	public EExploreSkill CheckSkillId = EExploreSkill.None;
 
 	/// <summary>
 	/// 检定扩展属性按ID
 	/// </summary>
 	[OdinSerialize]
-	public ERoleExtraAttribute CheckExtraId = ERoleExtraAttribute.NONE;
+	public ERoleExtraAttribute CheckExtraId = ERoleExtraAttribute.None;
 
 	/// <summary>
 	/// 是否需要技能点
@@ -50,7 +50,7 @@ public class DiceCheckOption : IOptionFunction, IDataInit
 	/// 检定难度
 	/// </summary>
 	[OdinSerialize]
-	public EDiceResult CheckDifficulty = EDiceResult.NONE;
+	public EDiceResult CheckDifficulty = EDiceResult.None;
 
 	/// <summary>
 	/// 直接大成功

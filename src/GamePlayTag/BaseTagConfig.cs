@@ -105,7 +105,7 @@ namespace GamePlayTag
             await BattleHelper.World.RemovePlotKey(BaseKey);
             // The RoleBuff layer is restored only when no other plot is active, so nested plots
             // keep it hidden.
-            if (BattleHelper.World.PlotState == EWorldPlotState.None && BattleHelper.MapCam != null)
+            if (BattleHelper.World.PlotState == GameWorldInstance.EPlotState.None && BattleHelper.MapCam != null)
                 BattleHelper.MapCam.cullingMask |= 1 << LayerMask.NameToLayer("RoleBuff");
 
             // The option panel reopens only when reopening is allowed, the game is outside AVG
@@ -186,9 +186,9 @@ namespace GamePlayTag
                 var locKeyData = new LocalizationKeyData();
                 // The check label comes from the attribute first, then the skill id, then the
                 // extra id. If none is set, the empty key data is formatted.
-                if (check.CheckAttr != EAttributeType.None)
+                if (check.CheckAttr != EHeroAttribute.None)
                     locKeyData = BattleHelper.GetLocalizationKeyData(check.CheckAttr, false);
-                else if (check.CheckSkillId != (int)ERoleSkill.None)
+                else if (check.CheckSkillId != EExploreSkill.None)
                     locKeyData = BattleHelper.GetLocalizationKeyData(check.CheckSkillId);
                 else if (check.CheckExtraId != 0)
                     locKeyData = BattleHelper.GetLocalizationKeyData(check.CheckExtraId);

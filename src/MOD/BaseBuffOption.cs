@@ -1,6 +1,5 @@
 using BestHTTP;
 using Game;
-using OpenAI.Runtime;
 using Rewired;
 using Sirenix.OdinInspector;
 using System;
@@ -11,7 +10,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using ES3Types;
 using Sirenix.Serialization;
-using Spine;
 
 namespace MOD
 {

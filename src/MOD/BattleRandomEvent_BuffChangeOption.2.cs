@@ -35,14 +35,14 @@ namespace MOD
         /// </summary>
         [LabelText("buff类型")]
         [ShowIf("@BuffChangeType == EBuffChangeType.EqualToType")]
-        public EBuffType BuffType = EBuffType.NONE;
+        public EBuffType BuffType = EBuffType.None;
 
         /// <summary>
         /// 加入所有某个效果类型的Buff
         /// </summary>
         [LabelText("buff效果类型")]
         [ShowIf("@BuffChangeType == EBuffChangeType.EqualToEffectType")]
-        public EBuffEffectType BuffEffectType = EBuffEffectType.NONE;
+        public EBuffEffectType BuffEffectType = EBuffEffectType.None;
 
         /// <summary>
         /// 按类型添加Buff时，是否忽略无法添加的Buff

@@ -76,7 +76,7 @@ namespace MOD
                 // are kept. With only an effect sign set, buffs matching that sign are kept. With
                 // both set, buffs must match both.
                 List<BuffTableData> targetList = new List<BuffTableData>();
-                if (BuffType != EBuffType.Null)
+                if (BuffType != EBuffType.None)
                 {
                     targetList = buffTable.Where(o => o.BuffType == BuffType).ToList();
                 }

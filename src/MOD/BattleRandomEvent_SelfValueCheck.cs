@@ -67,7 +67,7 @@ namespace MOD
             if (checkData.CheckType == BattleSkillEvent.SelfValueCheck.ECheckType.BuffCheck)
             {
                 // Any state other than Have is treated as "does not have".
-                if (checkData.StateType == BattleEventListener.BattleAddBuffCondition.ERoleBuffStateType.Have)
+                if (checkData.StateType == BattleSkillEvent.SelfValueCheck.ECheckStateType.Have)
                 {
                     return BuffHelper.HaveBuff(source, checkData.BuffId);
                 }

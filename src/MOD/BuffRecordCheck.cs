@@ -11,7 +11,7 @@ namespace MOD
         public bool IsCompareValue = false;
         [ShowIf("@IsCompareValue == true")]
         [LabelText("对比类型")]
-        public ECompareType CompareType = ECompareType.None;
+        public ECompareType CompareType = ECompareType.Less;
         [ShowIf("@IsCompareValue == true && CompareWithBattleRound == false")]
         [LabelText("对比值")]
         public int CompareValue = 0;

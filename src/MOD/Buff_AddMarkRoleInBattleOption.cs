@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Game;
 using Sirenix.OdinInspector;
-using ValueDropdown = Sirenix.OdinInspector.ValueDropdownAttribute;
 
 namespace MOD
 {

@@ -38,7 +38,7 @@ namespace MOD
                 // list.
                 var index = BattleHelper.RandomRange(0, this.CharacterIds.Count);
                 var cId = this.CharacterIds[index];
-                await BattleHelper.FightContent.AddSummonRole(target, cId, isFront);
+                await BattleHelper.FightContent.AddSummonRole(target, cId, isFront, false);
             }
             else
             {
@@ -47,7 +47,7 @@ namespace MOD
                 for (var i = 0; i < this.CharacterIds.Count; i++)
                 {
                     var cId = this.CharacterIds[i];
-                    await BattleHelper.FightContent.AddSummonRole(target, cId, isFront);
+                    await BattleHelper.FightContent.AddSummonRole(target, cId, isFront, false);
                 }
             }
         }

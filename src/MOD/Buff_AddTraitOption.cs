@@ -6,7 +6,7 @@ namespace MOD
 	public class Buff_AddTraitOption : BaseBuffOption
 	{
 		[LabelText("目标类型")]
-        public BaseBuffOption.EBuffOptionTargetType TargetType = BaseBuffOption.EBuffOptionTargetType.Self;
+        public BaseBuffOption.EBuffOptionTargetType TargetType = BaseBuffOption.EBuffOptionTargetType.BuffTarget;
 
         [LabelText("目标类型额外配置")]
         public BaseBuffOption.BuffTargetAdditionalData TargetAddData = new BaseBuffOption.BuffTargetAdditionalData();

@@ -11,8 +11,8 @@ namespace MOD
         [LabelText("伤害来源限制"),ShowIf("@IsRemove == false",true)] public List<EDamageSourceType> DamageSourceLimits = new List<EDamageSourceType>();
         [LabelText("武器类型限制"),ShowIf("@IsRemove == false",true)]  public List<EWeaponType> WeaponTypeLimits = new List<EWeaponType>();
         [LabelText("额外属性限制"),ShowIf("@IsRemove == false",true)]  public List<EDamageAttr> DamageAttrLimits = new List<EDamageAttr>();
-        [LabelText("攻击类型限制"),ShowIf("@IsRemove == false",true)]  public List<Game.SkillData.EAttackType> AttackTypeLimits =new List<SkillData.EAttackType>(); 
-        [LabelText("伤害类型限制"),ShowIf("@IsRemove == false",true)]  public List<Game.SkillData.EDamageType> DamageTypeLimits =new List<SkillData.EDamageType>();
+        [LabelText("攻击类型限制"),ShowIf("@IsRemove == false",true)]  public List<Game.SkillData.EAttackType> AttackTypeLimits =new List<Game.SkillData.EAttackType>(); 
+        [LabelText("伤害类型限制"),ShowIf("@IsRemove == false",true)]  public List<Game.SkillData.EDamageType> DamageTypeLimits =new List<Game.SkillData.EDamageType>();
         [LabelText("是否移除")] public bool IsRemove;
         /// <summary>
         /// This flag selects the received-damage set or the dealt-damage set. Add and remove must

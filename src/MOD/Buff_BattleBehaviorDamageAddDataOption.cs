@@ -27,7 +27,7 @@ namespace MOD
         {
             if (buff == null) return; 
             if (paramArgs != null && paramArgs.Length > 1 &&
-                paramArgs[1] is DamageValueData damageValue)
+                paramArgs[1] is Game.FubenCreator.DamageValueData damageValue)
             {
                 if (damageValue != null)
                 {

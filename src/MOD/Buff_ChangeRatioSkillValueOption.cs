@@ -63,7 +63,7 @@ namespace MOD
                     if (AddTargetSkillGreatSuccessBorder)
                     {
                         await role.Data.AddDiceBorderData(EDiceResult.GreatSuccess, AddBorderValue, buff.SourceKey,
-                            EHeroAttribute.None, targetSkill);
+                            EHeroAttribute.None, targetSkill, ERoleExtraAttribute.None);
                     }
                 }
             }
@@ -87,7 +87,7 @@ namespace MOD
                         if (AddTargetSkillGreatSuccessBorder)
                         {
                             await role.Data.RemoveDiceBorderData(EDiceResult.GreatSuccess, buff.SourceKey,
-                                EHeroAttribute.None, targetSkill);
+                                EHeroAttribute.None, targetSkill, ERoleExtraAttribute.None);
                         }
                     }
                 }

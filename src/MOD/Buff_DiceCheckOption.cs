@@ -827,7 +827,7 @@ namespace MOD
                             }
                         }
                     }
-                    else if (diceCheckType == EDiceCheckType.One)
+                    else if (diceCheckType == EDiceCheckType.OneByOne)
                     {
                         //一一投点;
                         if (record.TargetDices != null && record.TargetDices.Count > 0)

@@ -41,7 +41,7 @@ namespace MOD
                     await BattleHelper.FightContent.EscapeBattle(escapeTarget, escapeTarget == target);
                     // Stop once the battle has a result, because the remaining targets have no
                     // fight left to escape from.
-                    if (BattleHelper.FightContent.CurrentResult != EBattleResult.None)
+                    if (BattleHelper.FightContent.CurrentResult != EFightResult.None)
                     {
                         break;
                     }

@@ -59,7 +59,7 @@ namespace MOD
                     logData.LogType = EBattleLogType.Buff;
                     logData.EffectType = EBattleLogEffectType.Damage;
                     logData.BuffId = buff.Id;
-                    BattleHelper.FightContent.LogRecorder.AddBattleSkillEffectLog(logData, target, Mathf.Abs(tempValue), SkillData.EDamageType.Ordinary);
+                    BattleHelper.FightContent.LogRecorder.AddBattleSkillEffectLog(logData, target, Mathf.Abs(tempValue), Game.SkillData.EDamageType.Ordinary);
                 }
             }
         }

@@ -159,7 +159,7 @@ namespace MOD
                         for (int i = 0; i < Datas.Count; i++)
                         {
                             ChangeAttrData attrData = GameHelper.Clone(Datas[i]);
-                            if (attrData.RoleAttr != null && attrData.RoleAttr.Type != RoleAttributeType.None)
+                            if (attrData.RoleAttr != null && attrData.RoleAttr.Type != EHeroAttribute.None)
                             {
                                 int upMax = Mathf.CeilToInt(role.Data.GetAttributeMaxValue(attrData.RoleAttr.Type) * MaxRatio);
                                 int curValue = role.Data.GetAttributeValue(attrData.RoleAttr.Type);
@@ -178,9 +178,9 @@ namespace MOD
                             {
                                 // Of the extra attributes, only the three current-max ones are
                                 // filled in; others keep their configured value.
-                                if (attrData.RoleExAttr.Type == ERoleExtraAttribute.CurrentMaxHp ||
-                                    attrData.RoleExAttr.Type == ERoleExtraAttribute.CurrentMaxMp ||
-                                    attrData.RoleExAttr.Type == ERoleExtraAttribute.CurrentMaxSan)
+                                if (attrData.RoleExAttr.Type == ERoleExtraAttribute.CurrentHp ||
+                                    attrData.RoleExAttr.Type == ERoleExtraAttribute.CurrentMp ||
+                                    attrData.RoleExAttr.Type == ERoleExtraAttribute.CurrentSan)
                                 {
                                     int upMax = Mathf.CeilToInt(role.Data.GetRoleExtraAttrMaxValue(attrData.RoleExAttr.Type) *MaxRatio);
                                     int curValue = role.Data.GetRoleExtraAttrValue(attrData.RoleExAttr.Type);
@@ -198,7 +198,7 @@ namespace MOD
                     // type of each entry is tracked.
                     for (int i = 0; i < tempList.Count; i++)
                     {
-                        if (tempList[i].RoleAttr.Type != RoleAttributeType.None)
+                        if (tempList[i].RoleAttr.Type != EHeroAttribute.None)
                         {
                             logRecord[tempList[i]] = role.Data.GetAttributeValue(tempList[i].RoleAttr.Type);
                         }
@@ -232,7 +232,7 @@ namespace MOD
                             LocalizationKeyData key = new LocalizationKeyData();
                             int preValue = kv.Value;
                             int curValue = 0;
-                            if (kv.Key.RoleAttr.Type != RoleAttributeType.None)
+                            if (kv.Key.RoleAttr.Type != EHeroAttribute.None)
                             {
                                 key = BattleHelper.GetLocalizationKeyData(kv.Key.RoleAttr.Type);
                                 curValue = role.Data.GetAttributeValue(kv.Key.RoleAttr.Type);

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using Game;
 using Sirenix.OdinInspector;
-using ValueDropdown = Sirenix.OdinInspector.ValueDropdownAttribute;
 
 namespace MOD
 {

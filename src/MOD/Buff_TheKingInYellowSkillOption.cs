@@ -131,7 +131,7 @@ namespace MOD
                         found = true;
                         // Registers that this skill skips its dice roll while the forced cast
                         // runs. It is removed again further down.
-                        curTarget.AddBattleSkillSkipDiceRecord(key, newSkill.Id);
+                        curTarget.AddBattleSkillSkipDiceRecord(key, newSkill.Id, false, newSkill.IsMonsterSkill);
                     }
                     else
                     {
@@ -173,7 +173,7 @@ namespace MOD
                         if (checkRes1 || (newSkill.Config.AnyCheckReach && reachOne))
                         {
                             found = true;
-                            curTarget.AddBattleSkillSkipDiceRecord(key, newSkill.Id);
+                            curTarget.AddBattleSkillSkipDiceRecord(key, newSkill.Id, false, newSkill.IsMonsterSkill);
                         }
                         else
                         {

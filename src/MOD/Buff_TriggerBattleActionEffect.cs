@@ -375,7 +375,7 @@ namespace MOD
                             finalTarget.CurrentBehaviourData.ActionType = skillData.Config.ActionType;
                             await finalTarget.CurrentBehaviourData.EquipSkill(skillData);
                             skillData.UpdateValidTargetSelectData(finalTarget);
-                            ValidTargetSelectData tartgetSelectData = skillData.CurValidTargetSelectData;
+                            TargetSelectData tartgetSelectData = skillData.CurValidTargetSelectData;
                             targetSelectType = tartgetSelectData.TargetType;
                             canChooseDeathRole = tartgetSelectData.CanChooseDeathRole;
                             if (skillData.HaveTargetSelectFilter)
@@ -517,7 +517,7 @@ namespace MOD
                                     await finalTarget.CurrentBehaviourData.Clear();
                                     await finalTarget.CurrentBehaviourData.EquipSkill(skillData);
                                     skillData.UpdateValidTargetSelectData(finalTarget);
-                                    ValidTargetSelectData tartgetSelectData = skillData.CurValidTargetSelectData;
+                                    TargetSelectData tartgetSelectData = skillData.CurValidTargetSelectData;
                                     finalTarget.CurrentBehaviourData.TargetSelectType = tartgetSelectData.TargetType;
                                     finalTarget.CurrentBehaviourData.ActionType = skillData.Config.ActionType;
                                     finalTarget.CurrentBehaviourData.Targets.Add(atkTarget);
@@ -717,7 +717,7 @@ namespace MOD
                         if (record != null && record.TargetAttr != null && record.OriginAttr != null)
                         {
                             if (cost.DataType == ERoleDataChangeType.Attr &&
-                                record.TargetAttr.Attr != ECharacterAttribute.None)
+                                record.TargetAttr.Attr != EHeroAttribute.None)
                             {
                                 if (cost.Attribute == record.OriginAttr.Attr)
                                 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Game;
 using Sirenix.OdinInspector;
-using ValueDropdown = Sirenix.OdinInspector.ValueDropdownAttribute;
 
 namespace MOD
 {

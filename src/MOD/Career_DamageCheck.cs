@@ -55,7 +55,7 @@ public class Career_DamageCheck : CareerBaseCheck
 
     [ShowIf("@CheckWeapon == true")]
     [LabelText("武器攻击类型")]
-    public Game.SkillData.EAttackType WeaponAttackType = SkillData.EAttackType.None;
+    public Game.SkillData.EAttackType WeaponAttackType = Game.SkillData.EAttackType.None;
         
     [ShowIf("@CheckWeapon == true")]
     [ValueDropdown("@MODHelper.EditorConfigItemList")]
@@ -202,7 +202,7 @@ public class Career_DamageCheck : CareerBaseCheck
             {
                 WeaponConfigData weaponConfigData = hitData.AddData.Weapon.Config.Weapon;
                 bool typeResult = true;
-                if (WeaponAttackType != SkillData.EAttackType.None)
+                if (WeaponAttackType != Game.SkillData.EAttackType.None)
                 {
                     typeResult = weaponConfigData.AttackType == WeaponAttackType;
                 }

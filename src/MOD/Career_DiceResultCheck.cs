@@ -73,8 +73,8 @@ public class Career_DiceResultCheck : CareerBaseCheck
                     if (diceCheckElement.CheckResult == EDiceResult.None)
                     {
                         //并非结果判定
-                        bool attrCheckResult = (checkData.Attr != EPlayerAttribute.None) && (diceCheckElement.Attr == checkData.Attr || diceCheckElement.IncludeAllAttr);
-                        bool skillCheckResult = (checkData.CheckSkill != EPlayerSkill.None) && (diceCheckElement.CheckSkill == checkData.CheckSkill || diceCheckElement.IncludeAllSkill);
+                        bool attrCheckResult = (checkData.Attr != EHeroAttribute.None) && (diceCheckElement.Attr == checkData.Attr || diceCheckElement.IncludeAllAttr);
+                        bool skillCheckResult = (checkData.CheckSkill != GamePlayEvent.EExploreSkill.None) && (diceCheckElement.CheckSkill == checkData.CheckSkill || diceCheckElement.IncludeAllSkill);
                         bool extraAttrCheckResult = (checkData.ExtraAttr != ERoleExtraAttribute.None) && (diceCheckElement.ExtraAttr == checkData.ExtraAttr || diceCheckElement.IncludeAllExtraAttr);
 
                         bool otherCheckResult = checkData.IncludeCustomSkill && diceCheckElement.IncludeCustomSkill;
@@ -100,8 +100,8 @@ public class Career_DiceResultCheck : CareerBaseCheck
 
                         // An element naming no attribute, skill or extra attribute matches on the
                         // result alone.
-                        if (diceCheckElement.Attr == EPlayerAttribute.None
-                            && diceCheckElement.CheckSkill == EPlayerSkill.None
+                        if (diceCheckElement.Attr == EHeroAttribute.None
+                            && diceCheckElement.CheckSkill == GamePlayEvent.EExploreSkill.None
                             && diceCheckElement.ExtraAttr == ERoleExtraAttribute.None)
                         {
                             if (resultCheck)
@@ -111,8 +111,8 @@ public class Career_DiceResultCheck : CareerBaseCheck
                         }
                         else
                         {
-                            bool attrCheckResult = (checkData.Attr != EPlayerAttribute.None) && (diceCheckElement.Attr == checkData.Attr || diceCheckElement.IncludeAllAttr);
-                            bool skillCheckResult = (checkData.CheckSkill != EPlayerSkill.None) && (diceCheckElement.CheckSkill == checkData.CheckSkill || diceCheckElement.IncludeAllSkill);
+                            bool attrCheckResult = (checkData.Attr != EHeroAttribute.None) && (diceCheckElement.Attr == checkData.Attr || diceCheckElement.IncludeAllAttr);
+                            bool skillCheckResult = (checkData.CheckSkill != GamePlayEvent.EExploreSkill.None) && (diceCheckElement.CheckSkill == checkData.CheckSkill || diceCheckElement.IncludeAllSkill);
                             bool extraAttrCheckResult = (checkData.ExtraAttr != ERoleExtraAttribute.None) && (diceCheckElement.ExtraAttr == checkData.ExtraAttr || diceCheckElement.IncludeAllExtraAttr);
 
                             bool otherCheckResult = checkData.IncludeCustomSkill && diceCheckElement.IncludeCustomSkill;

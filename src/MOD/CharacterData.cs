@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using OpenAI;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using UnityEngine;

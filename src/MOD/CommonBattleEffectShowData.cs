@@ -1,4 +1,3 @@
-using DarkTonic.MasterAudio;
 using Sirenix.OdinInspector;
 using UnityEngine.AddressableAssets;
 using UnityEngine;

@@ -538,7 +538,7 @@ namespace MOD
                 MythicalGradeData data = BattleHelper.SceneHeroData.RoleMythicalItemDatas.Find(o => {
                     // Grade Other and mythical ids -1 and 0 are not counted as a projection, so
                     // only a real entry satisfies the check.
-                    if (o.Grade == EItemGrade.Other || o.MythicalId == -1 || o.MythicalId == 0) return false;
+                    if (o.Grade == EMythicalItemPriceGrade.None || o.MythicalId == -1 || o.MythicalId == 0) return false;
                     return true;
                 });
                 if (Not)

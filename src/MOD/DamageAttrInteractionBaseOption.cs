@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Sirenix.OdinInspector;
-using Spine;
 
 namespace MOD
 {
@@ -139,10 +138,10 @@ namespace MOD
              };
 
 
-             var damageSource = new Game.DamageSourceRecord
+             var damageSource = new DamageSourceRecord
              {
                  Source = source,
-                 SourceType = Game.DamageSourceRecord.EDamageSourceType.DamageAttrInteraction,
+                 SourceType = DamageSourceRecord.EDamageSourceType.DamageAttrInteraction,
              };
 
 

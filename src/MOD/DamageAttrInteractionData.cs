@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DarkTonic.MasterAudio;
 using Sirenix.OdinInspector;
 using UnityEngine.AddressableAssets;
 using UnityEngine;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Game;
 using Sirenix.OdinInspector;
-using Spine;
 using UnityEngine;
 
 namespace MOD

@@ -148,7 +148,7 @@ namespace MOD
                 if (addData != null)
                 {
                     // Normal-source damage always passes the source limit.
-                    if (SourceLimits != null && SourceLimits.Count > 0 && addData.SourceType != EDamageSourceType.Normal && !SourceLimits.Contains(addData.SourceType))
+                    if (SourceLimits != null && SourceLimits.Count > 0 && addData.SourceType != EDamageSourceType.None && !SourceLimits.Contains(addData.SourceType))
                     {
                         ratioVal = 0;
                     }

@@ -211,7 +211,7 @@ namespace MOD
                 // false.
                 if (BattleHelper.IsInBattle)
                 {
-                    if (BattleHelper.FightContent.CurrentResult == EDiceResult.None)
+                    if (BattleHelper.FightContent.CurrentResult == EFightResult.None)
                     {
                         canLoop = false;
                     }
@@ -257,7 +257,7 @@ namespace MOD
                     // If no role is chosen, result stays None and Trigger still runs with None.
                     if (PrefabSingleton<UIMultipleDicePanel>.Instance.ChooseRole != null)
                     {
-                        CheckDiceData diceData = new CheckDiceData(PrefabSingleton<UIMultipleDicePanel>.Instance.ChooseRole, targets, ExploreSkill);
+                        CheckDiceData diceData = new CheckDiceData(PrefabSingleton<UIMultipleDicePanel>.Instance.ChooseRole, targets, ExploreSkill, false);
                         await PrefabSingleton<UIDicePanel>.Instance.Roll(EDiceShowType.None, diceData, canLoop);
                         Result = PrefabSingleton<UIDicePanel>.Instance.CurrentResult;
                         result = PrefabSingleton<UIDicePanel>.Instance.CurrentResult;
@@ -265,7 +265,7 @@ namespace MOD
                 }
                 else
                 {
-                    CheckDiceData diceData = new CheckDiceData(source, targets, ExploreSkill);
+                    CheckDiceData diceData = new CheckDiceData(source, targets, ExploreSkill, false);
                     await PrefabSingleton<UIDicePanel>.Instance.Roll(EDiceShowType.None, diceData, canLoop);
                     Result = PrefabSingleton<UIDicePanel>.Instance.CurrentResult;
                     result = PrefabSingleton<UIDicePanel>.Instance.CurrentResult;

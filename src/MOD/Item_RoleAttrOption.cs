@@ -33,7 +33,7 @@ namespace MOD
             // attribute, skill. An entry with all three None is not logged.
             for (int i = 0; i < Datas.Count; i++)
             {
-                if (Datas[i].RoleAttr.Type != EItemAttr.None)
+                if (Datas[i].RoleAttr.Type != EHeroAttribute.None)
                 {
                     logRecord[Datas[i]] = role.Data.GetAttributeValue(Datas[i].RoleAttr.Type);
                     continue;
@@ -52,7 +52,7 @@ namespace MOD
                     continue;
                 }
 
-                if (Datas[i].RoleSkill.Type != ERoleSaveSkillType.None)
+                if (Datas[i].RoleSkill.Type != EExploreSkill.None)
                 {
                     logRecord[Datas[i]] = role.Data.GetSkillValue(Datas[i].RoleSkill.Type);
                     continue;
@@ -81,7 +81,7 @@ namespace MOD
                     // e.g. 30 to 25 logs -5.
                     int changeValue = item2.Value;
                     int targetValue = 0;
-                    if(item2.Key.RoleAttr.Type != EItemAttr.None)
+                    if(item2.Key.RoleAttr.Type != EHeroAttribute.None)
                     {
                         name = BattleHelper.GetLocalizationKeyData(item2.Key.RoleAttr.Type);
                         targetValue = role.Data.GetAttributeValue(item2.Key.RoleAttr.Type);
@@ -102,7 +102,7 @@ namespace MOD
                         }
                         else
                         {
-                            if (item2.Key.RoleSkill.Type != ERoleSaveSkillType.None)
+                            if (item2.Key.RoleSkill.Type != EExploreSkill.None)
                             {
                                 name = BattleHelper.GetLocalizationKeyData(item2.Key.RoleSkill.Type);
                                 targetValue = role.Data.GetSkillValue(item2.Key.RoleSkill.Type);

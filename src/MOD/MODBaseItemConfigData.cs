@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using LitJson;
-using Rewired.Utils;
 using UnityEngine;
 using ES3Types;
 using Sirenix.OdinInspector;

@@ -61,7 +61,7 @@ namespace MOD
                     int maxHp = target.Data.GetRoleExtraAttrMaxValue(ERoleExtraAttribute.CurrentHp);
                     int hp = maxHp - curHp;
                     if (hp > 0)
-                        await target.Data.ChangeAttr(true, new ChangeAttrData(ERoleExtraAttribute.CurrentHp, hp + ""), okNeedPlay: true, source: source);
+                        await target.Data.ChangeAttr(true, new ChangeAttrData(ERoleExtraAttribute.CurrentHp, hp + ""), playAnim: true, source: source);
                 }
 
             }
@@ -778,7 +778,7 @@ namespace MOD
                 // preview.
                 int.TryParse(AddValue, out tData.changeMaxValue);
                 tData.name = BattleHelper.GetLocalization(Attribute, false).GetValue();
-                if (!tData.name.IsNullOrWhiteSpace())
+                if (!string.IsNullOrWhiteSpace(tData.name))
                 {
                     list.Add(tData);
                     return list;
@@ -793,7 +793,7 @@ namespace MOD
                 tData.eRoleExtraAttribute = ExtraAttr;
                 int.TryParse(AddValue, out tData.changeMaxValue);
                 tData.name = BattleHelper.GetLocalizationKeyData(ExtraAttr).GetValue();
-                if (!tData.name.IsNullOrWhiteSpace())
+                if (!string.IsNullOrWhiteSpace(tData.name))
                 {
                     list.Add(tData);
                     return list;
@@ -808,7 +808,7 @@ namespace MOD
                 tData.eExploreSkill = Skill;
                 int.TryParse(AddValue, out tData.changeMaxValue);
                 tData.name = BattleHelper.GetLocalizationKeyData(Skill).GetValue();
-                if (!tData.name.IsNullOrWhiteSpace())
+                if (!string.IsNullOrWhiteSpace(tData.name))
                 {
                     list.Add(tData);
                     return list;

@@ -299,8 +299,8 @@ namespace MOD
                 {
                     battleSkillEffectLogData = new BattleSkillEffectLogData()
                     {
-                        LogType = Game.EBattleLogType.BattleSkill,
-                        EffectType = Game.EBattleLogEffectType.Damage,
+                        LogType = EBattleLogType.BattleSkill,
+                        EffectType = EBattleLogEffectType.Damage,
                     };
                 }
                 DamageSourceRecord damageSource = new DamageSourceRecord()

@@ -598,6 +598,8 @@ namespace MOD
         LuckAtk=11,
         CareerFocusSkill =12,
         Other=13,
+        SelectExtraDiceValue = 14,
+        SelectExtraPunishValue = 15,
     }
 
     public enum ETaskChainStatus

@@ -1,6 +1,5 @@
 using UnityEngine;
 using LitJson;
-using Rewired.Utils;
 using ES3Types;
 using Sirenix.OdinInspector;
 using UnityWeld.Binding;

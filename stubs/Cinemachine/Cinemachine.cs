@@ -21,6 +21,7 @@ namespace Cinemachine
         public float Dutch;
         public OverrideModes ModeOverride;
         public Vector2 LensShift;
+        public Camera.GateFitMode GateFit;
         [SerializeField] Vector2 m_SensorSize;
         [SerializeField] bool m_OrthoFromCamera;
         [SerializeField] bool m_PhysicalFromCamera;

@@ -1,4 +1,4 @@
-// Replacement for Easy Save 3 (ES3ReferenceMgr, ES3Internal.ES3ReferenceMgrBase): reference ids of engine objects.
+// Replacement for Easy Save 3 (ES3ReferenceMgr, ES3Internal.ES3ReferenceMgrBase, ES3GlobalReferences): reference ids of engine objects.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
@@ -57,6 +57,14 @@ namespace ES3Internal
             lock (sync)
                 return objects.TryGetValue(id, out var weak) && weak.TryGetTarget(out UnityEngine.Object obj) && obj != null ? obj : null;
         }
+    }
+
+    // The references shared by all scenes: the same ids as the scene managers.
+    public class ES3GlobalReferences : UnityEngine.ScriptableObject
+    {
+        static ES3GlobalReferences instance;
+        public static ES3GlobalReferences Instance => instance != null ? instance : instance = CreateInstance<ES3GlobalReferences>();
+        public UnityEngine.Object Get(long id) => ES3ReferenceMgrBase.Resolve(id);
     }
 }
 

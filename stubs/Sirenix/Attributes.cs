@@ -1,9 +1,9 @@
-// Stand-in for Odin Inspector (Sirenix.OdinInspector attributes): inspector hints that only carry their arguments.
+// Stand-in for Odin Inspector (Sirenix.OdinInspector attributes): inspector hints; they keep what the game's runtime editor reads.
 using System;
 
 namespace Sirenix.OdinInspector
 {
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
+    [AttributeUsage(AttributeTargets.All, Inherited = true)]
     public class LabelTextAttribute : Attribute
     {
         public string Text;
@@ -14,20 +14,14 @@ namespace Sirenix.OdinInspector
     public class ShowIfAttribute : Attribute
     {
         public string Condition;
-        public object Value;
-        public bool Animate;
-        public ShowIfAttribute(string condition, bool animate = true) { Condition = condition; Animate = animate; }
-        public ShowIfAttribute(string condition, object optionalValue, bool animate = true) { Condition = condition; Value = optionalValue; Animate = animate; }
+        public ShowIfAttribute(string condition, bool animate = true) { Condition = condition; }
+        public ShowIfAttribute(string condition, object optionalValue, bool animate = true) { Condition = condition; }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
     public class HideIfAttribute : Attribute
     {
-        public string Condition;
-        public object Value;
-        public bool Animate;
-        public HideIfAttribute(string condition, bool animate = true) { Condition = condition; Animate = animate; }
-        public HideIfAttribute(string condition, object optionalValue, bool animate = true) { Condition = condition; Value = optionalValue; Animate = animate; }
+        public HideIfAttribute(string condition, object optionalValue, bool animate = true) { }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
@@ -35,19 +29,18 @@ namespace Sirenix.OdinInspector
     {
         public string TabId;
         public string TabName;
-        public bool UseFixedHeight;
         public float Order;
-        public TabGroupAttribute(string tab, bool useFixedHeight = false, float order = 0) { TabId = TabName = tab; UseFixedHeight = useFixedHeight; Order = order; }
+        public TabGroupAttribute(string tab, bool useFixedHeight = false, float order = 0) { TabId = TabName = tab; Order = order; }
     }
 
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
+    [AttributeUsage(AttributeTargets.All, Inherited = true)]
     public class ValueDropdownAttribute : Attribute
     {
         public string ValuesGetter;
         public ValueDropdownAttribute(string valuesGetter) { ValuesGetter = valuesGetter; }
     }
 
-    [AttributeUsage(AttributeTargets.Method, AllowMultiple = false, Inherited = true)]
+    [AttributeUsage(AttributeTargets.Method, Inherited = true)]
     public class ButtonAttribute : Attribute
     {
         public string Name;
@@ -59,15 +52,13 @@ namespace Sirenix.OdinInspector
     public class OnValueChangedAttribute : Attribute
     {
         public string Action;
-        public bool IncludeChildren;
-        public OnValueChangedAttribute(string action, bool includeChildren = false) { Action = action; IncludeChildren = includeChildren; }
+        public OnValueChangedAttribute(string action, bool includeChildren = false) { Action = action; }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
     public class OnStateUpdateAttribute : Attribute
     {
-        public string Action;
-        public OnStateUpdateAttribute(string action) { Action = action; }
+        public OnStateUpdateAttribute(string action) { }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
@@ -77,10 +68,10 @@ namespace Sirenix.OdinInspector
         public OnInspectorInitAttribute(string action) { Action = action; }
     }
 
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
+    [AttributeUsage(AttributeTargets.All, Inherited = true)]
     public class ShowInInspectorAttribute : Attribute { }
 
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
+    [AttributeUsage(AttributeTargets.All, Inherited = true)]
     public class PropertyOrderAttribute : Attribute
     {
         public float Order;
@@ -90,51 +81,46 @@ namespace Sirenix.OdinInspector
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
     public class FoldoutGroupAttribute : Attribute
     {
-        public string GroupName;
-        public FoldoutGroupAttribute(string groupName) { GroupName = groupName; }
+        public FoldoutGroupAttribute(string groupName) { }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
     public class HorizontalGroupAttribute : Attribute
     {
-        public string GroupName;
         public float LabelWidth;
-        public HorizontalGroupAttribute(string group = "_DefaultHorizontalGroup") { GroupName = group; }
+        public HorizontalGroupAttribute(string group = "_DefaultHorizontalGroup") { }
     }
 
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
+    [AttributeUsage(AttributeTargets.All, Inherited = true)]
     public class ReadOnlyAttribute : Attribute { }
 
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
+    [AttributeUsage(AttributeTargets.All, Inherited = true)]
     public class HideLabelAttribute : Attribute { }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
     public class InfoBoxAttribute : Attribute
     {
-        public string Message;
-        public InfoBoxAttribute(string message) { Message = message; }
+        public InfoBoxAttribute(string message) { }
     }
 
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
+    [AttributeUsage(AttributeTargets.All, Inherited = true)]
     public class GUIColorAttribute : Attribute
     {
-        public float R, G, B, A;
-        public GUIColorAttribute(float r, float g, float b, float a = 1f) { R = r; G = g; B = b; A = a; }
+        public GUIColorAttribute(float r, float g, float b, float a = 1f) { }
     }
 
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
+    [AttributeUsage(AttributeTargets.All, Inherited = true)]
     public class ListDrawerSettingsAttribute : Attribute
     {
-        public bool DraggableItems = true;
-        public bool ShowPaging = true;
+        public bool DraggableItems;
+        public bool ShowPaging;
         public string OnBeginListElementGUI;
         public string OnEndListElementGUI;
     }
 
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
+    [AttributeUsage(AttributeTargets.All, Inherited = true)]
     public class MultiLinePropertyAttribute : Attribute
     {
-        public int Lines;
-        public MultiLinePropertyAttribute(int lines = 3) { Lines = lines; }
+        public MultiLinePropertyAttribute(int lines = 3) { }
     }
 }

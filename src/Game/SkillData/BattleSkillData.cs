@@ -209,12 +209,12 @@ namespace Game.SkillData
             // BattleConfig path uses the local sprite.
             if (IsMonsterSkill && Config.MonsterSkillIconReference != null)
             {
-                await ResourceLibraryHelper.GetResLoad<Sprite>(Config.MonsterSkillIconReference, callBack);
+                await ResourceLibraryHelper.GetResLoad(Config.MonsterSkillIconReference, callBack);
                 return;
             }
             else if (Config.UseCustomIcon && Config.BattleSkillIconReference != null)
             {
-                await ResourceLibraryHelper.GetResLoad<Sprite>(Config.BattleSkillIconReference, callBack);
+                await ResourceLibraryHelper.GetResLoad(Config.BattleSkillIconReference, callBack);
                 return;
             }
             else if (BattleConfig.Instance.BattleSkillIcon!=null&&BattleConfig.Instance.BattleSkillIcon.ContainsKey(Config.ActionType))
@@ -462,7 +462,7 @@ namespace Game.SkillData
                         diceData.SelfData.CheckType = EDiceValueType.Skill;
                         diceData.SelfData.Skill = damage.CheckSkill;
                         //如果是联合技能
-                        if (damage.UniteCheckSkill != EUniteCheckSkill.None)
+                        if (damage.UniteCheckSkill != GamePlayEvent.EExploreSkill.None)
                         {
                             diceData.SelfData.CheckType = EDiceValueType.Unite;
                             diceData.SelfData.UniteSkill = damage.UniteCheckSkill;
@@ -638,7 +638,7 @@ namespace Game.SkillData
         /// 只存在 伤害技能 
         /// 它们需要采用 武器技能的次数
         /// </summary>
-        public int GetSkillEffectCount(bool isOffhand)
+        public int GetSkillEffectCount(bool isOffhand = false)
         {
             if (Config != null && Config.NeedDamage && Config.UseWeaponDamage)
             {

@@ -297,7 +297,7 @@ namespace Game.SkillData
                     // The scaled cost is truncated toward zero. For example, a roll of 5 with a
                     // ratio of 0.5 costs 2.
                     value = (int)(value * record.Ratio);
-                    if (data.DataType == ERoleDataChangeType.Attr && record.TargetAttr.Attr != EAttrType.None)
+                    if (data.DataType == ERoleDataChangeType.Attr && record.TargetAttr.Attr != EHeroAttribute.None)
                     {
                         // The cost moves to the target stat only if that stat can cover the whole
                         // scaled value. Otherwise it stays on the original stat, though still at

@@ -282,7 +282,7 @@ namespace Game.TextParser
         {
             if (parameters.Count < 2) return null;
 
-            TeammateCheck data = new TeammateCheck();
+            Check.NPC.TeammateCheck data = new Check.NPC.TeammateCheck();
             data.NpcKey = parameters[0];
 
             // The negative keyword is tested first, because "不存在" contains "存在".
@@ -375,7 +375,7 @@ namespace Game.TextParser
             if (parameters.Count < 3) return null;
 
             HeroAttrCheck data = new HeroAttrCheck();
-            CheckParserAttrData attrData = TextParserHelper.GetCheckAttr(parameters[0]);
+            TextParserConfig.CheckParserAttrData attrData = TextParserHelper.GetCheckAttr(parameters[0]);
             // The attribute fields are set only when the name resolves to usable data. Otherwise
             // they keep their defaults and the comparison is still built.
             if (attrData.CheckDataCanUse())

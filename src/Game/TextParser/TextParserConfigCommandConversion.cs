@@ -4,6 +4,11 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using GamePlayEvent;
+using GamePlayEvent.Explore;
+using GamePlayEvent.Hero;
+using GamePlayEvent.NPC;
+using GamePlayEvent.Record;
+using GamePlayEvent.Transfer;
 
 namespace Game.TextParser
 {

@@ -58,7 +58,7 @@ namespace GamePlayEvent.Battle
                 List<BattleSkillEvent.BattleSkillBaseOption> optionList = List;
                 for (int i = 0; i < optionList.Count; i++)
                 {
-                    await optionList[i].Run(otherRole.CurrentBehaviourData);
+                    await optionList[i].Run(otherRole.CurrentBehaviourData, new BattleSkillEvent.ParamTransmitionData());
                 }
             }
         }

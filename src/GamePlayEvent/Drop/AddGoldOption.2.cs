@@ -16,7 +16,7 @@ namespace GamePlayEvent.Drop
         /// </summary>
         public override async Task Run(MOD_Entity_BaseUnit element)
         {
-            await BattleHelper.SceneHeroData.ChangeAttr(isNeedNotice: true, new MOD.ChangeAttrData(ERoleExtraAttribute.Gold, Gold.ToString()));
+            await BattleHelper.SceneHeroData.ChangeAttr(true, new MOD.ChangeAttrData(ERoleExtraAttribute.Gold, Gold.ToString()));
         }
     }
 }

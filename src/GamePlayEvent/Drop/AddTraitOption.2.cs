@@ -17,7 +17,7 @@ namespace GamePlayEvent.Drop
 
         public override async Task Run(MOD_Entity_BaseUnit element)
         {
-            await TraitHelper.AddTrait(BattleHelper.SceneHeroInfo, Id, isNeedNotice: true, tipFlag: false);
+            await TraitHelper.AddTrait(BattleHelper.SceneHeroInfo, Id, showChangeInfo: true);
         }
     }
 }

@@ -295,11 +295,11 @@ namespace GamePlayEvent.Event
                             // Attribute takes priority over the extra property, which takes
                             // priority over the skill. If none is set, the default CheckDiceData
                             // is kept.
-                            if (DefData.CheckAttr != EAttribute.None)
+                            if (DefData.CheckAttr != EHeroAttribute.None)
                             {
                                 defData = new CheckDiceData(role, DefData.CheckAttr, true);
                             }
-                            else if (DefData.CheckExtraId != PropertyIndex.PropertyExtendsIndex.None)
+                            else if (DefData.CheckExtraId != ERoleExtraAttribute.None)
                             {
                                 defData = new CheckDiceData(DefData.CheckExtraId, role, true);
                             }

@@ -366,7 +366,7 @@ namespace GamePlayEvent.Hero
         {
             if (BattleHelper.MapHero != null)
             {
-                   BattleRoom room;
+                   MOD.BattleRoom room;
              if (!string.IsNullOrEmpty(RoomKey))
                 {
                     room = BattleHelper.WorldContent.Rooms.Find(o => o.Data.DataKey == RoomKey);
@@ -377,7 +377,7 @@ namespace GamePlayEvent.Hero
                 }
                 if (room!=null)
                 {
-                    room.Record.ActiveMapTransferRecord = Active?MOD.ERecord.Active:MOD.ERecord.Close;
+                    room.Record.ActiveMapTransferRecord = Active?MOD.ERecord.Active:MOD.ERecord.UnActive;
                 }
             }
         }

@@ -39,7 +39,7 @@ namespace GamePlayEvent.ModuleGamePlay
             {
                 switch (CreatorHelper.ModuleEditorInfo.ModuleType)
                 {
-                    case EModuleType.Rogue:
+                    case EModuleType.Exploration:
                         return CreatorHelper.ModuleEditorInfo.ClueRecords;
                     case EModuleType.Rule:
                         return CreatorHelper.ModuleEditorInfo.RuleModuleClueKeys;

@@ -613,7 +613,7 @@ namespace GamePlayEvent.NPC
                         damageData = role.Data.BaseWeapon.WeaponDamageData;
                         await damageData.Play(role, target, async () =>
                         {
-                            await target.OnHit(role, count, damageData);
+                            await target.OnHit(role, count, damageData, null, null);
                         }, role != target,false);
                         break;
                     case EDiceResult.Fail:

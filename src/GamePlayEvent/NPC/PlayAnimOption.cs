@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using BestHTTP.Extensions;
 using DG.Tweening;
 using Newtonsoft.Json;
 using Pathfinding;

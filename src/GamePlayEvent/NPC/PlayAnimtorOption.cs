@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using BestHTTP.Extensions;
 using DG.Tweening;
 using Newtonsoft.Json;
 using Pathfinding;

@@ -98,7 +98,7 @@ namespace GamePlayEvent.NPC
 
             // Follow-up options run after arrival, before the model is hidden and pathfinding is
             // turned off.
-            await role.MoveNextRoom(MoveRooms, IsRandomMoveRoom);
+            await role.MoveNextRoom(MoveRooms, IsRandomMoveRoom, false);
 
             if (Opts != null)
             {

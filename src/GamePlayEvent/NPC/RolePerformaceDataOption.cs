@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using BestHTTP.Extensions;
 using DG.Tweening;
 using Newtonsoft.Json;
 using Pathfinding;
@@ -38,7 +37,7 @@ namespace GamePlayEvent.NPC
             {
                 return;
             }
-            if (Data.DialogNoLookHero!=ENPC_DialogLookHero.不说话时为选中状态)
+            if (Data.DialogNoLookHero!=MOD.ERecord.None)
             {
                 roleMode.CurrentRecordData.PerformanceState.DialogNoLookHero = Data.DialogNoLookHero;
             }

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using BestHTTP.Extensions;
 using DG.Tweening;
 using Newtonsoft.Json;
 using Pathfinding;
@@ -64,7 +63,7 @@ namespace GamePlayEvent.NPC
                 recordRelation.BribedPrice = RelationData.BribedPrice;
             }
             // SkillGrowUp travels with TarSkill: it is written only when a target skill is set.
-            if (RelationData.TarSkill!=ESkill.None)
+            if (RelationData.TarSkill!=EExploreSkill.None)
             {
                 recordRelation.TarSkill = RelationData.TarSkill;
                 recordRelation.SkillGrowUp = RelationData.SkillGrowUp;

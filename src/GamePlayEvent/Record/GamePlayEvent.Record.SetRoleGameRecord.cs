@@ -428,7 +428,7 @@ namespace GamePlayEvent.Record
             MapRecordValue mapRecordValue = null;
             if (!string.IsNullOrEmpty(RecordKey))//对地图的保存的对应记录信息
             {
-                mapRecordValue = MOD.RecordHelper.SaveCurRoleGameRecord(RecordKey);
+                mapRecordValue = RecordHelper.SaveCurRoleGameRecord(RecordKey);
             }
             // Nothing is written when RecordKey is empty or the helper returns no record, and the
             // None type leaves an existing record untouched.

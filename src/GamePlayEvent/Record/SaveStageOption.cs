@@ -54,7 +54,7 @@ namespace GamePlayEvent.Record
 
             // Moves every team NPC into the transit storage room so they survive the stage switch.
             // NPCs already in that room are skipped.
-            BattleRoom room = BattleHelper.WorldContent.TransitStorageRoom;
+            MOD.BattleRoom room = BattleHelper.WorldContent.TransitStorageRoom;
             List<MOD_Entity_Npc> teamNpc = new List<MOD_Entity_Npc>();
             var listRoles = BattleHelper.GetAllTeamRoleList();
             for (int i = 0; i < listRoles.Count; i++)

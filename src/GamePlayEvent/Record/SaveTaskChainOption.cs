@@ -228,7 +228,7 @@ namespace GamePlayEvent.Record
             }
             if (isTip)
             {
-                PrefabSingleton<UIModuleMenuPanel>.Instance.ActiveClueTip();
+                PrefabSingleton<UIModuleMenuPanel>.Instance.ActiveClueTip(true);
                 ChangeInfoData changeInfoData = new();
                 changeInfoData.TitleType = EChangeType.Task;
                 changeInfoData.SetDefaultTitleStr(EChangeType.Task);

@@ -326,7 +326,7 @@ namespace GamePlayEvent.Skill
                 // Success is passed as the nominal difficulty for the chooser UI; the real outcome
                 // comes from the opposed roll.
                 data.CheckDifficulty = EDiceResult.Success;
-                data.DiceType = IsDark? EDiceShowType.DarkSkillCompareMultiple : EDiceShowType.SkillCompareMultiple;
+                data.DiceType = IsDark? EDiceShowType.DarkSkillCompare : EDiceShowType.SkillCompare;
                 data.SourceSkill = AtkData.SkillType;
                 data.SourceAttr = AtkData.Attribute;
                 data.SourceExtraAttr = AtkData.ExtraAttribute;
@@ -364,7 +364,7 @@ namespace GamePlayEvent.Skill
                 //创建前置UI
                 MOD.RoleCheckDiceData data = new MOD.RoleCheckDiceData();
                 data.CheckDifficulty = EDiceResult.Success;
-                data.DiceType = IsDark? EDiceShowType.DarkSkillCompareMultiple : EDiceShowType.SkillCompareMultiple;
+                data.DiceType = IsDark? EDiceShowType.DarkSkillCompare : EDiceShowType.SkillCompare;
                 data.SourceSkill = DefData.SkillType;
                 data.SourceAttr = DefData.Attribute;
                 data.SourceExtraAttr = DefData.ExtraAttribute;

@@ -23,7 +23,7 @@ namespace GamePlayEvent.TimeLine
             {
                 // A None state means "leave unchanged", so only an explicit state overwrites the
                 // door's current record.
-                if (Data.Open != DoorOpenType.None)
+                if (Data.Open != MOD.ERecord.None)
                 {
                     node.Door.CurrentRecordData.DoorRelation.Open = Data.Open;
                 }

@@ -31,7 +31,7 @@ namespace GamePlayEvent.Transfer
             }
             else
             {
-                BattleRoom room = BattleHelper.MapContent.GetRoom(RoomKey);
+                MOD.BattleRoom room = BattleHelper.MapContent.GetRoom(RoomKey);
                 // An unknown RoomKey is ignored.
                 if (room != null)
                 {
@@ -178,7 +178,7 @@ namespace GamePlayEvent.Transfer
                 }
                 else
                 {
-                    BattleRoom room  = BattleHelper.MapContent.GetRoom(RoomKey);
+                    MOD.BattleRoom room  = BattleHelper.MapContent.GetRoom(RoomKey);
                     if (room != null)
                     {
                         if (roleEntity != null)
@@ -194,7 +194,7 @@ namespace GamePlayEvent.Transfer
             
             // The facing is applied after entering so room entry cannot override it; Not leaves
             // facing unchanged.
-            if ( Target_Role!=null && roleEntity != null && RoleDir!= ERoleDirCfg.Not)
+            if ( Target_Role!=null && roleEntity != null && RoleDir!= ERoleDirCfg.None)
             {
                 switch (RoleDir)
                 {

@@ -25,7 +25,7 @@ namespace GamePlayEvent.Transfer
 
         public override Task Run(MOD_Entity_BaseUnit element)
         {
-            BattleRoom room = null;
+            MOD.BattleRoom room = null;
           
 
             // With SetTarRoom the room comes from RoomKey, otherwise the currently active room.

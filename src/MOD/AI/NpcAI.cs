@@ -2,7 +2,6 @@ using Cysharp.Threading.Tasks;
 using Game;
 using Newtonsoft.Json;
 using Sirenix.OdinInspector;
-using Spine;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

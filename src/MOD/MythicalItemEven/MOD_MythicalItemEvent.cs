@@ -7,7 +7,6 @@ using System.Linq;
 using UnityEngine;
 
 using System.Threading.Tasks;
-using DarkTonic.MasterAudio;
 using UnityEngine.UI;
 using TMPro;
 using Game;

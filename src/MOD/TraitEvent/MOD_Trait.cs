@@ -1,13 +1,10 @@
 using Battlehub.RTCommon;
 using Cinemachine;
 using GamePlayEvent;
-using DarkTonic.MasterAudio;
 using Game;
 using NPOI.OpenXmlFormats.Dml;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
-using Spine;
-using Spine.Unity;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -39,10 +39,7 @@ namespace UnityEngine.Networking
         protected override void Received() => audioClip = new AudioClip { name = Path.GetFileNameWithoutExtension(m_Url) };
     }
 
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
+    public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
     public class UnityWebRequest : IDisposable
     {
@@ -77,7 +74,7 @@ namespace UnityEngine.Networking
             }
             downloadHandler?.Finish(bytes, error);
             isDone = true;
-            var op = new UnityWebRequestAsyncOperation { webRequest = this };
+            var op = new UnityWebRequestAsyncOperation();
             op.Finish();
             return op;
         }

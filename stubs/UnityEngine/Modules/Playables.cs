@@ -59,17 +59,7 @@ namespace UnityEngine.Playables
     public struct ScriptPlayable<T> where T : PlayableBehaviour, new()
     {
         PlayableGraph m_Graph;
-        T m_Behaviour;
-        public T GetBehaviour() => m_Behaviour;
-        // The behaviour is a copy of the template's fields, as Unity makes it.
-        public static ScriptPlayable<T> Create(PlayableGraph graph, T template)
-        {
-            var b = new T();
-            if (template != null)
-                foreach (var f in typeof(T).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
-                    f.SetValue(b, f.GetValue(template));
-            return new ScriptPlayable<T> { m_Graph = graph, m_Behaviour = b };
-        }
+        public static ScriptPlayable<T> Create(PlayableGraph graph, T template) => new ScriptPlayable<T> { m_Graph = graph };
         public static implicit operator Playable(ScriptPlayable<T> p) => new Playable { m_Graph = p.m_Graph };
     }
 

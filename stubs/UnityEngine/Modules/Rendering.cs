@@ -62,24 +62,7 @@ namespace UnityEngine.Rendering
     public class Volume : MonoBehaviour
     {
         VolumeProfile m_Profile;
-        public bool isGlobal = true;
-        public float weight = 1;
-        public float priority;
-        public VolumeProfile sharedProfile;
-        // As in Unity, the first read gives this volume its own copy of the shared profile.
-        public VolumeProfile profile
-        {
-            get
-            {
-                if (m_Profile == null)
-                {
-                    m_Profile = ScriptableObject.CreateInstance<VolumeProfile>();
-                    if (sharedProfile != null) m_Profile.components.AddRange(sharedProfile.components);
-                }
-                return m_Profile;
-            }
-            set => m_Profile = value;
-        }
+        public VolumeProfile profile { get => m_Profile ??= ScriptableObject.CreateInstance<VolumeProfile>(); set => m_Profile = value; }
     }
 }
 

@@ -13,18 +13,12 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        internal int m_Name;
-        internal float m_NormalizedTime;
         public float length => 0;
-        public float normalizedTime => m_NormalizedTime;
-        public int shortNameHash => m_Name;
-        public bool IsName(string name) => Animator.StringToHash(name) == m_Name;
     }
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<int, object> m_Params = new Dictionary<int, object>();
-        readonly Dictionary<int, AnimatorStateInfo> m_States = new Dictionary<int, AnimatorStateInfo>();
+        readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
         public float speed { get; set; } = 1;
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public Avatar avatar { get; set; }
@@ -39,31 +33,15 @@ namespace UnityEngine
         Vector3 bodyPositionInternal { get; set; }
         Quaternion bodyRotationInternal { get; set; } = Quaternion.identity;
 
-        // A stable hash of the name (FNV-1a), the same in every run.
-        public static int StringToHash(string name)
-        {
-            unchecked
-            {
-                uint h = 2166136261;
-                foreach (char c in name ?? "") h = (h ^ c) * 16777619;
-                return (int)h;
-            }
-        }
+        public void SetBool(string name, bool value) => m_Params[name] = value;
+        public bool GetBool(string name) => m_Params.TryGetValue(name, out var v) && v is bool b && b;
+        public void SetInteger(string name, int value) => m_Params[name] = value;
+        public void SetTrigger(string name) => m_Params[name] = true;
+        public void ResetTrigger(string name) => m_Params[name] = false;
 
-        T Get<T>(string name) => m_Params.TryGetValue(StringToHash(name), out var v) && v is T t ? t : default;
-        public void SetBool(string name, bool value) => m_Params[StringToHash(name)] = value;
-        public bool GetBool(string name) => Get<bool>(name);
-        public void SetInteger(string name, int value) => m_Params[StringToHash(name)] = value;
-        public int GetInteger(string name) => Get<int>(name);
-        public void SetFloat(string name, float value) => m_Params[StringToHash(name)] = value;
-        public float GetFloat(string name) => Get<float>(name);
-        public void SetTrigger(string name) => m_Params[StringToHash(name)] = true;
-        public void ResetTrigger(string name) => m_Params[StringToHash(name)] = false;
-
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) => Play(StringToHash(stateName), layer, normalizedTime);
-        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) =>
-            m_States[layer < 0 ? 0 : layer] = new AnimatorStateInfo { m_Name = stateNameHash, m_NormalizedTime = float.IsNegativeInfinity(normalizedTime) ? 0 : normalizedTime };
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => m_States.TryGetValue(layerIndex, out var s) ? s : default;
+        // No clip runs: the state named starts and is over at once.
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => default;
         // No clip runs, so a step changes nothing.
         public void Update(float deltaTime) { }
     }

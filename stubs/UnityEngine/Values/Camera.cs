@@ -5,6 +5,8 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
+        public enum GateFitMode { None = 0, Vertical = 1, Horizontal = 2, Fill = 3, Overscan = 4 }
+
         // The first enabled camera tagged "MainCamera", as in Unity.
         public static Camera main
         {
@@ -37,7 +39,9 @@ namespace UnityEngine
                 rect = new Rect(value.x / w, value.y / h, value.width / w, value.height / h);
             }
         }
-        public float aspect => pixelRect.height > 0 ? pixelRect.width / pixelRect.height : 1;
+        float? m_Aspect;
+        // The view's width over height, unless set.
+        public float aspect { get => m_Aspect ?? (pixelRect.height > 0 ? pixelRect.width / pixelRect.height : 1); set => m_Aspect = value; }
 
         public Matrix4x4 projectionMatrix
         {

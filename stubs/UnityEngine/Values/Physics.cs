@@ -27,7 +27,6 @@ namespace UnityEngine
                 return -1;
             }
         }
-        public static string LayerToName(int layer) { lock (names) return layer >= 0 && layer < 32 ? names[layer] ?? "" : ""; }
         public static int GetMask(params string[] layerNames)
         {
             int mask = 0;

@@ -25,6 +25,7 @@ namespace UnityEngine
             }
             set => m_Shared = m_Instance = value;
         }
+        public Material[] materials { get => material == null ? new Material[0] : new[] { material }; set => material = value != null && value.Length > 0 ? value[0] : null; }
     }
 
     public class SpriteRenderer : Renderer

@@ -24,10 +24,21 @@ namespace UnityEngine
         {
             this.width = width; this.height = height; format = textureFormat;
         }
-        public Color[] GetPixels() => (Color[])(pixels ??= new Color[width * height]).Clone();
-        public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); encoded = null; }
+        public Color[] GetPixels(int miplevel = 0) => (Color[])(pixels ??= new Color[width * height]).Clone();
+        public void SetPixels(Color[] colors, int miplevel = 0) { pixels = (Color[])colors.Clone(); encoded = null; }
         public Color32[] GetPixels32() => Array.ConvertAll(GetPixels(), c => (Color32)c);
         public void SetPixels32(Color32[] colors) => SetPixels(Array.ConvertAll(colors, c => (Color)c));
+        // Bilinear sample at normalized coordinates, wrapping around (Unity's default repeat mode).
+        public Color GetPixelBilinear(float u, float v)
+        {
+            if (width <= 0 || height <= 0) return default;
+            var p = pixels ??= new Color[width * height];
+            float x = u * width - 0.5f, y = v * height - 0.5f;
+            int x0 = (int)Math.Floor(x), y0 = (int)Math.Floor(y);
+            float fx = x - x0, fy = y - y0;
+            Color At(int i, int j) => p[((j % height + height) % height) * width + (i % width + width) % width];
+            return Color.Lerp(Color.Lerp(At(x0, y0), At(x0 + 1, y0), fx), Color.Lerp(At(x0, y0 + 1), At(x0 + 1, y0 + 1), fx), fy);
+        }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
         // There is no screen to read from: the pixels stay as they are.
@@ -95,15 +106,10 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public Material(Shader shader) { this.shader = shader; name = shader?.name; }
         public Material(Material source) { shader = source.shader; name = source.name; foreach (var kv in source.values) values[kv.Key] = kv.Value; }
-        T Get<T>(int id, T fallback) => values.TryGetValue(id, out var v) && v is T t ? t : fallback;
         public void SetFloat(string name, float value) => values[Shader.PropertyToID(name)] = value;
         public void SetFloat(int nameID, float value) => values[nameID] = value;
-        public float GetFloat(string name) => Get(Shader.PropertyToID(name), 0f);
-        public float GetFloat(int nameID) => Get(nameID, 0f);
         public void SetInt(string name, int value) => values[Shader.PropertyToID(name)] = (float)value;
         public void SetColor(string name, Color value) => values[Shader.PropertyToID(name)] = value;
-        public Color GetColor(string name) => Get(Shader.PropertyToID(name), default(Color));
         public void SetTextureOffset(string name, Vector2 value) => values[Shader.PropertyToID(name + "_ST_Offset")] = value;
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
     }
 }
