@@ -23,20 +23,20 @@ public class DiceInfoLogData : InfoLogBaseData
         if (DiceType == EDiceType.Normal)
         {
             // A source dice of type Normal is not logged at all.
-            if (SourceDice != null && SourceDice.CheckType != EExDiceType.Normal)
+            if (SourceDice != null && SourceDice.CheckType != EDiceValueType.None)
             {
                 result += string.Format(Singleton<LocalizationHandler>.Instance.GetGlobalValue("战斗提示-骰子检定"), SourceNameKey.GetValue(), SourceDice.CheckNameKey.GetValue(), GetDiceCheckResultString(SourceDice), BattleHelper.GetLocalization(SourceDice.Result).GetValue());
             }
 
             if (TargetDices != null && TargetNameKeys != null && TargetDices.Count > 0)
             {
-                if (SourceDice != null && SourceDice.CheckType != EExDiceType.Normal)
+                if (SourceDice != null && SourceDice.CheckType != EDiceValueType.None)
                     result += ",";
                 for (int i = 0; i < TargetDices.Count; i++)
                 {
                     // Target checks with a zero or negative check value are skipped, so commas may
                     // trail; the trim below removes one trailing comma.
-                    if (TargetDices[i].CheckType != EExDiceType.Normal && TargetDices[i].CheckValue > 0)
+                    if (TargetDices[i].CheckType != EDiceValueType.None && TargetDices[i].CheckValue > 0)
                     {
                         result += string.Format(Singleton<LocalizationHandler>.Instance.GetGlobalValue("战斗提示-骰子检定"), TargetNameKeys[i].GetValue(), TargetDices[i].CheckNameKey.GetValue(), GetDiceCheckResultString(TargetDices[i]), BattleHelper.GetLocalization(TargetDices[i].Result).GetValue());
                         // Target name keys are indexed in step with the dices, so the name list

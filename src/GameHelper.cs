@@ -1320,17 +1320,16 @@ public static class GameHelper
         {
             switch (mode)
             {
-                case ECreatorMode.Creator:
-                case ECreatorMode.Mod:
+                case ECreatorMode.BuiltIn:
+                case ECreatorMode.All:
                     // Turns an absolute asset path into a Resources-relative key by removing the
                     // Resources folder prefix and the .prefab extension and normalizing
                     // separators. The other modes leave prefab null.
                     prefab = Resources.Load<GameObject>(path.Replace(Application.dataPath + "/Resources/", "")
                                                          .Replace(".prefab", "").Replace('\\', '/'));
                     break;
-                case ECreatorMode.Official:
+                case ECreatorMode.None:
                 case ECreatorMode.External:
-                case ECreatorMode.Editor:
                     break;
             }
         }

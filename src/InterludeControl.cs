@@ -805,12 +805,12 @@ public class InterludeControl
         {
             value = BattleHelper.GetAttrVaule(changeAttrData.RoleAttr.Type, InterludeRole);
         }
-        if (changeAttrData.RoleExAttr != null && changeAttrData.RoleExAttr.Type != EHeroAttribute.None)
+        if (changeAttrData.RoleExAttr != null && changeAttrData.RoleExAttr.Type != ERoleExtraAttribute.None)
         {
             value = BattleHelper.GetExtraVaule(changeAttrData.RoleExAttr.Type, InterludeRole);
         }
 
-        if (changeAttrData.RoleSkill != null && changeAttrData.RoleSkill.Type != EHeroAttribute.None)
+        if (changeAttrData.RoleSkill != null && changeAttrData.RoleSkill.Type != GamePlayEvent.EExploreSkill.None)
         {
             value = BattleHelper.GetSkillVaule(changeAttrData.RoleSkill.Type, InterludeRole);
         }

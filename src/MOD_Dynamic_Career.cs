@@ -49,9 +49,9 @@ public class MOD_Dynamic_Career : MOD_ES3Data
                 good.AddRange(Config.SkillIdsAtMost);
             // Focus skills are appended after the career's own skills and skipped when empty or
             // already listed, so the result has no repeats from them.
-            if (UnlockFocusSkill1 != EExploreSkill.eExploreSkill_empty && !good.Contains((int)UnlockFocusSkill1))
+            if (UnlockFocusSkill1 != EExploreSkill.None && !good.Contains((int)UnlockFocusSkill1))
                 good.Add((int)UnlockFocusSkill1);
-            if (UnlockFocusSkill2 != EExploreSkill.eExploreSkill_empty && !good.Contains((int)UnlockFocusSkill2))
+            if (UnlockFocusSkill2 != EExploreSkill.None && !good.Contains((int)UnlockFocusSkill2))
                 good.Add((int)UnlockFocusSkill2);
             return good;
         }

@@ -29,8 +29,8 @@ public class RTESceneTemplateConfig : MOD_MonoBehaviour
             string path = "";
             switch (CreatorHelper.CreatorMode)
             {
-                case ECreatorMode.Internal:
-                case ECreatorMode.InternalFolder:
+                case ECreatorMode.BuiltIn:
+                case ECreatorMode.All:
                     // Internal modes write into the project's Resources folder; external mode
                     // writes under the creator assets path. Any other mode returns an empty path.
                     path = Application.dataPath + "\\Resources\\RTE\\Scenes\\ScenePreviewImage";

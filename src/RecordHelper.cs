@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public static class RecordHelper
 {
     /// <summary> 保存元素记录 </summary>
-    public static MapRecordValue SaveRecord(this string key, GamePlayEvent.Record.ERecordType type, MOD_Entity_BaseUnit element)
+    public static MapRecordValue SaveRecord(this string key, GamePlayEvent.Record.ERecordType type, MOD_Entity_BaseUnit element = null)
     {
         // Stays null for any record type other than Element or World, so callers must handle a
         // null result.
@@ -46,7 +46,7 @@ public static class RecordHelper
     }
 
     /// <summary> 读取元素记录 </summary>
-    public static MapRecordValue LoadRecord(this string key, GamePlayEvent.Record.ERecordType type, MOD_Entity_BaseUnit element)
+    public static MapRecordValue LoadRecord(this string key, GamePlayEvent.Record.ERecordType type, MOD_Entity_BaseUnit element = null)
     {
         MapRecordValue value = null;
         switch (type)

@@ -105,7 +105,6 @@ public class RoleModelEditorView : View
         switch (CurMode)
         {
             case ECreatorMode.BuiltIn:
-            case ECreatorMode.Internal:
                 Toggle_Local.isOn = true;
                 break;
             case ECreatorMode.External:

@@ -106,7 +106,6 @@ public class SceneImportEditorView : View
         switch (CurMode)
         {
             case ECreatorMode.BuiltIn:
-            case ECreatorMode.Internal:
                 Toggle_Local.isOn = true;
                 break;
             case ECreatorMode.External:

@@ -204,7 +204,7 @@ public class UIRoleSelectPanel : PrefabSingleton<UIRoleSelectPanel>
 		for (int lockedIndex = 0; lockedIndex < lockedCount; lockedIndex++)
 		{
 			UIRoleSelectedCardElement lockedCard = Pool_Role_Selected.Alloc<UIRoleSelectedCardElement>();
-			lockedCard.Fresh(null, lockedIndex == 0, isLocked: true);
+			lockedCard.Fresh(null, lockedIndex == 0, isEmpty: true);
 			SelectedRoleCardList.Add(lockedCard);
 		}
 
@@ -814,7 +814,7 @@ public class UIRoleSelectPanel : PrefabSingleton<UIRoleSelectPanel>
 					var libRole = SelectedRoleDatas[i];
 					var battleRole = new MOD.EnterModuleTeammateData(
 						libRole is PartnerLibraryData ? MOD.EEnterModuleTeammateType.Partner :
-						MOD.EEnterModuleTeammateType.UserGenerated, libRole.Key, libRole.BaseData);
+						MOD.EEnterModuleTeammateType.Investigator, libRole.Key, libRole.BaseData);
 					Singleton<HallWorld>.Instance.EnterModuleTeammateDatas.Add(battleRole);
 				}
 			}

@@ -304,9 +304,9 @@ public class WorldInstance : GameWorldInstance
             var teammate = data.Teammates[i];
             switch (teammate.Type)
             {
-                case EEnterModuleTeammateType.Teammate:
+                case EEnterModuleTeammateType.Investigator:
                 case EEnterModuleTeammateType.Partner:
-                case EEnterModuleTeammateType.Temporary:
+                case EEnterModuleTeammateType.RTETest:
                 {
                     BattleNpcRole editorRole = null;
                     await room.AddHeroNpc(teammate.Key, o =>

@@ -4,6 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Rendering
 {
+    public enum CompareFunction { Disabled = 0, Never = 1, Less = 2, Equal = 3, LessEqual = 4, Greater = 5, NotEqual = 6, GreaterEqual = 7, Always = 8 }
+
     [Serializable]
     public class VolumeParameter<T>
     {

@@ -68,8 +68,6 @@ namespace UnityEngine
         Vector3 m_Normal;
         float m_Distance;
         public Plane(Vector3 inNormal, Vector3 inPoint) { m_Normal = inNormal.normalized; m_Distance = -Vector3.Dot(m_Normal, inPoint); }
-        public Vector3 normal => m_Normal;
-        public float distance => m_Distance;
         // Distance along the ray to the plane; false when the ray is parallel or points away.
         public bool Raycast(Ray ray, out float enter)
         {
