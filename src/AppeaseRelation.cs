@@ -24,7 +24,7 @@ public class AppeaseRelation: BaseRelation
         }
         if (tmpState != MOD.ERecord.Active) return false;
         //无为不动
-        if (Role.RelationConfig == null || Role.RelationConfig.RelationPool == null || Role.CurrentRecordData.RelationState.State == ERelationState.None || Role.CurrentRecordData.RelationState.State == ERelationState.Trust || Role.BattleRole.IsUnableAct)
+        if (Role.RelationConfig == null || Role.RelationConfig.RelationPool == null || Role.CurrentRecordData.RelationState.State == ERelationState.Normal || Role.CurrentRecordData.RelationState.State == ERelationState.Trust || Role.BattleRole.IsUnableAct)
         {
             return false;
         }

@@ -66,8 +66,8 @@ public class AttackRelation : BaseRelation
             CheckDiceData npcCheckData = new CheckDiceData(Role.BattleRole.Data, EHeroAttribute.DEX, true);
             npcCheckData.FixedResult = GetCompareCheckFixedResult(relationIdFixedResult);
 
-            await PrefabSingleton<UIDicePanel>.Instance.RollCompare(MOD.EDiceShowType.SkillCompare,
-                                                                    roleData, npcCheckData);
+            await PrefabSingleton<UIDicePanel>.Instance.RollCompare(EDiceShowType.SkillCompare,
+                                                                    roleData, npcCheckData, false);
             // In text mode the dice result must also be shown as text.
             if (AvgPresenterHelper.IsAvgMode)
             {

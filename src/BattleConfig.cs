@@ -400,6 +400,9 @@ public class BattleConfig : SerializedScriptableObject
         [LabelText("右侧选项面板响应点击延时")]
         public float OptionPanelOnClickDelayTime;
         
+        [LabelText("右侧选项面板逐个创建间隔")]
+        public float OptionPanelDelayTime;
+        
         [LabelText("事件选择界面默认选中延时")]
         public float MapEventSelectDelayTime;
 

@@ -424,8 +424,8 @@ public static class BattleDiceHelper
             float allPro = 0;
             for (int i = 0; i < CombatAgainDatas.Count; i++)
             {
-                AgainCombatRangeData data = CombatAgainDatas[i];
-                allPro += data.CalcProValue;
+                AgainCombatRangeData data2 = CombatAgainDatas[i];
+                allPro += data2.CalcProValue;
             }
             for (int i = 0; i < CombatAgainDatas.Count; i++)
             {
@@ -773,7 +773,7 @@ public static class BattleDiceHelper
             return;
         }
 
-        if (checkData.Source.Data.RoleType == ERoleType.SeekHelp
+        if (checkData.Source.Data.RoleType == ERoleType.Human
             || checkData.Source.Data.RoleType == ERoleType.Investigator
             || checkData.Source.Data.RoleType == ERoleType.Partner
             || checkData.Source.IsHero)

@@ -43,7 +43,7 @@ public static class BuffHelper
         if (unit.Data != null && unit.Data.DisableOverlayBuffData != null && unit.Data.DisableOverlayBuffData.DisableOverlayBuffs.Contains(id))
         {
             // 记录下buff层数上不会叠加的列表  有状态层数有上限，但是有了封印后就没有
-            GameHelper.MyDebug("有无法叠加层数的buff:" + id, DebugTypeEnum.System);
+            GameHelper.MyDebug("有无法叠加层数的buff:" + id);
             return;
         }
 
@@ -589,7 +589,7 @@ public static class BuffHelper
                     // With additional data given, a reduction applies only when it has no required
                     // type, or when the hit lacks that type. A null type list means it does not
                     // apply.
-                    if (o.AddEffectType == EDamageAdditionalElementType.None || (addData.AddEffectTypes != null && !addData.AddEffectTypes.Contains(o.AddEffectType)))
+                    if (o.AddEffectType == EBattleAttackAddEffectType.None || (addData.AddEffectTypes != null && !addData.AddEffectTypes.Contains(o.AddEffectType)))
                     {
                         isValid = true;
                     }

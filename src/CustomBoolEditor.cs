@@ -1,7 +1,6 @@
 using System.Reflection;
 using Battlehub.RTEditor;
 using UnityEngine;
-using  UnityEngine.Internal;
 using Sirenix.OdinInspector;
 using TMPro;
 using UnityEngine.UI;

@@ -203,7 +203,7 @@ public class ExtraAnimEditorView : View
         // Waiting one frame lets the deletion finish before the table is read again.
         await new WaitForEndOfFrame();
 
-        CurrentShowTable.Fresh(CreatorHelper.CurMode);
+        CurrentShowTable.Fresh(CreatorHelper.CreatorMode);
         ShowTableContent(CurrentShowTable);
         // Module changes are refreshed after the list rebuild has been started.
         await MonoSingleton<CreatorProjectManager>.Instance.FreshModuleChange();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UIElements;
 
 [ResourceConfig("Effect/Prefabs/FXCharaMoveTip")]
 public class FXCharaMoveTip : MonoBehaviour

@@ -8,7 +8,6 @@ using Cinemachine;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
-using UnityEngine.SocialPlatforms;
 using UnityWeld.Binding;
 using MOD;
 

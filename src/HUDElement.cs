@@ -979,11 +979,11 @@ public class HUDElement : MonoBehaviour
     {
         // A default result with no check id that is not custom is dropped. Any other default
         // result is shown as GreatFail, and the passed data is modified in place.
-        if (data.Result == EDiceResult.Default && data.CheckId == 0 && data.CheckType != EDiceValueType.Custom)
+        if (data.Result == EDiceResult.None && data.CheckId == 0 && data.CheckType != EDiceValueType.Custom)
         {
             return;
         }
-        if (data.Result == EDiceResult.Default)
+        if (data.Result == EDiceResult.None)
         {
             data.Result = EDiceResult.GreatFail;
         }

@@ -26,7 +26,7 @@ public class LogHandler : Singleton<LogHandler>
 		// second time through the log hook.
 		LogCallback (ex.Message, ex.StackTrace, LogType.Exception);
 		
-		Debug.LogError(ex);
+		UnityEngine.Debug.LogError(ex);
 	}
 
 	public void AddException(string condition)

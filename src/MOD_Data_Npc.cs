@@ -556,8 +556,8 @@ public class MOD_Data_Npc : MOD_Data_BaseUnit
         // shadow at 2. CurrentRoleModel must not be null here.
         switch (SeekerLayer)
         {
-            case ESeekerType.Low:
-            case ESeekerType.Middle:
+            case ESeekerType.None:
+            case ESeekerType.Base:
                 CurrentRoleModel.SpriteRender.sortingOrder = 0;
                 CurrentRoleModel.ShadowSprite.sortingOrder = -1;
                 break;

@@ -1887,7 +1887,6 @@ public class MOD_Dynamic_Item : MOD_ES3Data
         switch (Config.ItemType)
         {
             case MOD.EItemType.None:
-            case MOD.EItemType.Equipe_Weapon:
                 break;
             case MOD.EItemType.Weapon:
                 FreshWeaponNumElementData();

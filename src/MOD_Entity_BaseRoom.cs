@@ -13,7 +13,6 @@ using System.Threading.Tasks;
 using GamePlayEvent;
 using NPOI.SS.Formula.Functions;
 using UnityEngine.UI;
-using SerializationMetaData = Battlehub.RTCommon.SerializationMetaData;
 using UnityEngine.Rendering.Universal;
 
 
@@ -541,7 +540,7 @@ public class MOD_Entity_BaseRoom: SerializedMonoBehaviour
         // current room untouched.
         if (!System.IO.File.Exists(tarLoadPath))
         {
-            GameHelper.MyDebug("找不到目标场景模板文件\n" + tarLoadPath, GameHelper.LogType.Warning);
+            GameHelper.MyDebug("找不到目标场景模板文件\n" + tarLoadPath);
             return;
         }
 

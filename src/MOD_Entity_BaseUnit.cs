@@ -1102,7 +1102,7 @@ public class MOD_Entity_BaseUnit : MOD_MonoBehaviour
     {
         // Any module type other than the default means editor preview, where the NPC check is
         // skipped.
-        if (CreatorHelper.ModuleEditorInfo.ModuleType != default(Y_2D_GameFramework.ComponentModel.ModuleType))
+        if (CreatorHelper.ModuleEditorInfo.ModuleType != default(EModuleType))
         {
             //预览则忽略该项判定
             return true;

@@ -39,7 +39,7 @@ public class MOD_Entity_Door : MOD_Entity_Node
         {
             // IsDefaultClose picks the first state: Close needs an item, skill or roll to open,
             // Active shows the travel option at once.
-            var tOpen = GetDoorData().IsDefaultClose ? MOD.ERecord.Close : MOD.ERecord.Active;
+            var tOpen = GetDoorData().IsDefaultClose ? MOD.ERecord.UnActive : MOD.ERecord.Active;
             CurrentRecordData.DoorRelation.Open = tOpen;
         }
     }
@@ -629,7 +629,7 @@ public class MOD_Entity_Door : MOD_Entity_Node
     /// </summary>
     public bool CheckUseSkillOpen()
     {
-        var tData = RecordHelper.LoadRecord("UseSkillOpenDoor", Record.ERecordType.Element, this);
+        var tData = RecordHelper.LoadRecord("UseSkillOpenDoor", GamePlayEvent.Record.ERecordType.Element, this);
         if (tData == null)
         {
             return true;
@@ -646,7 +646,7 @@ public class MOD_Entity_Door : MOD_Entity_Node
             return;
         }
 
-        RecordHelper.SaveRecord("UseSkillOpenDoor", Record.ERecordType.Element, this);
+        RecordHelper.SaveRecord("UseSkillOpenDoor", GamePlayEvent.Record.ERecordType.Element, this);
     }
 
     /// <summary>

@@ -102,9 +102,9 @@ public class MOD_Entity_ExploreRoom : MOD_Entity_BaseRoom
         // uses the configured PC size; any other type keeps 2.7.
         switch (GetExploreConfig().CameraSizeType)
         {
-            case ECameraRoomType.Far:
-            case ECameraRoomType.Close:
-            case ECameraRoomType.XClose:
+            case ECameraRoomType.SmallRoom:
+            case ECameraRoomType.MediumRoom:
+            case ECameraRoomType.BigRoom:
                 cameraSize = m_cameraRoomSize[GetExploreConfig().CameraSizeType];
                 break;
             case ECameraRoomType.Custom:

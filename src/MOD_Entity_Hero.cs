@@ -238,7 +238,7 @@ public class MOD_Entity_Hero : MOD_Entity_Role
         // The seeker layer is read before base install, which may change it, and restored
         // afterward.
         var cacheLayer = CurrentRecordData.SeekerLayer;
-        await base.Install();
+        await base.Install(Data, Room);
         BattleHelper.SceneHeroInfo.Model = Model;
         Model.Install(BattleHelper.SceneHeroInfo, this);
         Model.Collider.enabled = false;
@@ -1142,7 +1142,7 @@ public class MOD_Entity_Hero : MOD_Entity_Role
         {
             return;
         }
-        await Singleton<GameWorld>.Instance.EnterBattle(Room.RoomEntity.Config.GetBattleSceneKey(this), battleRoles, rangeEnemeys);
+        await Singleton<GameWorld>.Instance.EnterBattle(Room.RoomEntity.Config.GetBattleSceneKey(this), battleRoles, rangeEnemeys, new BattleOverCheckData());
         // 范围战斗结束返回原来地图鬼鬼祟祟处理死亡敌人的地图元素
         for (int i = 0; i < rangeEnemeys.Count; i++)
         {

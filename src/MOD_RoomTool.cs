@@ -247,7 +247,7 @@ public class MOD_RoomTool : MonoBehaviour
 
         if (MoveRole == null)
         {
-            KeyboardEventManager keyboardMgr = MonoSingleton<KeyboardEventManager>.CreateInstance();
+            MonoSingleton<KeyboardEventManager>.CreateInstance();
             var roleModelRes = Resources.Load<RoleModel>("Charator/Prefabs/Model_Custom_000");
             if (roleModelRes != null)
             {
@@ -359,7 +359,7 @@ public class MOD_RoomTool : MonoBehaviour
             return;
         }
 
-        var roleNodePos = nearNode.position;
+        var roleNodePos = (Vector3)nearNode.position;
 
         var dirNodePos = roleNodePos + delta;
         //判断Node运动

@@ -674,7 +674,7 @@ public static class Mod_TypeReflectionManager
         {
             string tarString = getterName.Substring(1);
             string errorMessage = null;
-            var tarDeter = Decrypt_OdinInspector.ExpressionUtility.ParseExpression(tarString, false, parentObj.GetType(), out errorMessage, true);
+            var tarDeter = Sirenix.OdinInspector.Editor.Expressions.ExpressionUtility.ParseExpression(tarString, false, parentObj.GetType(), out errorMessage, true);
 
             if (!string.IsNullOrEmpty(errorMessage))
             {
@@ -741,7 +741,7 @@ public static class Mod_TypeReflectionManager
             {
                 string tarString = tarCondition.Substring(1);
                 string errorMessage = null;
-                var tarDeter = Decrypt_OdinInspector.ExpressionUtility.ParseExpression(tarString, false, parentObj.GetType(), out errorMessage, true);
+                var tarDeter = Sirenix.OdinInspector.Editor.Expressions.ExpressionUtility.ParseExpression(tarString, false, parentObj.GetType(), out errorMessage, true);
 
                 if (!string.IsNullOrEmpty(errorMessage))
                 {

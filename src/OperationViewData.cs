@@ -264,7 +264,7 @@ public class OperationViewData
             if (!string.IsNullOrEmpty(ClueKey))
             {
                 icon = BattleHelper.WorldContent.RecordSign.GetClueIcon(ClueKey,
-                    BattleHelper.MapContent.CheckModuleType(MOD.EModuleType.Rule));
+                    BattleHelper.MapContent.CheckModuleType(EModuleType.Rule));
             }
             else if (NeedItems != null && NeedItems.Ids.Count > 0)
             {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Battlehub;
 using Battlehub.RTCommon;
 using Sirenix.OdinInspector;
 

@@ -1170,7 +1170,7 @@ public class RTE_VoiceTool
         string targetStr =FindInputText(data.Localization_Des);
         string traditionalStr =FindInputText(data.Localization_Des, "TraditionalChinese");
 
-        if (_curBatchModuleType == EModuleType.Plot)
+        if (_curBatchModuleType == EModuleType.Text)
         {
             List<string> contents = GetNarrGenerateTxt(targetStr);
             List<string> traditionalStrs=GetNarrGenerateTxt(traditionalStr);
@@ -1369,7 +1369,7 @@ public class RTE_VoiceTool
 
                 string targetStr = FindInputText(dialogData.Localization_DesKey);
                 string traditionalStr = FindInputText(dialogData.Localization_DesKey, "TraditionalChinese");
-                if (_curBatchModuleType == EModuleType.Plot)
+                if (_curBatchModuleType == EModuleType.Text)
                 {
                     List<string> contents = GetNarrGenerateTxt(targetStr);
                     List<string> traditinalStrs=GetNarrGenerateTxt(traditionalStr);

@@ -1,7 +1,7 @@
 /// <summary>
 /// 获取 枚举转换通信类
 /// </summary>
-[UnityEngine.SerializeField]
+[System.Serializable]
 public class ReflectEnumData
 {
     /// <summary>

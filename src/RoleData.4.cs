@@ -396,7 +396,7 @@ public partial class RoleData : MOD_ES3Data
         changeInfo.TitleType = EChangeType.Attr;
         for (int i = 0; i < attrDatas.Count; i++)
         {
-            await _ChangeAttr(IsAdd, attrDatas[i], changeInfo, sourceKey, playAnim, showChangeTip, source);
+            await UpdateAttributeByExDice(attrDatas[i], IsAdd, showChangeTip, sourceKey, changeInfo, playAnim);
         }
         await Singleton<GameEventManager>.Instance.TriggerEvent(EGameEvent_Role.AttrChange, Role, attrDatas, IsAdd ? "IsChange" : "IsRemove", changeInfo, showChangeTip);
         // Only additions fire CauseAttrChange buffs. They fire on the source role when there is
@@ -1004,7 +1004,7 @@ public partial class RoleData : MOD_ES3Data
         if (configData != null)
         {
             //探索者/调查员/调查员搭档
-            if (configData.CharacterType == ERoleType.None ||
+            if (configData.CharacterType == ERoleType.Human ||
                  configData.CharacterType == ERoleType.Investigator ||
                  configData.CharacterType == ERoleType.Partner)
             {

@@ -343,7 +343,7 @@ public partial class RoleData : MOD_ES3Data
                     // Full-sanity bonus grows by one per point above SanNormalBorder and is capped
                     // at sanFullAddValue; with the border at 70 and sanity 80 it gives min(80 -
                     // 71, cap) = 9 when the cap is 9 or more.
-                    return Mathf.Min(currentSanValue - (GetSystemAttributeValue(ERoleSystemAttribute.SanNormalBorder) + 1), sanFullAddValue);
+                    return (int)Mathf.Min(currentSanValue - (GetSystemAttributeValue(ERoleSystemAttribute.SanNormalBorder) + 1), sanFullAddValue);
                 }
             }
             else if (currentSanValue >= GetSystemAttributeValue(ERoleSystemAttribute.SanWeaknessBorder) + 1 && currentSanValue <= GetSystemAttributeValue(ERoleSystemAttribute.SanNormalBorder))
@@ -359,7 +359,7 @@ public partial class RoleData : MOD_ES3Data
                     // Weak-sanity penalty is the distance below SanWeaknessBorder, floored at
                     // sanWeakDecValue; with the border at 30 and sanity 25 it gives max(-5, -15) =
                     // -5, and at sanity 5 it gives max(-25, -15) = -15.
-                    return Mathf.Max(currentSanValue - GetSystemAttributeValue(ERoleSystemAttribute.SanWeaknessBorder), sanWeakDecValue);
+                    return (int)Mathf.Max(currentSanValue - GetSystemAttributeValue(ERoleSystemAttribute.SanWeaknessBorder), sanWeakDecValue);
                 }
             }
             else if (currentSanValue >= 0 && currentSanValue <= GetSystemAttributeValue(ERoleSystemAttribute.SanCollapseBorder))
@@ -370,7 +370,7 @@ public partial class RoleData : MOD_ES3Data
                     // The collapse band measures from SanWeaknessBorder, not SanCollapseBorder, so
                     // the penalty continues from the weak band and stays floored at
                     // sanWeakDecValue.
-                    return Mathf.Max(currentSanValue - GetSystemAttributeValue(ERoleSystemAttribute.SanWeaknessBorder), sanWeakDecValue);
+                    return (int)Mathf.Max(currentSanValue - GetSystemAttributeValue(ERoleSystemAttribute.SanWeaknessBorder), sanWeakDecValue);
                 }
             }
         }
@@ -965,14 +965,14 @@ public partial class RoleData : MOD_ES3Data
         {
             // A focus skill also counts as unchosen when its skill is still None, even if an index
             // was set.
-            if (CareerUnlockRecord.FocusSkill1UnlockRecord.UnlockIndex == 0 || CareerUnlockRecord.FocusSkill1UnlockRecord.FocusSkill == ESkill.None)
+            if (CareerUnlockRecord.FocusSkill1UnlockRecord.UnlockIndex == 0 || CareerUnlockRecord.FocusSkill1UnlockRecord.FocusSkill == EExploreSkill.None)
             {
                 return true;
             }
         }
         if (CareerUnlockRecord.FocusSkill2UnlockRecord != null && CareerUnlockRecord.FocusSkill2UnlockRecord.IsUnlock)
         {
-            if (CareerUnlockRecord.FocusSkill2UnlockRecord.UnlockIndex == 0 || CareerUnlockRecord.FocusSkill2UnlockRecord.FocusSkill == ESkill.None)
+            if (CareerUnlockRecord.FocusSkill2UnlockRecord.UnlockIndex == 0 || CareerUnlockRecord.FocusSkill2UnlockRecord.FocusSkill == EExploreSkill.None)
             {
                 return true;
             }
@@ -988,7 +988,7 @@ public partial class RoleData : MOD_ES3Data
         }
         if (type == MOD.ECareerUnlockType.FocusSkill1 && CareerUnlockRecord.FocusSkill1UnlockRecord != null)
         {
-            if (CareerUnlockRecord.FocusSkill1UnlockRecord.IsUnlock && CareerUnlockRecord.FocusSkill1UnlockRecord.FocusSkill != ESkill.None)
+            if (CareerUnlockRecord.FocusSkill1UnlockRecord.IsUnlock && CareerUnlockRecord.FocusSkill1UnlockRecord.FocusSkill != EExploreSkill.None)
             {
                 // The previous bonus under the same source key is removed first, so repeated calls
                 // do not stack the +10.
@@ -999,7 +999,7 @@ public partial class RoleData : MOD_ES3Data
                 await ChangeAttr(true, changeAttr, GameConstants.FOCUS_SKILL_1_VALUE_CHANGE_SOURCE_KEY, false, false, null);
             }
         }
-        else if (type == MOD.ECareerUnlockType.FocusSkill2 && CareerUnlockRecord.FocusSkill2UnlockRecord != null && CareerUnlockRecord.FocusSkill2UnlockRecord.IsUnlock && CareerUnlockRecord.FocusSkill2UnlockRecord.FocusSkill != ESkill.None)
+        else if (type == MOD.ECareerUnlockType.FocusSkill2 && CareerUnlockRecord.FocusSkill2UnlockRecord != null && CareerUnlockRecord.FocusSkill2UnlockRecord.IsUnlock && CareerUnlockRecord.FocusSkill2UnlockRecord.FocusSkill != EExploreSkill.None)
         {
             await RemoveFocusSkillValueEffect(type);
             ChangeAttrData changeAttr = new ChangeAttrData(CareerUnlockRecord.FocusSkill2UnlockRecord.FocusSkill, "10", true);

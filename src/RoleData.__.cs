@@ -163,7 +163,7 @@ public partial class RoleData : MOD_ES3Data
                                         await new WaitForSeconds(0.3f);
                                         if (Role.Model.Hud != null)
                                         {
-                                            Role.Model.Hud.ShowHudNum(Mathf.Abs(value), Role.Model.transform);
+                                            Role.Model.Hud.ShowHudNum(Mathf.Abs(value), Role.Model.transform, false);
                                         }
                                         await new WaitForSeconds(0.3f);
                                     }

@@ -613,7 +613,7 @@ public partial class RoleData : MOD_ES3Data
         get
         {
             // Human role types are capped by MaxDodgeValue. Every role type is floored at 0.
-            if (RoleType == ERoleType.Player || RoleType == ERoleType.Investigator || RoleType == ERoleType.Partner)
+            if (RoleType == ERoleType.Human || RoleType == ERoleType.Investigator || RoleType == ERoleType.Partner)
             {
                 int max = MaxDodgeValue.Value;
                 return Mathf.Max(0, Mathf.Min(BaseDodgeValue + ExtraDodgeValue.Value, max));
@@ -699,7 +699,7 @@ public partial class RoleData : MOD_ES3Data
     public MOD_Dynamic_Item BaseWeapon;
 
     
-    public bool IsHuman => RoleType == ERoleType.Player || RoleType == ERoleType.Investigator || RoleType == ERoleType.Partner;
+    public bool IsHuman => RoleType == ERoleType.Human || RoleType == ERoleType.Investigator || RoleType == ERoleType.Partner;
 
     /// <summary>
     /// 是否可以在战斗中控制
@@ -1104,7 +1104,7 @@ public partial class RoleData : MOD_ES3Data
         BattleSkills = new List<BattleSkillData>();
         // Human role types get every entry of the character battle skill table plus any listed
         // monster skills. Only the monster skills receive a record key here.
-        if (ConfigData.CharacterType == ERoleType.Player || ConfigData.CharacterType == ERoleType.Investigator || ConfigData.CharacterType == ERoleType.Partner)
+        if (ConfigData.CharacterType == ERoleType.Human || ConfigData.CharacterType == ERoleType.Investigator || ConfigData.CharacterType == ERoleType.Partner)
         {
             // 设置玩家的战斗技能
             List<BattleSkillTableData> datas = Singleton<ResManager>.Instance.CharacterBattleSkillData;

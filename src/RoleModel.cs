@@ -1364,7 +1364,7 @@ public class RoleModel : MOD_MonoBehaviour
 	{
 		if (MapModel != null)
 		{
-			if (MapModel.CurrentRecordData.Loaction.Dir == ERoleDir.None)
+			if (MapModel.CurrentRecordData.Loaction.Dir == ERoleDir.Left)
 			{
 				MapModel.FreshDir(ERoleDir.Right);
 			}

@@ -350,7 +350,7 @@ public partial class RoleRelationRecordData : MOD_ES3Data
 
         [LabelText("传授时升级技能")]
         [ShowIf("@TrustSkills.Contains( ERoleTrustSkill.Teach)")]
-        public GamePlayEvent.EExploreSkill TarSkill = GamePlayEvent.EExploreSkill.HAYFORK;
+        public GamePlayEvent.EExploreSkill TarSkill = GamePlayEvent.EExploreSkill.None;
 
         [LabelText("技能成长值")]
         [ShowIf("@TrustSkills.Contains( ERoleTrustSkill.Teach)")]

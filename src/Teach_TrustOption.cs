@@ -16,7 +16,7 @@ public class Teach_TrustOption : BaseTrustOption
     public override async System.Threading.Tasks.Task Trigger(MOD_Entity_BaseUnit unit)
     {
         var targetSkill = Role.CurrentRecordData.RelationState.RecordData.TarSkill;
-        if (targetSkill != GamePlayEvent.EExploreSkill.无)
+        if (targetSkill != GamePlayEvent.EExploreSkill.None)
         {
             await PrefabSingleton<UINarratorPanel>.Instance.Open(string.Format(Singleton<LocalizationHandler>.Instance.GetGlobalValue(DesKey), Role.Npc.Role.GetRoleData().Name));
             // The roll's target is the gap to 100, so a skill of 70 gives a target of 30; at 100

@@ -75,7 +75,7 @@ public class TextParserSaveData : MOD_ES3Data
         var objTargetFields = saveType.GetFields(BindingFlags.Instance | BindingFlags.Public);
         foreach (var fieldInfo in objTargetFields)
         {
-            var attr = fieldInfo.GetCustomAttribute<ES3NonSerializable>();
+            var attr = fieldInfo.GetCustomAttribute<ES3NonSerializableAttribute>();
             if (attr == null)
             {
                 return false;

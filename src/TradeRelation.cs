@@ -73,14 +73,14 @@ public class TradeRelation : BaseRelation
                 {
                     PrefabSingleton<UIShopPanel>.Instance.Open(
                                    Role.RelationConfig.ShoppingKey,
-                                   MOD.EShopMode.Shoping, false, Role.NpcData, true, Role.RelationConfig
+                                   EShopMode.Shoping, false, Role.NpcData, true, Role.RelationConfig
                                                                                          .ShopOffest);
                 }
                 else
                 {
                     PrefabSingleton<UIShopPanel>.Instance.Open(
                                    Role.RelationConfig.ShoppingKey,
-                                   MOD.EShopMode.Shoping, false, Role.NpcData);
+                                   EShopMode.Shoping, false, Role.NpcData);
                 }
             }
             else
@@ -88,7 +88,7 @@ public class TradeRelation : BaseRelation
                 // Reached only when the key is empty, which ActiveCheck already filters out; this
                 // branch opens the bag shop in Sell mode.
                 PrefabSingleton<UIShopPanel>.Instance.Open(Role.NpcData, Role.GetNpcUnitData().RoleKey,
-                               Role.RelationConfig.ShopMul, MOD.EShopMode.Sell);
+                               Role.RelationConfig.ShopMul, EShopMode.Sell);
             }
         }
         else

@@ -201,8 +201,8 @@ public static class TraitHelper
     /// <param name="isRelationTriggerBattle"></param>
     /// <param name="param"></param>
     /// <returns></returns>
-    public static async Task TriggerConceptTrait(this Game.BattleRole role, MOD.EConceptTraitTrigger trigger, int exploreSkillId, int battleSkillId,
-        bool isRelationTriggerBattle, params object[] param) //战斗时的羁绊,其合并特质会触发探索阶段的羁绊，用一个bool类型判断
+    public static async Task TriggerConceptTrait(this Game.BattleRole role, MOD.EConceptTraitTrigger trigger, int exploreSkillId = 0, int battleSkillId = 0,
+        bool isRelationTriggerBattle = false, params object[] param) //战斗时的羁绊,其合并特质会触发探索阶段的羁绊，用一个bool类型判断
     {
         if (role == null || role.Data == null || role.Data.Traits == null) 
             return;

@@ -136,7 +136,7 @@ public class UIAvgTxtNarratorElement : MonoBehaviour, IAvgPreCalc
         for (var i = 0; i < allContent.Count; i++)
         {
             var curContent = allContent[i];
-            curContent = curContent.CleanCellLines();
+            curContent = GameHelper.CleanCellLines(curContent);
             var notRichContent = AvgPresenterHelper.GetNotRichText(curContent);
             // Turns on the continue flag before each group; while it stays set the characters keep
             // typing, and clearing it ends the group early.

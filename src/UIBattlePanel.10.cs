@@ -12,7 +12,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     /// 选择角色技能
     /// </summary>
     /// <returns></returns>
-    public async Task SetBattleSkillSelect(EBattleActionType type)
+    public async Task _ShowSkillSelectMenu(EBattleActionType type)
     {
         if (type == EBattleActionType.None)
         {
@@ -75,7 +75,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
         else if (type != EBattleActionType.Throw)
         {
             //技能
-            var skills = _heroRole.Data.BattleSkills.FindAll(a => a.Config.BattleActionType == type);
+            var skills = _heroRole.Data.BattleSkills.FindAll(a => a.Config.ActionType == type);
             skills.Sort((a, b) => { return a.ShowPriority.CompareTo(b.ShowPriority); });
 
             if (skills != null)
@@ -275,7 +275,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
         }
     }
 
-    private async Task _RefreshSkillSelectElement()
+    private async Task _UpdateUnselectableSkillShowOnStateChanged()
     {
         // 刷新选项信息
         if (!Trans_SkillSelect.gameObject.activeSelf || _skillSelectElement == null)
@@ -326,7 +326,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
         /// <summary>
         /// 点击切换幸运强化
         /// </summary>
-        public async void ClickUseLuckAtk()
+        public async void _OnClickLuckAtkButton()
         {
             if (_heroRole == null || _heroRole.Data == null)
                 return;

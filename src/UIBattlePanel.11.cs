@@ -12,7 +12,7 @@ using Random = UnityEngine.Random;
  
     public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     {
-        public async Task ShowSelectTargetInfo(LocalizationKeyData nameKey, LocalizationKeyData desKey, EBattleActionType actionType, BattleSkillData skillData, MagicSkillData magicData, ItemInfoData itemInfo, object[] nameParams, object[] descParams, ETargetSelect targetType, int randomCount, List<BattleRole> filterRole,bool canSelectDeathRole)
+        public async Task ShowTargetSelectMenu(LocalizationKeyData nameKey, LocalizationKeyData desKey, EBattleActionType actionType, ETargetSelect targetType, List<BattleRole> filterRole, bool canSelectDeathRole, int randomCount, BattleSkillData skillData = null, MagicSkillData magicData = null, ItemInfoData itemInfo = null, object[] nameParams = null, object[] descParams = null)
         {
             // Targets of an earlier item use are cleared before the new skill info is shown.
             _itemUsageTargets.Clear();
@@ -60,7 +60,7 @@ using Random = UnityEngine.Random;
                 randomSelectTarget = true;
                 targetCount = randomCount;
                 if (_heroRole.CurrentBehaviourData.BattleSkillData != null && _heroRole.CurrentBehaviourData.BattleSkillData.MasterHandWeapon != null && _heroRole.CurrentBehaviourData.BattleSkillData.MasterHandWeapon.Config != null
-                    && _heroRole.CurrentBehaviourData.BattleSkillData.MasterHandWeapon.Config.Weapon.IsNotNull() && _heroRole.CurrentBehaviourData.BattleSkillData.MasterHandWeapon.Config.Weapon.IsGunWeapon)
+                    && _heroRole.CurrentBehaviourData.BattleSkillData.MasterHandWeapon.Config.Weapon != null && _heroRole.CurrentBehaviourData.BattleSkillData.MasterHandWeapon.Config.Weapon.IsGunWeapon)
                 {
                     var bulletCount = _heroRole.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.Bullet);
                     // Guns cap the count at the Bullet attribute: randomCount 5 with 3 bullets
@@ -76,7 +76,7 @@ using Random = UnityEngine.Random;
             var needShowSelectTargetRoles = new List<BattleRole>();
             // With a null or empty filterRole no targets are set, no tip is updated and nothing is
             // highlighted.
-            if (filterRole.IsNotNull() && filterRole.Count > 0)
+            if (filterRole != null && filterRole.Count > 0)
             {
                 // A charmed hero acts for the other side, so every "self" and "enemy" rule below
                 // swaps which camp it reads from.
@@ -196,7 +196,7 @@ using Random = UnityEngine.Random;
 
                         // When no role passes the filter, nothing is added to Targets and nothing
                         // is highlighted.
-                        if(filterTargets.IsNotNull() && filterTargets.Count > 0)
+                        if(filterTargets != null && filterTargets.Count > 0)
                         {
                             for(int i = 0; i < filterTargets.Count; i++)
                             {
@@ -256,7 +256,7 @@ using Random = UnityEngine.Random;
                             }
                         }
 
-                        if(filterTargets.IsNotNull() && filterTargets.Count > 0)
+                        if(filterTargets != null && filterTargets.Count > 0)
                         {
                             for(int i = 0; i < filterTargets.Count; i++)
                             {
@@ -297,7 +297,7 @@ using Random = UnityEngine.Random;
                             filterTargets = filterRole.Where(o => !o.IsDeath).ToList();
                         }
 
-                        if(filterTargets.IsNotNull() && filterTargets.Count > 0)
+                        if(filterTargets != null && filterTargets.Count > 0)
                         {
                             for(int i = 0; i < filterTargets.Count; i++)
                             {
@@ -532,7 +532,7 @@ using Random = UnityEngine.Random;
             await new WaitForEndOfFrame();
         }
 
-        public async Task UpdateCheckDetailSwitchButtonHeight()
+        public async Task _UpdateSwitchSelectSkillShowButtonHeight()
         {
             var top = Button_SwitchSelectSkillShow_Left.GetComponent<RectTransform>();
             var bottom = Button_SwitchSelectSkillShow_Right.GetComponent<RectTransform>();

@@ -12,7 +12,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     /// fires equipment and buff follow-ups, then holds one second before returning. Entries run one
     /// after another, 0.1 seconds apart plus the time each buff effect takes.
     /// </summary>
-    public async Task ShowBattleDiceResult(List<BattleDiceData> list, bool isCompare)
+    public async Task CreateDiceElement(List<BattleDiceData> list, bool isCompare)
     {
         // Only the first entry's two HUDs are reset, so every entry in the list is expected to
         // share the same fighters. An empty list skips this and the loop and only waits one
@@ -151,7 +151,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     /// Shows one fighter's dice for 1.5 seconds, then hides it. A null target still waits and is
     /// still passed on to refresh skill icons.
     /// </summary>
-    public async Task ShowBattleDice(DiceResultData target, bool ignoreDeath = false)
+    public async Task PlayDiceAnim(DiceResultData target, bool ignoreDeath = false)
     {
         if(target != null)
             ActiveHUDNormalDice(true, target, ignoreDeath);
@@ -160,7 +160,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
             ActiveHUDNormalDice(false, target, ignoreDeath);
         UpdateSkillIconShowOnDiceAnimFinish(new List<DiceResultData>() { target });
     }
-    public async Task ShowBattleDice(List<DiceResultData> targets, bool ignoreDeath = false)
+    public async Task PlayDiceAnim(List<DiceResultData> targets, bool ignoreDeath = false)
     {
         if(targets != null)
             ActiveHUDNormalDice(true, targets, ignoreDeath);
@@ -170,7 +170,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
         UpdateSkillIconShowOnDiceAnimFinish(targets);
     }
 
-    public async Task ShowBattleDice(DiceResultData source, List<DiceResultData> targets, bool ignoreDeath = false)
+    public async Task PlayDiceAnim(DiceResultData source, List<DiceResultData> targets, bool ignoreDeath = false)
     {
         // A source with no check type shows no dice and skips the 0.2 second stagger that
         // otherwise makes the targets appear after it.
@@ -206,7 +206,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     /// selfCompare picks whose HUD shows the contest: the source's when true, the target's when
     /// false. Without that role's HUD the method returns early and reports nothing.
     /// </summary>
-    public async Task ShowBattleSkillDice(DiceResultData sourceData, DiceResultData targetData, bool selfCompare)
+    public async Task PlayCompareDiceAnim(DiceResultData sourceData, DiceResultData targetData, bool selfCompare)
     {
         if (sourceData != null && targetData != null)
         {
@@ -275,7 +275,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     /// Rebuilds the battle log with one element per round in table order, then scrolls to the
     /// bottom. With no recorder or no rounds it shows the empty notice.
     /// </summary>
-    public async Task UpdateLogElement()
+    async Task _UpdateBattleLogMessage()
     {
         ClearLogElements();
         if(BattleHelper.FightContent.LogRecorder != null && BattleHelper.FightContent.LogRecorder.AllLogTable.Count > 0) //战斗记录加载

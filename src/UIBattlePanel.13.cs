@@ -29,7 +29,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
 	/// Rebuilds the enemy tip list from scratch: old pooled elements are cleared first so repeated
 	/// calls never stack duplicates.
 	/// </summary>
-	private async Task _UpdateBattleLogElementAsync()
+	async Task _UpdateBattleTips()
     {
         ClearLogElements();
 
@@ -101,7 +101,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     /// Leaves position editing; with revertToOriginPos every recorded ally is moved back before the
     /// cost check, so a reverted edit never uses up a change.
     /// </summary>
-    public async Task CloseChangePosPanel(bool revertToOriginPos)
+    public async Task _QuitChangeTeammatePositionState(bool revertToOriginPos = true)
     {
         // Calling this when not editing is a no-op, so it is safe to call from several exit paths.
         if (!IsChangeTeamPos)
@@ -205,7 +205,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     /// Toggles between holding the clicked role for a swap and releasing it; only acts while
     /// editing with a clicked role.
     /// </summary>
-    public async void ActiveTeamPosSelect()
+    public async void OnConfirmChangeRolePosition()
     {
         if (IsChangeTeamPos && _curClickChangePosRole != null)
         {

@@ -285,6 +285,15 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     }
 
     /// <summary>
+    /// 打开战斗主界面: the enhance picker closes and the battle content shows.
+    /// </summary>
+    private async Task _OpenBattlePanel()
+    {
+        Trans_BattleEnhance.gameObject.SetActive(false);
+        Trans_Content.gameObject.SetActive(true);
+    }
+
+    /// <summary>
     /// 清除角色身上的Hud
     /// </summary>
     private void _ClearRoleHud()

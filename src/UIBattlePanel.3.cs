@@ -11,7 +11,6 @@ using LitJson;
 using Object = UnityEngine.Object;
 using Game;
 using MOD;
-using UnityEngine.Video;
 using System.Threading.Tasks;
 
 

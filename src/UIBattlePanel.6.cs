@@ -207,6 +207,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
         }
     }
 
+#if OTHER_VERSION // dice shown through HUD members (RandomDiceAnim, DiceValueBox, CreateBattleDiceElement) and EDiceResult.Greater/Less, which this version lacks; this version's copy is in UIBattlePanel.12.cs
     public async Task CreateDiceElement(List<BattleDiceData> list, bool isCompare = false)
     {
         if(list == null || list.Count == 0)
@@ -250,6 +251,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
         
         await curRole.Model.Hud.RandomDiceAnim();
     }
+#endif
 
     async Task _TriggerAfterDiceCheckBuffEffect(BattleRole role, DiceResultData dice, bool isCompare, bool isCustomSkill, EDiceResult compareResult)
     {
@@ -302,6 +304,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
         }
     }
 
+#if OTHER_VERSION // dice shown through HUD members (RandomDiceAnim, DiceValueBox, CreateBattleDiceElement) and EDiceResult.Greater/Less, which this version lacks; this version's copy is in UIBattlePanel.12.cs
     public async Task PlayDiceAnim(DiceResultData target, bool ignoreDeath = false)
     {
         if (target == null)
@@ -720,6 +723,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
             }
         }
     }
+#endif
     
     /// <summary>
     /// 设置投骰数值的显示隐藏
@@ -1014,6 +1018,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
         }
     }
 
+#if OTHER_VERSION // uses BattleLogRecorder.SetContentText and FightContent.StaticTipRecord, which this version lacks; this version's copies are in UIBattlePanel.12.cs and UIBattlePanel.13.cs
     /// <summary>
     /// 展示战报日志
     /// </summary>
@@ -1039,6 +1044,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
 
         await recorder.Show();
     }
+#endif
 
     void _UpdateBattleLogButtonShow()
     {

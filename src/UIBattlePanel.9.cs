@@ -94,6 +94,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     }
 
    
+#if OTHER_VERSION // uses BattleRole.Skills, BattleHelper.FightWave, InjectManager, IBattleActionService and the extend-action elements, which this version lacks; nothing calls it (this version lists skills in _ShowSkillSelectMenu, UIBattlePanel.10.cs)
     /// <summary>
     /// 显示技能列表
     /// </summary>
@@ -239,6 +240,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
             Trans_BattleExtendActionSelectionElementParent.gameObject.SetActive(true);
         }
     }
+#endif
 
     #region SkillSelection
 

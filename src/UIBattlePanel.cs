@@ -16,7 +16,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     /// <summary>
     /// Battle is the default display mode.
     /// </summary>
-    public EShowType ShowType = UIBattlePanel.EShowType.Battle;
+    public EShowType ShowType = UIBattlePanel.EShowType.None;
     private BattleRole _curRole = null;
     private List<BattleSkillSelectElement> _skillSelectElement;
     private List<BattleLogElement> _logElements;

@@ -152,7 +152,7 @@ public class UICharacterBaseExperienceInfoPanel : PrefabSingleton<UICharacterBas
         {
             // Without a stored history the record view opens with just this chapter; otherwise its
             // text records are passed too.
-            await Singleton<AvgRecordPresenter>.Instance.Open(new List<ModuleExperienceData>() { experienceElement.Data });
+            await Singleton<AvgRecordPresenter>.Instance.Open(new List<ModuleExperienceData>() { experienceElement.Data }, null);
         }
         else
         {

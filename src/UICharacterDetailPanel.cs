@@ -830,7 +830,7 @@ public class UICharacterDetailPanel : PrefabSingleton<UICharacterDetailPanel>
                 if (weapon.IsNeedBoth)
                 {
                     _weaponElements[1].FreshData(roleData.Weapons[0]);
-                    _weaponElements[1].SetMasked();
+                    _weaponElements[1].SetMasked(true);
                 }
             }
             // A second weapon is read only when the list has exactly two entries. It overwrites
@@ -889,8 +889,8 @@ public class UICharacterDetailPanel : PrefabSingleton<UICharacterDetailPanel>
 
         // The offset is added to the position here, while the item tip passes it as a separate
         // argument.
-        PrefabSingleton<UIDetailedTipPanel>.Instance.Open(BattleHelper.GetDes(roleAttribute: attr), element.transform.position + _detailTipOffset,
-        BattleHelper.GetLocalizationKeyData(roleAttribute: attr));
+        PrefabSingleton<UIDetailedTipPanel>.Instance.Open(BattleHelper.GetDes(attr), element.transform.position + _detailTipOffset,
+        BattleHelper.GetLocalizationKeyData(attr));
     }
 
     private void _CloseDetailTipPanel()
@@ -1307,7 +1307,7 @@ public class UICharacterDetailPanel : PrefabSingleton<UICharacterDetailPanel>
     public void OnModuleExpClick(UIModuleExperienceElement element)
     {
         _moduleExperienceElements.ForEach(o => o.OnSelect(false));
-        element.OnSelect();
+        element.OnSelect(true);
         var data = element.Data;
         _FreshExpInfo(data);
     }
@@ -1373,7 +1373,7 @@ public class UICharacterDetailPanel : PrefabSingleton<UICharacterDetailPanel>
     {
         PrefabSingleton<UIDetailedTipPanel>.Instance.Open(
             BattleHelper.GetDes(ERoleExtraAttribute.AddDamage), Image_DamageAttr.transform.position + new Vector3(0, 2, 0)
-            ,BattleHelper.GetLocalization(roleExtraAttribute: ERoleExtraAttribute.AddDamage),ETipAlignmentType.TopCenter);
+            ,BattleHelper.GetLocalization(ERoleExtraAttribute.AddDamage),ETipAlignmentType.TopCenter);
     }
 
     public void OnDodgePointerEnter(BaseEventData data)

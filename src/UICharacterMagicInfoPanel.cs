@@ -871,7 +871,7 @@ public class UICharacterMagicInfoPanel : PrefabSingleton<UICharacterMagicInfoPan
                     {
                         if (record.TargetAttr != null && record.OriginAttr != null)
                         {
-                            if (cost.DataType == ERoleDataChangeType.Attr && record.TargetAttr.Attr != EAttribute.None)
+                            if (cost.DataType == ERoleDataChangeType.Attr && record.TargetAttr.Attr != EHeroAttribute.None)
                             {
                                 if (cost.Attribute == record.OriginAttr.Attr)
                                 {

@@ -202,9 +202,9 @@ public class UICheckDetailPanel : PrefabSingleton<UICheckDetailPanel>
         Text_CheckValue_BG.text = checkValue.ToString();
         Text_CheckValue.text = checkValue.ToString();
 
-        // ProtectedHpResist is the only extra attribute that asks the value-change list to include
-        // the protect-resist entry; every other check passes false.
-        var hasProtectResist = _valueType == EDiceValueType.ExtraAttr && _checkId == (int)ERoleExtraAttribute.ProtectedHpResist;
+        // Dodge is the only extra attribute that asks the value-change list to include
+        // the dodge check entry; every other check passes false.
+        var hasProtectResist = _valueType == EDiceValueType.ExtraAttr && _checkId == (int)ERoleExtraAttribute.Dodge;
         var checkValueElements = BattleHelper.GetValueChangeDetailList(_role, checkValueData, _addData, checkValue, hasProtectResist);
         List<CheckDetailData> valueIncreaseElements = new List<CheckDetailData>();
         List<CheckDetailData> valueReduceElements = new List<CheckDetailData>();

@@ -715,7 +715,7 @@ public class UICluePanel : PrefabSingleton<UICluePanel>
         List<UIClueHorizontalElementData> newlist = new List<UIClueHorizontalElementData>();
         switch (_eModuleType)
         {
-            case EModuleType.Chapt:
+            default: // chapter mode: every type but Rule, as in FreshClue
             {
                 // 查找数据
                 Dictionary<string, int> indexClassifyMap = new Dictionary<string, int>();

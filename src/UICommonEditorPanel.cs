@@ -41,7 +41,7 @@ public class UICommonEditorPanel : PrefabSingleton<UICommonEditorPanel>
     {
         IsOpen = true;
         Data = data;
-        var accordion = PrefabSingleton<UIVisualElementPool>.Instance.CreatFirstClassContent(Trans_Content, "");
+        var accordion = PrefabSingleton<UIVisualElementPool>.Instance.CreatFirstClassContent(Trans_Content, "", null);
         PrefabSingleton<UIVisualElementPool>.Instance.DrawTypeUI(data, accordion.ChildContent.transform);
         Anim_Content.gameObject.SetActive(true);
     }

@@ -283,7 +283,7 @@ public class UICreateCharacterPanel : PrefabSingleton<UICreateCharacterPanel>
 					return;
 				}
 				if (_isCover){
-					var str = string.Format(Game.Singleton<LocalizationHandler>.Instance.GetGlobalValue("消耗时空点数提示"),Game.Singleton<ResManager>.Instance.PeripheralFactory.Data.RecoverCost);
+					var str = string.Format(Singleton<LocalizationHandler>.Instance.GetGlobalValue("消耗时空点数提示"),Singleton<ResManager>.Instance.PeripheralFactory.Data.RecoverCost);
 					await UIMsgConfirmPanel.Instance.ShowOpt(str,"确定","取消",()=>CompleteCreateRole(true),()=>UIMsgConfirmPanel.Instance.Close());
 				}
 				else ActiveInformationInfo(true);

@@ -808,9 +808,9 @@ public class UIDetailedTipPanel : PrefabSingleton<UIDetailedTipPanel>
             for (int i = 0; i < elements.Count; i++)
             {
                 ItemDescriptionTipElement element = elements[i];
-                // Desc-type entries add no text here, but they still count toward the separator
+                // Entries without a type add no text here, but they still count toward the separator
                 // lines below.
-                if (element.Type != EItemDescriptionType.Desc)
+                if (element.Type != EItemDescriptionType.None)
                 {
                     if (element.Type == EItemDescriptionType.DescWithIcon)
                     {

@@ -55,7 +55,7 @@ public class UIDialogBoxElement : MonoBehaviour
         Trans_Seat.gameObject.SetActive(headIcon != null);
         Image_head.sprite = headIcon;
         Image_head.SetNativeSize();
-        if (headIconData.HeadDir == GamePlayEvent.TimeLine.HeadIconDialogData.EHeadDir.Left && !IsRemote)
+        if (headIconData.HeadDir == ERoleDir.Left && !IsRemote)
             Image_head.transform.localEulerAngles = Vector3.zero;
         else
         {

@@ -262,7 +262,7 @@ public class UIEnergyBarCtrl : MonoBehaviour
         var actionState = BattleHelper.MapHero.GetCurrentStateData();
         switch (actionState)
         {
-            case ERoleMoveType.Idle:
+            case ERoleMoveType.None:
             case ERoleMoveType.Walk:
                 return false;
             case ERoleMoveType.Run:

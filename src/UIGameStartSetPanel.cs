@@ -89,7 +89,7 @@ public class UIGameStartSetPanel : PrefabSingleton<UIGameStartSetPanel>
         {
             ActiveElmentFrame(o);
             ActiveButtonFrame(false);
-        },true);
+        },notLocalization:true);
         Elements.Add(langeSetButton);
         //语音设置
         List<string> voiceTypeStr = new List<string>();
@@ -163,7 +163,7 @@ public class UIGameStartSetPanel : PrefabSingleton<UIGameStartSetPanel>
         {
             ActiveElmentFrame(o);
             ActiveButtonFrame(false);
-        },false);
+        },notLocalization:false);
         
         Elements.Add(voiceSetButton);
         

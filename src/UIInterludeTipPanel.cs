@@ -181,7 +181,7 @@ public class UIInterludeTipPanel : PrefabSingleton<UIInterludeTipPanel>
         infoEle.SetElement(trait);
         // Shows the reversed state first, so the flip reveals the change from the old state to the
         // new one.
-        infoEle.ReverseUpdataShow(trait.CurrentState);
+        infoEle.ReverseUpdataShow(trait.CurrentState, true);
         Sequence seq = DOTween.Sequence();
         seq.Append(TipPanelGroup.DOFade(1f, 0.5f));
         seq.Append(infoEle.transform.DORotate(new Vector3(0f, 90f, 0f), 0.3f).SetEase(Ease.Linear));
@@ -190,7 +190,7 @@ public class UIInterludeTipPanel : PrefabSingleton<UIInterludeTipPanel>
         // spinning back.
         seq.AppendCallback(delegate
         {
-            infoEle.ReverseUpdataShow(trait.CurrentState, reverseE: false);
+            infoEle.ReverseUpdataShow(trait.CurrentState, Reverse: false);
             infoEle.transform.localRotation = Quaternion.Euler(0f, -90f, 0f);
         });
         seq.Append(infoEle.transform.DORotate(new Vector3(0f, 0f, 0f), 0.3f).SetEase(Ease.Linear));

@@ -1207,7 +1207,7 @@ public partial class UIItemManagementPanel: PrefabSingleton<UIItemManagementPane
 
         //设置选中状态
         _SetAllItemElementsSelect(false);
-        element.SetElementSelected();
+        element.SetElementSelected(true);
         //列表初始化
         List<SubMenuSelectionViewData> selections = new List<SubMenuSelectionViewData>();
         //点击类型
@@ -1648,7 +1648,7 @@ public partial class UIItemManagementPanel: PrefabSingleton<UIItemManagementPane
                     {
                         if (TraitHelper.HaveTrait(CurSelectRole, GameConstants.STRAIGHT_TRAIT_ID))
                         {
-                            TraitData traitData = TraitHelper.GetTraitData(CurSelectRole, GameConstants.STRAIGHT_TRAIT_ID);
+                            MOD_Dynamic_Trait traitData = TraitHelper.GetTraitData(CurSelectRole, GameConstants.STRAIGHT_TRAIT_ID);
                             if (traitData.CurrentState == ETraitState.Wake)
                             {
                                 addCheck = false;
@@ -2046,7 +2046,7 @@ public partial class UIItemManagementPanel: PrefabSingleton<UIItemManagementPane
                 {
                     if (TraitHelper.HaveTrait(CurSelectRole, GameConstants.STRAIGHT_TRAIT_ID))
                     {
-                        TraitData traitData =
+                        MOD_Dynamic_Trait traitData =
                             TraitHelper.GetTraitData(CurSelectRole, GameConstants.STRAIGHT_TRAIT_ID);
                         if (traitData.CurrentState == ETraitState.Wake)
                         {
@@ -2950,7 +2950,7 @@ public partial class UIItemManagementPanel: PrefabSingleton<UIItemManagementPane
         _filterElements.ForEach(o => {
             if (o.FilterType.Equals(FilterType))
             {
-                o.SetElementSelected();
+                o.SetElementSelected(true);
                 FilterNavArea.SetSelectedObject(o.Button_Confirm.gameObject);
                 FilterNavArea.SetCurElement(o.Button_Confirm);
             }
@@ -3096,7 +3096,7 @@ public partial class UIItemManagementPanel: PrefabSingleton<UIItemManagementPane
         }
         // Hovering clears all other selections, so only one cell is framed at a time.
         _SetAllItemElementsSelect(false);
-        element.EnableFrame();
+        element.EnableFrame(true);
         if (element.ItemData != null)
         {
             //显示

@@ -651,7 +651,7 @@ public class UIItemProcessPanel3 : PrefabSingleton<UIItemProcessPanel3>
 
         // 选择加工方案主体
         if (CurrentItemProcessScheme.EItemProcessType == EItemProcessType.None ||
-            CurrentItemProcessScheme.EItemProcessType == EItemProcessType.Process)
+            CurrentItemProcessScheme.EItemProcessType == EItemProcessType.NewItem)
         {
             // 如果当前配方可以直接制作，替换显示
             if (CurrentItemProcessScheme.CanMakeDirectly)
@@ -682,7 +682,7 @@ public class UIItemProcessPanel3 : PrefabSingleton<UIItemProcessPanel3>
             var localParts = BattleHelper.SceneHeroInfo.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.Parts);
             var localLimit = scheme.OriginCount;
             var cost = Pool_ShemePool.Alloc<UIItemElement>();
-            cost.FreshProcessSchemeTokenData(117, localLimit, localParts);
+            cost.FreshProcessSchemeTokenData(117, localLimit, localParts, null);
             cost.SetPointerEventCallBack(
                 (o) => { _OnPointerEnterItemElement(o, ERoleExtraAttribute.Parts); },
                 (o) => { _OnPointerExitItemElement(o); });
@@ -708,7 +708,7 @@ public class UIItemProcessPanel3 : PrefabSingleton<UIItemProcessPanel3>
             else
             {
                 cost.FreshProcessSchemeTokenData((int)scheme.ExtraAttrCosts[i].ExtraAttr,
-                    scheme.ExtraAttrCosts[i].Count, attrLocalCount);
+                    scheme.ExtraAttrCosts[i].Count, attrLocalCount, null);
             }
 
             var type = scheme.ExtraAttrCosts[i].ExtraAttr;
@@ -744,7 +744,7 @@ public class UIItemProcessPanel3 : PrefabSingleton<UIItemProcessPanel3>
                     var cost = Pool_ShemePool.Alloc<UIItemElement>();
                     cost.FreshProcessSchemeView(
                         Singleton<ResManager>.Instance.ItemFactory.GetData(scheme.ItemCosta[i].ItemId),
-                        scheme.ItemCosta[i].Count, costedItemLocalCount);
+                        scheme.ItemCosta[i].Count, costedItemLocalCount, null);
                     var itemTemp =
                         AllItemDatas.Find(o => o.GetUniqueId() == scheme.ItemCosta[i].ItemId);
                     cost.SetPointerEventCallBack(

@@ -617,13 +617,13 @@ public class UIItemStoragePanel : PrefabSingleton<UIItemStoragePanel>
             Data.TakeOutItem(Node, item.ItemData, baseKey);
             // Unlocked before it is added to the hero, since it now leaves the NPC.
             item.ItemData.IsLockedOnNpc = false;
-            await BattleHelper.SceneHeroData.AddItem(item.ItemData, force:true, isRelationTrigger: true, isAddNpcExInfo: true, method:"取出储藏箱道具");
+            await BattleHelper.SceneHeroData.AddItem(item.ItemData);
             await BattleHelper.SceneHeroInfo.TriggerBuffs(EBuffTriggerType.GetStorageItem, Node, true, item.ItemData);
         }
         else if (item.GoldData != null)
         {
             Data.TakeOutToken(Node, item.GoldData.GetTokenId(), baseKey);
-            await BattleHelper.SceneHeroData.ChangeAttr(true, new ChangeAttrData(item.GoldData.GetTokenType(), item.GoldData.Num.ToString()),isRelationTrigger:true, method:"取出储藏箱道具");
+            await BattleHelper.SceneHeroData.ChangeAttr(true, new ChangeAttrData(item.GoldData.GetTokenType(), item.GoldData.Num.ToString()));
             await BattleHelper.SceneHeroInfo.TriggerBuffs(EBuffTriggerType.GetStorageItem, Node, false, item.GoldData.GetTokenType());
         }
         if (IsStealItem)
@@ -678,7 +678,7 @@ public class UIItemStoragePanel : PrefabSingleton<UIItemStoragePanel>
                 await item.ItemData.RemoveItem(Node.Npc.BattleRole);
             }
             item.ItemData.IsLockedOnNpc = false;
-            await BattleHelper.SceneHeroData.AddItem(item.ItemData, force:true, isRelationTrigger: true, isAddNpcExInfo: true, method:"取出储藏箱道具");
+            await BattleHelper.SceneHeroData.AddItem(item.ItemData);
             await BattleHelper.SceneHeroInfo.TriggerBuffs(EBuffTriggerType.GetStorageItem, Node, true, item.ItemData);
             if (IsStealItem)
             {
@@ -783,7 +783,7 @@ public class UIItemStoragePanel : PrefabSingleton<UIItemStoragePanel>
                 // item or currency.
                 if (element.BulletCount > 0)
                 {
-                    await BattleHelper.SceneHeroData.ChangeAttr(true, new ChangeAttrData(ERoleExtraAttribute.Bullet, element.BulletCount.ToString()),isRelationTrigger:true, method:"取出储藏箱道具");
+                    await BattleHelper.SceneHeroData.ChangeAttr(true, new ChangeAttrData(ERoleExtraAttribute.Bullet, element.BulletCount.ToString()));
                     // The element is cleared before the bullet count is added to the transfer
                     // record. If Clear resets BulletCount, the total added there does not include
                     // this element's bullets.
@@ -804,7 +804,7 @@ public class UIItemStoragePanel : PrefabSingleton<UIItemStoragePanel>
                     {
                         Data.TakeOutItem(Node, element.ItemData, baseKey);
                         element.ItemData.IsLockedOnNpc = false;
-                        await BattleHelper.SceneHeroData.AddItem(element.ItemData, force:true, isRelationTrigger: true, isAddNpcExInfo: true, method:"取出储藏箱道具");
+                        await BattleHelper.SceneHeroData.AddItem(element.ItemData);
                         await BattleHelper.SceneHeroInfo.TriggerBuffs(EBuffTriggerType.GetStorageItem, Node, true, element.ItemData);
                         transferData.Items.Add(element.ItemData);
                     }
@@ -812,7 +812,7 @@ public class UIItemStoragePanel : PrefabSingleton<UIItemStoragePanel>
                     if (element.GoldData != null)
                     {
                         Data.TakeOutToken(Node, element.GoldData.GetTokenId(), baseKey);
-                        await BattleHelper.SceneHeroData.ChangeAttr(true, new ChangeAttrData(element.GoldData.GetTokenType(), element.GoldData.Num.ToString()),isRelationTrigger:true, method:"取出储藏箱道具");
+                        await BattleHelper.SceneHeroData.ChangeAttr(true, new ChangeAttrData(element.GoldData.GetTokenType(), element.GoldData.Num.ToString()));
                         await BattleHelper.SceneHeroInfo.TriggerBuffs(EBuffTriggerType.GetStorageItem, Node, false, element.GoldData.GetTokenType());
                         // Merges with an existing entry of the same token type. Taking 5 gold and
                         // then 3 gold gives one gold entry with Count 8.
@@ -890,7 +890,7 @@ public class UIItemStoragePanel : PrefabSingleton<UIItemStoragePanel>
         {
             if (BattleHelper.FightContent.CreateInfo != null)
             {
-                await TraitHelper.TriggerConceptTrait(BattleHelper.SceneHeroInfo, EConceptTraitTrigger.SearchBodyInBattle, 0, isRelationTrigger:BattleHelper.FightContent.CreateInfo.IsRoleRelationTrigger);
+                await TraitHelper.TriggerConceptTrait(BattleHelper.SceneHeroInfo, EConceptTraitTrigger.SearchBodyInBattle, 0, 0, BattleHelper.FightContent.CreateInfo.IsRoleRelationTrigger);
                 BattleHelper.FightContent.AddBattleRecord(Game.BattleFightContent.SEARCH_BODY_TRAIT_TRIGGER_RECORD_KEY, 1);
             }
         }

@@ -1026,7 +1026,7 @@ public class UIItemUsagePanel : PrefabSingleton<UIItemUsagePanel>
         {
             var text = "";
             object effectKey = null;
-            if (configData.ExploreSkill != Explore.ESkillType.None)
+            if (configData.ExploreSkill != GamePlayEvent.EExploreSkill.None)
             {
                 if (IsThrowItem)
                 {

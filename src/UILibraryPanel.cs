@@ -5,7 +5,6 @@ using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using static UnityEngine.GraphicsBuffer;
 
 /// <summary>
 /// Full role library screen: lists every saved role except the editor one behind a leading create
@@ -107,7 +106,7 @@ public class UILibraryPanel : PrefabSingleton<UILibraryPanel>
             // library count.
             if (role.Key == "editorRole") continue;
             var element = Pool_Role.Alloc<UINewRoleCardElement>();
-            element.Fresh(OnCardClick, ActiveElementFrame,ActiveElementFrame, role, ScrollView_Lib, belong: EUINewRoleCardElementBelong.Library);
+            element.Fresh(OnCardClick, ActiveElementFrame,ActiveElementFrame, role, ScrollView_Lib, Ebelong: EUINewRoleCardElementBelong.Library);
             RoleCardList.Add(element);
         }
 

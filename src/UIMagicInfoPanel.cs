@@ -1246,7 +1246,7 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
                     if (record != null && record.TargetAttr != null && record.OriginAttr != null)
                     {
                         if (cost.DataType == MOD.ERoleDataChangeType.Attr
-                            && record.TargetAttr.Attr != EItemUseAttr.None)
+                            && record.TargetAttr.Attr != EHeroAttribute.None)
                         {
                             if (cost.Attribute == record.OriginAttr.Attr)
                             {

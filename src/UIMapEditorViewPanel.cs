@@ -270,7 +270,7 @@ public class UIMapEditorViewPanel : MonoBehaviour
         {
             tarRef = RoomConfig.MapBgTrigger.DefaultMapBg;
         }
-        if(tarRef == null || string.IsNullOrEmpty(tarRef.Key) || tarRef.ReferenceType == EResourceReference.None)
+        if(tarRef == null || string.IsNullOrEmpty(tarRef.Key) || tarRef.ReferenceType == ETextureReferenceType.None)
         {
             return;
         }

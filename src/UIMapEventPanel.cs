@@ -1059,7 +1059,7 @@ public class UIMapEventPanel : PrefabSingleton<UIMapEventPanel>
     protected override void Awake()
     {
         Anim_Content = gameObject.transform.Find("Anim_Content").GetComponent<UnityEngine.Animator>();
-        Pool_Select = gameObject.transform.Find("Anim_Content/Pool_Select").GetComponent<Game.FastPrefabPool>();
+        Pool_Select = gameObject.transform.Find("Anim_Content/Pool_Select").GetComponent<FastPrefabPool>();
         Canvas_SceneBg = gameObject.transform.Find("Anim_Content/Mask/Canvas_SceneBg").GetComponent<UnityEngine.Canvas>();
         Trans_SceneBg = gameObject.transform.Find("Anim_Content/Mask/Trans_SceneBg").GetComponent<UnityEngine.Transform>();
         Canvas_BackBlack = gameObject.transform.Find("Anim_Content/Content/Canvas_BackBlack").GetComponent<UnityEngine.Canvas>();

@@ -120,7 +120,7 @@ public class UIMapNodeElement : MonoBehaviour
         {
             // The sprite arrives through a callback; after the await, a null image means the
             // background is shown instead of a cover.
-            await ResourceLibraryHelper.GetResLoad<Sprite>(node.NodeReference, (Sprite o) =>
+            await ResourceLibraryHelper.GetResLoad(node.NodeReference, (Sprite o) =>
             {
                 image = o;
             });

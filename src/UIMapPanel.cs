@@ -581,7 +581,7 @@ public class UIMapPanel : PrefabSingleton<UIMapPanel>
         if (PrefabSingleton<UITeammateInfoPanel>.HasInstance)
         {
             if(active)
-                PrefabSingleton<UITeammateInfoPanel>.Instance.Open();
+                PrefabSingleton<UITeammateInfoPanel>.Instance.Open(BattleHelper.SceneHeroInfo, UITeammateInfoPanel.EShowType.BasicInfo);
             else
                 PrefabSingleton<UITeammateInfoPanel>.Instance.Close();
         }

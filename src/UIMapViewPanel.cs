@@ -158,7 +158,7 @@ public class UIMapViewPanel : PrefabSingleton<UIMapViewPanel>
         {
             if (_leaveRoom != null)
             {
-                await BattleHelper.MapHero.EnterRoom(_leaveRoom, _leavePos,mIsPlay:false);
+                await BattleHelper.MapHero.EnterRoom(_leaveRoom, _leavePos,isShowLoad:false);
             }
         }
         else 
@@ -237,11 +237,13 @@ public class UIMapViewPanel : PrefabSingleton<UIMapViewPanel>
 			
             PrefabSingleton<UIRoot>.Instance.AddOpenPanel(gameObject);
 
+#if OTHER_VERSION // fires GameEvent/EGameEventType/GameEventCenter, which this version doesn't have; nothing here listens for this event
             var quickEvent = new GameEvent(EGameEventType.UI_PlatForm_QuickMapEvent, new GameEventArgs()
             {
                 Target = BattleHelper.MapHero,
             });
             Singleton<GameEvent.GameEventCenter>.Instance.FireEvent(quickEvent);
+#endif
 			
             await PrefabSingleton<UISwitchPanel>.Instance.Open();
             // The leave event fires before CloseRoom so that scripts still see the room as open.

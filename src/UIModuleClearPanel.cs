@@ -507,7 +507,7 @@ public class UIModuleClearPanel : PrefabSingleton<UIModuleClearPanel>
         this.Trans_Des.gameObject.SetActive(false);
         // The teammates' finish event runs before the switch animation. The 1.5 s loop below waits
         // out that animation in real frame time.
-        await BattleHelper.TriggerAllTeammatesEvent(EGameEvent_GamePlay.FinishModule);
+        await BattleHelper.TriggerAllTeammatesEvent(EGameEvent_GamePlay.FinishModule, false, false);
         Anim_Content.SetTrigger("IsSwitch");
         float timeNum = 0f;
         while (timeNum < 1.5f)

@@ -4,7 +4,6 @@ using Cinemachine;
 using DG.Tweening;
 using MOD;
 using UnityEngine;
-using Screen = Battlehub.RTCommon.Screen;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
@@ -71,13 +70,13 @@ public class UIMythicalItemElement : MonoBehaviour
         Text_Effect.gameObject.SetActive(data.Localization_Effct!=null);
         if (data.Localization_Effct != null)
         {
-            GameHelper.SetLocalization(Text_Effect, data.Localization_Effct.Value);
+            GameHelper.SetLocalization(Text_Effect, data.Localization_Effct);
         }
 
         Text_Name.gameObject.SetActive(data.Localization_Name != null);
         if (data.Localization_Name != null)
         {
-            GameHelper.SetLocalization(Text_Name, data.Localization_Name.Value);
+            GameHelper.SetLocalization(Text_Name, data.Localization_Name);
         }
         
         Text_Des.gameObject.SetActive(!string.IsNullOrEmpty(data.DesKeyData.InputText));

@@ -49,7 +49,7 @@ public class UIRenderLocalization : MonoBehaviour,IMOD_ES3Data
         {
             if (Singleton<LocalizationHandler>.Instance.IsChineseLanguage)
             {
-                if (SwitchDatas[i].LanguageType == ELanguageType.Chinese)
+                if (SwitchDatas[i].LanguageType == ELanguageType.SimpleChinese)
                 {
                     TargetSprite = SwitchDatas[i].ImgSprite;
                 }

@@ -124,7 +124,7 @@ public class UIReplaceSelectElement : MonoBehaviour
             if (itemAttrSelectPassSelectData.IsConsumeAttr || (itemAttrSelectPassSelectData.Attrs != null &&
                                                                itemAttrSelectPassSelectData.Attrs.Find(o =>
                                                                    o != null &&
-                                                                   o.AttrType != EAttributeType.None) != null))
+                                                                   o.AttrType != ERoleExtraAttribute.None) != null))
             {
                 //属性类型消耗增减
                 if (!itemAttrSelectPassSelectData.CheckAttr(data.SelectRole))

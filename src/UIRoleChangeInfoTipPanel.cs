@@ -228,9 +228,11 @@ public class UIRoleChangeInfoTipPanel : PrefabSingleton<UIRoleChangeInfoTipPanel
 
         switch ((EGameEvent_RuleModeTrigger)eventId)
         {
+#if OTHER_VERSION // BtnListClick is not in this version's EGameEvent_RuleModeTrigger (None, ActionPowerChange); the case does nothing
             // This case matches but currently does nothing after the guards pass.
             case EGameEvent_RuleModeTrigger.BtnListClick:
                 break;
+#endif
         }
     }
     

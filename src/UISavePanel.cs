@@ -8,7 +8,6 @@ using BestHTTP;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.U2D;
 using UnityEngine.UI;
 using System.Collections.Generic;
 

@@ -255,7 +255,7 @@ public class UISetAndTimeCtrlPanel : PrefabSingleton<UISetAndTimeCtrlPanel>
 
                 // Once a battle has ended with a decided result, the settings button is hidden; it
                 // stays visible while the fight is still running.
-                if (BattleHelper.FightContent.IsFightOver && BattleHelper.FightContent.CurrentResult != FightContent.FightResult.None)
+                if (BattleHelper.FightContent.IsFightOver && BattleHelper.FightContent.CurrentResult != Game.EFightResult.None)
                 {
                     return false;
                 }

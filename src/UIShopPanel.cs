@@ -359,7 +359,7 @@ public class UIShopPanel : PrefabSingleton<UIShopPanel>
                 if (shops[i].ShopKey == shopKey)  return shops[i];
             }
         }
-        GameHelper.MyDebug("没有找到商店数据", EMessageType.Error);
+        GameHelper.MyDebug("没有找到商店数据", 5);
         return null;
     }
     public List<BuyItemData> CreatShopBuyData(List<MOD_Dynamic_Item> packItems, float shopMul)
@@ -617,7 +617,7 @@ public class UIShopPanel : PrefabSingleton<UIShopPanel>
         if (!IsOpen) return;
         if (_isOptState)
         {
-            Singleton<GamePlayStateManager>.Instance.SetPlotSpeedUp();
+            Singleton<GamePlayStateManager>.Instance.SetPlotSpeedUp(true);
             return;
         }
         PrefabSingleton<UIDetailedTipPanel>.Instance.Close();

@@ -26,12 +26,12 @@ public class VE_BuffTable : VE_BaseTable
         {
             case ECreatorMode.BuiltIn :
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.BuffFactory.BuildIn.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.BuffFactory.BuildIn.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_BuffWrapper(o));
                     });
 
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.BuffFactory.UGC.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.BuffFactory.UGC.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_BuffWrapper(o));
                     });
@@ -39,7 +39,7 @@ public class VE_BuffTable : VE_BaseTable
                 }
             case ECreatorMode.External:
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.BuffFactory.RTE.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.BuffFactory.RTE.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_BuffWrapper(o));
                     });

@@ -25,12 +25,12 @@ public class VE_CareerTable : VE_BaseTable
         {
             case ECreatorMode.BuiltIn :
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.CareerFactory.BuildIn.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.CareerFactory.BuildIn.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_CareerWrapper(o));
                     });
 
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.CareerFactory.UGC.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.CareerFactory.UGC.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_CareerWrapper(o));
                     });
@@ -38,7 +38,7 @@ public class VE_CareerTable : VE_BaseTable
                 }
             case ECreatorMode.External:
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.CareerFactory.RTE.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.CareerFactory.RTE.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_CareerWrapper(o));
                     });

@@ -25,12 +25,12 @@ public class VE_CharacterCreationTable : VE_BaseTable
         {
             case ECreatorMode.BuiltIn :
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.CreationFactory.BuildIn.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.CreationFactory.BuildIn.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_CharacterCreatioWrapper(o));
                     });
 
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.CreationFactory.UGC.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.CreationFactory.UGC.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_CharacterCreatioWrapper(o));
                     });
@@ -38,7 +38,7 @@ public class VE_CharacterCreationTable : VE_BaseTable
                 }
             case ECreatorMode.External:
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.CreationFactory.RTE.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.CreationFactory.RTE.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_CharacterCreatioWrapper(o));
                     });

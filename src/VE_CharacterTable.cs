@@ -27,12 +27,12 @@ public class VE_CharacterTable : VE_BaseTable
         {
             case ECreatorMode.BuiltIn :
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.CharaFactory.BuildIn.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.CharaFactory.BuildIn.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_CharacterWrapper(o));
                     });
 
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.CharaFactory.UGC.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.CharaFactory.UGC.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_CharacterWrapper(o));
                     });
@@ -40,7 +40,7 @@ public class VE_CharacterTable : VE_BaseTable
                 }
             case ECreatorMode.External:
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.CharaFactory.RTE.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.CharaFactory.RTE.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_CharacterWrapper(o));
                     });
@@ -83,7 +83,7 @@ public class VE_CharacterWrapper : VE_BaseWrapper
 
         // A career of type None, or an Id not found in the cached career sheet, leaves CareerName
         // null.
-        if (CharacterData.Career != null && CharacterData.Career.Type != MOD.ECareerType.None)
+        if (CharacterData.Career != null && CharacterData.Career.Type != MOD.ESheetType.None)
         {
             var careerData = CreatorHelper.ModuleEditorInfo.CacheSheetConfig.GetConfig<MOD.CareerData>(MOD.ESheetType.Career);
 

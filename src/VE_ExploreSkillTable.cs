@@ -24,12 +24,12 @@ public class VE_ExploreSkillTable : VE_BaseTable
         {
             case ECreatorMode.BuiltIn :
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.ExploreInitiativeSkillFactory.BuildIn.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.ExploreInitiativeSkillFactory.BuildIn.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_ExploreSkillWrapper(o));
                     });
 
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.ExploreInitiativeSkillFactory.UGC.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.ExploreInitiativeSkillFactory.UGC.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_ExploreSkillWrapper(o));
                     });
@@ -37,7 +37,7 @@ public class VE_ExploreSkillTable : VE_BaseTable
                 }
             case ECreatorMode.External:
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.ExploreInitiativeSkillFactory.RTE.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.ExploreInitiativeSkillFactory.RTE.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_ExploreSkillWrapper(o));
                     });

@@ -14,12 +14,12 @@ public class VE_ExtraAnimTable : VE_BaseTable
         {
             case ECreatorMode.BuiltIn :
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.ExtraAnimFactory.BuildIn.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.ExtraAnimFactory.BuildIn.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_ExtraAnimWrapper(o));
                     });
 
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.ExtraAnimFactory.UGC.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.ExtraAnimFactory.UGC.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_ExtraAnimWrapper(o));
                     });
@@ -27,7 +27,7 @@ public class VE_ExtraAnimTable : VE_BaseTable
                 }
             case ECreatorMode.External:
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.ExtraAnimFactory.RTE.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.ExtraAnimFactory.RTE.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_ExtraAnimWrapper(o));
                     });

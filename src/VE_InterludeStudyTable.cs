@@ -24,12 +24,12 @@ public class VE_InterludeStudyTable : VE_BaseTable
         {
             case ECreatorMode.BuiltIn :
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.InterludeStudyFactory.BuildIn.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.InterludeStudyFactory.BuildIn.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_InterludeStudyWrapper(o));
                     });
 
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.InterludeStudyFactory.UGC.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.InterludeStudyFactory.UGC.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_InterludeStudyWrapper(o));
                     });
@@ -37,7 +37,7 @@ public class VE_InterludeStudyTable : VE_BaseTable
                 }
             case ECreatorMode.External:
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.InterludeStudyFactory.RTE.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.InterludeStudyFactory.RTE.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_InterludeStudyWrapper(o));
                     });

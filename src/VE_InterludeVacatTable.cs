@@ -24,12 +24,12 @@ public class VE_InterludeVacatTable : VE_BaseTable
         {
             case ECreatorMode.BuiltIn :
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.InterludeVacationFactory.BuildIn.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.InterludeVacationFactory.BuildIn.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_InterludeVacatWrapper(o));
                     });
 
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.InterludeVacationFactory.UGC.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.InterludeVacationFactory.UGC.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_InterludeVacatWrapper(o));
                     });
@@ -37,7 +37,7 @@ public class VE_InterludeVacatTable : VE_BaseTable
                 }
             case ECreatorMode.External:
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.InterludeVacationFactory.RTE.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.InterludeVacationFactory.RTE.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_InterludeVacatWrapper(o));
                     });

@@ -28,12 +28,12 @@ public class VE_ItemProcessTable : VE_BaseTable
         {
             case ECreatorMode.BuiltIn :
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.ItemProcessResFactory.BuildIn.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.ItemProcessResFactory.BuildIn.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_ItemProcessWrapper(o));
                     });
 
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.ItemProcessResFactory.UGC.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.ItemProcessResFactory.UGC.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_ItemProcessWrapper(o));
                     });
@@ -41,7 +41,7 @@ public class VE_ItemProcessTable : VE_BaseTable
                 }
             case ECreatorMode.External:
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.ItemProcessResFactory.RTE.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.ItemProcessResFactory.RTE.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_ItemProcessWrapper(o));
                     });
@@ -71,7 +71,7 @@ public class VE_ItemProcessWrapper : VE_BaseWrapper
     {
         // Looked up before Intall because Intall reads ItemData; a missing item leaves Name and
         // Icon unset.
-        ItemData = Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.ItemFactory.Find(data.Id);
+        ItemData = Singleton<ResManager>.Instance.Data.ItemFactory.Find(data.Id);
         Intall(data);
     }
 

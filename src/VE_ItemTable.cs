@@ -26,12 +26,12 @@ public class VE_ItemTable : VE_BaseTable
         {
             case ECreatorMode.BuiltIn :
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.ItemFactory.BuildIn.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.ItemFactory.BuildIn.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_ItemWrapper(o));
                     });
 
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.ItemFactory.UGC.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.ItemFactory.UGC.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_ItemWrapper(o));
                     });
@@ -39,7 +39,7 @@ public class VE_ItemTable : VE_BaseTable
                 }
             case ECreatorMode.External:
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.ItemFactory.RTE.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.ItemFactory.RTE.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_ItemWrapper(o));
                     });

@@ -25,12 +25,12 @@ public class VE_MagicTable : VE_BaseTable
         {
             case ECreatorMode.BuiltIn :
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.MagicSkillData.BuildIn.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.MagicSkillData.BuildIn.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_MagicWrapper(o));
                     });
 
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.MagicSkillData.UGC.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.MagicSkillData.UGC.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_MagicWrapper(o));
                     });
@@ -38,7 +38,7 @@ public class VE_MagicTable : VE_BaseTable
                 }
             case ECreatorMode.External:
                 {
-                    Assets.Scripts.GameHelper.Singleton<ResManager>.Instance.Data.MagicSkillData.RTE.ForEach(o =>
+                    Singleton<ResManager>.Instance.Data.MagicSkillData.RTE.ForEach(o =>
                     {
                         TableWrappers.Add(new VE_MagicWrapper(o));
                     });

@@ -107,7 +107,7 @@ public class VE_ModuleWrapper : VE_BaseWrapper
 
         // The built-in folder is copied to the external path before the empty scene loads and the
         // import reads from it.
-        await GameHelper.CopyDirectory(selfPath, toPath);
+        await GameHelper.CopyDirectory(selfPath, toPath, true);
 
         await SceneManager.LoadSceneAsync("RTE_Empty");
         await Module.ImportModuleToEditor();
@@ -134,7 +134,7 @@ public class VE_ModuleWrapper : VE_BaseWrapper
             // Reopening creates the project if the deleted folder held it, so the editor always
             // has a project loaded.
             ProjectInfo info =
-                await projectAsync.OpenProjectAsync(MODHelper.ModuleProject_Depersonal, OpenProjectFlags.AutoLoadLast |
+                await projectAsync.OpenProjectAsync(CreatorHelper.ProjectName, OpenProjectFlags.AutoLoadLast |
                                                                                         OpenProjectFlags
                                                                                             .CreateIfDoesNotExists);
         }

@@ -8,8 +8,6 @@ using UnityEngine.Rendering.Universal;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Light2D = UnityEngine.Rendering.Universal.Light2D;
-using LightProbeProxyVolume = UnityEngine.Rendering.LightProbeProxyVolume;
-using ReflectionProbe = UnityEngine.ReflectionProbe;
 
 public class VE_RoleModelTable : VE_BaseTable
 {

@@ -74,7 +74,7 @@ public class VariableData<T> : MOD_ES3Data where T : struct {
             }
             if (_isMaxLimit) {
                 // Mathf.Min is bound at runtime, so this works for T as int or float only.
-                return Mathf.Min(_maxValue + temp_val, _maxValueLimit);
+                return Mathf.Min(_maxValue + temp_val, (dynamic)_maxValueLimit);
             }
             else {
                 return _maxValue + temp_val;

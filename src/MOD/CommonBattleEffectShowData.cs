@@ -1,5 +1,4 @@
 using Sirenix.OdinInspector;
-using UnityEngine.AddressableAssets;
 using UnityEngine;
 using UnityEngine.Serialization;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Sirenix.OdinInspector;
-using UnityEngine.AddressableAssets;
 using UnityEngine;
 using UnityEngine.Serialization;
 

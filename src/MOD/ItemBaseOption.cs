@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Sirenix.OdinInspector;
 using ES3Internal;
-using UnityEngine.Profiling;
 using GamePlayEvent;
 using Game;
 

@@ -134,6 +134,13 @@ namespace Cinemachine
 
         public Target[] m_Targets = Array.Empty<Target>();
 
+        public void AddMember(Transform t, float weight, float radius)
+        {
+            if (Array.FindIndex(m_Targets, x => x.target == t) >= 0) return;
+            var list = new System.Collections.Generic.List<Target>(m_Targets) { new Target { target = t, weight = weight, radius = radius } };
+            m_Targets = list.ToArray();
+        }
+
         public void RemoveMember(Transform t)
         {
             int i = Array.FindIndex(m_Targets, x => x.target == t);

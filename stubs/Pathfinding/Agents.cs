@@ -65,6 +65,13 @@ namespace Pathfinding
             if (path is ABPath ab && !path.error) destination = ab.endPoint;
         }
 
+        /// <summary>Moves the agent to the point at once and drops its path.</summary>
+        public void Teleport(Vector3 newPosition, bool clearPath = true)
+        {
+            transform.position = newPosition;
+            if (clearPath) SetPath(null);
+        }
+
         void Update()
         {
             if (!HasDestination) { hasPath = false; return; }

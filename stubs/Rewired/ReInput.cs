@@ -97,6 +97,7 @@ namespace Rewired
         public bool GetButtonLongPress(int actionId) => false;
         public bool GetNegativeButton(int actionId) => false;
         public bool GetNegativeButtonDown(int actionId) => false;
+        public bool GetNegativeButtonDown(string actionName) => false;
         public bool GetNegativeButtonUp(int actionId) => false;
         public bool GetNegativeButtonLongPress(int actionId) => false;
         public bool GetAnyButton() => false;

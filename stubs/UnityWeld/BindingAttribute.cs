@@ -3,6 +3,6 @@ using System;
 
 namespace UnityWeld.Binding
 {
-    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property | AttributeTargets.Method | AttributeTargets.Event)]
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property | AttributeTargets.Method | AttributeTargets.Event | AttributeTargets.Field)]
     public sealed class BindingAttribute : Attribute { }
 }

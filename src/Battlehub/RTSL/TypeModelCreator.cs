@@ -18,7 +18,6 @@ using Battlehub.RTEditor.Battlehub.SL2;
 using Battlehub.RTTerrain.Battlehub.SL2;
 using Battlehub.SL2;
 using Battlehub.RTCommon.Battlehub.SL2;
-using UnityEngine.Battlehub.SL2.Surrogates;
 using UnityEngine.EventSystems.Battlehub.SL2;
 using UnityEngine.Events.Battlehub.SL2;
 using UnityEngine.Rendering;
@@ -28,7 +27,6 @@ using TMPro;
 using TMPro.Battlehub.SL2;
 using TerrainUtils = Battlehub.RTTerrain.TerrainUtils;
 using UnityEngine.EventSystems;
-using UnityEngine.UI.Battlehub.SL2.Surrogates;
 
 namespace Battlehub.RTSL
 {

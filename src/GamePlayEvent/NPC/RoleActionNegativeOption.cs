@@ -7,7 +7,6 @@ using UnityEngine;
 using HeathenEngineering.SteamworksIntegration;
 using LitJson;
 using UnityEngine.UI;
-using UnityEngine.Video;
 using Sirenix.OdinInspector;
 
 namespace GamePlayEvent.NPC

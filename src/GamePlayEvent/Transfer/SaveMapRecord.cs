@@ -6,7 +6,6 @@ using Newtonsoft.Json;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.Events;
-using static UnityEngine.Rendering.VirtualTexturing.Debugging;
 
 namespace GamePlayEvent.Transfer
 {

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using GamePlayEvent.ModuleGamePlay;
 using Sirenix.OdinInspector;
 using UnityEngine;
-using UnityEngine.AI;
 
 namespace GamePlayEvent.WorkShopExtra
 {

@@ -12,6 +12,15 @@ public class WaitForUpdate : CustomYieldInstruction
     public override bool keepWaiting => false;
 }
 
+namespace UnityEngine
+{
+    public static class Awaiters
+    {
+        /// <summary>Resumes on the next frame's update.</summary>
+        public static WaitForUpdate NextFrame() => new WaitForUpdate();
+    }
+}
+
 public static class IEnumeratorAwaitExtensions
 {
     public static SimpleCoroutineAwaiter GetAwaiter(this WaitForSeconds instruction) => Wait(instruction);

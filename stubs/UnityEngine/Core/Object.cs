@@ -17,6 +17,7 @@ namespace UnityEngine
             set { if (this is Component c) { if (c.m_GameObject != null) c.m_GameObject.m_Name = value; } else m_Name = value; }
         }
         public override int GetHashCode() => m_InstanceID;
+        public int GetInstanceID() => m_InstanceID;
         public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
         public override string ToString() => (name ?? "null") + " (" + GetType().FullName + ")";
 

@@ -1,6 +1,11 @@
 // Stand-in for the Unity engine (UnityEngine.SceneManagement): a scene load, on the next frame, destroys the loaded scene's root objects (not those kept by DontDestroyOnLoad) and leaves an empty scene.
 namespace UnityEngine.SceneManagement
 {
+    /// <summary>A loaded scene; the runtime editor's type map names the type.</summary>
+    public struct Scene
+    {
+    }
+
     public static class SceneManager
     {
         internal const int s_DontDestroy = -1;

@@ -106,6 +106,8 @@ namespace UnityEngine.Rendering.Universal
     {
         public bool renderPostProcessing { get; set; }
         public List<Camera> cameraStack { get; } = new List<Camera>();
+        internal int m_RendererIndex = -1;
+        public void SetRenderer(int index) => m_RendererIndex = index;
     }
 
     // Fields carry URP's serialized names: saves and callers reach them by name.
