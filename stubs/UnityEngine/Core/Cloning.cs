@@ -113,7 +113,7 @@ namespace UnityEngine
 
         static GameObject CloneObjects(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(source.m_Name, source.m_Transform.GetType(), false) { layer = source.layer, tag = source.tag, m_ActiveSelf = source.m_ActiveSelf };
+            var go = new GameObject(source.m_Name, source.m_Transform.GetType(), false) { layer = source.layer, tag = source.tag, m_ActiveSelf = source.m_ActiveSelf, m_FromTemplate = source.m_FromTemplate };
             map[source] = go;
             map[source.m_Transform] = go.m_Transform;
             go.m_Transform.CopyFrom(source.m_Transform);
@@ -138,7 +138,7 @@ namespace UnityEngine
         /// <summary>A prefab stand-in: an inert GameObject with the component, and a plain child object for each of its serialized Component or GameObject fields.</summary>
         internal static GameObject Template(string name, Type component)
         {
-            var go = new GameObject(name, typeof(RectTransform), true);
+            var go = new GameObject(name, typeof(RectTransform), true) { m_FromTemplate = true };
             if (component != null) FillReferences(go.AddComponent(component), new HashSet<Type> { component }, 0);
             return go;
         }
@@ -150,7 +150,7 @@ namespace UnityEngine
                 var t = f.FieldType;
                 if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract || f.GetValue(c) is Object o && o != null) continue;
                 if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) continue;
-                var child = new GameObject(f.Name, typeof(RectTransform), true);
+                var child = new GameObject(f.Name, typeof(RectTransform), true) { m_FromTemplate = true };
                 child.m_Transform.SetParentSilently(c.transform, false);
                 if (t == typeof(GameObject)) { f.SetValue(c, child); continue; }
                 var value = child.AddComponent(t);

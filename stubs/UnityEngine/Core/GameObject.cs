@@ -12,6 +12,8 @@ namespace UnityEngine
         internal Transform m_Transform;
         internal bool m_ActiveSelf = true;
         internal bool m_IsAsset;
+        /// <summary>Made by a prefab template, whose children stand flat under the object whose field they fill.</summary>
+        internal bool m_FromTemplate;
         internal int m_Scene;
 
         public GameObject() : this("New Game Object") { }

@@ -102,9 +102,20 @@ namespace UnityEngine
             {
                 if (part.Length == 0) continue;
                 t = t.m_Children.Find(c => c.m_GameObject.m_Name == part);
-                if (t == null) return null;
+                if (t == null) return m_GameObject.m_FromTemplate ? FindInTemplate(n.Substring(n.LastIndexOf('/') + 1)) : null;
             }
             return t;
+        }
+
+        // No prefab ships, so a template's children stand flat under the object whose field they fill;
+        // a path into the prefab's hierarchy is found by its last part.
+        Transform FindInTemplate(string name)
+        {
+            foreach (var c in m_Children)
+                if (c.m_GameObject.m_Name == name) return c;
+            foreach (var c in m_Children)
+                if (c.FindInTemplate(name) is Transform t) return t;
+            return null;
         }
         List<Transform> Siblings => m_Parent?.m_Children;
         public int GetSiblingIndex() => Siblings?.IndexOf(this) ?? 0;

@@ -25,7 +25,7 @@ namespace UnityEngine
         static void Write(LogType type, string text, Func<string> stackTrace)
         {
             lock (gate)
-                Console.Out.WriteLine(type == LogType.Log ? text : type + ": " + text);
+                Console.Out.WriteLine(type == LogType.Log ? text : type == LogType.Exception ? type + ": " + text + "\n" + stackTrace() : type + ": " + text);
             Application.RaiseLog(text, stackTrace, type);
         }
     }

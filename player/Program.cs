@@ -1,0 +1,44 @@
+// The start: does the Unity player's part. It builds the first scene's Launcher object with the scene's
+// references, then pumps the stand-in engine's frame loop until Launcher.Start() has finished or failed.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+static class Program
+{
+    static int Main(string[] args)
+    {
+        int maxFrames = args.Length > 0 ? int.Parse(args[0]) : 100000;
+        EngineLoop.Install();
+
+        // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
+        var root = new GameObject("Launcher");
+        root.SetActive(false);
+        var launcher = root.AddComponent<Launcher>();
+        launcher.DebugLog = Child<Canvas>(root, "DebugLog");
+        launcher.Text_Log = Child<Text>(launcher.DebugLog.gameObject, "Text_Log");
+        launcher.Text_Version = Child<Text>(root, "Text_Version");
+        launcher.ES3Mgr = Child<Transform>(root, "ES3Mgr").gameObject;
+        launcher.SteamManagerObj = Child<Transform>(root, "SteamManager").gameObject;
+        var flash = Child<UIFlashScreen>(root, "FlashScreen");
+        flash.gameObject.SetActive(false);
+        flash.Duartion = 1f;
+        launcher.FlashScreens.Add(flash);
+        root.SetActive(true);
+
+        // Start() is async void: it has ended, or failed, once no async void work is left on the loop.
+        bool started = false;
+        bool ended = EngineLoop.RunUntil(() => (started |= Time.frameCount > 0) && EngineLoop.PendingAsyncVoid == 0, maxFrames);
+        bool opened = PrefabSingleton<UILoginPanel>.HasInstance && PrefabSingleton<UILoginPanel>.Instance.gameObject.activeInHierarchy;
+        Debug.Log(ended ? (opened ? "Launcher.Start() ended: UILoginPanel is open" : "Launcher.Start() ended before UILoginPanel opened")
+                        : $"Launcher.Start() still running after {maxFrames} frames");
+        return ended && opened ? 0 : 1;
+    }
+
+    static T Child<T>(GameObject parent, string name) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
+    }
+}
