@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using Game.TextParser;
+using Xunit;
+
+public class TextParserTests
+{
+    // The story script's config comes from an asset or a MOD's data; here it holds one parser:
+    // a speaker line ending with a colon starts a dialogue.
+    static void UseDialogueParser()
+    {
+        var config = UnityEngine.ScriptableObject.CreateInstance<TextParserConfig>();
+        config.TextParsers.Add(new TextParserConfig.TextParserBindData
+        {
+            MatchType = new DialogTextParser(),
+            Patterns = new List<string> { "^[^:]+:$" },
+        });
+        TextParserConfig._instance = config;
+    }
+
+    [Fact]
+    public void A_narrator_line_and_its_text_become_one_narrator_option()
+    {
+        UseDialogueParser();
+        var lines = new List<string> { "旁白：", "风很大。", "夜很深。" };
+
+        var options = lines.GetOpts();
+
+        var narrator = Assert.IsType<GamePlayEvent.ShowNarratorOption>(Assert.Single(options));
+        Assert.Equal("风很大。\n夜很深。", narrator.Localization_Des.InputText);
+    }
+
+    [Fact]
+    public void Parsing_stops_at_a_line_that_no_parser_accepts()
+    {
+        UseDialogueParser();
+        var lines = new List<string> { "没有说话人的一行", "旁白：", "风很大。" };
+
+        Assert.Empty(lines.GetOpts());
+    }
+}
