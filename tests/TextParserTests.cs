@@ -37,4 +37,23 @@ public class TextParserTests
 
         Assert.Empty(lines.GetOpts());
     }
+
+    [Fact]
+    public void A_parser_config_saved_by_a_MOD_is_the_one_the_story_parser_loads()
+    {
+        var saved = new TextParserSaveData();
+        saved.TextParsers.Add(new TextParserConfig.TextParserBindData
+        {
+            MatchType = new DialogTextParser(),
+            Patterns = new List<string> { "^[^:]+:$" },
+        });
+        MODHelper.SaveTextParserConfig(saved);
+        TextParserConfig._instance = null;
+
+        var options = new List<string> { "旁白：", "雨停了。" }.GetOpts();
+
+        Assert.IsType<DialogTextParser>(Assert.Single(TextParserConfig.Instance.TextParsers).MatchType);
+        var narrator = Assert.IsType<GamePlayEvent.ShowNarratorOption>(Assert.Single(options));
+        Assert.Equal("雨停了。", narrator.Localization_Des.InputText);
+    }
 }
