@@ -11,6 +11,9 @@ static class Program
         int maxFrames = args.Length > 0 ? int.Parse(args[0]) : 100000;
         EngineLoop.Install();
 
+        // No assets ship: the login panel's prefab data lists its two menu scenes (after and before the guide); each is a plain room here.
+        Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UILoginPanel>()).GetComponent<UILoginPanel>().ScenePaths.AddRange(new[] { "MOD_Data_Room", "MOD_Data_Room" });
+
         // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
         var root = new GameObject("Launcher");
         root.SetActive(false);
@@ -27,12 +30,22 @@ static class Program
         root.SetActive(true);
 
         // Start() is async void: it has ended, or failed, once no async void work is left on the loop.
-        bool started = false;
-        bool ended = EngineLoop.RunUntil(() => (started |= Time.frameCount > 0) && EngineLoop.PendingAsyncVoid == 0, maxFrames);
-        bool opened = PrefabSingleton<UILoginPanel>.HasInstance && PrefabSingleton<UILoginPanel>.Instance.gameObject.activeInHierarchy;
-        Debug.Log(ended ? (opened ? "Launcher.Start() ended: UILoginPanel is open" : "Launcher.Start() ended before UILoginPanel opened")
+        bool started = false, failed = false;
+        Application.logMessageReceived += (message, stack, type) => failed |= type == LogType.Exception && stack.Contains("Launcher.Start()");
+        bool ended = EngineLoop.RunUntil(() => { AnswerFirstRun(); return (started |= Time.frameCount > 0) && EngineLoop.PendingAsyncVoid == 0; }, maxFrames);
+        bool opened = !failed && PrefabSingleton<UILoginPanel>.HasInstance && PrefabSingleton<UILoginPanel>.Instance.gameObject.activeInHierarchy;
+        Debug.Log(ended ? (opened ? "Launcher.Start() ended: UILoginPanel is open" : "Launcher.Start() failed or ended before UILoginPanel opened")
                         : $"Launcher.Start() still running after {maxFrames} frames");
         return ended && opened ? 0 : 1;
+    }
+
+    // A first run waits for the user to confirm its settings panel and care tip: the player presses their buttons.
+    static void AnswerFirstRun()
+    {
+        if (PrefabSingleton<UIGameStartSetPanel>.HasInstance && PrefabSingleton<UIGameStartSetPanel>.Instance.IsOpen)
+            PrefabSingleton<UIGameStartSetPanel>.Instance.Button_Continue.onClick.Invoke();
+        if (PrefabSingleton<UICareTipPanel>.HasInstance)
+            PrefabSingleton<UICareTipPanel>.Instance.Button_Close.onClick.Invoke();
     }
 
     static T Child<T>(GameObject parent, string name) where T : Component

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's serializer: serialized fields get Unity's defaults, Instantiate copies a GameObject tree and its components' fields, prefab templates get plain child objects for their Component and GameObject fields.
+// Stand-in for the Unity engine's serializer: serialized fields get Unity's defaults, Instantiate copies a GameObject tree and its components' fields, prefab templates get plain child objects for their Component and GameObject fields (and Odin's class fields) and carry what the game asks of them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,8 +17,11 @@ namespace UnityEngine
         {
             if (s_Serialized.TryGetValue(type, out var fields)) return fields;
             return s_Serialized[type] = Array.FindAll(Fields(type), f => (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
-                && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && IsSerializable(f.FieldType));
+                && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (IsSerializable(f.FieldType) || IsOdin(type) && !typeof(Delegate).IsAssignableFrom(f.FieldType)));
         }
+
+        /// <summary>Odin's SerializedMonoBehaviour also serializes the fields Unity skips, of any class type.</summary>
+        static bool IsOdin(Type type) => typeof(Sirenix.OdinInspector.SerializedMonoBehaviour).IsAssignableFrom(type);
 
         /// <summary>The instance fields declared below the engine's own classes.</summary>
         static FieldInfo[] Fields(Type type)
@@ -143,14 +146,39 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>A template's object stands for a prefab part carrying whatever component the game's code asks of it (a pool's element, a ScrollRect beside its navigation); the stand-ins' own lookups get none.</summary>
+        internal static Component Supply(GameObject go, Type t, Assembly caller)
+        {
+            if (caller == typeof(Object).Assembly || !go.m_FromTemplate || go.m_Destroyed || t.IsAbstract || !typeof(Component).IsAssignableFrom(t) || typeof(Transform).IsAssignableFrom(t)) return null;
+            bool active = go.m_ActiveSelf;
+            int children = go.m_Transform.m_Children.Count;
+            go.m_ActiveSelf = false;
+            var c = go.Create(t);
+            FillReferences(c, new HashSet<Type> { t }, 0);
+            go.m_Components.Add(c);
+            go.m_ActiveSelf = active;
+            if (!go.activeInHierarchy) return c;
+            foreach (var child in go.m_Transform.m_Children.GetRange(children, go.m_Transform.m_Children.Count - children)) Lifecycle.ActivityChanged(child.m_GameObject, true);
+            Lifecycle.Awaken(c);
+            return c;
+        }
+
         static void FillReferences(Component c, HashSet<Type> path, int depth)
         {
             foreach (var f in Serialized(c.GetType()))
             {
                 var t = f.FieldType;
+                if (IsOdin(c.GetType()) && t.IsClass && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && !(t.Namespace ?? "").StartsWith("System")
+                    && f.GetValue(c) == null && t.GetConstructor(Type.EmptyTypes) != null)
+                {
+                    var data = Activator.CreateInstance(t);
+                    FillDefaults(data, 1);
+                    f.SetValue(c, data);
+                    continue;
+                }
                 if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract || f.GetValue(c) is Object o && o != null) continue;
                 if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) continue;
-                var child = new GameObject(f.Name, typeof(RectTransform), true) { m_FromTemplate = true };
+                var child = new GameObject(f.Name, typeof(RectTransform), c.gameObject.m_IsAsset) { m_FromTemplate = true };
                 child.m_Transform.SetParentSilently(c.transform, false);
                 if (t == typeof(GameObject)) { f.SetValue(c, child); continue; }
                 var value = child.AddComponent(t);

@@ -2,6 +2,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -13,8 +15,10 @@ namespace UnityEngine
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject?.m_Transform;
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
-        public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public T GetComponent<T>() { var c = gameObject.Own<T>(); return c != null || !gameObject.m_FromTemplate ? c : gameObject.Supplied<T>(Assembly.GetCallingAssembly()); }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Component GetComponent(Type type) => gameObject.Own(type) ?? (gameObject.m_FromTemplate ? Cloning.Supply(gameObject, type, Assembly.GetCallingAssembly()) : null);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T GetComponentInChildren<T>(bool includeInactive) => gameObject.GetComponentInChildren<T>(includeInactive);

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -96,12 +97,18 @@ namespace UnityEngine
             old.m_Destroyed = true;
         }
 
-        public T GetComponent<T>()
+        // Asked by the game's code, a template's object carries whatever component it is asked for (Cloning.Supply).
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public T GetComponent<T>() { var c = Own<T>(); return c != null || !m_FromTemplate ? c : Supplied<T>(Assembly.GetCallingAssembly()); }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Component GetComponent(Type type) => Own(type) ?? (m_FromTemplate ? Cloning.Supply(this, type, Assembly.GetCallingAssembly()) : null);
+        internal T Supplied<T>(Assembly caller) => Cloning.Supply(this, typeof(T), caller) is T s ? s : default;
+        internal T Own<T>()
         {
             foreach (var c in m_Components) if (c is T t && !c.m_Destroyed) return t;
             return default;
         }
-        public Component GetComponent(Type type)
+        internal Component Own(Type type)
         {
             foreach (var c in m_Components) if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
             return null;

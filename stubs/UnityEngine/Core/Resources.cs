@@ -16,7 +16,7 @@ namespace UnityEngine
         public static Object Load(string path, Type systemTypeInstance)
         {
             if (string.IsNullOrEmpty(path)) return null;
-            var key = (path, systemTypeInstance);
+            var key = (path, systemTypeInstance == typeof(Object) ? typeof(GameObject) : systemTypeInstance);
             if (s_Assets.TryGetValue(key, out var asset) && (asset == null || !asset.m_Destroyed)) return asset;
             string last = path.Substring(path.LastIndexOf('/') + 1);
             var type = systemTypeInstance;

@@ -26,7 +26,22 @@ namespace UnityEngine
 
         public static string persistentDataPath => Dir(Path.Combine(Root, "Persistent"));
         public static string dataPath => Dir(Path.Combine(Root, "Data"));
-        public static string streamingAssetsPath => Dir(Path.Combine(Root, "Data", "StreamingAssets"));
+        public static string streamingAssetsPath => streaming ??= Seed(Dir(Path.Combine(Root, "Data", "StreamingAssets")));
+        static string streaming;
+        // The build's StreamingAssets (copied beside the program) stand in the data folder, as in a Unity build.
+        static string Seed(string dir)
+        {
+            string shipped = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+            if (Directory.Exists(shipped))
+                foreach (var file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+                {
+                    string to = Path.Combine(dir, Path.GetRelativePath(shipped, file));
+                    if (File.Exists(to)) continue;
+                    Directory.CreateDirectory(Path.GetDirectoryName(to));
+                    File.Copy(file, to);
+                }
+            return dir;
+        }
 
         public static bool isPlaying => true;
         public static string version => Assembly.GetEntryAssembly()?.GetName().Version?.ToString() ?? "0";
