@@ -4,9 +4,9 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-static class Program
+public static class Program
 {
-    static int Main(string[] args)
+    public static int Main(string[] args)
     {
         int maxFrames = args.Length > 0 ? int.Parse(args[0]) : 100000;
         EngineLoop.Install();
