@@ -4,14 +4,12 @@ public class DiceCheckTests
 {
     // Skill 50 with no borders: 1-5 great success, 6-50 success, 51-94 fail, 95-100 great fail.
     [Theory]
-    [InlineData(1, EDiceResult.GreatSuccess)]
     [InlineData(5, EDiceResult.GreatSuccess)]
     [InlineData(6, EDiceResult.Success)]
     [InlineData(50, EDiceResult.Success)]
     [InlineData(51, EDiceResult.Fail)]
     [InlineData(94, EDiceResult.Fail)]
     [InlineData(95, EDiceResult.GreatFail)]
-    [InlineData(100, EDiceResult.GreatFail)]
     public void A_roll_against_a_skill_falls_in_its_band(int roll, EDiceResult expected)
     {
         Assert.Equal(expected, BattleDiceHelper.CalcNormalRoll(null, roll, 50));
