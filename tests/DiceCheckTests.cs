@@ -37,6 +37,14 @@ public class DiceCheckTests
     }
 
     [Fact]
+    public void A_hard_success_needs_half_the_skill_never_more_than_the_skill()
+    {
+        Assert.Equal(30, BattleDiceHelper.GetDifficultySuccessValue(60, 0));
+        Assert.Equal(60, BattleDiceHelper.GetDifficultySuccessValue(60, 40));
+        Assert.Equal(1, BattleDiceHelper.GetDifficultySuccessValue(1, 0));
+    }
+
+    [Fact]
     public void A_roll_is_between_1_and_100()
     {
         UnityEngine.Random.InitState(7);
