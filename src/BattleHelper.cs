@@ -730,7 +730,7 @@ public static partial class BattleHelper
         return 0;
     }
 
-#if OTHER_VERSION // another version's BranchContent.Action (Opts, FailOptions, IsCompleteOpts: not in this game's BranchContent); no callers
+#if OTHER_VERSION // another version's BranchContent.Action (Opts, FailOptions, IsCompleteOpts: not in this game's BranchContent); the callers reach the Action below
     public static async Task Action(this BranchContent content, MOD_Entity_BaseUnit element)
     {
         // Completed content runs its options without evaluating its checks.
