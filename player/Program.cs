@@ -1,12 +1,16 @@
 // The start: does the Unity player's part. It builds the first scene's Launcher object with the scene's
-// references, then pumps the stand-in engine's frame loop until Launcher.Start() has finished or failed.
+// references, then pumps the stand-in engine's frame loop until Launcher.Start() has finished or failed, then takes
+// the user's typed commands (Commands) until the input ends or the game quits.
 using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static class Program
 {
-    public static int Main(string[] args)
+    public static int Main(string[] args) => Run(args, Console.In);
+
+    public static int Run(string[] args, TextReader input)
     {
         int maxFrames = args.Length > 0 ? int.Parse(args[0]) : 100000;
         EngineLoop.Install();
@@ -36,7 +40,9 @@ public static class Program
         bool opened = !failed && PrefabSingleton<UILoginPanel>.HasInstance && PrefabSingleton<UILoginPanel>.Instance.gameObject.activeInHierarchy;
         Debug.Log(ended ? (opened ? "Launcher.Start() ended: UILoginPanel is open" : "Launcher.Start() failed or ended before UILoginPanel opened")
                         : $"Launcher.Start() still running after {maxFrames} frames");
-        return ended && opened ? 0 : 1;
+        if (!ended || !opened) return 1;
+        Commands.RunAll(input);
+        return 0;
     }
 
     // A first run waits for the user to confirm its settings panel and care tip: the player presses their buttons.

@@ -1,6 +1,7 @@
-// Stand-in for Rewired (Rewired.ReInput, Player, controllers and maps): ready once an InputManager wakes; no device presses anything and no joystick is connected.
+// Stand-in for Rewired (Rewired.ReInput, Player, controllers and maps): ready once an InputManager wakes; an action is pressed only where the player (the start) holds it; no joystick is connected.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Rewired
@@ -88,20 +89,33 @@ namespace Rewired
         public int id { get; }
         public ControllerHelper controllers { get; } = new ControllerHelper();
 
-        public bool GetButton(string actionName) => false;
-        public bool GetButton(int actionId) => false;
-        public bool GetButtonDown(string actionName) => false;
-        public bool GetButtonDown(int actionId) => false;
-        public bool GetButtonUp(string actionName) => false;
-        public bool GetButtonUp(int actionId) => false;
-        public bool GetButtonLongPress(int actionId) => false;
-        public bool GetNegativeButton(int actionId) => false;
-        public bool GetNegativeButtonDown(int actionId) => false;
-        public bool GetNegativeButtonDown(string actionName) => false;
-        public bool GetNegativeButtonUp(int actionId) => false;
-        public bool GetNegativeButtonLongPress(int actionId) => false;
-        public bool GetAnyButton() => false;
-        public bool GetAnyNegativeButton() => false;
+        /// <summary>The actions held this frame, gone down this frame and released this frame, by name or id (as text); "-name" is the action's negative pole. Set by the player.</summary>
+        public readonly HashSet<string> Held = new HashSet<string>(), Down = new HashSet<string>(), Up = new HashSet<string>();
+        // How long each action has been held, for long presses.
+        readonly Dictionary<string, float> _since = new Dictionary<string, float>();
+        const float LongPressTime = 1f;
+
+        public bool GetButton(string actionName) => Held.Contains(actionName);
+        public bool GetButton(int actionId) => Held.Contains(actionId.ToString());
+        public bool GetButtonDown(string actionName) => Down.Contains(actionName);
+        public bool GetButtonDown(int actionId) => Down.Contains(actionId.ToString());
+        public bool GetButtonUp(string actionName) => Up.Contains(actionName);
+        public bool GetButtonUp(int actionId) => Up.Contains(actionId.ToString());
+        public bool GetButtonLongPress(int actionId) => LongPress(actionId.ToString());
+        public bool GetNegativeButton(int actionId) => Held.Contains("-" + actionId);
+        public bool GetNegativeButtonDown(int actionId) => Down.Contains("-" + actionId);
+        public bool GetNegativeButtonDown(string actionName) => Down.Contains("-" + actionName);
+        public bool GetNegativeButtonUp(int actionId) => Up.Contains("-" + actionId);
+        public bool GetNegativeButtonLongPress(int actionId) => LongPress("-" + actionId);
+        public bool GetAnyButton() => Held.Count > 0;
+        public bool GetAnyNegativeButton() => Held.Any(a => a.StartsWith("-"));
+
+        bool LongPress(string action)
+        {
+            if (!Held.Contains(action)) { _since.Remove(action); return false; }
+            if (!_since.ContainsKey(action)) _since[action] = Time.time;
+            return Time.time - _since[action] >= LongPressTime;
+        }
 
         public sealed class ControllerHelper
         {

@@ -22,6 +22,9 @@ namespace UnityEngine
         /// <summary>The async void methods (such as an async Start) that have begun on the loop and not yet ended or failed.</summary>
         public static int PendingAsyncVoid => s_Context == null ? 0 : s_Context.m_Pending;
 
+        /// <summary>No async void work, posted continuation or loading operation is waiting.</summary>
+        public static bool Idle => PendingAsyncVoid == 0 && s_Operations.Count == 0 && (s_Context == null || s_Context.m_Queue.IsEmpty);
+
         /// <summary>Raised once a frame, after Update and the coroutines, before LateUpdate.</summary>
         public static event Action Updating;
 
@@ -151,7 +154,7 @@ namespace UnityEngine
 
         sealed class LoopContext : SynchronizationContext
         {
-            readonly ConcurrentQueue<(SendOrPostCallback, object)> m_Queue = new ConcurrentQueue<(SendOrPostCallback, object)>();
+            internal readonly ConcurrentQueue<(SendOrPostCallback, object)> m_Queue = new ConcurrentQueue<(SendOrPostCallback, object)>();
             public override void Post(SendOrPostCallback d, object state) => m_Queue.Enqueue((d, state));
             public override void Send(SendOrPostCallback d, object state)
             {

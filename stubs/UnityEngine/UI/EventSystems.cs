@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.EventSystems): UI behaviours, event data, handler interfaces and the selection of the EventSystem; no pointer device.
+// Stand-in for the Unity engine (UnityEngine.EventSystems): UI behaviours, event data, handler interfaces and the selection of the EventSystem; the pointer is over what the player (the start) puts it over.
 using System;
 using System.Collections.Generic;
 
@@ -40,10 +40,15 @@ namespace UnityEngine.EventSystems
             finally { alreadySelecting = false; }
         }
 
-        // The stand-in has no pointer device, so no pointer is ever over the UI.
-        public bool IsPointerOverGameObject() => false;
-        public bool IsPointerOverGameObject(int pointerId) => false;
-        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) => raycastResults.Clear();
+        /// <summary>The objects under the pointer, topmost first: set by the player when it clicks one.</summary>
+        public static readonly List<GameObject> PointerOver = new List<GameObject>();
+        public bool IsPointerOverGameObject() => PointerOver.Exists(o => o != null && o.GetComponentInParent<UIBehaviour>() != null);
+        public bool IsPointerOverGameObject(int pointerId) => IsPointerOverGameObject();
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+        {
+            raycastResults.Clear();
+            foreach (var o in PointerOver) if (o != null && o.activeInHierarchy) raycastResults.Add(new RaycastResult { gameObject = o });
+        }
 
         // Calls the handler on every enabled component of the object that implements it.
         internal static void Send<T>(GameObject go, Action<T> call) where T : class, IEventSystemHandler

@@ -62,7 +62,7 @@ namespace UnityEngine
         public static event Action quitting;
         // Ends the play session: raises quitting; the player (the start) decides whether the process ends.
         public static void Quit() { PlayerPrefs.Save(); quitting?.Invoke(); }
-        // No browser is opened.
-        public static void OpenURL(string url) { }
+        // No browser is opened: the address is logged.
+        public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Input, KeyCode, Screen, Cursor, SystemInfo): no input device and no display; nothing is ever pressed.
+// Stand-in for the Unity engine (UnityEngine.Input, KeyCode, Screen, Cursor, SystemInfo): no input device and no display; keys and mouse buttons are pressed only where the player (the start) holds them.
 namespace UnityEngine
 {
     // Unity's numbering, since key codes are kept in settings.
@@ -14,18 +14,26 @@ namespace UnityEngine
         RightCommand = 309, LeftCommand = 310,
         JoystickButton0 = 330, JoystickButton1 = 331, JoystickButton2 = 332, JoystickButton3 = 333,
         JoystickButton4 = 334, JoystickButton5 = 335, JoystickButton6 = 336, JoystickButton7 = 337,
+        Mouse0 = 323, Mouse1 = 324, Mouse2 = 325,
     }
 
     public static class Input
     {
-        public static bool GetKey(KeyCode key) => false;
-        public static bool GetKeyDown(KeyCode key) => false;
-        public static bool GetKeyUp(KeyCode key) => false;
-        public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
-        public static float GetAxis(string axisName) => 0;
-        public static bool anyKeyDown => false;
+        /// <summary>The keys (and mouse buttons, Mouse0...) held this frame, those that went down this frame and those released this frame: set by the player.</summary>
+        public static readonly System.Collections.Generic.HashSet<KeyCode> Held = new System.Collections.Generic.HashSet<KeyCode>(),
+            Down = new System.Collections.Generic.HashSet<KeyCode>(), Up = new System.Collections.Generic.HashSet<KeyCode>();
+        public static bool GetKey(KeyCode key) => Held.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => Down.Contains(key);
+        public static bool GetKeyUp(KeyCode key) => Up.Contains(key);
+        public static bool GetMouseButton(int button) => Held.Contains(KeyCode.Mouse0 + button);
+        public static bool GetMouseButtonDown(int button) => Down.Contains(KeyCode.Mouse0 + button);
+        public static bool GetMouseButtonUp(int button) => Up.Contains(KeyCode.Mouse0 + button);
+        /// <summary>The arrow keys (or A/D, W/S) held give -1, 0 or 1.</summary>
+        public static float GetAxis(string axisName) => axisName == "Horizontal" ? Axis(KeyCode.RightArrow, KeyCode.D, KeyCode.LeftArrow, KeyCode.A)
+            : axisName == "Vertical" ? Axis(KeyCode.UpArrow, KeyCode.W, KeyCode.DownArrow, KeyCode.S) : 0;
+        static float Axis(KeyCode plus, KeyCode plus2, KeyCode minus, KeyCode minus2)
+            => (GetKey(plus) || GetKey(plus2) ? 1 : 0) - (GetKey(minus) || GetKey(minus2) ? 1 : 0);
+        public static bool anyKeyDown => Down.Count > 0;
         public static Vector3 mousePosition => Vector3.zero;
     }
 
