@@ -10,7 +10,7 @@ namespace HeathenEngineering.SteamworksIntegration
 {
     public class SteamworksBehaviour : MonoBehaviour { }
 
-    /// <summary>This app's id, as the Steam client reports it (it throws: no client is initialised).</summary>
+    /// <summary>This app's id, as the Steam client reports it (it throws while none is initialised).</summary>
     public readonly struct AppData
     {
         public readonly AppId_t id;
