@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Steamworks;
+using UnityEngine;
+using Xunit;
+
+// Steam's stand-in signs in the offline user of a copy of the Workshop folder (STEAM_WORKSHOP_DIR) for each test; afterwards
+// the setting is put back and Steam, its managers and the mod record are dropped, so the other tests see Steam uninitialised.
+public class WorkshopTests : IDisposable
+{
+    const string Mod2 = "UIMODManagerPanel Pool_ModElement/Content/Element(Clone)#2/";
+    readonly string _folder = Path.Combine(Path.GetTempPath(), "Workshop-" + Guid.NewGuid().ToString("N"));
+    readonly string _setting = Environment.GetEnvironmentVariable("STEAM_WORKSHOP_DIR");
+
+    public WorkshopTests()
+    {
+        string from = Path.Combine(AppContext.BaseDirectory, "Workshop");
+        foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+        {
+            string to = Path.Combine(_folder, Path.GetRelativePath(from, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(file, to);
+        }
+        Environment.SetEnvironmentVariable("STEAM_WORKSHOP_DIR", _folder);
+    }
+
+    public void Dispose()
+    {
+        Environment.SetEnvironmentVariable("STEAM_WORKSHOP_DIR", _setting);
+        MonoSingleton<PCSteamManager>.DestroyInstance();
+        MonoSingleton<SteamRuntimeManager>.DestroyInstance();
+        MonoSingleton<UGCManager>.DestroyInstance();
+        Directory.Delete(_folder, true);
+        if (Directory.Exists(Path.Combine(Application.persistentDataPath, "UGC"))) Directory.Delete(Path.Combine(Application.persistentDataPath, "UGC"), true);
+    }
+
+    static string Session(params string[] commands)
+    {
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try { Assert.Equal(0, Program.Run(new string[0], new StringReader(string.Join("\n", commands)))); }
+        finally { Console.SetOut(console); }
+        return output.ToString();
+    }
+
+    [Fact]
+    public void Mods_switched_and_ordered_in_the_panel_are_kept_and_the_next_start_loads_the_active_current_one()
+    {
+        Session("click UILoginPanel LimitedButton_UGC", "click UIMsgConfirmPanel LimitedButton_N", $"click {Mod2}Toggle_IsOn",
+            $"click {Mod2}Toggle_IsOn", $"type {Mod2}InputField_Priority 2", "click UIMODManagerPanel Button_Close", "click UIMsgConfirmPanel LimitedButton_Y");
+
+        string next = Session("click UILoginPanel LimitedButton_UGC", "show UIMsgConfirmPanel", "show UIMODManagerPanel");
+
+        Assert.Contains("Element(Clone)#2/Text_Name: text \"Old Words\"", next);
+        Assert.Contains("Element(Clone)#2/InputField_Priority: input \"2\"", next);
+        Assert.Contains("Element(Clone)#2/Toggle_IsOn: toggle on", next);
+        Assert.Contains("Back up your saves before using mods (Plain Words)", next);
+        Assert.DoesNotContain("(Old Words)", next);
+    }
+
+    [Fact]
+    public void An_upload_ends_with_the_failure_of_a_workshop_that_cannot_be_reached()
+    {
+        string output = Session("click UILoginPanel LimitedButton_UGC", "click UIMsgConfirmPanel LimitedButton_N", "click UIMODManagerPanel Toggle_UploadModule",
+            "type UIMODManagerPanel InputField_UpLoadTitle Plain Words", $"type UIMODManagerPanel InputField_UpLoadContentPath {_folder}/1001",
+            "click UIMODManagerPanel Button_Upload", "show UIMsgConfirmPanel", "click UIMsgConfirmPanel LimitedButton_Y");
+
+        Assert.Contains("创建创意工坊物品失败，报错码:k_EResultNoConnection", output);
+    }
+
+    static UGCItemData Item(ulong id, EItemState state, bool active, int priority, params string[] tags) =>
+        new UGCItemData { Id = id, ItemState = state, Tags = tags.ToList(), LocalData = new UGCItemLocalData { Id = id, IsActive = active, Priority = priority } };
+
+    [Fact]
+    public void Valid_mods_of_a_tag_are_the_installed_active_current_ones_by_priority()
+    {
+        MonoSingleton<SteamRuntimeManager>.CreateInstance();
+        MonoSingleton<UGCManager>.CreateInstance();
+        var installed = EItemState.k_EItemStateSubscribed | EItemState.k_EItemStateInstalled;
+        SteamRuntimeManager.Instance.SteamUGC_AllItems = new List<UGCItemData>
+        {
+            Item(1, installed, true, 3, "Language"), Item(2, installed, true, 1, "Config", "Language"), Item(3, installed, false, 2, "Language"),
+            Item(4, installed, true, 0, "Language", "Outdated"), Item(5, EItemState.k_EItemStateSubscribed, true, 0, "Language"), Item(6, installed, true, 0, "Config"),
+        };
+
+        Assert.Equal(new ulong[] { 2, 1 }, UGCManager.Instance.GetValidModItem("Language").Select(i => i.Id));
+    }
+
+    [Fact]
+    public void The_saved_record_is_reloaded_onto_the_listed_mods_and_names_the_switched_off_ones()
+    {
+        MonoSingleton<SteamRuntimeManager>.CreateInstance();
+        MonoSingleton<UGCManager>.CreateInstance();
+        SteamRuntimeManager.Instance.SteamUGC_AllItems = new List<UGCItemData> { Item(1, 0, true, 1), Item(2, 0, true, 1) };
+        var saved = new UGCRecord();
+        saved.SubscribeItems.AddRange(new[] { new UGCItemLocalData { Id = 2, IsActive = false, Priority = 4 }, new UGCItemLocalData { Id = 9, IsActive = false } });
+        GameHelper.SaveFile("UGCRecord", saved, UGCManager.Instance.SaveRecordPath);
+
+        UGCManager.Instance.Install().Wait();
+
+        var items = SteamRuntimeManager.Instance.SteamUGC_AllItems;
+        Assert.Equal((true, 1), (items[0].LocalData.IsActive, items[0].LocalData.Priority));
+        Assert.Equal((false, 4), (items[1].LocalData.IsActive, items[1].LocalData.Priority));
+        Assert.Equal("2\n9", File.ReadAllText(Path.Combine(Application.dataPath, "../DontLoadModsList.txt")));
+    }
+
+    [Fact]
+    public void An_achievement_bound_to_a_module_unlocks_only_inside_it_and_is_kept_for_the_next_sign_in()
+    {
+        PCSteamManager.Instance.Install().Wait();
+        MonoSingleton<SteamRuntimeManager>.CreateInstance();
+        var table = Singleton<ResManager>.CreateInstance().Data.GameAchievementList;
+        Singleton<ResManager>.Instance.Data.GameAchievementList = new BaseFactory<MOD.GameAchievementTableData>
+        {
+            BuildIn = { new MOD.GameAchievementTableData { Id = 7, BindingModule = "故事" } },
+        };
+        var world = new GameObject("World").AddComponent<GameWorldRecord>();
+        Singleton<GameWorld>.Instance = new GameWorld { GameInstance = new WorldInstance { World = world } };
+        var unlock = new GamePlayEvent.UnlockAchievementOption { AchievementId = 7 };
+        try
+        {
+            world.ModuleData = new ModuleConfig { ModuleKey = "别处" };
+            unlock.Run(null).Wait();
+            Assert.False(SteamRuntimeManager.Instance.CheckUnlockAchievement("ACHIEVEMENT_7"));
+
+            world.ModuleData = new ModuleConfig { ModuleKey = "故事" };
+            unlock.Run(null).Wait();
+        }
+        finally
+        {
+            Singleton<GameWorld>.Instance = null;
+            UnityEngine.Object.Destroy(world.gameObject);
+            Singleton<ResManager>.Instance.Data.GameAchievementList = table;
+        }
+        EngineLoop.Frame();
+        MonoSingleton<PCSteamManager>.DestroyInstance();
+        PCSteamManager.Instance.Install().Wait();
+        Assert.True(SteamRuntimeManager.Instance.CheckUnlockAchievement("ACHIEVEMENT_7"));
+    }
+}
