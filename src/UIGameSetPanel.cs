@@ -693,9 +693,8 @@ public class UIGameSetPanel : PrefabSingleton<UIGameSetPanel>
                     StatusStr.Add(i.ToString());
                 }
                 // The slider shows the inverse of TextSpeed scaled to 0..100. Example: TextSpeed
-                // 0.05 gives (1 - 0.05) * 100 = 95, and SetTextSpeed maps 95 back to 0.05. The
-                // cast truncates, so a value like 94.99 shows as 94.
-                int _textSliderValue = (int)((1f - TextSpeed)*100);
+                // 0.05 gives (1 - 0.05) * 100 = 95, and SetTextSpeed maps 95 back to 0.05.
+                int _textSliderValue = Mathf.RoundToInt((1f - TextSpeed)*100);
                 textSpeedElement.FreshSlider("文字显示速度", _textSliderValue, 0, 100, SetTextSpeed, Trans_SetContent.GetComponent<ScrollRect>(), ActiveSetButtonFrame, ActiveSetButtonFrame);
                 SetButtonElements.Add(textSpeedElement);
 
@@ -767,7 +766,7 @@ public class UIGameSetPanel : PrefabSingleton<UIGameSetPanel>
                 }
                 UIGameSetButtonElement bgmSlider = Pool_Buttons.Alloc<UIGameSetButtonElement>();
                 float _bgmSliderValue = PrefabSingleton<AudioManager>.Instance.BgmVolume * 100;
-                bgmSlider.FreshSlider("背景音量", (int)_bgmSliderValue, 0, 100, SetBgmVolume, Trans_SetContent.GetComponent<ScrollRect>(), ActiveSetButtonFrame, ActiveSetButtonFrame);
+                bgmSlider.FreshSlider("背景音量", Mathf.RoundToInt(_bgmSliderValue), 0, 100, SetBgmVolume, Trans_SetContent.GetComponent<ScrollRect>(), ActiveSetButtonFrame, ActiveSetButtonFrame);
                 SetButtonElements.Add(bgmSlider);
 
                 List<string> effectStatusStr = new List<string>();
@@ -777,7 +776,7 @@ public class UIGameSetPanel : PrefabSingleton<UIGameSetPanel>
                 }
                 UIGameSetButtonElement effctSlider = Pool_Buttons.Alloc<UIGameSetButtonElement>();
                 float _effectSliderValue = PrefabSingleton<AudioManager>.Instance.SoundVolume*100;
-                effctSlider.FreshSlider("音效音量", (int)_effectSliderValue, 0, 100, SetEffectVolume, Trans_SetContent.GetComponent<ScrollRect>(), ActiveSetButtonFrame, ActiveSetButtonFrame);
+                effctSlider.FreshSlider("音效音量", Mathf.RoundToInt(_effectSliderValue), 0, 100, SetEffectVolume, Trans_SetContent.GetComponent<ScrollRect>(), ActiveSetButtonFrame, ActiveSetButtonFrame);
                 SetButtonElements.Add(effctSlider);
 
 
@@ -867,7 +866,7 @@ public class UIGameSetPanel : PrefabSingleton<UIGameSetPanel>
                 }
                 UIGameSetButtonElement voiceSlider = Pool_Buttons.Alloc<UIGameSetButtonElement>();
                 float voiceValue = PrefabSingleton<AudioManager>.Instance.VoiceVolume*100;
-                voiceSlider.FreshSlider("语音音量", (int)voiceValue, 0, 100, SetVoiceVolume, Trans_SetContent.GetComponent<ScrollRect>(), ActiveSetButtonFrame, ActiveSetButtonFrame);
+                voiceSlider.FreshSlider("语音音量", Mathf.RoundToInt(voiceValue), 0, 100, SetVoiceVolume, Trans_SetContent.GetComponent<ScrollRect>(), ActiveSetButtonFrame, ActiveSetButtonFrame);
                 SetButtonElements.Add(voiceSlider);
 
                 break;
