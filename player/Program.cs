@@ -17,6 +17,7 @@ public static class Program
 
         // No assets ship: the login panel's prefab data lists its two menu scenes (after and before the guide); each is a plain room here.
         Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UILoginPanel>()).GetComponent<UILoginPanel>().ScenePaths.AddRange(new[] { "MOD_Data_Room", "MOD_Data_Room" });
+        SettingsPrefab();
 
         // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
         var root = new GameObject("Launcher");
@@ -45,6 +46,37 @@ public static class Program
         return 0;
     }
 
+    // The settings panel's prefab data: the rebind prompt and the pool's row are hidden until used, each pool fills its part of
+    // the panel (menu, page tabs, settings, help, keys), the help page's arrows sit in its page dots; in the row, the option
+    // switch's arrows are Button_Left and Button_Right, the slider and its value sit under Trans_Slider, and the slider's value
+    // changes go to the row (SliderToRow).
+    static void SettingsPrefab()
+    {
+        var settings = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIGameSetPanel>()).GetComponent<UIGameSetPanel>();
+        var row = settings.Pool_Buttons.Element.GetComponent<UIGameSetButtonElement>();
+        if (row.GetComponents<SliderToRow>().Length > 0) return;
+        settings.Trans_Replace.gameObject.SetActive(false);
+        settings.Trans_SetContent.SetParent(settings.Trans_Info, false);
+        settings.Trans_HelpSystem.SetParent(settings.Trans_Info, false);
+        settings.Button_Left.transform.SetParent(settings.Trans_Point, false);
+        settings.Button_Right.transform.SetParent(settings.Trans_Point, false);
+        settings.Pool_Menu.Content.SetParent(settings.Trans_Menu, false);
+        settings.Pool_Page.Content.SetParent(settings.Trans_Info, false);
+        settings.Pool_Buttons.Content.SetParent(settings.Trans_SetContent, false);
+        settings.Pool_HelpButton.Content.SetParent(settings.Trans_HelpButton, false);
+        settings.Pool_Input.Content.SetParent(settings.Trans_InputSet, false);
+        row.gameObject.SetActive(false);
+        var option = row.OptionSwitch_Set;
+        UnityEngine.Object.DestroyImmediate(option.Button_MoveBackward.gameObject);
+        UnityEngine.Object.DestroyImmediate(option.Button_MoveForward.gameObject);
+        (option.Button_MoveBackward, option.Button_MoveForward) = (row.Button_Left, row.Button_Right);
+        row.Button_Left.transform.SetParent(option.transform, false);
+        row.Button_Right.transform.SetParent(option.transform, false);
+        row.Slider_Set.transform.SetParent(row.Trans_Slider, false);
+        row.Text_SliderValue.transform.SetParent(row.Trans_Slider, false);
+        row.gameObject.AddComponent<SliderToRow>();
+    }
+
     // A first run waits for the user to confirm its settings panel and care tip: the player presses their buttons.
     static void AnswerFirstRun()
     {
@@ -59,5 +91,15 @@ public static class Program
         var go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);
         return go.GetComponent<T>() ?? go.AddComponent<T>();
+    }
+}
+
+// The settings row prefab's listener: Slider_Set's On Value Changed calls the row's UpdateSliderValue.
+public class SliderToRow : MonoBehaviour
+{
+    void Awake()
+    {
+        var row = GetComponent<UIGameSetButtonElement>();
+        row.Slider_Set.onValueChanged.AddListener(row.UpdateSliderValue);
     }
 }
