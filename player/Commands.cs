@@ -185,7 +185,9 @@ public static class Commands
         {
             var handlers = t.GetComponents<Component>().OfType<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToList();
             if (handlers.Count == 0) continue;
-            foreach (var h in handlers) call(h);
+            // As the engine's event system does, a handler's exception is logged and the others go on.
+            foreach (var h in handlers)
+                try { call(h); } catch (Exception e) { Debug.LogException(e); }
             return;
         }
     }
@@ -209,7 +211,8 @@ public static class Commands
         if (go == null) return error;
         if (go.GetComponents<Component>().OfType<Dropdown>().FirstOrDefault() is Dropdown d) d.value = n;
         else if (go.GetComponents<Component>().OfType<TMP_Dropdown>().FirstOrDefault() is TMP_Dropdown t) t.value = n;
-        else return "not a dropdown: " + words[2];
+        else if (go.GetComponents<Component>().OfType<Slider>().FirstOrDefault() is Slider s) s.value = n;
+        else return "not a dropdown or slider: " + words[2];
         return null;
     }
 

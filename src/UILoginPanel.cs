@@ -84,7 +84,7 @@ public class UILoginPanel : PrefabSingleton<UILoginPanel>
             AudioManager.Instance.PlaySound(BattleConfig.Instance.SoundFxCfg.NormalButton);
             // Opens the save folder with the operating system's default handler for a directory
             // path.
-            Process.Start(Application.persistentDataPath);
+            Process.Start(new ProcessStartInfo(Application.persistentDataPath) { UseShellExecute = true });
         });
         LimitedButton_Notice.onClick.RemoveAllListeners();
         LimitedButton_Notice.onClick.AddListener(delegate
