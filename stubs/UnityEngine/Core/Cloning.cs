@@ -150,6 +150,11 @@ namespace UnityEngine
         internal static Component Supply(GameObject go, Type t, Assembly caller)
         {
             if (caller == typeof(Object).Assembly || !go.m_FromTemplate || go.m_Destroyed || t.IsAbstract || !typeof(Component).IsAssignableFrom(t) || typeof(Transform).IsAssignableFrom(t)) return null;
+            // A prefab's part carries no script of the family its prefab's own scripts belong to: asking a role model's
+            // collider whether it is a role model (or a unit) finds none.
+            for (var p = go.m_Transform; p != null && p.m_GameObject.m_FromTemplate; p = p.m_Parent)
+                foreach (var own in p.m_GameObject.m_Components)
+                    if (!(own is Transform) && Peer(own.GetType(), t)) return null;
             bool active = go.m_ActiveSelf;
             int children = go.m_Transform.m_Children.Count;
             go.m_ActiveSelf = false;
@@ -161,6 +166,15 @@ namespace UnityEngine
             foreach (var child in go.m_Transform.m_Children.GetRange(children, go.m_Transform.m_Children.Count - children)) Lifecycle.ActivityChanged(child.m_GameObject, true);
             Lifecycle.Awaken(c);
             return c;
+        }
+
+        /// <summary>A field typed as a class that shares the holder's own (game) base class, such as a world record's hero or an
+        /// entity's model and data, refers to a peer the game makes and sets at run time, not to a part of the prefab.</summary>
+        static bool Peer(Type holder, Type field)
+        {
+            for (var b = holder; b != null && b.Assembly != typeof(Object).Assembly; b = b.BaseType)
+                if (b.IsAssignableFrom(field)) return true;
+            return false;
         }
 
         static void FillReferences(Component c, HashSet<Type> path, int depth)
@@ -177,7 +191,7 @@ namespace UnityEngine
                     continue;
                 }
                 if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract || f.GetValue(c) is Object o && o != null) continue;
-                if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) continue;
+                if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t) || Peer(c.GetType(), t)) continue;
                 var child = new GameObject(f.Name, typeof(RectTransform), c.gameObject.m_IsAsset) { m_FromTemplate = true };
                 child.m_Transform.SetParentSilently(c.transform, false);
                 if (t == typeof(GameObject)) { f.SetValue(c, child); continue; }

@@ -63,7 +63,13 @@ namespace UnityEngine
         public Transform parent { get => m_Parent; set => SetParent(value); }
         public Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
         public int childCount => m_Children.Count;
-        public Transform GetChild(int index) => m_Children[index];
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public Transform GetChild(int index)
+        {
+            // A template's unnamed parts that the game's code reaches by index are the prefab's plain children.
+            while (index >= m_Children.Count && TemplatePart(this, "GameObject" + m_Children.Count, System.Reflection.Assembly.GetCallingAssembly(), true) != null) { }
+            return m_Children[index];
+        }
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
@@ -95,16 +101,31 @@ namespace UnityEngine
             return true;
         }
 
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Transform Find(string n)
         {
             var t = this;
+            string last = n.Substring(n.LastIndexOf('/') + 1);
             foreach (var part in n.Split('/'))
             {
                 if (part.Length == 0) continue;
-                t = t.m_Children.Find(c => c.m_GameObject.m_Name == part);
-                if (t == null) return m_GameObject.m_FromTemplate ? FindInTemplate(n.Substring(n.LastIndexOf('/') + 1)) : null;
+                var next = t.m_Children.Find(c => c.m_GameObject.m_Name == part);
+                if (next == null) return (m_GameObject.m_FromTemplate ? FindInTemplate(last) : null) ?? TemplatePart(t, last, System.Reflection.Assembly.GetCallingAssembly());
+                t = next;
             }
             return t;
+        }
+
+        // A template stands for a prefab whose hierarchy did not ship: a part the game's code looks up and that is not
+        // there yet is the prefab's plain child of that name, made where the path stops.
+        static Transform TemplatePart(Transform t, string name, System.Reflection.Assembly caller, bool unnamed = false)
+        {
+            if (!t.m_GameObject.m_FromTemplate || t.m_GameObject.m_Destroyed || caller == typeof(Object).Assembly || name.Length == 0) return null;
+            var found = unnamed ? null : t.FindInTemplate(name);
+            if (found != null) return found;
+            var child = new GameObject(name, typeof(RectTransform), t.m_GameObject.m_IsAsset) { m_FromTemplate = true };
+            child.m_Transform.SetParentSilently(t, false);
+            return child.m_Transform;
         }
 
         // No prefab ships, so a template's children stand flat under the object whose field they fill;

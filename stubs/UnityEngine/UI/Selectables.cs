@@ -43,7 +43,8 @@ namespace UnityEngine.UI
                     EventSystem.current.SetSelectedGameObject(null);
             }
         }
-        public Animator animator => GetComponent<Animator>();
+        // The game's code asks the button for its animator: a template's button carries one, as the prefab's would.
+        public Animator animator { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => GetComponent<Animator>() ?? gameObject.Supplied<Animator>(System.Reflection.Assembly.GetCallingAssembly()); }
 
         // Interactable when it and every CanvasGroup above it (up to one that ignores its parents) allow it.
         public virtual bool IsInteractable()

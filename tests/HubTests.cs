@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The hub (主神空间) from the title menu, through the player's typed commands. Each test starts the player as a new
+// process would, without saves, and leaves nothing running behind it.
+public class HubTests : IDisposable
+{
+    // A first run: the tutorial question answered 取消, the prologue chosen and skipped (确认).
+    internal const string Enter = "click UILoginPanel LimitedButton_StartGame\nclick UIMsgConfirmPanel LimitedButton_N\n"
+        + "click UIChooseModulePanel Button_ScreenDetermine\nclick UIChooseModulePanel LimitedButton_Enter\nclick UIMsgConfirmPanel LimitedButton_Y\n";
+    internal const string ToTitle = "click UISetAndTimeCtrlPanel Button_Setting\nclick UIGameSetPanel Pool_Menu/Content/Element(Clone)#2/LimitedButton_Click\n";
+
+    internal static string PosButton(int n) => $"click UIHallPanel Pool_Pos/Content/Element(Clone)#{n}/Button_Click\n";
+
+    /// <summary>Starts the program anew with these commands: no objects, singletons or saves of an earlier start.</summary>
+    internal static void Play(string commands)
+    {
+        Stop();
+        string saves = Path.Combine(Application.persistentDataPath, "Default");
+        if (Directory.Exists(saves)) Directory.Delete(saves, true);
+        Assert.Equal(0, Program.Run(new string[0], new StringReader(commands)));
+    }
+
+    /// <summary>More commands typed into the running session.</summary>
+    internal static void Then(string commands)
+    {
+        foreach (var line in commands.Split('\n', StringSplitOptions.RemoveEmptyEntries)) Commands.Run(line);
+    }
+
+    /// <summary>Ends the session as the process's end would: every object destroyed, every singleton gone.</summary>
+    internal static void Stop()
+    {
+        foreach (var root in (GameObject[])typeof(EngineLoop).GetMethod("Roots", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null))
+            UnityEngine.Object.DestroyImmediate(root);
+        foreach (var t in typeof(HallWorld).Assembly.GetTypes())
+            if (t.BaseType is { IsGenericType: true } b && b.GetGenericTypeDefinition() == typeof(Singleton<>) && b.GetGenericArguments()[0] == t)
+                b.GetMethod("DestroyInstance").Invoke(null, null);
+    }
+
+    public void Dispose() => Stop();
+
+    [Fact]
+    public void A_first_run_skips_the_prologue_into_the_hub_where_a_station_opens_and_closes()
+    {
+        Play(Enter + PosButton(3) + "key Enter Unit\n");
+        Assert.Equal("穷极之门", BattleHelper.MapHero.Room.Data.DataKey);
+        Assert.True(PrefabSingleton<UIChooseModulePanel>.Instance.IsOpen);
+        Then("click UIChooseModulePanel Button_Return\n");
+        Assert.False(PrefabSingleton<UIChooseModulePanel>.Instance.IsOpen);
+        Assert.True(PrefabSingleton<UIHallPanel>.Instance.IsOpen);
+    }
+
+    [Fact]
+    public void Back_from_the_title_the_hub_comes_from_the_hall_save_without_the_tutorial_question()
+    {
+        Play(Enter + PosButton(4) + ToTitle + "click UILoginPanel LimitedButton_StartGame\n");
+        Assert.False(PrefabSingleton<UIMsgConfirmPanel>.Instance.IsOpen);
+        Assert.True(PrefabSingleton<UIHallPanel>.Instance.IsOpen);
+        Assert.True(BattleHelper.MapHero.transform.position == new Vector3(4, -0.6f, 0));
+    }
+}
