@@ -1,5 +1,5 @@
 // The user's hands at the player: runs typed commands (one a line) against the running game, as the mouse and
-// keyboard would: panels, show, click, type, pick, key, wait. See README.md.
+// keyboard would: panels, show, click, type, pick, key, wait, browse. See README.md.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,6 +43,7 @@ public static class Commands
             "pick" => Pick(words),
             "key" => Key(words),
             "wait" => Wait(words),
+            "browse" => Browse(line),
             _ => "unknown command: " + words[0],
         };
         if (error != null) { Console.WriteLine(error); return; }
@@ -243,6 +244,14 @@ public static class Commands
         up.Add(key);
         EngineLoop.Frame();
         up.Remove(key);
+    }
+
+    /// <summary>The path the user picks in the next browse dialog (folder or file) the game opens.</summary>
+    static string Browse(string line)
+    {
+        if (line.Length <= "browse ".Length) return "usage: browse <path>";
+        FolderBrowserHelper.Picked.Enqueue(line.Substring("browse ".Length).Trim());
+        return null;
     }
 
     static string Wait(string[] words)

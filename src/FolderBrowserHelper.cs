@@ -1,17 +1,24 @@
 using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// Asks the player for a folder or a file through the system's browse dialog. No dialog is
-/// available here, so every request ends as a cancelled one: no path is chosen.
+/// available here: each request takes the next path the player has picked ahead (Picked), and
+/// ends as a cancelled one, with no path chosen, when there is none.
 /// </summary>
 public static class FolderBrowserHelper
 {
+    /// <summary>
+    /// The paths the player picks in the next browse dialogs, in order.
+    /// </summary>
+    public static readonly Queue<string> Picked = new Queue<string>();
+
     /// <summary>
     /// The chosen folder, or an empty string when the player chose none.
     /// </summary>
     public static string GetPathFromWindowsExplorer(string title)
     {
-        return string.Empty;
+        return Picked.Count > 0 ? Picked.Dequeue() : string.Empty;
     }
 
     /// <summary>
@@ -20,5 +27,9 @@ public static class FolderBrowserHelper
     /// </summary>
     public static void SelectFile(Action<string> onSelect, string filter)
     {
+        if (Picked.Count > 0)
+        {
+            onSelect(Picked.Dequeue());
+        }
     }
 }

@@ -42,10 +42,22 @@ namespace Battlehub.RTEditor
         PropertyDescriptor[] GetPropertyDescriptors(Type componentType, IComponentDescriptor componentDescriptor = null, object converter = null);
     }
 
-    /// <summary>The editor prefabs registered for types; a type without its own editor uses its nearest base type's.</summary>
+    /// <summary>The editor prefabs registered for types; a type without its own editor uses its nearest base type's (lists List&lt;&gt;'s).
+    /// The editors map of the creator's build maps the game's editors: classes to MyCustomTypeEditor, components to CustomComponentEditor,
+    /// strings, numbers, bools, enums, engine objects, lists and arrays to their Custom*Editor.</summary>
     public class EditorsMap : IEditorsMap
     {
         private readonly Dictionary<Type, GameObject> m_editors = new Dictionary<Type, GameObject>();
+
+        public EditorsMap()
+        {
+            foreach ((Type type, string editor) in new[] { (typeof(object), "MyCustomTypeEditor"), (typeof(Component), "CustomComponentEditor"),
+                (typeof(string), "CustomStringEditor"), (typeof(int), "CustomIntEditor"), (typeof(float), "CustomFloatEditor"), (typeof(bool), "CustomBoolEditor"),
+                (typeof(Enum), "CustomEnumEditor"), (typeof(UnityEngine.Object), "CustomObjectEditor"), (typeof(List<>), "CustomListEditor"), (typeof(Array), "CustomArrayEditor") })
+            {
+                AddMapping(type, Resources.Load<GameObject>("RTE/Editors/" + editor));
+            }
+        }
 
         public void AddMapping(Type type, GameObject editor) { m_editors[type] = editor; }
 
@@ -53,6 +65,7 @@ namespace Battlehub.RTEditor
 
         public GameObject GetPropertyEditor(Type type, bool strict = false)
         {
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) type = typeof(List<>);
             for (Type t = type; t != null; t = strict ? null : t.BaseType)
             {
                 if (m_editors.TryGetValue(t, out GameObject editor)) return editor;

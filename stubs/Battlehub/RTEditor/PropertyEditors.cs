@@ -139,15 +139,30 @@ namespace Battlehub.RTEditor
     {
         public Toggle m_input;
 
+        protected override void AwakeOverride() { m_input.onValueChanged.AddListener(OnValueChanged); }
+
         protected override void SetInputField(bool value)
         {
             if (m_input != null) m_input.SetIsOnWithoutNotify(value);
+        }
+
+        protected virtual void OnValueChanged(bool value)
+        {
+            BeginEdit();
+            SetValue(value);
+            EndEdit();
         }
     }
 
     public class StringEditor : PropertyEditor<string>
     {
         public TMP_InputField m_input;
+
+        protected override void AwakeOverride()
+        {
+            m_input.onValueChanged.AddListener(OnValueChanged);
+            m_input.onEndEdit.AddListener(OnEndEdit);
+        }
 
         protected override void SetInputField(string value)
         {
@@ -165,6 +180,12 @@ namespace Battlehub.RTEditor
 
     public class IntEditor : ConvertablePropertyEditor<int>
     {
+        protected override void AwakeOverride()
+        {
+            m_input.onValueChanged.AddListener(OnValueChanged);
+            m_input.onEndEdit.AddListener(OnEndEdit);
+        }
+
         protected override void SetInputField(int value)
         {
             if (m_input != null) m_input.SetTextWithoutNotify(value.ToString(FormatProvider));
@@ -186,9 +207,31 @@ namespace Battlehub.RTEditor
     {
     }
 
+    /// <summary>An enum member as a dropdown of its names; picking one sets the value.</summary>
     public class CustomEnumEditor : PropertyEditor<object>
     {
+        public TMP_Dropdown m_input;
+        private Array m_values;
+
         public bool IsListElement { get; private set; }
+
+        protected override void AwakeOverride() { m_input.onValueChanged.AddListener(OnValueChanged); }
+
+        protected override void SetInputField(object value)
+        {
+            if (value == null) return;
+            m_values = Enum.GetValues(value.GetType());
+            m_input.ClearOptions();
+            m_input.AddOptions(Enum.GetNames(value.GetType()).Select(n => new TMP_Dropdown.OptionData(n)).ToList());
+            m_input.SetValueWithoutNotify(Array.IndexOf(m_values, value));
+        }
+
+        private void OnValueChanged(int index)
+        {
+            BeginEdit();
+            SetValue(m_values.GetValue(index));
+            EndEdit();
+        }
 
         /// <summary>Shows the row as an element of a list.</summary>
         public void SetEditorListEleModel() { IsListElement = true; }
@@ -230,6 +273,7 @@ namespace Battlehub.RTEditor
         }
     }
 
+    /// <summary>A list member: when expanded, one row (the element type's editor) for each element.</summary>
     public class IListEditor : PropertyEditor<IList>
     {
         public Toggle Expander;
@@ -239,10 +283,25 @@ namespace Battlehub.RTEditor
 
         protected Type PropertyType { get { return m_propertyType ?? MemberInfoType; } }
 
+        protected override void AwakeOverride() { Expander.onValueChanged.AddListener(OnExpanded); }
+
+        protected override void InitOverride(object[] target, object[] accessor, MemberInfo memberInfo, Action<object, object> eraseTargetCallback = null, string label = null)
+        {
+            Type elementType = GetElementType(accessor[0], memberInfo);
+            GameObject prefab = elementType == null ? null : global::Battlehub.RTCommon.IOC.Resolve<IEditorsMap>()?.GetPropertyEditor(elementType);
+            m_editorPrefab = prefab != null ? prefab.GetComponent<PropertyEditor>() : null;
+            base.InitOverride(target, accessor, memberInfo, eraseTargetCallback, label);
+        }
+
+        private void DestroyElementEditors()
+        {
+            for (int i = Panel.childCount - 1; i >= 0; --i) Destroy(Panel.GetChild(i).gameObject);
+        }
+
         public virtual Type GetElementType(object accessor, MemberInfo memberInfo)
         {
-            Type type = memberInfo is FieldInfo f ? f.FieldType : memberInfo is PropertyInfo p ? p.PropertyType : null;
-            if (type == null) return null;
+            Type type = accessor is CustomTypeFieldAccessor field ? field.Type : memberInfo is FieldInfo f ? f.FieldType : memberInfo is PropertyInfo p ? p.PropertyType : null;
+            if (type == null || type == typeof(object)) return null;
             m_propertyType = type;
             return type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : null;
         }
@@ -255,11 +314,18 @@ namespace Battlehub.RTEditor
 
         protected override void SetInputField(IList value)
         {
-            if (Expander != null && Expander.isOn) CreateElementEditors();
+            DestroyElementEditors();
+            if (Expander.isOn && m_editorPrefab != null) CreateElementEditors();
         }
 
         protected virtual void CreateElementEditors() { }
-        protected virtual void OnExpanded(bool isExpanded) { if (isExpanded) CreateElementEditors(); }
+
+        protected virtual void OnExpanded(bool isExpanded)
+        {
+            Panel.gameObject.SetActive(isExpanded);
+            DestroyElementEditors();
+            if (isExpanded && m_editorPrefab != null) CreateElementEditors();
+        }
         protected virtual IList CreateInstance() { return (IList)Activator.CreateInstance(PropertyType); }
 
         protected virtual IList Resize(IList list, int size)
@@ -335,6 +401,35 @@ namespace Battlehub.RTEditor
 
         protected IEditorsMap EditorsMap { get { return global::Battlehub.RTCommon.IOC.Resolve<IEditorsMap>(); } }
 
+        protected override void AwakeOverride() { Expander.onValueChanged.AddListener(OnExpanded); }
+
+        protected override void InitOverride(object[] target, object[] accessor, MemberInfo memberInfo, Action<object, object> eraseTargetCallback = null, string label = null)
+        {
+            base.InitOverride(target, accessor, memberInfo, eraseTargetCallback, label);
+            if (StartExpanded) Expander.isOn = true;
+        }
+
+        /// <summary>Shows the value again when it is another object than the one shown (or when forced), with its member rows if expanded.</summary>
+        public override void Reload(bool force = false)
+        {
+            if (MemberInfo == null) return;
+            object value = GetValue();
+            if (!force && ReferenceEquals(value, CurrentValue)) return;
+            CurrentValue = value;
+            SetInputField(value);
+            if (!Expander.isOn) return;
+            DestoryAllChild();
+            CreateElementEditors(value);
+        }
+
+        private void OnExpanded(bool isExpanded)
+        {
+            Panel.gameObject.SetActive(isExpanded);
+            DestoryAllChild();
+            CurrentValue = GetValue();
+            if (isExpanded) CreateElementEditors(CurrentValue);
+        }
+
         protected override void SetInputField(object value) { }
 
         public virtual void CreateElementEditors(object value)
@@ -344,7 +439,10 @@ namespace Battlehub.RTEditor
         }
 
         protected virtual void CreateElementEditor(MemberInfo memberInfo, Type type) { }
-        protected virtual void DestoryAllChild() { }
+        protected virtual void DestoryAllChild()
+        {
+            for (int i = Panel.childCount - 1; i >= 0; --i) Destroy(Panel.GetChild(i).gameObject);
+        }
         public virtual object Duplicate(object value) { return value; }
         protected void OnBeginRecordValue() { BeginEdit(); }
         protected void OnEndRecordValue() { EndEdit(); }

@@ -76,6 +76,11 @@ namespace Battlehub.RTEditor
             if (IOC.Resolve<IResourcePreviewUtility>() == null) IOC.Register<IResourcePreviewUtility>(new ResourcePreviewUtility());
         }
 
+        protected virtual void Start()
+        {
+            Menu.Build(transform);
+        }
+
         protected virtual void OnDestroy()
         {
             IOC.Unregister<IRTE>(this);
@@ -120,10 +125,45 @@ namespace Battlehub.RTEditor
 
     }
 
-    /// <summary>The main menu; the creator is told about each menu button it builds.</summary>
+    /// <summary>The main menu: a MainMenuButton for each top-level menu of the [MenuCommand] paths of the [MenuDefinition] classes, and
+    /// under it an object with a Button for each deeper part of a path; clicking an item's button runs its command. The creator is told
+    /// about each menu button it builds.</summary>
     public class MainMenu
     {
         public event Action<MainMenuButton> OnCreatorCallBack;
+
+        internal void Build(Transform root)
+        {
+            var commands = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
+                .Where(t => t.IsDefined(typeof(MenuDefinitionAttribute), false))
+                .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                .Select(m => (Method: m, Command: m.GetCustomAttribute<MenuCommandAttribute>()))
+                .Where(c => c.Command != null && !c.Command.Validate)
+                .OrderBy(c => c.Command.Priority);
+            foreach (var (method, command) in commands)
+            {
+                Transform item = root;
+                foreach (string part in command.Path.Split('/'))
+                {
+                    Transform next = item.Find(part);
+                    if (next == null)
+                    {
+                        next = new GameObject(part).transform;
+                        next.SetParent(item, false);
+                        if (item != root) next.gameObject.AddComponent<Button>();
+                        else
+                        {
+                            MainMenuButton menuButton = next.gameObject.AddComponent<MainMenuButton>();
+                            menuButton.Text = part;
+                            OnCreatorCallBack?.Invoke(menuButton);
+                        }
+                    }
+                    item = next;
+                }
+                Button button = item.GetComponent<Button>();
+                if (button != null) button.onClick.AddListener(() => method.Invoke(null, method.GetParameters().Select(p => p.DefaultValue).ToArray()));
+            }
+        }
     }
 
     public class LayouData
@@ -175,10 +215,11 @@ namespace Battlehub.RTEditor
             RuntimeSceneComponent sceneComponent = scene.AddComponent<RuntimeSceneComponent>();
             scene.AddComponent<RuntimeSceneInput>();
             scene.GetComponent<RuntimeWindow>().IOCContainer.Register<IRuntimeSceneComponent>(sceneComponent);
-            GameObject hierarchy = Window("Hierarchy", RuntimeWindowType.Hierarchy);
+            // The hierarchy window's prefab carries the creator's module and room dropdowns and buttons.
+            GameObject hierarchy = Instantiate(Resources.Load<HierarchyViewModel>("RTE/Hierarchy").gameObject, transform);
+            hierarchy.name = "Hierarchy";
+            hierarchy.AddComponent<RuntimeWindow>().WindowType = RuntimeWindowType.Hierarchy;
             hierarchy.AddComponent<HierarchyView>();
-            hierarchy.AddComponent<HierarchyViewModel>().Content = new GameObject("Content").transform;
-            hierarchy.GetComponent<HierarchyViewModel>().Content.SetParent(hierarchy.transform, false);
             Window("Project", RuntimeWindowType.Project).AddComponent<ProjectViewModel>();
             Window("Inspector", RuntimeWindowType.Inspector).AddComponent<InspectorViewModel>();
             Part("ContextMenu").AddComponent<ContextMenuView>();

@@ -142,7 +142,7 @@ namespace UnityEngine
         internal static GameObject Template(string name, Type component)
         {
             var go = new GameObject(name, typeof(RectTransform), true) { m_FromTemplate = true };
-            if (component != null) FillReferences(go.AddComponent(component), new HashSet<Type> { component }, 0);
+            if (component != null) { var c = go.AddComponent(component); FillReferences(c, new List<Component> { c }, 0); }
             return go;
         }
 
@@ -154,7 +154,7 @@ namespace UnityEngine
             int children = go.m_Transform.m_Children.Count;
             go.m_ActiveSelf = false;
             var c = go.Create(t);
-            FillReferences(c, new HashSet<Type> { t }, 0);
+            FillReferences(c, new List<Component> { c }, 0);
             go.m_Components.Add(c);
             go.m_ActiveSelf = active;
             if (!go.activeInHierarchy) return c;
@@ -163,7 +163,12 @@ namespace UnityEngine
             return c;
         }
 
-        static void FillReferences(Component c, HashSet<Type> path, int depth)
+        const int MaxDepth = 4;
+
+        /// <summary>A field whose type is the game's type of a component being filled above it refers to that component, as a prefab part's
+        /// reference to its owner does; other Component and GameObject fields get a plain child named like the field, filled in turn
+        /// down to MaxDepth, where the game's components are left out, so that none stands unfilled.</summary>
+        static void FillReferences(Component c, List<Component> owners, int depth)
         {
             foreach (var f in Serialized(c.GetType()))
             {
@@ -178,12 +183,16 @@ namespace UnityEngine
                 }
                 if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract || f.GetValue(c) is Object o && o != null) continue;
                 if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) continue;
+                bool game = t.Assembly != typeof(Object).Assembly;
+                var owner = game ? owners.FindLast(t.IsInstanceOfType) : null;
+                if (owner != null) { f.SetValue(c, owner); continue; }
+                if (game && depth == MaxDepth) continue;
                 var child = new GameObject(f.Name, typeof(RectTransform), c.gameObject.m_IsAsset) { m_FromTemplate = true };
                 child.m_Transform.SetParentSilently(c.transform, false);
                 if (t == typeof(GameObject)) { f.SetValue(c, child); continue; }
                 var value = child.AddComponent(t);
                 f.SetValue(c, value);
-                if (depth < 3 && path.Add(t)) { FillReferences(value, path, depth + 1); path.Remove(t); }
+                if (depth < MaxDepth) { owners.Add(value); FillReferences(value, owners, depth + 1); owners.RemoveAt(owners.Count - 1); }
             }
         }
     }

@@ -20,8 +20,10 @@ namespace UnityEngine
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Component GetComponent(Type type) => gameObject.Own(type) ?? (gameObject.m_FromTemplate ? Cloning.Supply(gameObject, type, Assembly.GetCallingAssembly()) : null);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => gameObject.GetComponentInChildren<T>(includeInactive);
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public T GetComponentInChildren<T>() => gameObject.InChildren<T>(false, Assembly.GetCallingAssembly());
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public T GetComponentInChildren<T>(bool includeInactive) => gameObject.InChildren<T>(includeInactive, Assembly.GetCallingAssembly());
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();

@@ -120,15 +120,25 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive)
+        // Asked by the game's code, a template's object whose tree has none carries it itself (Cloning.Supply).
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public T GetComponentInChildren<T>() => InChildren<T>(false, Assembly.GetCallingAssembly());
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public T GetComponentInChildren<T>(bool includeInactive) => InChildren<T>(includeInactive, Assembly.GetCallingAssembly());
+        internal T InChildren<T>(bool includeInactive, Assembly caller)
         {
             if (!includeInactive && !ActiveTree) return default;
-            var own = GetComponent<T>();
+            var found = Search<T>(includeInactive);
+            return found != null || !m_FromTemplate ? found : Supplied<T>(caller);
+        }
+        T Search<T>(bool includeInactive)
+        {
+            if (!includeInactive && !ActiveTree) return default;
+            var own = Own<T>();
             if (own != null) return own;
             foreach (var child in m_Transform.m_Children)
             {
-                var found = child.m_GameObject.GetComponentInChildren<T>(includeInactive);
+                var found = child.m_GameObject.Search<T>(includeInactive);
                 if (found != null) return found;
             }
             return default;

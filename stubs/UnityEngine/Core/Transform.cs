@@ -95,6 +95,7 @@ namespace UnityEngine
             return true;
         }
 
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Transform Find(string n)
         {
             var t = this;
@@ -102,13 +103,24 @@ namespace UnityEngine
             {
                 if (part.Length == 0) continue;
                 t = t.m_Children.Find(c => c.m_GameObject.m_Name == part);
-                if (t == null) return m_GameObject.m_FromTemplate ? FindInTemplate(n.Substring(n.LastIndexOf('/') + 1)) : null;
+                if (t != null) continue;
+                if (!m_GameObject.m_FromTemplate) return null;
+                string last = n.Substring(n.LastIndexOf('/') + 1);
+                return FindInTemplate(last) ?? (System.Reflection.Assembly.GetCallingAssembly() == typeof(Object).Assembly ? null : TemplatePart(last));
             }
             return t;
         }
 
         // No prefab ships, so a template's children stand flat under the object whose field they fill;
-        // a path into the prefab's hierarchy is found by its last part.
+        // a path into the prefab's hierarchy is found by its last part, and a part the game's code looks
+        // for that no field made is made then, as the prefab holds it.
+        Transform TemplatePart(string name)
+        {
+            var go = new GameObject(name, typeof(RectTransform), m_GameObject.m_IsAsset) { m_FromTemplate = true };
+            go.m_Transform.SetParent(this, false);
+            return go.m_Transform;
+        }
+
         Transform FindInTemplate(string name)
         {
             foreach (var c in m_Children)
