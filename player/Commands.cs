@@ -1,5 +1,5 @@
 // The user's hands at the player: runs typed commands (one a line) against the running game, as the mouse and
-// keyboard would: panels, show, click, type, pick, key, wait, browse. See README.md.
+// keyboard would: panels, show, click, rclick, type, pick, key, wait, browse. See README.md.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,7 +38,8 @@ public static class Commands
         {
             "panels" => null,
             "show" => Show(words),
-            "click" => Click(words),
+            "click" => Click(words, PointerEventData.InputButton.Left, KeyCode.Mouse0),
+            "rclick" => Click(words, PointerEventData.InputButton.Right, KeyCode.Mouse1),
             "type" => Type(words, line),
             "pick" => Pick(words),
             "key" => Key(words),
@@ -163,19 +164,19 @@ public static class Commands
         return null;
     }
 
-    /// <summary>A mouse press and release on the object: the pointer handlers (down, up, click) of it or its nearest parent that has them,
-    /// and the pointer over it for a frame with the left button down, then up, for the game's own pointer listeners.</summary>
-    static string Click(string[] words)
+    /// <summary>A mouse press and release (left, or right for rclick) on the object: the pointer handlers (down, up, click) of it or its nearest
+    /// parent that has them, and the pointer over it for a frame with the button down, then up, for the game's own pointer listeners.</summary>
+    static string Click(string[] words, PointerEventData.InputButton button, KeyCode key)
     {
         var go = Find(words, 1, out var error);
         if (go == null) return error;
-        var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = 1, pointerPress = go, pointerEnter = go };
+        var data = new PointerEventData(EventSystem.current) { button = button, clickCount = 1, pointerPress = go, pointerEnter = go };
         Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
         Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
         Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
         EventSystem.PointerOver.Clear();
         EventSystem.PointerOver.Add(go);
-        Press(Input.Held, Input.Down, Input.Up, KeyCode.Mouse0, 1);
+        Press(Input.Held, Input.Down, Input.Up, key, 1);
         EventSystem.PointerOver.Clear();
         return null;
     }

@@ -15,8 +15,8 @@ public static class Program
     {
         int maxFrames = args.Length > 0 ? int.Parse(args[0]) : 100000;
         EngineLoop.Install();
-        SceneManager.sceneLoaded -= BuildScene;
-        SceneManager.sceneLoaded += BuildScene;
+        SceneManager.sceneLoaded -= RTEScene.Build;
+        SceneManager.sceneLoaded += RTEScene.Build;
 
         // No assets ship: the login panel's prefab data lists its two menu scenes (after and before the guide); each is a plain room here.
         Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UILoginPanel>()).GetComponent<UILoginPanel>().ScenePaths.AddRange(new[] { "MOD_Data_Room", "MOD_Data_Room" });
@@ -46,15 +46,6 @@ public static class Program
         if (!ended || !opened) return 1;
         Commands.RunAll(input);
         return 0;
-    }
-
-    // The "RTE" scene holds the creator: its test tool (the Debug/TestDataView prefab, which the creator finds by name) and
-    // its CreatorProjectManager object, which starts the editor when it wakes.
-    static void BuildScene(Scene scene, LoadSceneMode mode)
-    {
-        if (scene.name != "RTE") return;
-        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Debug/TestDataView")).name = "TestDataView";
-        new GameObject("CreatorProjectManager").AddComponent<CreatorProjectManager>();
     }
 
     // A first run waits for the user to confirm its settings panel and care tip: the player presses their buttons.

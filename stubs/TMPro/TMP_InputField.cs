@@ -35,8 +35,16 @@ namespace TMPro
         public void SetTextWithoutNotify(string input) => m_Text = input ?? string.Empty;
     }
 
-    public class TMP_Dropdown : Selectable
+    /// <summary>A click opens the list: a copy of the template named "Dropdown List" beside it; Hide closes it.</summary>
+    public class TMP_Dropdown : Selectable, UnityEngine.EventSystems.IPointerClickHandler
     {
+        [SerializeField] RectTransform m_Template;
+        [SerializeField] TMP_Text m_CaptionText;
+        [SerializeField] Image m_CaptionImage;
+        [SerializeField] TMP_Text m_ItemText;
+        [SerializeField] Image m_ItemImage;
+        GameObject m_Dropdown;
+
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
 
         [Serializable]
@@ -69,9 +77,27 @@ namespace TMPro
 
         public void ClearOptions() { options.Clear(); m_Value = 0; }
 
-        /// <summary>Builds the open list from the template (the list opens only on a click, which no device makes here).</summary>
+        /// <summary>Builds the open list from the template.</summary>
         protected virtual GameObject CreateDropdownList(GameObject template) => Instantiate(template);
 
-        public void Hide() { }
+        public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData)
+        {
+            if (IsActive() && IsInteractable()) Show();
+        }
+
+        public void Show()
+        {
+            if (m_Dropdown != null || m_Template == null) return;
+            m_Dropdown = CreateDropdownList(m_Template.gameObject);
+            m_Dropdown.name = "Dropdown List";
+            m_Dropdown.transform.SetParent(m_Template.parent, false);
+            m_Dropdown.SetActive(true);
+        }
+
+        public void Hide()
+        {
+            if (m_Dropdown != null) Destroy(m_Dropdown);
+            m_Dropdown = null;
+        }
     }
 }

@@ -22,14 +22,23 @@ namespace Battlehub.RTCommon
 
     public interface IRuntimeSelection
     {
+        event Action SelectionChanged;
         GameObject activeGameObject { get; set; }
         UnityEngine.Object activeObject { get; set; }
     }
 
+    /// <summary>The selected object; setting another raises SelectionChanged.</summary>
     public class RuntimeSelection : IRuntimeSelection
     {
+        private UnityEngine.Object m_activeObject;
+
+        public event Action SelectionChanged;
         public GameObject activeGameObject { get { return activeObject as GameObject; } set { activeObject = value; } }
-        public UnityEngine.Object activeObject { get; set; }
+        public UnityEngine.Object activeObject
+        {
+            get { return m_activeObject; }
+            set { if (m_activeObject == value) return; m_activeObject = value; SelectionChanged?.Invoke(); }
+        }
     }
 
     public class RuntimeTools

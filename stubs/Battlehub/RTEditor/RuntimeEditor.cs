@@ -196,7 +196,7 @@ namespace Battlehub.RTEditor
         void DestroyDialogWindow();
     }
 
-    /// <summary>Keeps the window prefabs by type name and the windows made from them (the last dialog on top).</summary>
+    /// <summary>Keeps the window prefabs by type name and the windows made from them (the last dialog on top), each with a close button.</summary>
     public class WindowManager : MonoBehaviour, IWindowManager
     {
         private class Registration { public string Header; public Sprite Icon; public GameObject Prefab; public bool IsDialog; }
@@ -260,6 +260,10 @@ namespace Battlehub.RTEditor
             }
             go.name = windowTypeName;
             m_windows.Add(new KeyValuePair<string, Transform>(windowTypeName, go.transform));
+            // The window's header holds its close button.
+            GameObject close = new GameObject("Button_Close");
+            close.transform.SetParent(go.transform, false);
+            close.AddComponent<Button>().onClick.AddListener(() => Destroy(go));
             return go.transform;
         }
 

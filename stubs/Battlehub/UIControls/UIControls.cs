@@ -11,8 +11,9 @@ namespace Battlehub.UIControls
 {
     public class ItemArgs : EventArgs
     {
-        public ItemArgs(object[] items) { Items = items; }
+        public ItemArgs(object[] items, UnityEngine.EventSystems.PointerEventData pointerEventData = null) { Items = items; PointerEventData = pointerEventData; }
         public object[] Items { get; }
+        public UnityEngine.EventSystems.PointerEventData PointerEventData { get; }
     }
 
     public class VirtualizingTreeViewItemDataBindingArgs : EventArgs
@@ -22,7 +23,8 @@ namespace Battlehub.UIControls
         public bool HasChildren;
     }
 
-    /// <summary>A tree control: holds its items and selection and raises binding, click and change events.</summary>
+    /// <summary>A tree control: holds its items and selection and raises binding, click and change events. Each item has a row: a child
+    /// object named like the item, with a "Text" child that the item's binding fills; a click on a row clicks its item.</summary>
     public class VirtualizingTreeView : MonoBehaviour
     {
         public bool CanDrag = true, CanReparent = true, CanReorder = true, CanSelectAll = true, CanMultiSelect = true;
@@ -39,23 +41,40 @@ namespace Battlehub.UIControls
             set
             {
                 m_items = value;
-                if (value != null) foreach (object item in value) ItemDataBinding?.Invoke(this, new VirtualizingTreeViewItemDataBindingArgs { Item = item, ItemPresenter = gameObject });
+                foreach (VirtualizingTreeViewItem row in GetComponentsInChildren<VirtualizingTreeViewItem>(true)) DestroyImmediate(row.gameObject);
+                if (value != null) foreach (object item in value) AddRow(transform, item);
                 DataChanged?.Invoke();
             }
         }
 
         public object SelectedItem { get; set; }
 
+        /// <summary>A row for the item under the parent (the tree, or the row of the item's parent item).</summary>
+        public VirtualizingTreeViewItem AddRow(Transform parent, object item)
+        {
+            GameObject row = new GameObject(item is UnityEngine.Object o ? o.name : item?.ToString());
+            row.AddComponent<RectTransform>();
+            row.transform.SetParent(parent, false);
+            GameObject text = new GameObject("Text");
+            text.transform.SetParent(row.transform, false);
+            text.AddComponent<TMPro.TextMeshProUGUI>();
+            VirtualizingTreeViewItem presenter = row.AddComponent<VirtualizingTreeViewItem>();
+            presenter.Item = item;
+            presenter.TreeView = this;
+            ItemDataBinding?.Invoke(this, new VirtualizingTreeViewItemDataBindingArgs { Item = item, ItemPresenter = row });
+            return presenter;
+        }
+
         /// <summary>Selects an item as a click on it does.</summary>
-        public void Click(object item)
+        public void Click(object item, UnityEngine.EventSystems.PointerEventData eventData = null)
         {
             SelectedItem = item;
-            ItemClick?.Invoke(this, new ItemArgs(new[] { item }));
+            ItemClick?.Invoke(this, new ItemArgs(new[] { item }, eventData));
         }
     }
 
-    /// <summary>One row of a tree view.</summary>
-    public class VirtualizingTreeViewItem : MonoBehaviour
+    /// <summary>One row of a tree view; a click on it clicks its item.</summary>
+    public class VirtualizingTreeViewItem : MonoBehaviour, UnityEngine.EventSystems.IPointerClickHandler
     {
         public object Item;
         public VirtualizingTreeView TreeView;
@@ -69,6 +88,8 @@ namespace Battlehub.UIControls
         public RectTransform RectTransform { get { return transform as RectTransform; } }
 
         public void SetIcon(Sprite icon) { Icon = icon; }
+
+        public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) { TreeView.Click(Item, eventData); }
     }
 }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Resources): no assets ship; a prefab path gives a template GameObject carrying the component named by its last part, a ScriptableObject path an empty instance, other assets null.
+// Stand-in for the Unity engine (UnityEngine.Resources): no assets ship; a prefab path gives a template GameObject carrying the component named by its last part (or the prefab the player ships there), a ScriptableObject path an empty instance, other assets null.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -33,6 +33,15 @@ namespace UnityEngine
                 asset.m_Name = last;
             }
             return s_Assets[key] = asset;
+        }
+        /// <summary>Not Unity's: the player's part, a prefab the build holds at that path, made from an object tree the player built
+        /// inactive; the tree leaves the scene and becomes the asset, active as a prefab asset is, whose copies carry only its parts.</summary>
+        public static void Ship(string path, GameObject prefab)
+        {
+            EngineLoop.s_Roots.Remove(prefab);
+            foreach (var part in prefab.GetComponentsInChildren<Transform>(true)) part.m_GameObject.m_IsAsset = true;
+            prefab.m_ActiveSelf = true;
+            s_Assets[(path, typeof(GameObject))] = prefab;
         }
         public static T[] LoadAll<T>(string path) where T : Object => new T[0];
         public static ResourceRequest LoadAsync(string path) => new ResourceRequest(Load(path));
