@@ -150,8 +150,8 @@ public static class Commands
                 {
                     case Toggle g: parts.Add("toggle " + (g.isOn ? "on" : "off")); break;
                     case Button b: parts.Add(b.interactable ? "button" : "button (not interactable)"); break;
-                    case InputField f: parts.Add($"input \"{f.text}\""); break;
-                    case TMP_InputField f: parts.Add($"input \"{f.text}\""); break;
+                    case InputField f: parts.Add($"input \"{f.text.Replace("\n", "\\n")}\""); break;
+                    case TMP_InputField f: parts.Add($"input \"{f.text.Replace("\n", "\\n")}\""); break;
                     case Dropdown d: parts.Add($"dropdown {d.value} of [{string.Join(", ", d.options.Select(o => o.text))}]"); break;
                     case TMP_Dropdown d: parts.Add($"dropdown {d.value} of [{string.Join(", ", d.options.Select(o => o.text))}]"); break;
                     case Slider s: parts.Add("slider " + s.value); break;
@@ -187,7 +187,10 @@ public static class Commands
         {
             var handlers = t.GetComponents<Component>().OfType<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToList();
             if (handlers.Count == 0) continue;
-            foreach (var h in handlers) call(h);
+            // As the engine's event system does, an exception in a handler is logged and the input goes on.
+            foreach (var h in handlers)
+                try { call(h); }
+                catch (Exception e) { Debug.LogException(e); }
             return;
         }
     }
@@ -197,7 +200,7 @@ public static class Commands
         if (words.Length < 4) return "usage: type <Panel> <path> <text>";
         var go = Find(words, 1, out var error);
         if (go == null) return error;
-        string text = line.Substring(line.IndexOf(words[2], line.IndexOf(words[1]) + words[1].Length) + words[2].Length).Trim();
+        string text = line.Substring(line.IndexOf(words[2], line.IndexOf(words[1]) + words[1].Length) + words[2].Length).Trim().Replace("\\n", "\n");
         if (go.GetComponents<Component>().OfType<InputField>().FirstOrDefault() is InputField f) { f.text = text; f.onEndEdit.Invoke(f.text); }
         else if (go.GetComponents<Component>().OfType<TMP_InputField>().FirstOrDefault() is TMP_InputField t) { t.text = text; t.onEndEdit.Invoke(t.text); }
         else return "not an input field: " + words[2];

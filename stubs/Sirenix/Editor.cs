@@ -108,11 +108,13 @@ namespace Sirenix.OdinInspector.Editor.Expressions
                 }
                 if (token == "typeof") { Expect("("); Type t = TypeName(); Expect(")"); return c => t; }
                 if (!IsName(token)) throw new FormatException("Unexpected " + token);
-                MemberInfo own = m_context?.GetMember(token, Members).FirstOrDefault();
+                MemberInfo own = m_context?.GetMember(token, Members).FirstOrDefault(m => !(m is Type));
                 if (own != null) return Member(c => c, m_context, token);
-                // Not a member of the value: the longest dotted name that is a type, then its static members.
+                // Not a member of the value: a type nested in the value's types, or the longest dotted name that is a type; then its static members.
                 string name = token;
-                Type type = FindType(name);
+                Type type = null;
+                for (Type t = m_context; t != null && type == null; t = t.BaseType) type = t.GetNestedType(name, Members);
+                type ??= FindType(name);
                 while (type == null && Peek() == "." && IsName(PeekAfterDot()))
                 {
                     Next();
@@ -183,11 +185,16 @@ namespace Sirenix.OdinInspector.Editor.Expressions
             }
 
             /// <summary>A type by its full name or, for the game's types and nested ones ("Light2D.LightType"), by its own names.</summary>
+            private static readonly Dictionary<string, Type> s_keywords = new Dictionary<string, Type>
+            {
+                { "string", typeof(string) }, { "int", typeof(int) }, { "float", typeof(float) }, { "bool", typeof(bool) }, { "object", typeof(object) },
+            };
+
             private static Type FindType(string name)
             {
                 lock (s_types)
                 {
-                    if (s_types.TryGetValue(name, out Type found)) return found;
+                    if (s_keywords.TryGetValue(name, out Type found) || s_types.TryGetValue(name, out found)) return found;
                     Type[] all = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } }).ToArray();
                     found = all.FirstOrDefault(t => t.FullName == name)
                         ?? all.FirstOrDefault(t => t.FullName.Replace('+', '.') == name)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Resources): no assets ship; a prefab path gives a template GameObject carrying the component named by its last part (or the prefab the player ships there), a ScriptableObject path an empty instance, other assets null.
+// Stand-in for the Unity engine (UnityEngine.Resources): no assets ship; a prefab path gives a template GameObject carrying the component named by its last part (or the prefab the player ships there), a ScriptableObject path an instance holding the values shipped for it (StreamingAssets/Resources/<path>.txt) or else empty, other assets null.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -31,6 +31,9 @@ namespace UnityEngine
             {
                 asset = ScriptableObject.CreateInstance(type);
                 asset.m_Name = last;
+                // The values the build's asset holds, where they ship as data: StreamingAssets/Resources/<path>.txt, keyed by the asset's name.
+                string data = System.IO.Path.Combine(Application.streamingAssetsPath, "Resources", path + ".txt");
+                if (System.IO.File.Exists(data)) ES3.LoadInto(last, data, asset);
             }
             return s_Assets[key] = asset;
         }
