@@ -8,14 +8,15 @@ namespace Creator;
 
 /// <summary>
 /// The editor's "VisualEditor" window (the config table editor): a tab for every config table type
-/// (CreatorHelper.GetAllSheetTypes), and the rows of the chosen table drawn by the visual element
-/// pool.
+/// (CreatorHelper.GetAllSheetTypes), the rows of the chosen table drawn by the visual element
+/// pool, and a button that starts a new row of that table.
 /// </summary>
 [ResourceConfig("RTE/Views/VisualEditorView", false)]
 public class VisualEditorView : View
 {
     public FastPrefabPool Pool_TableName;
     public Transform Trans_TableContent;
+    public UnityEngine.UI.Button Button_CreateConfig;
 
     /// <summary>
     /// 当前正在显示是哪张表格
@@ -45,6 +46,9 @@ public class VisualEditorView : View
             element.Fresh(type, this, CreatorHelper.CreatorMode, o => _tableNames.ForEach(t => t.ActiveSelect(t == o)));
             _tableNames.Add(element);
         }
+        // A new row goes to the table shown now.
+        Button_CreateConfig.onClick.RemoveAllListeners();
+        Button_CreateConfig.onClick.AddListener(() => CurrentShowTable.CreateNew());
     }
 
     /// <summary>

@@ -69,6 +69,8 @@ namespace Battlehub.RTEditor
         {
             IOC.Register<IRTE>(this);
             IOC.Register<IRuntimeEditor>(this);
+            // The editor's UI is drawn on its own canvas.
+            if (GetComponent<Canvas>() == null) gameObject.AddComponent<Canvas>();
             WindowManager wm = GetComponent<WindowManager>() ?? gameObject.AddComponent<WindowManager>();
             if (GetComponent<global::Battlehub.UIControls.Dialogs.DialogManager>() == null) gameObject.AddComponent<global::Battlehub.UIControls.Dialogs.DialogManager>();
             IOC.Register<IWindowManager>(wm);

@@ -230,8 +230,14 @@ namespace Battlehub.RTSL
             return RootFolder?.Get(path + ExtOf(typeof(T))) != null;
         }
 
-        /// <summary>The stand-in's scene is the engine's active scene; there is no separate editor scene to reset.</summary>
-        public void CreateNewScene() { }
+        /// <summary>The editor's scene is the engine's active scene: a new scene removes the objects exposed to the editor at its root.</summary>
+        public void CreateNewScene()
+        {
+            foreach (GameObject root in EngineLoop.Roots())
+            {
+                if (root != null && root.GetComponent<global::Battlehub.RTCommon.ExposeToEditor>() != null) UnityEngine.Object.DestroyImmediate(root);
+            }
+        }
 
         /// <summary>Import items come from asset libraries, which the stand-in does not ship: there is nothing to import.</summary>
         public Task<ProjectItem> LoadImportItemsAsync(string path, bool isBuiltIn)
