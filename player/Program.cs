@@ -38,8 +38,9 @@ public static class Program
 
         // Start() is async void: it has ended, or failed, once no async void work is left on the loop.
         bool started = false, failed = false;
+        int firstFrame = Time.frameCount;
         Application.logMessageReceived += (message, stack, type) => failed |= type == LogType.Exception && stack.Contains("Launcher.Start()");
-        bool ended = EngineLoop.RunUntil(() => { AnswerFirstRun(); return (started |= Time.frameCount > 0) && EngineLoop.PendingAsyncVoid == 0; }, maxFrames);
+        bool ended = EngineLoop.RunUntil(() => { AnswerFirstRun(); return (started |= Time.frameCount > firstFrame) && EngineLoop.PendingAsyncVoid == 0; }, maxFrames);
         bool opened = !failed && PrefabSingleton<UILoginPanel>.HasInstance && PrefabSingleton<UILoginPanel>.Instance.gameObject.activeInHierarchy;
         Debug.Log(ended ? (opened ? "Launcher.Start() ended: UILoginPanel is open" : "Launcher.Start() failed or ended before UILoginPanel opened")
                         : $"Launcher.Start() still running after {maxFrames} frames");

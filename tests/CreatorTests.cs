@@ -1,0 +1,105 @@
+using System;
+using System.IO;
+using System.Linq;
+using GamePlayEvent;
+using Xunit;
+
+public class CreatorTests
+{
+    const string Module = "ConfigEditor m_objectEditorParent#2/MyCustomTypeEditor";
+    const string Stage = Module + "/Panel/CustomListEditor(Clone)/Panel/MyCustomTypeEditor(Clone)/Panel";
+    const string StageRoom = Stage + "/CustomListEditor(Clone)/Panel/MyCustomTypeEditor(Clone)/Panel/CustomStringEditor(Clone)";
+    const string Room = "RuntimeEditor Inspector/MOD_Data_Room";
+    const string Trigger = "RuntimeEditor Inspector/MOD_Data_Node/EditorsPanel/CustomListEditor(Clone)/Panel/MyCustomTypeEditor(Clone)";
+    const string Options = Trigger + "/Panel/CustomListEditor(Clone)#1";
+    const string Script = Options + "/Panel/MyCustomTypeEditor(Clone)";
+
+    static string Session(params string[] lines)
+    {
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try { Assert.Equal(0, Program.Run(new string[0], new StringReader(string.Join("\n", lines)))); }
+        finally { Console.SetOut(console); }
+        return output.ToString();
+    }
+
+    [Fact]
+    public void A_module_made_in_the_creator_is_there_when_the_creator_opens_again()
+    {
+        string data = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+        Session("click UILoginPanel LimitedButton_RTE", "browse " + data, "click ProjectSettingEditor Button_Create",
+            "click RuntimeEditor MenuFile/Create/CreateModule", $"click {Module}/BtnPool/Content/Element(Clone)#4",
+            $"type {Module}/Panel/CustomStringEditor(Clone)/m_input FogHarbor", $"click {Module}/CustomCreatPanel/Button_CustomBtn(Clone)",
+            "click ConfigEditor Button_Close", "click RuntimeEditor MenuFile/Create/ExploreRoom", "click RuntimeEditor Hierarchy/TreeView/Room_Explore",
+            $"click {Room}/EditorsPanel/MyCustomTypeEditor(Clone)/BtnPool/Content/Element(Clone)#3",
+            $"type {Room}/EditorsPanel/MyCustomTypeEditor(Clone)/Panel/CustomStringEditor(Clone)#1/m_input Pier",
+            "rclick RuntimeEditor Hierarchy/TreeView/Room_Explore/DesignRoot", "click RuntimeEditor ContextMenu/房间节点/创建交互节点",
+            "click RuntimeEditor Inspector/MOD_Data_Node/BtnPool/Content/Element(Clone)#2",
+            "click RuntimeEditor Inspector/MOD_Data_Node/EditorsPanel/CustomListEditor(Clone)/AddEleBtn", $"click {Trigger}/Expander",
+            $"click {Options}/AddEleBtn", $"click {Options}/DropdownCtrl/m_dropDown", $"click {Options}/DropdownCtrl/文本解析",
+            $"click {Script}/Expander", $"click {Script}/BtnPool/Content/Element(Clone)#2",
+            $"type {Script}/Panel/CustomStringEditor(Clone)/TextAreaInputField 旁白：\\n雾很大。\\n->选项\\n选项：上船\\n旁白：\\n你上了船。\\n-<选项",
+            $"click {Script}/CustomCreatPanel/Button_CustomBtn(Clone)",
+            "click RuntimeEditor Hierarchy/TreeView/Room_Explore", $"click {Room}/CustomGroupPool/Content/Element(Clone)/Button_CustomBtn(Clone)#2",
+            "click RuntimeEditor Hierarchy/Button_Module", $"click {Module}/BtnPool/Content/Element(Clone)#3",
+            $"click {Module}/Panel/CustomListEditor(Clone)/AddEleBtn", $"click {Module}/Panel/CustomListEditor(Clone)/Panel/MyCustomTypeEditor(Clone)/Expander",
+            $"click {Stage}/CustomListEditor(Clone)/AddEleBtn", $"click {Stage}/CustomListEditor(Clone)/Panel/MyCustomTypeEditor(Clone)/Expander",
+            $"click {StageRoom}#2/DropdownCtrl/m_dropDown", $"click {StageRoom}#2/DropdownCtrl/FogHarbor",
+            $"click {StageRoom}#1/DropdownCtrl/m_dropDown", $"click {StageRoom}#1/DropdownCtrl/Pier",
+            $"click {Module}/CustomCreatPanel/Button_CustomBtn(Clone)", "click ConfigEditor Button_Close",
+            "click RuntimeEditor Button_VisualEditor", "click VisualEditor Pool_TableName/Content/Element(Clone)#2/Button_TableName",
+            "click VisualEditor Button_CreateConfig", $"click {Module}/BtnPool/Content/Element(Clone)#4",
+            $"type {Module}/Panel/CustomStringEditor(Clone)/m_input RustyKey", $"click {Module}/CustomCreatPanel/Button_CustomBtn(Clone)#4",
+            "click ConfigEditor Button_Close", "click VisualEditor Button_Close", "click RuntimeEditor MenuFile/ExitEditor");
+        Assert.Contains(Commands.OpenPanels(), p => p is UILoginPanel);
+
+        string output = Session("click UILoginPanel LimitedButton_RTE", "pick RuntimeEditor Hierarchy/RoomDropdown 1", "show RuntimeEditor Hierarchy",
+            "click RuntimeEditor Hierarchy/TreeView/Pier/DesignRoot/Node_NewNode", "click RuntimeEditor Inspector/MOD_Data_Node/BtnPool/Content/Element(Clone)#2",
+            $"click {Trigger}/Expander", $"click {Script}/Expander", $"click {Script}/BtnPool/Content/Element(Clone)#2", $"show {Script}/Panel",
+            "click RuntimeEditor Button_VisualEditor", "click VisualEditor Pool_TableName/Content/Element(Clone)#2/Button_TableName",
+            "show VisualEditor Trans_TableContent");
+        Assert.Contains("RoomDropdown: dropdown 1 of [无房间选择, Pier]", output);
+        Assert.Contains("TreeView/Pier/DesignRoot/Node_NewNode/Text", output);
+        Assert.Contains("TextAreaInputField: input \"旁白：\\n雾很大。\\n->选项", output);
+        Assert.Contains("Label: text \"显示交互选项\"", output);
+        Assert.Contains("InputField_Content: input \"RustyKey\"", output);
+    }
+
+    [Fact]
+    public void A_text_script_parses_into_a_narration_and_a_choice_and_an_unclosed_choice_gets_the_parsers_message()
+    {
+        TextParserConfig._instance = null;
+        var option = new TextParserOption { Content = "旁白：\n雾很大。\n->选项\n选项：上船\n旁白：\n你上了船。\n选项：留下\n-<选项" };
+        option.ParseScript();
+        Assert.IsType<ShowNarratorOption>(option.OptLines[0]);
+        var choice = Assert.IsType<ShowSelectPanelOption>(option.OptLines[1]);
+        Assert.Equal(new[] { "上船", "留下" }, choice.NOptions.Select(o => o.Localization_Description.InputText));
+        Assert.IsType<ShowNarratorOption>(Assert.Single(choice.NOptions[0].ConfigFuncs));
+
+        string logged = "";
+        UnityEngine.Application.LogCallback log = (message, stack, type) => logged += message + "\n";
+        UnityEngine.Application.logMessageReceived += log;
+        option.Content = "旁白：\n雾很大。\n->选项\n选项：上船";
+        option.ParseScript();
+        UnityEngine.Application.logMessageReceived -= log;
+        Assert.Empty(option.OptLines);
+        Assert.Contains("未找到->选项的结束命令", logged);
+    }
+
+    [Fact]
+    public void A_saved_room_is_read_back_with_its_config_and_design()
+    {
+        var room = new UnityEngine.GameObject("Letter").AddComponent<MOD_Data_Room>();
+        room.Config = new TextRoomConfig { ModuleKey = "FogHarbor", RoomKey = "Letter" };
+        room.DesignRoot = new UnityEngine.GameObject("DesignRoot");
+        room.DesignRoot.transform.SetParent(room.transform);
+        new UnityEngine.GameObject("Node_Letter").AddComponent<MOD_Data_Node>().transform.SetParent(room.DesignRoot.transform);
+        room.Save(MOD_Data_Room.ESaveType.All);
+        UnityEngine.Object.DestroyImmediate(room.gameObject);
+
+        var read = MODHelper.LoadRoom("FogHarbor", "Letter", room.SavePath).Result;
+        Assert.Equal("Letter", Assert.IsType<TextRoomConfig>(read.Config).RoomKey);
+        Assert.NotNull(read.transform.Find("DesignRoot/Node_Letter").GetComponent<MOD_Data_Node>());
+    }
+}
