@@ -1,5 +1,5 @@
 // The user's hands at the player: runs typed commands (one a line) against the running game, as the mouse and
-// keyboard would: panels, show, click, type, pick, key, wait. See README.md.
+// keyboard would: panels, show, click, rclick, type, pick, key, wait, browse. See README.md.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,11 +38,13 @@ public static class Commands
         {
             "panels" => null,
             "show" => Show(words),
-            "click" => Click(words),
+            "click" => Click(words, PointerEventData.InputButton.Left, KeyCode.Mouse0),
+            "rclick" => Click(words, PointerEventData.InputButton.Right, KeyCode.Mouse1),
             "type" => Type(words, line),
             "pick" => Pick(words),
             "key" => Key(words),
             "wait" => Wait(words),
+            "browse" => Browse(line),
             _ => "unknown command: " + words[0],
         };
         if (error != null) { Console.WriteLine(error); return; }
@@ -148,8 +150,8 @@ public static class Commands
                 {
                     case Toggle g: parts.Add("toggle " + (g.isOn ? "on" : "off")); break;
                     case Button b: parts.Add(b.interactable ? "button" : "button (not interactable)"); break;
-                    case InputField f: parts.Add($"input \"{f.text}\""); break;
-                    case TMP_InputField f: parts.Add($"input \"{f.text}\""); break;
+                    case InputField f: parts.Add($"input \"{f.text.Replace("\n", "\\n")}\""); break;
+                    case TMP_InputField f: parts.Add($"input \"{f.text.Replace("\n", "\\n")}\""); break;
                     case Dropdown d: parts.Add($"dropdown {d.value} of [{string.Join(", ", d.options.Select(o => o.text))}]"); break;
                     case TMP_Dropdown d: parts.Add($"dropdown {d.value} of [{string.Join(", ", d.options.Select(o => o.text))}]"); break;
                     case Slider s: parts.Add("slider " + s.value); break;
@@ -162,19 +164,19 @@ public static class Commands
         return null;
     }
 
-    /// <summary>A mouse press and release on the object: the pointer handlers (down, up, click) of it or its nearest parent that has them,
-    /// and the pointer over it for a frame with the left button down, then up, for the game's own pointer listeners.</summary>
-    static string Click(string[] words)
+    /// <summary>A mouse press and release (left, or right for rclick) on the object: the pointer handlers (down, up, click) of it or its nearest
+    /// parent that has them, and the pointer over it for a frame with the button down, then up, for the game's own pointer listeners.</summary>
+    static string Click(string[] words, PointerEventData.InputButton button, KeyCode key)
     {
         var go = Find(words, 1, out var error);
         if (go == null) return error;
-        var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = 1, pointerPress = go, pointerEnter = go };
+        var data = new PointerEventData(EventSystem.current) { button = button, clickCount = 1, pointerPress = go, pointerEnter = go };
         Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
         Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
         Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
         EventSystem.PointerOver.Clear();
         EventSystem.PointerOver.Add(go);
-        Press(Input.Held, Input.Down, Input.Up, KeyCode.Mouse0, 1);
+        Press(Input.Held, Input.Down, Input.Up, key, 1);
         EventSystem.PointerOver.Clear();
         return null;
     }
@@ -197,7 +199,7 @@ public static class Commands
         if (words.Length < 4) return "usage: type <Panel> <path> <text>";
         var go = Find(words, 1, out var error);
         if (go == null) return error;
-        string text = line.Substring(line.IndexOf(words[2], line.IndexOf(words[1]) + words[1].Length) + words[2].Length).Trim();
+        string text = line.Substring(line.IndexOf(words[2], line.IndexOf(words[1]) + words[1].Length) + words[2].Length).Trim().Replace("\\n", "\n");
         if (go.GetComponents<Component>().OfType<InputField>().FirstOrDefault() is InputField f) { f.text = text; f.onEndEdit.Invoke(f.text); }
         else if (go.GetComponents<Component>().OfType<TMP_InputField>().FirstOrDefault() is TMP_InputField t) { t.text = text; t.onEndEdit.Invoke(t.text); }
         else return "not an input field: " + words[2];
@@ -246,6 +248,14 @@ public static class Commands
         up.Add(key);
         EngineLoop.Frame();
         up.Remove(key);
+    }
+
+    /// <summary>The path the user picks in the next browse dialog (folder or file) the game opens.</summary>
+    static string Browse(string line)
+    {
+        if (line.Length <= "browse ".Length) return "usage: browse <path>";
+        FolderBrowserHelper.Picked.Enqueue(line.Substring("browse ".Length).Trim());
+        return null;
     }
 
     static string Wait(string[] words)

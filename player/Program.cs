@@ -4,6 +4,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public static class Program
@@ -14,6 +15,8 @@ public static class Program
     {
         int maxFrames = args.Length > 0 ? int.Parse(args[0]) : 100000;
         EngineLoop.Install();
+        SceneManager.sceneLoaded -= RTEScene.Build;
+        SceneManager.sceneLoaded += RTEScene.Build;
 
         // No assets ship: the login panel's prefab data lists its two menu scenes (after and before the guide); each is a plain room here.
         Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UILoginPanel>()).GetComponent<UILoginPanel>().ScenePaths.AddRange(new[] { "MOD_Data_Room", "MOD_Data_Room" });

@@ -69,11 +69,18 @@ namespace Battlehub.RTEditor
         {
             IOC.Register<IRTE>(this);
             IOC.Register<IRuntimeEditor>(this);
+            // The editor's UI is drawn on its own canvas.
+            if (GetComponent<Canvas>() == null) gameObject.AddComponent<Canvas>();
             WindowManager wm = GetComponent<WindowManager>() ?? gameObject.AddComponent<WindowManager>();
             if (GetComponent<global::Battlehub.UIControls.Dialogs.DialogManager>() == null) gameObject.AddComponent<global::Battlehub.UIControls.Dialogs.DialogManager>();
             IOC.Register<IWindowManager>(wm);
             if (IOC.Resolve<IEditorsMap>() == null) IOC.Register<IEditorsMap>(new EditorsMap());
             if (IOC.Resolve<IResourcePreviewUtility>() == null) IOC.Register<IResourcePreviewUtility>(new ResourcePreviewUtility());
+        }
+
+        protected virtual void Start()
+        {
+            Menu.Build(transform);
         }
 
         protected virtual void OnDestroy()
@@ -120,10 +127,45 @@ namespace Battlehub.RTEditor
 
     }
 
-    /// <summary>The main menu; the creator is told about each menu button it builds.</summary>
+    /// <summary>The main menu: a MainMenuButton for each top-level menu of the [MenuCommand] paths of the [MenuDefinition] classes, and
+    /// under it an object with a Button for each deeper part of a path; clicking an item's button runs its command. The creator is told
+    /// about each menu button it builds.</summary>
     public class MainMenu
     {
         public event Action<MainMenuButton> OnCreatorCallBack;
+
+        internal void Build(Transform root)
+        {
+            var commands = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
+                .Where(t => t.IsDefined(typeof(MenuDefinitionAttribute), false))
+                .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                .Select(m => (Method: m, Command: m.GetCustomAttribute<MenuCommandAttribute>()))
+                .Where(c => c.Command != null && !c.Command.Validate)
+                .OrderBy(c => c.Command.Priority);
+            foreach (var (method, command) in commands)
+            {
+                Transform item = root;
+                foreach (string part in command.Path.Split('/'))
+                {
+                    Transform next = item.Find(part);
+                    if (next == null)
+                    {
+                        next = new GameObject(part).transform;
+                        next.SetParent(item, false);
+                        if (item != root) next.gameObject.AddComponent<Button>();
+                        else
+                        {
+                            MainMenuButton menuButton = next.gameObject.AddComponent<MainMenuButton>();
+                            menuButton.Text = part;
+                            OnCreatorCallBack?.Invoke(menuButton);
+                        }
+                    }
+                    item = next;
+                }
+                Button button = item.GetComponent<Button>();
+                if (button != null) button.onClick.AddListener(() => method.Invoke(null, method.GetParameters().Select(p => p.DefaultValue).ToArray()));
+            }
+        }
     }
 
     public class LayouData
@@ -156,7 +198,7 @@ namespace Battlehub.RTEditor
         void DestroyDialogWindow();
     }
 
-    /// <summary>Keeps the window prefabs by type name and the windows made from them (the last dialog on top).</summary>
+    /// <summary>Keeps the window prefabs by type name and the windows made from them (the last dialog on top), each with a close button.</summary>
     public class WindowManager : MonoBehaviour, IWindowManager
     {
         private class Registration { public string Header; public Sprite Icon; public GameObject Prefab; public bool IsDialog; }
@@ -175,10 +217,11 @@ namespace Battlehub.RTEditor
             RuntimeSceneComponent sceneComponent = scene.AddComponent<RuntimeSceneComponent>();
             scene.AddComponent<RuntimeSceneInput>();
             scene.GetComponent<RuntimeWindow>().IOCContainer.Register<IRuntimeSceneComponent>(sceneComponent);
-            GameObject hierarchy = Window("Hierarchy", RuntimeWindowType.Hierarchy);
+            // The hierarchy window's prefab carries the creator's module and room dropdowns and buttons.
+            GameObject hierarchy = Instantiate(Resources.Load<HierarchyViewModel>("RTE/Hierarchy").gameObject, transform);
+            hierarchy.name = "Hierarchy";
+            hierarchy.AddComponent<RuntimeWindow>().WindowType = RuntimeWindowType.Hierarchy;
             hierarchy.AddComponent<HierarchyView>();
-            hierarchy.AddComponent<HierarchyViewModel>().Content = new GameObject("Content").transform;
-            hierarchy.GetComponent<HierarchyViewModel>().Content.SetParent(hierarchy.transform, false);
             Window("Project", RuntimeWindowType.Project).AddComponent<ProjectViewModel>();
             Window("Inspector", RuntimeWindowType.Inspector).AddComponent<InspectorViewModel>();
             Part("ContextMenu").AddComponent<ContextMenuView>();
@@ -219,6 +262,10 @@ namespace Battlehub.RTEditor
             }
             go.name = windowTypeName;
             m_windows.Add(new KeyValuePair<string, Transform>(windowTypeName, go.transform));
+            // The window's header holds its close button.
+            GameObject close = new GameObject("Button_Close");
+            close.transform.SetParent(go.transform, false);
+            close.AddComponent<Button>().onClick.AddListener(() => Destroy(go));
             return go.transform;
         }
 
