@@ -27,6 +27,10 @@ public class CreatorTests
     [Fact]
     public void A_module_made_in_the_creator_is_there_when_the_creator_opens_again()
     {
+        // As on a fresh start: the parser config from its data (other tests set their own), and no room open (an earlier
+        // test's title menu leaves its scene's room; the creator saves a room only when it is the one open).
+        TextParserConfig._instance = null;
+        foreach (var open in UnityEngine.Object.FindObjectsOfType<MOD_Data_Room>()) UnityEngine.Object.DestroyImmediate(open.gameObject);
         string data = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
         Session("click UILoginPanel LimitedButton_RTE", "browse " + data, "click ProjectSettingEditor Button_Create",
             "click RuntimeEditor MenuFile/Create/CreateModule", $"click {Module}/BtnPool/Content/Element(Clone)#4",
@@ -54,7 +58,8 @@ public class CreatorTests
             "click ConfigEditor Button_Close", "click VisualEditor Button_Close", "click RuntimeEditor MenuFile/ExitEditor");
         Assert.Contains(Commands.OpenPanels(), p => p is UILoginPanel);
 
-        string output = Session("click UILoginPanel LimitedButton_RTE", "pick RuntimeEditor Hierarchy/RoomDropdown 1", "show RuntimeEditor Hierarchy",
+        string output = Session("click UILoginPanel LimitedButton_RTE", "pick RuntimeEditor Hierarchy/ModuleDropdown 2",
+            "pick RuntimeEditor Hierarchy/RoomDropdown 1", "show RuntimeEditor Hierarchy",
             "click RuntimeEditor Hierarchy/TreeView/Pier/DesignRoot/Node_NewNode", "click RuntimeEditor Inspector/MOD_Data_Node/BtnPool/Content/Element(Clone)#2",
             $"click {Trigger}/Expander", $"click {Script}/Expander", $"click {Script}/BtnPool/Content/Element(Clone)#2", $"show {Script}/Panel",
             "click RuntimeEditor Button_VisualEditor", "click VisualEditor Pool_TableName/Content/Element(Clone)#2/Button_TableName",
@@ -101,5 +106,6 @@ public class CreatorTests
         var read = MODHelper.LoadRoom("FogHarbor", "Letter", room.SavePath).Result;
         Assert.Equal("Letter", Assert.IsType<TextRoomConfig>(read.Config).RoomKey);
         Assert.NotNull(read.transform.Find("DesignRoot/Node_Letter").GetComponent<MOD_Data_Node>());
+        UnityEngine.Object.DestroyImmediate(read.gameObject);
     }
 }
