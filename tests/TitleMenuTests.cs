@@ -61,6 +61,7 @@ public class TitleMenuTests
     // After the start, the settings panel on its video page, opened by the player's commands, in that language.
     static UIGameSetPanel VideoPageIn(string language)
     {
+        HubTests.Stop();
         Assert.Equal(0, Program.Run(new string[0], TextReader.Null));
         Singleton<LocalizationHandler>.Instance.ChangeLanguege(language);
         foreach (var line in VideoPage.Split('\n', StringSplitOptions.RemoveEmptyEntries)) Commands.Run(line);
