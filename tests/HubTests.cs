@@ -61,4 +61,15 @@ public class HubTests : IDisposable
         Assert.True(PrefabSingleton<UIHallPanel>.Instance.IsOpen);
         Assert.True(BattleHelper.MapHero.transform.position == new Vector3(4, -0.6f, 0));
     }
+
+    [Fact]
+    public void A_station_reached_on_foot_opens_its_panel_and_closing_it_returns_to_the_hub()
+    {
+        Play(Enter + "key MoveRight 240\nkey Enter Unit\n");
+        Assert.True(PrefabSingleton<UIPartnerPanel>.Instance.IsOpen);
+        Then("click UIPartnerPanel Button_Return\n");
+        Assert.False(PrefabSingleton<UIPartnerPanel>.Instance.IsOpen);
+        Assert.True(BattleHelper.MapHero.IsEnableControl);
+        Assert.Equal(8f, BattleHelper.MapHero.transform.position.x, 1);
+    }
 }

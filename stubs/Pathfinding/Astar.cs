@@ -1,4 +1,4 @@
-// Stand-in for A* Pathfinding (Pathfinding.AstarPath, AstarData, graphs, paths): keeps saved graph bytes as they are but reads no graphs from them, so no graph is searched.
+// Stand-in for A* Pathfinding (Pathfinding.AstarPath, AstarData, graphs, paths): keeps saved graph bytes as they are but reads no graphs from them, so no path is searched; a grid graph set on the data gives its nodes, all walkable.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -40,13 +40,16 @@ namespace Pathfinding
 
     public abstract class NavGraph
     {
-        public NNInfo GetNearest(Vector3 position, NNConstraint constraint = null) => default;
-        public NNInfo GetNearestForce(Vector3 position, NNConstraint constraint) => default;
-        public void GetNodes(Action<GraphNode> action) { }
+        public virtual NNInfo GetNearest(Vector3 position, NNConstraint constraint = null) => default;
+        public NNInfo GetNearestForce(Vector3 position, NNConstraint constraint) => GetNearest(position, constraint);
+        public virtual void GetNodes(Action<GraphNode> action) { }
         public void Scan() { }
     }
 
-    /// <summary>A grid graph's settings; its nodes are never built here.</summary>
+    public class GridNode : GraphNode { }
+
+    /// <summary>A grid graph in the XY plane (as a 2D game lays it): width by depth nodes nodeSize apart around center, all
+    /// walkable, as no obstacle is read; a point outside the grid is nearest to its edge.</summary>
     public class GridGraph : NavGraph
     {
         public Vector3 center;
@@ -55,6 +58,32 @@ namespace Pathfinding
         public int Width { get => width; set => width = value; }
         public int Depth { get => depth; set => depth = value; }
         public void SetDimensions(int width, int depth, float nodeSize) { this.width = width; this.depth = depth; this.nodeSize = nodeSize; }
+
+        readonly Dictionary<(int, int), GridNode> _nodes = new Dictionary<(int, int), GridNode>();
+
+        GridNode Node(int x, int y)
+        {
+            if (!_nodes.TryGetValue((x, y), out var node))
+                _nodes[(x, y)] = node = new GridNode { position = new Int3 {
+                    x = Mathf.RoundToInt((center.x + (x + 0.5f - width / 2f) * nodeSize) * 1000),
+                    y = Mathf.RoundToInt((center.y + (y + 0.5f - depth / 2f) * nodeSize) * 1000),
+                    z = Mathf.RoundToInt(center.z * 1000) } };
+            return node;
+        }
+
+        public override NNInfo GetNearest(Vector3 position, NNConstraint constraint = null)
+        {
+            if (width <= 0 || depth <= 0 || nodeSize <= 0) return default;
+            var node = Node(Mathf.Clamp(Mathf.FloorToInt((position.x - center.x) / nodeSize + width / 2f), 0, width - 1),
+                Mathf.Clamp(Mathf.FloorToInt((position.y - center.y) / nodeSize + depth / 2f), 0, depth - 1));
+            return new NNInfo { node = node, position = (Vector3)node.position };
+        }
+
+        public override void GetNodes(Action<GraphNode> action)
+        {
+            for (int x = 0; x < width; x++)
+                for (int y = 0; y < depth; y++) action(Node(x, y));
+        }
     }
 
     /// <summary>The serialized graphs: the bytes are kept and handed back, but no graph is read from them.</summary>
@@ -62,7 +91,7 @@ namespace Pathfinding
     {
         byte[] _data = Array.Empty<byte>();
         public NavGraph[] graphs = Array.Empty<NavGraph>();
-        public GridGraph gridGraph => null;
+        public GridGraph gridGraph => Array.Find(graphs, g => g is GridGraph) as GridGraph;
 
         public byte[] GetData() => _data;
         public void SetData(byte[] data) => _data = data ?? Array.Empty<byte>();

@@ -166,13 +166,15 @@ namespace UnityEngine
                 if (!root.activeInHierarchy) continue;
                 if (name.Contains("/"))
                 {
+                    // "/A/B" starts at a root; "A/B" starts at any object named A.
                     var path = name.TrimStart('/');
                     int cut = path.IndexOf('/');
-                    if (cut < 0 ? root.m_Name == path : root.m_Name == path.Substring(0, cut))
-                    {
-                        var t = cut < 0 ? root.m_Transform : root.m_Transform.Find(path.Substring(cut + 1));
-                        if (t != null && t.m_GameObject.activeInHierarchy) return t.m_GameObject;
-                    }
+                    foreach (var t in name.StartsWith("/") ? new[] { root.m_Transform } : root.GetComponentsInChildren<Transform>())
+                        if (cut < 0 ? t.m_GameObject.m_Name == path : t.m_GameObject.m_Name == path.Substring(0, cut))
+                        {
+                            var found = cut < 0 ? t : t.Find(path.Substring(cut + 1));
+                            if (found != null && found.m_GameObject.activeInHierarchy) return found.m_GameObject;
+                        }
                 }
                 else
                 {
