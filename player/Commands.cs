@@ -172,10 +172,19 @@ public static class Commands
         Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
         Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
         Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
+        // A control takes its click; the screen or a world object under the pointer also gets the press.
+        if (Handler<IPointerClickHandler>(go) is Selectable) return null;
         EventSystem.PointerOver.Clear();
         EventSystem.PointerOver.Add(go);
         Press(Input.Held, Input.Down, Input.Up, KeyCode.Mouse0, 1);
         EventSystem.PointerOver.Clear();
+        return null;
+    }
+
+    static T Handler<T>(GameObject go) where T : class, IEventSystemHandler
+    {
+        for (var t = go.transform; t != null; t = t.parent)
+            if (t.GetComponents<Component>().OfType<T>().FirstOrDefault() is T h) return h;
         return null;
     }
 

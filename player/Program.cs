@@ -17,6 +17,10 @@ public static class Program
 
         // No assets ship: the login panel's prefab data lists its two menu scenes (after and before the guide); each is a plain room here.
         Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UILoginPanel>()).GetComponent<UILoginPanel>().ScenePaths.AddRange(new[] { "MOD_Data_Room", "MOD_Data_Room" });
+        // The module clear panel's paper effect flies along a curve of some points at some speed, as its prefab holds them.
+        var paper = Resources.Load<GameObject>("UI/Prefabs/UIModuleClearPanel/PaperFX").GetComponent<BezierMovePartic>();
+        paper.PointCount = 10;
+        paper.MoveSpeed = 100;
 
         // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
         var root = new GameObject("Launcher");

@@ -358,9 +358,10 @@ public class OptionOperationPresenter : Singleton<OptionOperationPresenter>
 
         await (actionData.Callback?.Invoke());
 
-        // If the hero has no SystemAttribute, the trait awards are allowed by default.
+        // If the hero has no SystemAttribute, the trait awards are allowed by default. An option that left the world
+        // (quitting the tutorial) leaves no hero.
         var canTriggerConceptSelectAward = true;
-        if (BattleHelper.SceneHeroData.SystemAttribute != null)
+        if (BattleHelper.SceneHeroData?.SystemAttribute != null)
         {
             canTriggerConceptSelectAward = BattleHelper.SceneHeroData.SystemAttribute.CanTriggerConceptTrait.Value;
         }

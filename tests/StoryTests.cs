@@ -1,0 +1,76 @@
+using UnityEngine;
+using Xunit;
+using static HubTests;
+
+// The story module (Story) and the tutorial module (教程模组), played from the hub through the player's commands.
+public class StoryTests : System.IDisposable
+{
+    // At the hub's CreateRole station: a role 林 from the 侦探 template.
+    const string CreateRole = "key MoveRight 120\nkey Enter Unit\nclick UICharGenPanel Pool_Template/Content/Element(Clone)#2/Button_Click\n"
+        + "click UICharGenPanel Button_Name\ntype UIInputNumPanel InputField_Num 林\nclick UICharGenPanel Button_Confirm\nclick UILibraryPanel Button_Return\n";
+    // Back to ChooseModule, the story module chosen, 林 made leader, the start confirmed.
+    const string ChooseStory = "key MoveLeft 60\nkey Enter Unit\nclick UIChooseModulePanel Button_Right\nclick UIChooseModulePanel Button_ScreenDetermine\n"
+        + "click UIChooseModulePanel LimitedButton_Enter\nclick UIRoleSelectPanel Pool_Role_Library/Content/Element(Clone)/Button_Click\n"
+        + "click UISubMenuPanel Pool_SelectionElement/Content/Element(Clone)#5\nclick UIRoleSelectPanel Button_EnterMod\n";
+    const string Start = "click UIGameStartGetItemPanel LimitedButton_Determine\n";
+    const string ToRoom2 = "key MoveRight 90\nkey Enter Unit\n";
+    const string Finish = "key MoveRight 90\nkey Enter Unit\nwait 3\nclick UIModuleClearPanel\nclick UIModuleClearPanel\nwait 5\n"
+        + "click UIMsgConfirmPanel LimitedButton_Y\nwait 3\nclick UIModuleClearPanel LimitedButton_Clear\nclick UIMsgConfirmPanel LimitedButton_Y\nwait 2\n";
+
+    public void Dispose() => Stop();
+
+    static RoleLibraryData Role => Singleton<HallWorld>.Instance.HallData.HallLibrary.LibraryRoles.Find(o => o.BaseData.Name == "林");
+
+    [Fact]
+    public void A_role_starts_the_story_walks_to_the_second_room_and_its_ending_comes_back_to_the_hub()
+    {
+        Play(Enter + CreateRole + ChooseStory + Start);
+        Assert.Equal("Room1", BattleHelper.MapHero.Room.Data.DataKey);
+        Assert.NotNull(RecordHelper.LoadRecord("故事开始", GamePlayEvent.Record.ERecordType.World));
+        Then(ToRoom2);
+        Assert.Equal("Room2", BattleHelper.MapHero.Room.Data.DataKey);
+        Then(Finish);
+        Assert.Equal("穷极之门", BattleHelper.MapHero.Room.Data.DataKey);
+        var story = Singleton<HallWorld>.Instance.GetModule("Story");
+        Assert.Equal(EModuleProgressState.Finish, story.ModuleProgress);
+        Assert.Contains(story.Endings, o => o.EndingKey == "故事结局");
+        Assert.Contains(Role.Experiences, o => o.ModuleKey == "Story");
+    }
+
+    [Fact]
+    public void A_role_with_interlude_time_left_is_asked_before_it_is_spent_and_one_without_is_not()
+    {
+        Play(Enter + CreateRole + ChooseStory);
+        Assert.False(PrefabSingleton<UIMsgConfirmPanel>.Instance.IsOpen);
+        Role.BaseData.SetInterludeTimePoint(BattleConfig.Instance.InterludeRecoverTime, true); // as a cleared module leaves it
+        Then(Start);
+        Assert.True(PrefabSingleton<UIMsgConfirmPanel>.Instance.IsOpen);
+        Then("click UIMsgConfirmPanel LimitedButton_N\n");
+        Assert.Equal("穷极之门", BattleHelper.MapHero.Room.Data.DataKey);
+        Assert.Equal(BattleConfig.Instance.InterludeRecoverTime, Role.BaseData.InterludeTimePoint);
+        Then(Start + "click UIMsgConfirmPanel LimitedButton_Y\n");
+        Assert.Equal("Room1", BattleHelper.MapHero.Room.Data.DataKey);
+        Assert.Equal(0, Role.BaseData.InterludeTimePoint);
+    }
+
+    [Fact]
+    public void A_role_dead_in_the_story_gives_itself_up_and_the_hub_comes_back_without_it()
+    {
+        Play(Enter + CreateRole + ChooseStory + Start + ToRoom2 + "key MoveLeft 90\nkey Enter Unit\n");
+        Assert.True(PrefabSingleton<UIDeathPanel>.Instance.IsOpen);
+        Assert.Contains("Story", Role.Fails);
+        Then("click UIDeathPanel Pool_Btn/Content/Element(Clone)#2/Button_Click\nclick UIMsgConfirmPanel LimitedButton_Y\nwait 2\n");
+        Assert.Equal("穷极之门", BattleHelper.MapHero.Room.Data.DataKey);
+        Assert.Null(Role);
+    }
+
+    [Fact]
+    public void The_tutorial_question_answered_yes_plays_the_tutorial_whose_quit_leads_on_to_the_prologue()
+    {
+        Play("click UILoginPanel LimitedButton_StartGame\nclick UIMsgConfirmPanel LimitedButton_Y\n");
+        Assert.True(BattleHelper.CurModule.IsTutorial);
+        Assert.True(PrefabSingleton<UITutorialRecordPanel>.Instance.IsOpen);
+        Then("key MoveRight 90\nkey Enter Unit\n");
+        Assert.True(PrefabSingleton<UIChooseModulePanel>.Instance.IsOpen);
+    }
+}
