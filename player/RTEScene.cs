@@ -1,4 +1,4 @@
-// The "RTE" scene's objects, built when the game loads that scene (a scene load gives an empty scene): the creator's test tool
+// The "RTE" scene's objects, built when the game loads that scene (a scene load gives an empty scene): the creator's test tool (its prefab)
 // and its CreatorProjectManager, which starts the editor when it wakes; and the room prefabs its menu makes rooms from.
 using Battlehub.RTCommon;
 using UnityEngine;
@@ -12,6 +12,7 @@ public static class RTEScene
         RoomPrefab("Room_Explore", new ExploreRoomConfig());
         RoomPrefab("Room_Text", new TextRoomConfig());
         // The test tool is the Debug/TestDataView prefab, which the creator finds by name.
+        TestToolPrefab();
         Object.Instantiate(Resources.Load<GameObject>("Debug/TestDataView")).name = "TestDataView";
         new GameObject("CreatorProjectManager").AddComponent<CreatorProjectManager>();
     }
@@ -33,6 +34,20 @@ public static class RTEScene
         room.BattleRoot = Part(root, "BattleRoot");
         root.AddComponent<ExposeToEditor>();
         Resources.Ship("RTE/Scenes/Prefabs/" + name, root);
+    }
+
+    // The test tool prefab: its panel with the canvas the creator points at the UI camera, the frame rate text and the record pool.
+    static void TestToolPrefab()
+    {
+        var root = new GameObject("TestDataView");
+        root.SetActive(false);
+        var panel = root.AddComponent<BattleDebugPanel>();
+        panel.DebugCanvas = new GameObject("DebugCanvas").AddComponent<Canvas>();
+        panel.DebugCanvas.transform.SetParent(root.transform, false);
+        panel.Text_Fps = new GameObject("Text_Fps").AddComponent<UnityEngine.UI.Text>();
+        panel.Text_Fps.transform.SetParent(panel.DebugCanvas.transform, false);
+        new GameObject("Pool_RecordEle").AddComponent<FastPrefabPool>().transform.SetParent(root.transform, false);
+        Resources.Ship("Debug/TestDataView", root);
     }
 
     static GameObject Part(GameObject parent, string name)

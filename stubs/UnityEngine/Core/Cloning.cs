@@ -180,7 +180,7 @@ namespace UnityEngine
         const int MaxDepth = 4;
 
         /// <summary>A field whose type is the game's type of a component being filled above it refers to that component, as a prefab part's
-        /// reference to its owner does; other Component and GameObject fields get a plain child named like the field, filled in turn
+        /// reference to its owner does; other Component and GameObject fields (but those hidden from the inspector) get a plain child named like the field, filled in turn
         /// down to MaxDepth, where the game's components are left out, so that none stands unfilled.</summary>
         static void FillReferences(Component c, List<Component> owners, int depth)
         {
@@ -197,6 +197,8 @@ namespace UnityEngine
                 }
                 if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract || f.GetValue(c) is Object o && o != null) continue;
                 if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t) || Peer(c.GetType(), t)) continue;
+                // A field hidden from the inspector is not set in a prefab: the game's code sets it.
+                if (f.IsDefined(typeof(HideInInspector), true)) continue;
                 bool game = t.Assembly != typeof(Object).Assembly;
                 var owner = game ? owners.FindLast(t.IsInstanceOfType) : null;
                 if (owner != null) { f.SetValue(c, owner); continue; }
