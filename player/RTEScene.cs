@@ -26,6 +26,8 @@ public static class RTEScene
         var room = root.AddComponent<MOD_Data_Room>();
         room.Config = config;
         room.DesignRoot = Part(root, "DesignRoot");
+        // The design root with its Common node, which holds the nodes every branch has.
+        room.DesignRoot.AddComponent<MapRoomDesignRoot>().Common = Part(room.DesignRoot, "Common").transform;
         room.CameraRoot = Part(root, "CameraRoot");
         room.ArtRoot = Part(root, "ArtRoot");
         room.LightRoot = Part(root, "LightRoot");

@@ -38,10 +38,10 @@ public class CreatorTests
             "click ConfigEditor Button_Close", "click RuntimeEditor MenuFile/Create/ExploreRoom", "click RuntimeEditor Hierarchy/TreeView/Room_Explore",
             $"click {Room}/EditorsPanel/MyCustomTypeEditor(Clone)/BtnPool/Content/Element(Clone)#3",
             $"type {Room}/EditorsPanel/MyCustomTypeEditor(Clone)/Panel/CustomStringEditor(Clone)#1/m_input Pier",
-            "rclick RuntimeEditor Hierarchy/TreeView/Room_Explore/DesignRoot", "click RuntimeEditor ContextMenu/房间节点/创建交互节点",
+            "rclick RuntimeEditor Hierarchy/TreeView/Room_Explore/DesignRoot/Common", "click RuntimeEditor ContextMenu/房间节点/创建交互节点",
             "click RuntimeEditor Inspector/MOD_Data_Node/BtnPool/Content/Element(Clone)#2",
             "click RuntimeEditor Inspector/MOD_Data_Node/EditorsPanel/CustomListEditor(Clone)/AddEleBtn", $"click {Trigger}/Expander",
-            $"click {Options}/AddEleBtn", $"click {Options}/DropdownCtrl/m_dropDown", $"click {Options}/DropdownCtrl/文本解析",
+            $"pick {Trigger}/Panel/CustomEnumEditor(Clone)#2/m_input 1", $"click {Options}/AddEleBtn", $"click {Options}/DropdownCtrl/m_dropDown", $"click {Options}/DropdownCtrl/文本解析",
             $"click {Script}/Expander", $"click {Script}/BtnPool/Content/Element(Clone)#2",
             $"type {Script}/Panel/CustomStringEditor(Clone)/TextAreaInputField 旁白：\\n雾很大。\\n->选项\\n选项：上船\\n旁白：\\n你上了船。\\n-<选项",
             $"click {Script}/CustomCreatPanel/Button_CustomBtn(Clone)",
@@ -50,7 +50,7 @@ public class CreatorTests
             $"click {Module}/Panel/CustomListEditor(Clone)/AddEleBtn", $"click {Module}/Panel/CustomListEditor(Clone)/Panel/MyCustomTypeEditor(Clone)/Expander",
             $"click {Stage}/CustomListEditor(Clone)/AddEleBtn", $"click {Stage}/CustomListEditor(Clone)/Panel/MyCustomTypeEditor(Clone)/Expander",
             $"click {StageRoom}#2/DropdownCtrl/m_dropDown", $"click {StageRoom}#2/DropdownCtrl/FogHarbor",
-            $"click {StageRoom}#1/DropdownCtrl/m_dropDown", $"click {StageRoom}#1/DropdownCtrl/Pier",
+            $"click {StageRoom}#1/DropdownCtrl/m_dropDown", $"click {StageRoom}#1/DropdownCtrl/Pier", $"click {Stage}/CustomListEditor(Clone)/Panel/MyCustomTypeEditor(Clone)/Panel/CustomBoolEditor(Clone)/m_input",
             $"click {Module}/CustomCreatPanel/Button_CustomBtn(Clone)", "click ConfigEditor Button_Close",
             "click RuntimeEditor Button_VisualEditor", "click VisualEditor Pool_TableName/Content/Element(Clone)#2/Button_TableName",
             "click VisualEditor Button_CreateConfig", $"click {Module}/BtnPool/Content/Element(Clone)#4",
@@ -60,15 +60,21 @@ public class CreatorTests
 
         string output = Session("click UILoginPanel LimitedButton_RTE", "pick RuntimeEditor Hierarchy/ModuleDropdown 2",
             "pick RuntimeEditor Hierarchy/RoomDropdown 1", "show RuntimeEditor Hierarchy",
-            "click RuntimeEditor Hierarchy/TreeView/Pier/DesignRoot/Node_NewNode", "click RuntimeEditor Inspector/MOD_Data_Node/BtnPool/Content/Element(Clone)#2",
+            "click RuntimeEditor Hierarchy/TreeView/Pier/DesignRoot/Common/Node_NewNode", "click RuntimeEditor Inspector/MOD_Data_Node/BtnPool/Content/Element(Clone)#2",
             $"click {Trigger}/Expander", $"click {Script}/Expander", $"click {Script}/BtnPool/Content/Element(Clone)#2", $"show {Script}/Panel",
             "click RuntimeEditor Button_VisualEditor", "click VisualEditor Pool_TableName/Content/Element(Clone)#2/Button_TableName",
             "show VisualEditor Trans_TableContent");
         Assert.Contains("RoomDropdown: dropdown 1 of [无房间选择, Pier]", output);
-        Assert.Contains("TreeView/Pier/DesignRoot/Node_NewNode/Text", output);
+        Assert.Contains("TreeView/Pier/DesignRoot/Common/Node_NewNode/Text", output);
         Assert.Contains("TextAreaInputField: input \"旁白：\\n雾很大。\\n->选项", output);
         Assert.Contains("Label: text \"显示交互选项\"", output);
         Assert.Contains("InputField_Content: input \"RustyKey\"", output);
+
+        // Test-play: with no module set the run is refused; the module's born room runs its node's script.
+        output = Session("click UILoginPanel LimitedButton_RTE", "pick RuntimeEditor Hierarchy/ModuleDropdown 2", "pick RuntimeEditor Hierarchy/ModuleDropdown 0", "click RuntimeEditor Toggle_Play", "click RuntimeEditor Toggle_Play",
+            "pick RuntimeEditor Hierarchy/ModuleDropdown 2", "click RuntimeEditor Toggle_Play", "show UIAvgPanel Pool_AvgTextContent");
+        Assert.Contains("未设置启动测试的模组标识", output);
+        Assert.Contains("Text_ContentStr: text \"雾很大。\"", output);
     }
 
     [Fact]
