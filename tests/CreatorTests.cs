@@ -13,6 +13,7 @@ public class CreatorTests
     const string Trigger = "RuntimeEditor Inspector/MOD_Data_Node/EditorsPanel/CustomListEditor(Clone)/Panel/MyCustomTypeEditor(Clone)";
     const string Options = Trigger + "/Panel/CustomListEditor(Clone)#1";
     const string Script = Options + "/Panel/MyCustomTypeEditor(Clone)";
+    const string Continue = "UIAvgPanel Pool_AvgTextContent/Content/Element(Clone)/Button_ContinueClick";
 
     static string Session(params string[] lines)
     {
@@ -65,16 +66,20 @@ public class CreatorTests
             "click RuntimeEditor Button_VisualEditor", "click VisualEditor Pool_TableName/Content/Element(Clone)#2/Button_TableName",
             "show VisualEditor Trans_TableContent");
         Assert.Contains("RoomDropdown: dropdown 1 of [无房间选择, Pier]", output);
-        Assert.Contains("TreeView/Pier/DesignRoot/Common/Node_NewNode/Text", output);
+        Assert.DoesNotContain(Commands.OpenPanels(), p => p is UIAvgPanel);
         Assert.Contains("TextAreaInputField: input \"旁白：\\n雾很大。\\n->选项", output);
         Assert.Contains("Label: text \"显示交互选项\"", output);
         Assert.Contains("InputField_Content: input \"RustyKey\"", output);
 
         // Test-play: with no module set the run is refused; the module's born room runs its node's script.
         output = Session("click UILoginPanel LimitedButton_RTE", "pick RuntimeEditor Hierarchy/ModuleDropdown 2", "pick RuntimeEditor Hierarchy/ModuleDropdown 0", "click RuntimeEditor Toggle_Play", "click RuntimeEditor Toggle_Play",
-            "pick RuntimeEditor Hierarchy/ModuleDropdown 2", "click RuntimeEditor Toggle_Play", "show UIAvgPanel Pool_AvgTextContent");
+            "pick RuntimeEditor Hierarchy/ModuleDropdown 2", "click RuntimeEditor Toggle_Play", "show UIAvgPanel Pool_AvgTextContent",
+            $"click {Continue}", "click UIAvgPanel Pool_RoomOptionElement/Content/Element(Clone)/Button_Click", $"click {Continue}",
+            "click RuntimeEditor Toggle_Play");
         Assert.Contains("未设置启动测试的模组标识", output);
         Assert.Contains("Text_ContentStr: text \"雾很大。\"", output);
+        Assert.Contains("你上了船。", output);
+        Assert.DoesNotContain(Commands.OpenPanels(), p => p is UIAvgPanel);
     }
 
     [Fact]
