@@ -162,19 +162,22 @@ public static class Commands
         return null;
     }
 
-    /// <summary>A mouse press and release on the object: the pointer handlers (down, up, click) of it or its nearest parent that has them,
-    /// and the pointer over it for a frame with the left button down, then up, for the game's own pointer listeners.</summary>
+    /// <summary>A mouse press and release on the object: the pointer over it (and over the UI objects that hold it) for a frame with
+    /// the left button down, then up, for the game's own pointer listeners, and the pointer handlers of it or its nearest parent that has them: down as it is pressed, up and
+    /// click once it is released (so that what the click opens is not shut by the press that came before it).</summary>
     static string Click(string[] words)
     {
         var go = Find(words, 1, out var error);
         if (go == null) return error;
         var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = 1, pointerPress = go, pointerEnter = go };
-        Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
-        Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
-        Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
         EventSystem.PointerOver.Clear();
         EventSystem.PointerOver.Add(go);
+        if (go.GetComponentInParent<Canvas>() != null)
+            for (var t = go.transform.parent; t != null; t = t.parent) EventSystem.PointerOver.Add(t.gameObject);
+        Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
         Press(Input.Held, Input.Down, Input.Up, KeyCode.Mouse0, 1);
+        Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
+        Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
         EventSystem.PointerOver.Clear();
         return null;
     }

@@ -17,8 +17,11 @@ public static class Program
 
         // No assets ship: the login panel's prefab data lists its two menu scenes (after and before the guide); each is a plain room here.
         Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UILoginPanel>()).GetComponent<UILoginPanel>().ScenePaths.AddRange(new[] { "MOD_Data_Room", "MOD_Data_Room" });
+        // The sub menu's prefab lays its options out in its element root, which the pointer is over when it is over an option.
+        var subMenu = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UISubMenuPanel>()).transform;
+        subMenu.Find("Pool_SelectionElement").GetComponent<FastPrefabPool>().Content = subMenu.Find("Anim_Content/Trans_Content/Trans_ElementRoot");
 
-        // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
+        // The scene's Launcher object (with the scene's EventSystem), inactive until its references are set, as a loaded scene is.
         var root = new GameObject("Launcher");
         root.SetActive(false);
         var launcher = root.AddComponent<Launcher>();
@@ -27,6 +30,7 @@ public static class Program
         launcher.Text_Version = Child<Text>(root, "Text_Version");
         launcher.ES3Mgr = Child<Transform>(root, "ES3Mgr").gameObject;
         launcher.SteamManagerObj = Child<Transform>(root, "SteamManager").gameObject;
+        Child<UnityEngine.EventSystems.EventSystem>(root, "EventSystem");
         var flash = Child<UIFlashScreen>(root, "FlashScreen");
         flash.gameObject.SetActive(false);
         flash.Duartion = 1f;
