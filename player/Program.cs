@@ -17,11 +17,11 @@ public static class Program
 
         // No assets ship: the login panel's prefab data lists its two menu scenes (after and before the guide); each is a plain room here.
         Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UILoginPanel>()).GetComponent<UILoginPanel>().ScenePaths.AddRange(new[] { "MOD_Data_Room", "MOD_Data_Room" });
-        // The sub menu's prefab lays its options out in its element root, which the pointer is over when it is over an option.
-        var subMenu = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UISubMenuPanel>()).transform;
-        subMenu.Find("Pool_SelectionElement").GetComponent<FastPrefabPool>().Content = subMenu.Find("Anim_Content/Trans_Content/Trans_ElementRoot");
+        // The UI root's prefab carries the scene's EventSystem, which reports what the pointer is over (InputListenerManager).
+        var uiRoot = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIRoot>());
+        if (uiRoot.GetComponentInChildren<UnityEngine.EventSystems.EventSystem>(true) == null) Child<UnityEngine.EventSystems.EventSystem>(uiRoot, "EventSystem");
 
-        // The scene's Launcher object (with the scene's EventSystem), inactive until its references are set, as a loaded scene is.
+        // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
         var root = new GameObject("Launcher");
         root.SetActive(false);
         var launcher = root.AddComponent<Launcher>();
@@ -30,12 +30,17 @@ public static class Program
         launcher.Text_Version = Child<Text>(root, "Text_Version");
         launcher.ES3Mgr = Child<Transform>(root, "ES3Mgr").gameObject;
         launcher.SteamManagerObj = Child<Transform>(root, "SteamManager").gameObject;
-        Child<UnityEngine.EventSystems.EventSystem>(root, "EventSystem");
         var flash = Child<UIFlashScreen>(root, "FlashScreen");
         flash.gameObject.SetActive(false);
         flash.Duartion = 1f;
         launcher.FlashScreens.Add(flash);
         root.SetActive(true);
+
+        // The sub menu's prefab lays its options out in its element root, which the pointer is over when it is over an option.
+        var subMenu = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UISubMenuPanel>()).transform;
+        subMenu.Find("Pool_SelectionElement").GetComponent<FastPrefabPool>().Content = subMenu.Find("Anim_Content/Trans_Content/Trans_ElementRoot");
+        // The bag panel's prefab preloads the three bars of the role's health, sanity and magic.
+        Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIItemManagementPanel>()).transform.Find("Pool_RoleAttrElement").GetComponent<FastPrefabPool>().PreloadAmount = 3;
 
         // Start() is async void: it has ended, or failed, once no async void work is left on the loop.
         bool started = false, failed = false;
