@@ -64,7 +64,7 @@ public static class Commands
     static bool IsPanel(Component c)
     {
         for (var t = c.GetType(); t != null; t = t.BaseType)
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(PrefabSingleton<>)) return c.GetType().Name.EndsWith("Panel");
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(PrefabSingleton<>)) return c.GetType().Name.Contains("Panel");
         return false;
     }
 
