@@ -162,9 +162,8 @@ public static class Commands
         return null;
     }
 
-    /// <summary>A mouse press and release on the object: the pointer over it (and over the UI objects that hold it) for a frame with
-    /// the left button down, then up, for the game's own pointer listeners, and the pointer handlers of it or its nearest parent that has them: down as it is pressed, up and
-    /// click once it is released (so that what the click opens is not shut by the press that came before it).</summary>
+    /// <summary>A mouse press and release on the object: the pointer handlers (down, up, click) of it or its nearest parent that has them,
+    /// and the pointer over it for a frame with the left button down, then up, for the game's own pointer listeners.</summary>
     static string Click(string[] words)
     {
         var go = Find(words, 1, out var error);
@@ -172,12 +171,14 @@ public static class Commands
         var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = 1, pointerPress = go, pointerEnter = go };
         EventSystem.PointerOver.Clear();
         EventSystem.PointerOver.Add(go);
-        if (go.GetComponentInParent<Canvas>() != null)
-            for (var t = go.transform.parent; t != null; t = t.parent) EventSystem.PointerOver.Add(t.gameObject);
+        // A UI object lies on the parts that hold it, up to its canvas: the pointer is over them too.
+        var under = new List<GameObject>();
+        for (var t = go.transform; t.GetComponents<Canvas>().Length == 0 && t.parent != null; t = t.parent) under.Add(t.parent.gameObject);
+        if (under.Count > 0 && under.Last().GetComponents<Canvas>().Length > 0) EventSystem.PointerOver.AddRange(under);
+        // As in the player, the press comes a frame before the release that clicks.
         Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
-        Press(Input.Held, Input.Down, Input.Up, KeyCode.Mouse0, 1);
-        Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
-        Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
+        Press(Input.Held, Input.Down, Input.Up, KeyCode.Mouse0, 1,
+            () => { Send<IPointerUpHandler>(go, h => h.OnPointerUp(data)); Send<IPointerClickHandler>(go, h => h.OnPointerClick(data)); });
         EventSystem.PointerOver.Clear();
         return null;
     }
@@ -233,7 +234,7 @@ public static class Commands
         return null;
     }
 
-    static void Press<T>(HashSet<T> held, HashSet<T> down, HashSet<T> up, T key, int frames)
+    static void Press<T>(HashSet<T> held, HashSet<T> down, HashSet<T> up, T key, int frames, Action released = null)
     {
         held.Add(key);
         down.Add(key);
@@ -243,6 +244,7 @@ public static class Commands
             down.Remove(key);
         }
         held.Remove(key);
+        released?.Invoke();
         up.Add(key);
         EngineLoop.Frame();
         up.Remove(key);
