@@ -169,6 +169,14 @@ public static class Commands
         var go = Find(words, 1, out var error);
         if (go == null) return error;
         var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = 1, pointerPress = go, pointerEnter = go };
+        // A control takes its click; the screen or a world object under the pointer also gets the press.
+        if (Handler<IPointerClickHandler>(go) is Selectable)
+        {
+            Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+            Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
+            Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
+            return null;
+        }
         EventSystem.PointerOver.Clear();
         EventSystem.PointerOver.Add(go);
         // A UI object lies on the parts that hold it, up to its canvas: the pointer is over them too.
@@ -180,6 +188,13 @@ public static class Commands
         Press(Input.Held, Input.Down, Input.Up, KeyCode.Mouse0, 1,
             () => { Send<IPointerUpHandler>(go, h => h.OnPointerUp(data)); Send<IPointerClickHandler>(go, h => h.OnPointerClick(data)); });
         EventSystem.PointerOver.Clear();
+        return null;
+    }
+
+    static T Handler<T>(GameObject go) where T : class, IEventSystemHandler
+    {
+        for (var t = go.transform; t != null; t = t.parent)
+            if (t.GetComponents<Component>().OfType<T>().OrderBy(h => h is Selectable ? 0 : 1).FirstOrDefault() is T h) return h;
         return null;
     }
 

@@ -17,9 +17,10 @@ public static class Program
 
         // No assets ship: the login panel's prefab data lists its two menu scenes (after and before the guide); each is a plain room here.
         Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UILoginPanel>()).GetComponent<UILoginPanel>().ScenePaths.AddRange(new[] { "MOD_Data_Room", "MOD_Data_Room" });
-        // The UI root's prefab carries the scene's EventSystem, which reports what the pointer is over (InputListenerManager).
-        var uiRoot = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIRoot>());
-        if (uiRoot.GetComponentInChildren<UnityEngine.EventSystems.EventSystem>(true) == null) Child<UnityEngine.EventSystems.EventSystem>(uiRoot, "EventSystem");
+        // The module clear panel's paper effect flies along a curve of some points at some speed, as its prefab holds them.
+        var paper = Resources.Load<GameObject>("UI/Prefabs/UIModuleClearPanel/PaperFX").GetComponent<BezierMovePartic>();
+        paper.PointCount = 10;
+        paper.MoveSpeed = 100;
 
         // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
         var root = new GameObject("Launcher");
@@ -36,9 +37,6 @@ public static class Program
         launcher.FlashScreens.Add(flash);
         root.SetActive(true);
 
-        // The sub menu's prefab lays its options out in its element root, which the pointer is over when it is over an option.
-        var subMenu = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UISubMenuPanel>()).transform;
-        subMenu.Find("Pool_SelectionElement").GetComponent<FastPrefabPool>().Content = subMenu.Find("Anim_Content/Trans_Content/Trans_ElementRoot");
         // The bag panel's prefab preloads the three bars of the role's health, sanity and magic.
         Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIItemManagementPanel>()).transform.Find("Pool_RoleAttrElement").GetComponent<FastPrefabPool>().PreloadAmount = 3;
 
