@@ -17,6 +17,9 @@ public static class Program
 
         // No assets ship: the login panel's prefab data lists its two menu scenes (after and before the guide); each is a plain room here.
         Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UILoginPanel>()).GetComponent<UILoginPanel>().ScenePaths.AddRange(new[] { "MOD_Data_Room", "MOD_Data_Room" });
+        // The UI root's prefab carries the scene's EventSystem, which reports what the pointer is over (InputListenerManager).
+        var uiRoot = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIRoot>());
+        if (uiRoot.GetComponentInChildren<UnityEngine.EventSystems.EventSystem>(true) == null) Child<UnityEngine.EventSystems.EventSystem>(uiRoot, "EventSystem");
         // The module clear panel's paper effect flies along a curve of some points at some speed, as its prefab holds them.
         var paper = Resources.Load<GameObject>("UI/Prefabs/UIModuleClearPanel/PaperFX").GetComponent<BezierMovePartic>();
         paper.PointCount = 10;

@@ -45,6 +45,12 @@ namespace UnityEngine.UI
         public override void OnDeselect(BaseEventData eventData)
         {
             base.OnDeselect(eventData);
+            DeactivateInputField();
+        }
+
+        // Ends the edit (as submitting or leaving the field does): the field loses its focus, then its end-edit listeners run.
+        public void DeactivateInputField()
+        {
             if (!isFocused) return;
             isFocused = false;
             onEndEdit.Invoke(m_Text);
