@@ -179,7 +179,8 @@ namespace UnityEngine
         }
 
         /// <summary>A field typed as a class that shares the holder's own (game) base class, such as a world record's hero or an
-        /// entity's model and data, refers to a peer the game makes and sets at run time, not to a part of the prefab.</summary>
+        /// entity's model and data, refers to a peer the game makes and sets at run time, not to a part of the prefab (as does a
+        /// field hidden from the inspector, such as a panel's current element, which no prefab sets).</summary>
         static bool Peer(Type holder, Type field)
         {
             for (var b = holder; b != null && b.Assembly != typeof(Object).Assembly; b = b.BaseType)
@@ -201,7 +202,7 @@ namespace UnityEngine
                     continue;
                 }
                 if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract || f.GetValue(c) is Object o && o != null) continue;
-                if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t) || Peer(c.GetType(), t)) continue;
+                if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t) || Peer(c.GetType(), t) || f.IsDefined(typeof(HideInInspector), true)) continue;
                 var child = new GameObject(f.Name, typeof(RectTransform), c.gameObject.m_IsAsset) { m_FromTemplate = true };
                 child.m_Transform.SetParentSilently(c.transform, false);
                 if (t == typeof(GameObject)) { f.SetValue(c, child); continue; }
