@@ -66,7 +66,7 @@ public static class Commands
     static bool IsPanel(Component c)
     {
         for (var t = c.GetType(); t != null; t = t.BaseType)
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(PrefabSingleton<>)) return c.GetType().Name.EndsWith("Panel");
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(PrefabSingleton<>)) return c.GetType().Name.Contains("Panel");
         return false;
     }
 
@@ -171,14 +171,24 @@ public static class Commands
         var go = Find(words, 1, out var error);
         if (go == null) return error;
         var data = new PointerEventData(EventSystem.current) { button = button, clickCount = 1, pointerPress = go, pointerEnter = go };
-        Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
-        Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
-        Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
         // A control takes its click; the screen or a world object under the pointer also gets the press.
-        if (Handler<IPointerClickHandler>(go) is Selectable) return null;
+        if (Handler<IPointerClickHandler>(go) is Selectable)
+        {
+            Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+            Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
+            Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
+            return null;
+        }
         EventSystem.PointerOver.Clear();
         EventSystem.PointerOver.Add(go);
-        Press(Input.Held, Input.Down, Input.Up, key, 1);
+        // A UI object lies on the parts that hold it, up to its canvas: the pointer is over them too.
+        var under = new List<GameObject>();
+        for (var t = go.transform; t.GetComponents<Canvas>().Length == 0 && t.parent != null; t = t.parent) under.Add(t.parent.gameObject);
+        if (under.Count > 0 && under.Last().GetComponents<Canvas>().Length > 0) EventSystem.PointerOver.AddRange(under);
+        // As in the player, the press comes a frame before the release that clicks.
+        Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+        Press(Input.Held, Input.Down, Input.Up, key, 1,
+            () => { Send<IPointerUpHandler>(go, h => h.OnPointerUp(data)); Send<IPointerClickHandler>(go, h => h.OnPointerClick(data)); });
         EventSystem.PointerOver.Clear();
         return null;
     }
@@ -186,7 +196,7 @@ public static class Commands
     static T Handler<T>(GameObject go) where T : class, IEventSystemHandler
     {
         for (var t = go.transform; t != null; t = t.parent)
-            if (t.GetComponents<Component>().OfType<T>().FirstOrDefault() is T h) return h;
+            if (t.GetComponents<Component>().OfType<T>().OrderBy(h => h is Selectable ? 0 : 1).FirstOrDefault() is T h) return h;
         return null;
     }
 
@@ -209,7 +219,7 @@ public static class Commands
         var go = Find(words, 1, out var error);
         if (go == null) return error;
         string text = line.Substring(line.IndexOf(words[2], line.IndexOf(words[1]) + words[1].Length) + words[2].Length).Trim().Replace("\\n", "\n");
-        if (go.GetComponents<Component>().OfType<InputField>().FirstOrDefault() is InputField f) { f.text = text; f.onEndEdit.Invoke(f.text); }
+        if (go.GetComponents<Component>().OfType<InputField>().FirstOrDefault() is InputField f) { f.text = text; if (f.isFocused) f.DeactivateInputField(); else f.onEndEdit.Invoke(f.text); }
         else if (go.GetComponents<Component>().OfType<TMP_InputField>().FirstOrDefault() is TMP_InputField t) { t.text = text; t.onEndEdit.Invoke(t.text); }
         else return "not an input field: " + words[2];
         return null;
@@ -244,7 +254,7 @@ public static class Commands
         return null;
     }
 
-    static void Press<T>(HashSet<T> held, HashSet<T> down, HashSet<T> up, T key, int frames)
+    static void Press<T>(HashSet<T> held, HashSet<T> down, HashSet<T> up, T key, int frames, Action released = null)
     {
         held.Add(key);
         down.Add(key);
@@ -254,6 +264,7 @@ public static class Commands
             down.Remove(key);
         }
         held.Remove(key);
+        released?.Invoke();
         up.Add(key);
         EngineLoop.Frame();
         up.Remove(key);
