@@ -162,19 +162,26 @@ public static class Commands
         return null;
     }
 
-    /// <summary>A mouse press and release on the object: the pointer handlers (down, up, click) of it or its nearest parent that has them,
-    /// and the pointer over it for a frame with the left button down, then up, for the game's own pointer listeners.</summary>
+    /// <summary>A mouse press and release on the object, with the pointer over it and the objects it lies in: a frame with the left button
+    /// down (the pointer down handler of it or its nearest parent that has one), then a frame with it up (the up and click handlers).</summary>
     static string Click(string[] words)
     {
         var go = Find(words, 1, out var error);
         if (go == null) return error;
         var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = 1, pointerPress = go, pointerEnter = go };
+        EventSystem.PointerOver.Clear();
+        for (var t = go.transform; t != null; t = t.parent) EventSystem.PointerOver.Add(t.gameObject);
+        Input.Held.Add(KeyCode.Mouse0);
+        Input.Down.Add(KeyCode.Mouse0);
         Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+        EngineLoop.Frame();
+        Input.Down.Remove(KeyCode.Mouse0);
+        Input.Held.Remove(KeyCode.Mouse0);
+        Input.Up.Add(KeyCode.Mouse0);
         Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
         Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
-        EventSystem.PointerOver.Clear();
-        EventSystem.PointerOver.Add(go);
-        Press(Input.Held, Input.Down, Input.Up, KeyCode.Mouse0, 1);
+        EngineLoop.Frame();
+        Input.Up.Remove(KeyCode.Mouse0);
         EventSystem.PointerOver.Clear();
         return null;
     }

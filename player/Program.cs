@@ -17,6 +17,11 @@ public static class Program
 
         // No assets ship: the login panel's prefab data lists its two menu scenes (after and before the guide); each is a plain room here.
         Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UILoginPanel>()).GetComponent<UILoginPanel>().ScenePaths.AddRange(new[] { "MOD_Data_Room", "MOD_Data_Room" });
+        // The UI root's prefab carries the EventSystem that reports what the pointer is over.
+        Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIRoot>()).AddComponent<UnityEngine.EventSystems.EventSystem>();
+        // The sub menu's prefab lays its options out inside its element root.
+        var subMenu = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UISubMenuPanel>()).GetComponent<UISubMenuPanel>();
+        subMenu.Pool_SelectionElement.Content = subMenu.Trans_ElementRoot;
 
         // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
         var root = new GameObject("Launcher");
