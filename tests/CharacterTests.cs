@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using MOD;
+using UnityEngine;
+using Xunit;
+
+// Characters from the hub, through the player's typed commands: creation, the roster, a partner, a unique item, the interlude.
+public class CharacterTests : IDisposable
+{
+    const string Create = "key MoveRight 120\nkey Enter Unit\nwait 2\n";
+    const string Name = "click UICharGenPanel Button_Name\ntype UIInputNumPanel InputField_Num ";
+    const string Career = "click UICharGenPanel Pool_Title/Content/Element(Clone)#4/Button_Click\nclick UICharGenPanel Pool_Occupation/Content/Element(Clone)/Button_Click\n";
+
+    static string Session(string commands, bool firstRun = true)
+    {
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            if (firstRun) HubTests.Play(commands);
+            else { HubTests.Stop(); Assert.Equal(0, Program.Run(new string[0], new StringReader(commands))); }
+        }
+        finally { Console.SetOut(console); }
+        return output.ToString();
+    }
+
+    public void Dispose() => HubTests.Stop();
+
+    [Fact]
+    public void Two_characters_made_in_the_hub_are_listed_then_a_partner_an_item_and_a_vacation_change_them_and_the_hall_save_keeps_them()
+    {
+        string first = Session(HubTests.Enter + Create + "click UICharGenPanel Button_Confirm\nshow UIMsgHintPanel\n" + Name + "林克\n" + Career
+            + "click UICharGenPanel Button_Confirm\nclick UILibraryPanel Pool_Role/Content/Element(Clone)#1/Button_Click\nwait 2\n"
+            + "click UICharGenPanel Pool_Template/Content/Element(Clone)#2/Button_Click\n" + Name + "艾达\nclick UICharGenPanel Button_Confirm\n"
+            + "show UILibraryPanel\nclick UILibraryPanel Pool_Role/Content/Element(Clone)#3/Button_Click\nclick UISubMenuPanel Trans_ElementRoot/Element(Clone)#1\n"
+            + "show UICharacterBaseInfoPanel Pool_BaseAttr\nclick UINewCharacterInfoPanel Button_Close\nclick UILibraryPanel Button_Return\n"
+            + "key MoveRight 480\nkey Enter Unit\n" + HubTests.PosButton(6) + "key Enter Unit\nshow UIPartnerPanel\nclick UIPartnerPanel Button_Return\n"
+            + "key MoveRight 180\nkey Enter Unit\nwait 2\nclick UIMythicalItemPanel Pool_Select/Content/Element(Clone)/Button_LeftArrow\nwait 2\n"
+            + "show UIMythicalItemPanel Pool_Select\nclick UIMythicalItemPanel Button_Close\nclick UIPersonRoomPanel Button_Back\n"
+            + HubTests.PosButton(5) + "key Enter Unit\nclick UIInterludePanel Pool_FirstMenu/Content/Element(Clone)#1/Button_Click\nshow UIMsgHintPanel\n"
+            + "click UIInterludePanel Pool_InterludeRoleElement/Content/Element(Clone)#3/Button_Click\nclick UIInterludePanel Pool_FirstMenu/Content/Element(Clone)#1/Button_Click\n"
+            + "click UIInterludePanel Button_WaitAndTurnTouch\nclick UIInterludeTipPanel Button_TipsCountiue\nshow UIInterludePanel Pool_ExtraAttrElement\n"
+            + "click UIInterludePanel Button_ExitBtn\nclick UIInterludePanel Button_ExitBtn\n" + HubTests.ToTitle);
+
+        Assert.Contains("Text_Content: text \"未设置人物名称\"", first);
+        Assert.Contains("#2/Text_RoleName: text \"林克\"", first);
+        Assert.Contains("#3/Text_RoleName: text \"艾达\"", first);
+        Assert.Contains("#3/Text_BaseAttr_AttrNum: text \"<color=#FFFFFF>60 </color>", first);
+        Assert.Contains("Element(Clone)/Text_RoleName: text \"伊莱\"", first);
+        Assert.Contains("Content/Element(Clone)/Text_Name: text \"银钥匙\"", first);
+        Assert.Contains("Text_Content: text \"幕间完成模组提示\"", first);
+        Assert.Contains("#2/Text_CurValue: text \"60\"", first);
+        Assert.DoesNotContain("Exception:", first);
+
+        string second = Session("click UILoginPanel LimitedButton_StartGame\n" + HubTests.PosButton(4) + "key MoveRight 60\nkey Enter Unit\nshow UIRoleSelectPanel Pool_Role_Library\n"
+            , firstRun: false);
+        Assert.Contains("#1/Text_RoleName: text \"林克\"", second);
+        Assert.Contains("#2/Text_RoleName: text \"艾达\"", second);
+        Assert.Contains("#3/Text_RoleName: text \"伊莱\"", second);
+        var roles = Singleton<HallWorld>.Instance.HallData.HallLibrary.LibraryRoles;
+        Assert.Equal(1, roles[1].BaseData.GetMythicalItem(EMythicalItemPriceGrade.First).MythicalId);
+    }
+
+    [Fact]
+    public void Creation_charges_attribute_points_only_as_far_as_they_go_and_is_refused_unnamed_or_with_skill_points_left()
+    {
+        Session(HubTests.Enter + Create);
+        var panel = PrefabSingleton<UICharGenPanel>.Instance;
+        int left = panel.AttrPoint;
+        Assert.Equal(left, panel.SetAttr(left + 30));
+        Assert.Equal(0, panel.AttrPoint);
+        Assert.Equal(-10, panel.SetAttr(-10));
+        Assert.Equal(10, panel.AttrPoint);
+
+        Assert.False(panel.CompleteCheck());
+        panel.SetRoleName("林克");
+        panel.OnOccupationClick(Singleton<ResManager>.Instance.CareerFactory.Find(1));
+        Assert.True(panel.CompleteCheck());
+        panel.SkillPoint = 10;
+        Assert.False(panel.CompleteCheck());
+    }
+
+    [Fact]
+    public void An_interlude_cost_is_paid_from_the_role_s_time_and_refused_when_the_time_falls_short()
+    {
+        Session(HubTests.Enter);
+        var partner = Singleton<HallWorld>.Instance.HallData.PartnerData.LibraryPartners[0].BaseData;
+        var interlude = PrefabSingleton<UIInterludePanel>.Instance;
+        partner.SetInterludeTimePoint(8, true);
+        Assert.Equal(2, interlude.CheckRoleCanCustom(new InterludeExtraData { InterludeTime = 10 }, partner));
+        Assert.Equal(0, interlude.CheckRoleCanCustom(new InterludeExtraData { InterludeTime = 5 }, partner));
+        interlude.ProjectCustomFunc(new InterludeExtraData { InterludeTime = 5 }, partner);
+        Assert.Equal(3, partner.InterludeTimePoint);
+        partner.SetInterludeTimePoint(-5);
+        Assert.Equal(0, partner.InterludeTimePoint);
+    }
+}
