@@ -162,27 +162,29 @@ public static class Commands
         return null;
     }
 
-    /// <summary>A mouse press and release on the object, with the pointer over it and the objects it lies in: a frame with the left button
-    /// down (the pointer down handler of it or its nearest parent that has one), then a frame with it up (the up and click handlers).</summary>
+    /// <summary>A mouse press and release on the object: the pointer handlers (down, up, click) of it or its nearest parent that has them,
+    /// and the pointer over it for a frame with the left button down, then up, for the game's own pointer listeners.</summary>
     static string Click(string[] words)
     {
         var go = Find(words, 1, out var error);
         if (go == null) return error;
         var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = 1, pointerPress = go, pointerEnter = go };
-        EventSystem.PointerOver.Clear();
-        for (var t = go.transform; t != null; t = t.parent) EventSystem.PointerOver.Add(t.gameObject);
-        Input.Held.Add(KeyCode.Mouse0);
-        Input.Down.Add(KeyCode.Mouse0);
         Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
-        EngineLoop.Frame();
-        Input.Down.Remove(KeyCode.Mouse0);
-        Input.Held.Remove(KeyCode.Mouse0);
-        Input.Up.Add(KeyCode.Mouse0);
         Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
         Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
-        EngineLoop.Frame();
-        Input.Up.Remove(KeyCode.Mouse0);
+        // A control takes its click; the screen or a world object under the pointer also gets the press.
+        if (Handler<IPointerClickHandler>(go) is Selectable) return null;
         EventSystem.PointerOver.Clear();
+        EventSystem.PointerOver.Add(go);
+        Press(Input.Held, Input.Down, Input.Up, KeyCode.Mouse0, 1);
+        EventSystem.PointerOver.Clear();
+        return null;
+    }
+
+    static T Handler<T>(GameObject go) where T : class, IEventSystemHandler
+    {
+        for (var t = go.transform; t != null; t = t.parent)
+            if (t.GetComponents<Component>().OfType<T>().FirstOrDefault() is T h) return h;
         return null;
     }
 
@@ -203,7 +205,13 @@ public static class Commands
         var go = Find(words, 1, out var error);
         if (go == null) return error;
         string text = line.Substring(line.IndexOf(words[2], line.IndexOf(words[1]) + words[1].Length) + words[2].Length).Trim();
-        if (go.GetComponents<Component>().OfType<InputField>().FirstOrDefault() is InputField f) { f.text = text; f.onEndEdit.Invoke(f.text); }
+        // The edit ends as a typed line's Enter ends it: the field's focus goes, then its end-of-edit listeners hear the text.
+        if (go.GetComponents<Component>().OfType<InputField>().FirstOrDefault() is InputField f)
+        {
+            f.text = text;
+            if (f.isFocused) EventSystem.current.SetSelectedGameObject(null);
+            else f.onEndEdit.Invoke(f.text);
+        }
         else if (go.GetComponents<Component>().OfType<TMP_InputField>().FirstOrDefault() is TMP_InputField t) { t.text = text; t.onEndEdit.Invoke(t.text); }
         else return "not an input field: " + words[2];
         return null;

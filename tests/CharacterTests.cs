@@ -25,6 +25,16 @@ public class CharacterTests : IDisposable
         return output.ToString();
     }
 
+    static string Then(string commands)
+    {
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try { HubTests.Then(commands); }
+        finally { Console.SetOut(console); }
+        return output.ToString();
+    }
+
     public void Dispose() => HubTests.Stop();
 
     [Fact]
@@ -33,15 +43,18 @@ public class CharacterTests : IDisposable
         string first = Session(HubTests.Enter + Create + "click UICharGenPanel Button_Confirm\nshow UIMsgHintPanel\n" + Name + "林克\n" + Career
             + "click UICharGenPanel Button_Confirm\nclick UILibraryPanel Pool_Role/Content/Element(Clone)#1/Button_Click\nwait 2\n"
             + "click UICharGenPanel Pool_Template/Content/Element(Clone)#2/Button_Click\n" + Name + "艾达\nclick UICharGenPanel Button_Confirm\n"
-            + "show UILibraryPanel\nclick UILibraryPanel Pool_Role/Content/Element(Clone)#3/Button_Click\nclick UISubMenuPanel Trans_ElementRoot/Element(Clone)#1\n"
+            + "show UILibraryPanel\nclick UILibraryPanel Pool_Role/Content/Element(Clone)#3/Button_Click\nclick UISubMenuPanel Pool_SelectionElement/Content/Element(Clone)#1\n"
             + "show UICharacterBaseInfoPanel Pool_BaseAttr\nclick UINewCharacterInfoPanel Button_Close\nclick UILibraryPanel Button_Return\n"
             + "key MoveRight 480\nkey Enter Unit\n" + HubTests.PosButton(6) + "key Enter Unit\nshow UIPartnerPanel\nclick UIPartnerPanel Button_Return\n"
             + "key MoveRight 180\nkey Enter Unit\nwait 2\nclick UIMythicalItemPanel Pool_Select/Content/Element(Clone)/Button_LeftArrow\nwait 2\n"
             + "show UIMythicalItemPanel Pool_Select\nclick UIMythicalItemPanel Button_Close\nclick UIPersonRoomPanel Button_Back\n"
             + HubTests.PosButton(5) + "key Enter Unit\nclick UIInterludePanel Pool_FirstMenu/Content/Element(Clone)#1/Button_Click\nshow UIMsgHintPanel\n"
-            + "click UIInterludePanel Pool_InterludeRoleElement/Content/Element(Clone)#3/Button_Click\nclick UIInterludePanel Pool_FirstMenu/Content/Element(Clone)#1/Button_Click\n"
-            + "click UIInterludePanel Button_WaitAndTurnTouch\nclick UIInterludeTipPanel Button_TipsCountiue\nshow UIInterludePanel Pool_ExtraAttrElement\n"
-            + "click UIInterludePanel Button_ExitBtn\nclick UIInterludePanel Button_ExitBtn\n" + HubTests.ToTitle);
+            + "click UIInterludePanel Pool_InterludeRoleElement/Content/Element(Clone)#3/Button_Click\nclick UIInterludePanel Pool_FirstMenu/Content/Element(Clone)#1/Button_Click\n");
+        // The vacations are listed in the order their files are found: 海边度假 is picked by its card.
+        int vacation = PrefabSingleton<UIInterludePanel>.Instance.ChooseAddElements.FindIndex(e => e.vacatData.VacatId == 1) + 1;
+        first += Then($"click UIInterludePanel Pool_ChooseAdd/Content/Element(Clone)#{vacation}/Button_Click\nclick UIInterludePanel Button_WaitAndTurnTouch\n"
+            + "click UIInterludeTipPanel Button_TipsCountiue\nshow UIInterludePanel Pool_ExtraAttrElement\nclick UIInterludePanel Button_ExitBtn\n"
+            + "click UIInterludePanel Button_ExitBtn\n" + HubTests.ToTitle);
 
         Assert.Contains("Text_Content: text \"未设置人物名称\"", first);
         Assert.Contains("#2/Text_RoleName: text \"林克\"", first);
