@@ -11,6 +11,10 @@ public class CharacterTests : IDisposable
     const string Name = "click UICharGenPanel Button_Name\ntype UIInputNumPanel InputField_Num ";
     const string Career = "click UICharGenPanel Pool_Title/Content/Element(Clone)#4/Button_Click\nclick UICharGenPanel Pool_Occupation/Content/Element(Clone)/Button_Click\n";
 
+    // A role selection card's menu, and the option picked from it (成为队长 or 加入队伍 are fifth).
+    static string Menu(int card, int option) => $"click UIRoleSelectPanel Pool_Role_Library/Content/Element(Clone)#{card}/Button_Click\n"
+        + $"click UISubMenuPanel Pool_SelectionElement/Content/Element(Clone)#{option}\n";
+
     static string Session(string commands, bool firstRun = true)
     {
         var output = new StringWriter();
@@ -38,7 +42,7 @@ public class CharacterTests : IDisposable
     public void Dispose() => HubTests.Stop();
 
     [Fact]
-    public void Two_characters_made_in_the_hub_are_listed_then_a_partner_an_item_and_a_vacation_change_them_and_the_hall_save_keeps_them()
+    public void Two_characters_made_in_the_hub_are_listed_then_a_partner_an_item_and_a_vacation_change_them_the_partner_joins_a_role_and_the_hall_save_keeps_them()
     {
         string first = Session(HubTests.Enter + Create + "click UICharGenPanel Button_Confirm\nshow UIMsgHintPanel\n" + Name + "林克\n" + Career
             + "click UICharGenPanel Button_Confirm\nclick UILibraryPanel Pool_Role/Content/Element(Clone)#1/Button_Click\nwait 2\n"
@@ -54,7 +58,9 @@ public class CharacterTests : IDisposable
         int vacation = PrefabSingleton<UIInterludePanel>.Instance.ChooseAddElements.FindIndex(e => e.vacatData.VacatId == 1) + 1;
         first += Then($"click UIInterludePanel Pool_ChooseAdd/Content/Element(Clone)#{vacation}/Button_Click\nclick UIInterludePanel Button_WaitAndTurnTouch\n"
             + "click UIInterludeTipPanel Button_TipsCountiue\nshow UIInterludePanel Pool_ExtraAttrElement\nclick UIInterludePanel Button_ExitBtn\n"
-            + "click UIInterludePanel Button_ExitBtn\n" + HubTests.ToTitle);
+            + "click UIInterludePanel Button_ExitBtn\n" + HubTests.PosButton(3) + "key Enter Unit\nclick UIChooseModulePanel Button_Right\n"
+            + "click UIChooseModulePanel Button_ScreenDetermine\nclick UIChooseModulePanel LimitedButton_Enter\n" + Menu(1, 5) + Menu(3, 5)
+            + "show UIRoleSelectPanel Pool_Role_Selected\nclick UIRoleSelectPanel Button_Close\n" + HubTests.ToTitle);
 
         Assert.Contains("Text_Content: text \"未设置人物名称\"", first);
         Assert.Contains("#2/Text_RoleName: text \"林克\"", first);
@@ -64,6 +70,7 @@ public class CharacterTests : IDisposable
         Assert.Contains("Content/Element(Clone)/Text_Name: text \"银钥匙\"", first);
         Assert.Contains("Text_Content: text \"幕间完成模组提示\"", first);
         Assert.Contains("#2/Text_CurValue: text \"60\"", first);
+        Assert.Contains("Content/Element(Clone)#2/Text_RoleName: text \"伊莱\"", first.Substring(first.LastIndexOf("show UIRoleSelectPanel")));
         Assert.DoesNotContain("Exception:", first);
 
         string second = Session("click UILoginPanel LimitedButton_StartGame\n" + HubTests.PosButton(4) + "key MoveRight 60\nkey Enter Unit\nshow UIRoleSelectPanel Pool_Role_Library\n"
