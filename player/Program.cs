@@ -28,6 +28,8 @@ public static class Program
         var paper = Resources.Load<GameObject>("UI/Prefabs/UIModuleClearPanel/PaperFX").GetComponent<BezierMovePartic>();
         paper.PointCount = 10;
         paper.MoveSpeed = 100;
+        // The UI root's prefab carries the EventSystem whose selection the game's panels clear and set.
+        Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIRoot>()).AddComponent<UnityEngine.EventSystems.EventSystem>();
 
         // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
         var root = new GameObject("Launcher");

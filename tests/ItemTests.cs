@@ -41,13 +41,14 @@ public class ItemTests : System.IDisposable
     [Fact]
     public void The_merchant_takes_a_fifth_off_after_a_talk_sells_two_goods_and_buys_one_back_but_not_the_keepsake()
     {
-        Play(Enter + ToMarket + Loot + "key MoveRight 60\nkey Enter Unit\nclick UIShopPanel Button_RoleTouch\n"
-            + $"click UIShopPanel {Goods}3/Button_IconClick\nclick UISubMenuPanel {Menu}1\nclick UIMsgHintPanel Button_Mask\n"
+        Play(Enter + ToMarket + Loot + "key MoveRight 60\nkey Enter Unit\n");
+        int gold = Hero.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.Gold);
+        Then("click UIShopPanel Button_RoleTouch\n" + $"click UIShopPanel {Goods}3/Button_IconClick\nclick UISubMenuPanel {Menu}1\nclick UIMsgHintPanel Button_Mask\n"
             + $"click UIShopPanel {Goods}2/Button_IconClick\nclick UISubMenuPanel {Menu}1\nclick UIMsgHintPanel Button_Mask\n"
             + $"click UIShopPanel Button_SellBtn\nclick UIShopPanel {Goods}1/Button_IconClick\nclick UISubMenuPanel {Menu}1\nclick UIMsgHintPanel Button_Mask\n");
         var shop = PrefabSingleton<UIShopPanel>.Instance;
         Assert.Equal(new[] { 24f, 8f, 3f }, shop.ShopRecord.ItemData.Select(o => o.Price));
-        Assert.Equal(100 - 3 - 8 + 1, Hero.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.Gold));
+        Assert.Equal(gold - 3 - 8 + 1, Hero.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.Gold));
         Assert.Equal(new[] { 1901, 1902, 1903, 1903, 1904, 1904, 1905 }, Hero.Data.BagItems.Select(o => o.Id).OrderBy(o => o));
         Assert.DoesNotContain(shop.CreatShopSellBuyData(Hero.Data.BagItems), o => o.itemId == 1905);
     }
