@@ -17,6 +17,9 @@ public static class Program
 
         // No assets ship: the login panel's prefab data lists its two menu scenes (after and before the guide); each is a plain room here.
         Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UILoginPanel>()).GetComponent<UILoginPanel>().ScenePaths.AddRange(new[] { "MOD_Data_Room", "MOD_Data_Room" });
+        // The UI root's prefab carries the scene's EventSystem, which reports what the pointer is over (InputListenerManager).
+        var uiRoot = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIRoot>());
+        if (uiRoot.GetComponentInChildren<UnityEngine.EventSystems.EventSystem>(true) == null) Child<UnityEngine.EventSystems.EventSystem>(uiRoot, "EventSystem");
 
         // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
         var root = new GameObject("Launcher");
