@@ -205,7 +205,13 @@ public static class Commands
         var go = Find(words, 1, out var error);
         if (go == null) return error;
         string text = line.Substring(line.IndexOf(words[2], line.IndexOf(words[1]) + words[1].Length) + words[2].Length).Trim();
-        if (go.GetComponents<Component>().OfType<InputField>().FirstOrDefault() is InputField f) { f.text = text; f.onEndEdit.Invoke(f.text); }
+        if (go.GetComponents<Component>().OfType<InputField>().FirstOrDefault() is InputField f)
+        {
+            f.text = text;
+            // A field being edited ends its edit as the focus leaves it (its end-edit event follows); another one only ends it.
+            if (f.isFocused && EventSystem.current != null && EventSystem.current.currentSelectedGameObject == go) EventSystem.current.SetSelectedGameObject(null);
+            else f.onEndEdit.Invoke(f.text);
+        }
         else if (go.GetComponents<Component>().OfType<TMP_InputField>().FirstOrDefault() is TMP_InputField t) { t.text = text; t.onEndEdit.Invoke(t.text); }
         else return "not an input field: " + words[2];
         return null;
