@@ -169,12 +169,16 @@ public static class Commands
         var go = Find(words, 1, out var error);
         if (go == null) return error;
         var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = 1, pointerPress = go, pointerEnter = go };
-        Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
-        Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
-        Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
         EventSystem.PointerOver.Clear();
         EventSystem.PointerOver.Add(go);
-        Press(Input.Held, Input.Down, Input.Up, KeyCode.Mouse0, 1);
+        // A UI object lies on the parts that hold it, up to its canvas: the pointer is over them too.
+        var under = new List<GameObject>();
+        for (var t = go.transform; t.GetComponents<Canvas>().Length == 0 && t.parent != null; t = t.parent) under.Add(t.parent.gameObject);
+        if (under.Count > 0 && under.Last().GetComponents<Canvas>().Length > 0) EventSystem.PointerOver.AddRange(under);
+        // As in the player, the press comes a frame before the release that clicks.
+        Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+        Press(Input.Held, Input.Down, Input.Up, KeyCode.Mouse0, 1,
+            () => { Send<IPointerUpHandler>(go, h => h.OnPointerUp(data)); Send<IPointerClickHandler>(go, h => h.OnPointerClick(data)); });
         EventSystem.PointerOver.Clear();
         return null;
     }
@@ -230,7 +234,7 @@ public static class Commands
         return null;
     }
 
-    static void Press<T>(HashSet<T> held, HashSet<T> down, HashSet<T> up, T key, int frames)
+    static void Press<T>(HashSet<T> held, HashSet<T> down, HashSet<T> up, T key, int frames, Action released = null)
     {
         held.Add(key);
         down.Add(key);
@@ -240,6 +244,7 @@ public static class Commands
             down.Remove(key);
         }
         held.Remove(key);
+        released?.Invoke();
         up.Add(key);
         EngineLoop.Frame();
         up.Remove(key);

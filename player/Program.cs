@@ -17,6 +17,7 @@ public static class Program
 
         // No assets ship: the login panel's prefab data lists its two menu scenes (after and before the guide); each is a plain room here.
         Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UILoginPanel>()).GetComponent<UILoginPanel>().ScenePaths.AddRange(new[] { "MOD_Data_Room", "MOD_Data_Room" });
+        BattlePrefabs();
 
         // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
         var root = new GameObject("Launcher");
@@ -46,6 +47,22 @@ public static class Program
         return 0;
     }
 
+    // The battle's prefab data: each of the battle camera's two target groups holds an ally slot and an enemy slot; the
+    // battle panel's next-phase button calls the panel (NextPhaseToPanel); the sub-menu's options sit in its element root.
+    static void BattlePrefabs()
+    {
+        var battleCamera = Resources.Load<GameObject>("GameModule/Common/Prefabs/BattleCamera").GetComponent<BattleCameraNodeData>();
+        battleCamera.TargetGroup_LookAll.m_Targets = new Cinemachine.CinemachineTargetGroup.Target[2];
+        battleCamera.TargetGroup_LookControl.m_Targets = new Cinemachine.CinemachineTargetGroup.Target[2];
+        var battlePanel = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIBattlePanel>());
+        if (battlePanel.GetComponent<NextPhaseToPanel>() == null) battlePanel.AddComponent<NextPhaseToPanel>();
+        // The UI root's prefab carries the scene's EventSystem, which reports what the pointer is over (InputListenerManager).
+        var uiRoot = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIRoot>());
+        if (uiRoot.GetComponentInChildren<UnityEngine.EventSystems.EventSystem>(true) == null) Child<UnityEngine.EventSystems.EventSystem>(uiRoot, "EventSystem");
+        var subMenu = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UISubMenuPanel>()).GetComponent<UISubMenuPanel>();
+        subMenu.Pool_SelectionElement.Content.SetParent(subMenu.Trans_ElementRoot, false);
+    }
+
     // A first run waits for the user to confirm its settings panel and care tip: the player presses their buttons.
     static void AnswerFirstRun()
     {
@@ -60,5 +77,15 @@ public static class Program
         var go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);
         return go.GetComponent<T>() ?? go.AddComponent<T>();
+    }
+}
+
+// The battle panel prefab's listener: Button_NextPhase's On Click calls the panel's OnNextClick.
+public class NextPhaseToPanel : MonoBehaviour
+{
+    void Awake()
+    {
+        var panel = GetComponent<UIBattlePanel>();
+        panel.Button_NextPhase.onClick.AddListener(panel.OnNextClick);
     }
 }
