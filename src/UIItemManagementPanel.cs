@@ -26,12 +26,10 @@ public partial class UIItemManagementPanel: PrefabSingleton<UIItemManagementPane
     /// <summary>
     /// 导航区域
     /// </summary>
-    [NonSerialized]
     public UINavArea NavArea;
     /// <summary>
     /// 过滤区域
     /// </summary>
-    [NonSerialized]
     public UINavArea FilterNavArea;
     /// <summary>
     /// 当前选择的角色
