@@ -169,17 +169,28 @@ public static class Commands
         var go = Find(words, 1, out var error);
         if (go == null) return error;
         var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = 1, pointerPress = go, pointerEnter = go };
+        // A control takes its click; the screen or a world object under the pointer also gets the press, a frame before
+        // the release that clicks.
+        if (Handler<IPointerClickHandler>(go) is Selectable)
+        {
+            Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+            Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
+            Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
+            return null;
+        }
         EventSystem.PointerOver.Clear();
         EventSystem.PointerOver.Add(go);
-        // A UI object lies on the parts that hold it, up to its canvas: the pointer is over them too.
-        var under = new List<GameObject>();
-        for (var t = go.transform; t.GetComponents<Canvas>().Length == 0 && t.parent != null; t = t.parent) under.Add(t.parent.gameObject);
-        if (under.Count > 0 && under.Last().GetComponents<Canvas>().Length > 0) EventSystem.PointerOver.AddRange(under);
-        // As in the player, the press comes a frame before the release that clicks.
         Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
         Press(Input.Held, Input.Down, Input.Up, KeyCode.Mouse0, 1,
             () => { Send<IPointerUpHandler>(go, h => h.OnPointerUp(data)); Send<IPointerClickHandler>(go, h => h.OnPointerClick(data)); });
         EventSystem.PointerOver.Clear();
+        return null;
+    }
+
+    static T Handler<T>(GameObject go) where T : class, IEventSystemHandler
+    {
+        for (var t = go.transform; t != null; t = t.parent)
+            if (t.GetComponents<Component>().OfType<T>().FirstOrDefault() is T h) return h;
         return null;
     }
 

@@ -17,6 +17,10 @@ public static class Program
 
         // No assets ship: the login panel's prefab data lists its two menu scenes (after and before the guide); each is a plain room here.
         Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UILoginPanel>()).GetComponent<UILoginPanel>().ScenePaths.AddRange(new[] { "MOD_Data_Room", "MOD_Data_Room" });
+        // The module clear panel's paper effect flies along a curve of some points at some speed, as its prefab holds them.
+        var paper = Resources.Load<GameObject>("UI/Prefabs/UIModuleClearPanel/PaperFX").GetComponent<BezierMovePartic>();
+        paper.PointCount = 10;
+        paper.MoveSpeed = 100;
         BattlePrefabs();
 
         // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
@@ -48,7 +52,7 @@ public static class Program
     }
 
     // The battle's prefab data: each of the battle camera's two target groups holds an ally slot and an enemy slot; the
-    // battle panel's next-phase button calls the panel (NextPhaseToPanel); the sub-menu's options sit in its element root.
+    // battle panel's next-phase button calls the panel (NextPhaseToPanel).
     static void BattlePrefabs()
     {
         var battleCamera = Resources.Load<GameObject>("GameModule/Common/Prefabs/BattleCamera").GetComponent<BattleCameraNodeData>();
@@ -56,11 +60,6 @@ public static class Program
         battleCamera.TargetGroup_LookControl.m_Targets = new Cinemachine.CinemachineTargetGroup.Target[2];
         var battlePanel = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIBattlePanel>());
         if (battlePanel.GetComponent<NextPhaseToPanel>() == null) battlePanel.AddComponent<NextPhaseToPanel>();
-        // The UI root's prefab carries the scene's EventSystem, which reports what the pointer is over (InputListenerManager).
-        var uiRoot = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIRoot>());
-        if (uiRoot.GetComponentInChildren<UnityEngine.EventSystems.EventSystem>(true) == null) Child<UnityEngine.EventSystems.EventSystem>(uiRoot, "EventSystem");
-        var subMenu = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UISubMenuPanel>()).GetComponent<UISubMenuPanel>();
-        subMenu.Pool_SelectionElement.Content.SetParent(subMenu.Trans_ElementRoot, false);
     }
 
     // A first run waits for the user to confirm its settings panel and care tip: the player presses their buttons.
