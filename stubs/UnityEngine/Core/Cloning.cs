@@ -142,8 +142,17 @@ namespace UnityEngine
         internal static GameObject Template(string name, Type component)
         {
             var go = new GameObject(name, typeof(RectTransform), true) { m_FromTemplate = true };
-            if (component != null) FillReferences(go.AddComponent(component), new HashSet<Type> { component }, 0);
+            if (component != null) FillReferences(WireEvents(go.AddComponent(component)), new HashSet<Type> { component }, 0);
             return go;
+        }
+
+        /// <summary>The prefab's EventTrigger beside a component whose public On&lt;event&gt;(BaseEventData) methods its entries call.</summary>
+        static Component WireEvents(Component c)
+        {
+            var go = c.gameObject;
+            if (go.Own<EventSystems.TemplateEventTrigger>() == null && EventSystems.TemplateEventTrigger.Wires(c.GetType()))
+                go.m_Components.Add(go.Create(typeof(EventSystems.TemplateEventTrigger)));
+            return c;
         }
 
         /// <summary>A template's object stands for a prefab part carrying whatever component the game's code asks of it (a pool's element, a ScrollRect beside its navigation); the stand-ins' own lookups get none.</summary>
@@ -161,6 +170,7 @@ namespace UnityEngine
             var c = go.Create(t);
             FillReferences(c, new HashSet<Type> { t }, 0);
             go.m_Components.Add(c);
+            WireEvents(c);
             go.m_ActiveSelf = active;
             if (!go.activeInHierarchy) return c;
             foreach (var child in go.m_Transform.m_Children.GetRange(children, go.m_Transform.m_Children.Count - children)) Lifecycle.ActivityChanged(child.m_GameObject, true);
@@ -195,7 +205,7 @@ namespace UnityEngine
                 var child = new GameObject(f.Name, typeof(RectTransform), c.gameObject.m_IsAsset) { m_FromTemplate = true };
                 child.m_Transform.SetParentSilently(c.transform, false);
                 if (t == typeof(GameObject)) { f.SetValue(c, child); continue; }
-                var value = child.AddComponent(t);
+                var value = WireEvents(child.AddComponent(t));
                 f.SetValue(c, value);
                 if (depth < 3 && path.Add(t)) { FillReferences(value, path, depth + 1); path.Remove(t); }
             }

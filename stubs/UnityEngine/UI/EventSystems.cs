@@ -151,4 +151,42 @@ namespace UnityEngine.EventSystems
         public virtual void OnDeselect(BaseEventData eventData) => Execute(EventTriggerType.Deselect, eventData);
         public virtual void OnSubmit(BaseEventData eventData) => Execute(EventTriggerType.Submit, eventData);
     }
+
+    // A prefab part's EventTrigger whose entries call the public On<event>(BaseEventData) methods of the components beside
+    // it (a list element's click, enter, drag...). No prefab ships: a template's part that carries such a component carries
+    // this trigger too, and a copy calls the copy's components.
+    internal sealed class TemplateEventTrigger : EventTrigger
+    {
+        static readonly string[] s_Names = { "OnPointerEnter", "OnPointerExit", "OnPointerDown", "OnPointerUp", "OnPointerClick", "OnBeginDrag", "OnDrag", "OnEndDrag", "OnDrop", "OnScroll", "OnSelect", "OnDeselect", "OnSubmit" };
+
+        static System.Reflection.MethodInfo Method(Type type, string name)
+        {
+            if (typeof(IEventSystemHandler).IsAssignableFrom(type)) return null;
+            var m = type.GetMethod(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public, null, new[] { typeof(BaseEventData) }, null);
+            return m != null && m.DeclaringType.Assembly != typeof(Object).Assembly ? m : null;
+        }
+
+        internal static bool Wires(Type type) => Array.Exists(s_Names, n => Method(type, n) != null);
+
+        void Call(string name, BaseEventData data)
+        {
+            foreach (var c in GetComponents<MonoBehaviour>())
+                if (c != this && c.isActiveAndEnabled && Method(c.GetType(), name) is System.Reflection.MethodInfo m)
+                    ((Action<BaseEventData>)Delegate.CreateDelegate(typeof(Action<BaseEventData>), c, m))(data);
+        }
+
+        public override void OnPointerEnter(PointerEventData eventData) { base.OnPointerEnter(eventData); Call(nameof(OnPointerEnter), eventData); }
+        public override void OnPointerExit(PointerEventData eventData) { base.OnPointerExit(eventData); Call(nameof(OnPointerExit), eventData); }
+        public override void OnPointerDown(PointerEventData eventData) { base.OnPointerDown(eventData); Call(nameof(OnPointerDown), eventData); }
+        public override void OnPointerUp(PointerEventData eventData) { base.OnPointerUp(eventData); Call(nameof(OnPointerUp), eventData); }
+        public override void OnPointerClick(PointerEventData eventData) { base.OnPointerClick(eventData); Call(nameof(OnPointerClick), eventData); }
+        public override void OnBeginDrag(PointerEventData eventData) { base.OnBeginDrag(eventData); Call(nameof(OnBeginDrag), eventData); }
+        public override void OnDrag(PointerEventData eventData) { base.OnDrag(eventData); Call(nameof(OnDrag), eventData); }
+        public override void OnEndDrag(PointerEventData eventData) { base.OnEndDrag(eventData); Call(nameof(OnEndDrag), eventData); }
+        public override void OnDrop(PointerEventData eventData) { base.OnDrop(eventData); Call(nameof(OnDrop), eventData); }
+        public override void OnScroll(PointerEventData eventData) { base.OnScroll(eventData); Call(nameof(OnScroll), eventData); }
+        public override void OnSelect(BaseEventData eventData) { base.OnSelect(eventData); Call(nameof(OnSelect), eventData); }
+        public override void OnDeselect(BaseEventData eventData) { base.OnDeselect(eventData); Call(nameof(OnDeselect), eventData); }
+        public override void OnSubmit(BaseEventData eventData) { base.OnSubmit(eventData); Call(nameof(OnSubmit), eventData); }
+    }
 }
