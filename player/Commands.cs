@@ -187,10 +187,11 @@ public static class Commands
         return null;
     }
 
+    /// <summary>The nearest handler of the object or its parents; a control (Selectable) before others beside it, such as an EventTrigger.</summary>
     static T Handler<T>(GameObject go) where T : class, IEventSystemHandler
     {
         for (var t = go.transform; t != null; t = t.parent)
-            if (t.GetComponents<Component>().OfType<T>().FirstOrDefault() is T h) return h;
+            if (t.GetComponents<Component>().OfType<T>().OrderBy(h => !(h is Selectable)).FirstOrDefault() is T h) return h;
         return null;
     }
 
