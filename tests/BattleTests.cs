@@ -1,0 +1,105 @@
+using System;
+using System.Threading.Tasks;
+using Game;
+using MOD;
+using Xunit;
+using static HubTests;
+
+// A battle in the story module: the ghoul in Room1 fought from the start through the player's typed commands, and the
+// rules the battle rests on, tried on the roles the program made for it.
+public class BattleTests : IDisposable
+{
+    // A role 林 made at the hub leads the story; in Room1 the hero walks to the ghoul, uses it, and takes the knife and
+    // the magic it hands over before the fight (two tips to confirm).
+    const string ToGhoul = "key MoveRight 120\nkey Enter Unit\nclick UICharGenPanel Pool_Template/Content/Element(Clone)#2/Button_Click\n"
+        + "click UICharGenPanel Button_Name\ntype UIInputNumPanel InputField_Num 林\nclick UICharGenPanel Button_Confirm\nclick UILibraryPanel Button_Return\n"
+        + "key MoveLeft 60\nkey Enter Unit\nclick UIChooseModulePanel Button_Right\nclick UIChooseModulePanel Button_ScreenDetermine\n"
+        + "click UIChooseModulePanel LimitedButton_Enter\nclick UIRoleSelectPanel Pool_Role_Library/Content/Element(Clone)/Button_Click\n"
+        + "click UISubMenuPanel Pool_SelectionElement/Content/Element(Clone)#5\nclick UIRoleSelectPanel Button_EnterMod\n"
+        + "click UIGameStartGetItemPanel LimitedButton_Determine\nkey MoveLeft 90\nkey Enter Unit\n"
+        + "click UIRoleChangeInfoTipPanel Button_Confirm\nclick UIRoleChangeInfoTipPanel Button_Confirm\n";
+    const string Attack = "click UIBattlePanel Button_Attack\nclick UIBattlePanel Pool_BattleSkillSelectElement/Content/Element(Clone)/Button_Click\nclick UIBattlePanel Button_NextPhase\nwait 10\n";
+    const string Skill = "click UIBattlePanel Button_Skill\nclick UIBattlePanel Pool_BattleSkillSelectElement/Content/Element(Clone)/Button_Click\nclick UIBattlePanel Button_NextPhase\nwait 10\n";
+    const string Magic = "click UIBattlePanel Button_Magic\nclick UIMagicInfoPanel Pool_MagicButtonElement/Content/Element(Clone)/LimitedButton_Click\n"
+        + "click UIMagicInfoPanel Button_ConfirmUse\nclick UIBattlePanel Button_NextPhase\nwait 10\n";
+    const string Item = "click UIBattlePanel Button_ReorganizeItem\nclick UIItemManagementPanel Anim_Root/Trans_ItemInfo/Trans_ItemElementRoot/Element(Clone)#1\n"
+        + "click UISubMenuPanel Element(Clone)\nclick UIBattlePanel Button_NextPhase\n";
+
+    public void Dispose() => Stop();
+
+    static BattleFightContent Fight => Singleton<GameWorld>.Instance.FightContent;
+    static BattleRole Hero => Fight.Hero;
+    static BattleNpcRole Ghoul => Fight.CurWaveEnemies[0];
+    static int Hp(BattleRole role) => role.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentHp);
+
+    /// <summary>Runs the frame loop until the game's task is done, as a session's frames would.</summary>
+    static void Run(Func<Task> work)
+    {
+        Task task = null;
+        UnityEngine.EngineLoop.RunUntil(() => (task ??= work()).IsCompleted, 600);
+        Assert.True(task.IsCompletedSuccessfully, task.Exception?.ToString());
+    }
+
+    [Fact]
+    public void The_ghoul_falls_to_an_attack_a_skill_a_magic_and_an_item_while_it_strikes_back_each_round()
+    {
+        Play(Enter + ToGhoul);
+        int hero = Hp(Hero);
+        Assert.Equal(15, Hp(Ghoul));
+        Then(Attack);
+        Assert.Equal((12, hero - 1), (Hp(Ghoul), Hp(Hero)));
+        Then(Skill);
+        Assert.Equal((8, hero - 3), (Hp(Ghoul), Hp(Hero)));
+        Assert.True(BuffHelper.HaveBuff(Ghoul, 1802));
+        Then(Magic);
+        Assert.Equal((2, hero - 4), (Hp(Ghoul), Hp(Hero)));
+        Then(Item);
+        Assert.True(Ghoul.IsDeath);
+        Assert.True(PrefabSingleton<UIBattleOverPanel>.Instance.IsOpen);
+        Then("click UIBattleOverPanel Button_GetItems\n");
+        Assert.Null(Fight);
+        Assert.Equal(EFightResult.HeroWin, Singleton<GameWorld>.Instance.FightResult);
+        Assert.Equal("Room1", BattleHelper.MapHero.Room.Data.DataKey);
+        Assert.Contains(BattleHelper.SceneHeroData.BagItems, o => o.Id == 1802);
+    }
+
+    [Fact]
+    public void An_electric_hit_hurts_a_wet_target_more_a_buff_ends_after_its_rounds_and_the_faster_role_acts_first()
+    {
+        Play(Enter + ToGhoul);
+        var electric = new DamageAttrInteractionInfoElement { InteractionType = EInteractionType.DamageAttr, DamageAttr = EDamageAttr.Electric };
+        Run(() => BattleHelper.TriggerDamageAttrInteractionEffect(Hero, Ghoul, electric));
+        Assert.Equal(13, Hp(Ghoul));
+        Run(() => BuffHelper.RemoveBuff(Ghoul, 1801));
+        Run(() => BattleHelper.TriggerDamageAttrInteractionEffect(Hero, Ghoul, electric));
+        Assert.Equal(13, Hp(Ghoul));
+
+        Run(() => BuffHelper.AddBuff(Ghoul, Hero, 1802));
+        Run(async () => { await Ghoul.TriggerBuffs(EBuffTriggerType.RoundStart); await Ghoul.TriggerBuffs(EBuffTriggerType.RoundEnd); });
+        Assert.True(BuffHelper.HaveBuff(Ghoul, 1802));
+        Run(async () => { await Ghoul.TriggerBuffs(EBuffTriggerType.RoundStart); await Ghoul.TriggerBuffs(EBuffTriggerType.RoundEnd); });
+        Assert.False(BuffHelper.HaveBuff(Ghoul, 1802));
+
+        Run(Fight.CheckActionSequence);
+        Assert.Equal(new BattleRole[] { Hero, Ghoul }, Fight.SequenceList);
+        Ghoul.Data.ExtraSpeed.Add(Hero.Data.Speed);
+        Run(Fight.CheckActionSequence);
+        Assert.Equal(new BattleRole[] { Ghoul, Hero }, Fight.SequenceList);
+    }
+
+    [Theory]
+    [InlineData("win", EFightResult.HeroWin)]
+    [InlineData("loss", EFightResult.EnemeyWin)]
+    [InlineData("escape", EFightResult.HeroWin)]
+    public void The_over_check_ends_the_fight_on_the_enemies_death_the_heros_death_or_the_heros_escape(string end, EFightResult result)
+    {
+        Play(Enter + ToGhoul);
+        var fight = Fight;
+        Run(() => fight.CheckFightOver());
+        Assert.False(fight.IsFightOver);
+        Run(() => end == "win" ? Ghoul.SetLiftState(ELifeState.Death) : end == "loss" ? Hero.SetLiftState(ELifeState.Death) : fight.EscapeBattle(Hero, true));
+        Run(() => fight.CheckFightOver());
+        Assert.True(fight.IsFightOver);
+        Assert.Equal(result, fight.CurrentResult);
+    }
+}
