@@ -28,6 +28,7 @@ public static class Program
         var paper = Resources.Load<GameObject>("UI/Prefabs/UIModuleClearPanel/PaperFX").GetComponent<BezierMovePartic>();
         paper.PointCount = 10;
         paper.MoveSpeed = 100;
+        BattlePrefabs();
 
         // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
         var root = new GameObject("Launcher");
@@ -91,6 +92,17 @@ public static class Program
         row.gameObject.AddComponent<SliderToRow>();
     }
 
+    // The battle's prefab data: each of the battle camera's two target groups holds an ally slot and an enemy slot; the
+    // battle panel's next-phase button calls the panel (NextPhaseToPanel).
+    static void BattlePrefabs()
+    {
+        var battleCamera = Resources.Load<GameObject>("GameModule/Common/Prefabs/BattleCamera").GetComponent<BattleCameraNodeData>();
+        battleCamera.TargetGroup_LookAll.m_Targets = new Cinemachine.CinemachineTargetGroup.Target[2];
+        battleCamera.TargetGroup_LookControl.m_Targets = new Cinemachine.CinemachineTargetGroup.Target[2];
+        var battlePanel = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIBattlePanel>());
+        if (battlePanel.GetComponent<NextPhaseToPanel>() == null) battlePanel.AddComponent<NextPhaseToPanel>();
+    }
+
     // A first run waits for the user to confirm its settings panel and care tip: the player presses their buttons.
     static void AnswerFirstRun()
     {
@@ -115,5 +127,15 @@ public class SliderToRow : MonoBehaviour
     {
         var row = GetComponent<UIGameSetButtonElement>();
         row.Slider_Set.onValueChanged.AddListener(row.UpdateSliderValue);
+    }
+}
+
+// The battle panel prefab's listener: Button_NextPhase's On Click calls the panel's OnNextClick.
+public class NextPhaseToPanel : MonoBehaviour
+{
+    void Awake()
+    {
+        var panel = GetComponent<UIBattlePanel>();
+        panel.Button_NextPhase.onClick.AddListener(panel.OnNextClick);
     }
 }
