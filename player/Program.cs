@@ -18,6 +18,7 @@ public static class Program
         // No assets ship: the login panel's prefab data lists its two menu scenes (after and before the guide); each is a plain room here.
         Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UILoginPanel>()).GetComponent<UILoginPanel>().ScenePaths.AddRange(new[] { "MOD_Data_Room", "MOD_Data_Room" });
         SettingsPrefab();
+        CluePrefab();
 
         // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
         var root = new GameObject("Launcher");
@@ -76,6 +77,22 @@ public static class Program
         row.Slider_Set.transform.SetParent(row.Trans_Slider, false);
         row.Text_SliderValue.transform.SetParent(row.Trans_Slider, false);
         row.gameObject.AddComponent<SliderToRow>();
+    }
+
+    // The clue panel's prefab data: the clue and task chain tabs hold their parts, each pool fills its part (the clue groups,
+    // the task chains, a chain's steps), and the
+    // configuration asset holds a clue tip icon (blank: no art ships).
+    static void CluePrefab()
+    {
+        var clue = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UICluePanel>()).GetComponent<UICluePanel>();
+        foreach (var part in new Component[] { clue.Trans_Content, clue.Trans_Arrows }) part.transform.SetParent(clue.Trans_Clue, false);
+        foreach (var part in new Component[] { clue.ScrollView_TaskChain, clue.Toggle_Filter, clue.Text_TaskTitle, clue.ScrollView_TaskDes })
+            part.transform.SetParent(clue.Trans_TaskChain, false);
+        clue.Pool_HorizontalPool.Content.SetParent(clue.Trans_Content, false);
+        clue.Pool_Task.Content.SetParent(clue.ScrollView_TaskChain.transform, false);
+        clue.Pool_TaskDes.Content.SetParent(clue.ScrollView_TaskDes.transform, false);
+        var icons = Resources.Load<ConfigureFactory>("Config/ConfigureFactory").ClueTipIcons;
+        if (icons.Count == 0) icons.Add(Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero));
     }
 
     // A first run waits for the user to confirm its settings panel and care tip: the player presses their buttons.

@@ -106,7 +106,7 @@ public class TaskChange : BaseChangeData
         switch (taskData.TaskDataType)
         {
             case GamePlayEvent.Record.SaveTaskChainOption.TaskData.ETaskDataType.New:
-                string temp1 = Singleton<LocalizationHandler>.Instance.GetGlobalValue("任务完成", "");
+                string temp1 = Singleton<LocalizationHandler>.Instance.GetGlobalValue("获得任务", "");
                 endText = string.Format(Mask_Format1, temp1, chainKeyName, nodKeyName);
                 break;
             case GamePlayEvent.Record.SaveTaskChainOption.TaskData.ETaskDataType.Complete:
