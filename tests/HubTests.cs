@@ -11,7 +11,7 @@ public class HubTests : IDisposable
     // A first run: the tutorial question answered 取消, the prologue chosen and skipped (确认).
     internal const string Enter = "click UILoginPanel LimitedButton_StartGame\nclick UIMsgConfirmPanel LimitedButton_N\n"
         + "click UIChooseModulePanel Button_ScreenDetermine\nclick UIChooseModulePanel LimitedButton_Enter\nclick UIMsgConfirmPanel LimitedButton_Y\n";
-    internal const string ToTitle = "click UISetAndTimeCtrlPanel Button_Setting\nclick UIGameSetPanel Pool_Menu/Content/Element(Clone)#2/LimitedButton_Click\n";
+    internal const string ToTitle = "click UISetAndTimeCtrlPanel Button_Setting\nclick UIGameSetPanel Trans_Menu/Content/Element(Clone)#2/LimitedButton_Click\n";
 
     internal static string PosButton(int n) => $"click UIHallPanel Pool_Pos/Content/Element(Clone)#{n}/Button_Click\n";
 
