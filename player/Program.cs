@@ -19,6 +19,10 @@ public static class Program
         Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UILoginPanel>()).GetComponent<UILoginPanel>().ScenePaths.AddRange(new[] { "MOD_Data_Room", "MOD_Data_Room" });
         SettingsPrefab();
         CluePrefab();
+        // The module clear panel's paper effect flies along a curve of some points at some speed, as its prefab holds them.
+        var paper = Resources.Load<GameObject>("UI/Prefabs/UIModuleClearPanel/PaperFX").GetComponent<BezierMovePartic>();
+        paper.PointCount = 10;
+        paper.MoveSpeed = 100;
 
         // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
         var root = new GameObject("Launcher");
