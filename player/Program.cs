@@ -84,8 +84,7 @@ public static class Program
     }
 
     // The clue panel's prefab data: the clue and task chain tabs hold their parts, each pool fills its part (the clue groups,
-    // the task chains, a chain's steps), and the
-    // configuration asset holds a clue tip icon (blank: no art ships).
+    // the task chains, a chain's steps), and the configuration asset holds a clue tip icon (blank: no art ships).
     static void CluePrefab()
     {
         var clue = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UICluePanel>()).GetComponent<UICluePanel>();
