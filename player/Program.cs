@@ -24,6 +24,7 @@ public static class Program
         // The UI root's prefab carries the scene's EventSystem, which reports what the pointer is over (InputListenerManager).
         var uiRoot = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIRoot>());
         if (uiRoot.GetComponentInChildren<UnityEngine.EventSystems.EventSystem>(true) == null) Child<UnityEngine.EventSystems.EventSystem>(uiRoot, "EventSystem");
+        CluePrefab();
         // The module clear panel's paper effect flies along a curve of some points at some speed, as its prefab holds them.
         var paper = Resources.Load<GameObject>("UI/Prefabs/UIModuleClearPanel/PaperFX").GetComponent<BezierMovePartic>();
         paper.PointCount = 10;
@@ -101,6 +102,21 @@ public static class Program
         battleCamera.TargetGroup_LookControl.m_Targets = new Cinemachine.CinemachineTargetGroup.Target[2];
         var battlePanel = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIBattlePanel>());
         if (battlePanel.GetComponent<NextPhaseToPanel>() == null) battlePanel.AddComponent<NextPhaseToPanel>();
+    }
+
+    // The clue panel's prefab data: the clue and task chain tabs hold their parts, each pool fills its part (the clue groups,
+    // the task chains, a chain's steps), and the configuration asset holds a clue tip icon (blank: no art ships).
+    static void CluePrefab()
+    {
+        var clue = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UICluePanel>()).GetComponent<UICluePanel>();
+        foreach (var part in new Component[] { clue.Trans_Content, clue.Trans_Arrows }) part.transform.SetParent(clue.Trans_Clue, false);
+        foreach (var part in new Component[] { clue.ScrollView_TaskChain, clue.Toggle_Filter, clue.Text_TaskTitle, clue.ScrollView_TaskDes })
+            part.transform.SetParent(clue.Trans_TaskChain, false);
+        clue.Pool_HorizontalPool.Content.SetParent(clue.Trans_Content, false);
+        clue.Pool_Task.Content.SetParent(clue.ScrollView_TaskChain.transform, false);
+        clue.Pool_TaskDes.Content.SetParent(clue.ScrollView_TaskDes.transform, false);
+        var icons = Resources.Load<ConfigureFactory>("Config/ConfigureFactory").ClueTipIcons;
+        if (icons.Count == 0) icons.Add(Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero));
     }
 
     // A first run waits for the user to confirm its settings panel and care tip: the player presses their buttons.
