@@ -611,13 +611,8 @@ public class Launcher : MonoSingleton<Launcher>
 
     void _ExitSave()
     {
-        // Exit saving is skipped when the hall never loaded, when a level world is still present,
-        // or while the editor project is active.
+        // Exit saving is skipped when the hall never loaded, or while the editor project is active.
         if (!Singleton<HallWorld>.HasInstance)
-        {
-            return;
-        }
-        if (Singleton<GameWorld>.HasInstance)
         {
             return;
         }
