@@ -1,5 +1,5 @@
 // The user's hands at the player: runs typed commands (one a line) against the running game, as the mouse and
-// keyboard would: panels, show, click, type, pick, key, wait. See README.md.
+// keyboard would: panels, show, click, type, pick, key, wait, quit. See README.md.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,6 +43,7 @@ public static class Commands
             "pick" => Pick(words),
             "key" => Key(words),
             "wait" => Wait(words),
+            "quit" => Quit(),
             _ => "unknown command: " + words[0],
         };
         if (error != null) { Console.WriteLine(error); return; }
@@ -243,6 +244,13 @@ public static class Commands
         up.Add(key);
         EngineLoop.Frame();
         up.Remove(key);
+    }
+
+    /// <summary>The window closed: the application quits, as Unity's player does when its window is closed.</summary>
+    static string Quit()
+    {
+        Application.Quit();
+        return null;
     }
 
     static string Wait(string[] words)
