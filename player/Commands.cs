@@ -1,5 +1,5 @@
 // The user's hands at the player: runs typed commands (one a line) against the running game, as the mouse and
-// keyboard would: panels, show, click, rclick, type, pick, key, wait, browse. See README.md.
+// keyboard would: panels, show, click, rclick, type, pick, key, wait, browse, quit. See README.md.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,6 +45,7 @@ public static class Commands
             "key" => Key(words),
             "wait" => Wait(words),
             "browse" => Browse(line),
+            "quit" => Quit(),
             _ => "unknown command: " + words[0],
         };
         if (error != null) { Console.WriteLine(error); return; }
@@ -276,6 +277,13 @@ public static class Commands
     {
         if (line.Length <= "browse ".Length) return "usage: browse <path>";
         FolderBrowserHelper.Picked.Enqueue(line.Substring("browse ".Length).Trim());
+        return null;
+    }
+
+    /// <summary>The window closed: the application quits, as Unity's player does when its window is closed.</summary>
+    static string Quit()
+    {
+        Application.Quit();
         return null;
     }
 
