@@ -6,14 +6,14 @@ using static HubTests;
 public class StoryTests : System.IDisposable
 {
     // At the hub's CreateRole station: a role 林 from the 侦探 template.
-    const string CreateRole = "key MoveRight 120\nkey Enter Unit\nclick UICharGenPanel Pool_Template/Content/Element(Clone)#2/Button_Click\n"
+    internal const string CreateRole = "key MoveRight 120\nkey Enter Unit\nclick UICharGenPanel Pool_Template/Content/Element(Clone)#2/Button_Click\n"
         + "click UICharGenPanel Button_Name\ntype UIInputNumPanel InputField_Num 林\nclick UICharGenPanel Button_Confirm\nclick UILibraryPanel Button_Return\n";
     // Back to ChooseModule, the story module chosen, 林 made leader, the start confirmed.
-    const string ChooseStory = "key MoveLeft 60\nkey Enter Unit\nclick UIChooseModulePanel Button_Right\nclick UIChooseModulePanel Button_ScreenDetermine\n"
+    internal const string ChooseStory = "key MoveLeft 60\nkey Enter Unit\nclick UIChooseModulePanel Button_Right\nclick UIChooseModulePanel Button_ScreenDetermine\n"
         + "click UIChooseModulePanel LimitedButton_Enter\nclick UIRoleSelectPanel Pool_Role_Library/Content/Element(Clone)/Button_Click\n"
         + "click UISubMenuPanel Pool_SelectionElement/Content/Element(Clone)#5\nclick UIRoleSelectPanel Button_EnterMod\n";
-    const string Start = "click UIGameStartGetItemPanel LimitedButton_Determine\n";
-    const string ToRoom2 = "key MoveRight 90\nkey Enter Unit\n";
+    internal const string Start = "click UIGameStartGetItemPanel LimitedButton_Determine\n";
+    internal const string ToRoom2 = "key MoveRight 90\nkey Enter Unit\n";
     const string Finish = "key MoveRight 90\nkey Enter Unit\nwait 3\nclick UIModuleClearPanel\nclick UIModuleClearPanel\nwait 5\n"
         + "click UIMsgConfirmPanel LimitedButton_Y\nwait 3\nclick UIModuleClearPanel LimitedButton_Clear\nclick UIMsgConfirmPanel LimitedButton_Y\nwait 2\n";
 

@@ -28,6 +28,7 @@ public class WorkshopTests : IDisposable
 
     public void Dispose()
     {
+        HubTests.Stop();
         Environment.SetEnvironmentVariable("STEAM_WORKSHOP_DIR", _setting);
         MonoSingleton<PCSteamManager>.DestroyInstance();
         MonoSingleton<SteamRuntimeManager>.DestroyInstance();
@@ -108,36 +109,22 @@ public class WorkshopTests : IDisposable
     }
 
     [Fact]
-    public void An_achievement_bound_to_a_module_unlocks_only_inside_it_and_is_kept_for_the_next_sign_in()
+    public void The_story_modules_achievement_object_unlocks_its_achievement_which_the_user_keeps()
     {
-        PCSteamManager.Instance.Install().Wait();
-        MonoSingleton<SteamRuntimeManager>.CreateInstance();
-        var table = Singleton<ResManager>.CreateInstance().Data.GameAchievementList;
-        Singleton<ResManager>.Instance.Data.GameAchievementList = new BaseFactory<MOD.GameAchievementTableData>
-        {
-            BuildIn = { new MOD.GameAchievementTableData { Id = 7, BindingModule = "故事" } },
-        };
-        var world = new GameObject("World").AddComponent<GameWorldRecord>();
-        Singleton<GameWorld>.Instance = new GameWorld { GameInstance = new WorldInstance { World = world } };
-        var unlock = new GamePlayEvent.UnlockAchievementOption { AchievementId = 7 };
-        try
-        {
-            world.ModuleData = new ModuleConfig { ModuleKey = "别处" };
-            unlock.Run(null).Wait();
-            Assert.False(SteamRuntimeManager.Instance.CheckUnlockAchievement("ACHIEVEMENT_7"));
+        HubTests.Play(HubTests.Enter + StoryTests.CreateRole + StoryTests.ChooseStory + StoryTests.Start + StoryTests.ToRoom2 + "key MoveRight 150\nkey Enter Unit\n");
 
-            world.ModuleData = new ModuleConfig { ModuleKey = "故事" };
-            unlock.Run(null).Wait();
-        }
-        finally
-        {
-            Singleton<GameWorld>.Instance = null;
-            UnityEngine.Object.Destroy(world.gameObject);
-            Singleton<ResManager>.Instance.Data.GameAchievementList = table;
-        }
-        EngineLoop.Frame();
-        MonoSingleton<PCSteamManager>.DestroyInstance();
-        PCSteamManager.Instance.Install().Wait();
-        Assert.True(SteamRuntimeManager.Instance.CheckUnlockAchievement("ACHIEVEMENT_7"));
+        Assert.True(SteamRuntimeManager.Instance.CheckUnlockAchievement("ACHIEVEMENT_1"));
+        Assert.Contains("ACHIEVEMENT_1", File.ReadAllText(Path.Combine(_folder, "User.json")));
+    }
+
+    [Fact]
+    public void An_achievement_bound_to_the_story_module_is_not_unlocked_in_the_tutorial_module()
+    {
+        HubTests.Play("click UILoginPanel LimitedButton_StartGame\nclick UIMsgConfirmPanel LimitedButton_Y\n");
+
+        new GamePlayEvent.UnlockAchievementOption { AchievementId = 1 }.Run(null).Wait();
+
+        Assert.True(SteamRuntimeManager.Instance.SteamManagerInitialized);
+        Assert.False(SteamRuntimeManager.Instance.CheckUnlockAchievement("ACHIEVEMENT_1"));
     }
 }
