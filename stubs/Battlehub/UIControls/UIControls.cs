@@ -197,7 +197,26 @@ namespace Battlehub.UIControls.Dialogs
             dialog.ContentText = content;
             if (okAction != null) dialog.Ok += okAction;
             if (cancelAction != null) dialog.Cancel += cancelAction;
+            // Its header and content texts and its buttons (Cancel where there is a cancel action), each pressing the dialog.
+            Part(go, "HeaderText").AddComponent<Text>().text = header;
+            Part(go, "ContentText").AddComponent<Text>().text = content;
+            AddButton(dialog, "OkButton", okText, true);
+            if (cancelAction != null) AddButton(dialog, "CancelButton", cancelText, false);
             return dialog;
+        }
+
+        static GameObject Part(GameObject parent, string name)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go;
+        }
+
+        static void AddButton(Dialog dialog, string name, string text, bool ok)
+        {
+            GameObject go = Part(dialog.gameObject, name);
+            go.AddComponent<Button>().onClick.AddListener(() => dialog.Press(ok));
+            Part(go, "Text").AddComponent<Text>().text = text;
         }
     }
 }
