@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GamePlayEvent;
+using NPOI.XSSF.UserModel;
 using Xunit;
 
 public class CreatorTests
@@ -13,6 +15,7 @@ public class CreatorTests
     const string Trigger = "RuntimeEditor Inspector/MOD_Data_Node/EditorsPanel/CustomListEditor(Clone)/Panel/MyCustomTypeEditor(Clone)";
     const string Options = Trigger + "/Panel/CustomListEditor(Clone)#1";
     const string Script = Options + "/Panel/MyCustomTypeEditor(Clone)";
+    const string BuildTexts = Module + "/Panel/MyCustomTypeEditor(Clone)";
     const string Continue = "UIAvgPanel Pool_AvgTextContent/Content/Element(Clone)/Button_ContinueClick";
 
     static string Session(params string[] lines)
@@ -25,9 +28,13 @@ public class CreatorTests
         return output.ToString();
     }
 
-    [Fact]
-    public void A_module_made_in_the_creator_is_there_when_the_creator_opens_again()
+    static readonly string Config = Environment.GetEnvironmentVariable("GAME_DATA_DIR") + "/Project_Depersonal/Assets/Resources/Config";
+
+    // The creator's first run (unless an earlier test made it): a project, the module FogHarbor with the explore room Pier, whose
+    // node runs a text script, Pier the born room of its stage, and the item RustyKey; then back to the title menu.
+    static void MakeTheModule()
     {
+        if (File.Exists(Config + "/GameModules/FogHarbor/ModuleForm.txt")) return;
         // As on a fresh start: the parser config from its data (other tests set their own), and no room open (an earlier
         // test's title menu leaves its scene's room; the creator saves a room only when it is the one open).
         TextParserConfig._instance = null;
@@ -58,7 +65,12 @@ public class CreatorTests
             $"type {Module}/Panel/CustomStringEditor(Clone)/m_input RustyKey", $"click {Module}/CustomCreatPanel/Button_CustomBtn(Clone)#4",
             "click ConfigEditor Button_Close", "click VisualEditor Button_Close", "click RuntimeEditor MenuFile/ExitEditor");
         Assert.Contains(Commands.OpenPanels(), p => p is UILoginPanel);
+    }
 
+    [Fact]
+    public void A_module_made_in_the_creator_is_there_when_the_creator_opens_again()
+    {
+        MakeTheModule();
         string output = Session("click UILoginPanel LimitedButton_RTE", "pick RuntimeEditor Hierarchy/ModuleDropdown 2",
             "pick RuntimeEditor Hierarchy/RoomDropdown 1", "show RuntimeEditor Hierarchy",
             "click RuntimeEditor Hierarchy/TreeView/Pier/DesignRoot/Common/Node_NewNode", "click RuntimeEditor Inspector/MOD_Data_Node/BtnPool/Content/Element(Clone)#2",
@@ -80,6 +92,82 @@ public class CreatorTests
         Assert.Contains("Text_ContentStr: text \"雾很大。\"", output);
         Assert.Contains("你上了船。", output);
         Assert.DoesNotContain(Commands.OpenPanels(), p => p is UIAvgPanel);
+    }
+
+    [Fact]
+    public void The_modules_texts_go_out_to_its_workbook_and_a_translation_synced_back_shows_after_the_language_switch()
+    {
+        MakeTheModule();
+        const string Language = "click UIGameSetPanel Trans_Info/Trans_SetContent/Content/Element(Clone)#1/OptionSwitch_Set/Button_";
+        string[] settings = { "click UILoginPanel LimitedButton_Set", "click UIGameSetPanel Trans_Menu/Content/Element(Clone)#2/LimitedButton_Click" };
+        string[] texts = { "click UILoginPanel LimitedButton_RTE", "pick RuntimeEditor Hierarchy/ModuleDropdown 2", "click RuntimeEditor Button_Build", $"click {Module}/BtnPool/Content/Element(Clone)#2" };
+        string output = Session(texts.Concat(new[] { $"click {Module}/Panel/CustomStringEditor(Clone)/DropdownCtrl/m_dropDown",
+            $"click {Module}/Panel/CustomStringEditor(Clone)/DropdownCtrl/Chinese", $"click {BuildTexts}#2/CustomCreatPanel/Button_CustomBtn(Clone)#1",
+            $"click {BuildTexts}#1/CustomCreatPanel/Button_CustomBtn(Clone)#1", "show Dialog", "click Dialog OkButton" }).ToArray());
+        Assert.Contains("ContentText: text \"生成完成\"", output);
+
+        // The translator writes the narration's English into the module's workbook.
+        string path = Config + "/GameModules/FogHarbor/Localization_FogHarbor.xlsx";
+        XSSFWorkbook workbook;
+        using (var read = File.OpenRead(path)) workbook = new XSSFWorkbook(read);
+        var sheet = workbook.GetSheetAt(0);
+        Enumerable.Range(1, sheet.LastRowNum).Select(sheet.GetRow).Single(row => row.GetCell(1).StringCellValue == "雾很大。").GetCell(2).SetCellValue("Thick fog.");
+        using (var write = File.Create(path)) workbook.Write(write);
+
+        output = Session(texts.Concat(new[] { $"click {BuildTexts}#2/CustomCreatPanel/Button_CustomBtn(Clone)#2", $"click {BuildTexts}#1/CustomCreatPanel/Button_CustomBtn(Clone)#2",
+            "show Dialog", "click Dialog OkButton", "click RuntimeEditor MenuFile/ExitEditor" }).Concat(settings).Concat(new[] { Language + "Right",
+            "click UIGameSetPanel Button_Return", "click UIGameSetPanel Button_Return", "click UILoginPanel LimitedButton_RTE", "pick RuntimeEditor Hierarchy/ModuleDropdown 2",
+            "click RuntimeEditor Toggle_Play", "show UIAvgPanel Pool_AvgTextContent", $"click {Continue}",
+            "click UIAvgPanel Pool_RoomOptionElement/Content/Element(Clone)/Button_Click", $"click {Continue}", "click RuntimeEditor Toggle_Play",
+            "click RuntimeEditor MenuFile/ExitEditor" }).Concat(settings).Append(Language + "Left").ToArray()); // back to Chinese for the tests after
+        Assert.Contains("ContentText: text \"同步完成\"", output);
+        Assert.Contains("Text_ContentStr: text \"Thick fog.\"", output);
+        Assert.Equal("Chinese", Singleton<LocalizationHandler>.Instance.CurrentLanguage);
+    }
+
+    [Fact]
+    public void The_voice_build_collects_the_modules_lines_and_reports_that_the_speech_service_failed_them()
+    {
+        MakeTheModule();
+        string output = Session("click UILoginPanel LimitedButton_RTE", "pick RuntimeEditor Hierarchy/ModuleDropdown 2", "click RuntimeEditor Button_VisualEditor",
+            "click VisualEditor Pool_TableName/Content/Element(Clone)#13/Button_TableName", "click VisualEditor Button_CreateConfig",
+            $"type {Module}/Panel/CustomStringEditor(Clone)#2/m_input 守密人", $"click {Module}/Expander", $"click {Module}/Expander",
+            $"pick {Module}/Panel/MyCustomTypeEditor(Clone)/Panel/CustomEnumEditor(Clone)#2/m_input 2", $"click {Module}/CustomCreatPanel/Button_CustomBtn(Clone)#4",
+            "click Dialog OkButton", "click ConfigEditor Button_Close", "click VisualEditor Button_Close", "click RuntimeEditor Button_Build",
+            $"click {Module}/Panel/MyCustomTypeEditor(Clone)/CustomCreatPanel/Button_CustomBtn(Clone)#3", "show Dialog", "click Dialog CancelButton", "show Dialog",
+            "click Dialog OkButton", "click RuntimeEditor MenuFile/ExitEditor");
+        Assert.Contains("雾很大.,TencentCloud.Common.TencentCloudSDKException", output);
+        Assert.Contains("ContentText: text \"此次批量生成,成功数量：0,失败数量:2\"", output);
+        Assert.Contains("ContentText: text \"生成完成\"", output);
+    }
+
+    [Fact]
+    public void In_the_creator_the_x2_voices_lines_are_refused_from_the_character_limit_on_and_other_voices_do_not_count()
+    {
+        MakeTheModule();
+        Session("click UILoginPanel LimitedButton_RTE");
+        DubbingElementData Line(SpeakRoleParames.EType type, TTS.ESpeaker speaker, int length) =>
+            new DubbingElementData { Speaker = speaker.ToString(), Content = new string('雾', length), SpeakerParams = new SpeakRoleParames { Type = type, speaker = speaker } };
+        const SpeakRoleParames.EType XunFei = SpeakRoleParames.EType.XunFei;
+        int limit = BattleConfig.Instance.MaxGenAudioNum;
+        Assert.True(RTE_VoiceTool.CheckAudioCanGen(new List<DubbingElementData> { Line(XunFei, TTS.ESpeaker.x2_xiaofeng, limit - 1) }));
+        Assert.False(RTE_VoiceTool.CheckAudioCanGen(new List<DubbingElementData> { Line(XunFei, TTS.ESpeaker.x2_xiaofeng, limit - 1), Line(XunFei, TTS.ESpeaker.x2_yifei, 1) }));
+        Assert.True(RTE_VoiceTool.CheckAudioCanGen(new List<DubbingElementData> { Line(XunFei, TTS.ESpeaker.x4_chaoge, limit), Line(SpeakRoleParames.EType.Tencent, TTS.ESpeaker.x2_xiaoxi, limit) }));
+        Commands.Run("click RuntimeEditor MenuFile/ExitEditor");
+        Assert.True(RTE_VoiceTool.CheckAudioCanGen(new List<DubbingElementData> { Line(XunFei, TTS.ESpeaker.x2_xiaofeng, limit) }));
+    }
+
+    [Fact]
+    public void A_workbook_loads_back_its_rows_by_their_headers_and_only_a_changed_text_needs_it_written_again()
+    {
+        string path = Path.Combine(Path.GetTempPath(), "Localization_" + Guid.NewGuid().ToString("N") + ".xlsx");
+        var written = new LocalizationSheet { Key = "k1", Characteristic = "码头", Chinese = "雾很大。", English = "Thick fog." };
+        ExcelManager.SaveLocalization(new List<LocalizationSheet> { written }, path, "Round");
+        var read = Assert.Single(ExcelManager.LoadExcelFileLocalization(path));
+        Assert.Equal(("k1", "码头", "雾很大。", "Thick fog.", ""), (read.Key, read.Characteristic, read.Chinese, read.English, read.Korean));
+        Assert.False(ExcelManager.NeedSave(new List<LocalizationSheet> { read }, path, "Round"));
+        read.English = "Fog.";
+        Assert.True(ExcelManager.NeedSave(new List<LocalizationSheet> { read }, path, "Round"));
     }
 
     [Fact]
