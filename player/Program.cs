@@ -28,6 +28,8 @@ public static class Program
         var paper = Resources.Load<GameObject>("UI/Prefabs/UIModuleClearPanel/PaperFX").GetComponent<BezierMovePartic>();
         paper.PointCount = 10;
         paper.MoveSpeed = 100;
+        // The rooms' camera prefab: its Main Camera is tagged MainCamera (Camera.main), as in its asset.
+        Resources.Load<GameObject>("GameModule/Common/Prefabs/Camera").transform.Find("Main Camera").gameObject.tag = "MainCamera";
         // The UI root's prefab carries the EventSystem whose selection the game's panels clear and set.
         Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIRoot>()).AddComponent<UnityEngine.EventSystems.EventSystem>();
 

@@ -72,4 +72,19 @@ public class HubTests : IDisposable
         Assert.True(BattleHelper.MapHero.IsEnableControl);
         Assert.Equal(8f, BattleHelper.MapHero.transform.position.x, 1);
     }
+
+    [Fact]
+    public void The_help_and_message_stations_close_back_to_the_hub_and_the_star_sky_shows_its_backer()
+    {
+        Play(Enter + "key MoveLeft 90\nkey Enter Unit\n");
+        Assert.True(PrefabSingleton<UIGameSetPanel>.Instance.IsOpen);
+        Then("click UIGameSetPanel Button_Return\nclick UIGameSetPanel Button_Return\nkey MoveRight 810\nkey Enter Unit\n");
+        Assert.False(PrefabSingleton<UIGameSetPanel>.Instance.IsOpen);
+        Assert.Equal("愿穷极之门为你而开。", PrefabSingleton<UIMapEventPanel>.Instance.Text_TrackContent.text);
+        Then("click UIMapEventPanel Pool_Select/Content/Element(Clone)#1\n");
+        Assert.False(PrefabSingleton<UIMapEventPanel>.Instance.IsOpen);
+        Assert.True(PrefabSingleton<UIHallPanel>.Instance.IsOpen);
+        Then("key MoveLeft 60\nkey Enter Unit\n");
+        Assert.Equal("调查员", Assert.Single(PrefabSingleton<UIStarSkyPanel>.Instance.NameTxts).text);
+    }
 }
