@@ -30,6 +30,8 @@ public static class Program
         paper.PointCount = 10;
         paper.MoveSpeed = 100;
         BattlePrefabs();
+        // The rooms' camera prefab: its Main Camera is tagged MainCamera (Camera.main), as in its asset.
+        Resources.Load<GameObject>("GameModule/Common/Prefabs/Camera").transform.Find("Main Camera").gameObject.tag = "MainCamera";
 
         // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
         var root = new GameObject("Launcher");
