@@ -25,6 +25,10 @@ public static class Program
         var uiRoot = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIRoot>());
         if (uiRoot.GetComponentInChildren<UnityEngine.EventSystems.EventSystem>(true) == null) Child<UnityEngine.EventSystems.EventSystem>(uiRoot, "EventSystem");
         CluePrefab();
+        // The map view's node element is hidden until used and refers to a room's node only once the view binds one: its prefab holds none.
+        var chooseElement = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIMapViewPanel>()).GetComponent<UIMapViewPanel>().Pool_Choose.Element.GetComponent<UIMapChooseElement>();
+        chooseElement.gameObject.SetActive(false);
+        if (chooseElement.EntityNode != null) UnityEngine.Object.DestroyImmediate(chooseElement.EntityNode.gameObject);
         // The module clear panel's paper effect flies along a curve of some points at some speed, as its prefab holds them.
         var paper = Resources.Load<GameObject>("UI/Prefabs/UIModuleClearPanel/PaperFX").GetComponent<BezierMovePartic>();
         paper.PointCount = 10;

@@ -29,7 +29,11 @@ public class ViewsTests : System.IDisposable
     static UICluePanel Clues => PrefabSingleton<UICluePanel>.Instance;
 
     readonly List<string> _exceptions = new List<string>();
-    void Logged(string message, string stack, LogType type) { if (type == LogType.Exception) _exceptions.Add(message); }
+    // A caught exception logged with its trace counts too, but Steam's (no Steam host here).
+    void Logged(string message, string stack, LogType type)
+    {
+        if (type == LogType.Exception || type == LogType.Error && message.Contains("\n   at ") && !message.Contains("Steamworks")) _exceptions.Add(message);
+    }
     public ViewsTests() => Application.logMessageReceived += Logged;
 
     public void Dispose()
