@@ -152,12 +152,13 @@ namespace UnityEngine
             foreach (var child in m_Transform.m_Children.ToArray()) child.m_GameObject.Collect(includeInactive, results);
         }
 
+        // Only the components the objects have: a call inlined into its caller would show GetComponent that caller, not the engine.
         public T GetComponentInParent<T>()
         {
             for (var t = m_Transform; t != null; t = t.m_Parent)
             {
                 if (!t.m_GameObject.ActiveTree) continue;
-                var found = t.m_GameObject.GetComponent<T>();
+                var found = t.m_GameObject.Own<T>();
                 if (found != null) return found;
             }
             return default;
