@@ -11,12 +11,7 @@ public class BattleTests : IDisposable
 {
     // A role 林 made at the hub leads the story; in Room1 the hero walks to the ghoul, uses it, and takes the knife and
     // the magic it hands over before the fight (two tips to confirm).
-    const string ToGhoul = "key MoveRight 120\nkey Enter Unit\nclick UICharGenPanel Pool_Template/Content/Element(Clone)#2/Button_Click\n"
-        + "click UICharGenPanel Button_Name\ntype UIInputNumPanel InputField_Num 林\nclick UICharGenPanel Button_Confirm\nclick UILibraryPanel Button_Return\n"
-        + "key MoveLeft 60\nkey Enter Unit\nclick UIChooseModulePanel Button_Right\nclick UIChooseModulePanel Button_ScreenDetermine\n"
-        + "click UIChooseModulePanel LimitedButton_Enter\nclick UIRoleSelectPanel Pool_Role_Library/Content/Element(Clone)/Button_Click\n"
-        + "click UISubMenuPanel Pool_SelectionElement/Content/Element(Clone)#5\nclick UIRoleSelectPanel Button_EnterMod\n"
-        + "click UIGameStartGetItemPanel LimitedButton_Determine\nkey MoveLeft 270\nkey Enter Unit\n"
+    const string ToGhoul = StoryTests.CreateRole + StoryTests.ChooseStory + StoryTests.Start + "key MoveLeft 270\nkey Enter Unit\n"
         + "click UIRoleChangeInfoTipPanel Button_Confirm\nclick UIRoleChangeInfoTipPanel Button_Confirm\n";
     const string Attack = "click UIBattlePanel Button_Attack\nclick UIBattlePanel Pool_BattleSkillSelectElement/Content/Element(Clone)/Button_Click\nclick UIBattlePanel Button_NextPhase\nwait 10\n";
     const string Skill = "click UIBattlePanel Button_Skill\nclick UIBattlePanel Pool_BattleSkillSelectElement/Content/Element(Clone)/Button_Click\nclick UIBattlePanel Button_NextPhase\nwait 10\n";

@@ -6,11 +6,7 @@ using static HubTests;
 public class ItemTests : System.IDisposable
 {
     // A role 林 created at the hub starts the story and walks into the market (the hero at its entry, x -4).
-    const string ToMarket = "key MoveRight 120\nkey Enter Unit\nclick UICharGenPanel Pool_Template/Content/Element(Clone)#2/Button_Click\n"
-        + "click UICharGenPanel Button_Name\ntype UIInputNumPanel InputField_Num 林\nclick UICharGenPanel Button_Confirm\nclick UILibraryPanel Button_Return\n"
-        + "key MoveLeft 60\nkey Enter Unit\nclick UIChooseModulePanel Button_Right\nclick UIChooseModulePanel Button_ScreenDetermine\nclick UIChooseModulePanel LimitedButton_Enter\n"
-        + "click UIRoleSelectPanel Pool_Role_Library/Content/Element(Clone)/Button_Click\nclick UISubMenuPanel Pool_SelectionElement/Content/Element(Clone)#5\n"
-        + "click UIRoleSelectPanel Button_EnterMod\nclick UIGameStartGetItemPanel LimitedButton_Determine\nkey MoveLeft 90\nkey Enter Unit\n";
+    const string ToMarket = StoryTests.CreateRole + StoryTests.ChooseStory + StoryTests.Start + "key MoveLeft 90\nkey Enter Unit\n";
     // The chest (x -2) and the body (x 0) emptied, a tip confirmed for each thing got.
     const string Loot = "key MoveRight 60\nkey Enter Unit\nclick UIItemStoragePanel Button_Get\n" + Confirm + Confirm + Confirm + Confirm
         + "key MoveRight 60\nkey Enter Unit\nclick UIItemStoragePanel Button_Get\n" + Confirm + Confirm;

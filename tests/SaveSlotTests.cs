@@ -6,11 +6,7 @@ using static HubTests;
 public class SaveSlotTests : System.IDisposable
 {
     // A role 林 made at the hub starts the story module in Room1.
-    const string Story = Enter + "key MoveRight 120\nkey Enter Unit\nclick UICharGenPanel Pool_Template/Content/Element(Clone)#2/Button_Click\n"
-        + "click UICharGenPanel Button_Name\ntype UIInputNumPanel InputField_Num 林\nclick UICharGenPanel Button_Confirm\nclick UILibraryPanel Button_Return\n"
-        + "key MoveLeft 60\nkey Enter Unit\nclick UIChooseModulePanel Button_Right\nclick UIChooseModulePanel Button_ScreenDetermine\n"
-        + "click UIChooseModulePanel LimitedButton_Enter\nclick UIRoleSelectPanel Pool_Role_Library/Content/Element(Clone)/Button_Click\n"
-        + "click UISubMenuPanel Pool_SelectionElement/Content/Element(Clone)#5\nclick UIRoleSelectPanel Button_EnterMod\nclick UIGameStartGetItemPanel LimitedButton_Determine\n";
+    const string Story = Enter + StoryTests.CreateRole + StoryTests.ChooseStory + StoryTests.Start;
     const string OpenSaves = "click UIMapPanel Button_OpenMenu\nclick UIModuleMenuPanel Pool_ButtonElementRow2/Content/Element(Clone)#4/LimitedButton_PanelBtn\n";
     const string NewSlot = "click UISavePanel Pool_SaveInfo/Content/Element(Clone)#1/LimitedButton_Click\nclick UISavePanel Button_Close\n";
     // The save point at the east end of Room1 writes the auto save and opens the save panel.

@@ -9,12 +9,7 @@ using static HubTests;
 public class SceneTests : IDisposable
 {
     // A role 林 (侦探: attributes 50) created at the hub leads the story module; from Room1 the way west leads to OldHouse.
-    const string ToOldHouse = "key MoveRight 120\nkey Enter Unit\nclick UICharGenPanel Pool_Template/Content/Element(Clone)#2/Button_Click\n"
-        + "click UICharGenPanel Button_Name\ntype UIInputNumPanel InputField_Num 林\nclick UICharGenPanel Button_Confirm\nclick UILibraryPanel Button_Return\n"
-        + "key MoveLeft 60\nkey Enter Unit\nclick UIChooseModulePanel Button_Right\nclick UIChooseModulePanel Button_ScreenDetermine\n"
-        + "click UIChooseModulePanel LimitedButton_Enter\nclick UIRoleSelectPanel Pool_Role_Library/Content/Element(Clone)/Button_Click\n"
-        + "click UISubMenuPanel Pool_SelectionElement/Content/Element(Clone)#5\nclick UIRoleSelectPanel Button_EnterMod\n"
-        + "click UIGameStartGetItemPanel LimitedButton_Determine\nkey MoveLeft 180\nkey Enter Unit\n";
+    const string ToOldHouse = StoryTests.CreateRole + StoryTests.ChooseStory + StoryTests.Start + "key MoveLeft 180\nkey Enter Unit\n";
     const string Next = "click UIAvgPanel Pool_AvgTextContent/Content/Element(Clone)/Button_ContinueClick\n";
     const string Roll = "click UIDicePanel Button_CheckContinue\n";
     // The scene's narration and its hero's line, then the choice.

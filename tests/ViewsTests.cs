@@ -9,12 +9,7 @@ using static HubTests;
 public class ViewsTests : System.IDisposable
 {
     // From the hub: a role 林 created, the story chosen with 林 as leader and started (as StoryTests do).
-    const string Story = Enter + "key MoveRight 120\nkey Enter Unit\nclick UICharGenPanel Pool_Template/Content/Element(Clone)#2/Button_Click\n"
-        + "click UICharGenPanel Button_Name\ntype UIInputNumPanel InputField_Num 林\nclick UICharGenPanel Button_Confirm\nclick UILibraryPanel Button_Return\n"
-        + "key MoveLeft 60\nkey Enter Unit\nclick UIChooseModulePanel Button_Right\nclick UIChooseModulePanel Button_ScreenDetermine\n"
-        + "click UIChooseModulePanel LimitedButton_Enter\nclick UIRoleSelectPanel Pool_Role_Library/Content/Element(Clone)/Button_Click\n"
-        + "click UISubMenuPanel Pool_SelectionElement/Content/Element(Clone)#5\nclick UIRoleSelectPanel Button_EnterMod\n"
-        + "click UIGameStartGetItemPanel LimitedButton_Determine\n";
+    const string Story = Enter + StoryTests.CreateRole + StoryTests.ChooseStory + StoryTests.Start;
     // Room1_Diary: the clue and the task, each with its tip to confirm.
     const string Diary = "key MoveRight 180\nkey Enter Unit\nclick UIRoleChangeInfoTipPanel Button_Confirm\nclick UIRoleChangeInfoTipPanel Button_Confirm\n";
     const string Map = "click UIMapPanel Button_Map\nwait 2\n";
