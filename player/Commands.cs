@@ -172,12 +172,12 @@ public static class Commands
         var go = Find(words, 1, out var error);
         if (go == null) return error;
         var data = new PointerEventData(EventSystem.current) { button = button, clickCount = 1, pointerPress = go, pointerEnter = go };
+        Action release = () => { Send<IPointerUpHandler>(go, h => h.OnPointerUp(data)); Send<IPointerClickHandler>(go, h => h.OnPointerClick(data)); };
         // A control takes its click; the screen or a world object under the pointer also gets the press.
         if (Handler<IPointerClickHandler>(go) is Selectable)
         {
             Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
-            Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
-            Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
+            release();
             return null;
         }
         EventSystem.PointerOver.Clear();
@@ -188,8 +188,7 @@ public static class Commands
         if (under.Count > 0 && under.Last().GetComponents<Canvas>().Length > 0) EventSystem.PointerOver.AddRange(under);
         // As in the player, the press comes a frame before the release that clicks.
         Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
-        Press(Input.Held, Input.Down, Input.Up, key, 1,
-            () => { Send<IPointerUpHandler>(go, h => h.OnPointerUp(data)); Send<IPointerClickHandler>(go, h => h.OnPointerClick(data)); });
+        Press(Input.Held, Input.Down, Input.Up, key, 1, release);
         EventSystem.PointerOver.Clear();
         return null;
     }
