@@ -18,7 +18,8 @@ public class CreatorTests
     const string BuildTexts = Module + "/Panel/MyCustomTypeEditor(Clone)";
     const string Continue = "UIAvgPanel Pool_AvgTextContent/Content/Element(Clone)/Button_ContinueClick";
 
-    static string Session(params string[] lines)
+    /// <summary>A start of the program on these commands, and what it printed.</summary>
+    internal static string Session(params string[] lines)
     {
         var output = new StringWriter();
         var console = Console.Out;

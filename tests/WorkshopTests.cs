@@ -37,23 +37,13 @@ public class WorkshopTests : IDisposable
         if (Directory.Exists(Path.Combine(Application.persistentDataPath, "UGC"))) Directory.Delete(Path.Combine(Application.persistentDataPath, "UGC"), true);
     }
 
-    static string Session(params string[] commands)
-    {
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
-        try { Assert.Equal(0, Program.Run(new string[0], new StringReader(string.Join("\n", commands)))); }
-        finally { Console.SetOut(console); }
-        return output.ToString();
-    }
-
     [Fact]
     public void Mods_switched_and_ordered_in_the_panel_are_kept_and_the_next_start_loads_the_active_current_one()
     {
-        Session("click UILoginPanel LimitedButton_UGC", "click UIMsgConfirmPanel LimitedButton_N", $"click {Mod2}Toggle_IsOn",
+        CreatorTests.Session("click UILoginPanel LimitedButton_UGC", "click UIMsgConfirmPanel LimitedButton_N", $"click {Mod2}Toggle_IsOn",
             $"click {Mod2}Toggle_IsOn", $"type {Mod2}InputField_Priority 2", "click UIMODManagerPanel Button_Close", "click UIMsgConfirmPanel LimitedButton_Y");
 
-        string next = Session("click UILoginPanel LimitedButton_UGC", "show UIMsgConfirmPanel", "show UIMODManagerPanel");
+        string next = CreatorTests.Session("click UILoginPanel LimitedButton_UGC", "show UIMsgConfirmPanel", "show UIMODManagerPanel");
 
         Assert.Contains("Element(Clone)#2/Text_Name: text \"Old Words\"", next);
         Assert.Contains("Element(Clone)#2/InputField_Priority: input \"2\"", next);
@@ -65,7 +55,7 @@ public class WorkshopTests : IDisposable
     [Fact]
     public void An_upload_ends_with_the_failure_of_a_workshop_that_cannot_be_reached()
     {
-        string output = Session("click UILoginPanel LimitedButton_UGC", "click UIMsgConfirmPanel LimitedButton_N", "click UIMODManagerPanel Toggle_UploadModule",
+        string output = CreatorTests.Session("click UILoginPanel LimitedButton_UGC", "click UIMsgConfirmPanel LimitedButton_N", "click UIMODManagerPanel Toggle_UploadModule",
             "type UIMODManagerPanel InputField_UpLoadTitle Plain Words", $"type UIMODManagerPanel InputField_UpLoadContentPath {_folder}/1001",
             "click UIMODManagerPanel Button_Upload", "show UIMsgConfirmPanel", "click UIMsgConfirmPanel LimitedButton_Y");
 
