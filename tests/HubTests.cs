@@ -74,7 +74,7 @@ public class HubTests : IDisposable
     }
 
     [Fact]
-    public void The_help_and_message_stations_close_back_to_the_hub_and_the_star_sky_shows_its_backer()
+    public void The_help_message_and_star_sky_stations_close_back_to_the_hub_and_the_star_sky_shows_its_backer()
     {
         Play(Enter + "key MoveLeft 90\nkey Enter Unit\n");
         Assert.True(PrefabSingleton<UIGameSetPanel>.Instance.IsOpen);
@@ -86,5 +86,8 @@ public class HubTests : IDisposable
         Assert.True(PrefabSingleton<UIHallPanel>.Instance.IsOpen);
         Then("key MoveLeft 60\nkey Enter Unit\n");
         Assert.Equal("调查员", Assert.Single(PrefabSingleton<UIStarSkyPanel>.Instance.NameTxts).text);
+        Then("click UIPersonRoomPanel Button_Back\n");
+        Assert.False(PrefabSingleton<UIStarSkyPanel>.Instance.IsOpen);
+        Assert.True(BattleHelper.MapHero.IsEnableControl);
     }
 }
