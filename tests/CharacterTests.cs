@@ -83,6 +83,37 @@ public class CharacterTests : IDisposable
     }
 
     [Fact]
+    public void A_role_back_from_the_story_plays_the_interlude_story_to_its_end_and_the_next_start_keeps_it_and_refuses_it_again()
+    {
+        const string Entrust = "click UIInterludePanel Pool_FirstMenu/Content/Element(Clone)#4/Button_Click\n";
+        string first = Session(HubTests.Enter + StoryTests.CreateRole + StoryTests.ChooseStory + StoryTests.Start + StoryTests.ToRoom2 + StoryTests.Finish
+            + HubTests.PosButton(5) + "key Enter Unit\n" + Entrust + "click UIInterludePanel Button_LeftBtn\nshow UIInterludePanel\n"
+            + "click UIInterludePanel Button_CenterBtn\nclick UIInterludePanel Image_EndTalkBtn\nwait 1\nclick UIInterludePanel Button_ExitBtn\n");
+        Assert.False(PrefabSingleton<UIInterludePanel>.Instance.IsOpen);
+        Assert.True(PrefabSingleton<UIHallPanel>.Instance.IsOpen);
+        Assert.Contains("Pool_DialogTxt/Content/Element(Clone): text \"这件事，我接了。\"", first);
+        Assert.Contains("Text_Center: text \"结案\"", first);
+        Assert.DoesNotContain("Exception:", first);
+        var role = Singleton<HallWorld>.Instance.HallData.HallLibrary.LibraryRoles[0];
+        Assert.Contains("Interlude|" + role.Key, InterludeControl.InterludeCompleteRoleKey);
+        Then(HubTests.ToTitle);
+
+        string second = Session("click UILoginPanel LimitedButton_StartGame\n" + HubTests.PosButton(5) + "key Enter Unit\nshow UIInterludePanel Pool_ExtraAttrElement\n"
+            + Entrust + "show UIMsgHintPanel\n", firstRun: false);
+        Assert.Contains("#2/Text_CurValue: text \"55\"", second);
+        Assert.Contains("Text_Content: text \"幕间角色重复进入限制\"", second);
+    }
+
+    [Fact]
+    public void A_hub_without_a_role_is_not_offered_the_interlude_station_and_goes_on()
+    {
+        Session(HubTests.Enter + HubTests.PosButton(5) + "key Enter Unit\n");
+        Assert.False(PrefabSingleton<UIInterludePanel>.Instance.IsOpen);
+        Then(HubTests.PosButton(3) + "key Enter Unit\n");
+        Assert.True(PrefabSingleton<UIChooseModulePanel>.Instance.IsOpen);
+    }
+
+    [Fact]
     public void Creation_charges_attribute_points_only_as_far_as_they_go_and_is_refused_unnamed_or_with_skill_points_left()
     {
         Session(HubTests.Enter + Create);

@@ -14,7 +14,7 @@ public class StoryTests : System.IDisposable
         + "click UISubMenuPanel Pool_SelectionElement/Content/Element(Clone)#5\nclick UIRoleSelectPanel Button_EnterMod\n";
     internal const string Start = "click UIGameStartGetItemPanel LimitedButton_Determine\n";
     internal const string ToRoom2 = "key MoveRight 90\nkey Enter Unit\n";
-    const string Finish = "key MoveRight 90\nkey Enter Unit\nwait 3\nclick UIModuleClearPanel\nclick UIModuleClearPanel\nwait 5\n"
+    internal const string Finish = "key MoveRight 90\nkey Enter Unit\nwait 3\nclick UIModuleClearPanel\nclick UIModuleClearPanel\nwait 5\n"
         + "click UIMsgConfirmPanel LimitedButton_Y\nwait 3\nclick UIModuleClearPanel LimitedButton_Clear\nclick UIMsgConfirmPanel LimitedButton_Y\nwait 2\n";
 
     public void Dispose() => Stop();
