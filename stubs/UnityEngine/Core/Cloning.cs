@@ -155,10 +155,12 @@ namespace UnityEngine
             return c;
         }
 
-        /// <summary>A template's object stands for a prefab part carrying whatever component the game's code asks of it (a pool's element, a ScrollRect beside its navigation); the stand-ins' own lookups get none.</summary>
+        /// <summary>A template's object stands for a prefab part carrying whatever component the game's code asks of it (a pool's element, a ScrollRect beside its navigation); the stand-ins' own lookups get none.
+        /// As in Unity, an object holds one Graphic: one that holds a Text carries no TextMeshProUGUI. A label carries a TextAddSpace only where its prefab spaces it, so none is supplied.</summary>
         internal static Component Supply(GameObject go, Type t, Assembly caller)
         {
-            if (caller == typeof(Object).Assembly || !go.m_FromTemplate || go.m_Destroyed || t.IsAbstract || !typeof(Component).IsAssignableFrom(t) || typeof(Transform).IsAssignableFrom(t)) return null;
+            if (caller == typeof(Object).Assembly || !go.m_FromTemplate || go.m_Destroyed || t.IsAbstract || !typeof(Component).IsAssignableFrom(t) || typeof(Transform).IsAssignableFrom(t)
+                || typeof(UI.Graphic).IsAssignableFrom(t) && go.Own(typeof(UI.Graphic)) != null || t.Name == "TextAddSpace") return null;
             // A prefab's part carries no script of the family its prefab's own scripts belong to: asking a role model's
             // collider whether it is a role model (or a unit) finds none.
             for (var p = go.m_Transform; p != null && p.m_GameObject.m_FromTemplate; p = p.m_Parent)
