@@ -154,6 +154,7 @@ public class UIRoot : PrefabSingleton<UIRoot>
 
     private void _RegisterPanelKeyDownClick()
     {
+        MonoSingleton<KeyboardEventManager>.Instance.RegisterKeyDownEvent(MonoSingleton<KeyboardEventManager>.Instance.ExitKeyCode, KeyDownEscape);
     }
 
     protected override void Uninitialize()
@@ -164,6 +165,7 @@ public class UIRoot : PrefabSingleton<UIRoot>
 
     private void _UnRegisterPanelKeyDownEvent()
     {
+        MonoSingleton<KeyboardEventManager>.Instance.UnRegisterKeyDownEvent(MonoSingleton<KeyboardEventManager>.Instance.ExitKeyCode, KeyDownEscape);
     }
 
     /// <summary>
@@ -312,7 +314,7 @@ public class UIRoot : PrefabSingleton<UIRoot>
     /// <summary>
     /// ESC键
     /// </summary>
-    public void KeyDownEscape()
+    public async Task KeyDownEscape(KeyCode key)
     {
         //登录界面不允许ESC
         if (!PrefabSingleton<UILoginPanel>.HasInstance && !MonoSingleton<CreatorProjectManager>.HasInstance)
