@@ -173,13 +173,6 @@ public static class Commands
         if (go == null) return error;
         var data = new PointerEventData(EventSystem.current) { button = button, clickCount = 1, pointerPress = go, pointerEnter = go };
         Action release = () => { Send<IPointerUpHandler>(go, h => h.OnPointerUp(data)); Send<IPointerClickHandler>(go, h => h.OnPointerClick(data)); };
-        // A control takes its click; the screen or a world object under the pointer also gets the press.
-        if (Handler<IPointerClickHandler>(go) is Selectable)
-        {
-            Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
-            release();
-            return null;
-        }
         EventSystem.PointerOver.Clear();
         EventSystem.PointerOver.Add(go);
         // A UI object lies on the parts that hold it, up to its canvas: the pointer is over them too.
@@ -190,14 +183,6 @@ public static class Commands
         Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
         Press(Input.Held, Input.Down, Input.Up, key, 1, release);
         EventSystem.PointerOver.Clear();
-        return null;
-    }
-
-    /// <summary>The nearest handler of the object or its parents; a control (Selectable) before others beside it, such as an EventTrigger.</summary>
-    static T Handler<T>(GameObject go) where T : class, IEventSystemHandler
-    {
-        for (var t = go.transform; t != null; t = t.parent)
-            if (t.GetComponents<Component>().OfType<T>().OrderBy(h => h is Selectable ? 0 : 1).FirstOrDefault() is T h) return h;
         return null;
     }
 

@@ -52,6 +52,9 @@ public static class Program
         launcher.FlashScreens.Add(flash);
         root.SetActive(true);
 
+        // The sub menu's prefab lays its options out in its element root, which the pointer is over when it is over an option.
+        var subMenu = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UISubMenuPanel>()).transform;
+        subMenu.Find("Pool_SelectionElement").GetComponent<FastPrefabPool>().Content = subMenu.Find("Anim_Content/Trans_Content/Trans_ElementRoot");
         // The bag panel's prefab preloads the three bars of the role's health, sanity and magic.
         Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIItemManagementPanel>()).transform.Find("Pool_RoleAttrElement").GetComponent<FastPrefabPool>().PreloadAmount = 3;
 

@@ -27,13 +27,14 @@ public class InputListenerManager : MonoSingleton<InputListenerManager>
         public InputListener Listener;
 
         /// <summary>
-        /// The hit object or one of its parents is the target, or carries the target type.
+        /// The hit object or one of its parents is the target, or carries the target type (among the
+        /// components it has: a prefab's part is not given one by asking).
         /// </summary>
         public bool Match(GameObject hit)
         {
             for (var t = hit.transform; t != null; t = t.parent)
             {
-                if (Target != null ? t.gameObject == Target : t.GetComponent(TargetType) != null)
+                if (Target != null ? t.gameObject == Target : Array.Exists(t.GetComponents<Component>(), TargetType.IsInstanceOfType))
                 {
                     return true;
                 }

@@ -13,7 +13,7 @@ public class CharacterTests : IDisposable
 
     // A role selection card's menu, and the option picked from it (成为队长 or 加入队伍 are fifth).
     static string Menu(int card, int option) => $"click UIRoleSelectPanel Pool_Role_Library/Content/Element(Clone)#{card}/Button_Click\n"
-        + $"click UISubMenuPanel Pool_SelectionElement/Content/Element(Clone)#{option}\n";
+        + $"click UISubMenuPanel Trans_ElementRoot/Element(Clone)#{option}\n";
 
     static string Session(string commands, bool firstRun = true)
     {
@@ -47,7 +47,7 @@ public class CharacterTests : IDisposable
         string first = Session(HubTests.Enter + Create + "click UICharGenPanel Button_Confirm\nshow UIMsgHintPanel\n" + Name + "林克\n" + Career
             + "click UICharGenPanel Button_Confirm\nclick UILibraryPanel Pool_Role/Content/Element(Clone)#1/Button_Click\nwait 2\n"
             + "click UICharGenPanel Pool_Template/Content/Element(Clone)#2/Button_Click\n" + Name + "艾达\nclick UICharGenPanel Button_Confirm\n"
-            + "show UILibraryPanel\nclick UILibraryPanel Pool_Role/Content/Element(Clone)#3/Button_Click\nclick UISubMenuPanel Pool_SelectionElement/Content/Element(Clone)#1\n"
+            + "show UILibraryPanel\nclick UILibraryPanel Pool_Role/Content/Element(Clone)#3/Button_Click\nclick UISubMenuPanel Trans_ElementRoot/Element(Clone)#1\n"
             + "show UICharacterBaseInfoPanel Pool_BaseAttr\nclick UINewCharacterInfoPanel Button_Close\nclick UILibraryPanel Button_Return\n"
             + "key MoveRight 480\nkey Enter Unit\n" + HubTests.PosButton(6) + "key Enter Unit\nshow UIPartnerPanel\nclick UIPartnerPanel Button_Return\n"
             + "key MoveRight 180\nkey Enter Unit\nwait 2\nclick UIMythicalItemPanel Pool_Select/Content/Element(Clone)/Button_LeftArrow\nwait 2\n"

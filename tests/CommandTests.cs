@@ -14,4 +14,14 @@ public class CommandTests
         Assert.Contains(Commands.OpenPanels(), p => p is UIGameSetPanel);
         Assert.Contains("no active object NoSuchButton in UILoginPanel", output.ToString());
     }
+
+    [Fact]
+    public void The_back_key_closes_the_topmost_panel_and_leaves_the_one_below_open()
+    {
+        HubTests.Play("click UILoginPanel LimitedButton_Notice\nclick UILoginPanel LimitedButton_Set\n");
+        Assert.Contains(Commands.OpenPanels(), p => p is UIGameSetPanel);
+        HubTests.Then("key Escape\n");
+        Assert.DoesNotContain(Commands.OpenPanels(), p => p is UIGameSetPanel);
+        Assert.Contains(Commands.OpenPanels(), p => p is UIBulletinBoardPanel);
+    }
 }

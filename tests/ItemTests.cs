@@ -11,7 +11,7 @@ public class ItemTests : System.IDisposable
     const string Loot = "key MoveRight 60\nkey Enter Unit\nclick UIItemStoragePanel Button_Get\n" + Confirm + Confirm + Confirm + Confirm
         + "key MoveRight 60\nkey Enter Unit\nclick UIItemStoragePanel Button_Get\n" + Confirm + Confirm;
     const string Confirm = "click UIRoleChangeInfoTipPanel Button_Confirm\n";
-    const string Bag = "Anim_Root/Trans_ItemInfo/Trans_ItemElementRoot/Element(Clone)#", Menu = "Pool_SelectionElement/Content/Element(Clone)#";
+    const string Bag = "Anim_Root/Trans_ItemInfo/Trans_ItemElementRoot/Element(Clone)#", Menu = "Trans_ElementRoot/Element(Clone)#";
     const string Goods = "Pool_ShopItem/Content/Element(Clone)#";
 
     public void Dispose() => Stop();

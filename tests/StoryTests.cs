@@ -11,7 +11,7 @@ public class StoryTests : System.IDisposable
     // Back to ChooseModule, the story module chosen, 林 made leader, the start confirmed.
     internal const string ChooseStory = "key MoveLeft 60\nkey Enter Unit\nclick UIChooseModulePanel Button_Right\nclick UIChooseModulePanel Button_ScreenDetermine\n"
         + "click UIChooseModulePanel LimitedButton_Enter\nclick UIRoleSelectPanel Pool_Role_Library/Content/Element(Clone)/Button_Click\n"
-        + "click UISubMenuPanel Pool_SelectionElement/Content/Element(Clone)#5\nclick UIRoleSelectPanel Button_EnterMod\n";
+        + "click UISubMenuPanel Trans_ElementRoot/Element(Clone)#5\nclick UIRoleSelectPanel Button_EnterMod\n";
     internal const string Start = "click UIGameStartGetItemPanel LimitedButton_Determine\n";
     internal const string ToRoom2 = "key MoveRight 90\nkey Enter Unit\n";
     const string Finish = "key MoveRight 90\nkey Enter Unit\nwait 3\nclick UIModuleClearPanel\nclick UIModuleClearPanel\nwait 5\n"
