@@ -36,6 +36,8 @@ public static class Program
         BattlePrefabs();
         // The rooms' camera prefab: its Main Camera is tagged MainCamera (Camera.main), as in its asset.
         Resources.Load<GameObject>("GameModule/Common/Prefabs/Camera").transform.Find("Main Camera").gameObject.tag = "MainCamera";
+        // The star sky panel's prefab holds its number of pages, those the shipped backers' list (MoDian.xlsx) fills.
+        Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIStarSkyPanel>()).GetComponent<UIStarSkyPanel>().MaxInsideIndex = 2;
 
         // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
         var root = new GameObject("Launcher");
