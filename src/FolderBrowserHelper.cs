@@ -1,3 +1,4 @@
+// Stand-in for the system's browse dialog (the game's FolderBrowserHelper): each request takes the path the player picked ahead.
 using System;
 using System.Collections.Generic;
 
