@@ -90,4 +90,28 @@ public class HubTests : IDisposable
         Assert.False(PrefabSingleton<UIStarSkyPanel>.Instance.IsOpen);
         Assert.True(BattleHelper.MapHero.IsEnableControl);
     }
+
+    [Fact]
+    public void The_help_station_lists_the_help_entries_and_one_opens_with_its_text()
+    {
+        Play(Enter + "key MoveLeft 90\nkey Enter Unit\nclick UIGameSetPanel Trans_HelpButton/Content/Element(Clone)#2/LimitedButton_Click\n");
+        var help = PrefabSingleton<UIGameSetPanel>.Instance;
+        Assert.Equal(new[] { "移动", "检定" }, help.HelpButtonElments.ConvertAll(e => e.Text_Name.text));
+        Assert.Equal("检定", help.Text_HelpTitle.text);
+        Assert.Equal("掷骰不高于技能值即为成功。", help.Text_Explain.text);
+    }
+
+    [Fact]
+    public void A_chat_question_goes_to_the_chat_service_which_cannot_be_reached_and_an_empty_one_is_ignored()
+    {
+        Play(Enter + "key MoveLeft 150\nkey Enter Unit\nclick UIMsgConfirmPanel Button_Mask\nclick UIHallNpcDialogPanel Button_SendChat\n");
+        var chat = PrefabSingleton<UIHallNpcDialogPanel>.Instance;
+        Assert.True(chat.Trans_ChatInput.gameObject.activeSelf);
+        Assert.False(PrefabSingleton<UIMsgHintPanel>.Instance.IsOpen);
+        Then("type UIHallNpcDialogPanel InputField_Chat 你是谁\nclick UIHallNpcDialogPanel Button_SendChat\n");
+        Assert.Equal("An error occurred: The chat service can't be reached.", PrefabSingleton<UIMsgHintPanel>.Instance.Text_Content.text);
+        Then("click UIMsgHintPanel Button_Mask\nclick UIPersonRoomPanel Button_Back\n");
+        Assert.False(chat.IsChatInputOpen);
+        Assert.True(BattleHelper.MapHero.IsEnableControl);
+    }
 }
