@@ -38,6 +38,8 @@ public static class Program
         Resources.Load<GameObject>("GameModule/Common/Prefabs/Camera").transform.Find("Main Camera").gameObject.tag = "MainCamera";
         // The star sky panel's prefab holds its number of pages, those the shipped backers' list (MoDian.xlsx) fills.
         Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIStarSkyPanel>()).GetComponent<UIStarSkyPanel>().MaxInsideIndex = 2;
+        // The star sky's page switch clip calls its animation events' StarSkySwitchAnim at its switch frame.
+        Animator.ShipClipEvent("starSkyPanel_Switch", "StarSkySwitchAnim");
 
         // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
         var root = new GameObject("Launcher");

@@ -114,4 +114,17 @@ public class HubTests : IDisposable
         Assert.False(chat.IsChatInputOpen);
         Assert.True(BattleHelper.MapHero.IsEnableControl);
     }
+
+    [Fact]
+    public void The_star_sky_turns_to_its_second_page_and_back_and_a_search_jumps_to_the_page_of_the_name()
+    {
+        Play(Enter + "key MoveRight 660\nkey Enter Unit\nclick UIStarSkyPanel Button_Right\n");
+        var sky = PrefabSingleton<UIStarSkyPanel>.Instance;
+        Assert.Equal("2/2", sky.Text_PageShow.text);
+        Assert.Equal("守夜人", Assert.Single(sky.NameTxts).text);
+        Then("click UIStarSkyPanel Button_Left\n");
+        Assert.Equal("1/2", sky.Text_PageShow.text);
+        Then("click UIStarSkyPanel Button_Search\ntype UIInputNumPanel InputField_Num 守夜人\n");
+        Assert.Equal("2/2", sky.Text_PageShow.text);
+    }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Animator, AnimatorStateInfo, RuntimeAnimatorController, Animation, AnimationClip, Avatar): hold parameters and the state last played; no clips run, so every state's length is 0.
+// Stand-in for the Unity engine (UnityEngine.Animator, AnimatorStateInfo, RuntimeAnimatorController, Animation, AnimationClip, Avatar): hold parameters and the state last played; no clips run, so every state's length is 0 and a state's clip events are sent as it plays.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -39,8 +39,17 @@ namespace UnityEngine
         public void SetTrigger(string name) => m_Params[name] = true;
         public void ResetTrigger(string name) => m_Params[name] = false;
 
-        // No clip runs: the state named starts and is over at once.
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
+        // Not Unity's: no clip asset ships, so the player ships a clip's events (function names), as its asset holds them.
+        static readonly HashSet<(string clip, string function)> s_ClipEvents = new HashSet<(string, string)>();
+        public static void ShipClipEvent(string clip, string function) => s_ClipEvents.Add((clip, function));
+
+        // No clip runs: the state named starts and is over at once, its clip's events sent to the object's scripts.
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        {
+            if (!isActiveAndEnabled) return;
+            foreach (var e in s_ClipEvents)
+                if (e.clip == stateName) gameObject.SendMessage(e.function);
+        }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => default;
         // No clip runs, so a step changes nothing.
         public void Update(float deltaTime) { }
