@@ -36,6 +36,10 @@ public static class Program
         BattlePrefabs();
         // The rooms' camera prefab: its Main Camera is tagged MainCamera (Camera.main), as in its asset.
         Resources.Load<GameObject>("GameModule/Common/Prefabs/Camera").transform.Find("Main Camera").gameObject.tag = "MainCamera";
+        // The star sky panel's prefab holds its number of pages, those the shipped backers' list (MoDian.xlsx) fills.
+        Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIStarSkyPanel>()).GetComponent<UIStarSkyPanel>().MaxInsideIndex = 2;
+        // The star sky's page switch clip calls its animation events' StarSkySwitchAnim at its switch frame.
+        Animator.ShipClipEvent("starSkyPanel_Switch", "StarSkySwitchAnim");
 
         // The scene's Launcher object, inactive until its references are set, as a loaded scene is.
         var root = new GameObject("Launcher");
@@ -71,10 +75,10 @@ public static class Program
         return 0;
     }
 
-    // The settings panel's prefab data: the rebind prompt and the pool's row are hidden until used, each pool fills its part of
+    // The settings panel's prefab data: the rebind prompt and the pools' row and help entry are hidden until used, each pool fills its part of
     // the panel (menu, page tabs, settings, help, keys), the help page's arrows sit in its page dots; in the row, the option
     // switch's arrows are Button_Left and Button_Right, the slider and its value sit under Trans_Slider, and the slider's value
-    // changes go to the row (SliderToRow).
+    // changes go to the row (SliderToRow); a help entry's button click goes to the entry (TeachClickToElement).
     static void SettingsPrefab()
     {
         var settings = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIGameSetPanel>()).GetComponent<UIGameSetPanel>();
@@ -100,6 +104,9 @@ public static class Program
         row.Slider_Set.transform.SetParent(row.Trans_Slider, false);
         row.Text_SliderValue.transform.SetParent(row.Trans_Slider, false);
         row.gameObject.AddComponent<SliderToRow>();
+        var teach = settings.Pool_HelpButton.Element.GetComponent<UIGameSetTeachElement>();
+        teach.gameObject.SetActive(false);
+        teach.gameObject.AddComponent<TeachClickToElement>();
     }
 
     // The battle's prefab data: each of the battle camera's two target groups holds an ally slot and an enemy slot; the
@@ -152,6 +159,16 @@ public class SliderToRow : MonoBehaviour
     {
         var row = GetComponent<UIGameSetButtonElement>();
         row.Slider_Set.onValueChanged.AddListener(row.UpdateSliderValue);
+    }
+}
+
+// The help entry prefab's listener: LimitedButton_Click's On Click calls the entry's OnButtonClick.
+public class TeachClickToElement : MonoBehaviour
+{
+    void Awake()
+    {
+        var entry = GetComponent<UIGameSetTeachElement>();
+        entry.LimitedButton_Click.onClick.AddListener(entry.OnButtonClick);
     }
 }
 

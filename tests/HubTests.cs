@@ -90,4 +90,41 @@ public class HubTests : IDisposable
         Assert.False(PrefabSingleton<UIStarSkyPanel>.Instance.IsOpen);
         Assert.True(BattleHelper.MapHero.IsEnableControl);
     }
+
+    [Fact]
+    public void The_help_station_lists_the_help_entries_and_one_opens_with_its_text()
+    {
+        Play(Enter + "key MoveLeft 90\nkey Enter Unit\nclick UIGameSetPanel Trans_HelpButton/Content/Element(Clone)#2/LimitedButton_Click\n");
+        var help = PrefabSingleton<UIGameSetPanel>.Instance;
+        Assert.Equal(new[] { "移动", "检定" }, help.HelpButtonElments.ConvertAll(e => e.Text_Name.text));
+        Assert.Equal("检定", help.Text_HelpTitle.text);
+        Assert.Equal("掷骰不高于技能值即为成功。", help.Text_Explain.text);
+    }
+
+    [Fact]
+    public void A_chat_question_goes_to_the_chat_service_which_cannot_be_reached_and_an_empty_one_is_ignored()
+    {
+        Play(Enter + "key MoveLeft 150\nkey Enter Unit\nclick UIMsgConfirmPanel Button_Mask\nclick UIHallNpcDialogPanel Button_SendChat\n");
+        var chat = PrefabSingleton<UIHallNpcDialogPanel>.Instance;
+        Assert.True(chat.Trans_ChatInput.gameObject.activeSelf);
+        Assert.False(PrefabSingleton<UIMsgHintPanel>.Instance.IsOpen);
+        Then("type UIHallNpcDialogPanel InputField_Chat 你是谁\nclick UIHallNpcDialogPanel Button_SendChat\n");
+        Assert.Equal("An error occurred: The chat service can't be reached.", PrefabSingleton<UIMsgHintPanel>.Instance.Text_Content.text);
+        Then("click UIMsgHintPanel Button_Mask\nclick UIPersonRoomPanel Button_Back\n");
+        Assert.False(chat.IsChatInputOpen);
+        Assert.True(BattleHelper.MapHero.IsEnableControl);
+    }
+
+    [Fact]
+    public void The_star_sky_turns_to_its_second_page_and_back_and_a_search_jumps_to_the_page_of_the_name()
+    {
+        Play(Enter + "key MoveRight 660\nkey Enter Unit\nclick UIStarSkyPanel Button_Right\n");
+        var sky = PrefabSingleton<UIStarSkyPanel>.Instance;
+        Assert.Equal("2/2", sky.Text_PageShow.text);
+        Assert.Equal("守夜人", Assert.Single(sky.NameTxts).text);
+        Then("click UIStarSkyPanel Button_Left\n");
+        Assert.Equal("1/2", sky.Text_PageShow.text);
+        Then("click UIStarSkyPanel Button_Search\ntype UIInputNumPanel InputField_Num 守夜人\n");
+        Assert.Equal("2/2", sky.Text_PageShow.text);
+    }
 }
