@@ -83,6 +83,26 @@ public class CharacterTests : IDisposable
     }
 
     [Fact]
+    public void A_career_upgrade_opened_by_the_hub_s_unique_item_is_asked_for_on_entering_chosen_where_its_rule_allows_and_kept()
+    {
+        const string Slot = "click UICharacterCareerInfoPanel Button_SpecialSkill\nclick UICharacterCareerInfoPanel Pool_SelectElement/Content/Element(Clone)#";
+        Session(HubTests.Enter + StoryTests.CreateRole + "key MoveRight 480\nkey Enter Unit\n" + HubTests.ToTitle + "click UILoginPanel LimitedButton_StartGame\n"
+            + HubTests.PosButton(4) + StoryTests.ChooseStory + "click UIMsgConfirmPanel LimitedButton_Y\nclick UIMsgConfirmPanel LimitedButton_Y\n");
+        Assert.Equal("未选择职业强化提示", PrefabSingleton<UIMsgConfirmPanel>.Instance.Text_Content.text);
+        var record = Singleton<HallWorld>.Instance.HallData.HallLibrary.LibraryRoles[0].BaseData.CareerUnlockRecord;
+        Assert.True(record.BattleSkillUnlockRecord.IsUnlock);
+        Assert.False(record.CareerItemUnlockRecord.IsUnlock);
+        string panel = Then("click UIMsgConfirmPanel LimitedButton_N\n" + Slot + "2/Button_Select\nclick UICharacterCareerInfoPanel Button_PopupConfirm\nshow UICharacterCareerInfoPanel\n");
+        Assert.Contains("#2/Text_UnlockCount: text \"1/2\"", panel);
+        Assert.Equal(0, record.BattleSkillUnlockRecord.UnlockIndex);
+        Then(Slot + "1/Button_Select\nclick UICharacterCareerInfoPanel Button_PopupConfirm\nclick UINewCharacterInfoPanel Button_Close\nclick UIRoleSelectPanel Button_Close\n" + HubTests.ToTitle);
+        Assert.Equal(1, record.BattleSkillUnlockRecord.UnlockIndex);
+
+        Session("click UILoginPanel LimitedButton_StartGame\n", firstRun: false);
+        Assert.Equal(1, Singleton<HallWorld>.Instance.HallData.HallLibrary.LibraryRoles[0].BaseData.CareerUnlockRecord.BattleSkillUnlockRecord.UnlockIndex);
+    }
+
+    [Fact]
     public void Creation_charges_attribute_points_only_as_far_as_they_go_and_is_refused_unnamed_or_with_skill_points_left()
     {
         Session(HubTests.Enter + Create);
