@@ -38,6 +38,18 @@ public class StoryTests : System.IDisposable
     }
 
     [Fact]
+    public void The_career_s_active_skill_chosen_for_the_role_is_listed_by_the_menu_and_used_restores_sanity()
+    {
+        Play(Enter + CreateRole + ChooseStory);
+        var special = Role.BaseData.CareerUnlockRecord.BattleSkillUnlockRecord; // as the career panel's choice leaves it (CharacterTests)
+        (special.IsUnlock, special.UnlockIndex) = (true, 1);
+        Then(Start + "click UIMapPanel Button_OpenMenu\nclick UIModuleMenuPanel Pool_ButtonElementRow2/Content/Element(Clone)#1/LimitedButton_PanelBtn\n");
+        Assert.Single(PrefabSingleton<UIOptionOperationPanel>.Instance.SkillElements);
+        Then("click UIOptionOperationPanel Pool_Skill/Content/Element(Clone)/LimitedButton_Click\n");
+        Assert.Equal(55, BattleHelper.SceneHeroInfo.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentSan));
+    }
+
+    [Fact]
     public void A_role_with_interlude_time_left_is_asked_before_it_is_spent_and_one_without_is_not()
     {
         Play(Enter + CreateRole + ChooseStory);
