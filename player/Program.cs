@@ -34,6 +34,9 @@ public static class Program
         paper.PointCount = 10;
         paper.MoveSpeed = 100;
         BattlePrefabs();
+        // The option panel's row prefab: its button's select and deselect events call the row (SelectToOptionRow).
+        var optionButton = Resources.Load<GameObject>(ResourceConfigAttribute.GetResouceKey<UIOptionOperationPanel>()).GetComponent<UIOptionOperationPanel>().Pool_Select.Element.GetComponent<UIOptionOperationElement>().LimitedButton_Click;
+        if (optionButton.GetComponent<SelectToOptionRow>() == null) optionButton.gameObject.AddComponent<SelectToOptionRow>();
         // The rooms' camera prefab: its Main Camera is tagged MainCamera (Camera.main), as in its asset.
         Resources.Load<GameObject>("GameModule/Common/Prefabs/Camera").transform.Find("Main Camera").gameObject.tag = "MainCamera";
 
@@ -160,4 +163,11 @@ public class NextPhaseToPanel : MonoBehaviour
         var panel = GetComponent<UIBattlePanel>();
         panel.Button_NextPhase.onClick.AddListener(panel.OnNextClick);
     }
+}
+
+// The option row prefab's listeners: LimitedButton_Click's Select and Deselect call the row's OnSelected and OnDeselected.
+public class SelectToOptionRow : MonoBehaviour, UnityEngine.EventSystems.ISelectHandler, UnityEngine.EventSystems.IDeselectHandler
+{
+    public void OnSelect(UnityEngine.EventSystems.BaseEventData eventData) => GetComponentInParent<UIOptionOperationElement>().OnSelected();
+    public void OnDeselect(UnityEngine.EventSystems.BaseEventData eventData) => GetComponentInParent<UIOptionOperationElement>().OnDeselected();
 }

@@ -100,7 +100,8 @@ public class OptionOperationPresenter : Singleton<OptionOperationPresenter>
             });
         }
 
-        if (AvgPresenterHelper.IsAvgMode)
+        // An explore room hides the AVG panel: its options then go to the option panel, as the hero's control expects.
+        if (AvgPresenterHelper.IsAvgMode && !MonoSingleton<AvgPresenter>.Instance.IsHidePanelState)
         {
             // This dereferences viewData, and the early checks allow viewData to be null whenever
             // normalViewData has options.

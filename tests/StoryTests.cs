@@ -50,6 +50,20 @@ public class StoryTests : System.IDisposable
     }
 
     [Fact]
+    public void An_object_with_two_interactions_offers_both_in_the_option_panel_and_each_runs()
+    {
+        const string Row = "click UIOptionOperationPanel Pool_Select/Content/Element(Clone)#";
+        Play(Enter + CreateRole + ChooseStory + Start + ToRoom2 + "key MoveLeft 150\nkey Enter Unit\n");
+        Assert.Equal(2, PrefabSingleton<UIOptionOperationPanel>.Instance.CacheElements.Count);
+        Then(Row + "1/LimitedButton_Click\n" + Row + "1/LimitedButton_Click\n");
+        Assert.Equal("照片上是一家三口。", PrefabSingleton<UIMsgHintPanel>.Instance.Text_Content.text);
+        Then("click UIMsgHintPanel Button_Mask\nkey Enter Unit\n" + Row + "2/LimitedButton_Click\n" + Row + "2/LimitedButton_Click\n");
+        Assert.Equal("背面写着：1923年冬。", PrefabSingleton<UIMsgHintPanel>.Instance.Text_Content.text);
+        Then("click UIMsgHintPanel Button_Mask\n");
+        Assert.False(PrefabSingleton<UIOptionOperationPanel>.Instance.IsOpen);
+    }
+
+    [Fact]
     public void A_role_with_interlude_time_left_is_asked_before_it_is_spent_and_one_without_is_not()
     {
         Play(Enter + CreateRole + ChooseStory);
