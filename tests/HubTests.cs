@@ -90,4 +90,16 @@ public class HubTests : IDisposable
         Assert.False(PrefabSingleton<UIStarSkyPanel>.Instance.IsOpen);
         Assert.True(BattleHelper.MapHero.IsEnableControl);
     }
+
+    [Fact]
+    public void The_creations_monument_lists_its_contest_whose_row_opens_and_closing_leads_back_to_the_hub()
+    {
+        Play(Enter + "key MoveLeft 180\nkey Enter Unit\nclick UIRTEPlayerModActivityListPanel Pool_Pool/Content/Element(Clone)#4/Button_Select\n");
+        Assert.Single(PrefabSingleton<UIRTEPlayerModActivityListPanel>.Instance.Datas);
+        Assert.Equal("第一届众创模组大赛", PrefabSingleton<UIRTEPlayerModActivityPanel>.Instance.Text_Title.text);
+        Then("click UIRTEPlayerModActivityPanel Button_Close\nclick UIRTEPlayerModActivityListPanel Button_Close\n");
+        Assert.False(PrefabSingleton<UIRTEPlayerModActivityListPanel>.Instance.IsOpen);
+        Assert.False(PrefabSingleton<UIPersonRoomPanel>.Instance.IsOpen);
+        Assert.True(PrefabSingleton<UIHallPanel>.Instance.IsOpen);
+    }
 }
