@@ -533,7 +533,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     public async Task OnSelectItemFinish(List<BattleSkillEvent.OpenItemSelectOption.ItemFilterData> filterList, int selectEffectIndex, bool isThrowItem, bool isWeaponThrow)
     {
         var skillData = _heroRole.CurrentBehaviourData.BattleSkillData;
-        if (filterList == null || skillData == null || !skillData.IsItemSkill)
+        if (filterList == null || skillData == null || !(skillData.IsItemSkill || skillData.IsUseItem))
         {
             return;
         }

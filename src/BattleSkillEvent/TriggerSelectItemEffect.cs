@@ -23,7 +23,7 @@ namespace BattleSkillEvent
             // Only item skills with a selection do anything here.
             if (data == null) return;
             //1. 使用道具
-            if (data.BattleSkillData != null && data.BattleSkillData.IsItemSkill && data.BattleSkillData.SelectItems != null)
+            if (data.BattleSkillData != null && (data.BattleSkillData.IsItemSkill || data.BattleSkillData.IsUseItem) && data.BattleSkillData.SelectItems != null)
             {
                 //1.1 展示使用道具界面
                 if (data.Self.Model != null && data.Self.Model.Hud != null)
