@@ -14,7 +14,7 @@ public class BattleTests : IDisposable
     const string ToGhoul = StoryTests.CreateRole + StoryTests.ChooseStory + StoryTests.Start + "key MoveLeft 270\nkey Enter Unit\n"
         + "click UIRoleChangeInfoTipPanel Button_Confirm\nclick UIRoleChangeInfoTipPanel Button_Confirm\n";
     const string Attack = "click UIBattlePanel Button_Attack\nclick UIBattlePanel Pool_BattleSkillSelectElement/Content/Element(Clone)/Button_Click\nclick UIBattlePanel Button_NextPhase\nwait 10\n";
-    const string Skill = "click UIBattlePanel Button_Skill\nclick UIBattlePanel Pool_BattleSkillSelectElement/Content/Element(Clone)/Button_Click\nclick UIBattlePanel Button_NextPhase\nwait 10\n";
+    const string Skill = "click UIBattlePanel Button_Skill\nclick UIBattlePanel Pool_BattleSkillSelectElement/Content/Element(Clone)#1/Button_Click\nclick UIBattlePanel Button_NextPhase\nwait 10\n";
     const string Magic = "click UIBattlePanel Button_Magic\nclick UIMagicInfoPanel Pool_MagicButtonElement/Content/Element(Clone)/LimitedButton_Click\n"
         + "click UIMagicInfoPanel Button_ConfirmUse\nclick UIBattlePanel Button_NextPhase\nwait 10\n";
     const string Item = "click UIBattlePanel Button_ReorganizeItem\nclick UIItemManagementPanel Anim_Root/Trans_ItemInfo/Trans_ItemElementRoot/Element(Clone)#1\n"
@@ -56,6 +56,29 @@ public class BattleTests : IDisposable
         Assert.Equal(EFightResult.HeroWin, Singleton<GameWorld>.Instance.FightResult);
         Assert.Equal("Room1", BattleHelper.MapHero.Room.Data.DataKey);
         Assert.Contains(BattleHelper.SceneHeroData.BagItems, o => o.Id == 1802);
+    }
+
+    [Fact]
+    public void The_item_using_skill_opens_the_item_choice_and_the_chosen_knife_hits_the_ghoul_and_is_used_up()
+    {
+        Play(Enter + ToGhoul + "click UIBattlePanel Button_Skill\nclick UIBattlePanel Pool_BattleSkillSelectElement/Content/Element(Clone)#2/Button_Click\n");
+        Assert.True(PrefabSingleton<UIItemUsagePanel>.Instance.IsOpen);
+        Then("click UIItemUsagePanel Trans_ItemSelectRoot/Element(Clone)#1\nclick UIItemUsagePanel Trans_SelectBottomButton/Element(Clone)\n");
+        Assert.False(PrefabSingleton<UIItemUsagePanel>.Instance.IsOpen);
+        Then("click UIBattlePanel Button_NextPhase\nwait 10\n");
+        Assert.Equal(12, Hp(Ghoul));
+        Assert.DoesNotContain(Hero.Data.BagItems, o => o.Id == 1801);
+    }
+
+    [Fact]
+    public void A_new_role_falls_to_the_ghoul_king_and_gives_itself_up_from_the_death_panel()
+    {
+        Play(Enter + StoryTests.CreateRole + StoryTests.ChooseStory + StoryTests.Start + StoryTests.ToRoom2 + "key MoveLeft 150\nkey Enter Unit\n" + Attack);
+        Assert.Equal(47, Hp(Ghoul));
+        Assert.Equal(EFightResult.EnemeyWin, Fight.CurrentResult);
+        Assert.True(PrefabSingleton<UIDeathPanel>.Instance.IsOpen);
+        Then("click UIDeathPanel Pool_Btn/Content/Element(Clone)#3/Button_Click\nclick UIMsgConfirmPanel LimitedButton_Y\nwait 2\n");
+        Assert.Equal("穷极之门", BattleHelper.MapHero.Room.Data.DataKey);
     }
 
     [Fact]

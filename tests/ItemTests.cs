@@ -35,6 +35,17 @@ public class ItemTests : System.IDisposable
     }
 
     [Fact]
+    public void The_armour_given_to_the_companion_is_equipped_from_his_bag_and_its_change_is_shown()
+    {
+        Play(Enter + ToMarket + Loot + "key MoveRight 120\nkey Enter Unit\nclick UIMapPanel Button_OpenMenu\nclick UIModuleMenuPanel Pool_ButtonElementRow1/Content/Element(Clone)#2/LimitedButton_PanelBtn\n"
+            + $"click UIItemManagementPanel {Bag}3\nclick UISubMenuPanel {Menu}2\nclick UIItemManagementPanel Anim_Root/Trans_CharacterInfo/Trans_SwitchRole/Button_RT\n"
+            + $"click UIItemManagementPanel {Bag}1\nclick UISubMenuPanel {Menu}1\n");
+        Assert.Equal(1, Companion.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.Armor));
+        var change = PrefabSingleton<UITeammateInfoPanel>.Instance.GetComponentsInChildren<UIRoleInfoChangeElement>().Single();
+        Assert.Equal(("护甲", "1"), (change.Text_ChangeName.text, change.Text_AfterValue.text));
+    }
+
+    [Fact]
     public void The_merchant_takes_a_fifth_off_after_a_talk_sells_two_goods_and_buys_one_back_but_not_the_keepsake()
     {
         Play(Enter + ToMarket + Loot + "key MoveRight 60\nkey Enter Unit\n");
