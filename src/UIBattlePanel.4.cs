@@ -528,7 +528,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
 
     /// <summary>
     /// Works out the target pool and target type for an item-based skill, then opens target
-    /// selection. It returns early unless the equipped skill is an item skill.
+    /// selection. It returns early unless the equipped skill is an item skill or uses items.
     /// </summary>
     public async Task OnSelectItemFinish(List<BattleSkillEvent.OpenItemSelectOption.ItemFilterData> filterList, int selectEffectIndex, bool isThrowItem, bool isWeaponThrow)
     {

@@ -20,7 +20,7 @@ namespace BattleSkillEvent
 
         public override async Task Run(BattleActiveBehaviorData data, ParamTransmitionData param)
         {
-            // Only item skills with a selection do anything here.
+            // Only item skills or skills that use items, with a selection, do anything here.
             if (data == null) return;
             //1. 使用道具
             if (data.BattleSkillData != null && (data.BattleSkillData.IsItemSkill || data.BattleSkillData.IsUseItem) && data.BattleSkillData.SelectItems != null)
