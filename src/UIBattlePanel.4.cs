@@ -528,12 +528,12 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
 
     /// <summary>
     /// Works out the target pool and target type for an item-based skill, then opens target
-    /// selection. It returns early unless the equipped skill is an item skill.
+    /// selection. It returns early unless the equipped skill is an item skill or uses items.
     /// </summary>
     public async Task OnSelectItemFinish(List<BattleSkillEvent.OpenItemSelectOption.ItemFilterData> filterList, int selectEffectIndex, bool isThrowItem, bool isWeaponThrow)
     {
         var skillData = _heroRole.CurrentBehaviourData.BattleSkillData;
-        if (filterList == null || skillData == null || !skillData.IsItemSkill)
+        if (filterList == null || skillData == null || !(skillData.IsItemSkill || skillData.IsUseItem))
         {
             return;
         }

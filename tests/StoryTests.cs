@@ -53,7 +53,7 @@ public class StoryTests : System.IDisposable
     public void An_object_with_two_interactions_offers_both_in_the_option_panel_and_each_runs()
     {
         const string Row = "click UIOptionOperationPanel Pool_Select/Content/Element(Clone)#";
-        Play(Enter + CreateRole + ChooseStory + Start + ToRoom2 + "key MoveLeft 150\nkey Enter Unit\n");
+        Play(Enter + CreateRole + ChooseStory + Start + ToRoom2 + "key MoveRight 210\nkey Enter Unit\n");
         Assert.Equal(2, PrefabSingleton<UIOptionOperationPanel>.Instance.CacheElements.Count);
         Then(Row + "1/LimitedButton_Click\n" + Row + "1/LimitedButton_Click\n");
         Assert.Equal("照片上是一家三口。", PrefabSingleton<UIMsgHintPanel>.Instance.Text_Content.text);
