@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// Sets up the hub world. It follows the same fresh and reload paths as a chapter, but with no
-/// teammates or clues.
+/// teammates or clues, and its reload builds the stage before the hero.
 /// </summary>
 public class HallWorldInstance : GameWorldInstance
 {
@@ -52,8 +52,9 @@ public class HallWorldInstance : GameWorldInstance
         else
         {
             World.ReloadPlayer(createInfo.RecordData);
-            await CreateCharacer(createInfo.RecordData.HeroRole, "Model_Hero_001");
+            // The stage's rooms stand before the hero, whose saved position node is looked up in them.
             await SetStage(stages.Find(o => o.Name == createInfo.RecordData.StageKey), createInfo.RecordData);
+            await CreateCharacer(createInfo.RecordData.HeroRole, "Model_Hero_001");
             if (BattleHelper.WorldContent.CurrentActiveRoom != null)
             {
                 for (int j = 0; j < BattleHelper.WorldContent.CurrentActiveRoom.AllUnits.Count; j++)

@@ -56,10 +56,15 @@ public class HubTests : IDisposable
     [Fact]
     public void Back_from_the_title_the_hub_comes_from_the_hall_save_without_the_tutorial_question()
     {
-        Play(Enter + PosButton(4) + ToTitle + "click UILoginPanel LimitedButton_StartGame\n");
+        string errors = "";
+        Application.LogCallback log = (message, stack, type) => errors += type == LogType.Error ? message + "\n" : "";
+        Application.logMessageReceived += log;
+        try { Play(Enter + PosButton(4) + ToTitle + "click UILoginPanel LimitedButton_StartGame\n"); }
+        finally { Application.logMessageReceived -= log; }
         Assert.False(PrefabSingleton<UIMsgConfirmPanel>.Instance.IsOpen);
         Assert.True(PrefabSingleton<UIHallPanel>.Instance.IsOpen);
         Assert.True(BattleHelper.MapHero.transform.position == new Vector3(4, -0.6f, 0));
+        Assert.DoesNotContain("表演节点", errors);
     }
 
     [Fact]
