@@ -281,6 +281,8 @@ public class UIItemStoragePanel : PrefabSingleton<UIItemStoragePanel>
         _CloseButtonSelect();
         IsOpen = true;
         IsStealItem = false;
+        MonoSingleton<KeyboardEventManager>.Instance.RegisterKeyDownEvent(MonoSingleton<KeyboardEventManager>.Instance.PutItemCode, OnKeyDownPut);
+        MonoSingleton<KeyboardEventManager>.Instance.RegisterKeyDownEvent(MonoSingleton<KeyboardEventManager>.Instance.GetItemCode, OnKeyDownGetAll);
         IsSearchBodyInBattle = false;
         Data = data;
         _enableConceptTraitTrigger = true;
@@ -448,6 +450,8 @@ public class UIItemStoragePanel : PrefabSingleton<UIItemStoragePanel>
             // The trait for an emptied storage is off here, so emptying a bag never saves the
             // CLEAR_STORAGE record.
             IsOpen = true; _enableConceptTraitTrigger = false;
+            MonoSingleton<KeyboardEventManager>.Instance.RegisterKeyDownEvent(MonoSingleton<KeyboardEventManager>.Instance.PutItemCode, OnKeyDownPut);
+            MonoSingleton<KeyboardEventManager>.Instance.RegisterKeyDownEvent(MonoSingleton<KeyboardEventManager>.Instance.GetItemCode, OnKeyDownGetAll);
             IsStealItem = isStealItem;
             IsSearchBodyInBattle = searchBodyInBattle;
             string titleStr = isMedicine ? "选择医疗物品" : "储藏箱获得物品";
@@ -1079,6 +1083,8 @@ public class UIItemStoragePanel : PrefabSingleton<UIItemStoragePanel>
         _CloseButtonSelect();
         IsOpen = false;
         _canPutItem = false;
+        MonoSingleton<KeyboardEventManager>.Instance.UnRegisterKeyDownEvent(MonoSingleton<KeyboardEventManager>.Instance.PutItemCode, OnKeyDownPut);
+        MonoSingleton<KeyboardEventManager>.Instance.UnRegisterKeyDownEvent(MonoSingleton<KeyboardEventManager>.Instance.GetItemCode, OnKeyDownGetAll);
         _enableConceptTraitTrigger = false;
         Trans_Tip.gameObject.SetActive(false);
         Anim_Content.gameObject.SetActive(false);

@@ -155,6 +155,9 @@ public class UIRoot : PrefabSingleton<UIRoot>
     private void _RegisterPanelKeyDownClick()
     {
         MonoSingleton<KeyboardEventManager>.Instance.RegisterKeyDownEvent(MonoSingleton<KeyboardEventManager>.Instance.ExitKeyCode, KeyDownEscape);
+        MonoSingleton<KeyboardEventManager>.Instance.RegisterKeyDownEvent(MonoSingleton<KeyboardEventManager>.Instance.MenuKeyCode, KeyDownOpenMenuPanel);
+        MonoSingleton<KeyboardEventManager>.Instance.RegisterKeyDownEvent(MonoSingleton<KeyboardEventManager>.Instance.RoleInfoKeyCode, KeyDownRoleInfoPanel);
+        MonoSingleton<KeyboardEventManager>.Instance.RegisterKeyDownEvent(MonoSingleton<KeyboardEventManager>.Instance.SavePointKeyCode, KeyDownOpenSavePanel);
     }
 
     protected override void Uninitialize()
@@ -166,6 +169,9 @@ public class UIRoot : PrefabSingleton<UIRoot>
     private void _UnRegisterPanelKeyDownEvent()
     {
         MonoSingleton<KeyboardEventManager>.Instance.UnRegisterKeyDownEvent(MonoSingleton<KeyboardEventManager>.Instance.ExitKeyCode, KeyDownEscape);
+        MonoSingleton<KeyboardEventManager>.Instance.UnRegisterKeyDownEvent(MonoSingleton<KeyboardEventManager>.Instance.MenuKeyCode, KeyDownOpenMenuPanel);
+        MonoSingleton<KeyboardEventManager>.Instance.UnRegisterKeyDownEvent(MonoSingleton<KeyboardEventManager>.Instance.RoleInfoKeyCode, KeyDownRoleInfoPanel);
+        MonoSingleton<KeyboardEventManager>.Instance.UnRegisterKeyDownEvent(MonoSingleton<KeyboardEventManager>.Instance.SavePointKeyCode, KeyDownOpenSavePanel);
     }
 
     /// <summary>

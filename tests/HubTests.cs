@@ -115,7 +115,7 @@ public class HubTests : IDisposable
         Assert.False(PrefabSingleton<UIMsgHintPanel>.Instance.IsOpen);
         Then("type UIHallNpcDialogPanel InputField_Chat 你是谁\nclick UIHallNpcDialogPanel Button_SendChat\n");
         Assert.Equal("An error occurred: The chat service can't be reached.", PrefabSingleton<UIMsgHintPanel>.Instance.Text_Content.text);
-        Then("click UIMsgHintPanel Button_Mask\nclick UIPersonRoomPanel Button_Back\n");
+        Then("click UIPersonRoomPanel Button_Back\n");
         Assert.False(chat.IsChatInputOpen);
         Assert.True(BattleHelper.MapHero.IsEnableControl);
     }

@@ -60,6 +60,25 @@ public class ItemTests : System.IDisposable
         Assert.DoesNotContain(shop.CreatShopSellBuyData(Hero.Data.BagItems), o => o.itemId == 1905);
     }
 
+    [Fact]
+    public void The_shortcut_keys_toggle_the_menu_the_role_and_the_saves_and_take_and_put_at_a_storage()
+    {
+        Play(Enter + StoryTests.CreateRole + StoryTests.ChooseStory + StoryTests.Start + "key Tab\n");
+        Assert.True(PrefabSingleton<UIModuleMenuPanel>.Instance.IsOpen);
+        Then("key Tab\nkey I\n");
+        Assert.False(PrefabSingleton<UIModuleMenuPanel>.Instance.IsOpen);
+        Assert.True(PrefabSingleton<UINewCharacterInfoPanel>.Instance.IsOpen);
+        Then("key I\nkey L\n");
+        Assert.False(PrefabSingleton<UINewCharacterInfoPanel>.Instance.IsOpen);
+        Assert.True(PrefabSingleton<UISavePanel>.Instance.IsOpen);
+        Then("key L\nkey MoveLeft 90\nkey Enter Unit\nkey MoveRight 60\nkey Enter Unit\nkey Q\n" + Confirm + Confirm + Confirm + Confirm + "key MoveRight 60\nkey Enter Unit\nkey E\n");
+        Assert.False(PrefabSingleton<UISavePanel>.Instance.IsOpen);
+        Assert.Equal(new[] { 1901, 1903, 1904, 1904 }, Hero.Data.BagItems.Select(o => o.Id).OrderBy(o => o));
+        Assert.Equal(EItemManagementPanelMode.StorageMode, PrefabSingleton<UIItemManagementPanel>.Instance.PanelMode);
+        // The bag and the storage closed, so no wait of theirs outlasts the session.
+        Then("click UIItemManagementPanel Anim_Root/Button_Close\nkey Escape\n");
+    }
+
     static MOD_Dynamic_Item Item(int id) => Singleton<ResManager>.Instance.ItemFactory.GetData(id);
 
     [Fact]

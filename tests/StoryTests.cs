@@ -55,9 +55,9 @@ public class StoryTests : System.IDisposable
         const string Row = "click UIOptionOperationPanel Pool_Select/Content/Element(Clone)#";
         Play(Enter + CreateRole + ChooseStory + Start + ToRoom2 + "key MoveRight 210\nkey Enter Unit\n");
         Assert.Equal(2, PrefabSingleton<UIOptionOperationPanel>.Instance.CacheElements.Count);
-        Then(Row + "1/LimitedButton_Click\n" + Row + "1/LimitedButton_Click\n");
+        Then(Row + "1/LimitedButton_Click\n");
         Assert.Equal("照片上是一家三口。", PrefabSingleton<UIMsgHintPanel>.Instance.Text_Content.text);
-        Then("click UIMsgHintPanel Button_Mask\nkey Enter Unit\n" + Row + "2/LimitedButton_Click\n" + Row + "2/LimitedButton_Click\n");
+        Then("click UIMsgHintPanel Button_Mask\nkey Enter Unit\n" + Row + "2/LimitedButton_Click\n");
         Assert.Equal("背面写着：1923年冬。", PrefabSingleton<UIMsgHintPanel>.Instance.Text_Content.text);
         Then("click UIMsgHintPanel Button_Mask\n");
         Assert.False(PrefabSingleton<UIOptionOperationPanel>.Instance.IsOpen);
