@@ -73,9 +73,9 @@ public class AppeaseRelation: BaseRelation
             return;
         }
         RoleSkillOverrideNode overrideNode = GetSkillOverrideNode(unit);
-        // Only Success is handled as a success here. Any other result, including GreatSuccess,
-        // falls to the failure branch.
-        if (result == EDiceResult.Success)
+        // Success and any better result are handled as a success here. Lower results fall to the
+        // failure branch.
+        if (BattleHelper.GetLevel(result) >= BattleHelper.GetLevel(EDiceResult.Success))
         {
             if (overrideNode != null && overrideNode.N_ResultFuncs.ContainsKey(EDiceResult.Success))
             {
@@ -118,7 +118,7 @@ public class AppeaseRelation: BaseRelation
             }
         }
         
-        // Reached only when the result is Success, since any other result takes the failure path.
+        // Reached only when the result is Success or better, since lower results take the failure path.
         // The argument 3 marks this relation.
         if (BattleHelper.GetLevel(result) >= BattleHelper.GetLevel(EDiceResult.Success))
         {
