@@ -262,6 +262,12 @@ public class AssetImportView : View
     public void OpenChooseFilterMode()
     {
         SetDisplayFilterMode();
+        for (int i = 0; i < FilterEles.Count; i++)
+        {
+            Pool_FilterBtn.Recycle(FilterEles[i].transform);
+        }
+        FilterEles.Clear();
+        _curSelectFilter = null;
         _filterDictData.Clear();
         List<SceneFilterData> datas = MODHelper.GetFilterData();
         List<string> allFilterNames = new List<string>();
