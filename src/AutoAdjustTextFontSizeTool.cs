@@ -11,6 +11,8 @@ public class AutoAdjustTextFontSizeTool : MonoBehaviour
 
 	private string _previousStr;
 
+	private int _adjustVersion;
+
 	private void Start()
 	{
 		if (textComponent == null)
@@ -39,6 +41,7 @@ public class AutoAdjustTextFontSizeTool : MonoBehaviour
 	/// </summary>
 	private async void AdjustTextSize()
 	{
+		int version = ++_adjustVersion;
 		// Zero or negative bounds disable resizing.
 		if (!textComponent || MinTextFontSize <= 0 || MaxTextFontSize <= 0)
 		{
@@ -55,6 +58,10 @@ public class AutoAdjustTextFontSizeTool : MonoBehaviour
 			}
 			num--;
 			await new WaitForEndOfFrame();
+			if (version != _adjustVersion)
+			{
+				return;
+			}
 		}
 	}
 }
