@@ -89,7 +89,7 @@ public class AutoCenterView : MonoBehaviour, IBeginDragHandler, IEndDragHandler
         _isCentering = false;
         _curCenterElementIndex = 0;
 
-        _scrollRect.verticalNormalizedPosition = 0f;
+        _scrollRect.verticalNormalizedPosition = 1f;
         _scrollRect.horizontalNormalizedPosition = 0f;
     }
 
@@ -216,6 +216,7 @@ public class AutoCenterView : MonoBehaviour, IBeginDragHandler, IEndDragHandler
     public void OnElementSelect(GameObject element)
     {
         var Player = MonoSingleton<KeyboardEventManager>.Instance.CurPlayer;
+        var elementIndex = _elements.FindIndex(e => e.gameObject == element);
 
         if (Player == null)
         {
@@ -227,7 +228,7 @@ public class AutoCenterView : MonoBehaviour, IBeginDragHandler, IEndDragHandler
             if (Player.GetButton(ActionId))
             {
                 var forwardIndex = Mathf.Clamp(_curCenterElementIndex + DisplayNum, 0, ChildrenPos.Count - 1);
-                if (_elements[forwardIndex].gameObject == element)
+                if (elementIndex >= 0 && elementIndex / RowCount == forwardIndex)
                 {
                     _TurnPage(true);
                 }
@@ -235,7 +236,7 @@ public class AutoCenterView : MonoBehaviour, IBeginDragHandler, IEndDragHandler
             if (Player.GetNegativeButton(ActionId))
             {
                 var backwarIndex = Mathf.Clamp(_curCenterElementIndex - 1, 0, ChildrenPos.Count - 1);
-                if (_elements[backwarIndex].gameObject == element)
+                if (elementIndex >= 0 && elementIndex / RowCount == backwarIndex)
                 {
                     _TurnPage(false);
                 }
@@ -247,7 +248,7 @@ public class AutoCenterView : MonoBehaviour, IBeginDragHandler, IEndDragHandler
             if (Player.GetButton(ActionId))
             {
                 var forwardIndex = Mathf.Clamp(_curCenterElementIndex - 1, 0, ChildrenPos.Count - 1);
-                if (_elements[forwardIndex].gameObject == element)
+                if (elementIndex >= 0 && elementIndex / RowCount == forwardIndex)
                 {
                     _TurnPage(false);
                 }
@@ -255,7 +256,7 @@ public class AutoCenterView : MonoBehaviour, IBeginDragHandler, IEndDragHandler
             if (Player.GetNegativeButton(ActionId))
             {
                 var backwarIndex = Mathf.Clamp(_curCenterElementIndex + DisplayNum, 0, ChildrenPos.Count - 1);
-                if (_elements[backwarIndex].gameObject == element)
+                if (elementIndex >= 0 && elementIndex / RowCount == backwarIndex)
                 {
                     _TurnPage(true);
                 }
@@ -346,7 +347,7 @@ public class AutoCenterView : MonoBehaviour, IBeginDragHandler, IEndDragHandler
         }
         _targetPos = ChildrenPos[_curCenterElementIndex];
         _isCentering = true;
-        _elements[_curCenterElementIndex].Select();
+        _elements[_curCenterElementIndex * RowCount].Select();
     }
 
     private void Update()
