@@ -763,7 +763,9 @@ public class AvgPresenter : MonoSingleton<AvgPresenter>
         textPanelOptionData.NpcData = GetTargetTypeOperationViewData(hero, EOperationType.Npc);
         textPanelOptionData.DoorData = GetTargetTypeOperationViewData(hero, EOperationType.Door);
         CurrentRoomOptions = textPanelOptionData;
-        await ShowOptionList(PageSelectMode);
+        var mode = PageSelectMode;
+        PageSelectMode = EAvgPageSelectMode.None;
+        await ShowOptionList(mode);
     }
 
     public OperationViewData GetTargetTypeOperationViewData(MOD_Entity_Hero hero, EOperationType type)
