@@ -163,7 +163,7 @@ public static class AvgPresenterHelper
                 RoleDialogData roleDialogData = new RoleDialogData();
                 roleDialogData.KeyData = eachData.Data.Localization_DesKey;
                 roleDialogData.IsPsychology = eachData.Data.Type == GamePlayEvent.TimeLine.DialogBoxData.EType.Psychology;
-                roleDialogData.IsNpc = eachData.Target_Role.IsHero ? false : true;
+                roleDialogData.IsNpc = eachData.Target_Role != null && eachData.Target_Role.IsHero ? false : true;
                 MOD_Entity_Role role = null;
                 if (eachData.Target_Role != null)
                 {
