@@ -110,7 +110,7 @@ public class BaseRelation
 
         // The plot key marks this interaction as running. It is removed on both the normal and the
         // exception path, so a failed interaction cannot leave it set.
-        await BattleHelper.World.AddPlotKey(_baseKey);
+        await BattleHelper.World.AddPlotKey(BaseKey);
 
         try
         {
@@ -142,11 +142,13 @@ public class BaseRelation
 
             await BattleHelper.SceneHeroInfo.TriggerBuffs(EBuffTriggerType.ExploreActionEnd, this.RelationId);
 
-            await BattleHelper.World.RemovePlotKey(_baseKey);
+            await BattleHelper.World.RemovePlotKey(BaseKey);
         }
         catch (Exception e)
         {
-            await BattleHelper.World.RemovePlotKey(_baseKey);
+            UnityEngine.Debug.LogException(e);
+            AvgPresenterHelper.EnterWaitList = false;
+            await BattleHelper.World.RemovePlotKey(BaseKey);
         }
     }
 
