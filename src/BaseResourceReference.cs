@@ -18,6 +18,10 @@ public class BaseResourceReference : MOD_ES3Data
     public string Key;
 
     private object _cacheObj;
+    private int _cacheReferenceType;
+    private string _cacheKey;
+    private bool _cacheReverse;
+    private bool _cacheIsTexture;
 
     public virtual EResourceType GetResourceType()
     {
@@ -77,14 +81,6 @@ public class BaseResourceReference : MOD_ES3Data
             ClearCache();
         }
 
-        // The cache ignores the arguments, so once anything is cached a lookup with a different
-        // type or key returns the cached object.
-        if (_cacheObj != null)
-        {
-            OnGet?.Invoke(_cacheObj);
-            return;
-        }
-
         int tarReferenceType = referenceTyp;
         // 0 means "use this reference's own type", so a real type numbered 0 cannot be requested
         // explicitly.
@@ -99,10 +95,22 @@ public class BaseResourceReference : MOD_ES3Data
             tarKey = Key;
         }
 
+        // The cache is only used when the type, key and flags match the cached lookup.
+        if (_cacheObj != null && _cacheReferenceType == tarReferenceType && _cacheKey == tarKey &&
+            _cacheReverse == reverse && _cacheIsTexture == isTexture)
+        {
+            OnGet?.Invoke(_cacheObj);
+            return;
+        }
+
         var objs = await ResourceLibraryHelper.GetRes(GetResourceType(),tarReferenceType, tarKey, reverse,isTexture);
         // A null result is stored too, but a null cache counts as empty, so the next call tries
         // the load again.
         _cacheObj = objs;
+        _cacheReferenceType = tarReferenceType;
+        _cacheKey = tarKey;
+        _cacheReverse = reverse;
+        _cacheIsTexture = isTexture;
         OnGet?.Invoke(objs);
     }
 
