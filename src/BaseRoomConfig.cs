@@ -189,7 +189,8 @@ public class BaseRoomConfig : MOD_ES3Data
                     GameHelper.RestTransform(designRoot, root.transform);
                     // On a freshly created GameObject the component is never present, so
                     // AddComponent always runs here.
-                    var designRootInfo = designRoot.gameObject.GetComponent<MapRoomDesignRoot>() ?? designRoot.gameObject.AddComponent<MapRoomDesignRoot>();
+                    var designRootInfo = designRoot.gameObject.GetComponent<MapRoomDesignRoot>();
+                    if (designRootInfo == null) designRootInfo = designRoot.gameObject.AddComponent<MapRoomDesignRoot>();
                     // Seeds one branch "Branch01" plus a "Common" node, only when the design root
                     // is new and has no branches yet.
                     if (designRootInfo.BranchDatas.Count == 0)
@@ -227,7 +228,8 @@ public class BaseRoomConfig : MOD_ES3Data
                 {
                     goLightRoot = new GameObject("LightRoot").transform;
                     GameHelper.RestTransform(goLightRoot, root.transform);
-                    var lightRootInfo = goLightRoot.gameObject.GetComponent<MapRoomLightRoot>() ?? goLightRoot.gameObject.AddComponent<MapRoomLightRoot>();
+                    var lightRootInfo = goLightRoot.gameObject.GetComponent<MapRoomLightRoot>();
+                    if (lightRootInfo == null) lightRootInfo = goLightRoot.gameObject.AddComponent<MapRoomLightRoot>();
                     if (lightRootInfo.Branchs.Count == 0)
                     {
                         // The Atmosphere prefab is parented under LightRoot and registered as a
