@@ -110,6 +110,11 @@ public class BaseVolumeScreenEffect
             await new WaitForEndOfFrame();
         }
 
+        if (key != _cacheKey)
+        {
+            return;
+        }
+
         for (int i = 0; i < targetValues.Count; i++)
         {
             SetCurrentValue(i, targetValues[i]);
