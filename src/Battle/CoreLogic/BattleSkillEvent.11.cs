@@ -65,14 +65,13 @@ namespace Battle.CoreLogic
             {
                 _context.Battle.RoleController.DestroyExtraRole(roleData);
 
-                // This puts the extra role back into the target's slot, after it was destroyed
-                // just above.
+                // Any slot still holding the destroyed extra role is given back to the target.
                 for (i = 0; i < sourceHold.RoleComponent.AttackRoles.Length; i++)
                 {
                     anyOne = sourceHold.RoleComponent.AttackRoles[i];
-                    if (anyOne.Id == targetHold.Id)
+                    if (anyOne.Id == roleData.data.id)
                     {
-                        sourceHold.RoleComponent.AttackRoles[i] = roleData;
+                        sourceHold.RoleComponent.AttackRoles[i] = targetHold;
                         break;
                     }
                 }
