@@ -29,7 +29,7 @@ namespace Battle.CoreLogic
             {
                 OwnerId = _context.OwnerId,
                 ItemList = _context.ItemProxy.CreateItemClientInfo(),
-                ItemType = _event.RuntimeSkill.ItemType,
+                ItemType = option.ItemType,
                 ItemDataList = option.ItemFilterList.ConvertAll(o => o.ToSocketCommand()),
             });
 
