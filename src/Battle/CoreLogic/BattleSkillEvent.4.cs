@@ -56,13 +56,14 @@ namespace Battle.CoreLogic
 
                 if (UseCommonEffect)
                 {
-                    // A common effect is only queued late and returns 0 at once, without invoking
+                    // A common effect is only queued late and returns 0 at once, after invoking
                     // completeCallback.
                     _context.Proxy.PushSkillEventLate(new MessagePlayEffectSkillEvent
                     {
                         Id = CommonEffectId,
                         IsUnBlock = isUnBlock
                     });
+                    completeCallback?.Invoke();
                     return 0;
                 }
 
