@@ -50,7 +50,7 @@ public class BattleDefenceData : BattleActionData
             {
                 // Custom only dodges when the pending dice check is an extra-attribute check with
                 // id 118; other custom checks do nothing here.
-                if (RollDice != null && RollDice.CheckType == EDiceValueType.ExtraAttr &&
+                if (this.Self.Model != null && RollDice != null && RollDice.CheckType == EDiceValueType.ExtraAttr &&
                     RollDice.CheckId == 118)
                 {
                     this.Self.Model.PlayModelAnim("Dodge");
