@@ -379,25 +379,24 @@ public static class BattleDiceHelper
     }
 
     /// <summary>
-    /// Returns -1 for both rolls when the table was never set up.
+    /// Returns -1 for both rolls when the table was never set up, unless both sides have fixed results.
     /// </summary>
     public static CombatAgainRollData GetAgainCombatRoll(EDiceResult atkResult, EDiceResult defResult, CheckDiceData atkData, CheckDiceData defData, bool isRewardDice, EDiceShowType diceType)
     {
         CombatAgainRollData data = new CombatAgainRollData();
         
-        if (CombatAgainDatas == null || CombatAgainDatas.Count <= 0)
-        {
-            data.AtkRoll = -1;
-            data.DefRoll = -1;
-            return data;
-        }
-        
-
         if (atkData != null && defData != null && atkData.FixedResult != EDiceResult.None
                                                 && defData.FixedResult != EDiceResult.None)
         {
             data.AtkRoll = GetTarCombatRangeRoll(atkData.FixedResult, atkData,true);
             data.DefRoll = GetTarCombatRangeRoll(defData.FixedResult, defData,true);
+            return data;
+        }
+
+        if (CombatAgainDatas == null || CombatAgainDatas.Count <= 0)
+        {
+            data.AtkRoll = -1;
+            data.DefRoll = -1;
             return data;
         }
         
@@ -630,10 +629,10 @@ public static class BattleDiceHelper
         int atkMaxValueSuccess = GetGreatSuccessValue(checkData.CheckValue, atkGreatSuccessBorder);
         int atkMinValueFailed = GetGreatFailureValue(checkData.CheckValue, atkGreatFailureBorder);
 
-        // This hard success border is not raised above great success the way GetTarCombatRangeRoll
-        // does it, so when it is lower the hard success chance comes out negative and lowers the
-        // total.
+        // The hard success border is kept above great success, as GetTarCombatRangeRoll keeps it,
+        // so the hard success chance never comes out negative.
         int atkDiffValueSuccess = GetDifficultySuccessValue(checkData.CheckValue, atkDifficultySuccessBorder);
+        atkDiffValueSuccess = Mathf.Max(atkDiffValueSuccess, atkMaxValueSuccess + 1);
 
         //重新计算 范围/概率  已区分超级成功、困难成功、成功、失败、大失败
         AgainCombatDiceRangeData ggs = new AgainCombatDiceRangeData();
