@@ -145,6 +145,7 @@ public static partial class BattleHelper
             {
                 // Other extra attributes come back as a plain value. Assign copies it into the
                 // fresh local rather than aliasing role data.
+                resultValue = new VariableData<int>();
                 resultValue.Assign(role.Data.GetRoleExtraAttrValue(extraAttr));
             }
         }
