@@ -339,7 +339,7 @@ public static partial class BattleHelper
         {
             List<RoleModel> models = new List<RoleModel>();
             // With no GameWorld this returns an empty list, never null.
-            if (!Singleton<GameWorld>.HasInstance)
+            if (!Singleton<GameWorld>.HasInstance || Singleton<GameWorld>.Instance.FightContent == null)
             {
                 return models;
             }
@@ -685,7 +685,7 @@ public static partial class BattleHelper
         list.AddRange(GetHeroBackupTeamRoleList());
         // The player role is removed so that only companions remain. Only its first occurrence is
         // removed.
-        if (list.Contains(SceneHeroData.Role))
+        if (SceneHeroData != null && list.Contains(SceneHeroData.Role))
         {
             list.Remove(SceneHeroData.Role);
         }
