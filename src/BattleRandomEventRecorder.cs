@@ -109,16 +109,28 @@ public class BattleRandomEventRecorder
             canUseList = _GetCanUseList(role, data.GachaPool);
             if (canUseList.Count < 3)
             {
-                // With fewer than three candidates the pile is refilled and the list rebuilt, but
-                // nothing is added to the result on this pass, so the caller gets an empty list.
+                // With fewer than three candidates the pile is refilled and the list rebuilt, then
+                // up to three cards are drawn from it.
                 _AddDiscardToGachaPool(role);
                 canUseList = _GetCanUseList(role, data.GachaPool);
+                for (int i = 0; i < 3; i++)
+                {
+                    BattleRandomEventData card = _GetGachaCard(role, canUseList);
+                    if (card != null)
+                    {
+                        ret.Add(card);
+                    }
+                }
             }
             else if (canUseList.Count == 3)
             {
-                // Exactly three candidates are returned as they are, without being moved to the
-                // discard pile.
+                // Exactly three candidates are returned as they are and moved to the discard pile.
                 ret.AddRange(canUseList);
+                for (int i = 0; i < canUseList.Count; i++)
+                {
+                    data.GachaPool.Remove(canUseList[i]);
+                    data.DiscardPool.Add(canUseList[i]);
+                }
             }
             else
             {
@@ -139,8 +151,8 @@ public class BattleRandomEventRecorder
     }
 
     /// <summary>
-    /// Runs every check on every entry, but the results of IsReach are ignored, so every entry is
-    /// returned whatever the checks say.
+    /// Runs the checks on every entry and returns only the entries whose checks all pass for
+    /// role.
     /// </summary>
     private List<BattleRandomEventData> _GetCanUseList(BattleRole role, List<BattleRandomEventData> list)
     {
@@ -150,14 +162,22 @@ public class BattleRandomEventRecorder
             for (int i = 0; i < list.Count; i++)
             {
                 BattleRandomEventData data = list[i];
+                bool isValid = true;
                 if (data.CheckList != null && data.CheckList.Count > 0)
                 {
                     for (int j = 0; j < data.CheckList.Count; j++)
                     {
-                        data.CheckList[j].IsReach(role);
+                        if (!data.CheckList[j].IsReach(role))
+                        {
+                            isValid = false;
+                            break;
+                        }
                     }
                 }
-                canUseList.Add(data);
+                if (isValid)
+                {
+                    canUseList.Add(data);
+                }
             }
         }
 
