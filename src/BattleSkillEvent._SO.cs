@@ -51,32 +51,30 @@ public partial class BattleSkillEvent
             public ECheckType CheckType;
             
             //属性
-            [HideIf("CheckType", ECheckType.Attribute)]
+            [ShowIf("CheckType", ECheckType.Attribute)]
             public EHeroAttribute Attribute;
 
             //神通
-            [HideIf("CheckType", ECheckType.Skill)]
+            [ShowIf("CheckType", ECheckType.Skill)]
             public EExploreSkill Skill;
             //额外属性
-            [HideIf("CheckType", ECheckType.ExtraAttrType)]
+            [ShowIf("CheckType", ECheckType.ExtraAttrType)]
             public ERoleExtraAttribute ExtraAttr;
 
             //checkBuff
-            [HideIf("CheckType", ECheckType.BuffLayer)]
+            [ShowIf("CheckType", ECheckType.BuffLayer)]
             [PropertyOrder(5)]
             public int BuffId = -1;
             
-            [HideIf("CheckType", ECheckType.BuffLayer)]
+            [ShowIf("CheckType", ECheckType.BuffLayer)]
             public bool CheckBuffLayer;
 
 
-            [HideIf("CheckType", ECheckType.BuffLayer)]
             public ECompareType CompareType;
            
-            [HideIf("CheckType", ECheckType.BuffLayer)]
             public int CompareValue;
 
-            [HideIf("CheckType", ECheckType.BuffLayer)]
+            [ShowIf("CheckType", ECheckType.BuffLayer)]
             public ECheckStateType StateType = ECheckStateType.Max;
 
 
