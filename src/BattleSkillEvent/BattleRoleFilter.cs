@@ -322,7 +322,7 @@ namespace BattleSkillEvent
                 // more than one.
                 if (EnableMaxMinFilter)
                 {
-                    var rs = _GetMaxMinFilterResult(tempRoles);
+                    var rs = new List<BattleRole>(_GetMaxMinFilterResult(tempRoles));
                     tempRoles.Clear();
                     tempRoles.AddRange(rs);
                 }
