@@ -74,7 +74,9 @@ namespace BattleSkillEvent
                     {
                         for (int k = 0; k < ConfigData[i].SkillOpts.Count; k++)
                         {
-                            // Unlike Run, null options are not skipped here.
+                            // As in Run, null options are skipped.
+                            if (ConfigData[i].SkillOpts[k] == null)
+                                continue;
                             await ConfigData[i].SkillOpts[k].OnClear(data);
                         }
                     }
