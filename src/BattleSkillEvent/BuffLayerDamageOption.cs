@@ -50,9 +50,8 @@ namespace BattleSkillEvent
                             hitData.Attacker = data.Self;
                             hitData.Target = target;
                         }
-                        // The damage is applied to data.Self, the caster, and not to the target
-                        // whose layers were counted.
-                        await data.Self.SetDamage((uint)damageValue, true, true, hitData);
+                        // The damage is applied to the target whose layers were counted.
+                        await target.SetDamage((uint)damageValue, true, true, hitData);
                     }
             }
         }
