@@ -24,9 +24,9 @@ namespace BattleSkillEvent
         public class ChangeValueRecordData : BattleSkillTmpRecordBaseData
         {
             /// <summary>
-            /// Per target, the last amount applied by ratio. OnClear and the remove branch negate
-            /// it, because the ratio amount is computed at run time and cannot be rebuilt from
-            /// Value.
+            /// Per target, the total amount applied by ratio, cover or change to max. OnClear and
+            /// the remove branch negate it, because the amount is computed at run time and cannot
+            /// be rebuilt from Value.
             /// </summary>
             public Dictionary<BattleRole, int> ChangeValueTable = new Dictionary<BattleRole, int>();
         }
@@ -65,7 +65,8 @@ namespace BattleSkillEvent
         public bool IsCover;
 
         /// <summary>
-        /// Signed integer text. It is also used as the amount to undo when ChangeByRatio is off.
+        /// Signed integer text. It is also used as the amount to undo when no amount was recorded
+        /// for the target and ChangeByRatio is off.
         /// </summary>
         [ShowIf("@ChangeByRatio == false && ChangeToMax == false", true)]
         [LabelText("数值")]
@@ -219,6 +220,7 @@ namespace BattleSkillEvent
                         {
                             var tmp = int.Parse(Value) - preValue;
                             value = tmp.ToString();
+                            AddChangeValue(record, target, tmp);
                         }
                         else if (ChangeByRatio)
                         {
@@ -227,16 +229,18 @@ namespace BattleSkillEvent
                                 record.ChangeValueTable.Add(target, 0);
                             }
 
-                            // Overwrites the earlier amount for this target, so only the latest
-                            // ratio change is undone.
-                            record.ChangeValueTable[target] = Mathf.CeilToInt(preValue * ChangeRatio);
-                            value = record.ChangeValueTable[target].ToString();
+                            // Adds to the earlier amount for this target, so every ratio change
+                            // is undone.
+                            var tmp = Mathf.CeilToInt(preValue * ChangeRatio);
+                            record.ChangeValueTable[target] += tmp;
+                            value = tmp.ToString();
                         }
                         else if (ChangeToMax)
                         {
                             var tmp = Mathf.CeilToInt(target.Data.GetAttributeMaxValue(Attribute) * MaxRatio) -
                                       preValue;
                             value = tmp.ToString();
+                            AddChangeValue(record, target, tmp);
                         }
 
                         attrData = new MOD.ChangeAttrData(Attribute, value);
@@ -254,6 +258,7 @@ namespace BattleSkillEvent
                         {
                             var tmp = int.Parse(Value) - preValue;
                             value = tmp.ToString();
+                            AddChangeValue(record, target, tmp);
                         }
                         else if (ChangeByRatio)
                         {
@@ -262,8 +267,9 @@ namespace BattleSkillEvent
                                 record.ChangeValueTable.Add(target, 0);
                             }
 
-                            record.ChangeValueTable[target] = Mathf.CeilToInt(preValue * ChangeRatio);
-                            value = record.ChangeValueTable[target].ToString();
+                            var tmp = Mathf.CeilToInt(preValue * ChangeRatio);
+                            record.ChangeValueTable[target] += tmp;
+                            value = tmp.ToString();
                         }
                         else if (ChangeToMax)
                         {
@@ -278,6 +284,7 @@ namespace BattleSkillEvent
                                     Mathf.CeilToInt(target.Data.GetRoleExtraAttrMaxValue(ExtraAttribute) * MaxRatio) -
                                     preValue;
                                 value = tmp.ToString();
+                                AddChangeValue(record, target, tmp);
                             }
                         }
 
@@ -293,6 +300,7 @@ namespace BattleSkillEvent
                         if (IsCover)
                         {
                             value = (int.Parse(Value) - preValue).ToString();
+                            AddChangeValue(record, target, int.Parse(value));
                         }
                         else if (ChangeByRatio)
                         {
@@ -301,13 +309,15 @@ namespace BattleSkillEvent
                                 record.ChangeValueTable.Add(target, 0);
                             }
 
-                            record.ChangeValueTable[target] = Mathf.CeilToInt(preValue * ChangeRatio);
-                            value = record.ChangeValueTable[target].ToString();
+                            var tmp = Mathf.CeilToInt(preValue * ChangeRatio);
+                            record.ChangeValueTable[target] += tmp;
+                            value = tmp.ToString();
                         }
                         else if (ChangeToMax)
                         {
                             var tmp = Mathf.CeilToInt(target.Data.GetSkillMaxValue(Skill) * MaxRatio) - preValue;
                             value = tmp.ToString();
+                            AddChangeValue(record, target, tmp);
                         }
 
                         attrData = new MOD.ChangeAttrData(Skill, value);
@@ -337,6 +347,16 @@ namespace BattleSkillEvent
                     }
                 }
             }
+        }
+
+        private static void AddChangeValue(ChangeValueRecordData record, BattleRole target, int amount)
+        {
+            if (!record.ChangeValueTable.ContainsKey(target))
+            {
+                record.ChangeValueTable.Add(target, 0);
+            }
+
+            record.ChangeValueTable[target] += amount;
         }
 
         /// <summary>
@@ -372,9 +392,9 @@ namespace BattleSkillEvent
                     if (record != null)
                     {
                         string finalValue = "";
-                        // For a ratio change, finalValue is filled in per target below. A target
-                        // with no record gets "" or the value left over from the previous target.
-                        if (!ChangeByRatio)
+                        // A recorded amount is used per target below. In ratio mode, a target
+                        // with no record is skipped.
+                        if (!ChangeByRatio && Value != null)
                         {
                             if (Value.Contains("-"))
                             {
@@ -392,14 +412,19 @@ namespace BattleSkillEvent
                                 MOD.ChangeAttrData attrData = new MOD.ChangeAttrData();
                                 var needTrackSource = !string.IsNullOrEmpty(sourceKey);
                                 
-                                if (ChangeByRatio && record.ChangeValueTable.ContainsKey(target))
+                                var targetValue = finalValue;
+                                if (record.ChangeValueTable.ContainsKey(target))
                                 {
-                                    finalValue = (-record.ChangeValueTable[target]).ToString();
+                                    targetValue = (-record.ChangeValueTable[target]).ToString();
+                                }
+                                else if (ChangeByRatio)
+                                {
+                                    continue;
                                 }
 
                                 if (Attribute != EHeroAttribute.None)
                                 {
-                                    attrData = new MOD.ChangeAttrData(Attribute, finalValue);
+                                    attrData = new MOD.ChangeAttrData(Attribute, targetValue);
                                     attrData.IsTrackSource = needTrackSource;
                                     if (needTrackSource)
                                     {
@@ -414,7 +439,7 @@ namespace BattleSkillEvent
                                 }
                                 else if (ExtraAttribute != ERoleExtraAttribute.None)
                                 {
-                                    attrData = new MOD.ChangeAttrData(ExtraAttribute, finalValue);
+                                    attrData = new MOD.ChangeAttrData(ExtraAttribute, targetValue);
                                     attrData.IsTrackSource = needTrackSource;
                                     if (needTrackSource)
                                     {
@@ -427,7 +452,7 @@ namespace BattleSkillEvent
                                 }
                                 else if (Skill != EExploreSkill.None)
                                 {
-                                    attrData = new MOD.ChangeAttrData(Skill, finalValue);
+                                    attrData = new MOD.ChangeAttrData(Skill, targetValue);
                                     attrData.IsTrackSource = needTrackSource;
                                     if (needTrackSource)
                                     {
