@@ -168,9 +168,9 @@ namespace BattleSkillEvent
                     {
                         if (CheckId)
                         {
-                            if (CheckMagicSkill && data.MagicData != null)
+                            if (CheckMagicSkill)
                             {
-                                isUse = data.MagicData.Id == SkillId;
+                                isUse = data.MagicData != null && data.MagicData.Id == SkillId;
                             }
                             else if (data.BattleSkillData != null)
                             {
