@@ -59,15 +59,23 @@ namespace BattleSkillEvent
                             {
                                 MOD.ItemInfoData data1 = item.Config.ConfigData[j];
                                 //2.1当前属性/状态的达成判定
+                                bool isReach = true;
                                 if (data1.UsageCheck != null && data1.UsageCheck.Count > 0)
                                 {
                                     for (int k = 0; k < data1.UsageCheck.Count; k++)
                                     {
                                         ItemEvent.BaseItemCheck isReachParam = data1.UsageCheck[k];
-                                        // The result of IsReach is discarded, so these checks
-                                        // never skip an entry.
-                                        isReachParam.IsReach(item, data.Self);
+                                        // An entry whose checks are not all reached is skipped.
+                                        if (!isReachParam.IsReach(item, data.Self))
+                                        {
+                                            isReach = false;
+                                            break;
+                                        }
                                     }
+                                }
+                                if (!isReach)
+                                {
+                                    continue;
                                 }
 
                                 if (data1.TargetFilter != null && data1.TargetFilter.RoleFilter.Count > 0)
