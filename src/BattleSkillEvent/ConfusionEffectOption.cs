@@ -72,11 +72,10 @@ namespace BattleSkillEvent
                         await _DamageProcess(item, target);
                     }
 
-                    // A death stops the whole loop, so any remaining targets are skipped as well
-                    // as the second weapon.
+                    // A death skips the second weapon and moves on to the next target.
                     if (target.IsDeath)
                     {
-                        break;
+                        continue;
                     }
         
                     if (item2 != null && item2.Config.Weapon != null)
