@@ -816,7 +816,8 @@ namespace BattleSkillEvent
                                 // once.
                                 case EDiceResultCheckType.All:
                                     if (recordData.SelfDice != null && recordData.SelfDice.CheckType !=
-                                        EDiceValueType.None && recordData.TargetDices == null)
+                                        EDiceValueType.None &&
+                                        (recordData.TargetDices == null || recordData.TargetDices.Count == 0))
                                     {
                                         res = _GetCheckResult(recordData.SelfDice.Result,
                                             recordData.SelfDiceTargetResult);
@@ -874,7 +875,8 @@ namespace BattleSkillEvent
                                                             // In compare mode the self result must strictly
                                                             // exceed each target's level, so any tie fails the
                                                             // whole check.
-                                                            if (BattleHelper.GetLevel(recordData.SelfDice.Result) <=
+                                                            if (recordData.SelfDice == null ||
+                                                                BattleHelper.GetLevel(recordData.SelfDice.Result) <=
                                                                 BattleHelper.GetLevel(
                                                                     recordData.TargetDices[i].Result))
                                                             {
