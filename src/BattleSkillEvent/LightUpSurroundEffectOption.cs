@@ -57,9 +57,9 @@ namespace BattleSkillEvent
                     {
                         await buffData.ChangeLayer(target, layer);
                     }
-                    // Items are consumed once per target, so with several targets the same items
-                    // are consumed again for each one.
-                    for (int j =0; j < items.Count; j++)
+                    // Items are consumed once, while handling the first target, so extra targets
+                    // do not consume the same items again.
+                    for (int j =0; i == 0 && j < items.Count; j++)
                     {
                         MOD_Dynamic_Item item = items[j];
                         if (item.ChargeCount != 0 )
