@@ -61,10 +61,10 @@ namespace BattleSkillEvent
 
                                 // Three is the cap on the enemy side. With 3 current-wave enemies,
                                 // the ally does not join them and is recorded as escaped.
-                                if (BattleHelper.FightContent.CurWaveEnemies.Count < 3)
+                                if (target is BattleNpcRole && BattleHelper.FightContent.CurWaveEnemies.Count < 3)
                                 {
                                     // The target is cast to BattleNpcRole here. An ally that is
-                                    // not one would be added to the enemy lists as null.
+                                    // not one is recorded as escaped instead.
                                     BattleHelper.FightContent.CurWaveEnemies.Add(target as BattleNpcRole);
                                     BattleHelper.FightContent.AllEnemies.Add(target as BattleNpcRole);
                                     needRefreshPos = true;
