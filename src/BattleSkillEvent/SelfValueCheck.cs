@@ -215,7 +215,7 @@ namespace BattleSkillEvent
                     break;
             }
 
-            if (checkData.CompareWithMaxValue)
+            if (checkData.CompareWithMaxValue && checkData.CheckType != ECheckType.BuffCheck)
             {
                 // The max is taken from the first of Attribute, Skill or ExtraAttr that is not
                 // None, in that order, whatever CheckType says. For example, a max of 80 with
