@@ -239,10 +239,9 @@ namespace BattleSkillEvent
                                                 }
                                         }
 
-                                        // With no action found and no hand attack fallback, the
-                                        // method returns for all remaining combatants, not just
-                                        // this one, and this combatant's planned action is not
-                                        // restored.
+                                        // With no action found and no hand attack fallback, this
+                                        // combatant skips to restoring its planned action and the
+                                        // remaining combatants still act.
                                         if (skillData == null && magicData == null)
                                         {
                                                 if (TriggerHandAttackSkill)
@@ -251,14 +250,14 @@ namespace BattleSkillEvent
                                                         skillData = finalTarget.Data.BattleSkills.Find(o => o.Id == GameConstants.HAND_ATTACK_ID && o.IsMonsterSkill == false);
                                                         if (skillData == null)
                                                         {
-                                                                // A missing hand attack skill also ends the whole
-                                                                // run early, skipping restoration.
-                                                                return;
+                                                                // A missing hand attack skill also skips this
+                                                                // combatant's action.
+                                                                goto RestoreBehaviour;
                                                         }
                                                 }
                                                 else
                                                 {
-                                                        return;
+                                                        goto RestoreBehaviour;
                                                 }
                                         }
 
@@ -486,9 +485,9 @@ namespace BattleSkillEvent
                                                         finalTarget.CurrentBehaviourData.MagicNoCost = MagicNoCost;
                                                 }
 
-                                                // Targets are added to CurrentBehaviourData and are
-                                                // not cleared first, so they build on whatever the
-                                                // behaviour data already holds.
+                                                // Targets left in CurrentBehaviourData are cleared
+                                                // first, then the new targets are added.
+                                                finalTarget.CurrentBehaviourData.Targets.Clear();
                                                 _UpdateFinalTargets(finalTarget , targetSelectType , skillData , magicData  , canChooseDeathRole , finalFilter);
                                                 await finalTarget.CurrentBehaviourData.Run();
                                                 if (IgnoreDiceCheck)
@@ -591,6 +590,7 @@ namespace BattleSkillEvent
                                 }
 
                                 //还原角色计划中行为
+                                RestoreBehaviour:
                                 await finalTarget.CurrentBehaviourData.Clear();
                                 if (oldBehaviourData != null)
                                 {
