@@ -102,7 +102,7 @@ namespace BattleSkillEvent
                     if (rollVaule <= BrokenChance)
                     {
                         //存在装载弹药
-                        if (item.IsShowCharge && item.ChargeCount > 3)
+                        if (item.IsShowCharge && item.ChargeCount >= 3)
                         {
                             //扣除3个弹药
                             await item.SetCharge(data.Self, item.ChargeCount - 3, false);
