@@ -32,6 +32,7 @@ public class BattleSkillSelectElement : MonoBehaviour
     private float _successRate;
 
     private bool _isMachiningSkill;
+    private int _diceCheckVersion;
     
     private ScrollRect _scroll;
     private UnityAction<BattleSkillSelectElement> _pointerEnterCallback;
@@ -115,8 +116,8 @@ public class BattleSkillSelectElement : MonoBehaviour
 
             }
             // This is an async void call and is not awaited. Icon sprites and the success rate can
-            // therefore arrive after SetSkillElement has returned, and possibly after another
-            // Reset.
+            // therefore arrive after SetSkillElement has returned. Results that arrive after
+            // another Reset are dropped.
             SetDiceCheckShow();
             
             if (data.Skill.Config != null && data.Skill.Config.IsMachiningSkill)
@@ -226,6 +227,7 @@ public class BattleSkillSelectElement : MonoBehaviour
     /// </summary>
     public async void SetDiceCheckShow()
     {
+        var version = ++_diceCheckVersion;
         Image_CheckSkill.gameObject.SetActive(false);
         ImageSwitch_CompareSkill.gameObject.SetActive(false);
         Image_Space.gameObject.SetActive(false);
@@ -251,7 +253,8 @@ public class BattleSkillSelectElement : MonoBehaviour
                 {
                     Image_CheckSkill.gameObject.SetActive(true);
                     Image_Space.gameObject.SetActive(true);
-                    await ResourceLibraryHelper.GetResLoad(SkillData.Config.CustomSkillElementIconReference, o => { Image_CheckSkillIcon.sprite = o; });
+                    await ResourceLibraryHelper.GetResLoad(SkillData.Config.CustomSkillElementIconReference, o => { if (version == _diceCheckVersion) Image_CheckSkillIcon.sprite = o; });
+                    if (version != _diceCheckVersion) return;
                 }
                 else if (config.UseWeaponAttackEffectType)
                 {
@@ -276,6 +279,7 @@ public class BattleSkillSelectElement : MonoBehaviour
                                 if (skill is { IconPathReference: { } })
                                 {
                                     await ResourceLibraryHelper.GetResLoad(skill.IconPathReference, o => { loadSpr = o; });
+                                    if (version != _diceCheckVersion) return;
                                     Image_CheckSkillIcon.sprite = loadSpr;
                                 }
 
@@ -310,6 +314,7 @@ public class BattleSkillSelectElement : MonoBehaviour
                                     if (attr is { IconPathReference: { } })
                                     {
                                         await ResourceLibraryHelper.GetResLoad(attr.IconPathReference, o => { loadSpr = o; });
+                                        if (version != _diceCheckVersion) return;
                                         Image_CheckSkillIcon.sprite = loadSpr;
                                     }
                                     break;
@@ -321,6 +326,7 @@ public class BattleSkillSelectElement : MonoBehaviour
                                     if (extraAttr is { IconPathReference: { } })
                                     {
                                         await ResourceLibraryHelper.GetResLoad(extraAttr.IconPathReference, o => { loadExtraSpr = o; });
+                                        if (version != _diceCheckVersion) return;
                                         Image_CheckSkillIcon.sprite = loadExtraSpr;
                                     }
                                     break;
@@ -333,6 +339,7 @@ public class BattleSkillSelectElement : MonoBehaviour
                                     if (skill is { IconPathReference: { } })
                                     {
                                         await ResourceLibraryHelper.GetResLoad(skill.IconPathReference, o => { loadSprSkill = o; });
+                                        if (version != _diceCheckVersion) return;
                                         Image_CheckSkillIcon.sprite = loadSprSkill;
                                     }
                                     if (config.DiceConfig.SelfDiceData.CheckType == EDiceValueType.Unite)
@@ -348,7 +355,8 @@ public class BattleSkillSelectElement : MonoBehaviour
                                 }
                                 case EDiceValueType.Custom:
                                 {
-                                    await SkillData.GetIcon(o => { Image_CheckSkillIcon.sprite = o; });
+                                    await SkillData.GetIcon(o => { if (version == _diceCheckVersion) Image_CheckSkillIcon.sprite = o; });
+                                    if (version != _diceCheckVersion) return;
                                     break;
                                 }
                             }   
@@ -370,6 +378,7 @@ public class BattleSkillSelectElement : MonoBehaviour
                                     if (attr is { IconPathReference: { } })
                                     {
                                         await ResourceLibraryHelper.GetResLoad(attr.IconPathReference, o => { loadSpr = o; });
+                                        if (version != _diceCheckVersion) return;
                                         Image_LeftSkill.sprite = loadSpr;
                                     }
                                     break;
@@ -381,6 +390,7 @@ public class BattleSkillSelectElement : MonoBehaviour
                                     if (extraAttr is { IconPathReference: { } })
                                     {
                                         await ResourceLibraryHelper.GetResLoad(extraAttr.IconPathReference, o => { loadExtraSpr = o; });
+                                        if (version != _diceCheckVersion) return;
                                         Image_LeftSkill.sprite = loadExtraSpr;
                                     }
                                     break;
@@ -393,6 +403,7 @@ public class BattleSkillSelectElement : MonoBehaviour
                                     if (skill is { IconPathReference: { } })
                                     {
                                         await ResourceLibraryHelper.GetResLoad(skill.IconPathReference, o => { loadSprSkill = o; });
+                                        if (version != _diceCheckVersion) return;
                                         Image_LeftSkill.sprite = loadSprSkill;
                                     }
 
@@ -409,7 +420,8 @@ public class BattleSkillSelectElement : MonoBehaviour
                                 }
                                 case EDiceValueType.Custom:
                                 {
-                                    await SkillData.GetIcon(o => { Image_LeftSkill.sprite = o; });
+                                    await SkillData.GetIcon(o => { if (version == _diceCheckVersion) Image_LeftSkill.sprite = o; });
+                                    if (version != _diceCheckVersion) return;
                                     break;
                                 }
                             }
@@ -426,6 +438,7 @@ public class BattleSkillSelectElement : MonoBehaviour
                                     if (attr is { IconPathReference: { } })
                                     {
                                         await ResourceLibraryHelper.GetResLoad(attr.IconPathReference, o => { loadSpr = o; });
+                                        if (version != _diceCheckVersion) return;
                                         Image_RightSkill.sprite = loadSpr;
                                     }
                                     break;
@@ -437,6 +450,7 @@ public class BattleSkillSelectElement : MonoBehaviour
                                     if (extraAttr is { IconPathReference: { } })
                                     {
                                         await ResourceLibraryHelper.GetResLoad(extraAttr.IconPathReference, o => { loadExtraSpr = o; });
+                                        if (version != _diceCheckVersion) return;
                                         Image_RightSkill.sprite = loadExtraSpr;
                                     }
                                     break;
@@ -451,6 +465,7 @@ public class BattleSkillSelectElement : MonoBehaviour
                                     if (skill is { IconPathReference: { } })
                                     {
                                         await ResourceLibraryHelper.GetResLoad(skill.IconPathReference, o => { loadSprSkill = o; });
+                                        if (version != _diceCheckVersion) return;
                                         Image_RightSkill.sprite = loadSprSkill;
                                     }
 
@@ -458,7 +473,8 @@ public class BattleSkillSelectElement : MonoBehaviour
                                 }
                                 case EDiceValueType.Custom:
                                 {
-                                    await SkillData.GetIcon(o => { Image_RightSkill.sprite = o; });
+                                    await SkillData.GetIcon(o => { if (version == _diceCheckVersion) Image_RightSkill.sprite = o; });
+                                    if (version != _diceCheckVersion) return;
                                     break;
                                 }
                             }
@@ -559,7 +575,8 @@ public class BattleSkillSelectElement : MonoBehaviour
                 Image_Space.gameObject.SetActive(true);
                 if (SkillData.Config.CustomSkillElementIconReference != null)
                 {
-                    await ResourceLibraryHelper.GetResLoad(SkillData.Config.CustomSkillElementIconReference, o => { Image_CheckSkillIcon.sprite = o; });
+                    await ResourceLibraryHelper.GetResLoad(SkillData.Config.CustomSkillElementIconReference, o => { if (version == _diceCheckVersion) Image_CheckSkillIcon.sprite = o; });
+                    if (version != _diceCheckVersion) return;
                 }
             }
         }
@@ -717,11 +734,12 @@ public class BattleSkillSelectElement : MonoBehaviour
         _successRate = 0;
         _scroll = null;
         _isMachiningSkill = false;
+        _diceCheckVersion++;
         // FilterRole is null until the first SetSkillElement call, and Reset is also called from
         // there before the list is created.
         if (FilterRole != null)
         {
-            FilterRole.Clear();
+            FilterRole = new List<BattleRole>();
         }
         ClearConditionElement();
     }
