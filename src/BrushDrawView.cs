@@ -526,9 +526,12 @@ public class BrushDrawView : View
                     tmpTagEle.Fresh(tmpCateData, OnClickTexTag);
                     _tagTexts.Add(tmpTagEle);
                 }
-                // This assumes at least one category exists. Clicking the first tag loads page 1
-                // of that category.
-                _tagTexts[0].OnClickTag();
+                // When at least one category exists, clicking the first tag loads page 1 of that
+                // category.
+                if (_tagTexts.Count > 0)
+                {
+                    _tagTexts[0].OnClickTag();
+                }
                 Button_Texture.GetComponent<Image>().color = SelectColor;
                 Button_Light.GetComponent<Image>().color = UnSelectColor;
                 Button_AIPath.GetComponent<Image>().color = UnSelectColor;
@@ -554,8 +557,10 @@ public class BrushDrawView : View
                 IsFollowModel = false;
                 DestorBrushObj();
                 // Light mode always starts on the global light list. OnClickGlobalLight rebuilds
-                // the list only if the current light type is not already Global.
+                // the list only if the current light type is not already Global, so the type is
+                // reset first.
                 UpdatePostProcessDrop();
+                CurSelectLightType = default(Light2D.LightType);
                 OnClickGlobalLight();
                 Button_Texture.GetComponent<Image>().color = UnSelectColor;
                 Button_Light.GetComponent<Image>().color = SelectColor;
@@ -574,9 +579,9 @@ public class BrushDrawView : View
                 {
                     tarSceneInput.SelectGoEnable = false;
                 }
-                // Path editing needs the shape tool and a template config. Without them the panel
+                // Path editing needs the shape tool, a template config and its path root. Without them the panel
                 // shows but the grid is not bound, and CurAstartPath keeps its previous value.
-                if (tarSceneComponent != null && tarSceneComponent.ShapTool != null && CurSceneTemp != null)
+                if (tarSceneComponent != null && tarSceneComponent.ShapTool != null && CurSceneTemp != null && CurSceneTemp.PathRoot != null)
                 {
                     CurAstartPath = CurSceneTemp.PathRoot.GetComponent<AstarPath>();
                     // The tool value 7 is set as it stands, together with the shape tool, and the
@@ -825,7 +830,7 @@ public class BrushDrawView : View
         {
             tarSceneInput = tarSceneComponent.GameObject.GetComponent<RuntimeSceneInput>();
         }
-        if (CurBrushMode != EBrushDrawMode.Light)
+        if (tarSceneInput != null && CurBrushMode != EBrushDrawMode.Light && CurBrushMode != EBrushDrawMode.Path)
         { tarSceneInput.SelectGoEnable = true; }
     }
 
@@ -899,7 +904,7 @@ public class BrushDrawView : View
     {
         if (isShowArtList || CurSceneTemp == null || CurSceneTemp.ArtRoot == null)
         {
-            isShowArtList = false;
+            OnClickShowEditorArt();
             return;
         }
         ClearAllArtList();
