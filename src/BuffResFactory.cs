@@ -32,6 +32,8 @@ public class BuffResFactory : BaseFactory<BuffTableData>
             buffTableDatas = Buffs.Where(o => o.BuffEffectType == effectType).ToList();
         else if(buffType != EBuffType.None && effectType != EBuffEffectType.None)
             buffTableDatas = Buffs.Where(o => o.BuffType == buffType && o.BuffEffectType == effectType).ToList();
+        else
+            buffTableDatas = Buffs.ToList();
 
         return buffTableDatas;
     }
