@@ -32,10 +32,9 @@ public class AlertStateCheck : BaseBranchCheck
         for (int i = 0; i < npcs.Count; i++)
         {
             var npc = npcs[i];
-            // The first dead NPC reached ends the scan as "no alert", even when a later enemy is
-            // alerting.
+            // Dead NPCs are skipped so that a later alerting enemy is still found.
             if (npc != null && npc.BattleRole.Data.LifeState == ELifeState.Death)
-                return false;
+                continue;
             
             if (npc != null && npc.NpcType == ENpcType.Enemey && npc.CurrentState == MOD_Entity_Npc.EState.Alert)
                 return true;
