@@ -166,11 +166,14 @@ public class CheckDiceData
         TypeName = BattleHelper.GetLocalization(attr).GetValue();
         CheckDetailAddData = new CheckDetailAdditionalData();
         CheckDetailAddData.IsSkillCompareCheck = isCompareDice;
-        // The role is dereferenced here before the null check below, so a null role throws at this
-        // line.
-        CheckValue = BattleHelper.GetFinalCheckValue( role.Role, EDiceValueType.ExtraAttr, (int)attr, CheckDetailAddData );
+        // The check value is only computed when a role is given.
+        if ( role != null )
+        {
+            CheckValue = BattleHelper.GetFinalCheckValue( role.Role, EDiceValueType.ExtraAttr, (int)attr, CheckDetailAddData );
+        }
         RollType = EDiceValueType.ExtraAttr;
         RollId = (int)attr;
+        HeroAttr = attr;
 
         if ( role != null )
         {
@@ -199,6 +202,7 @@ public class CheckDiceData
             PunishDiceCount += Mathf.Abs( extraData.DiceCount );
         }
         RollId = (int)attr;
+        HeroAttr = attr;
 
         Source = battleRole;
     }
