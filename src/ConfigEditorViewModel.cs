@@ -59,8 +59,9 @@ public class ConfigEditorViewModel : ViewModel
 
         if (CreatorProjectManager.HasInstance)
         {
-            // Subscribed once in Start but removed in DestroyObjectEditor, so after a Clear the
-            // save key no longer reaches this view until it starts again.
+            // Subscribed in Start and again whenever an editor is created, since
+            // DestroyObjectEditor removes it.
+            CreatorProjectManager.Instance.KeySaveCallBack.RemoveListener(KeyClickSaveRoom);
             CreatorProjectManager.Instance.KeySaveCallBack.AddListener(KeyClickSaveRoom);
         }
     }
@@ -102,6 +103,11 @@ public class ConfigEditorViewModel : ViewModel
             m_objectEditor.name = name;
             m_objectEditor.SetActive(true);
             rovPropertyEditor.SetActive(rovWasActive);
+            if (CreatorProjectManager.HasInstance)
+            {
+                CreatorProjectManager.Instance.KeySaveCallBack.RemoveListener(KeyClickSaveRoom);
+                CreatorProjectManager.Instance.KeySaveCallBack.AddListener(KeyClickSaveRoom);
+            }
 
             MyCustomTypeEditor objectEditor = m_objectEditor.GetComponent<MyCustomTypeEditor>();
             if (objectEditor != null)
