@@ -520,6 +520,8 @@ public class CreatorContextMenu
                 // The busy flag is set and one short wait is taken before the loop, so the busy
                 // state is visible before loading and encoding begin.
                 await new WaitForSeconds(0.2f);
+                try
+                {
                 for (int i = 0; i < itemlist.Count; ++i)
                 {
                     var item = itemlist[i];
@@ -589,6 +591,10 @@ public class CreatorContextMenu
                         {
 
                             var oneclip = clips[k];
+                            if (oneclip == null)
+                            {
+                                continue;
+                            }
                             var tarpath = path + "\\" + config.TarFolderName;
                             if (Directory.Exists(tarpath) == false)
                             {
@@ -713,9 +719,13 @@ public class CreatorContextMenu
                         }
                     }
                 }
-                // The busy flag is cleared only when the loop runs to the end; an exception thrown
-                // outside the per-texture try block leaves it set and the tip is not shown.
-                CreatorHelper.IsBusy = false;
+                }
+                finally
+                {
+                    // The busy flag is cleared even when an exception ends the export early; the
+                    // tip is shown only when the loop runs to the end.
+                    CreatorHelper.IsBusy = false;
+                }
                 CreatorHelper.ShowTip("导出完成");
             }
         };
