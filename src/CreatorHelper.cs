@@ -372,6 +372,11 @@ public static class CreatorHelper
             res.name = tmpGo.name;
         }
         
+        if (res == null)
+        {
+            return null;
+        }
+
         if (typeof(T) == typeof(GameObject))
         {
             return res.gameObject as T;
@@ -567,7 +572,7 @@ public static class CreatorHelper
                     }
                     else
                     {
-                        break;
+                        return;
                     }
 
                     binaryAsset.Data = fileData;
