@@ -825,11 +825,10 @@ public class CreatorProjectManager : MonoSingleton<CreatorProjectManager>
         try
         {
             string moduleKey = PlayerPrefs.GetString("Editor_ModuleKey", "");
-            // A stored module key that no longer exists is replaced by the literal "无模组选择". That
-            // literal is compared against the localized option text, so in non-source languages it
-            // may not match and the dropdown falls back to index 0.
+            // A stored module key that no longer exists is replaced by an empty key, so no module
+            // is selected and the dropdown falls back to index 0.
             if (!string.IsNullOrEmpty(moduleKey) && _allModulesKey.FindAll(o => o == moduleKey).Count == 0)
-                moduleKey = "无模组选择";
+                moduleKey = "";
 
             if (IsSetBattleScene())
             {
@@ -1104,9 +1103,11 @@ public class CreatorProjectManager : MonoSingleton<CreatorProjectManager>
             _LoadingRoomKey = "";
             return;
         }
-        // IsBusy is set true here and only set back to false at the end. The early return when no
-        // project resolves leaves it true and the hierarchy content hidden.
+        // IsBusy is set true here and set back to false, with the hierarchy content shown again,
+        // when the load ends, including on an early return or an error.
         CreatorHelper.IsBusy = true;
+        try
+        {
         //模拟等特效动画结束
         await new WaitForSeconds(0.1f);
         Hierarchy.Content.gameObject.SetActive(false);
@@ -1173,6 +1174,13 @@ public class CreatorProjectManager : MonoSingleton<CreatorProjectManager>
             _FreshDropValue(RoomDropdown, _allRoomKey);
         _SetDropValue(RoomDropdown, key);
         _LoadingRoomKey = "";
+        }
+        finally
+        {
+            CreatorHelper.IsBusy = false;
+            Hierarchy.Content.gameObject.SetActive(true);
+            _LoadingRoomKey = "";
+        }
     }
 
     public void SetCurRoomKey(string roomKey)
