@@ -523,7 +523,12 @@ public class CustomComponentEditor : Battlehub.RTEditor.ComponentEditor
     {
         if (CustomCreatPanel!=null)
         {
-            GameObject.Destroy(CustomCreatPanel.gameObject);
+            for (int i = CustomCreatPanel.childCount - 1; i >= 0; --i)
+            {
+                GameObject.Destroy(CustomCreatPanel.GetChild(i).gameObject);
+            }
+            CustomGroupPool.Recycle(CustomCreatPanel);
+            CustomCreatPanel = null;
         }
     }
 
