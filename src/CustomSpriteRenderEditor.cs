@@ -284,6 +284,7 @@ public class CustomSpriteRenderEditor : MOD_MonoBehaviour
           
         });
         isLoadSpr = false;
+        isStartLoad = true;
 
         if (loadSpr != null)
         {
@@ -451,10 +452,11 @@ public class CustomSpriteRenderEditor : MOD_MonoBehaviour
         Config.SpriteColor = editorRender.color;
         Config.SpriteMaskMode = editorRender.maskInteraction;
         Config.RenderDrawMode = editorRender.drawMode;
-        // This stores the absolute renderer size, not a multiplier, so sliced or tiled mode later
-        // multiplies it by startSpriteSize again.
-        Config.SpriteSizeX = editorRender.size.x;
-        Config.SpriteSizeY = editorRender.size.y;
+        // This stores the renderer size as a multiplier of the sprite's own size, so sliced or
+        // tiled mode later multiplies it by startSpriteSize.
+        Vector2 baseSize = editorRender.sprite != null ? (Vector2)editorRender.sprite.bounds.size : Vector2.one;
+        Config.SpriteSizeX = editorRender.size.x / baseSize.x;
+        Config.SpriteSizeY = editorRender.size.y / baseSize.y;
         Config.TileMode = editorRender.tileMode;
     }
     
