@@ -147,7 +147,12 @@ public static class EditorBuildTool
                     // left in the scene.
                     if (nodeArr != null&&nodeArr.Length>0)
                     {
+                        IsNeedSaveRoom = false;
                         await SearchObject(nodeArr, callBack, moduleKey, sheetPath);
+                        if (IsNeedSaveRoom)
+                        {
+                            ES3.Save("BigMap", bigMapObj, mapSavePath);
+                        }
                         GameObject.DestroyImmediate(bigMapObj);
                     }
                 }
@@ -203,7 +208,12 @@ public static class EditorBuildTool
                 // The new instance is replaced at once by the loaded room config.
                 BaseRoomConfig currentData = new ExploreRoomConfig();
                 currentData = ES3.Load<BaseRoomConfig>("Room", savePath);
+                IsNeedSaveRoom = false;
                 await SearchObject(currentData, callBack, moduleKey, sheetPath);
+                if (IsNeedSaveRoom)
+                {
+                    ES3.Save("Room", currentData, savePath);
+                }
                 MOD_Data_Node[] nodeArr;
                 if (ES3.KeyExists("Design",savePath))
                 {
@@ -868,6 +878,11 @@ public static class EditorBuildTool
     /// <returns></returns>
     private static bool IsSearchObject(Type value)
     {
+        if (value.IsPrimitive)
+        {
+            return false;
+        }
+
         if (value == typeof(int))
         {
             return false;
