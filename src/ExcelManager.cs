@@ -554,6 +554,7 @@ public class ExcelManager
     {
         try
         {
+            CacheStyle = null;
             XSSFWorkbook xssfWorkbook = new XSSFWorkbook();
             ISheet sheet = xssfWorkbook.CreateSheet(fileName);
             sheet.SetColumnWidth(0, 15360);
