@@ -32,14 +32,14 @@ public class FXMapGridTip : MonoBehaviour
 
     public void ClearAll()
     {
-        this._cacheGridElements.ForEach(o =>
+        this._cacheGridOutlineElements.ForEach(o =>
         {
             Pool_Grid.Recycle(o.transform);
         });
 
-        _cacheGridElements.Clear();
+        _cacheGridOutlineElements.Clear();
 
-        // Outline elements are not recycled here.
+        // Move elements are recycled by ClearMoveTip.
         ClearMoveTip();
     }
 
