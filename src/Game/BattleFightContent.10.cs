@@ -37,8 +37,9 @@ namespace Game
                 }
                 
                 // Every role on the same side whose position is below index moves back by one. The
-                // moved role's own position is not set here.
+                // moved role then takes the first slot of its side, which this shift leaves free.
                 orgRoles.ForEach(o => o.SetPositionInBattle(o.PositionInBattle + 1));
+                role.SetPositionInBattle(role.IsAlly ? 0 : MAX_ONE_SIDE_ROLE_COUNT);
 
                 if (role.IsAlly)
                 {
