@@ -285,7 +285,7 @@ namespace Game
                         for (int j = 0; j < role.Data.BagItems.Count; j++)
                         {
                             MOD_Dynamic_Item bagItem = role.Data.BagItems[j];
-                            EnemyBagItemList.Add(new BattleEnemyItemRecord { Role = role, Item = bagItem });
+                            if (bagItem != null) EnemyBagItemList.Add(new BattleEnemyItemRecord { Role = role, Item = bagItem });
                         }
                     }
                     if (role.Data.Weapons != null)
@@ -359,7 +359,7 @@ namespace Game
                 }
             }
             // Both item lists are sorted by item Id so that drops from several enemies group by
-            // item type. Bag entries are not null-checked, so a null bag slot would fail here.
+            // item type. Empty bag slots are skipped above, so every record here has an item.
             EnemyEquipItemList.Sort((x, y) => x.Item.Id.CompareTo(y.Item.Id));
             EnemyBagItemList.Sort((x, y) => x.Item.Id.CompareTo(y.Item.Id));
         }
