@@ -596,14 +596,14 @@ namespace Game
             
             if (tempRole.IsAlly)
             {
-                // InsertRoleToPosition is async but is not awaited here, so its moves may still be
-                // running when callBack fires.
-                InsertRoleToPosition(tempRole, coverPos);
+                // InsertRoleToPosition is awaited here, so its moves are done before callBack
+                // fires.
+                await InsertRoleToPosition(tempRole, coverPos);
             }
             else
             {
-                // startIndex stays 0 unless an enemy already sits exactly at posIndex.
-                int startIndex = 0;
+                // startIndex starts at posIndex and is kept if an enemy already sits exactly there.
+                int startIndex = posIndex;
                 for (int i = CurWaveEnemies.Count - 1; i >= 0 ; i--)
                 {
                     var enemy = CurWaveEnemies[i];
@@ -821,8 +821,8 @@ namespace Game
         }
 
         /// <summary>
-        /// Adds role to the ally lists, skipping duplicates, whatever side it is on. Enemy summons
-        /// placed through here land in Allies and AllAllies.
+        /// Adds role to the lists of its own side, skipping duplicates. Enemy summons placed
+        /// through here land in CurWaveEnemies and AllEnemies.
         /// </summary>
         public async Task AddRoleToPosition(BattleRole role, int index)
         {
@@ -831,13 +831,27 @@ namespace Game
                 return;
             }
             
-            if (!Allies.Contains(role))
+            if (!role.IsAlly && role is BattleNpcRole npcRole)
             {
-                Allies.Add(role);
+                if (!CurWaveEnemies.Contains(npcRole))
+                {
+                    CurWaveEnemies.Add(npcRole);
+                }
+                if (!AllEnemies.Contains(npcRole))
+                {
+                    AllEnemies.Add(npcRole);
+                }
             }
-            if (!AllAllies.Contains(role))
+            else
             {
-                AllAllies.Add(role);
+                if (!Allies.Contains(role))
+                {
+                    Allies.Add(role);
+                }
+                if (!AllAllies.Contains(role))
+                {
+                    AllAllies.Add(role);
+                }
             }
             
             await ChangeRolePositionInBattle(role, index);
