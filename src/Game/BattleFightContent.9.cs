@@ -33,7 +33,7 @@ namespace Game
             }, "", isPartner);
             // The model starts hidden and is shown with the "FadeIn" animation only after
             // placement and the entrance effect.
-            role.Model.PlayModelAnim("Invisible");
+            role?.Model.PlayModelAnim("Invisible");
             if (role != null)
             {
                 role.CoverRoleKey = coverRoleKey;
