@@ -19,6 +19,8 @@ namespace Game
             IsRunning = true;
             PreRoundAllies = new List<BattleRole>();
             PreRoundEnemies = new List<BattleNpcRole>();
+            var preRoundAllies = PreRoundAllies;
+            var preRoundEnemies = PreRoundEnemies;
             //战斗开始前 用于删除不能触发“当前回合有效”
             var cacheAllies = new List<BattleRole>();
             // Iterates a snapshot because the triggered buffs may add or remove entries in Allies
@@ -253,8 +255,8 @@ namespace Game
 
             // The pre-round snapshots are cleared on both the normal and error paths, though not
             // on the early world-gone return.
-            PreRoundAllies.Clear();
-            PreRoundEnemies.Clear();
+            preRoundAllies.Clear();
+            preRoundEnemies.Clear();
         }
     }
 }
