@@ -238,14 +238,13 @@ namespace Game
                             bool isAddHero = charInfo.Data.ConfigId == playerId;
                             if (isAddHero)
                             {
-                                // Skips the hero if AllyIds already contains the player id, so
-                                // repeated installs do not add the hero twice.
-                                if (CreateInfo.AllyIds.Contains(playerId))
+                                // Adds the player id to AllyIds only when it is missing, so
+                                // repeated installs do not list the hero twice.
+                                if (!CreateInfo.AllyIds.Contains(playerId))
                                 {
-                                    continue;
+                                    CreateInfo.AllyIds.Add(playerId);
+                                    CreateInfo.AllyPosIndex.Add(0);
                                 }
-                                CreateInfo.AllyIds.Add(playerId);
-                                CreateInfo.AllyPosIndex.Add(0);
                             }
                             AddAlly(null, charInfo.Data);
                             if (isAddHero)
@@ -337,11 +336,12 @@ namespace Game
                 {
                     ids = EnableNormalSkill6513(ids) ? arrayPos32.GetIndex(0) : arrayPos32.GetIndex(1);
                 }
-                // The arrayPos33 rows hold two ids. The loop below still uses count worked out
-                // from the original list, so ids[j] must stay within the new length.
+                // The arrayPos33 rows hold two ids, so count is clamped to the new length to keep
+                // ids[j] within range.
                 if (ids.EqualValue(arrayPos33Old))
                 {
                     ids = EnableNormalSkill6513(ids) ? arrayPos33.GetIndex(0) : arrayPos33.GetIndex(1);
+                    count = Mathf.Min(count, ids.Length);
                 }
                 if (ids.EqualValue(arrayPos35))
                 {
@@ -386,7 +386,7 @@ namespace Game
         private bool EnableNormalSkill6513(int[] ids)
         {
             var ClientPlayer = GameWorld.Instance.ClientPlayer;
-            if (ClientPlayer.HasMember(ids[0]) || ClientPlayer.HasMember(ids[1]) || ClientPlayer.HasMember(ids[2]))
+            if (ids.Take(3).Any(id => ClientPlayer.HasMember(id)))
             {
                 return ClientPlayer.GetSkillLevel(GameConstants.MANAGE_ECHO_METING_6513, false) < GameConstants.MANAGE_SPECIAL_LEVEL;
             }
