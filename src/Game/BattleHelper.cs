@@ -407,15 +407,17 @@ using Game;
                     }
                     break;
                 // RandomRange is given the count as the upper bound. An empty side gives a count
-                // of 0, and indexing that side would then fail.
+                // of 0, and then no target is added.
                 case ETargetSelect.Enemy_Random:
                     if (CheckIsAlly)
                     {
-                        result.Add(FightContent.CurWaveEnemies[RandomRange(0, FightContent.CurWaveEnemies.Count)]);
+                        if (FightContent.CurWaveEnemies.Count > 0)
+                            result.Add(FightContent.CurWaveEnemies[RandomRange(0, FightContent.CurWaveEnemies.Count)]);
                     }
                     else
                     {
-                        result.Add(FightContent.Allies[RandomRange(0, FightContent.Allies.Count)]);
+                        if (FightContent.Allies.Count > 0)
+                            result.Add(FightContent.Allies[RandomRange(0, FightContent.Allies.Count)]);
                     }
                     break;
                 case ETargetSelect.Self_All:
@@ -431,11 +433,13 @@ using Game;
                 case ETargetSelect.Self_Random:
                     if (CheckIsAlly)
                     {
-                        result.Add(FightContent.Allies[RandomRange(0, FightContent.Allies.Count)]);
+                        if (FightContent.Allies.Count > 0)
+                            result.Add(FightContent.Allies[RandomRange(0, FightContent.Allies.Count)]);
                     }
                     else
                     {
-                        result.Add(FightContent.CurWaveEnemies[RandomRange(0, FightContent.CurWaveEnemies.Count)]);
+                        if (FightContent.CurWaveEnemies.Count > 0)
+                            result.Add(FightContent.CurWaveEnemies[RandomRange(0, FightContent.CurWaveEnemies.Count)]);
                     }
                     break;
                 case ETargetSelect.Self_Single:
