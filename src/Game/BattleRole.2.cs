@@ -964,7 +964,7 @@ namespace Game
                     triggerAttrs.AddRange(damageData.AddAttrs);
                     // Firearms never trigger the fire-source or ignite collisions here; the gun
                     // and fire effect blocks below can still trigger them separately.
-                    if (addData.IsWeaponDamage && addData.Weapon != null)
+                    if (isWeaponDamage)
                     {
                         //枪械不检测火源和易燃
                         if (triggerAttrs.Contains(EDamageAttr.FireSource))
