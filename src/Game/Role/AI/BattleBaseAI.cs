@@ -1267,8 +1267,8 @@ namespace Game.Role.AI
                     {
                         MOD_Dynamic_Item item = source.ElementAt(BattleHelper.RandomRange(0, source.Count));
                         // Collects the item's battle-use entries and its throw entry, then drops
-                        // entries whose target filter matches nobody and entries limited to
-                        // exploration.
+                        // entries that fail a usage check, entries whose target filter matches
+                        // nobody and entries limited to exploration.
                         List<MOD.ItemInfoData> list2 = new List<MOD.ItemInfoData>();
                         List<MOD.ItemInfoData> list3 = new List<MOD.ItemInfoData>();
                         if (item.CheckCanUseInBattle())
@@ -1281,12 +1281,21 @@ namespace Game.Role.AI
                         }
                         foreach (MOD.ItemInfoData data2 in list3)
                         {
+                            bool usable = true;
                             if ((data2.UsageCheck != null) && (data2.UsageCheck.Count > 0))
                             {
                                 for (int i = 0; i < data2.UsageCheck.Count; i++)
                                 {
-                                    data2.UsageCheck[i].IsReach(item, this.Self);
+                                    if (!data2.UsageCheck[i].IsReach(item, this.Self))
+                                    {
+                                        usable = false;
+                                        break;
+                                    }
                                 }
+                            }
+                            if (!usable)
+                            {
+                                continue;
                             }
                             if ((data2.TargetFilter != null) && (data2.TargetFilter.RoleFilter.Count > 0))
                             {
