@@ -658,7 +658,7 @@ namespace Game.SkillData
                         c = MasterHandWeapon.Config.Weapon.ContinuousAttackCount + MasterHandWeapon.ExtraContinuousAttackCount.Value;
                         if (OffHandWeapon != null)
                         {
-                            c += OffHandWeapon.ExtraContinuousAttackCount.Value + OffHandWeapon.ExtraContinuousAttackCount.Value;
+                            c += (OffHandWeapon.Config != null && OffHandWeapon.Config.Weapon != null ? OffHandWeapon.Config.Weapon.ContinuousAttackCount : 0) + OffHandWeapon.ExtraContinuousAttackCount.Value;
                         }
                         return c;
                     }
@@ -822,7 +822,7 @@ namespace Game.SkillData
             for (int i = 0; i < Config.EffectList.Count; i++)
             {
                 var effect = Config.EffectList[i];
-                for (int j = 0; j < effect.EffectOption.Count; j++)
+                for (int j = 0; effect.EffectOption != null && j < effect.EffectOption.Count; j++)
                 {
                     if (effect.EffectOption[j] != null)
                     {
