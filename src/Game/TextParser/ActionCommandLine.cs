@@ -22,13 +22,13 @@ namespace Game.TextParser
             //去首位括号
             string cmdStr = Command.Trim('【','[','】',']');
             // Every command template is tried against the bracket-stripped text. Among successful
-            // matches it sorts by match length descending, then LastOrDefault takes the shortest
-            // match, not the longest. Ties keep config order.
+            // matches it sorts by match length descending, then FirstOrDefault takes the longest
+            // match. Ties keep config order.
             var maxData = TextParserConfig.Instance.Commands.Select(template =>
             {
                 Match m = TextParserHelper.GetMatch(cmdStr, template.Patterns);
                 return new { template, m };
-            }).Where(x => x.m != null && x.m.Success).OrderByDescending(x => x.m.Length).LastOrDefault();
+            }).Where(x => x.m != null && x.m.Success).OrderByDescending(x => x.m.Length).FirstOrDefault();
             //有匹配命令
             if (maxData != null)
             {
