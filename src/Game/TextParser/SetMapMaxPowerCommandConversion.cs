@@ -8,6 +8,7 @@ namespace Game.TextParser
     {
         public override GamePlayEvent.BaseOption TryConversion(string command, List<string> parameters)
         {
+            if (parameters.Count < 1) return null;
             var opt = new GamePlayEvent.Transfer.EditorMapPower();
             // Sets an absolute target power taken from parameters[0] as an integer.
             opt.IsSetTarValue = true;
