@@ -8,6 +8,10 @@ namespace Game.TextParser
     {
         public override GamePlayEvent.BaseOption TryConversion(string command, List<string> parameters)
         {
+            if (parameters.Count == 0)
+            {
+                return null;
+            }
             var option = new GamePlayEvent.TimeLine.ShowFirestPersonPanel();
             // parameters[0] is appended to the prefab folder, so "Intro" gives
             // "UI/Prefabs/UIFirstPersonPanel/Intro".
