@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Sirenix.OdinInspector;
 
 namespace Game.TextParser
@@ -28,9 +29,9 @@ namespace Game.TextParser
                             break;
                         case TextParserConfig.ParamCommandBindData.EType.NumericalValue:
                             {
-                                // float.Parse follows the current culture's decimal separator and
+                                // float.Parse uses the invariant culture's decimal separator and
                                 // throws on bad text.
-                                opt.YAxisOffet = float.Parse(paramdatas[0].ParamContent);
+                                opt.YAxisOffet = float.Parse(paramdatas[0].ParamContent, CultureInfo.InvariantCulture);
                             }
                             break;
                         //标题
