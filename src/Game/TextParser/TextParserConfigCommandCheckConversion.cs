@@ -169,6 +169,7 @@ namespace Game.TextParser
     {
         public override BaseBranchCheck TryConversion(string command, List<string> parameters)
         {
+            if (parameters.Count < 2) return null;
             // The initializer sets Exist as a default. The parsed keyword on the next lines then
             // overrides it.
             TaskChainCheck data = new TaskChainCheck()
@@ -191,6 +192,7 @@ namespace Game.TextParser
     {
         public override BaseBranchCheck TryConversion(string command, List<string> parameters)
         {
+            if (parameters.Count < 3) return null;
             TaskChainCheck data = new TaskChainCheck()
             {
                 CheckChainExit = TaskChainCheck.ECheckChainExist.Exist,
