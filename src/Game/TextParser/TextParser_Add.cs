@@ -409,7 +409,7 @@ namespace Game.TextParser
                 }
             }
 
-            if (TextParserHelper.CheckKeyword(command, "阻塞"))
+            if (TextParserHelper.CheckKeyword(command.Replace("不阻塞", ""), "阻塞"))
             {
                 showFxOption.IsUnBlock = false;
             }
