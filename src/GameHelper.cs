@@ -249,13 +249,13 @@ public static class GameHelper
             return null;
         }
         // Empty lists are rebuilt directly rather than round-tripped through ES3. An empty array
-        // comes back from Activator.CreateInstance<T>(), and other empty lists become a new List<>
-        // of the same generic arguments.
+        // comes back as a new zero-length array of the same element type, and other empty lists
+        // become a new List<> of the same generic arguments.
         if (obj is IList list && list.Count == 0)
         {
             if (obj is Array)
             {
-                return Activator.CreateInstance<T>();
+                return (T)(object)Array.CreateInstance(obj.GetType().GetElementType(), 0);
             }
             else
             {
@@ -384,8 +384,11 @@ public static class GameHelper
                     {
                         tempOption.ActionType |= EOperationActionType.DoubleAction;
                     }
-                    // This replaces the empty OptionDes assigned above.
-                    tempOption.OptionDes = GetOptionSkillDes(skill);
+                    // When TrackData is set, this replaces the empty OptionDes assigned above.
+                    if (skill.TrackData != null)
+                    {
+                        tempOption.OptionDes = GetOptionSkillDes(skill);
+                    }
                     opts.Add(tempOption);
                 }
             }
