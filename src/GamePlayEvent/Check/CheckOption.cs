@@ -176,10 +176,13 @@ namespace GamePlayEvent.Check
                     return  isOk;
                 }) == null)
                 {
-                    // Unlike CheckOption, entries here are not null-checked before Enter.
+                    // As in CheckOption, null entries are skipped before Enter.
                     for (int j = 0; j < data.Options.Count; j++)
                     {
-                        await data.Options[j].Enter(element);
+                        if (data.Options[j] != null)
+                        {
+                            await data.Options[j].Enter(element);
+                        }
                     }
                     // Stops after the first match so only one branch runs.
                     return;
