@@ -598,14 +598,17 @@ namespace GamePlayEvent.ModuleGamePlay
                     #region 记录搜索次数
                     // The count only grows after an entry was drawn, so failed checks do not bring
                     // penalty dice closer.
-                    var one = room.Record.Records.Find(o => o.Key == "RuleModuleSearchCount");
-                    if (one != null)
+                    if (room != null && room.Record != null)
                     {
-                        one.Count++;
-                    }
-                    else
-                    {
-                        room.Record.Records.Add(new MapRecordValue() { Key = "RuleModuleSearchCount", Value = 1 });
+                        var one = room.Record.Records.Find(o => o.Key == "RuleModuleSearchCount");
+                        if (one != null)
+                        {
+                            one.Count++;
+                        }
+                        else
+                        {
+                            room.Record.Records.Add(new MapRecordValue() { Key = "RuleModuleSearchCount", Value = 1 });
+                        }
                     }
                     #endregion
                 }
