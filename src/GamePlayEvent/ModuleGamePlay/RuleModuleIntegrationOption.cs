@@ -138,7 +138,7 @@ namespace GamePlayEvent.ModuleGamePlay
                 }
             }
             // 道具变化
-            if (ItemIds != null && ItemIds.Count > 0)
+            if (role != null && role.Model != null && ItemIds != null && ItemIds.Count > 0)
             {
                 await _AddItemProcess(element, role.Model.Role);
                 // Items and buffs are still given to other roles, but only the scene hero's
@@ -152,7 +152,7 @@ namespace GamePlayEvent.ModuleGamePlay
                 }
             }
             // buff 变化
-            if (BuffList != null && BuffList.Count > 0)
+            if (role != null && role.Model != null && BuffList != null && BuffList.Count > 0)
             {
                 await _AddBuffProcess(role.Model.Role);
                 if (BattleHelper.SceneHeroInfo == role.Model.Role)
