@@ -21,9 +21,8 @@ namespace GamePlayEvent.NPC
             BoxCollider boxCollider = element.GetComponent<BoxCollider>();
             if (boxCollider != null)
             {
-                // OverlapBox takes half extents, so passing the full size queries a box twice the
-                // collider's size in each axis; rotation and scale are also ignored here.
-                cols = Physics.OverlapBox(element.transform.position + boxCollider.center, boxCollider.size);
+                // OverlapBox takes half extents in world space, with the collider's rotation and scale.
+                cols = Physics.OverlapBox(boxCollider.transform.TransformPoint(boxCollider.center), Vector3.Scale(boxCollider.size * 0.5f, boxCollider.transform.lossyScale), boxCollider.transform.rotation);
             }
 
             if (boxCollider == null)
@@ -56,15 +55,14 @@ namespace GamePlayEvent.NPC
                         if (comp != null)
                         {
                             // The hero is excluded unless IsContainHero is set.
-                            if (IsContainHero ||comp is MOD_Entity_Hero == false)
+                            if ((IsContainHero ||comp is MOD_Entity_Hero == false) && !targets.Contains(comp))
                             {
                                 targets.Add(comp);
                             }
                         }
                     }
                 }
-                // A role with several colliders in range is added once per collider, so it can be
-                // changed more than once.
+                // A role with several colliders in range is added only once, so it is changed once.
                 for (int i = 0; i < targets.Count; i++)
                 {
                     Debug.LogError(targets[i].name + "被砸中");
