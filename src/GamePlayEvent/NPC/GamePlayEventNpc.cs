@@ -261,10 +261,10 @@ namespace GamePlayEvent.NPC
                             {
                                 if(toRemoveRoles.Count > 0)
                                 {
-                                    toRemoveRoles.ForEach(o => {
-                                        BattleHelper.SceneHeroData.RemoveTeamRole(o, false, false);
+                                    foreach (var o in toRemoveRoles) {
+                                        await BattleHelper.SceneHeroData.RemoveTeamRole(o, false, false);
                                         BattleHelper.SceneHeroData.AddBackupTeammate(o);
-                                    });
+                                    }
                                 }
                                 playRole.Add(BattleHelper.SceneHeroInfo);
                             }
