@@ -30,7 +30,11 @@ namespace GamePlayEvent.NPC
             MOD_Entity_Role roleMode = null;
             if (Target_Role != null)
             {
-                roleMode = Target_Role.GetTarget(element).Role;
+                var target = Target_Role.GetTarget(element);
+                if (target != null)
+                {
+                    roleMode = target.Role;
+                }
             }
 
             if (roleMode!=null)
