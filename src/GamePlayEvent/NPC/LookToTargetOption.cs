@@ -26,7 +26,11 @@ namespace GamePlayEvent.NPC
             MOD_Entity_Role role = null;
             if (Role != null)
             {
-                role = Role.GetTarget(element).Role;
+                MOD_Entity_BaseUnit roleTarget = Role.GetTarget(element);
+                if (roleTarget != null)
+                {
+                    role = roleTarget.Role;
+                }
             }
 
             if (role != null)
