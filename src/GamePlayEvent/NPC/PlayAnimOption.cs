@@ -40,7 +40,7 @@ namespace GamePlayEvent.NPC
             MOD_Entity_Role roleMode = null;
             if (Target_Role != null)
             {
-                roleMode = Target_Role.GetTarget(element).Role;
+                roleMode = Target_Role.GetTarget(element)?.Role;
             }
             else
             {
