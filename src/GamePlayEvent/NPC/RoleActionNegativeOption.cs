@@ -31,7 +31,7 @@ namespace GamePlayEvent.NPC
             MOD_Entity_Npc roleNpc = null;
             if (Target_Role != null)
             {
-                roleNpc = Target_Role.GetTarget(element).Npc;
+                roleNpc = Target_Role.GetTarget(element)?.Npc;
             }
             if (roleNpc == null)
             {
