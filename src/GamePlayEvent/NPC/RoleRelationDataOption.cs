@@ -30,7 +30,7 @@ namespace GamePlayEvent.NPC
             MOD_Entity_Npc roleMode = null;
             if (Target_Role != null)
             {
-                roleMode = Target_Role.GetTarget(element).Npc;
+                roleMode = Target_Role.GetTarget(element)?.Npc;
             }
             if (roleMode == null)
             {
