@@ -55,10 +55,11 @@ namespace GamePlayEvent.NPC
                     }
                     else
                     {
-                        // Non-role units change rooms only by moving their node between room
-                        // lists; their transform position is not updated on this path.
+                        // Non-role units change rooms by moving their node between room
+                        // lists and then taking the target position directly.
                         selfMode.Room.Nodes.Remove(selfMode.Node);
                         target.Room.Nodes.Add(selfMode.Node);
+                        selfMode.gameObject.transform.position = pos;
                     }
                 }
                 else
