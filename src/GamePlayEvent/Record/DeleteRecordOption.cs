@@ -31,9 +31,10 @@ namespace GamePlayEvent.Record
             }
             else
             {
-                // WorldKey is deleted here unconditionally, and deleted again below when no custom
+                // WorldKey is deleted here when the custom key is off, and deleted again below when no custom
                 // key is used.
-                RecordHelper.DeleteRecord(WorldKey, RecordType, element);
+                if (!UseCustomWorldKey)
+                    RecordHelper.DeleteRecord(WorldKey, RecordType, element);
 
 
                 if (UseCustomWorldKey && !string.IsNullOrEmpty(CustomWorldKey))
