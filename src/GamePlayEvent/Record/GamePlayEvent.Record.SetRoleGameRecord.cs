@@ -143,13 +143,13 @@ namespace GamePlayEvent.Record
                     int letValue = BattleHelper.SceneHeroData.GetRoleExtraAttrValue(ERoleExtraAttribute.Luck);
                     if (trackClue != null && trackClue.IsAchievement)
                     {
-                        // The luck change is not awaited, so the luck read just below may be taken
-                        // before it is applied. The single-clue path awaits the same call.
-                        _ = BattleHelper.SceneHeroData.ChangeAttr(true, new ChangeAttrData(ERoleExtraAttribute.Luck, BattleConfig.Instance.AchieveClueRecoveryLuck.ToString()), string.Empty);
+                        // The luck change is awaited, so the luck read just below sees it applied,
+                        // as in the single-clue path.
+                        await BattleHelper.SceneHeroData.ChangeAttr(true, new ChangeAttrData(ERoleExtraAttribute.Luck, BattleConfig.Instance.AchieveClueRecoveryLuck.ToString()), string.Empty);
                     }
                     else
                     {
-                        _ = BattleHelper.SceneHeroData.ChangeAttr(true, new ChangeAttrData(ERoleExtraAttribute.Luck, BattleConfig.Instance.ClueRecoveryLuck.ToString()), string.Empty);
+                        await BattleHelper.SceneHeroData.ChangeAttr(true, new ChangeAttrData(ERoleExtraAttribute.Luck, BattleConfig.Instance.ClueRecoveryLuck.ToString()), string.Empty);
                     }
 
                     int curLuckValue = BattleHelper.SceneHeroData.GetRoleExtraAttrValue(ERoleExtraAttribute.Luck);
@@ -255,8 +255,11 @@ namespace GamePlayEvent.Record
                 newData.ModuleKey = moduleKey;
                 newData.Key = ConfigKey;
 
-                // Unlike the plain clue list, this list is not created on demand, so it must
-                // already exist in the hero save.
+                // Like the plain clue list, this list is created on demand in the hero save.
+                if (BattleHelper.SceneHeroData.Info.RuleModuleClueDatas == null)
+                {
+                    BattleHelper.SceneHeroData.Info.RuleModuleClueDatas = new List<RuleModuleClueRecord>();
+                }
                 BattleHelper.SceneHeroData.Info.RuleModuleClueDatas.Add(newData);
                 showChangeInfo = true;
                 if (Singleton<GameWorld>.HasInstance && newData.State == EModuleProgressEventState.On)
@@ -299,6 +302,10 @@ namespace GamePlayEvent.Record
                 newData.ModuleKey = moduleKey;
                 newData.Key = ConfigKey;
 
+                if (Singleton<HallWorld>.Instance.HallData.RuleModuleClueDatas == null)
+                {
+                    Singleton<HallWorld>.Instance.HallData.RuleModuleClueDatas = new List<RuleModuleClueRecord>();
+                }
                 Singleton<HallWorld>.Instance.HallData.RuleModuleClueDatas.Add(newData);
                 showChangeInfo = true;
             }
