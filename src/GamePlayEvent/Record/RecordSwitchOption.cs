@@ -97,7 +97,8 @@ namespace GamePlayEvent.Record
             }
 
             // Record values are cast to int, so a value of 2.7 matches entry 2.
-            if (findReocrd != null && SwitchDict.ContainsKey((int)findReocrd.Value))
+            // An entry whose effect is left unset runs nothing.
+            if (findReocrd != null && SwitchDict.ContainsKey((int)findReocrd.Value) && SwitchDict[(int)findReocrd.Value] != null)
             {
                 // Entered with isBlock true.
                 await SwitchDict[(int)findReocrd.Value].Enter(element, true);
