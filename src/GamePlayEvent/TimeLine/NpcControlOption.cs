@@ -137,6 +137,10 @@ namespace GamePlayEvent.TimeLine
             {
                 targetRole = element;
             }
+            if (targetRole == null)
+            {
+                targetRole = element;
+            }
             // The sprite is loaded from SpritePath, which is hidden in the inspector.
             // SpriteReference, the field shown in the inspector, is not read here.
             var spr = GameHelper.LoadRes<Sprite>(SpritePath);
