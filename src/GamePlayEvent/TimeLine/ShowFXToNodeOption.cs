@@ -168,6 +168,10 @@ namespace GamePlayEvent.TimeLine
             }
             
             data.Type = Type;
+            if (loadObj == null)
+            {
+                return;
+            }
             role.AddFxElement(loadObj, data);
             
             // A Duartion of 0 or less keeps the effect until it is removed explicitly, for example
