@@ -314,6 +314,12 @@ namespace GamePlayEvent.TimeLine
                         await BattleHelper.TriggerOpts(dialogData.Opts, element);
                     }
                 }
+
+                if (Dialogs.Count == 0)
+                {
+                    BattleHelper.MapHero.DialogOpts.Remove(this);
+                    PrefabSingleton<UIMapPanel>.Instance.EnterDialog(false);
+                }
             }
             catch
             {
