@@ -189,8 +189,8 @@ namespace GamePlayTag
             }
 
             List<EDamageAttr> attrs = action.ItemAttrs;
-            // A null attribute list passes in intersection mode; an empty list passes in both
-            // modes, so a union rule with no ids and no attributes matches every item.
+            // A null or empty attribute list means "no attribute filter" in intersection mode
+            // (passes) but "no attribute match" in union mode (fails).
             if (attrs == null && !action.IsUnion)
             {
                 return true;
@@ -225,7 +225,7 @@ namespace GamePlayTag
                 return true;
             }
 
-            return true;
+            return !action.IsUnion;
         }
         
         public override string GetTagActionName()
