@@ -403,8 +403,7 @@ public class GameRecordManager : Singleton<GameRecordManager>
     /// <returns></returns>
     public bool DiceReachCondition(int skillId, EDiceResult result)
     {
-        // result is ignored: any hero check of this skill against an enemy target counts, whatever
-        // the dice showed.
+        // Any hero check of this skill against an enemy target counts when the dice showed result.
         var records = BattleHelper.WorldContent.PlayerGameRecordData.DiceCheckRecords;
 
         for (int i = 0; i < records.Count; i++)
@@ -412,7 +411,7 @@ public class GameRecordManager : Singleton<GameRecordManager>
             var temp = records[i];
             if (temp.RoleType == EDiceRecordRoleType.Hero)
             {
-                if (temp.Id == skillId && temp.IsEnemyTarge)
+                if (temp.Id == skillId && temp.IsEnemyTarge && temp.DiceResult == result)
                 {
                     return true;
                 }
