@@ -456,7 +456,10 @@ public class GameWorld : Singleton<GameWorld>
             
             if (BattleHelper.SceneHeroInfo != null)
             {
-                await BattleHelper.SceneHeroInfo.CurrentBehaviourData?.Clear();
+                if (BattleHelper.SceneHeroInfo.CurrentBehaviourData != null)
+                {
+                    await BattleHelper.SceneHeroInfo.CurrentBehaviourData.Clear();
+                }
                 await BattleHelper.SceneHeroData.ReloadBuffFX();
             }
 
@@ -754,7 +757,8 @@ public class GameWorld : Singleton<GameWorld>
             string key = "";
             // A sprite animation set on the NPC unit data is played only if it is marked to be
             // used in battle; otherwise the default idle plays.
-            if(role.Model.MapModel.Npc != null
+            if(role.Model.MapModel != null
+                && role.Model.MapModel.Npc != null
                 && role.Model.MapModel.Npc.GetNpcUnitData() != null)    
             {
                 var data = role.Model.MapModel.Npc.GetNpcUnitData();
