@@ -176,7 +176,7 @@ public class GameWorldInstance
         // needs two removals.
         if (_plotKeys.Count == 0 && PlotStateEnterModifiers != null)
         {
-            await PlotStateEnterModifiers.Invoke();
+            await Task.WhenAll(PlotStateEnterModifiers.GetInvocationList().Cast<PlotStateEnterModifier>().Select(d => d.Invoke()));
         }
         _plotKeys.Add(key);
     }
@@ -190,11 +190,10 @@ public class GameWorldInstance
         // exit callbacks still fire again.
         _plotKeys.Remove(key);
         // The exit callbacks run after the key is gone, so PlotState already reads None while they
-        // run. Invoking a multicast delegate returning Task awaits only the last subscriber's
-        // task.
+        // run. Every subscriber's task is awaited.
         if (_plotKeys.Count == 0 && PlotStateExitModifiers != null)
         {
-            await PlotStateExitModifiers.Invoke();
+            await Task.WhenAll(PlotStateExitModifiers.GetInvocationList().Cast<PlotStateExitModifier>().Select(d => d.Invoke()));
         }
     }
 
