@@ -365,6 +365,7 @@ public class GlobalEditorConfigureData
         }
 
         var firstSelectTrans = selectTrans[0];
+        _curSelectTrans = selectTrans[0];
         _curEditorUnit = null;
         while (firstSelectTrans != null)
         {
@@ -380,7 +381,7 @@ public class GlobalEditorConfigureData
             }
 
             _curEditorRoom = getRoom;
-            // Cached only once a room is found; when no ancestor has a room, the room stays as
+            // The room is set only once found; when no ancestor has a room, the room stays as
             // before but the unit is still updated.
             _curSelectTrans = selectTrans[0];
             _roomType = getRoom.Config.GetType();
