@@ -126,6 +126,7 @@ public class HUDBuffShowElement : MonoBehaviour
         {
             Anim_Root.speed = _animSpeed;
             Anim_Root.Play("Add", 0, 0f);
+            Anim_Root.Update(0f);
         }
         // Read straight after Play, so the length is that of the state active at that moment.
         AnimatorStateInfo state = Anim_Root.GetCurrentAnimatorStateInfo(0);
@@ -147,6 +148,7 @@ public class HUDBuffShowElement : MonoBehaviour
         {
             Anim_Root.speed = _animSpeed;
             Anim_Root.Play("Remove", 0, 0f);
+            Anim_Root.Update(0f);
         }
         AnimatorStateInfo state = Anim_Root.GetCurrentAnimatorStateInfo(0);
         await new WaitForSeconds(state.length / _animSpeed);
