@@ -136,7 +136,7 @@ public class HUDElement : MonoBehaviour
     public Transform Trans_AttrShowElementRoot;
 
     /// <summary>
-    /// All three conditions must hold: a model, both the model and its map model active, and the
+    /// All three conditions must hold: a model, the model and any map model it has active, and the
     /// scaled rect active in the hierarchy. Callers drop the tip entirely when this is false rather
     /// than queueing it.
     /// </summary>
@@ -148,7 +148,7 @@ public class HUDElement : MonoBehaviour
             {
                 return false;
             }
-            if (!Model.gameObject.activeSelf || !Model.MapModel.gameObject.activeSelf) 
+            if (!Model.gameObject.activeSelf || (Model.MapModel != null && !Model.MapModel.gameObject.activeSelf)) 
             {
                 return false;
             }
@@ -444,6 +444,7 @@ public class HUDElement : MonoBehaviour
             {
                 Trans_Buff.gameObject.SetActive(true);
                 _ClearBuffElements();
+                _curNevigationIndex = 0;
                 if (role.Data.BuffList != null)
                 {
                     int buffShowCount = 0;
