@@ -33,6 +33,7 @@ public class HUDGetItemTipElement : MonoBehaviour
     {
         // Reset clears any earlier callback and hides the root before the new icon loads.
         Reset();
+        AnimFinishCallback = animFinishCallback;
 
         var itemData = ResManager.Instance.ItemFactory.Find(itemId);
         if (itemData != null)
