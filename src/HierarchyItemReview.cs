@@ -21,6 +21,9 @@ public class HierarchyItemReview : MonoBehaviour
     private bool _isInitExpand;
 
     private bool _IsCollapsed;
+
+    // The object whose callbacks this row is currently subscribed to.
+    private ExposeToEditor _subscribedItem;
     
     private void Awake()
     {
@@ -43,6 +46,7 @@ public class HierarchyItemReview : MonoBehaviour
             virtualizingItemContainer.AddChildren += AddChildren; 
             // 自身物体更新时的回调
             virtualizingItemContainer.AwakeCallBack += ItemExpand;
+            _subscribedItem = virtualizingItemContainer;
             // 这里会重复
             ItemDataChanged();
         }
@@ -53,6 +57,12 @@ public class HierarchyItemReview : MonoBehaviour
         // Rows are recycled by the virtualizing tree, so the expand flag is reset before the row
         // shows another object.
         SetExpandState(false);
+        if (_subscribedItem != null)
+        {
+            _subscribedItem.AddChildren -= AddChildren;
+            _subscribedItem.AwakeCallBack -= ItemExpand;
+            _subscribedItem = null;
+        }
     }
 
     private void OnDestroy()
