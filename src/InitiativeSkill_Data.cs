@@ -54,7 +54,7 @@ public class InitiativeResultFuncData : MOD_ES3Data
 
         targetDic.Add(EDiceResult.Success, SuccessOpts);
         targetDic.Add(EDiceResult.Fail, FailOpts);
-        targetDic.Add(EDiceResult.DiffSuc, FailOpts);
+        targetDic.Add(EDiceResult.DiffSuc, DiffSuccessOpts);
         // The great-success and great-fail lists are registered only when this flag is set.
         if (IgnoreGreatResult)
         {
