@@ -163,9 +163,9 @@ public class Initiative_SelfValueCheck: BaseInitiativeSkillCheck
                 }
                 else
                 {
-                    // A role with no snapshot from last round fails the whole check at once, even
-                    // if later allies could still pass.
-                    return false;
+                    // A role with no snapshot from last round is skipped, and later allies are
+                    // still tried.
+                    continue;
                 }
             }
             else if (CompareWithMaxValue)
