@@ -466,7 +466,7 @@ public class InterludeControl
     {
         PrefabSingleton<AudioManager>.Instance.PlaySound(BattleConfig.Instance.SoundFxCfg.NormalButton);
         // When no save entry matched the current episode and role, the save file itself is
-        // deleted; otherwise the list minus that entry is written back.
+        // deleted only if no other entries remain; otherwise the list minus that entry is written back.
         if (!_RemoveSaveData())
         {
             try
@@ -476,7 +476,7 @@ public class InterludeControl
                 string path2 = ES3Settings.defaultSettings.directory == ES3.Directory.PersistentDataPath ?
                     Application.persistentDataPath : Application.dataPath;
                 path2 += "/" + path;
-                if (File.Exists(path2))
+                if (File.Exists(path2) && (SaveDatas == null || SaveDatas.Count <= 0))
                 {
                     File.Delete(path2);
                     Debug.Log("删除成功");
