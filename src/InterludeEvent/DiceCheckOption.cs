@@ -81,11 +81,12 @@ namespace InterludeEvent
             }
             
             //如果没有检定数值，直接显示不及格
-            if (checkNum == 0 && interludeCtrl != null)
+            if (checkNum == 0)
             {
-                await interludeCtrl.ShowDiceCheckLog(HeroAttr, SkillType, rollResult, EDiceResult.Fail);
-                // This failure branch passes no roleData, unlike the ones below.
-                await BattleHelper.TriggerOpts(FailOpt, interludeCtrl);
+                if (interludeCtrl != null) {
+                    await interludeCtrl.ShowDiceCheckLog(HeroAttr, SkillType, rollResult, EDiceResult.Fail);
+                }
+                await BattleHelper.TriggerOpts(FailOpt, interludeCtrl, roleData);
                 return;
             }
 
