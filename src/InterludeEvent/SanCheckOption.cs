@@ -55,9 +55,8 @@ namespace InterludeEvent
             }
 
             string finalCheckValue = "";
-            // Only a plain Success picks SuccessValue; any other result, including a BigSuccess,
-            // takes FailValue.
-            if (endResult == EDiceResult.Success) {
+            // A Success or a GreatSuccess picks SuccessValue; any other result takes FailValue.
+            if (endResult == EDiceResult.Success || endResult == EDiceResult.GreatSuccess) {
                 finalCheckValue = SuccessValue;
             } else {
                 finalCheckValue = FailValue;
