@@ -31,6 +31,7 @@ public class ItemAttrSelectPassSelectData : BaseSelectData
         , PseudorandomDiceResultData pseudorandomDiceData = null) 
     {
         EDiceResult result = EDiceResult.None;
+        bool consumeAttr = false;
         // The attribute check runs when the flag is set or any entry has a non-zero AttrType, so
         // data that was never flagged still gets checked.
         if (IsConsumeAttr || (Attrs != null && Attrs.Find(o => o != null && o.AttrType != 0) != null))
@@ -39,7 +40,7 @@ public class ItemAttrSelectPassSelectData : BaseSelectData
             if (CheckAttr(role))
             {
                 result = EDiceResult.Success;
-                await ConsumeAttr(role);
+                consumeAttr = true;
             }
             else 
             {
@@ -59,13 +60,16 @@ public class ItemAttrSelectPassSelectData : BaseSelectData
                 }
                 else
                 {
-                    // On success the listed items are removed even when IsConsumeItem is false, so
-                    // the flag changes only the description wording.
+                    // On success the listed items are removed only when IsConsumeItem is set.
                     result = EDiceResult.Success;
-                    await ConsumeItem(role);
+                    if (IsConsumeItem)
+                        await ConsumeItem(role);
                 }
             }
         }
+
+        if (consumeAttr && result == EDiceResult.Success)
+            await ConsumeAttr(role);
 
         // Unlike SkillSelectData, callback is called without a null check, so it must not be null.
         callback.Invoke(result);
