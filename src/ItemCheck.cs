@@ -64,7 +64,9 @@ public class ItemCheck : BaseBranchCheck
             role = BattleHelper.SceneHeroInfo;
         }
 
-        // role is not null-checked here, so an unknown RoleKey throws rather than returning false.
+        // An unknown RoleKey leaves role null, and the check then returns false.
+        if (role == null)
+            return false;
         var itemList = role.GetCurrentAllItem();
         // A non-empty Tag overrides every id-based setting below, even if they are filled in.
         if (!string.IsNullOrEmpty(Tag))
@@ -244,9 +246,10 @@ public class BuffCheck : BaseBranchCheck
         MOD_Entity_Role hero = BattleHelper.MapHero;
         if (!string.IsNullOrEmpty(NpcKey))
         {
-            // An unknown NpcKey makes hero null and the next call would throw before the RoleData
-            // null check.
+            // An unknown NpcKey makes hero null, and the check then returns false.
             hero = BattleHelper.GetTarNpcModel(NpcKey);
+            if (hero == null)
+                return false;
         }
         RoleData playerData = hero.GetRoleData();
         if (playerData == null)
