@@ -305,10 +305,9 @@ namespace ItemEvent
         {
             if (PrefabSingleton<UIDicePanel>.Instance.IsOpen)
             {
-                // The result of the single-dice panel check is discarded. With only that panel
-                // open, this method falls through and returns false. When both panels are open,
-                // the multiple-dice result decides.
-                PrefabSingleton<UIDicePanel>.Instance.CheckDataSkill(CheckSkillId, CheckAttr, CheckExtraId);
+                // The single-dice panel is tested first. When it is open its result decides, and
+                // the multiple-dice panel is not looked at.
+                return PrefabSingleton<UIDicePanel>.Instance.CheckDataSkill(CheckSkillId, CheckAttr, CheckExtraId);
             }
             if (PrefabSingleton<UIMultipleDicePanel>.Instance.IsOpen)
             {
