@@ -195,9 +195,8 @@ public class ItemStorageData:MOD_ES3Data
 
 	private ItemStorageSaveData GetStorageData(string baseKey, List<ItemStorageSaveData> datas)
 	{
-		// A null or empty baseKey never matches, so GetAllStorageItem then rebuilds and appends a
-		// fresh entry on every call.
-		if (datas == null || datas.Count == 0 || string.IsNullOrEmpty(baseKey))
+		// A null or empty baseKey matches an entry saved with a null or empty key.
+		if (datas == null || datas.Count == 0)
 		{
 			return null;
 		}
@@ -205,7 +204,8 @@ public class ItemStorageData:MOD_ES3Data
 		ItemStorageSaveData result = null;
 		for (int i = 0; i < datas.Count; i++)
 		{
-			if (datas[i].SaveNodeKey == baseKey)
+			if (datas[i].SaveNodeKey == baseKey ||
+			    (string.IsNullOrEmpty(baseKey) && string.IsNullOrEmpty(datas[i].SaveNodeKey)))
 			{
 				result = datas[i];
 				break;
