@@ -179,6 +179,7 @@ public class KeyboardEventManager : MonoSingleton<KeyboardEventManager>
         keys.Clear();
         keyDownEvents.Clear();
         keyUpEvents.Clear();
+        keys.AddRange(keyEvents.Keys);
     }
 
     public Vector2 GetKeyMoveDir()
@@ -282,7 +283,7 @@ public class KeyboardEventManager : MonoSingleton<KeyboardEventManager>
 
         // The entry is dropped only when the up handlers are also gone; a null up entry counts as
         // gone.
-        if (keyDownEvents[key] == null)
+        if (keyDownEvents[key] == null && (!keyEvents.ContainsKey(key) || keyEvents[key] == null))
         {
             if (keyUpEvents.ContainsKey(key))
             {
