@@ -109,6 +109,8 @@ public class ListDragCtrl : MonoBehaviour
                 //退出的作用是为了恢复引导球颜色
                 CurEnterPointer.ExitAction();
             }
+
+            CurEnterPointer = null;
         }
     }
 
