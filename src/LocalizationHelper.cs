@@ -101,7 +101,7 @@ public static class LocalizationHelper
         
         if (datas != null)
         {
-            var valueData = datas.Values.Find(o =>o.LanguageKey == languageKey);
+            var valueData = datas.Values.Find(o =>o.LanguageKey == languageKey || o.LanguageKey == GameHelper.FinalLanguageKey(languageKey));
             if (valueData != null)
             {
                 valueData.Value = valueStr;
