@@ -377,15 +377,15 @@ namespace MOD
                     if (buffTarget.IsAlly)
                     {
                         // Outside the battle loop, the team list is taken as it is. Inside battle,
-                        // the scene hero is left out by reference, and roles from the team list
-                        // that also stand in Allies can be added again.
+                        // the scene hero is left out by reference, and roles already taken from
+                        // the team list are not added again.
                         targets.AddRange(BattleHelper.GetAllTeamRoleList());
                         if (BattleHelper.IsInBattle)
                         {
                             for (int i = 0; i < BattleHelper.FightContent.Allies.Count; i++)
                             {
                                 var allyRole = BattleHelper.FightContent.Allies[i];
-                                if ((!allyRole.IsDeath || includeDeath) && allyRole != BattleHelper.SceneHeroInfo)
+                                if ((!allyRole.IsDeath || includeDeath) && allyRole != BattleHelper.SceneHeroInfo && !targets.Contains(allyRole))
                                 {
                                     targets.Add(allyRole);
                                 }
@@ -745,7 +745,7 @@ namespace MOD
                             }
                             // The lookup uses targetAddData.BuffId, so this case needs extra
                             // target data.
-                            List<BattleRole> allTarget = checknList.FindAll(o => { return !BuffHelper.HaveBuff(o, targetAddData.BuffId); });
+                            List<BattleRole> allTarget = checknList.FindAll(o => { return BuffHelper.HaveBuff(o, targetAddData.BuffId); });
                             if (allTarget != null && allTarget.Count > 0)
                             {
                                 int LayerCount = int.MaxValue;
