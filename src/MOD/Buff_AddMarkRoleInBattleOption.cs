@@ -285,9 +285,9 @@ namespace MOD
 
         /// <summary>
         /// Walks from the high end for SelectMax and from the low end for SelectMin. Best is the
-        /// first role reached. Backup is the first role reached that carries any of the ignore
-        /// buffs. Example: SelectMax over values [3, 5, 9], where the 9-role has an ignore buff:
-        /// the 9-role becomes both best and backup.
+        /// first role reached that carries none of the ignore buffs. Backup is the first role
+        /// reached that carries any of the ignore buffs. Example: SelectMax over values [3, 5, 9],
+        /// where the 9-role has an ignore buff: the 9-role becomes backup and the 5-role best.
         /// </summary>
         private void _FilterBestAndBackupRole(List<BattleRole> originRoles,
             EHeroAttribute attr,GamePlayEvent.EExploreSkill skill, ERoleExtraAttribute extraAttr,out FilterResultData bestData,out FilterResultData backupData)
@@ -323,7 +323,7 @@ namespace MOD
                             }
                         }
 
-                        if (bestData.Role == null)
+                        if (bestData.Role == null && IgnoreBuffs.All(o => BuffHelper.HaveBuff(role, o) == false))
                         {
                             bestData.Role = role;
                             bestData.IsBestRole = true;
@@ -354,7 +354,7 @@ namespace MOD
                             }
                         }
 
-                        if (bestData.Role == null)
+                        if (bestData.Role == null && IgnoreBuffs.All(o => BuffHelper.HaveBuff(role, o) == false))
                         {
                             bestData.Role = role;
                             bestData.IsBestRole = true;
