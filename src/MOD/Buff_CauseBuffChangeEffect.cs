@@ -64,7 +64,7 @@ namespace MOD
                         //buff类型限制
                         if (BuffEffectType != EBuffEffectType.None)
                         {
-                            isSuccess = cfg.BuffEffectType == BuffEffectType;
+                            isSuccess = isSuccess && cfg.BuffEffectType == BuffEffectType;
                         }
                     }
                 }
