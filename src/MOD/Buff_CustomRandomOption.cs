@@ -93,7 +93,11 @@ namespace MOD
                     {
 						for(int j=0;j< tmpOpt.BuffOpts.Count;j++)
                         {
-							await tmpOpt.BuffOpts[j].OnRemove(buff, target);
+							var tmpAct = tmpOpt.BuffOpts[j];
+							if (tmpAct != null)
+							{
+								await tmpAct.OnRemove(buff, target);
+							}
                         }
                     }
                 }
