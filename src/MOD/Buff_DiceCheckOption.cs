@@ -693,16 +693,15 @@ namespace MOD
 
                         // ClearDiceResultList runs before the results are read below, so Result
                         // must survive it.
-                        record.SelfDice.ClearDiceResultList();
+                        record.SelfDice?.ClearDiceResultList();
                         record.TargetDices.ForEach(o => { o.ClearDiceResultList(); });
 
                         var result = EDiceResult.None;
                         if (resultCheckType == EDiceResultCheckType.All)
                         {
-                            // This branch needs TargetDices to be null. After DiceCheckProcess it
-                            // is always an empty list instead, so self-only checks in this mode
-                            // take the other branch.
-                            if (record.SelfDice != null && record.SelfDice.CheckType != EDiceValueType.None && record.TargetDices == null)
+                            // This branch handles self-only checks, where TargetDices is null or
+                            // an empty list.
+                            if (record.SelfDice != null && record.SelfDice.CheckType != EDiceValueType.None && (record.TargetDices == null || record.TargetDices.Count == 0))
                             {
                                 result = _GetCheckResult(record.SelfDice.Result, record.SelfDiceTargetResult);
                                 await _ActionEffectProcess(sourceRole, result);
@@ -771,7 +770,7 @@ namespace MOD
                         }
                         else if (resultCheckType == EDiceResultCheckType.Any)
                         {
-                            if (record.SelfDice != null && record.SelfDice.CheckType != EDiceValueType.None && record.TargetDices == null)
+                            if (record.SelfDice != null && record.SelfDice.CheckType != EDiceValueType.None && (record.TargetDices == null || record.TargetDices.Count == 0))
                             {
                                 result = _GetCheckResult(record.SelfDice.Result, record.SelfDiceTargetResult);
                                 await _ActionEffectProcess(sourceRole, result);
@@ -866,7 +865,7 @@ namespace MOD
                                                 await PrefabSingleton<UIBattlePanel>.Instance.ShowBattleLog(str);
                                             }
 
-                                            record.SelfDice.ClearDiceResultList();
+                                            record.SelfDice?.ClearDiceResultList();
                                             act.ClearDiceResultList();
 
                                             if (record.SelfDice != null && record.SelfDice.CheckType != EDiceValueType.None)
@@ -970,7 +969,7 @@ namespace MOD
                                                 await PrefabSingleton<UIBattlePanel>.Instance.ShowBattleLog(str);
                                             }
 
-                                            record.SelfDice.ClearDiceResultList();
+                                            record.SelfDice?.ClearDiceResultList();
                                             act.ClearDiceResultList();
 
                                             if (record.SelfDice != null && record.SelfDice.CheckType != EDiceValueType.None)
