@@ -28,8 +28,8 @@ namespace MOD
                     var record = RecordHelper.LoadRecord(SaveKey, ERecordType.Element, target.Model.MapModel);
                     if (record != null)
                     {
-                        // The trait is checked only when adding to an existing record; a newly
-                        // created record never grants it, even at 5 or more.
+                        // The trait is checked after adding the layers, whether the record
+                        // already existed or was newly created.
                         record.Value += bufflayer;
 						// 如果模组记录值大于等于5 且不拥有百毒不侵特质
                         if (record.Value >= 5 && !TraitHelper.HaveTrait(target, GameConstants.PURITY_BODY_TRAIT_ID))
@@ -41,6 +41,10 @@ namespace MOD
                     {
                         record = RecordHelper.SaveRecord(SaveKey, ERecordType.Element, target.Model.MapModel);
 						record.Value += bufflayer;
+                        if (record.Value >= 5 && !TraitHelper.HaveTrait(target, GameConstants.PURITY_BODY_TRAIT_ID))
+                        {
+							await TraitHelper.AddTrait(target, GameConstants.PURITY_BODY_TRAIT_ID, target.IsHero, target.IsHero, false, false);
+                        }
                     }
                 }
 
