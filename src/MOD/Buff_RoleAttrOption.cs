@@ -292,7 +292,7 @@ namespace MOD
                 {
                     for (int i = 0; i < targets.Count; i++)
                     {
-                        await _AvgShowHpTip(Datas, buff, targets[i]);
+                        await _AvgShowHpTip(Datas, buff, targets[i], true);
                     }
                 }
                 else
@@ -309,7 +309,12 @@ namespace MOD
         /// Applies when IsRemove is false and reverts when it is true. Entries with no
         /// extra-attribute data are skipped entirely.
         /// </summary>
-        private async Task _AvgShowHpTip(List<ChangeAttrData> changes, BuffData buff, BattleRole target)
+        private Task _AvgShowHpTip(List<ChangeAttrData> changes, BuffData buff, BattleRole target)
+        {
+            return _AvgShowHpTip(changes, buff, target, IsRemove);
+        }
+
+        private async Task _AvgShowHpTip(List<ChangeAttrData> changes, BuffData buff, BattleRole target, bool isRemove)
         {                                            
             for (int i = 0; i < changes.Count; i++)
             {
@@ -319,7 +324,7 @@ namespace MOD
                 {
                     // Current HP is applied without the trailing flag so the text log can show the
                     // HP before and after the change.
-                    if (change.RoleExAttr?.Type == ERoleExtraAttribute.CurrentHp && !IsRemove)
+                    if (change.RoleExAttr?.Type == ERoleExtraAttribute.CurrentHp && !isRemove)
                     {
                         var upCurHp = target.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentHp);
 
@@ -333,7 +338,7 @@ namespace MOD
                     }
                     else
                     {
-                        await target.Data.ChangeAttr(!IsRemove, change, buff.SourceKey, true, true
+                        await target.Data.ChangeAttr(!isRemove, change, buff.SourceKey, true, true
                             , buff.TargetRole);   
                     }
                 }
