@@ -28,7 +28,7 @@ namespace MOD
                 return;
             if (SaveCurrentBattleRound && !BattleHelper.IsInBattle)
                 return;
-            // Creates the record on first use; later calls accumulate into it.
+            // Creates the record on first use; later calls update it.
             var record = RecordHelper.LoadRecord(RecordKey, buff);
             if (record == null)
             {
@@ -37,8 +37,8 @@ namespace MOD
 
             if (SaveCurrentBattleRound)
             {
-                // Adds the current round number to the count rather than overwriting it.
-                record.Count += BattleHelper.FightContent.Round;
+                // Stores the current round number in the count, overwriting it.
+                record.Count = BattleHelper.FightContent.Round;
             }
             else
             {
