@@ -30,7 +30,7 @@ namespace MOD
 					var checkResult = target.IsHero == IsHero;
 					if (BattleHelper.IsInBattle)
 					{
-						checkResult = target == BattleHelper.FightContent.Hero;
+						checkResult = (target == BattleHelper.FightContent.Hero) == IsHero;
 					}
 					if (checkResult == false)
 						return false;
