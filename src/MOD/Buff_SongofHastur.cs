@@ -39,6 +39,10 @@ namespace MOD
                 targetList.AddRange(
                     buff.TargetRole.IsAlly ? BattleHelper.FightContent.CurWaveEnemies : BattleHelper.FightContent.AllAllies);
                 
+                if (targetList.Count == 0)
+                {
+                    return;
+                }
                 List<BuffLayerData> buffList = new List<BuffLayerData>();
                 // Iterates backwards because RemoveBuff takes entries out of the list being
                 // walked.
@@ -136,6 +140,10 @@ namespace MOD
                         targetList.AddRange(
                             buff.TargetRole.IsAlly ? BattleHelper.FightContent.CurWaveEnemies : BattleHelper.FightContent.AllAllies);
                 
+                        if (targetList.Count == 0)
+                        {
+                            return;
+                        }
                         List<BuffLayerData> buffList = new List<BuffLayerData>();
                         for (int i = buff.TargetRole.Data.BuffList.Count - 1; i >= 0; i--)
                         {
