@@ -440,8 +440,8 @@ namespace MOD
                             _UpdateFinalTargets(finalTarget, targetSelectType, skillData, magicData, canChooseDeathRole, finalFilter);
                         }
 
-                        // The action runs only if targeting found someone; otherwise no skip-dice
-                        // record is removed, and follow-up options do not fire.
+                        // The action runs only if targeting found someone; otherwise the skip-dice
+                        // record is still removed, and follow-up options do not fire.
                         if (finalTarget.CurrentBehaviourData.TargetCount > 0)
                         {
                             await finalTarget.CurrentBehaviourData.Run();
@@ -466,6 +466,10 @@ namespace MOD
                                     await Opts[o1].OnAction(buff, finalTarget, paramArgs);
                                 }
                             }
+                        }
+                        else if (IgnoreDiceCheck == true)
+                        {
+                            finalTarget.RemoveBattleSkillSkipDiceRecord(sourceKey);
                         }
                     }
                     else
@@ -703,10 +707,9 @@ namespace MOD
                     MagicCostData cost = GameHelper.Clone(origin);
                     DiceValueData dice = new DiceValueData();
                     dice.FreshDiceValue(cost.Count);
-                    // The cost is checked at the dice minimum, so a unit that can pay the smallest
-                    // roll counts as able to cast.
-                    dice.GetMinValue();
-                    int costValue = dice.GetValue();
+                    // The cost is checked at the dice maximum, as the magic panel checks it, so a
+                    // unit counts as able to cast only if it can pay the largest roll.
+                    int costValue = dice.GetValue(true);
                     bool findSatisfy = false;
 
                     //类型转换
