@@ -90,8 +90,8 @@ namespace MOD
                     await target.CurrentBehaviourData.Clear();
                     await target.CurrentBehaviourData.EquipMagic(magicSkill);
                     UpdateActionTargets(magicSkill, target);
-                    // When no target is found the spell is not cast. The action stays cleared and
-                    // is not restored in that case.
+                    // When no target is found the spell is not cast, and the saved action is
+                    // restored.
                     if (record.Targets.Count > 0)
                     {
                         target.CurrentBehaviourData.Targets.AddRange(record.Targets);
@@ -100,34 +100,35 @@ namespace MOD
                         // This flag lets the spell run without paying its usual cost.
                         target.CurrentBehaviourData.MagicNoCost = true;
                         await target.CurrentBehaviourData.Run();
-                        // The free cast's state is cleared before the old plan is copied back, so
-                        // the old plan is not merged with it.
-                        await target.CurrentBehaviourData.Clear();
-                        if (oldBehaviourData != null)
-                        {
-                            // The role gets a fresh copy, so the saved snapshot is never handed
-                            // out to be changed.
-                            target.CurrentBehaviourData = BattleHelper.CopyBattleBehaviorData(oldBehaviourData);
-                            if (oldBattleSkillData != null)
-                            {
-                                await target.CurrentBehaviourData.EquipSkill(oldBattleSkillData);
-                            }
+                    }
 
-                            if (oldMagicData != null)
-                            {
-                                await target.CurrentBehaviourData.EquipMagic(oldMagicData);
-                            }
-                            // The saved targets are added back after re-equipping, because the
-                            // copy itself was just cleared.
-                            target.CurrentBehaviourData.Targets.AddRange(oldBehaviourData.Targets);
+                    // The free cast's state is cleared before the old plan is copied back, so
+                    // the old plan is not merged with it.
+                    await target.CurrentBehaviourData.Clear();
+                    if (oldBehaviourData != null)
+                    {
+                        // The role gets a fresh copy, so the saved snapshot is never handed
+                        // out to be changed.
+                        target.CurrentBehaviourData = BattleHelper.CopyBattleBehaviorData(oldBehaviourData);
+                        if (oldBattleSkillData != null)
+                        {
+                            await target.CurrentBehaviourData.EquipSkill(oldBattleSkillData);
                         }
 
-                        // The skill icons and action order are refreshed only while the battle
-                        // panel is shown in a mode other than None or ActionPerform.
-                        if (BattleHelper.IsInBattle && PrefabSingleton<UIBattlePanel>.Instance.IsOpen && PrefabSingleton<UIBattlePanel>.Instance.ShowType != UIBattlePanel.EShowType.None && PrefabSingleton<UIBattlePanel>.Instance.ShowType != UIBattlePanel.EShowType.ActionPerform)
+                        if (oldMagicData != null)
                         {
-                            await PrefabSingleton<UIBattlePanel>.Instance.UpdateSkillIconAndActionOrder();
+                            await target.CurrentBehaviourData.EquipMagic(oldMagicData);
                         }
+                        // The saved targets are added back after re-equipping, because the
+                        // copy itself was just cleared.
+                        target.CurrentBehaviourData.Targets.AddRange(oldBehaviourData.Targets);
+                    }
+
+                    // The skill icons and action order are refreshed only while the battle
+                    // panel is shown in a mode other than None or ActionPerform.
+                    if (BattleHelper.IsInBattle && PrefabSingleton<UIBattlePanel>.Instance.IsOpen && PrefabSingleton<UIBattlePanel>.Instance.ShowType != UIBattlePanel.EShowType.None && PrefabSingleton<UIBattlePanel>.Instance.ShowType != UIBattlePanel.EShowType.ActionPerform)
+                    {
+                        await PrefabSingleton<UIBattlePanel>.Instance.UpdateSkillIconAndActionOrder();
                     }
                 }
             }
