@@ -218,11 +218,13 @@ namespace MOD
                 // check pass
                 if (!_TriggerChecks(Checks, target, SatisfyAny, args))
                 {
-                    await FailOpts?.TriggerOpts(target, args);
+                    if (FailOpts != null)
+                        await FailOpts.TriggerOpts(target, args);
                 }
                 else
                 {
-                    await SuccessOpts?.TriggerOpts(target, args);
+                    if (SuccessOpts != null)
+                        await SuccessOpts.TriggerOpts(target, args);
                 }
             }
         }
