@@ -18,6 +18,8 @@ namespace MOD
         public List<T> EditorNodes = new();
         
         private int _paperIndex;
+        [ES3NonSerializable]
+        private bool _viewBuilt;
         [LabelText("当前页签")]
         [ShowInInspector]
         [PropertyOrder(2)]
@@ -61,6 +63,7 @@ namespace MOD
             // Page 2 of size 10 starts at item 20; everything before goes to PreviousNodes,
             // everything after the page to NextNodes.
             var current = PaperIndex * (int)PaperShowCount;
+            _viewBuilt = true;
             PreviousNodes = All.Take(current).ToList();
             EditorNodes = All.Skip(current).Take((int)PaperShowCount).ToList();
             NextNodes = All.Skip(current + (int)PaperShowCount).ToList();
@@ -68,9 +71,8 @@ namespace MOD
 
         public void Save()
         {
-            // An empty page is treated as nothing to write back, so deleting every item on a page
-            // is not saved.
-            if (EditorNodes.Count > 0)
+            // Nothing is written back until a view has been built, so an unbuilt view never clears All.
+            if (_viewBuilt)
             {
                 All.Clear();
                 All.AddRange(PreviousNodes);
@@ -83,6 +85,7 @@ namespace MOD
         {
             // Shows an arbitrary selection; the rest becomes PreviousNodes, so a later Save moves
             // the selection to the end of All.
+            _viewBuilt = true;
             PreviousNodes = All.Where(o => !inList.Contains(o)).ToList();
             EditorNodes = inList;
             NextNodes = new List<T>();
