@@ -146,11 +146,12 @@ namespace MOD
 
 
              //播放攻击
-             await this.Damage.Play(source, target, new EventModifier(async () =>
+             foreach (var role in GetTargets())
+             await this.Damage.Play(source, role, new EventModifier(async () =>
              {
-                 var damage = BattleHelper.CalculationDamage(this.Damage, source, target, addData);
-                 await target.OnHit(source, damage, this.Damage, addData, damageSource);
-             }), source != target);
+                 var damage = BattleHelper.CalculationDamage(this.Damage, source, role, addData);
+                 await role.OnHit(source, damage, this.Damage, addData, damageSource);
+             }), source != role);
          } 
     }
 
@@ -191,22 +192,23 @@ namespace MOD
             await base.Run(source, target);
 
 
+            foreach (var role in GetTargets())
             switch (ChangeType)
             {
                 case EAddChangeMode.Add:
-                    await BuffHelper.AddBuff(target, source, BuffId);
+                    await BuffHelper.AddBuff(role, source, BuffId);
                     break;
                 
                 case EAddChangeMode.Remove:
-                    await BuffHelper.RemoveBuff(target, BuffId);
+                    await BuffHelper.RemoveBuff(role, BuffId);
                     break;
                 
                 // SetLayer only changes a buff the target already has. If the target lacks the
                 // buff, nothing happens and no buff is added.
                 case EAddChangeMode.SetLayer:
-                    var buff = BuffHelper.GetBuff(target, BuffId);
+                    var buff = BuffHelper.GetBuff(role, BuffId);
                     if (buff != null)
-                        await buff.ChangeLayer(target, LayerCount.GetValue(), false, false);
+                        await buff.ChangeLayer(role, LayerCount.GetValue(), false, false);
                     break;
             }
         }
