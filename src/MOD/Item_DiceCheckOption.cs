@@ -676,7 +676,7 @@ namespace MOD
                                         {
                                             // For CompareDice the self roll must be strictly
                                             // higher than each target's. A tie counts as a loss.
-                                            if (BattleHelper.GetLevel(data.SelfDice.Result) <= BattleHelper.GetLevel(data.TargetDices[i].Result))
+                                            if (data.SelfDice == null || BattleHelper.GetLevel(data.SelfDice.Result) <= BattleHelper.GetLevel(data.TargetDices[i].Result))
                                             {
                                                 isSuccess = false;
                                                 break;
@@ -731,7 +731,7 @@ namespace MOD
                                         }
                                         else if (type == EDiceType.CompareDice)
                                         {
-                                            if(BattleHelper.GetLevel(data.SelfDice.Result) > BattleHelper.GetLevel(data.TargetDices[i].Result))
+                                            if(data.SelfDice != null && BattleHelper.GetLevel(data.SelfDice.Result) > BattleHelper.GetLevel(data.TargetDices[i].Result))
                                             {
                                                 await _ActionEffectProcess(sourceRole, EDiceResult.Success);
                                             }
