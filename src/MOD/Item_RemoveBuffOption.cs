@@ -83,7 +83,7 @@ namespace MOD
                     if (buff != null)
                     {
                         string name = buff.Id.ToString();
-                        if (!string.IsNullOrEmpty(buff.Name.InputText))
+                        if (buff.Name != null && !string.IsNullOrEmpty(buff.Name.InputText))
                         {
                             name = buff.Name.GetValue();
                         }
