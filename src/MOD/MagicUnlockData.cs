@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace MOD
 {
     [LabelText("法术解锁数据")]
-    public class MagicUnlockData : MOD_ES3Data
+    public partial class MagicUnlockData : MOD_ES3Data
     {
         /// <summary>
         /// Skill value a role must reach before the spells in the pool below become available.
