@@ -26,7 +26,7 @@ namespace MOD
 namespace ES3Types
 {
     [UnityEngine.Scripting.Preserve]
-    [ES3Properties("IsNoise", "CameraSize", "CameraOffset", "Auido", "SceneType")]
+    [ES3Properties("IsNoise", "CameraSize", "CameraOffset", "Auido", "SceneType", "Effects")]
     public class ES3UserType_MOD_BattleRoomConfigData : ES3ObjectType
     {
         public static ES3Type Instance;
@@ -40,6 +40,7 @@ namespace ES3Types
             writer.WriteProperty("CameraOffset", instance.CameraOffset, ES3Type_Vector2.Instance);
             writer.WriteProperty("Auido", instance.Auido, ES3UserType_AudioTrigger.Instance);
             writer.WriteProperty("SceneType", instance.SceneType, ES3Type_enum.Instance);
+            writer.WriteProperty("Effects", instance.Effects, ES3Internal.ES3TypeMgr.GetOrCreateES3Type(typeof(System.Collections.Generic.List<MOD.BattleSkillEffectData>)));
         }
 
         protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -63,6 +64,9 @@ namespace ES3Types
                         break;
                     case "SceneType":
                         instance.SceneType = reader.Read<EBattleSceneType>(ES3Type_enum.Instance);
+                        break;
+                    case "Effects":
+                        instance.Effects = reader.Read<System.Collections.Generic.List<MOD.BattleSkillEffectData>>();
                         break;
                     default:
                         reader.Skip();
