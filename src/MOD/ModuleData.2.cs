@@ -126,6 +126,7 @@ public class ActionCostTriggerData : MOD_ES3Data
 		{
 			return;
 		}
+		Key = key;
 		ModuleConfig moduleConfig = BattleHelper.WorldContent.GetModuleData();
 		if (moduleConfig != null && moduleConfig.MeshMap != null)
 		{
