@@ -649,7 +649,10 @@ namespace MOD
                             }
                             // Marks the role as having finished choosing, so a stunned role does
                             // not wait for a selection.
-                            await target.CurrentBehaviourData.Clear();
+                            if (target.CurrentBehaviourData != null)
+                            {
+                                await target.CurrentBehaviourData.Clear();
+                            }
                             await PrefabSingleton<UIBattlePanel>.Instance.UpdateSkillIconAndActionOrder();
                             target.IsActionSelectionFinish = true;
                             await PrefabSingleton<UIBattlePanel>.Instance.UpdateRoleActionOnComaEffect(target);
