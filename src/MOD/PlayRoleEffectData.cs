@@ -102,10 +102,13 @@ namespace MOD
                             // not the mean of all.
                             tempPos = (targets.First().Model.CenterPos + targets.Last().Model.CenterPos) / 2;
                         }
-                        if(targets[1] != null && targets[1].Model != null)
+                        if (targets.Count == 2)
                         {
-                            // With exactly two targets, targets[1] is also Last, so positions 0
-                            // and 4 give (2+4)/2 = 3, biased toward the second.
+                            // With exactly two targets the centre is their midpoint.
+                            center = tempPos;
+                        }
+                        else if(targets[1] != null && targets[1].Model != null)
+                        {
                             center = (tempPos + targets[1].Model.CenterPos) / 2;
                         }
                     }
