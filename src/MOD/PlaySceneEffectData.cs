@@ -202,7 +202,10 @@ namespace MOD
                 {
                     //添加定时回收
                     await new WaitForSeconds(Duration);
-                    GameHelper.Recycle(fxHit.transform);
+                    if (fxHit != null)
+                    {
+                        GameHelper.Recycle(fxHit.transform);
+                    }
                 }
 
                 #endregion
