@@ -349,12 +349,21 @@ namespace MOD
                         var element = Records[i].Elements[j];
 
                         // Records are merged in list order, so when two elements match, the later
-                        // one's FixedResult is written onto the element already kept. The last
+                        // one's FixedResult is written onto a copy of the element already kept. The last
                         // record added wins the result, but the first one's other settings stay.
                         var existElement = _GetSameTypeElement(_fixedResults, element);
                         if (existElement != null)
                         {
-                            existElement.FixedResult = element.FixedResult;
+                            _fixedResults[_fixedResults.IndexOf(existElement)] = new FixedResultElement()
+                            {
+                                IsAll = existElement.IsAll,
+                                Attribute = existElement.Attribute,
+                                Skill = existElement.Skill,
+                                ExtraAttr = existElement.ExtraAttr,
+                                IncludeCustomSkill = existElement.IncludeCustomSkill,
+                                FixedResult = element.FixedResult,
+                                IncludeCompare = existElement.IncludeCompare
+                            };
                             continue;
                         }
 
