@@ -394,7 +394,7 @@ public class RoleLibraryData : MOD_ES3Data
 
         //根据结局数据生成对应的结局记录
         data.Create(endingData.EndingKey, endingData.NameKeyData, endingData.DesKeyDataList, endingData.SpacePoint, endingData.MythologiyList, endingData.ItemPoint,
-            endingData.ClueList, endingData.HighLightList, endingData.TraitList, endingData.MythologiyList, inheritData.IsReal,
+            endingData.ClueList, endingData.HighLightList, endingData.TraitList, endingData.GreatOldOnesList, inheritData.IsReal,
             endingData.Name, endingData.DesList, endingData.GetMagicList);
 
         experience.Data = data;
