@@ -156,8 +156,7 @@ public class BaseTrustOption
         }
     }
     /// <summary>
-    /// Lazily set from the hash code; Enter reads the field directly, so the key is set only if
-    /// GetKey or BaseKey was read first.
+    /// Lazily set from the hash code the first time the key is read.
     /// </summary>
     public virtual string GetKey()
     {
@@ -172,16 +171,17 @@ public class BaseTrustOption
     {
 
         // The plot key is held while the trigger runs and removed on both success and failure. A
-        // thrown error is swallowed, so callers never see it.
-        await BattleHelper.World.AddPlotKey(_baseKey);
+        // thrown error is logged, and callers never see it.
+        await BattleHelper.World.AddPlotKey(BaseKey);
         try
         {
             await Trigger(unit);
-            await BattleHelper.World.RemovePlotKey(_baseKey);
+            await BattleHelper.World.RemovePlotKey(BaseKey);
         }
-        catch
+        catch (System.Exception e)
         {
-            await BattleHelper.World.RemovePlotKey(_baseKey);
+            Debug.LogException(e);
+            await BattleHelper.World.RemovePlotKey(BaseKey);
         }
     }
 
