@@ -190,7 +190,8 @@ public class MOD_Entity_BaseRoom: SerializedMonoBehaviour
             lightRoot = new GameObject("LightRoot").transform;
             GameHelper.RestTransform(lightRoot, transform);
         }
-        LightRoot = lightRoot.gameObject.GetComponent<MapRoomLightRoot>() ?? lightRoot.gameObject.AddComponent<MapRoomLightRoot>();
+        LightRoot = lightRoot.gameObject.GetComponent<MapRoomLightRoot>();
+        if (LightRoot == null) LightRoot = lightRoot.gameObject.AddComponent<MapRoomLightRoot>();
 
         // 表现节点
         Transform artRoot = gameObject.transform.Find("ArtRoot");
@@ -207,7 +208,8 @@ public class MOD_Entity_BaseRoom: SerializedMonoBehaviour
         Transform designRoot = gameObject.transform.Find("DesignRoot");
         if (designRoot != null)
         {
-            DesignRoot = designRoot.gameObject.GetComponent<MapRoomDesignRoot>() ?? designRoot.gameObject.AddComponent<MapRoomDesignRoot>();
+            DesignRoot = designRoot.gameObject.GetComponent<MapRoomDesignRoot>();
+            if (DesignRoot == null) DesignRoot = designRoot.gameObject.AddComponent<MapRoomDesignRoot>();
         }
     }
     // 数据新创建
@@ -629,7 +631,8 @@ public class MOD_Entity_BaseRoom: SerializedMonoBehaviour
             newArtRootObj.transform.name = lightRoot.name;
             DestroyImmediate(lightRoot.gameObject);
             newArtRootObj.gameObject.SetActive(true);
-            LightRoot = newArtRootObj.GetComponent<MapRoomLightRoot>() ?? newArtRootObj.AddComponent<MapRoomLightRoot>();
+            LightRoot = newArtRootObj.GetComponent<MapRoomLightRoot>();
+            if (LightRoot == null) LightRoot = newArtRootObj.AddComponent<MapRoomLightRoot>();
         }
         // 替换寻路节点
         Transform pathRoot = templateConfig.PathRoot;
