@@ -653,7 +653,7 @@ namespace Game.SkillData
             for (var i = 0; i < Config.MagicEffectList.Count; i++)
             {
                 var effect = Config.MagicEffectList[i];
-                for (var j = 0; j < effect.EffectOption.Count; j++)
+                for (var j = 0; effect.EffectOption != null && j < effect.EffectOption.Count; j++)
                 {
                     if (effect.EffectOption[j] != null)
                     {
