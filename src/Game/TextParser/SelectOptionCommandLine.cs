@@ -16,14 +16,14 @@ namespace Game.TextParser
 
         public override BaseBranchCheck CheckParseCommand()
         {
-            // Only the angle brackets are trimmed. The shortest-match rule is the same as in the
+            // Only the angle brackets are trimmed. The longest-match rule is the same as in the
             // action command.
             string cmdStr = CommonContent.Trim('<', '>');
             var maxData = TextParserConfig.Instance.CheckCommands.Select(template =>
             {
                 Match m = TextParserHelper.GetMatch(cmdStr, template.Patterns);
                 return new { template, m };
-            }).Where(x => x.m != null && x.m.Success).OrderByDescending(x => x.m.Length).LastOrDefault();
+            }).Where(x => x.m != null && x.m.Success).OrderByDescending(x => x.m.Length).FirstOrDefault();
 
             if (maxData != null)
             {
