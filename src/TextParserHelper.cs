@@ -373,7 +373,7 @@ public static class TextParserHelper
          })
          .Where(x => x.Match != null && x.Match.Success)
          .OrderByDescending(x => x.Match.Length)
-         .LastOrDefault();
+         .FirstOrDefault();
 
         if (bestMatchData != null)
         {
