@@ -18,7 +18,7 @@ namespace Game.TextParser
             return new GamePlayEvent.TimeLine.EnterAnimFirestPersonPanel()
             {
                 AnimName = parameters[0],
-                Time = float.Parse(parameters[1]),
+                Time = float.Parse(parameters[1], System.Globalization.CultureInfo.InvariantCulture),
             };
         }
     }
