@@ -309,7 +309,7 @@ namespace Game.TextParser
                             case TextParserConfig.ParamCommandBindData.EType.Duration:
                                 // A float.Parse failure on malformed duration text throws and
                                 // aborts the whole story parse.
-                                cgData.AnimTime = float.Parse(parmasData.ParamContent);
+                                cgData.AnimTime = float.Parse(parmasData.ParamContent, System.Globalization.CultureInfo.InvariantCulture);
                                 break;
                             case TextParserConfig.ParamCommandBindData.EType.Tex_BG:
                                 cgData.TextureReference.Key = parmasData.ParamContent;
