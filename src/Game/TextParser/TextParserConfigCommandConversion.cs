@@ -196,7 +196,7 @@ namespace Game.TextParser
             if (fadeTime != null)
             {
                 // float.Parse throws if the duration text is not numeric.
-                opt.Data.FadeTime = float.Parse(fadeTime.ParamContent);
+                opt.Data.FadeTime = float.Parse(fadeTime.ParamContent, System.Globalization.CultureInfo.InvariantCulture);
             }
 
 
