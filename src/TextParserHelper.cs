@@ -1,6 +1,7 @@
 using Game.TextParser;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -310,7 +311,7 @@ public static class TextParserHelper
             return Vector2.zero;
         }
 
-        if (float.TryParse(targetStr[0].Trim(), out float content1) && float.TryParse(targetStr[1].Trim(), out float content2))
+        if (float.TryParse(targetStr[0].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out float content1) && float.TryParse(targetStr[1].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out float content2))
         {
             return new Vector2(content1, content2);
         }
