@@ -39,6 +39,22 @@ public class TextParserTests
     }
 
     [Fact]
+    public void An_action_line_that_two_commands_match_takes_the_command_with_the_longer_match()
+    {
+        var config = UnityEngine.ScriptableObject.CreateInstance<TextParserConfig>();
+        config.TextParsers.Add(new TextParserConfig.TextParserBindData { MatchType = new ActionCommandParser(), Patterns = new List<string> { "^\\[.+\\]$" } });
+        config.Commands.Add(new TextParserConfig.CommandBindData { MatchType = new AddMapPowerCommandConversion(), Patterns = new List<string> { "行动力:(\\d+)" } });
+        config.Commands.Add(new TextParserConfig.CommandBindData { MatchType = new SetMapMaxPowerCommandConversion(), Patterns = new List<string> { "设置地图最大行动力:(\\d+)" } });
+        TextParserConfig._instance = config;
+
+        var options = new List<string> { "[设置地图最大行动力:5]" }.GetOpts();
+
+        var power = Assert.IsType<GamePlayEvent.Transfer.EditorMapPower>(Assert.Single(options));
+        Assert.True(power.IsSetTarValue);
+        Assert.Equal(5, power.TarPower);
+    }
+
+    [Fact]
     public void A_parser_config_saved_by_a_MOD_is_the_one_the_story_parser_loads()
     {
         var saved = new TextParserSaveData();
