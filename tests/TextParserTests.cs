@@ -55,6 +55,19 @@ public class TextParserTests
     }
 
     [Fact]
+    public void An_effect_line_asking_not_to_block_gives_an_effect_that_does_not_block()
+    {
+        var config = UnityEngine.ScriptableObject.CreateInstance<TextParserConfig>();
+        config.TextParsers.Add(new TextParserConfig.TextParserBindData { MatchType = new ActionCommandParser(), Patterns = new List<string> { "^\\[.+\\]$" } });
+        config.Commands.Add(new TextParserConfig.CommandBindData { MatchType = new PlayFxCommandConversion(), Patterns = new List<string> { "特效:([^,]+),([^,]+)" } });
+        TextParserConfig._instance = config;
+
+        var options = new List<string> { "[特效:自身,火焰,不阻塞]" }.GetOpts();
+
+        Assert.True(Assert.IsType<GamePlayEvent.TimeLine.ShowFXToNodeOption>(Assert.Single(options)).IsUnBlock);
+    }
+
+    [Fact]
     public void A_parser_config_saved_by_a_MOD_is_the_one_the_story_parser_loads()
     {
         var saved = new TextParserSaveData();
