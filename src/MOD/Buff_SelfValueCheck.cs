@@ -153,9 +153,9 @@ namespace MOD
                     }
                     else
                     {
-                        // With no previous-round copy, the whole check fails at once, and any
-                        // targets later in the list are not tested.
-                        return false;
+                        // A target with no previous-round copy is skipped, and targets later in
+                        // the list are still tested.
+                        continue;
                     }
                 }
                 else if (CompareWithMaxValue)
