@@ -110,7 +110,7 @@ namespace MOD
                     // The numeric id is the fallback name when the spell has no localized name
                     // text.
                     string magicName = magicData.Id.ToString();
-                    if (!string.IsNullOrEmpty(magicData.Name.InputText))
+                    if (magicData.Name != null && !string.IsNullOrEmpty(magicData.Name.InputText))
                     {
                         magicName = magicData.Name.GetValue();
                     }
