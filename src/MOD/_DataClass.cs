@@ -153,7 +153,10 @@ namespace MOD
                 {
                     for (int j = 0; j < data.Options.Count; j++)
                     {
-                        await data.Options[j].Enter(element);
+                        if (data.Options[j] != null)
+                        {
+                            await data.Options[j].Enter(element);
+                        }
                     }
 
                     break;
