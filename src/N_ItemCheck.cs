@@ -68,7 +68,7 @@ public class N_ItemCheck : BaseBranchCheck
         BattleRole role = null;
         if (!string.IsNullOrEmpty(RoleKey))
         {
-            // When RoleKey names no NPC, role stays null and is dereferenced on the next step.
+            // When RoleKey names no NPC, role stays null and the check returns false.
             MOD_Entity_Npc model = BattleHelper.GetTarNpcModel(RoleKey);
             if (model != null)
             {
@@ -79,6 +79,8 @@ public class N_ItemCheck : BaseBranchCheck
         {
             role = BattleHelper.SceneHeroInfo;
         }
+        if (role == null)
+            return false;
         List<MOD_Dynamic_Item> itemList = role.GetCurrentAllItem();
         // A set Tag hides every item id setting; passes when some item's config lists the tag
         // (Exit) or none does (NoExit).
