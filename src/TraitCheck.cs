@@ -51,7 +51,10 @@ public class TraitCheck : BaseBranchCheck
         {
             role = targetRole;
         }
-        // If RoleKey names no NPC and Target yields nothing, role is null here.
+        // If RoleKey names no NPC and Target yields nothing, role is null and the check returns
+        // false.
+        if (role == null)
+            return false;
         var data = TraitHelper.GetTraitData(role.GetRoleData(), Id.Id);
         // IsExit passes when the trait data is found; otherwise the check passes only when it is
         // absent.
