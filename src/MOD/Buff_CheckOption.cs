@@ -71,7 +71,8 @@ namespace MOD
             {
                 for (int i = 0; i < SuccessList.Count; ++i)
                 {
-                    await SuccessList[i].OnRemove(buff, target);
+                    if (SuccessList[i] != null)
+                        await SuccessList[i].OnRemove(buff, target);
                 }
             }
             
@@ -79,7 +80,8 @@ namespace MOD
             {
                 for (int i = 0; i < FailList.Count; ++i)
                 {
-                    await FailList[i].OnRemove(buff, target);
+                    if (FailList[i] != null)
+                        await FailList[i].OnRemove(buff, target);
                 }
             }
         }
