@@ -105,6 +105,22 @@ public class CharacterTests : IDisposable
     }
 
     [Fact]
+    public void Scrapping_the_interlude_of_a_role_with_none_in_progress_keeps_the_episode_another_role_left_in_progress()
+    {
+        const string Entrust = "click UIInterludePanel Pool_FirstMenu/Content/Element(Clone)#4/Button_Click\n";
+        const string Template = "click UICharGenPanel Pool_Template/Content/Element(Clone)#2/Button_Click\n";
+        const string Story = "key Enter Unit\nclick UIChooseModulePanel Button_Right\nclick UIChooseModulePanel Button_ScreenDetermine\nclick UIChooseModulePanel LimitedButton_Enter\n";
+        const string Play = "click UIRoleSelectPanel Button_EnterMod\n" + StoryTests.Start + StoryTests.ToRoom2 + StoryTests.Finish;
+        string output = Session(HubTests.Enter + Create + Template + Name + "林\nclick UICharGenPanel Button_Confirm\n" + Template + Name + "艾达\nclick UICharGenPanel Button_Confirm\n"
+            + "click UILibraryPanel Button_Return\nkey MoveLeft 60\n" + Story + Menu(1, 5) + Play + HubTests.PosButton(3) + Story + Menu(2, 5) + Play
+            + HubTests.PosButton(5) + "key Enter Unit\n" + Entrust + "click UIInterludePanel Button_LeftBtn\nclick UIInterludePanel Button_ExitBtn\n"
+            + "click UIInterludePanel Pool_InterludeRoleElement/Content/Element(Clone)#2/Button_Click\n" + Entrust + "click UIInterludePanel Button_CancelBtn\n");
+        Assert.DoesNotContain("Exception:", output);
+        var lin = Singleton<HallWorld>.Instance.HallData.HallLibrary.LibraryRoles[0];
+        Assert.Contains(MODHelper.GetInterludeSaveData(), d => d.RoleKey == lin.Key);
+    }
+
+    [Fact]
     public void A_hub_without_a_role_is_not_offered_the_interlude_station_and_goes_on()
     {
         Session(HubTests.Enter + HubTests.PosButton(5) + "key Enter Unit\n");
