@@ -743,7 +743,7 @@ namespace MOD
                                                 {
                                                     // In compare mode a tie counts as a loss. The self
                                                     // level must be strictly higher.
-                                                    if (BattleHelper.GetLevel(record.SelfDice.Result) <= BattleHelper.GetLevel(record.TargetDices[i].Result))
+                                                    if (record.SelfDice == null || BattleHelper.GetLevel(record.SelfDice.Result) <= BattleHelper.GetLevel(record.TargetDices[i].Result))
                                                     {
                                                         all = false;
                                                         break;
@@ -810,7 +810,7 @@ namespace MOD
                                                 }
                                                 else if (diceType == EDiceType.CompareDice)
                                                 {
-                                                    if (BattleHelper.GetLevel(record.SelfDice.Result) > BattleHelper.GetLevel(record.TargetDices[i].Result))
+                                                    if (record.SelfDice != null && BattleHelper.GetLevel(record.SelfDice.Result) > BattleHelper.GetLevel(record.TargetDices[i].Result))
                                                     {
                                                         await _ActionEffectProcess(sourceRole, EDiceResult.Success);
                                                     }
