@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using GamePlayEvent;
@@ -395,7 +396,7 @@ namespace Game.TextParser
                         float time;
                         // A duration that doesn't parse, or that parses to 0, leaves Duartion at
                         // its default instead of setting a zero-length effect.
-                        if (float.TryParse(param.ParamContent, out time) && time != 0)
+                        if (float.TryParse(param.ParamContent, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out time) && time != 0)
                             showFxOption.Duartion = time;
                     }
                         break;
@@ -501,7 +502,7 @@ namespace Game.TextParser
 
             float time;
             // If the value doesn't parse, Duration keeps its default and no error is logged.
-            if (float.TryParse(parameters[0], out time))
+            if (float.TryParse(parameters[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out time))
             {
                 delayOption.Duration = time;
             }
@@ -630,8 +631,8 @@ namespace Game.TextParser
 
             PlayAlpha activeTagRunOption = new PlayAlpha();
             TextParserHelper.Assignment(activeTagRunOption.Target, parameters[0]);
-            activeTagRunOption.Alpha = float.Parse(parameters[1]);
-            activeTagRunOption.Duartion = float.Parse(parameters[2]);
+            activeTagRunOption.Alpha = float.Parse(parameters[1], CultureInfo.InvariantCulture);
+            activeTagRunOption.Duartion = float.Parse(parameters[2], CultureInfo.InvariantCulture);
 
             return activeTagRunOption;
         }
@@ -651,7 +652,7 @@ namespace Game.TextParser
             float size = 0;
             // If the size doesn't parse, Size keeps its default and only an error is logged. The
             // option is still returned.
-            if (float.TryParse(parameters[1], out size))
+            if (float.TryParse(parameters[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out size))
             {
                 cameraSizeOption.Size = size;
             }
@@ -662,7 +663,7 @@ namespace Game.TextParser
 
             float duration = 0;
             // A transition that doesn't parse falls back to 1 and logs an error.
-            if (float.TryParse(parameters[2], out duration))
+            if (float.TryParse(parameters[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out duration))
             {
                 cameraSizeOption.Duartion = duration;
             }
@@ -780,7 +781,7 @@ namespace Game.TextParser
             float duration = 0;
             // A duration that doesn't parse falls back to 1 and logs an error. The effect types
             // gathered above are still returned.
-            if (float.TryParse(parameters[1], out duration))
+            if (float.TryParse(parameters[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out duration))
             {
                 setVolumeEffectOption.Duration = duration;
             }
