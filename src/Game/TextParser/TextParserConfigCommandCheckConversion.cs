@@ -1,3 +1,4 @@
+using System.Globalization;
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using System.Linq;
@@ -85,7 +86,7 @@ namespace Game.TextParser
 
             RecordCheck data = new RecordCheck();
             // float.Parse throws on non-numeric text instead of returning null.
-            data.Value = float.Parse(parameters[2]);
+            data.Value = float.Parse(parameters[2], CultureInfo.InvariantCulture);
             data.UseNoExitCheck = true;
             // Only the key slot that matches the chosen record type is filled. The other slot
             // stays unset.
