@@ -127,6 +127,30 @@ public class CreatorTests
     }
 
     [Fact]
+    public void A_room_name_corrected_in_the_workbook_is_synced_back_into_the_rooms_file()
+    {
+        MakeTheModule();
+        string pierPath = Config + "/GameModules/FogHarbor/Room/Pier.txt";
+        var pier = ES3.Load<BaseRoomConfig>("Room", pierPath);
+        pier.Localization_RoomName.InputText = "码头";
+        ES3.Save("Room", pier, pierPath);
+        string[] texts = { "click UILoginPanel LimitedButton_RTE", "pick RuntimeEditor Hierarchy/ModuleDropdown 2", "click RuntimeEditor Button_Build", $"click {Module}/BtnPool/Content/Element(Clone)#2" };
+        Session(texts.Concat(new[] { $"click {Module}/Panel/CustomStringEditor(Clone)/DropdownCtrl/m_dropDown", $"click {Module}/Panel/CustomStringEditor(Clone)/DropdownCtrl/Chinese",
+            $"click {BuildTexts}#2/CustomCreatPanel/Button_CustomBtn(Clone)#1", "click RuntimeEditor MenuFile/ExitEditor" }).ToArray());
+
+        // The room's name is corrected in the module's workbook and synced back.
+        string path = Config + "/GameModules/FogHarbor/Localization_FogHarbor.xlsx";
+        XSSFWorkbook workbook;
+        using (var read = File.OpenRead(path)) workbook = new XSSFWorkbook(read);
+        var sheet = workbook.GetSheetAt(0);
+        Enumerable.Range(1, sheet.LastRowNum).Select(sheet.GetRow).Single(row => row.GetCell(1).StringCellValue == "码头").GetCell(1).SetCellValue("旧码头");
+        using (var write = File.Create(path)) workbook.Write(write);
+
+        Session(texts.Concat(new[] { $"click {BuildTexts}#2/CustomCreatPanel/Button_CustomBtn(Clone)#2", "click RuntimeEditor MenuFile/ExitEditor" }).ToArray());
+        Assert.Equal("旧码头", ES3.Load<BaseRoomConfig>("Room", pierPath).Localization_RoomName.InputText);
+    }
+
+    [Fact]
     public void The_voice_build_collects_the_modules_lines_and_reports_that_the_speech_service_failed_them()
     {
         MakeTheModule();
