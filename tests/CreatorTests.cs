@@ -96,6 +96,19 @@ public class CreatorTests
     }
 
     [Fact]
+    public void A_module_gone_since_the_last_session_opens_the_creator_on_no_module_and_test_play_is_refused()
+    {
+        MakeTheModule();
+        string kept = UnityEngine.PlayerPrefs.GetString("Editor_ModuleKey", "");
+        UnityEngine.PlayerPrefs.SetString("Editor_ModuleKey", "OldHarbor");
+        string output = Session("click UILoginPanel LimitedButton_RTE", "click RuntimeEditor Toggle_Play", "click RuntimeEditor Toggle_Play",
+            "click RuntimeEditor MenuFile/ExitEditor");
+        UnityEngine.PlayerPrefs.SetString("Editor_ModuleKey", kept); // the module the other tests left selected
+        Assert.Equal("", CreatorHelper.ModuleEditorInfo.ModuleKey);
+        Assert.Contains("未设置启动测试的模组标识", output);
+    }
+
+    [Fact]
     public void The_modules_texts_go_out_to_its_workbook_and_a_translation_synced_back_shows_after_the_language_switch()
     {
         MakeTheModule();
