@@ -105,6 +105,20 @@ public class BattleTests : IDisposable
         Assert.Equal(new BattleRole[] { Ghoul, Hero }, Fight.SequenceList);
     }
 
+    [Fact]
+    public void A_temporary_strength_boost_used_twice_is_all_taken_back_when_it_clears()
+    {
+        Play(Enter + ToGhoul);
+        int strength = Hero.Data.GetAttributeValue(EHeroAttribute.STR);
+        var boost = new BattleSkillEvent.ChangeValueOption { Attribute = EHeroAttribute.STR, TargetType = BattleSkillEvent.ETargetType.Self, IsTemp = true, ChangeByRatio = true, ChangeRatio = 0.1f };
+        var use = new BattleActiveBehaviorData { Self = Hero };
+        Run(() => boost.Run(use, null));
+        Run(() => boost.Run(use, null));
+        Assert.True(Hero.Data.GetAttributeValue(EHeroAttribute.STR) > strength);
+        Run(() => boost.OnClear(use));
+        Assert.Equal(strength, Hero.Data.GetAttributeValue(EHeroAttribute.STR));
+    }
+
     [Theory]
     [InlineData("win", EFightResult.HeroWin)]
     [InlineData("loss", EFightResult.EnemeyWin)]
