@@ -908,7 +908,8 @@ namespace BattleSkillEvent
                                 // therefore fire in one action.
                                 case EDiceResultCheckType.Any:
                                     if (recordData.SelfDice != null && recordData.SelfDice.CheckType !=
-                                        EDiceValueType.None && recordData.TargetDices == null)
+                                        EDiceValueType.None &&
+                                        (recordData.TargetDices == null || recordData.TargetDices.Count == 0))
                                     {
                                         res = _GetCheckResult(recordData.SelfDice.Result,
                                             recordData.SelfDiceTargetResult);
@@ -955,7 +956,8 @@ namespace BattleSkillEvent
                                                         {
                                                             // A compare win needs a strictly higher level; a tie
                                                             // runs the Fail follow-ups.
-                                                            if (BattleHelper.GetLevel(recordData.SelfDice.Result) >
+                                                            if (recordData.SelfDice != null &&
+                                                                BattleHelper.GetLevel(recordData.SelfDice.Result) >
                                                                 BattleHelper.GetLevel(recordData.TargetDices[i]
                                                                     .Result))
                                                             {
