@@ -198,7 +198,7 @@ namespace MOD
                     }
 
                     // With nothing to cast, the unarmed attack is the only fallback; if the unit
-                    // lacks it too, the method returns and every later target is skipped.
+                    // lacks it too, this unit skips to restoring its plan and later targets still act.
                     if (skillData == null && magicData == null)
                     {
                         if (TriggerHandAttackSkill == true)
@@ -207,12 +207,12 @@ namespace MOD
                                 o.Id == GameConstants.HAND_ATTACK_ID && o.IsMonsterSkill == false);
                             if (skillData == null)
                             {
-                                return;
+                                goto RestoreBehaviour;
                             }
                         }
                         else
                         {
-                            return;
+                            goto RestoreBehaviour;
                         }
                     }
 
@@ -427,6 +427,7 @@ namespace MOD
                             finalTarget.CurrentBehaviourData.MagicNoCost = MagicNoCost;
                         }
                         
+                        finalTarget.CurrentBehaviourData.Targets.Clear();
                         //调用上回合技能目标
                         if (UseLastActionTargets)
                         {
@@ -578,6 +579,7 @@ namespace MOD
                 // Clearing always happens, even when nothing ran, so a half-built forced action
                 // cannot stay on the unit; the snapshot, if any, is then put back as a fresh copy
                 // with its skill, spell and targets re-equipped.
+                RestoreBehaviour:
                 await finalTarget.CurrentBehaviourData.Clear();
                 if (oldBehaviourData != null)
                 {
