@@ -224,15 +224,10 @@ namespace BattleSkillEvent
                         }
                         else if (ChangeByRatio)
                         {
-                            if (!record.ChangeValueTable.ContainsKey(target))
-                            {
-                                record.ChangeValueTable.Add(target, 0);
-                            }
-
                             // Adds to the earlier amount for this target, so every ratio change
                             // is undone.
                             var tmp = Mathf.CeilToInt(preValue * ChangeRatio);
-                            record.ChangeValueTable[target] += tmp;
+                            AddChangeValue(record, target, tmp);
                             value = tmp.ToString();
                         }
                         else if (ChangeToMax)
@@ -262,13 +257,8 @@ namespace BattleSkillEvent
                         }
                         else if (ChangeByRatio)
                         {
-                            if (!record.ChangeValueTable.ContainsKey(target))
-                            {
-                                record.ChangeValueTable.Add(target, 0);
-                            }
-
                             var tmp = Mathf.CeilToInt(preValue * ChangeRatio);
-                            record.ChangeValueTable[target] += tmp;
+                            AddChangeValue(record, target, tmp);
                             value = tmp.ToString();
                         }
                         else if (ChangeToMax)
@@ -304,13 +294,8 @@ namespace BattleSkillEvent
                         }
                         else if (ChangeByRatio)
                         {
-                            if (!record.ChangeValueTable.ContainsKey(target))
-                            {
-                                record.ChangeValueTable.Add(target, 0);
-                            }
-
                             var tmp = Mathf.CeilToInt(preValue * ChangeRatio);
-                            record.ChangeValueTable[target] += tmp;
+                            AddChangeValue(record, target, tmp);
                             value = tmp.ToString();
                         }
                         else if (ChangeToMax)

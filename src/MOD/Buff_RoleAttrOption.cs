@@ -216,7 +216,7 @@ namespace MOD
                     // can be shown; otherwise they are applied in one batch.
                     if (AvgPresenterHelper.CheckAvgShowChangeInfo(tempList))
                     {
-                        await _AvgShowHpTip(tempList, buff, role);
+                        await _AvgShowHpTip(tempList, buff, role, IsRemove);
                     }
                     else
                     {
@@ -306,14 +306,9 @@ namespace MOD
         }
 
         /// <summary>
-        /// Applies when IsRemove is false and reverts when it is true. Entries with no
+        /// Applies when isRemove is false and reverts when it is true. Entries with no
         /// extra-attribute data are skipped entirely.
         /// </summary>
-        private Task _AvgShowHpTip(List<ChangeAttrData> changes, BuffData buff, BattleRole target)
-        {
-            return _AvgShowHpTip(changes, buff, target, IsRemove);
-        }
-
         private async Task _AvgShowHpTip(List<ChangeAttrData> changes, BuffData buff, BattleRole target, bool isRemove)
         {                                            
             for (int i = 0; i < changes.Count; i++)
