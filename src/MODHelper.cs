@@ -1681,7 +1681,7 @@ public static string GetInterludeStudySavePath()
             }
 
             // If loadNode is null, the calls below throw and are caught and logged here.
-            // RestTransform after the try still receives loadNode.
+            // RestTransform after the try runs only when loadNode is set.
             try
             {
                 // The pathfinding root stays inactive unless graphs are being loaded. Graph bytes
@@ -1715,7 +1715,8 @@ public static string GetInterludeStudySavePath()
                 Debug.LogError(e);
             }
 
-            GameHelper.RestTransform(loadNode.transform, newRoom.transform);
+            if (loadNode != null)
+                GameHelper.RestTransform(loadNode.transform, newRoom.transform);
         }
 
         if (ES3.KeyExists("Light", savePath))
@@ -1957,12 +1958,12 @@ public static string GetInterludeStudySavePath()
         DirectoryInfo direction = new DirectoryInfo(mapFolderPath);
         foreach (FileInfo roomItem in direction.GetFiles())
         {
-            if (!roomItem.FullName.Contains(".meta"))
+            if (!roomItem.FullName.Contains(".meta") && !roomItem.FullName.Contains(".rtmeta")
+                                                     && !roomItem.FullName.Contains(".rtview"))
             {
-                // Loads every non-".meta" file in the folder, and reads tmp.MapKey without a null
-                // check.
+                // Skips editor side files, and ignores files that load no map config.
                 var tmp = ES3.Load<MapConfig>("BigMapConfig", roomItem.FullName);
-                if (string.IsNullOrEmpty(tmp.MapKey) is false)
+                if (tmp != null && string.IsNullOrEmpty(tmp.MapKey) is false)
                     returnData.Add(tmp.MapKey);
             }
         }
@@ -2459,6 +2460,7 @@ public static string GetInterludeStudySavePath()
         get
         {
             ValueDropdownList<int> data = new ValueDropdownList<int>();
+            if (CreatorHelper.ModuleEditorInfo.CacheSheetConfig.SheetMap.Count == 0) return data;
             foreach (var item in CreatorHelper.ModuleEditorInfo.CacheSheetConfig.SheetMap[ESheetType.RoleSkill])
             {
                 data.Add(item.Key, int.Parse(item.Value));
