@@ -46,9 +46,8 @@ public class MOD_Data_Node : MOD_Data_BaseUnit
         var e = gameObject.GetComponent<MOD_Entity_Node>();
         if (e != null)
         {
-            // Destroy is deferred until the end of the frame, so CreateComponent below may still
-            // find the old entity and skip reinstalling it.
-            GameObject.Destroy(e);
+            // Removed immediately so CreateComponent below adds and installs a fresh entity.
+            GameObject.DestroyImmediate(e);
         }
         await CreateComponent(room);
     }
