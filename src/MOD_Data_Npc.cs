@@ -175,10 +175,12 @@ public class MOD_Data_Npc : MOD_Data_BaseUnit
                         resModelObj = o;
                     });
                     // The load callback is the only thing that fills resModelObj. If the load
-                    // gives back nothing, this dereference throws instead of falling through to
-                    // the next source.
-                    GameHelper.RestTransform(resModelObj.transform, parent);
-                    result = resModelObj.GetComponent<RoleModel>();
+                    // gives back nothing, result stays null and the next source is tried.
+                    if (resModelObj != null)
+                    {
+                        GameHelper.RestTransform(resModelObj.transform, parent);
+                        result = resModelObj.GetComponent<RoleModel>();
+                    }
                 }
                 else
                 {
@@ -187,8 +189,11 @@ public class MOD_Data_Npc : MOD_Data_BaseUnit
                     {
                         resModelObj = o;
                     });
-                    GameHelper.RestTransform(resModelObj.transform, parent);
-                    result = resModelObj.GetComponent<RoleModel>();
+                    if (resModelObj != null)
+                    {
+                        GameHelper.RestTransform(resModelObj.transform, parent);
+                        result = resModelObj.GetComponent<RoleModel>();
+                    }
                 }
             }
             else if (!string.IsNullOrEmpty(roleModelName))
@@ -198,8 +203,11 @@ public class MOD_Data_Npc : MOD_Data_BaseUnit
                 {
                     resModelObj = o;
                 });
-                GameHelper.RestTransform(resModelObj.transform, parent);
-                result = resModelObj.GetComponent<RoleModel>();
+                if (resModelObj != null)
+                {
+                    GameHelper.RestTransform(resModelObj.transform, parent);
+                    result = resModelObj.GetComponent<RoleModel>();
+                }
             }
             else
             {
@@ -543,9 +551,8 @@ public class MOD_Data_Npc : MOD_Data_BaseUnit
         var entity = gameObject.GetComponent<MOD_Entity_Npc>();
         if (entity)
         {
-            // Destroy is deferred until the end of the frame. The GetComponent in CreateComponent
-            // can still find this entity, and then it only registers it with the room again.
-            GameObject.Destroy(entity);
+            // The entity is removed at once so CreateComponent builds a new one.
+            GameObject.DestroyImmediate(entity);
         }
         await CreateComponent(room);
     }
