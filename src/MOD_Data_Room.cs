@@ -150,17 +150,22 @@ public class MOD_Data_Room : MOD_MonoBehaviour
         }
         //开始遮罩
         CreatorHelper.IsBusy = true;
+        try
+        {
+            // The synchronous save must finish writing the file before ImportAsset, or the import
+            // would pick up a partial file.
+            Save(CurrentSaveOrLoadType);
 
-        // The synchronous save must finish writing the file before ImportAsset, or the import
-        // would pick up a partial file.
-        Save(CurrentSaveOrLoadType);
-
-        await CreatorHelper.ImportAsset(SavePath);
-        CreatorHelper.ShowTip("保存成功");
-        CreatorHelper.ModuleEditorInfo.ModuleKey = Config.ModuleKey;
-        CreatorHelper.ModuleEditorInfo.ManualFreshRoom();
-        //关闭遮罩
-        CreatorHelper.IsBusy = false;
+            await CreatorHelper.ImportAsset(SavePath);
+            CreatorHelper.ShowTip("保存成功");
+            CreatorHelper.ModuleEditorInfo.ModuleKey = Config.ModuleKey;
+            CreatorHelper.ModuleEditorInfo.ManualFreshRoom();
+        }
+        finally
+        {
+            //关闭遮罩
+            CreatorHelper.IsBusy = false;
+        }
 
         if (MonoSingleton<CreatorProjectManager>.HasInstance && MonoSingleton<CreatorProjectManager>.Instance.IsSetBattleScene())
         {
@@ -769,7 +774,11 @@ public class MOD_Data_Room : MOD_MonoBehaviour
         {
             return;
         }
-        var designTrans = transform.Find("DesignRoot/BattleNode");
+        var designTrans = transform.Find("DesignRoot/Branch01/BattleNode");
+        if (designTrans == null)
+        {
+            designTrans = transform.Find("DesignRoot/BattleNode");
+        }
         if (designTrans == null)
         {
             Debug.Log("不存在战斗节点，无法进行相机设置");
