@@ -1546,8 +1546,8 @@ public class MOD_Dynamic_Item : MOD_ES3Data
             plusDamageDes += Singleton<LocalizationHandler>.Instance.GetGlobalValue("徒手伤害");
             
             
-            // Damage is read here without a null check, even though the block above checks it.
-            string damageTypeDes = BattleHelper.GetLocalization(weaponConfigData.Damage.DamageType).GetValue();
+            // The damage type is read only when Damage is set, like the block above.
+            string damageTypeDes = weaponConfigData.Damage != null ? BattleHelper.GetLocalization(weaponConfigData.Damage.DamageType).GetValue() : "";
             if (!string.IsNullOrEmpty(damageDes) && !string.IsNullOrEmpty(damageTypeDes))
             {
                 throwDamageString = throwDamageString + "(" + damageTypeDes + ")";
@@ -3167,7 +3167,7 @@ public class MOD_Dynamic_Item : MOD_ES3Data
             }
             
             //通用添加道具属性的伤害效果，武器词缀
-            for (int i = 0; i < Config.ItemDynamicAffixList.Count; i++)
+            for (int i = 0; ItemDynamicAffixList == null && Config.ItemDynamicAffixList != null && i < Config.ItemDynamicAffixList.Count; i++)
             {
                 MOD.ItemAffixData data = Config.ItemDynamicAffixList[i];
                 if (!data.IsStatic)
@@ -3712,30 +3712,35 @@ public class MOD_Dynamic_Item : MOD_ES3Data
 
     public bool CheckHaveValidReplaceChargingConfig()
     {
+        return GetValidReplaceChargingConfig() != null;
+    }
+
+    
+    public MOD.ReplaceChargingConfigData GetValidReplaceChargingConfig()
+    {
         // Replacement charge rules apply only to items that track their own charges.
         if (Config == null || !IsShowCharge)
         {
-            return false;
+            return null;
         }
         if (Config.ReplaceChargingConfig == null || Config.ReplaceChargingConfig.Count == 0)
         {
-            return false;
+            return null;
         }
 
         for (int i = 0; i < Config.ReplaceChargingConfig.Count; i++)
         {
             MOD.ReplaceChargingConfigData data = Config.ReplaceChargingConfig[i];
-            // A rule with no checks is valid if it has options.
+            // A rule with no checks is returned if it has options, otherwise every check must pass.
             if (data.ItemCheckList == null || data.ItemCheckList.Count == 0)
             {
                 if (data.BaseOptions != null && data.BaseOptions.Count > 0)
                 {
-                    return true;
+                    return data;
                 }
+                continue;
             }
-
             bool cond = true;
-            // A rule with checks is valid only when every check passes.
             for (int j = 0; j < data.ItemCheckList.Count; j++)
             {
                 if (!data.ItemCheckList[j].IsReach(this, SourceRole))
@@ -3745,41 +3750,7 @@ public class MOD_Dynamic_Item : MOD_ES3Data
             }
             if (cond)
             {
-                return true;
-            }
-        }
-
-        return false;
-    }
-
-    
-    public MOD.ReplaceChargingConfigData GetValidReplaceChargingConfig()
-    {
-        if (Config == null || !IsShowCharge)
-        {
-            return null;
-        }
-        if (Config.ReplaceChargingConfig == null || Config.ReplaceChargingConfig.Count == 0)
-        {
-            return null;
-        }
-
-        for (int i = 0; i < Config.ReplaceChargingConfig.Count; i++)
-        {
-            MOD.ReplaceChargingConfigData data = Config.ReplaceChargingConfig[i];
-            // This lookup uses other rules than CheckHaveValidReplaceChargingConfig: a rule is
-            // returned when any single check passes, and a rule with no checks is never returned.
-            // So the check can succeed while this returns null, and SetCharge then falls back to
-            // the normal charge change.
-            if ((data.ItemCheckList != null && data.ItemCheckList.Count != 0) || (data.BaseOptions == null || data.BaseOptions.Count <= 0))
-            {
-                for (int j = 0; j < data.ItemCheckList.Count; j++)
-                {
-                    if (data.ItemCheckList[j].IsReach(this, SourceRole))
-                    {
-                        return data;
-                    }
-                }
+                return data;
             }
         }
 
