@@ -181,7 +181,7 @@ public class AgainDiceRangeData
             {
                 diceResult = EDiceResult.Success;
             }
-            else if (resultRoll > TarCalcSucRange && resultRoll < TarCalcFailRange)
+            else if (resultRoll > TarCalcSucRange && resultRoll <= TarCalcFailRange)
             {
                 diceResult = EDiceResult.Fail;
             }
