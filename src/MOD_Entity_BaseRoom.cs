@@ -439,7 +439,7 @@ public class MOD_Entity_BaseRoom: SerializedMonoBehaviour
         Doors = GetDesignComponent<MOD_Data_Door>();
         Ways = GetDesignComponent<MOD_Extend_Way>();
         MapNodes = GetDesignComponent<MOD_Data_MapNode>();
-        PerformaceStatus = DesignRoot.GetComponentsInChildren<MOD_Extend_Performance>(true).ToList();
+        PerformaceStatus = DesignRoot != null ? DesignRoot.GetComponentsInChildren<MOD_Extend_Performance>(true).ToList() : new List<MOD_Extend_Performance>();
     }
     // 获取当前分支有效的节点返回
     public List<MOD_Data_MapNode> GetBranchMapNode()
@@ -460,6 +460,7 @@ public class MOD_Entity_BaseRoom: SerializedMonoBehaviour
     public List<T> GetDesignComponent<T>() where T : MonoBehaviour
     {
         List<T> result = new List<T>();
+        if (DesignRoot == null) { return result; }
         result.AddRange(DesignRoot.GetArtMapNode<T>(ActiveBranchId, true).ToList());
         return result;
     }
@@ -546,6 +547,13 @@ public class MOD_Entity_BaseRoom: SerializedMonoBehaviour
             return;
         }
 
+        // 加载目标地图
+        GameObject roomMap = await MODHelper.LoadSceneTemplate(tarLoadPath);
+        // An early return here leaves the current room untouched.
+        if (roomMap == null) { return; }
+        RTESceneTemplateConfig templateConfig = roomMap.GetComponent<RTESceneTemplateConfig>();
+        if (templateConfig == null) { return; }
+
         // 清理掉原地图
         if (ArtRoot != null)
         {
@@ -565,14 +573,6 @@ public class MOD_Entity_BaseRoom: SerializedMonoBehaviour
         {
             DestroyImmediate(LightRoot.gameObject);
         }
-
-        // 加载目标地图
-        GameObject roomMap = await MODHelper.LoadSceneTemplate(tarLoadPath);
-        // An early return here leaves the room with its art, camera, path and light roots already
-        // destroyed.
-        if (roomMap == null) { return; }
-        RTESceneTemplateConfig templateConfig = roomMap.GetComponent<RTESceneTemplateConfig>();
-        if (templateConfig == null) { return; }
         // 替换表现层
         Transform artRoot = templateConfig.ArtRoot;
         if (artRoot != null)
