@@ -1020,9 +1020,9 @@ public class MOD_Entity_BaseUnit : MOD_MonoBehaviour
                 
                 //检查是否使用旧版本baseKey模式 把旧模式替换成标签模式
                 Data.EventData.Tags.CheckTagUseOldBaseKeyMode();    
-                // Assumes the tag list is non-null once Tags exists; a single tag that can create
+                // A missing tag list means no option; a single tag that can create
                 // an option is enough.
-                if (eventData.Tags.Tags.Find(o => o.Config.CheckCreatOption(this)) != null)
+                if (eventData.Tags.Tags != null && eventData.Tags.Tags.Find(o => o.Config.CheckCreatOption(this)) != null)
                 {
                     return true;
                 }
@@ -1221,11 +1221,11 @@ public class MOD_Entity_BaseUnit : MOD_MonoBehaviour
                     var r = CurrentRecordData.FxRecords.Find(o =>
                     {
                         ResourceLibraryHelper.FreshFxRecordData(o);
-                        // Records without a resource reference never match, even if their
-                        // EffectName does.
+                        // Records without a resource reference can only match by their
+                        // EffectName.
                         if (o.FxReference == null)
                         {
-                            return false;
+                            return o.EffectName == name;
                         }
 
                         if (o.FxReference.Key == name)
