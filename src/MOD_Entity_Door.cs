@@ -327,11 +327,11 @@ public class MOD_Entity_Door : MOD_Entity_Node
                                 var tSucOpts = new List<BaseOption>();
                                 tSucOpts.Add(new CallbackOption
                                 {
-                                    Callback = () =>
+                                    Callback = async () =>
                                     {
                                         CurrentRecordData.DoorRelation.Open = MOD.ERecord.Active;
-                                        if (skill.SuccessOpts != null) BattleHelper.TriggerOpts(skill.SuccessOpts, this);
-                                        EnterDoor();
+                                        if (skill.SuccessOpts != null) await BattleHelper.TriggerOpts(skill.SuccessOpts, this);
+                                        await EnterDoor();
                                     }
                                 });
                                 var tFailOpts = new List<BaseOption>();
@@ -520,6 +520,8 @@ public class MOD_Entity_Door : MOD_Entity_Node
         }
         else
         {
+            // The lists are named the other way round: AfterOpts is the one labelled "进门前"
+            // (before entry) in MOD_Data_Door, BeforeOpts the one labelled "进门后".
             if (doorData.AfterOpts != null)
             {
                 await BattleHelper.TriggerOpts(doorData.AfterOpts, this);
