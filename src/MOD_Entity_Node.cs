@@ -49,7 +49,7 @@ public class MOD_Entity_Node : MOD_Entity_BaseUnit
         Key = key;
         // Moves any record stored under the old key to the new key, overwriting an existing entry,
         // so saves made before the key change still load.
-        if (BattleHelper.Record.AllUnitRecordMap.ContainsKey(oldKey))
+        if (key != oldKey && BattleHelper.Record.AllUnitRecordMap.ContainsKey(oldKey))
         {
             UnitRecordData data = BattleHelper.Record.AllUnitRecordMap[oldKey];
             if (!BattleHelper.Record.AllUnitRecordMap.ContainsKey(key))
