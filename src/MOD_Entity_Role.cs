@@ -244,8 +244,8 @@ public class MOD_Entity_Role : MOD_Entity_BaseUnit
     }
 
     /// <summary>
-    /// Cancels the current pose in every room that has it. This loop does not check for a null
-    /// PerformaceStatusList, unlike the one in UsePerformanceStatus.
+    /// Cancels the current pose in every room that has it. Rooms without a PerformaceStatusList are
+    /// skipped, as in UsePerformanceStatus.
     /// </summary>
     public async Task CancelPerformanceStatus()
     {
@@ -256,6 +256,7 @@ public class MOD_Entity_Role : MOD_Entity_BaseUnit
 
         for (int i = 0; i < BattleHelper.WorldContent.Rooms.Count; i++)
         {
+            if (BattleHelper.WorldContent.Rooms[i].PerformaceStatusList == null) continue;
             MOD_Extend_Performance status = BattleHelper.WorldContent.Rooms[i].PerformaceStatusList
                 .Find(o => o.Key == SaveRecord.Loaction.PerformanceKey);
             if (status != null)
@@ -721,9 +722,8 @@ public class MOD_Entity_Role : MOD_Entity_BaseUnit
             float cacheDis = 0;
             float findTime = 0;
             Vector3 lastFind = transform.position;
-            // Stall check: once TimeFindPath seconds have passed, the distance moved since the
-            // last check is added up on every frame. If the running total is still below
-            // ContrastDistance, the walk is abandoned with an error.
+            // Stall check: every TimeFindPath seconds, the distance moved since the last check
+            // is measured. If it is below ContrastDistance, the walk is abandoned with an error.
             while (!PathFind.reachedEndOfPath)
             {
                 findTime += Time.deltaTime;
@@ -737,6 +737,8 @@ public class MOD_Entity_Role : MOD_Entity_BaseUnit
                         Debug.LogError(gameObject.name + "超过" + BattleConfig.Instance.TimeFindPath.ToString() + "未发生移动");
                         break;
                     }
+                    findTime = 0;
+                    cacheDis = 0;
                 }
 
                 cacheTime += Time.deltaTime;
@@ -1017,10 +1019,10 @@ public class MOD_Entity_Role : MOD_Entity_BaseUnit
         }
 
         // When no room is left, isRestInEnd clears the cache and retries once with isNoPatrol
-        // false. An empty usable list after reset can still recurse again if no door is found.
+        // false. If no door is found after the reset, it stops.
         if(isRestInEnd){
             SaveRecord.CacheMoveRoom.Clear();
-            await MoveNextRoom(moveRooms,  isRandomMoveRoom,isRestInEnd,false);}
+            await MoveNextRoom(moveRooms,  isRandomMoveRoom,false,false);}
     }
 
     public async Task MoveRoomAndShow(string roomKey, bool IsPassTime = false)
