@@ -16,7 +16,7 @@ public class MOD_RuntimeBatchTool
   {
     if (value == null)
       return;
-    if (!MOD_RuntimeBatchTool.CheckTypeCanSearch(value.GetType()))
+    if (!MOD_RuntimeBatchTool.CheckTypeCanSearch(value.GetType()) || value.GetType().IsPrimitive)
       return;
     // Arrays, lists and dictionaries are handled as containers, and their own fields are not
     // walked.
@@ -37,8 +37,8 @@ public class MOD_RuntimeBatchTool
   }
 
   /// <summary>
-  /// Types listed here are leaves and are never descended into. Any other value type, such as
-  /// double or a struct, is still walked field by field.
+  /// Types listed here are leaves and are never descended into. Any other non-primitive value
+  /// type, such as a struct, is still walked field by field.
   /// </summary>
   private static bool CheckTypeCanSearch(Type value) => !(value == typeof (int)) && !(value == typeof (string)) && !(value == typeof (float)) && !(value == typeof (uint)) && !(value == typeof (bool)) && !(value.BaseType == typeof (Enum)) && !(value == typeof (long)) && !(value == typeof (Transform)) && !(value == typeof (GameObject));
 
