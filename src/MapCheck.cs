@@ -230,7 +230,7 @@ public class RecordCheck : BaseBranchCheck
                     if (curRecordValue.Value != Value)
                         return true;
                 }
-                else
+                else if (!UseNoExitCheck || Value != 0)
                     return true;
                 break;
             case EState.ResultBiggerThan:
