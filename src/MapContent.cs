@@ -85,9 +85,8 @@ public class MapContent
     {
         BattleRoom currentRoom = BattleHelper.WorldContent.Rooms.Find(o =>
         {
-            // Assumes every room has Data. The key overload of GetRoom guards against null Data,
-            // but this one does not.
-            return o.Data.DataKey == currentRoomKey;
+            // Rooms without Data are skipped, as in the key overload of GetRoom.
+            return o.Data != null && o.Data.DataKey == currentRoomKey;
         });
         if (currentRoom == null)
         {
@@ -96,7 +95,7 @@ public class MapContent
 
         BattleRoom targetRoom = BattleHelper.WorldContent.Rooms.Find(o =>
         {
-            return o.Data.DataKey == targetRoomKey;
+            return o.Data != null && o.Data.DataKey == targetRoomKey;
         });
         if (targetRoom == null)
         {
@@ -324,7 +323,7 @@ public class MapContent
     /// <returns></returns>
     public bool IsExitAlertRole()
     {
-        if (BattleHelper.WorldContent != null)
+        if (BattleHelper.WorldContent != null && BattleHelper.WorldContent.CurrentActiveRoom != null)
         {
             for (int i = 0; i < BattleHelper.WorldContent.CurrentActiveRoom.Npcs.Count; i++)
             {
@@ -350,7 +349,7 @@ public class MapContent
     {
         if (BattleHelper.WorldContent != null)
         {
-            for (int i = 0; i < BattleHelper.WorldContent.Rooms.Count; i++)
+            for (int i = 0; BattleHelper.WorldContent != null && i < BattleHelper.WorldContent.Rooms.Count; i++)
             {
                 // Branch switching runs before the PlotChange triggers. Units are then read from
                 // AllUnits after the switch, so the triggers reach the units of the new branch.
@@ -361,7 +360,7 @@ public class MapContent
                 {
                     await BattleHelper.OnTrigger(units[j], GamePlayEvent.TriggerEvent.ETriggerType.PlotChange);
                     // A trigger may leave the map and null WorldContent. In that case the inner
-                    // loop stops. The outer loop would then read Rooms from the null WorldContent.
+                    // loop stops, and the outer loop stops with it.
                     if (BattleHelper.WorldContent == null)
                     {
                         break;
@@ -390,7 +389,7 @@ public class MapContent
     {
         if (BattleHelper.WorldContent != null)
         {
-            for (int i = 0; i < BattleHelper.WorldContent.Rooms.Count; i++)
+            for (int i = 0; BattleHelper.WorldContent != null && i < BattleHelper.WorldContent.Rooms.Count; i++)
             {
                 List<MOD_Entity_BaseUnit> units = BattleHelper.WorldContent.Rooms[i].AllUnits;
                 for (int j = 0; j < units.Count; j++)
