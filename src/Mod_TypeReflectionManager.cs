@@ -441,7 +441,7 @@ public static class Mod_TypeReflectionManager
         if (value == typeof(float)) return EFieldValueType.Float;
         if (value == typeof(bool)) return EFieldValueType.Bool;
         if (value.BaseType == typeof(Enum)) return EFieldValueType.Enum;
-        if (value == typeof(Array)) return EFieldValueType.Array;
+        if (value == typeof(Array) || value.IsArray) return EFieldValueType.Array;
         // Only List<T> counts as a list; other IList types fall through to the dictionary check or
         // None.
         if (value.IsGenericType && (value.GetGenericTypeDefinition() == typeof(List<>))) return EFieldValueType.List;
