@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
 using Battlehub.RTEditor;
@@ -474,7 +475,7 @@ public class MyCustomTypeEditor : CustomTypeEditor
         }
 
         //根据当前的group，设置对应的编辑器显示
-        if (BtnEles != null && BtnEles.Count > 0)
+        if (BtnEles != null && BtnEles.Count > 0 && GroupDatas.Count > 0)
         {
             HideAllGropEditor();
             // GroupDatas is rebuilt above, but BtnEles still holds the previous buttons, so index
@@ -1363,16 +1364,15 @@ public class MyCustomTypeEditor : CustomTypeEditor
         }
 
         //检查是否类型继承里有OnStateUpdateAttribute
-        if (editorValueType.GetCustomAttributes<OnStateUpdateAttribute>() != null)
+        if (editorValueType.GetCustomAttributes<OnStateUpdateAttribute>().Any())
         {
             // GetCustomAttributes returns an empty sequence, not null, when nothing is found, so
-            // this branch runs for every field or property type and the member-level check below
-            // is never reached.
+            // the sequence is checked for any entry.
             editor.SetPanelKeepExpand();
         }
         else
         {
-            if (memberInfo.GetCustomAttributes<OnStateUpdateAttribute>() != null)
+            if (memberInfo.GetCustomAttributes<OnStateUpdateAttribute>().Any())
             {
                 editor.SetPanelKeepExpand();
             }

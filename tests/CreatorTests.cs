@@ -75,7 +75,7 @@ public class CreatorTests
         string output = Session("click UILoginPanel LimitedButton_RTE", "pick RuntimeEditor Hierarchy/ModuleDropdown 2",
             "pick RuntimeEditor Hierarchy/RoomDropdown 1", "show RuntimeEditor Hierarchy",
             "click RuntimeEditor Hierarchy/TreeView/Pier/DesignRoot/Common/Node_NewNode", "click RuntimeEditor Inspector/MOD_Data_Node/BtnPool/Content/Element(Clone)#2",
-            $"click {Trigger}/Expander", $"click {Script}/Expander", $"click {Script}/BtnPool/Content/Element(Clone)#2", $"show {Script}/Panel",
+            $"click {Trigger}/Expander", $"click {Script}/Expander", $"click {Script}/BtnPool/Content/Element(Clone)#2", $"click {Script}/Panel/CustomListEditor(Clone)/Expander", $"show {Script}/Panel",
             "click RuntimeEditor Button_VisualEditor", "click VisualEditor Pool_TableName/Content/Element(Clone)#2/Button_TableName",
             "show VisualEditor Trans_TableContent");
         Assert.Contains("RoomDropdown: dropdown 1 of [无房间选择, Pier]", output);
@@ -169,7 +169,7 @@ public class CreatorTests
         MakeTheModule();
         string output = Session("click UILoginPanel LimitedButton_RTE", "pick RuntimeEditor Hierarchy/ModuleDropdown 2", "click RuntimeEditor Button_VisualEditor",
             "click VisualEditor Pool_TableName/Content/Element(Clone)#13/Button_TableName", "click VisualEditor Button_CreateConfig",
-            $"type {Module}/Panel/CustomStringEditor(Clone)#2/m_input 守密人", $"click {Module}/Expander", $"click {Module}/Expander",
+            $"type {Module}/Panel/CustomStringEditor(Clone)#2/m_input 守密人", $"click {Module}/Expander", $"click {Module}/Expander", $"click {Module}/Panel/MyCustomTypeEditor(Clone)/Expander",
             $"pick {Module}/Panel/MyCustomTypeEditor(Clone)/Panel/CustomEnumEditor(Clone)#2/m_input 2", $"click {Module}/CustomCreatPanel/Button_CustomBtn(Clone)#4",
             "click Dialog OkButton", "click ConfigEditor Button_Close", "click VisualEditor Button_Close", "click RuntimeEditor Button_Build",
             $"click {Module}/Panel/MyCustomTypeEditor(Clone)/CustomCreatPanel/Button_CustomBtn(Clone)#3", "show Dialog", "click Dialog CancelButton", "show Dialog",
