@@ -7,7 +7,7 @@ public class MythicalItemResFactory : BaseFactory<MOD.MythicalItemData>
 {
     /// <summary>
     /// Each read recomputes IsMod on every merged entry. An entry counts as a mod when a creator or
-    /// mod entry shares its config name. Unlike Find, UGC is not null-checked here.
+    /// mod entry shares its config name. As in Find, UGC is null-checked here.
     /// </summary>
     public List<MOD.MythicalItemData> MythicalItems
     {
@@ -15,7 +15,7 @@ public class MythicalItemResFactory : BaseFactory<MOD.MythicalItemData>
         {
             foreach (MOD.MythicalItemData itemData in All)
             {
-                itemData.IsMod = RTE.Find(o => o != null && itemData.GetConfigName() == o.GetConfigName())!= null || UGC.Find(o => o != null && itemData.GetConfigName() == o.GetConfigName()) != null;
+                itemData.IsMod = RTE.Find(o => o != null && itemData.GetConfigName() == o.GetConfigName())!= null || UGC != null && UGC.Find(o => o != null && itemData.GetConfigName() == o.GetConfigName()) != null;
             }
 
             return All;
