@@ -103,9 +103,9 @@ public class OptionOperationPresenter : Singleton<OptionOperationPresenter>
         // An explore room hides the AVG panel: its options then go to the option panel, as the hero's control expects.
         if (AvgPresenterHelper.IsAvgMode && !MonoSingleton<AvgPresenter>.Instance.IsHidePanelState)
         {
-            // This dereferences viewData, and the early checks allow viewData to be null whenever
-            // normalViewData has options.
-            if (element.IsExpandedOption() && !viewData.ActionType.HasFlag(EOperationActionType.SelectPanel))
+            // The early checks allow viewData to be null whenever normalViewData has options, and a
+            // null viewData counts as having no SelectPanel flag.
+            if (element.IsExpandedOption() && viewData?.ActionType.HasFlag(EOperationActionType.SelectPanel) != true)
             {
                 OperationViewData.OptionViewData op = new OperationViewData.OptionViewData();
                 op.OptionNameKey = new TextParamPlotViewData();
@@ -131,7 +131,7 @@ public class OptionOperationPresenter : Singleton<OptionOperationPresenter>
 
                 // Callbacks are added with +=, so opening the same normalViewData twice chains the
                 // restore step twice.
-                for (int i = 0; i < normalViewData.Options.Count; i++)
+                for (int i = 0; normalViewData != null && i < normalViewData.Options.Count; i++)
                 {
                     normalViewData.Options[i].Callback += async () =>
                     {
@@ -150,7 +150,7 @@ public class OptionOperationPresenter : Singleton<OptionOperationPresenter>
                     return;
                 }
             }
-            else if (element.BindNpc != null && !viewData.ActionType.HasFlag(EOperationActionType.SelectPanel))
+            else if (element.BindNpc != null && viewData?.ActionType.HasFlag(EOperationActionType.SelectPanel) != true)
             {
                 PrefabSingleton<UIOptionOperationPanel>.Instance.Open(normalViewData, isForce, isPerson, true, isExplore);
             }
