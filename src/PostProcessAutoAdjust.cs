@@ -11,6 +11,7 @@ public class PostProcessAutoAdjust : MOD_MonoBehaviour
 {
     public string ResPath;
     private Volume _postProcessVolume;
+    private bool _subscribed;
     /// <summary>
     /// Lazily finds the Volume on this object and adds one if none exists, so callers never get
     /// null from this property.
@@ -44,6 +45,7 @@ public class PostProcessAutoAdjust : MOD_MonoBehaviour
         {
             var set = PrefabSingleton<UIGameSetPanel>.Instance;
             set.OnLightEffectChange += FreshLightSet;
+            _subscribed = true;
 
             // Applies the current setting at once, because the event only fires on later changes.
             FreshLightSet(PrefabSingleton<UIGameSetPanel>.Instance.IsLightEffectOn);
@@ -51,9 +53,8 @@ public class PostProcessAutoAdjust : MOD_MonoBehaviour
     }
     private void OnDestroy()
     {
-        // Uses the same guard as Awake, so it only unsubscribes when Awake could have subscribed.
-        if (MonoSingleton<CreatorProjectManager>.HasInstance &&
-           MonoSingleton<CreatorProjectManager>.Instance.RuntimeState != CreatorProjectManager.ERuntimeState.Run)
+        // Only unsubscribes when Awake actually subscribed.
+        if (!_subscribed)
             return;
         if (PrefabSingleton<UIGameSetPanel>.HasInstance)
         {
