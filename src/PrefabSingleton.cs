@@ -65,6 +65,8 @@ public class PrefabSingleton<T> : SerializedMonoBehaviour where T : UnityEngine.
         if (!PrefabSingleton<T>.HasInstance)
         {
             IsLoad = true;
+            try
+            {
             string key = ResourceConfigAttribute.GetResouceKey<T>();
             GameObject target = null;
             if (AsyncLoadEnableAttribute.GetEnableState<T>() == false)
@@ -98,9 +100,12 @@ public class PrefabSingleton<T> : SerializedMonoBehaviour where T : UnityEngine.
             {
                 Debug.LogError("不存在资源：" + key);
             }
-            // Reset only after success or a logged miss; an exception above leaves IsLoad stuck
-            // true.
-            IsLoad = false;
+            }
+            finally
+            {
+                // Reset on every path, including when an exception is thrown above.
+                IsLoad = false;
+            }
         }
     }
 
