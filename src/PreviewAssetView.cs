@@ -224,7 +224,14 @@ public class PreviewAssetView : View
                     break;
                 case ".rtprefab":
                 {
+                    if (_prefabSprite != null)
+                    {
+                        Object.Destroy(_prefabSprite.texture);
+                        Object.Destroy(_prefabSprite);
+                    }
+
                     var previewSprite = PreviewPrefab(obj as GameObject, PrefabWidth, PrefabHeight);
+                    _prefabSprite = previewSprite;
                     Image_Prefab.sprite = previewSprite;
                     Image_Prefab.enabled = true;
                     Text_Name.text = obj.name;
@@ -247,6 +254,7 @@ public class PreviewAssetView : View
     }
 
     private AudioClip _clip;
+    private Sprite _prefabSprite;
     private float _curTime = 0f;
 
     public IEnumerator VoiceRun()
@@ -382,6 +390,9 @@ public class PreviewAssetView : View
         texture.SetPixels32(colorPixel);
         texture.Apply();
         RenderTexture.active = null;
+        PreviewCamera.targetTexture = null;
+        renderTexture.Release();
+        Object.Destroy(renderTexture);
 
         Object.DestroyImmediate(tempObject);
         var aspectRatio = (float)texture.width / texture.height;
