@@ -214,14 +214,14 @@ public class RTECustomAnimConfig : MOD_MonoBehaviour
 
 		Vector2 sizeMulipper = ConfigData.AnimSize;
 		// Config scale goes onto the transform only for a plain sprite that does not use its own
-		// sorting; otherwise the stored size is reset to one.
+		// sorting; otherwise the size used here is one.
 		if (CurUIRender==null && !UseSpriteSortConfig)
 		{
 			transform.localScale = new Vector3(ConfigData.AnimSize.x, ConfigData.AnimSize.y, 1);
 		}
 		else
 		{
-			ConfigData.AnimSize = Vector2.one;
+			sizeMulipper = Vector2.one;
 		}
 		if (!string.IsNullOrEmpty(PlayAnimName))
 		{
