@@ -146,11 +146,13 @@ public class RTESceneTemplateConfig : MOD_MonoBehaviour
 
         if (MonoSingleton<CreatorProjectManager>.HasInstance)
         {
-            // Marks the editor busy for the duration of the save; it is cleared only at the end of
-            // the successful path.
+            // Marks the editor busy for the duration of the save; it is cleared when the save
+            // ends, whether or not it succeeds.
             MonoSingleton<CreatorProjectManager>.Instance.Editor.IsBusy = true;
         }
 
+        try
+        {
         if (Application.isPlaying)
         {
             await SaveScenePreImg(shotCamera,cameraTarRect);
@@ -232,6 +234,12 @@ public class RTESceneTemplateConfig : MOD_MonoBehaviour
             CreatorMenu.GenerateReferenceConfigure();
             MonoSingleton<CreatorProjectManager>.Instance.Editor.IsBusy = false;
         }
+        }
+        finally
+        {
+            if (MonoSingleton<CreatorProjectManager>.HasInstance)
+                MonoSingleton<CreatorProjectManager>.Instance.Editor.IsBusy = false;
+        }
     }
 
     /// <summary>
@@ -275,8 +283,8 @@ public class RTESceneTemplateConfig : MOD_MonoBehaviour
         else
         {
             var rect = curCamera.rect;
-            width = Mathf.RoundToInt(Screen.width * rect.width);
-            height = Mathf.RoundToInt(Screen.height * rect.height);
+            width = Mathf.RoundToInt(1920 * rect.width);
+            height = Mathf.RoundToInt(1080 * rect.height);
             srcWidth = 1920;
             srcHeight = 1080;
         }
@@ -290,9 +298,9 @@ public class RTESceneTemplateConfig : MOD_MonoBehaviour
         if (!isSmallScreenShot)
         {
             float readPixelX = screenPos.x - width * 0.5f;
-            // ReadPixels measures from the bottom edge, so y is flipped and both x and y are
+            // ReadPixels measures from the bottom edge, as screen points do, so both x and y are
             // shifted by half the rect size, because the rect position is its center.
-            float readPixelY = srcHeight - screenPos.y - height * 0.5f;
+            float readPixelY = screenPos.y - height * 0.5f;
 
             tempTex.ReadPixels(new Rect(readPixelX, readPixelY, width, height), 0, 0);
         }
