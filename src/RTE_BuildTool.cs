@@ -223,6 +223,7 @@ public class RTE_BuildTool : MOD_ES3Data
         public void Install()
         {
             List<Type> types = CreatorHelper.GetAllSheetTypes();
+            Sheets.Clear();
 
             for (int i = 0; i < types.Count; i++)
             {
