@@ -272,11 +272,10 @@ public class RTE_ShapEditorTool : BaseHandle
         BuildSetPointAndLinePosInfo(m_boxCol.transform);
 
         Bounds bounds = m_boxCol.bounds;
-        Vector3 centerPos = m_boxCol.center;
-        // BoxCollider.center is local. Only y is scaled here while the extents come from world
-        // bounds. UpdateBoxMesh does not apply this scaling.
-        centerPos.y *= m_localScale.y;
-        Vector3 extents = bounds.extents;
+        // BoxCollider.center and size are local. They are scaled by lossyScale into handle space,
+        // which carries rotation but not scale.
+        Vector3 centerPos = Vector3.Scale(m_boxCol.center, m_localScale);
+        Vector3 extents = Vector3.Scale(m_boxCol.size, m_localScale) * 0.5f;
         Vector3[] boxVertices = GetBoxVertices(centerPos, extents);
         Vector3[] pointVertices = new Vector3[]
         {
@@ -299,8 +298,8 @@ public class RTE_ShapEditorTool : BaseHandle
     public void UpdateBoxMesh()
     {
         Bounds bounds = m_boxCol.bounds;
-        Vector3 centerPos = m_boxCol.center;
-        Vector3 extents = bounds.extents;
+        Vector3 centerPos = Vector3.Scale(m_boxCol.center, m_localScale);
+        Vector3 extents = Vector3.Scale(m_boxCol.size, m_localScale) * 0.5f;
         Vector3[] boxVertices = GetBoxVertices(centerPos, extents);
         Vector3[] pointVertices = new Vector3[]
         {
@@ -319,7 +318,7 @@ public class RTE_ShapEditorTool : BaseHandle
         }
         else
         {
-            GraphicsUtility.UpdatePointBillboardMeshVertices(lineVertices, m_lines.sharedMesh);
+            m_lines.sharedMesh.vertices = lineVertices;
         }
         m_lines.sharedMesh.RecalculateBounds();
     }
@@ -329,9 +328,9 @@ public class RTE_ShapEditorTool : BaseHandle
         BuildSetPointAndLinePosInfo(m_box2DCol.transform);
 
         Bounds bounds = m_box2DCol.bounds;
-        // The offset is scaled into handle space. The y component is scaled by x here, so
-        // non-uniform scale shifts the shown center. The drag code divides by y.
-        Vector3 centerPos = new Vector3(m_box2DCol.offset.x * m_localScale.x, m_box2DCol.offset.y * m_localScale.x, 0);
+        // The offset is scaled into handle space, each component by its own axis scale. The drag
+        // code divides by the same scale.
+        Vector3 centerPos = new Vector3(m_box2DCol.offset.x * m_localScale.x, m_box2DCol.offset.y * m_localScale.y, 0);
         Vector3 extents = bounds.extents;
         Vector3[] boxVertices = GetBoxVertices(centerPos, extents);
         Vector3[] pointVertices = new Vector3[]
@@ -354,7 +353,7 @@ public class RTE_ShapEditorTool : BaseHandle
     public void Update2DBoxMesh()
     {
         Bounds bounds = m_box2DCol.bounds;
-        Vector3 centerPos = new Vector3(m_box2DCol.offset.x * m_localScale.x, m_box2DCol.offset.y * m_localScale.x, 0);
+        Vector3 centerPos = new Vector3(m_box2DCol.offset.x * m_localScale.x, m_box2DCol.offset.y * m_localScale.y, 0);
         Vector3 extents = bounds.extents;
         Vector3[] boxVertices = GetBoxVertices(centerPos, extents);
         Vector3[] pointVertices = new Vector3[]
@@ -374,7 +373,7 @@ public class RTE_ShapEditorTool : BaseHandle
         }
         else
         {
-            GraphicsUtility.UpdatePointBillboardMeshVertices(lineVertices, m_lines.sharedMesh);
+            m_lines.sharedMesh.vertices = lineVertices;
         }
         m_lines.sharedMesh.RecalculateBounds();
     }
@@ -396,8 +395,9 @@ public class RTE_ShapEditorTool : BaseHandle
         {
             pointVertices[i] = polygonPoints[i];
             // Points are drawn in a space that carries rotation but not scale, so the collider's
-            // local x is scaled by lossyScale.x to match. y is left unscaled.
+            // local x and y are scaled by lossyScale to match.
             pointVertices[i].x *= m_localScale.x;
+            pointVertices[i].y *= m_localScale.y;
         }
         Vector3[] lineVertices = GetLineVertices(pointVertices);
         int[] lineIndices = GetIndices(lineVertices.Length);
@@ -422,7 +422,7 @@ public class RTE_ShapEditorTool : BaseHandle
         }
         else
         {
-            GraphicsUtility.UpdatePointBillboardMeshVertices(lineVertices, m_lines.sharedMesh);
+            m_lines.sharedMesh.vertices = lineVertices;
         }
         m_lines.sharedMesh.RecalculateBounds();
     }
@@ -454,7 +454,7 @@ public class RTE_ShapEditorTool : BaseHandle
         }
         else
         {
-            GraphicsUtility.UpdatePointBillboardMeshVertices(lineVertices, m_lines.sharedMesh);
+            m_lines.sharedMesh.vertices = lineVertices;
         }
         m_lines.sharedMesh.RecalculateBounds();
     }
@@ -739,7 +739,7 @@ public class RTE_ShapEditorTool : BaseHandle
                     {
                         return false;
                     }
-                    centerPos = m_boxCol.center;
+                    centerPos = Vector3.Scale(m_boxCol.center, m_localScale);
                 }
                 break;
             case EShapType.Box2D:
@@ -982,11 +982,14 @@ public class RTE_ShapEditorTool : BaseHandle
                 pointOnPlane = m_points.transform.InverseTransformPoint(pointOnPlane);
                 Vector3 faceDirPoint;
                 Vector3 offset = GetOffset(m_selectedPointIndex, pointOnPlane, out faceDirPoint);
-                m_boxCol.center = faceDirPoint + offset;
+                Vector3 newCenterPos = faceDirPoint + offset;
+                // The handle meshes are in world-scaled units, so dividing by lossyScale converts
+                // them back to the collider's local units.
+                m_boxCol.center = new Vector3(newCenterPos.x / m_localScale.x, newCenterPos.y / m_localScale.y, newCenterPos.z / m_localScale.z);
                 // offset is a half-extent, so the size is twice its absolute value on each axis.
                 // The absolute value keeps the size positive when a corner is dragged past the
                 // opposite one.
-                m_boxCol.size = new Vector3(Mathf.Abs(offset.x) * 2, Mathf.Abs(offset.y) * 2, Mathf.Abs(offset.z) * 2);
+                m_boxCol.size = new Vector3(Mathf.Abs(offset.x * 2 / m_localScale.x), Mathf.Abs(offset.y * 2 / m_localScale.y), Mathf.Abs(offset.z * 2 / m_localScale.z));
                 UpdateBoxMesh();
             }
             else if (m_selectedEdgeIndex >= 0)
@@ -997,10 +1000,11 @@ public class RTE_ShapEditorTool : BaseHandle
                 // The opposite edge p0–p1 stays fixed. The new span runs from p0 to the moved copy
                 // of p1, and the center lies midway between the fixed edge and the moved edge.
                 Vector3 newOffset = (p1 + offset - p0);
-                m_boxCol.center = (p0 + p1 + offset) * 0.5f;
-                // z is zeroed, so edge dragging gives the box collider zero depth.
+                Vector3 newCenterPos = (p0 + p1 + offset) * 0.5f;
+                m_boxCol.center = new Vector3(newCenterPos.x / m_localScale.x, newCenterPos.y / m_localScale.y, newCenterPos.z / m_localScale.z);
+                // z lies along the drag plane normal, so the box keeps its current depth.
                 newOffset.z = 0;
-                m_boxCol.size = new Vector3(Mathf.Abs(newOffset.x), Mathf.Abs(newOffset.y), Mathf.Abs(newOffset.z));
+                m_boxCol.size = new Vector3(Mathf.Abs(newOffset.x / m_localScale.x), Mathf.Abs(newOffset.y / m_localScale.y), m_boxCol.size.z);
                 UpdateBoxMesh();
             }
             UpdateConnectedTools();
@@ -1011,16 +1015,17 @@ public class RTE_ShapEditorTool : BaseHandle
         Vector3 pointOnPlane;
         if (GetPointOnDragPlane(Window.Pointer, out pointOnPlane))
         {
-            Vector3 posOffset = pointOnPlane - m_beginDragPoint;
+            Vector3 posOffset = m_points.transform.InverseTransformVector(pointOnPlane - m_beginDragPoint);
             if (m_selectedPointIndex >= 0)
             {
                 m_polygonPoints[m_selectedPointIndex] = m_referencePoints[m_selectedPointIndex] + posOffset;
                 UpdatePolygonMesh();
                 Vector2[] polygonPoints = m_polygonCollider2D.points;
                 Vector3 actionPoint = m_referencePoints[m_selectedPointIndex] + posOffset;
-                // The point being written back is scaled by x a second time, so on non-unit x
-                // scale the collider point and the displayed point differ.
-                actionPoint.x *= m_localScale.x;
+                // The displayed point is divided by the scale to write it back in the collider's
+                // local units.
+                actionPoint.x /= m_localScale.x;
+                actionPoint.y /= m_localScale.y;
                 polygonPoints[m_selectedPointIndex] = actionPoint;
                 m_polygonCollider2D.points = polygonPoints;
             }
@@ -1031,7 +1036,7 @@ public class RTE_ShapEditorTool : BaseHandle
         Vector3 pointOnPlane;
         if (GetPointOnDragPlane(Window.Pointer, out pointOnPlane))
         {
-            Vector3 posOffset = pointOnPlane - m_beginDragPoint;
+            Vector3 posOffset = m_points.transform.InverseTransformVector(pointOnPlane - m_beginDragPoint);
             if (m_selectedPointIndex >= 0)
             {
                 m_lightPoints[m_selectedPointIndex] = m_referencePoints[m_selectedPointIndex] + posOffset;
@@ -1118,9 +1123,9 @@ public class RTE_ShapEditorTool : BaseHandle
         }
         Vector3[] vertices = m_points.sharedMesh.vertices;
         PickResult res = PickPoint(vertices);
-        // Point distances are plain screen distances, while edge distances are squared. Scaling
-        // the point distance by 0.1 biases picking strongly toward corner points when a point and
-        // an edge are both near the pointer.
+        // Point and edge distances are both squared screen distances. Scaling the point distance
+        // by 0.1 biases picking toward corner points when a point and an edge are both near the
+        // pointer.
         res.Distance *= 0.1f;
         Vector3[] linesVertices = m_lines.sharedMesh.vertices;
         PickResult edgeRes = PickEdge(linesVertices);
@@ -1288,8 +1293,9 @@ public class RTE_ShapEditorTool : BaseHandle
         Vector2[] newPolygonPointVertices = new Vector2[newPointVertices.Length];
         for (int i = 0; i < newPointVertices.Length; i++)
         {
-            // Only x and y are kept for the collider; the Vector3 to Vector2 conversion drops z.
-            newPolygonPointVertices[i] = newPointVertices[i];
+            // Only x and y are kept for the collider, divided by the scale the points are shown
+            // with.
+            newPolygonPointVertices[i] = new Vector2(newPointVertices[i].x / m_localScale.x, newPointVertices[i].y / m_localScale.y);
         }
         Vector3[] lineVertices = GetLineVertices(newPointVertices);
         int[] lineIndices = GetIndices(lineVertices.Length);
@@ -1344,7 +1350,7 @@ public class RTE_ShapEditorTool : BaseHandle
         Vector2[] newPolygonPointVertices = new Vector2[listPoint.Count];
         for (int i = 0; i < listPoint.Count; i++)
         {
-            newPolygonPointVertices[i] = listPoint[i];
+            newPolygonPointVertices[i] = new Vector2(listPoint[i].x / m_localScale.x, listPoint[i].y / m_localScale.y);
         }
         Vector3[] newPointVertices = listPoint.ToArray();
         Vector3[] lineVertices = GetLineVertices(newPointVertices);
@@ -1445,8 +1451,7 @@ public class RTE_ShapEditorTool : BaseHandle
         maxDistance *= Appearance.SelectionMargin;
 
         int minIndex = -1;
-        // PickPoint compares unsquared distances against this squared threshold. In effect the
-        // pick radius for points is maxDistance² pixels, not maxDistance.
+        // PickPoint compares squared distances, so the threshold is squared too.
         float minDistance = maxDistance * maxDistance;
 
         Vector3 screenPoint = Window.Pointer.ScreenPoint;
@@ -1458,7 +1463,7 @@ public class RTE_ShapEditorTool : BaseHandle
             p = Window.Camera.WorldToScreenPoint(p);
             p.z = screenPoint.z;
 
-            float distance = Vector2.Distance(p, screenPoint);
+            float distance = ((Vector2)p - (Vector2)screenPoint).sqrMagnitude;
 
             if (distance < minDistance)
             {
