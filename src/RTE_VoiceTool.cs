@@ -383,6 +383,8 @@ public class RTE_VoiceTool
 
     private static List<MaxLineData> MaxLines = new List<MaxLineData>();
 
+    private static int _pendingVoiceCount = 0;
+
     public class ModelUseSpeakerData
     {
         public bool IsHero;
@@ -471,9 +473,9 @@ public class RTE_VoiceTool
         }
 
         // GenVoiceByWeb is fire-and-forget, so this loop is the only wait for the started
-        // requests. It ends once every MaxLines counter is back to zero. A request still waiting
-        // for a free slot has not incremented its counter yet, so this check does not see it.
-        while (MaxLines.Find(o => o.Count > 0) != null)
+        // requests. It ends once every MaxLines counter is back to zero and no started request is
+        // still pending, including requests still waiting for a free slot.
+        while (MaxLines.Find(o => o.Count > 0) != null || _pendingVoiceCount > 0)
         {
             await new WaitForEndOfFrame();
         }
@@ -481,7 +483,9 @@ public class RTE_VoiceTool
 
     public static async void GenVoiceByWeb(string audioPath, DubbingElementData content)
     {
+        _pendingVoiceCount += 1;
         bool isSuccess = await GetSpeakAudio(audioPath, content);
+        _pendingVoiceCount -= 1;
         if (!isSuccess)
         {
             // Failures pile up in the shared static list. CheckGenVoiceFailList reads its count
@@ -542,10 +546,15 @@ public class RTE_VoiceTool
                             // A new instance of the configured Target's runtime type is made for
                             // each request, so request objects are not shared between concurrent
                             // lines.
-                            isSuccess = await (Activator.CreateInstance(tmpData.Target.GetType()) as BaseXunFeiVoiceHttps).GetSpeakAudio(tmpData.Credential, content, audioPath);
-                            // If the awaited call throws, this decrement is skipped and the slot
-                            // stays taken, so the wait loop in GenVoice never ends for this key.
-                            tmpLine.Count -= 1;
+                            try
+                            {
+                                isSuccess = await (Activator.CreateInstance(tmpData.Target.GetType()) as BaseXunFeiVoiceHttps).GetSpeakAudio(tmpData.Credential, content, audioPath);
+                            }
+                            finally
+                            {
+                                // The slot is released even if the awaited call throws.
+                                tmpLine.Count -= 1;
+                            }
                             return isSuccess;
                         }
                     }
@@ -1319,9 +1328,9 @@ public class RTE_VoiceTool
             }
             else if (tmpData.IsUseHero)
             {
-                // Hero lines are passed as speaker name "玩家" and are not sent to the role cache,
-                // so they are not matched to hero models.
-                SaveAudioSpeakData(moduleKey, "玩家", tmpData.Localization_Desc);
+                // Hero lines are sent to the role cache as "玩家", so they are matched to hero
+                // models.
+                SaveAudioDataByRoleName(moduleKey, "玩家", tmpData.Localization_Desc);
             }
             else if (!string.IsNullOrEmpty(tmpData.OverrideSpeaker))
             {
