@@ -60,9 +60,8 @@ public static class RecordHelper
                 value = element.CurrentRecordData.Records.Find(o => o.Key == key);
                 break;
             case GamePlayEvent.Record.ERecordType.World:
-                // World reads do not create EventRecords, so this expects it to exist, normally
-                // after a SaveRecord call.
-                value = BattleHelper.SceneHeroData.Info.EventRecords.Find(o => o.Key == key);
+                // World reads do not create EventRecords; a missing list reads as "no record".
+                value = BattleHelper.SceneHeroData.Info.EventRecords?.Find(o => o.Key == key);
                 break;
         }
         return value;
@@ -84,7 +83,7 @@ public static class RecordHelper
                 }
                 break;
             case GamePlayEvent.Record.ERecordType.World:
-                value = BattleHelper.SceneHeroData.Info.EventRecords.Find(o => o.Key == key);
+                value = BattleHelper.SceneHeroData.Info.EventRecords?.Find(o => o.Key == key);
                 if (value != null)
                 {
                     BattleHelper.SceneHeroData.Info.EventRecords.Remove(value);
@@ -140,9 +139,9 @@ public static class RecordHelper
                 value = element.CurrentRecordData.Records.Find(o => o.Key == key);
                 break;
             case GamePlayEvent.Record.ERecordType.World:
-                // Reads from the hub list without creating it, so EventRecords must already be
-                // set.
-                value = Singleton<HallWorld>.Instance.HallData.EventRecords.Find(o => o.Key == key);
+                // Reads from the hub list without creating it; a missing list reads as "no
+                // record".
+                value = Singleton<HallWorld>.Instance.HallData.EventRecords?.Find(o => o.Key == key);
                 break;
         }
         return value;
@@ -162,7 +161,7 @@ public static class RecordHelper
                 }
                 break;
             case GamePlayEvent.Record.ERecordType.World:
-                value = Singleton<HallWorld>.Instance.HallData.EventRecords.Find(o => o.Key == key);
+                value = Singleton<HallWorld>.Instance.HallData.EventRecords?.Find(o => o.Key == key);
                 if (value != null)
                 {
                     Singleton<HallWorld>.Instance.HallData.EventRecords.Remove(value);
