@@ -300,11 +300,11 @@ public class RecordSignEditorConfig : MOD_ES3Data
                 if (RecordSign.GetModuleType() != EModuleType.Rule)
                 {
                     ShowObj = RecordSign.ChaptClueConfigs.Where((o) => o.ClueKey.Contains(Filter)).ToList();
-                    if (ShowObj == null)
+                    if (((System.Collections.IList)ShowObj).Count == 0)
                     {
                         ShowObj = RecordSign.ChaptClueConfigs.Where((o) => o.Localization_Name.InputText.Contains(Filter)).ToList();
                     }
-                    if (ShowObj == null)
+                    if (((System.Collections.IList)ShowObj).Count == 0)
                     {
                         ShowObj = RecordSign.ChaptClueConfigs.Where((o) => o.Localization_Des.InputText.Contains(Filter)).ToList();
                     }
@@ -312,11 +312,11 @@ public class RecordSignEditorConfig : MOD_ES3Data
                 else
                 {
                     ShowObj = RecordSign.RuleModuleClueConfigs.Where((o) => o.Key.Contains(Filter)).ToList();
-                    if (ShowObj == null)
+                    if (((System.Collections.IList)ShowObj).Count == 0)
                     {
                         ShowObj = RecordSign.RuleModuleClueConfigs.Where((o) => o.Name.InputText.Contains(Filter)).ToList();
                     }
-                    if (ShowObj == null)
+                    if (((System.Collections.IList)ShowObj).Count == 0)
                     {
                         ShowObj = RecordSign.RuleModuleClueConfigs.Where((o) => o.Desc.InputText.Contains(Filter)).ToList();
                     }
@@ -324,11 +324,11 @@ public class RecordSignEditorConfig : MOD_ES3Data
                 break;
             case EType.Task:
                 ShowObj = RecordSign.TaskChainConfigs.Where((o) => o.ChainKey.Contains(Filter)).ToList();
-                if (ShowObj == null)
+                if (((System.Collections.IList)ShowObj).Count == 0)
                 {
                     ShowObj = RecordSign.TaskChainConfigs.Where((o) => o.ChainName.InputText.Contains(Filter)).ToList();
                 }
-                if (ShowObj == null)
+                if (((System.Collections.IList)ShowObj).Count == 0)
                 {
                     ShowObj = RecordSign.TaskChainConfigs.Select((o) => o.Nodes.Find((a) => a.ChainKey.Contains(Filter)
                     || a.NodeName.InputText.Contains(Filter)
@@ -337,7 +337,7 @@ public class RecordSignEditorConfig : MOD_ES3Data
                 break;
             case EType.End:
                 ShowObj = RecordSign.EndingConfig.Where((o) => o.Name.InputText.Contains(Filter) || o.Key.Contains(Filter)).ToList();
-                if (ShowObj == null)
+                if (((System.Collections.IList)ShowObj).Count == 0)
                 {
                     ShowObj = RecordSign.EndingConfig.Where((o) => o.ClearText.Datas.Find((r) => r.InputText.Contains(Filter)) != null).ToList();
                 }
