@@ -895,7 +895,7 @@ public partial class RoleData : MOD_ES3Data
                 }
                 if (isOpen)
                 {
-                    if (!addMagic && BattleHelper.CanShowMagicChangeTip && !Role.Data.MagicSkills.Any(o => o.Id == magicId))
+                    if (!addMagic && BattleHelper.CanShowMagicChangeTip && !(Role != null ? Role.Data : this).MagicSkills.Any(o => o.Id == magicId))
                     {
                         if (BattleHelper.IsInBattle)
                         {
