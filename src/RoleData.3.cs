@@ -547,12 +547,12 @@ public partial class RoleData : MOD_ES3Data
 					}
 				}
 			}
-			// Without a game world it returns in the middle of the batch, so later items in the
-			// list are never added.
-			if (!GameWorld.HasInstance)
-			{
-				return;
-			}
+		}
+		// Without a game world the whole batch is still added; the bag-change event and
+		// auto-equip are skipped.
+		if (!GameWorld.HasInstance)
+		{
+			return;
 		}
 		await GameEventManager.Instance.TriggerEvent(EGameEvent_Role.BagItemChange, Role);
 		
