@@ -97,10 +97,9 @@ public partial class RoleData : MOD_ES3Data
                     case MOD.EUseTriggerType.GetItem:
                         tType = ESkillTriggerType.Get;
                         break;
-                    // RoundStart maps to FirstAgainLuck, not to a round-start type, so these
-                    // entries fire on the FirstAgainLuck trigger.
+                    // RoundStart entries fire on the RoundStart trigger.
                     case MOD.EUseTriggerType.RoundStart:
-                        tType = ESkillTriggerType.FirstAgainLuck;
+                        tType = ESkillTriggerType.RoundStart;
                         break;
                     case MOD.EUseTriggerType.RoundEnd:
                         tType = ESkillTriggerType.RoundEnd;

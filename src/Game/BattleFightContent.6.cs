@@ -205,7 +205,7 @@ namespace Game
                                 if (curAllies[i].CurrentBehaviourData != null)
                                 {
                                     await curAllies[i].CurrentBehaviourData.TriggeOptionEffect(EBattleSkillTrigger.RoundStart);
-                                    await curAllies[i].TriggerEquipItemsEffect(ESkillTriggerType.FirstAgainLuck);
+                                    await curAllies[i].TriggerEquipItemsEffect(ESkillTriggerType.RoundStart);
                                 }
                             }
                         }
@@ -220,7 +220,7 @@ namespace Game
                                 if (curEnemies[i].CurrentBehaviourData != null)
                                 {
                                     await curEnemies[i].CurrentBehaviourData.TriggeOptionEffect(EBattleSkillTrigger.RoundStart);
-                                    await curEnemies[i].TriggerEquipItemsEffect(ESkillTriggerType.FirstAgainLuck);
+                                    await curEnemies[i].TriggerEquipItemsEffect(ESkillTriggerType.RoundStart);
                                 }
                             }
                         }

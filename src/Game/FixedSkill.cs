@@ -21,6 +21,7 @@ namespace Game
 
             //战斗
             BattleStart,
+            RoundStart,
             RoundEnd,
             BeforeAttackDiceCheck,
             Attack,
