@@ -251,13 +251,12 @@ public partial class RoleData : MOD_ES3Data
                     ChangeSan = 0,
                     ChangeMp = 0
                 };
-                // Hp only changes when showChangeInfo is true; with it false the HP case returns
-                // without touching Hp.
-                if (showChangeInfo)
+                // Hp changes whether or not showChangeInfo is set; the flag only controls the
+                // hit effect.
                 {
                     // The do/while(false) lets a blocked heal break out and skip both the value
-                    // change and the hit effect; the effect itself only plays when playAnim is
-                    // set.
+                    // change and the hit effect; the effect itself only plays when playAnim and
+                    // showChangeInfo are set.
                     do
                     {
                         var CanSelfAddHp = true;
@@ -282,7 +281,7 @@ public partial class RoleData : MOD_ES3Data
                             await Hp.ChangeValue(sourceKey,
                                 Role.RoleAdapter.setHPData(attrData.Value, out int huDunDelta, 0), IsAdd, changeInfo);
                         }
-                        if (playAnim)
+                        if (playAnim && showChangeInfo)
                         {
                             Debug.Log("Show Effect");
                             Role.DOMeshWrapCharacter(attrData.Value);
@@ -332,7 +331,7 @@ public partial class RoleData : MOD_ES3Data
                     #endregion
                 }
 
-                // Unlike Hp, San changes whether or not showChangeInfo is set.
+                // As with Hp, San changes whether or not showChangeInfo is set.
                 await San.ChangeValue(sourceKey, attrData.Value, IsAdd, changeInfo);
                 return;
             case AttrEffector.MP:
