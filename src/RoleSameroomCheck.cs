@@ -22,11 +22,16 @@ public class RoleSameroomCheck : BaseBranchCheck
         for (int i = 0; i < Targets.Count; i++)
         {
             var targetItem = Targets[i].GetTarget(element);
+            if (targetItem == null)
+            {
+                return false;
+            }
             // The first target with a room sets the reference key. Later targets are compared
             // against it.
             if (string.IsNullOrEmpty(key))
             {
                 key = targetItem.CurrentRecordData.Loaction.RoomKey;
+                continue;
             }
             if (key != targetItem.CurrentRecordData.Loaction.RoomKey)
             {
