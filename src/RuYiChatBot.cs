@@ -75,6 +75,7 @@ public class RuYiChatBot : Singleton<RuYiChatBot>
             // requests, whose response may be null.
             default:
                 Debug.Log("成功  " + originalRequest.State.ToString());
+                if (response == null) break;
                 string data = response.DataAsText;
                 try
                 {
