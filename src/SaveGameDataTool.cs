@@ -133,7 +133,7 @@ public class SaveGameDataTool
         foreach (var item in attributeData.AttrDict)
         {
             // One attribute with a modifier source is enough to reject the whole set.
-            if (!CheckVariableDataIntCanSave(item.Value))
+            if (!CheckDiceVariableDataCanSave(item.Value))
                 return false;
         }
 
