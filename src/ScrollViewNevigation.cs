@@ -253,14 +253,14 @@ public class ScrollViewNevigation : MonoBehaviour
             // below the viewport center give 150 / 600 = 0.25, so y drops by 0.25.
             if (!scrollRect.horizontal)
             {
-                pivot = new Vector2(scrollRect.GetComponent<ScrollRect>().normalizedPosition.x,
+                pivot = new Vector2(0f,
                 viewportRalativeToGrid.y / (content.GetComponent<RectTransform>().rect.height
                 - viewport.rect.height));
             }
             else
             {
                 pivot = new Vector2(viewportRalativeToGrid.x / (content.GetComponent<RectTransform>().rect.width
-                    - viewport.rect.width), scrollRect.GetComponent<ScrollRect>().normalizedPosition.y);
+                    - viewport.rect.width), 0f);
             }
 
             pivot = scrollRect.GetComponent<ScrollRect>().normalizedPosition - pivot;
@@ -421,6 +421,12 @@ public class ScrollViewNevigation : MonoBehaviour
                 {
                     linkButton.ScrollNavigateEvent = Navigate;
                 }
+
+                LimitedToggle linkToggle = link.Linktable.GetComponent<LimitedToggle>();
+                if (linkToggle != null)
+                {
+                    linkToggle.ScrollNavigateEvent = Navigate;
+                }
             }
 
             Links.Add(link);
@@ -458,7 +464,7 @@ public class ScrollViewNevigation : MonoBehaviour
         {
             return;
         }
-        int prevIndex = Mathf.Max(_curContentIndex - 1, 0);
+        int prevIndex = Mathf.Clamp(_curContentIndex - 1, 0, Links.Count - 1);
         UISelectableLink link = Links[prevIndex];
         if (link != null && link.Linktable != null)
         {
