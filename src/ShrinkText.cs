@@ -30,6 +30,16 @@ public class ShrinkText : Text
         int min = resizeTextMinSize;
         int max = resizeTextMaxSize;
         int targetLength = text.Length;
+        if (supportRichText)
+        {
+            // Markup tags are never visible, so count what shows when nothing is clipped.
+            TextGenerationSettings settingsForCount = settingsForLayout;
+            settingsForCount.horizontalOverflow = HorizontalWrapMode.Overflow;
+            settingsForCount.verticalOverflow = VerticalWrapMode.Overflow;
+            settingsForCount.fontSize = max;
+            cachedTextGenerator.PopulateWithErrors(text, settingsForCount, gameObject);
+            targetLength = cachedTextGenerator.characterCountVisible;
+        }
 
         // 二分查找代价略大，改为线性自高向下查找
         for (int i = max; i >= min; --i)

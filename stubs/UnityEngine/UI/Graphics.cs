@@ -39,6 +39,7 @@ namespace UnityEngine.UI
         public HorizontalWrapMode horizontalOverflow { get; set; }
         public VerticalWrapMode verticalOverflow { get; set; }
         public bool resizeTextForBestFit { get; set; }
+        public bool supportRichText { get; set; } = true;
         public int resizeTextMinSize { get; set; } = 10;
         public int resizeTextMaxSize { get; set; } = 40;
         public float pixelsPerUnit => 1f;
@@ -49,7 +50,7 @@ namespace UnityEngine.UI
             => new TextGenerator().GetPreferredHeight(m_Text, GetGenerationSettings(new Vector2(rectTransform != null ? rectTransform.rect.width : 0f, 0f)));
 
         public TextGenerationSettings GetGenerationSettings(Vector2 extents)
-            => new TextGenerationSettings { font = font, fontSize = fontSize, lineSpacing = lineSpacing, richText = true, scaleFactor = 1f,
+            => new TextGenerationSettings { font = font, fontSize = fontSize, lineSpacing = lineSpacing, richText = supportRichText, scaleFactor = 1f,
                 horizontalOverflow = horizontalOverflow, verticalOverflow = verticalOverflow, generationExtents = extents, resizeTextForBestFit = resizeTextForBestFit };
     }
 
