@@ -81,15 +81,17 @@ public class SteamRuntimeManager : MonoSingleton<SteamRuntimeManager>
             await new WaitForEndOfFrame();
         }
         // Checked before isFailure because an item that needs the legal agreement is not handled
-        // as an error; .Value throws if createItemResult was never set.
-        if (finishStatus.createItemResult.Value.m_bUserNeedsToAcceptWorkshopLegalAgreement)
+        // as an error; an unset createItemResult falls through to the failure check.
+        if (finishStatus.createItemResult.HasValue && finishStatus.createItemResult.Value.m_bUserNeedsToAcceptWorkshopLegalAgreement)
         {
+            PrefabSingleton<UIProgressBarPanel>.Instance.Close();
             await PrefabSingleton<UIMsgConfirmPanel>.Instance.ShowOpt("提交此物品需要您同意了创意工坊服务条款", "确定", "放弃", ()=>{SteamFriends.ActivateGameOverlayToWebPage("http://steamcommunity.com/workshop/workshoplegalagreement/");}, ()=>{}, true, true);
             return;
         }
         else if (isFailure)
         {
             string errorText = string.Format("创建创意工坊物品失败，报错码:{0}", finishStatus.errorMessage);
+            PrefabSingleton<UIProgressBarPanel>.Instance.Close();
             await PrefabSingleton<UIMsgConfirmPanel>.Instance.ShowOpt(errorText, "确定", "放弃", ()=>{}, ()=>{});
             return;
         }
@@ -138,6 +140,7 @@ public class SteamRuntimeManager : MonoSingleton<SteamRuntimeManager>
         if (isFailure)
         {
             string errorText = string.Format("创建创意工坊物品失败，报错码:{0}", updateStatus.errorMessage);
+            PrefabSingleton<UIProgressBarPanel>.Instance.Close();
             await PrefabSingleton<UIMsgConfirmPanel>.Instance.ShowOpt(errorText, "确定", "放弃", ()=>{}, ()=>{});
         }
         else
@@ -170,13 +173,18 @@ public class SteamRuntimeManager : MonoSingleton<SteamRuntimeManager>
     public List<UGCItemData> SteamUGC_AllItems = new List<UGCItemData>();
     public uint _ugcCurLoadPage = 1;
     public uint _ugcResultItemCount = 0;
+    private UnityAction<List<WorkshopItem>> _ugcResultsListener;
     /// <summary>
-    /// Each call adds another listener to evtResultsReturned, so repeated calls make every result
-    /// set be appended once per attached listener, giving duplicate entries in SteamUGC_AllItems.
+    /// Each call replaces the listener it added to evtResultsReturned, so every result set is
+    /// appended once to SteamUGC_AllItems.
     /// </summary>
     public void UGC_CreateQueryRequest(uint index = 1)
     {
-        QueryContent.evtResultsReturned.AddListener((List<WorkshopItem> o) =>
+        if (_ugcResultsListener != null)
+        {
+            QueryContent.evtResultsReturned.RemoveListener(_ugcResultsListener);
+        }
+        _ugcResultsListener = (List<WorkshopItem> o) =>
         {
             for (int i = 0; i < o.Count; i++)
             {
@@ -199,7 +207,8 @@ public class SteamRuntimeManager : MonoSingleton<SteamRuntimeManager>
             }
             // Set after a single result batch; this path does not page, and index is not used.
             _ugcIsReceiveItemsFinish = true;
-        } );
+        };
+        QueryContent.evtResultsReturned.AddListener(_ugcResultsListener);
         QueryContent.GetAllUseMod(1);
         
     }
@@ -301,7 +310,7 @@ public class SteamRuntimeManager : MonoSingleton<SteamRuntimeManager>
                 SteamUGC.ReleaseQueryUGCRequest(result.m_handle);
                 if (totalMatchingResults > _ugcResultItemCount)
                 {
-                    // The next page goes through UGC_CreateQueryRequest, which adds another
+                    // The next page goes through UGC_CreateQueryRequest, which replaces its
                     // listener and does not run this direct query.
                     UGC_CreateQueryRequest(index + 1);
                 }
