@@ -153,8 +153,8 @@ public class UIAvgDialogElement : MonoBehaviour, IAvgPreCalc
         string conClean = AvgPresenterHelper.GetNotRichText(content);
         conClean = GameHelper.CleanCellLines(conClean);
         
-        // Reads the last character despite the name; empty content throws here.
-        char firstChar = conClean[conClean.Length-1];
+        // Reads the last character despite the name; empty content reads as a space.
+        char firstChar = conClean.Length > 0 ? conClean[conClean.Length-1] : ' ';
         string first = firstChar.ToString();
         
         if (GameHelper.CheckStrChinese(first))
