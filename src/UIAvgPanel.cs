@@ -24,6 +24,7 @@ public class UIAvgPanel : PrefabSingleton<UIAvgPanel>
     private Tween _meshContentAnim;
     private Tween _textContentAnim;
     private int _optTimeKey;
+    private bool _isMapOptions;
     private List<Image> _actionCostElements = new List<Image>();
     private List<UITimelineElement> _upperTimelineElement = new List<UITimelineElement>();
     private List<UITimelineElement> _lowerTimelineElement = new List<UITimelineElement>();
@@ -365,6 +366,7 @@ public class UIAvgPanel : PrefabSingleton<UIAvgPanel>
     {
         PrefabSingleton<UIMapPanel>.Instance.ActiveInfoDisplay(true);
         ClearOptionBtns();
+        _isMapOptions = false;
         // Same cancellation scheme as _timeKey: a later ShowRoomOptions, ShowMapOptions or
         // ClearOptionBtns pass bumps the counter, and this loop stops adding buttons from the old
         // list.
@@ -405,6 +407,7 @@ public class UIAvgPanel : PrefabSingleton<UIAvgPanel>
     {
         PrefabSingleton<UIMapPanel>.Instance.ActiveInfoDisplay(true);
         ClearOptionBtns();
+        _isMapOptions = true;
         int optKey = _optTimeKey + 1;
         _optTimeKey += 1;
 
@@ -710,8 +713,7 @@ public class UIAvgPanel : PrefabSingleton<UIAvgPanel>
     }
 
     /// <summary>
-    /// Every button goes back to the room pool, including ones allocated from
-    /// Pool_MapOptionElement.
+    /// Every button goes back to the pool it was allocated from.
     /// </summary>
     public void ClearOptionBtns()
     {
@@ -724,9 +726,10 @@ public class UIAvgPanel : PrefabSingleton<UIAvgPanel>
         Trans_DetailTip.gameObject.SetActive(false);
         for (int i = 0; i < _avgRuleBtnEles.Count; i++)
         {
-            Pool_RoomOptionElement.Recycle(_avgRuleBtnEles[i].transform);
+            (_isMapOptions ? Pool_MapOptionElement : Pool_RoomOptionElement).Recycle(_avgRuleBtnEles[i].transform);
         }
         _avgRuleBtnEles.Clear();
+        _optTimeKey++;
     }
 
     public void OnOptionClick()
@@ -780,6 +783,7 @@ public class UIAvgPanel : PrefabSingleton<UIAvgPanel>
         Trans_DetailTip.gameObject.SetActive(true);
         Trans_AvatarRoot.gameObject.SetActive(true);
         Trans_ActionCost.gameObject.SetActive(false);
+        Text_DetailTipInfo.gameObject.SetActive(true);
         // With a null role the tip is shown with empty texts and is not repositioned.
         if (role != null)
         {
