@@ -26,6 +26,10 @@ public class UIAvgRecordPanel : PrefabSingleton<UIAvgRecordPanel>
 
     private List<UIModuleEndingElement> _endingElements = new List<UIModuleEndingElement>();
     private List<ModuleEndingData> _endings = new List<ModuleEndingData>();
+    // Bumped whenever the ending detail elements are cleared, so an older fill stops adding.
+    private int _endingInfoVersion;
+    // True while an older history page is being built from a scroll.
+    private bool _isLoadingRecordPage;
     /// <summary>
     /// Index of the oldest history entry shown so far. Entries from here to the end of
     /// _plotViewDatas are on screen, and 0 means everything is loaded.
@@ -175,6 +179,7 @@ public class UIAvgRecordPanel : PrefabSingleton<UIAvgRecordPanel>
     {
         IsOpen = false;
         updateShowRecordEnable = false;
+        _isLoadingRecordPage = false;
         // Resets paging so the next open starts again from the newest entries.
         UpCreatIndex = 0;
         _plotViewDatas = null;
@@ -291,48 +296,61 @@ public class UIAvgRecordPanel : PrefabSingleton<UIAvgRecordPanel>
     {
         ModuleNavigation.ClearLink();
         ClearEndingElements();
+        int version = _endingInfoVersion;
         // A title element is only made when the name has text, so no empty header row appears.
         if (clearData.NameKeyData != null && !string.IsNullOrEmpty(clearData.NameKeyData.InputText))
         {
             await ShowAvgRecordTitEle(clearData.NameKeyData);
+            if (version != _endingInfoVersion) return;
         }
         // Localized descriptions take priority. Plain strings are only used when the key list is
         // null.
         if (clearData.DesKeyDataList != null)
         {
             await ShowAvgRecordTxtEle(clearData.DesKeyDataList);
+            if (version != _endingInfoVersion) return;
         }
         else if (clearData.DesList != null)
         {
             await ShowAvgRecordTxtEle(clearData.DesList);
+            if (version != _endingInfoVersion) return;
         }
         // Each section is awaited in turn so titles and grids keep this order in the layout.
         if (clearData.MythologiyList != null && clearData.MythologiyList.Count > 0)
         {
             await ShowAvgRecordTitEle(new LocalizationGlobalKeyData() { InputText = "获取神话物品" });
+            if (version != _endingInfoVersion) return;
             await ShowAvgRecordItemGird(clearData.MythologiyList);
+            if (version != _endingInfoVersion) return;
         }
 
         if (clearData.TraitList != null && clearData.TraitList.Count > 0)
         {
             await ShowAvgRecordTitEle(new LocalizationGlobalKeyData() { InputText = "获取特质" });
+            if (version != _endingInfoVersion) return;
             await ShowAvgTipGird(clearData.TraitList, EAvgRecordTipMode.Trait);
+            if (version != _endingInfoVersion) return;
         }
 
         if (clearData.HighLightList != null && clearData.HighLightList.Count > 0)
         {
             await ShowAvgRecordTitEle(new LocalizationGlobalKeyData() { InputText = "高光时刻" });
+            if (version != _endingInfoVersion) return;
             await ShowAvgTipGird(clearData.HighLightList, EAvgRecordTipMode.Achieve);
+            if (version != _endingInfoVersion) return;
         }
         if (clearData.ClueList != null && clearData.ClueList.Count > 0)
         {
             await ShowAvgRecordTitEle(new LocalizationGlobalKeyData(){InputText = "获取成就"});
+            if (version != _endingInfoVersion) return;
             await ShowAvgClueGird(clearData.ClueList);
+            if (version != _endingInfoVersion) return;
         }
 
         if (clearData.GetMagicList != null && clearData.GetMagicList.Count > 0)
         {
             await ShowAvgRecordTitEle(new LocalizationGlobalKeyData(){InputText = "获得法术"});
+            if (version != _endingInfoVersion) return;
             await ShowAvgMagicGird(clearData.GetMagicList);
         }
     }
@@ -476,8 +494,9 @@ public class UIAvgRecordPanel : PrefabSingleton<UIAvgRecordPanel>
             // Loading only starts once the view is scrolled to within 5% of the top.
             if (scrollNormal.y > 0.95f)
             {
-                if (CheckCanCreatNewPage())
+                if (!_isLoadingRecordPage && CheckCanCreatNewPage())
                 {
+                    _isLoadingRecordPage = true;
                     // 底部展示区域高度
                     var endViewHeight = ScrollView_RecordView.viewport.rect.height;
                     // 内容区域高度
@@ -528,6 +547,7 @@ public class UIAvgRecordPanel : PrefabSingleton<UIAvgRecordPanel>
                     // keeps the same entries in view.
                     var endHeightScroll = 1 - (endHeight - endPos) / (endHeight - endViewHeight);
                     ScrollView_RecordView.DOVerticalNormalizedPos(endHeightScroll, 0); 
+                    _isLoadingRecordPage = false;
                 }
             }
         }
@@ -748,6 +768,7 @@ public class UIAvgRecordPanel : PrefabSingleton<UIAvgRecordPanel>
     /// </summary>
     public void ClearEndingElements()
     {
+        _endingInfoVersion++;
         for (int i = 0; i < _titEles.Count; i++)
         {
             Pool_Title.Recycle(_titEles[i].transform);
