@@ -698,18 +698,19 @@ public class UIAvgTextContentElement : MonoBehaviour
     private void _ReplaceEleSize(float upEleHight, float nextEleHight)
     {
         float height = 0;
-        // Either way the spacer grows by |up - next|: a negative difference is subtracted, which
-        // adds its magnitude. For example, heights of 80 and 120 give -40, so the spacer grows by
-        // 40.
+        // The spacer changes by up - next: it grows when the element shrinks and shrinks when the
+        // element grows. For example, heights of 80 and 120 give -40, so the spacer shrinks by
+        // 40. A spacer shorter than the growth is emptied and the content grows by the rest.
         height = upEleHight - nextEleHight;
         var emptySizeDelta = _downEmptyRect.sizeDelta;
-        if(height>0)
+        if(emptySizeDelta.y + height >= 0)
         {
             emptySizeDelta.y += height;
         }
         else
         {
-            emptySizeDelta.y -= height;
+            _AddContentSize(-(emptySizeDelta.y + height));
+            emptySizeDelta.y = 0;
         }
         _downEmptyRect.sizeDelta = emptySizeDelta;
     }
