@@ -45,6 +45,7 @@ using UnityEngine.UI;
 		LimitedButton_N.onClick.RemoveAllListeners();
 		LimitedButton_N.onClick.AddListener(delegate
 		{
+			OnCancelClick();
 		});
 	}
 
