@@ -988,7 +988,19 @@ public class UIBattleOverPanel : PrefabSingleton<UIBattleOverPanel>
             }, _searchTarget, true, false, new LocalizationGlobalKeyData() { InputText = "搜寻物品" });
             //取消检定
             if (selectData == null || selectRole == null)
+            {
+                for (int i = 0; i < _activeSelectableElements.Count; i++)
+                {
+                    UnityEngine.UI.Navigation navigation = new UnityEngine.UI.Navigation();
+                    navigation.mode = Navigation.Mode.Horizontal | Navigation.Mode.Vertical;
+                    _activeSelectableElements[i].navigation = navigation;
+                }
+                _EnableAllButtons(true);
+                if (getItemButtonResponse != null)
+                    getItemButtonResponse.IsSelected = true;
+                _isSearchingExtraItems = false;
                 return;
+            }
 
             EDiceResult result = EDiceResult.None;
             await selectData.GetResult(o => { result = o; }, selectRole);
