@@ -140,6 +140,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
                     // checks returned. Machining skills need every ShowCheck reached, or at least
                     // one when AnyCheckReach is set.
                     if ((isShowReach && (!skill.Config.AnyCheckReach || anyReach)) ||
+                        (skill.Config.AnyCheckReach && anyReach) ||
                         !skill.Config.IsMachiningSkill)
                     {
                         // A filter check's results replace all allies and enemies as targets only
