@@ -124,7 +124,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
                 if (data.TargetData != null)
                 {
                     Singleton<GameEventManager>.Instance.TriggerEvent<EGameEvent_GamePlay>(EGameEvent_GamePlay.SkillCheckOver, target, (int)data.TargetData.CheckType, data.TargetData.CheckId, (int)data.TargetData.Result); //完成检定骰点时触发
-                    if (data.TargetData.CheckType == EDiceValueType.Skill)
+                    if (target != null && data.TargetData.CheckType == EDiceValueType.Skill)
                     {
                         target.TriggerEquipItemsEffect(Game.FixedSkill.ESkillTriggerType.UseSkill);
                     }
