@@ -51,11 +51,16 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
         // skipped this way.
         if (Trans_BattleEnhance.gameObject.activeSelf) return;
 
-        // Leaving role-info selection does not return, so the same key press also goes on to close
-        // whatever panel is checked next.
+        // Leaving role-info selection returns at once, so the same key press does not go on to close
+        // whatever panel is checked next. Where the switch is refused (outside the action view or
+        // while an item is used), the key goes on as before.
         if (_checkRoleInfoState)//选择角色状态
         {
             OnSwitchToRoleInfoSelectStateButtonClicked();
+            if (!_checkRoleInfoState)
+            {
+                return;
+            }
         }
 
         if (Trans_BattleLog.gameObject.activeSelf)
