@@ -298,7 +298,10 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
                         // Custom checks read a fixed value from the skill config, so this branch
                         // needs skillData; a magic skill with a custom check has none here.
                         nameKeyData = new LocalizationGlobalKeyData() { InputText = "自定义"};
-                        checkValue.Assign(skillData.Config.SkillValue);
+                        if (skillData != null)
+                        {
+                            checkValue.Assign(skillData.Config.SkillValue);
+                        }
                         break;
                 }
 
