@@ -69,8 +69,8 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
 
                 await UpdateSkillIconAndActionOrder();
                 
-                // The throw flags are cleared only after success. If an exception occurs they stay
-                // set, and only IsUsingItem is reset.
+                // The throw flags are cleared here after success, and in the catch below after an
+                // exception, so a failed throw is not repeated by the next click.
                 _normalThrowItem = false;
                 _weaponThrowItem = false;
             
@@ -84,8 +84,11 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
                 
                 IsUsingItem = false;
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Debug.LogException(e);
+                _normalThrowItem = false;
+                _weaponThrowItem = false;
                 IsUsingItem = false;
             }
         }
