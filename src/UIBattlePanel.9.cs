@@ -191,12 +191,12 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
                 }
 
                 first = false;
+                --i;
             }
             else
             {
-                var w = skillElements[i];
                 // A further slot is cloned from the kept template slot under the same parent.
-                Instantiate(skillElements[index], skillElements[index].transform.parent);
+                var w = Instantiate(skillElements[index], skillElements[index].transform.parent);
                 w.RefreshSelectState(skill);
                 w.gameObject.SetActive(true);
             }
