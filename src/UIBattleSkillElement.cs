@@ -32,6 +32,7 @@ public class UIBattleSkillElement : MonoBehaviour
         // The texts are written only after the icon load finishes; if it throws, this async void
         // method leaves the old texts in place.
         await wrapper.LoadIcon();
+        if (Wrapper != wrapper) return;
         Text_Id.text = wrapper.Id.ToString();
         Text_Name.text = wrapper.Name;
         Text_Des.text = wrapper.Des;
@@ -43,6 +44,7 @@ public class UIBattleSkillElement : MonoBehaviour
     {
         _Fresh(wrapper, action,mode);
         await wrapper.LoadIcon();
+        if (Wrapper != wrapper) return;
         Text_Id.text = wrapper.Id.ToString();
         Text_Name.text = wrapper.Name;
         Text_Des.text = wrapper.Des;
