@@ -39,12 +39,14 @@ public class UIBrushImageElement : MonoBehaviour
         });
         Text_Name.text = CurSpr.Key;
         Sprite loadSpr = null;
+        TextureResourceReference request = CurSpr;
         await ResourceLibraryHelper.GetResLoad(CurSpr, (o) =>
         {
             loadSpr = o;
         }); 
         // Set only after the load awaits; if it yields nothing, the sprite becomes null rather
         // than keeping the previous texture.
+        if (CurSpr != request) return;
         Image_ShowImg.sprite = loadSpr;
     }
 
