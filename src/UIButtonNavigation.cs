@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 /// <summary>
 /// Button with optional hand-set neighbours; a null side falls back to Unity's search.
 /// </summary>
-public class UIButtonNavigation : Button
+public class UIButtonNavigation : Button, ICancelHandler
 {
     public Graphic BeSelectGraphic;
     public Selectable Up;
