@@ -26,10 +26,14 @@ public class UIButtonReference : Sirenix.OdinInspector.SerializedMonoBehaviour
     public async void Run()
     {
         // async void: errors raised inside TriggerOpts are not seen by the button that called Run.
+        if (IsOnce && ClickBtn != null)
+        {
+            ClickBtn.onClick.RemoveAllListeners();
+        }
         await BattleHelper.TriggerOpts(Opts, BattleHelper.MapHero);
 
-        // A one-shot button stops listening and destroys itself only after every option has
-        // finished.
+        // A one-shot button stops listening before the options run, and destroys itself only
+        // after every option has finished.
         if (IsOnce)
         {
             ClickBtn.onClick.RemoveAllListeners();
