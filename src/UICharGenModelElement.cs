@@ -109,6 +109,7 @@ public class UICharGenModelElement : MonoBehaviour
         if(_cacheModel != null)
         {
             _cacheModel.transform.Recycle();
+            _cacheModel = null;
         }
     }
 
