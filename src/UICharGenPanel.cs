@@ -1140,7 +1140,7 @@ public class UICharGenPanel : PrefabSingleton<UICharGenPanel>
     public async Task FreshModel() 
     {
         var data = Singleton<ResManager>.Instance.CreationFactory.CharacterCreationDatas;
-        for (int i = 0; i < data.Count; i++) 
+        for (int i = ModelElements.Count; i < data.Count; i++) 
         {
             var info = data[i];
             var element = Pool_Model.Alloc<UICharGenModelElement>();
@@ -1155,6 +1155,7 @@ public class UICharGenPanel : PrefabSingleton<UICharGenPanel>
             }
             if (CurTabType != ECharGenTabType.Model)
             {
+                _curList.Remove(ECharGenTabType.Model);
                 break;
             }
         }
@@ -1359,21 +1360,26 @@ public class UICharGenPanel : PrefabSingleton<UICharGenPanel>
                 item.Fresh(career.BaseItems[i]);
             }
             GameHelper.SetLocalization(Text_CareerDes, career.Des);
-            FreshCareerGoodAt();
+            _FreshCareerGoodAt(career);
         }
         Trans_CareerInfo.gameObject.SetActive(active);
     }
 
     public void FreshCareerGoodAt()
     {
+        _FreshCareerGoodAt(CurCareer);
+    }
+
+    private void _FreshCareerGoodAt(MOD.CareerData career)
+    {
         string content = new LocalizationKeyData { TarKey = "技能", InputText = "技能" }.GetValue() + ":";
-        if (CurCareer != null)
+        if (career != null)
         {
-            for (int i = 0; i < CurCareer.SkillIdsAtMost.Count; i++)
+            for (int i = 0; i < career.SkillIdsAtMost.Count; i++)
             {
                 // Specialties are the career's SkillIdsAtMost entries, looked up by id, and
                 // missing names are skipped.
-                var gskill = Singleton<ResManager>.Instance.GlobalFactory.Data.Skills.Find(o => o.Id == CurCareer.SkillIdsAtMost[i]);
+                var gskill = Singleton<ResManager>.Instance.GlobalFactory.Data.Skills.Find(o => o.Id == career.SkillIdsAtMost[i]);
                 if (gskill != null && gskill.Name != null)
                 {
                     content += gskill.Name.GetValue();
@@ -2210,8 +2216,8 @@ public class UICharGenPanel : PrefabSingleton<UICharGenPanel>
     #region 信息面板
     public async void FreshRightRoleInfo()
     {
-        // Cleared here so a name set earlier does not persist. SetRoleName writes it back.
-        GameHelper.SetLocalization(Text_RoleName , new LocalizationKeyData());
+        // Shows the stored RoleName, which InitAll clears and SetRoleName sets.
+        GameHelper.SetLocalization(Text_RoleName , new LocalizationKeyData { TargetKey = RoleName, InputText = RoleName });
         Image_head.enabled = false;
         if (CurCreationData != null)
         {
