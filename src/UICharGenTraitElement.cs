@@ -105,12 +105,11 @@ public class UICharGenTraitElement : MonoBehaviour{
             return;
         }
 
-        // A nonzero curId that is not in the list makes Find return null, and reading its Id then
-        // throws.
+        // A nonzero curId that is not in the list falls back to the first entry, as id 0 does.
         if(trail != null && trail.Count != 0){
             TraitData resultTrait = new TraitData();
             if(curId != 0){
-                resultTrait = trail.Find(o => o.Id == curId);
+                resultTrait = trail.Find(o => o.Id == curId) ?? trail[0];
             }
             else{
                 resultTrait = trail[0];
