@@ -74,14 +74,17 @@ public class UICharacterBaseExperienceInfoPanel : PrefabSingleton<UICharacterBas
 
     }
     /// <summary>
-    /// Rebuilds all slots from CurLibraryData, which must be set; Open passes libRole through, and
-    /// a null value would throw here.
+    /// Rebuilds all slots from CurLibraryData; Open passes libRole through, and a null value
+    /// leaves only empty slots.
     /// </summary>
     public void InitElements()
     {
         Clear();
         _moduleExperienceDatas = new List<ModuleExperienceData>();
-        _moduleExperienceDatas.AddRange(CurLibraryData.Experiences);
+        if (CurLibraryData != null)
+        {
+            _moduleExperienceDatas.AddRange(CurLibraryData.Experiences);
+        }
         
         for (int i = 0; i < _moduleExperienceDatas.Count; i++)
         {
