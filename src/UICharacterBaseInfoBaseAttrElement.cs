@@ -24,6 +24,7 @@ public class UICharacterBaseInfoBaseAttrElement : MonoBehaviour
     private ERoleExtraAttribute _extraAttr = ERoleExtraAttribute.None; // 当前展示的额外属性类型
     private ELifeState _lifeState = ELifeState.None; // 当前展示的生命状态
     private ESanState _sanState = ESanState.None; // 当前展示的SAN状态
+    private int _refreshVersion = 0; // 每次刷新或清除时递增，用于丢弃过期的异步加载结果
 
 
     public Animator Anim_Content;
@@ -104,6 +105,7 @@ public class UICharacterBaseInfoBaseAttrElement : MonoBehaviour
         // are written. While loading, HeroAttr therefore reads None rather than a half-drawn
         // attribute.
         this._heroAttr = EHeroAttribute.None;
+        int version = ++_refreshVersion;
         Trans_BaseAttr.gameObject.SetActive(true);
         Trans_SecondAttr.gameObject.SetActive(false);
 
@@ -115,6 +117,11 @@ public class UICharacterBaseInfoBaseAttrElement : MonoBehaviour
         {
             loadSpr = o;
         });
+
+        if (version != _refreshVersion)
+        {
+            return;
+        }
 
         Image_BaseAttr_Icon.sprite = loadSpr;
         Text_BaseAttr_AttrName.text = BattleHelper.GetLocalizationKeyData(attr, false).GetValue();
@@ -134,6 +141,7 @@ public class UICharacterBaseInfoBaseAttrElement : MonoBehaviour
         this._extraAttr = ERoleExtraAttribute.None;
         this._lifeState = ELifeState.None;
         this._sanState = ESanState.None;
+        ++_refreshVersion;
 
         if (extraAttrType==ERoleExtraAttribute.None)
         {
@@ -248,6 +256,7 @@ public class UICharacterBaseInfoBaseAttrElement : MonoBehaviour
 
         // Same ordering as above: ExtraAttr reads None until the icon and text are in place.
         this._extraAttr = ERoleExtraAttribute.None;
+        ++_refreshVersion;
         Trans_BaseAttr.gameObject.SetActive(true);
         Trans_SecondAttr.gameObject.SetActive(false);
 
@@ -273,6 +282,7 @@ public class UICharacterBaseInfoBaseAttrElement : MonoBehaviour
     public void Clear()
     {
         this.ActiveFrame(false);
+        ++_refreshVersion;
         _heroAttr = EHeroAttribute.None;
         _extraAttr = ERoleExtraAttribute.None;
         _lifeState = ELifeState.None;
