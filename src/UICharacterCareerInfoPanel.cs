@@ -851,7 +851,7 @@ public class UICharacterCareerInfoPanel : PrefabSingleton<UICharacterCareerInfoP
                     }
                 }
             }
-            else if (data.DiceConfig.SelfDiceData!=null)
+            else if (data.DiceConfig!=null&&data.DiceConfig.SelfDiceData!=null)
             {
                 needDice = true;
                 addData.CheckRatio = data.DiceConfig.SelfDiceData.CheckValueRatio;
