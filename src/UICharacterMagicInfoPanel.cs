@@ -649,7 +649,7 @@ public class UICharacterMagicInfoPanel : PrefabSingleton<UICharacterMagicInfoPan
 
         // The extra-cost text is built twice here, once for the check and once for the assignment,
         // and both builds use the same inputs.
-        if (string.IsNullOrEmpty(_GetExtraCostString(data)) == true)
+        if (_GetExtraCostString(data) == "<color=#886540>EXTRA COST:</color> ".Replace(" ", "\u00A0"))
         {
             Text_ExtraCost.gameObject.SetActive(false);
         }
@@ -1044,7 +1044,7 @@ public class UICharacterMagicInfoPanel : PrefabSingleton<UICharacterMagicInfoPan
                             // update role target
                             var temp4 = _sceneUsageTargetFilter.FindAll(o => o.IsAlly == true);
 
-                            if (temp4 != null)
+                            if (temp4 != null && temp4.Count > 0)
                             {
                                 int num4 = BattleHelper.RandomRange(0, temp4.Count);
                                 heroInfo.CurrentBehaviourData.Targets.Add(temp4[num4]);
@@ -1066,12 +1066,12 @@ public class UICharacterMagicInfoPanel : PrefabSingleton<UICharacterMagicInfoPan
                             // update role target
                             var enemyTargets = _sceneUsageTargetFilter.FindAll(o => o.IsAlly == false);
 
-                            if (enemyTargets != null)
+                            if (enemyTargets != null && enemyTargets.Count > 0)
                             {
                                 if (selectType == ETargetSelect.Enemy_Single)
                                 {
-                                    // Enemy_Single indexes [0] directly, so an empty enemy list
-                                    // throws here, unlike the Count checks above.
+                                    // Enemy_Single takes the first enemy; an empty enemy list adds
+                                    // no target.
                                     heroInfo.CurrentBehaviourData.Targets.Add(enemyTargets[0]);
                                 }
                                 else if (selectType == ETargetSelect.Enemy_Random)
@@ -1084,8 +1084,11 @@ public class UICharacterMagicInfoPanel : PrefabSingleton<UICharacterMagicInfoPan
                             break;
 
                         case ETargetSelect.All_Random:
-                            int num3 = BattleHelper.RandomRange(0, _sceneUsageTargetFilter.Count);
-                            heroInfo.CurrentBehaviourData.Targets.Add(_sceneUsageTargetFilter[num3]);
+                            if (_sceneUsageTargetFilter.Count > 0)
+                            {
+                                int num3 = BattleHelper.RandomRange(0, _sceneUsageTargetFilter.Count);
+                                heroInfo.CurrentBehaviourData.Targets.Add(_sceneUsageTargetFilter[num3]);
+                            }
                             break;
                         case ETargetSelect.Fixed:
                             // A Fixed target is matched by config id; if no role matches, no
@@ -1107,20 +1110,20 @@ public class UICharacterMagicInfoPanel : PrefabSingleton<UICharacterMagicInfoPan
                     heroInfo.CurrentBehaviourData.Targets.Add(heroInfo);
                 }
 
-                // update others while if needed
-                Close();
-
-                if (PrefabSingleton<UIModuleMenuPanel>.Instance.IsOpen)
-                {
-                    PrefabSingleton<UIModuleMenuPanel>.Instance.Close();
-                }
-
                 // Scene additions replace the behaviour's list only when there are any; otherwise
                 // the list is left as it was.
                 if (_sceneAddFilter.Count > 0)
                 {
                     heroInfo.CurrentBehaviourData.SceneAddFilter.Clear();
                     heroInfo.CurrentBehaviourData.SceneAddFilter.AddRange(_sceneAddFilter);
+                }
+
+                // update others while if needed
+                Close();
+
+                if (PrefabSingleton<UIModuleMenuPanel>.Instance.IsOpen)
+                {
+                    PrefabSingleton<UIModuleMenuPanel>.Instance.Close();
                 }
 
                 // Clear runs only after Run has finished, so targets and the equipped spell stay
