@@ -71,8 +71,9 @@ public class UICharacterMythicalItemInfoElement : MonoBehaviour
         GameHelper.SetLocalization(Text_Des, data.DesKeyData);
         Sprite magicIcon = null;
         // The icon and mod marker are set only after the load completes. A newer SetData call
-        // during the load can be overwritten by this older one.
+        // during the load makes this older one skip them.
         await ResourceLibraryHelper.GetResLoad(data.IconReference, o => { magicIcon = o; });
+        if (Data != data) return;
         Image_Item.sprite = magicIcon;
         // A failed load leaves the sprite null and hides the image.
         Image_Item.enabled = magicIcon != null;
