@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
@@ -101,8 +102,8 @@ public class UICharacterSkillInfoElement : MonoBehaviour
         float successRate = BattleHelper.GetCheckDetailSuccessRate(CurRole, EDiceValueType.Attr, (int)this.RoleSkill.SkillType, basevalue, finalAttrBaseValue, skillDetailData, null);
         // The rate is formatted as a whole percent and the sign removed. Example: 0.456 gives
         // "46", which is parsed as 46.
-        string successRateStr = string.Format("{0:P0}", successRate).Replace("%", "");
-        if (int.TryParse(successRateStr.TrimEnd('%'), out skillNum))
+        string successRateStr = string.Format(CultureInfo.InvariantCulture, "{0:P0}", successRate).Replace("%", "").Trim();
+        if (int.TryParse(successRateStr.TrimEnd('%'), NumberStyles.Integer, CultureInfo.InvariantCulture, out skillNum))
         {
             Color colorMain = Color.white;
             Color colorGreen = ValuePositiveColor;
