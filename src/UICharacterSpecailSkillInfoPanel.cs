@@ -27,6 +27,7 @@ public class UICharacterSpecailSkillInfoPanel : PrefabSingleton<UICharacterSpeca
     /// </summary>
     private static int _displayCount = 3;
     private int[] _displayIndexes = new int[_displayCount];
+    private int _freshVersion;
 
     private Canvas _panelCanvas; //当前panel 画布
     private int _defaultSortOrder; //默认层级
@@ -105,12 +106,18 @@ public class UICharacterSpecailSkillInfoPanel : PrefabSingleton<UICharacterSpeca
     /// </summary>
     public async Task FreshElements()
     {
+        int version = ++_freshVersion;
         Clear();
         for (int i = 0; i < _displayCount; i++)
         {
             Game.SkillData.BattleSkillData data = battleSkillDatas[_displayIndexes[i]];
             UICharacterSpecailSkillInfoElement element = Pool_SpecailSkill.Alloc<UICharacterSpecailSkillInfoElement>();
             await element.Fresh(data);
+            if (version != _freshVersion)
+            {
+                Pool_SpecailSkill.Recycle(element.transform);
+                return;
+            }
             _cacheSpecailSkilInfoElements.Add(element);
         }
     }
