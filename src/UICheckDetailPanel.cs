@@ -40,6 +40,7 @@ public class UICheckDetailPanel : PrefabSingleton<UICheckDetailPanel>
 
     private List<UICheckDetailElement> _detailElements = new List<UICheckDetailElement>();
     private List<Transform> _lineElements = new List<Transform>();
+    private Vector3 _rightPos;
 
     protected override void Initialize()
     {
@@ -65,11 +66,15 @@ public class UICheckDetailPanel : PrefabSingleton<UICheckDetailPanel>
         _checkId = checkId;
         _addData = addData;
         Trans_Content.gameObject.SetActive(true);
-        // Only the left position is applied here. When isRightPos is true the scroll view keeps
-        // its current localPosition, so it stays wherever an earlier left-side open placed it.
+        // The left position comes from Trans_LeftPos. When isRightPos is true the scroll view goes
+        // back to the localPosition it had in the prefab.
         if (!isRightPos)
         {
             ScrollView_CheckDetail.transform.localPosition = Trans_LeftPos.localPosition;
+        }
+        else
+        {
+            ScrollView_CheckDetail.transform.localPosition = _rightPos;
         }
         await ShowCheckDetailElements();
     }
@@ -382,6 +387,7 @@ public class UICheckDetailPanel : PrefabSingleton<UICheckDetailPanel>
         Text_SuccessRateValue = gameObject.transform.Find("Anim_Content/Trans_Content/ScrollView_CheckDetail/Viewport/Trans_CheckDetailContent/Trans_CheckDetailInfoRoot/Trans_FinalSuccessRateRoot/Root/Text_SuccessRateValue").GetComponent<Text>();
         Trans_ScrollContentResponse = gameObject.transform.Find("Anim_Content/Trans_Content/ScrollView_CheckDetail/Trans_ScrollContentResponse").GetComponent<Transform>();
         Trans_LeftPos = gameObject.transform.Find("Anim_Content/Trans_Content/Trans_LeftPos").GetComponent<Transform>();
+        _rightPos = ScrollView_CheckDetail.transform.localPosition;
         base.Awake();
     }
 }
