@@ -498,13 +498,13 @@ public class UIChooseModulePanel : PrefabSingleton<UIChooseModulePanel>
             for (int j = ActiveModules.Count - 1; j >= 0; j--)
             {
                 var module = ActiveModules[j];
-                bool IsAccord = true;
+                bool IsAccord = false;
 
                 ProgressStates.ForEach(o =>
                 {
-                    if ((int)module.ModuleProgress != o)
+                    if ((int)module.ModuleProgress == o)
                     {
-                        IsAccord = false;
+                        IsAccord = true;
                     }
                 });
                 if (false == IsAccord)
@@ -519,12 +519,12 @@ public class UIChooseModulePanel : PrefabSingleton<UIChooseModulePanel>
             for (int j = ActiveModules.Count - 1; j >= 0; j--)
             {
                 var module = ActiveModules[j];
-                bool IsAccord = true;
+                bool IsAccord = false;
                 Years.ForEach(o =>
                     {
-                        if ((int)module.ModuleYear != o)
+                        if ((int)module.ModuleYear == o)
                         {
-                            IsAccord = false;
+                            IsAccord = true;
                         }
                     });
                 if (false == IsAccord)
@@ -539,12 +539,12 @@ public class UIChooseModulePanel : PrefabSingleton<UIChooseModulePanel>
             for (int j = ActiveModules.Count - 1; j >= 0; j--)
             {
                 var module = ActiveModules[j];
-                bool IsAccord = true;
+                bool IsAccord = false;
                 Freedoms.ForEach(o =>
                     {
-                        if ((int)module.ModuleLimit != o)
+                        if ((int)module.ModuleLimit == o)
                         {
-                            IsAccord = false;
+                            IsAccord = true;
                         }
                     });
                 if (false == IsAccord)
@@ -559,12 +559,12 @@ public class UIChooseModulePanel : PrefabSingleton<UIChooseModulePanel>
             for (int j = ActiveModules.Count - 1; j >= 0; j--)
             {
                 var module = ActiveModules[j];
-                bool IsAccord = true;
+                bool IsAccord = false;
                 Durations.ForEach(o =>
                     {
-                        if ((int)module.ModuleDuration != o)
+                        if ((int)module.ModuleDuration == o)
                         {
-                            IsAccord = false;
+                            IsAccord = true;
                         }
                     });
                 if (false == IsAccord)
@@ -578,12 +578,12 @@ public class UIChooseModulePanel : PrefabSingleton<UIChooseModulePanel>
             for (int j = ActiveModules.Count - 1; j >= 0; j--)
             {
                 var module = ActiveModules[j];
-                bool IsAccord = true;
+                bool IsAccord = false;
                 ModuleTypes.ForEach(o =>
                 {
-                    if ((int)module.Config.Type != o)
+                    if ((int)module.Config.Type == o)
                     {
-                        IsAccord = false;
+                        IsAccord = true;
                     }
                 });
                 if (false == IsAccord)
@@ -969,6 +969,8 @@ public class UIChooseModulePanel : PrefabSingleton<UIChooseModulePanel>
         Years.Clear();
         Durations.Clear();
         Freedoms.Clear();
+        ModuleTypes.Clear();
+        ModuleOrigins.Clear();
 
         foreach (UIChooseModuleTypeElement toggle in TypeList)
         {
