@@ -177,6 +177,7 @@ public class UICluePanel : PrefabSingleton<UICluePanel>
                                            Pool_TaskDes.Recycle(o.transform);
                                            o.Clear();
                                        });
+        TaskDetailsElementList.Clear();
     }
 
     /// <summary>
@@ -404,13 +405,13 @@ public class UICluePanel : PrefabSingleton<UICluePanel>
                             var classify = ChaptClueClassifies.Find(o => o.ClassifyKey.Equals(dataConfig.StageKey));
                             if (classify != null)
                             {
-                                classifyList.Add(dataConfig.StageKey);
                                 UIClueHorizontalElementData _cacheData = new UIClueHorizontalElementData();
                                 _cacheData.ClueClassify = classify;
                                 UIClueVerticalElementData v = new();
                                 v = ConvertClueData(recordData);
                                 if (v != null)
                                 {
+                                    classifyList.Add(dataConfig.StageKey);
                                     v.ClueStage = _cacheData.ClueClassify.Name;
                                     _cacheData.VerticalViewData.Add(v);
                                     ShowData.Add(_cacheData);
