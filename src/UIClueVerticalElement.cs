@@ -174,6 +174,7 @@ public class UIClueVerticalElement : MonoBehaviour
                 else
                 {
                     Text_TargetClueName.text = "？？？";
+                    Image_Battle_Mark.gameObject.SetActive(false);
                     Image_Fault_Line.gameObject.SetActive(false);
                     Image_Fault_BG.gameObject.SetActive(false);
                     Image_Complete_Mark.gameObject.SetActive(false);
