@@ -1034,6 +1034,7 @@ public class UICreateCharacterPanel : PrefabSingleton<UICreateCharacterPanel>
 		catch (Exception e)
 		{
 			IsAddingInitTrait = false;
+			Debug.LogException(e);
 		}
 		
 	}
