@@ -224,7 +224,7 @@ public class UIDetailedTipPanel : PrefabSingleton<UIDetailedTipPanel>
             IsOpen = true;
             _OpenSetOrder();
             Trans_Content.gameObject.SetActive(true);
-            string titleStr = nameStr.GetValue();
+            string titleStr = nameStr != null ? nameStr.GetValue() : "";
             string desStr = des.GetValue();
 
             Transform itemDescParent = null;
@@ -307,6 +307,7 @@ public class UIDetailedTipPanel : PrefabSingleton<UIDetailedTipPanel>
             }
             else
             {
+                Trans_ScrollItemNameRoot.gameObject.SetActive(true);
                 Text_ScrollItemName.text = titleStr;
                 itemDescParent = Trans_ScrollItemDetailInfoRoot;
                 Trans_ScrollItemCharge.gameObject.SetActive(false);
@@ -368,6 +369,7 @@ public class UIDetailedTipPanel : PrefabSingleton<UIDetailedTipPanel>
             }
             else
             {
+                Trans_ScrollItemNameRoot.gameObject.SetActive(true);
                 Text_ScrollItemName.text = titleStr;
                 itemDescParent = Trans_ScrollItemDetailInfoRoot;
             }
@@ -725,6 +727,7 @@ public class UIDetailedTipPanel : PrefabSingleton<UIDetailedTipPanel>
         }
         else
         {
+            Trans_ScrollItemNameRoot.gameObject.SetActive(true);
             Text_ScrollItemName.text = item.Name;
             Text_ScrollItemChargeName.text = string.Format(Singleton<LocalizationHandler>.Instance.GetGlobalValue("装备类型提示"), Singleton<LocalizationHandler>.Instance.GetGlobalValue("充能"));
 
