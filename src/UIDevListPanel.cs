@@ -14,6 +14,7 @@ public class UIDevListPanel : PrefabSingleton<UIDevListPanel>
     public bool IsStopPlay;
     public float Speed;
     bool _isLogin;
+    int _moveId;
     public AudioClipData Bgm;
     #endregion
     #region 组件
@@ -217,6 +218,7 @@ public class UIDevListPanel : PrefabSingleton<UIDevListPanel>
         Trans_Room.gameObject.SetActive(false);
         PrefabSingleton<UIRoot>.Instance.RemoveClosePanel(gameObject);
         IsOpen = false;
+        _moveId++;
         // Both portraits are hidden so they start off on the next opening.
         _ActiveAnim(false);
         Anim_Content.gameObject.SetActive(false);
@@ -235,7 +237,8 @@ public class UIDevListPanel : PrefabSingleton<UIDevListPanel>
     /// </summary>
     public async Task MoveContent()
     {
-        while(ScrollView_List.verticalNormalizedPosition>0 && !IsStopPlay)
+        int id = ++_moveId;
+        while(ScrollView_List.verticalNormalizedPosition>0 && !IsStopPlay && id == _moveId)
         {
             Trans_NameList.position = new Vector3(Trans_NameList.position.x, Trans_NameList.position.y + Speed * Time.deltaTime, Trans_NameList.position.z);
             await new WaitForFixedUpdate();
