@@ -35,7 +35,7 @@ public class UIDialogBoxElement : MonoBehaviour
             var npcData = model.MapModel.Npc.Data as MOD_Data_Npc;
             if (npcData != null && npcData.Localization_OverrideName != null && !string.IsNullOrEmpty(npcData.Localization_OverrideName.InputText))
             {
-                if (model.MapModel.CurrentRecordData != null && model.MapModel.Npc.CurrentRecordData.NpcRecord.IsNoVisibleName)
+                if (model.MapModel.Npc.CurrentRecordData != null && model.MapModel.Npc.CurrentRecordData.NpcRecord.IsNoVisibleName)
                     Text_Name.text = "???";
                 else
                     Text_Name.text = npcData.Localization_OverrideName.GetValue();
