@@ -669,7 +669,7 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
         {
             _checkData.Source.TriggerEquipItemsEffect(ESkillTriggerType.ExploreRollComplete);
         }
-        if (_checkData.Source != null && BattleHelper.GetLevel(CurrentResult) > 1)
+        if (_checkData.Source != null)
         {
             if (BattleHelper.GetLevel(CurrentResult) > 1)
             {
@@ -783,14 +783,6 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
         Trans_SanCheckLayout.gameObject.SetActive(value: false);
         Text_CheckDiff.gameObject.SetActive(value: false);
         PrefabSingleton<AudioManager>.Instance.PlaySound(BattleConfig.Instance.SoundFxCfg.RollDice);
-        if (_darkType == EDarkType.LeftDark)
-        {
-            _SetDarkTypeText();
-        }
-        if (_darkType == EDarkType.RightDark)
-        {
-            _SetDarkTypeText();
-        }
         // Grades the defender first with the defender's thresholds. The attacker's thresholds then
         // overwrite the shared fields and stay in place for the display.
         _CalcResultVaule(_combatData.CheckValue, _panelType, defRole.Source, _combatData.RoleAttr, _combatData.CheckSkill, _combatData.HeroAttr);
@@ -839,6 +831,14 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
         float num = _CalcPointToTargetAngle(_combatData.CheckValue);
         Trans_EnemySkillAnchorPoint.localRotation = Quaternion.Euler(0f, 0f, num);
         _atkPointTarAngel = _CalcBigPointAngle(CurrentResult, _skillRollAtkVaule);
+        if (_darkType == EDarkType.LeftDark)
+        {
+            _SetDarkTypeText();
+        }
+        if (_darkType == EDarkType.RightDark)
+        {
+            _SetDarkTypeText();
+        }
         _OpenToTarTypeDisplay(_panelType, _darkType);
         _SetSkillTitText();
         _SetSkillRollsText(_skillRollAtkVaule, _skillRollDefVaule);
@@ -867,7 +867,7 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
         // The attacker is always reported. The defender is reported separately only when it has a
         // different source role.
         await Singleton<GameEventManager>.Instance.TriggerEvent(EGameEvent_GamePlay.SkillCheckOver, atkRole.Source, (int)atkRole.RollType, atkRole.RollId, (int)CurrentResult);
-        if (atkRole.RollType == EDiceValueType.Skill)
+        if (atkRole.RollType == EDiceValueType.Skill && atkRole.Source != null)
         {
             await atkRole.Source.TriggerEquipItemsEffect(ESkillTriggerType.UseSkill);
         }
@@ -1197,8 +1197,9 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
         _mainDice = Pool_MainDice.Alloc<UIRewardDiceElement>();
         if (_panelType == EDiceShowType.SkillCompare || _panelType == EDiceShowType.DarkSkillCompare)
         {
-            _mainDice.Fresh(RewardDiceType.Ordinary, _skillRollAtkVaule, isNoneDarkDice);
-            TarRollValueList.Add(_skillRollAtkVaule);
+            int mainRoll = (diceData == _checkData) ? _skillRollAtkVaule : _skillRollDefVaule;
+            _mainDice.Fresh(RewardDiceType.Ordinary, mainRoll, isNoneDarkDice);
+            TarRollValueList.Add(mainRoll);
         }
         else
         {
@@ -2051,9 +2052,9 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
                         CheckRoleCollect = new AvgDiceCollectData();
                         CheckRoleCollect.CheckRole = _checkData.Source;
                         CheckRoleCollect.CheckModeKey = AvgPresenterHelper.GetCheckModeKey(_checkData.CheckSkill, _checkData.RoleAttr, _checkData.HeroAttr);
-                        CheckRoleCollect.DiceResult = _CalcCombatRoll(roll, _checkData.CheckValue);
+                        CheckRoleCollect.DiceResult = _CalcCombatRoll(_skillRollAtkVaule, _checkData.CheckValue);
                         CheckRoleCollect.IsRewardDice = IsRewardDice;
-                        CheckRoleCollect.RollResultValue = roll;
+                        CheckRoleCollect.RollResultValue = _skillRollAtkVaule;
                         CheckRoleCollect.RollLists = new List<int>();
                         CheckRoleCollect.RollLists.AddRange(TarRollValueList);
                         if (CurrentResult == EDiceResult.None)
@@ -2063,9 +2064,9 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
                         CombatRoleCollect = new AvgDiceCollectData();
                         CombatRoleCollect.CheckRole = _combatData.Source;
                         CombatRoleCollect.CheckModeKey = AvgPresenterHelper.GetCheckModeKey(_combatData.CheckSkill, _combatData.RoleAttr, _combatData.HeroAttr);
-                        CombatRoleCollect.DiceResult = _CalcCombatRoll(_skillRollAtkVaule, _combatData.CheckValue);
+                        CombatRoleCollect.DiceResult = _CalcCombatRoll(roll, _combatData.CheckValue);
                         CombatRoleCollect.IsRewardDice = _npcIsRewardDice;
-                        CombatRoleCollect.RollResultValue = _skillRollAtkVaule;
+                        CombatRoleCollect.RollResultValue = roll;
                         CombatRoleCollect.RollLists = new List<int>();
                         CombatRoleCollect.RollLists.AddRange(_allRollValue);
                         if (DefResult == EDiceResult.None)
