@@ -93,10 +93,8 @@ public class UIDrawContainerElement : MonoBehaviour
         Button_DelBtn.onClick.AddListener(OnClickDelEle);
         
         InputField_TypeInput.onValueChanged.RemoveAllListeners();
-        InputField_TypeInput.onValueChanged.AddListener(OnChangeTypeValue);
         
         Text_TypeName.text = index.ToString();
-        InputField_TypeInput.text = value.ToString();
         Button_OpenEleBtn.transform.GetComponentInChildren<Text>().text = "查看";
 
         //对应类型是输入类型
@@ -115,6 +113,8 @@ public class UIDrawContainerElement : MonoBehaviour
                 InputField_TypeInput.contentType = InputField.ContentType.Standard;
                 break;
         }
+        InputField_TypeInput.text = value.ToString();
+        InputField_TypeInput.onValueChanged.AddListener(OnChangeTypeValue);
     }
 
     #endregion
@@ -166,8 +166,9 @@ public class UIDrawContainerElement : MonoBehaviour
         switch (curType)
         {
             case EFieldValueType.Int:
-                int setInt = int.Parse(inputStr);
-                curIList[ShowIndex] = setInt;
+                int setInt;
+                if (int.TryParse(inputStr, out setInt))
+                    curIList[ShowIndex] = setInt;
                 break;
                 
             case EFieldValueType.String:
@@ -175,8 +176,9 @@ public class UIDrawContainerElement : MonoBehaviour
                 break;
             
             case EFieldValueType.Float:
-                float setFloat = float.Parse(inputStr);
-                curIList[ShowIndex] = setFloat;
+                float setFloat;
+                if (float.TryParse(inputStr, out setFloat))
+                    curIList[ShowIndex] = setFloat;
                 break;
         }
     }
