@@ -169,7 +169,12 @@ public class UIDrawTypeElement : MonoBehaviour
                    Dropdown.OptionData addData = new Dropdown.OptionData();
                    addData.text = curEnumData.NameKey;
                    Dropdown_EnumDrop.options.Add(addData);
+                   if (curEnumData.FieldName == _thisValue.ToString())
+                   {
+                       Dropdown_EnumDrop.SetValueWithoutNotify(i);
+                   }
                }
+               Dropdown_EnumDrop.RefreshShownValue();
                
                Dropdown_EnumDrop.onValueChanged.AddListener(OnChangeValueDrop);
                // The current enum value is shown next to the field label in the class-name text.
@@ -224,10 +229,16 @@ public class UIDrawTypeElement : MonoBehaviour
         switch (FieldValueType)
         {
             case EFieldValueType.Int:
-                value = Int32.Parse(inputStr);
+                int intValue;
+                if (!Int32.TryParse(inputStr, out intValue))
+                    return;
+                value = intValue;
                 break;
             case EFieldValueType.Float:
-                value = float.Parse(inputStr);
+                float floatValue;
+                if (!float.TryParse(inputStr, out floatValue))
+                    return;
+                value = floatValue;
                 break;
             case EFieldValueType.String:
                 value = inputStr;
@@ -380,7 +391,9 @@ public class UIDrawTypeElement : MonoBehaviour
                 return;
             }
             
-            var createValue = Activator.CreateInstance(ShowField.FieldType);
+            var createValue = ShowField.FieldType.IsArray
+                ? Array.CreateInstance(ShowField.FieldType.GetElementType(), 0)
+                : Activator.CreateInstance(ShowField.FieldType);
             Mod_TypeReflectionManager.SetReflectTypeValue(PartenObj,createValue, ShowField);
             _thisValue = createValue;
             Button_CreatEleBtn.gameObject.SetActive(false);
@@ -403,8 +416,8 @@ public class UIDrawTypeElement : MonoBehaviour
                         }
                         else
                         {
-                            // Any value-type element other than string is added as a boxed int 0.
-                            curIList.Add(0);
+                            // Any value-type element other than string is added as its type's default value.
+                            curIList.Add(Activator.CreateInstance(curGenericTypeArguments));
                         }
                     }
                     else
