@@ -73,6 +73,7 @@ public class UIDrawTypePanel : PrefabSingleton<UIDrawTypePanel>
         IsOpen = true;
         UIRoot.Instance.AddOpenPanel(this.gameObject);
         Anim_Content.gameObject.SetActive(true);
+        ClosePanelUI();
         Trans_ChooseTrs.gameObject.SetActive(true);
     }
 
@@ -84,6 +85,12 @@ public class UIDrawTypePanel : PrefabSingleton<UIDrawTypePanel>
         UIRoot.Instance.RemoveClosePanel(this.gameObject);
         IsOpen = false;
         Anim_Content.gameObject.SetActive(false);
+        for (int i = 0; i < elements.Count; i++)
+        {
+            elements[i].ClearData();
+            Pool_DrawNodes.Recycle(elements[i].transform);
+        }
+
         elements.Clear();
     }
 
@@ -118,11 +125,17 @@ public class UIDrawTypePanel : PrefabSingleton<UIDrawTypePanel>
     }
 
     /// <summary>
-    /// Each click allocates a new base node and replaces the data. A node allocated earlier is not
-    /// recycled unless the node editor is opened.
+    /// Each click allocates a new base node and replaces the data. A node allocated earlier is
+    /// recycled first.
     /// </summary>
     public void OnClcikEditorBaseInterlude()
     {
+        if (BaseDataEle != null)
+        {
+            BaseDataEle.ClearData();
+            Pool_DrawNodes.Recycle(BaseDataEle.transform);
+        }
+
         BaseDataEle = Pool_DrawNodes.Alloc<UIDrawTypeNodeElement>(null);
         TmpCustomData = new MOD.InterludeData();
         // The typed name becomes the module key, which saving requires to be non-empty.
