@@ -667,9 +667,8 @@ public class UIGameSetPanel : PrefabSingleton<UIGameSetPanel>
             case EGameSetType.Video:
                 List<string> languList = new List<string>();
                 int index = 0;
-                // index is the position in LanguageTypes, not in the filtered languList. If an
-                // empty or "Remark" entry comes before the current language, the preselected
-                // option can point at the wrong entry. SetLauguage also indexes LanguageTypes.
+                // index is the position in the filtered languList. SetLauguage uses the same
+                // filtered order.
                 for (int i = 0; i < Singleton<LocalizationHandler>.Instance.LanguageTypes.Count; i++)
                 {
                     var item = Singleton<LocalizationHandler>.Instance.LanguageTypes[i];
@@ -679,7 +678,7 @@ public class UIGameSetPanel : PrefabSingleton<UIGameSetPanel>
                     languList.Add(item);
                     if (Singleton<LocalizationHandler>.Instance.CurrentLanguage == item)
                     {
-                        index = i;
+                        index = languList.Count - 1;
                     }
                 }
                 var languSet = Pool_Buttons.Alloc<UIGameSetButtonElement>();
@@ -1397,8 +1396,14 @@ public class UIGameSetPanel : PrefabSingleton<UIGameSetPanel>
 
     public void SetLauguage(int index)
     {
-        // Indexes the full LanguageTypes, not the filtered option list built in FreshSetButton.
-        var type = Singleton<LocalizationHandler>.Instance.LanguageTypes[index];
+        // Indexes the same filtered option list built in FreshSetButton.
+        var options = new List<string>();
+        foreach (var item in Singleton<LocalizationHandler>.Instance.LanguageTypes)
+        {
+            if (string.IsNullOrEmpty(item) || item == "Remark") continue;
+            options.Add(item);
+        }
+        var type = options[index];
         _SetLanguege(type);
     }
 
