@@ -239,7 +239,7 @@ public class UIHallPanel : PrefabSingleton<UIHallPanel>
                 }
             }
         }
-        performanceStatuss.Add(performanceStatus1);
+        if (performanceStatus1 != null) performanceStatuss.Add(performanceStatus1);
         for (int i = 0; i < performanceStatuss.Count; i++)
         {
             // The gacha button is skipped until the partner unlock check passes; its index i is
