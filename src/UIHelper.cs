@@ -520,6 +520,7 @@ public static class UIHelper
         tasks.Add(PrefabSingleton<UIShopPanel>.CreateInstance(null, action));
         tasks.Add(PrefabSingleton<UITeammateInfoPanel>.CreateInstance(null, action));
         tasks.Add(PrefabSingleton<UIBackUpSelectPanel>.CreateInstance(null, action));
+        await Task.WhenAll(tasks);
         PrefabSingleton<UIRoot>.Instance.AddOutBoundAdaptate();
         PrefabSingleton<UIGameSetPanel>.Instance.SetValue();
     }
