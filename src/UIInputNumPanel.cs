@@ -57,8 +57,8 @@ public class UIInputNumPanel : PrefabSingleton<UIInputNumPanel>
         base.Initialize();
         Anim_Content.gameObject.SetActive(false);
         Button_BgBtn.onClick.RemoveAllListeners();
-        // Tapping the background ends the wait as a cancel. Only the third Open overload checks
-        // IsCancelInput, so the first still hands back the current text.
+        // Tapping the background ends the wait as a cancel. The second and third Open overloads check
+        // IsCancelInput; the first still hands back the current text.
         Button_BgBtn.onClick.AddListener(() => { _inputOver = true; IsCancelInput = true; });
 
         InputField_Num.onEndEdit.RemoveAllListeners();
@@ -170,7 +170,7 @@ public class UIInputNumPanel : PrefabSingleton<UIInputNumPanel>
             await new WaitForEndOfFrame();
         }
 
-        if (_isConfirm)
+        if (_isConfirm && !IsCancelInput)
         {
             clickCallback?.Invoke(_inputResult);
         }
@@ -305,6 +305,7 @@ public class UIInputNumPanel : PrefabSingleton<UIInputNumPanel>
     {
         _inputOver = true;
         Close();
+        IsCancelInput = true;
     }
 
     public async Task ActionRun()
