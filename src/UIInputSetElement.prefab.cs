@@ -67,6 +67,10 @@ public class UIInputSetElement : MonoBehaviour
             {
                 element1.Fresh(keyboardActionMap, ControllerType.Keyboard, axisRange);
             }
+            else
+            {
+                element1.SetEmpty();
+            }
             
             if (joystickActionMap != null)
             {
