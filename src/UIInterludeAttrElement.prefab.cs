@@ -129,10 +129,10 @@ public class UIInterludeAttrElement : MonoBehaviour
     private List<Image> _GetAllFontImg()
     {
         List<Image> allImage = new List<Image>(); 
-        Image[] tCurImage = Trans_CurValue.GetComponentsInChildren<Image>();
+        Image[] tCurImage = Trans_CurValue.GetComponentsInChildren<Image>(true);
         allImage.AddRange(tCurImage);
         
-        Image[] tMaxImage = Trans_MaxValue.GetComponentsInChildren<Image>();
+        Image[] tMaxImage = Trans_MaxValue.GetComponentsInChildren<Image>(true);
         allImage.AddRange(tMaxImage);
         
         allImage.Add(Image_Slash);
