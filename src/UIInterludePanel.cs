@@ -2270,7 +2270,7 @@ public class UIInterludePanel : PrefabSingleton<UIInterludePanel>
                 {
                     roleName = CurRoleEle.ElementData.Name;
                 }
-                else
+                else if (content.SegmentData.RoleDialog.Name != null && !string.IsNullOrEmpty(content.SegmentData.RoleDialog.Name.InputText))
                 {
                     roleName = content.SegmentData.RoleDialog.Name.GetValue();
                 }
