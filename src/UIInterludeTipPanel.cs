@@ -125,6 +125,7 @@ public class UIInterludeTipPanel : PrefabSingleton<UIInterludeTipPanel>
         
         if (!IsOpen)
         {
+            TipPanelGroup.DOKill(true);
             ClearAllEle();
             PrefabSingleton<UIRoot>.Instance.AddOpenPanel(this.gameObject);
             IsOpen = true;
@@ -167,6 +168,7 @@ public class UIInterludeTipPanel : PrefabSingleton<UIInterludeTipPanel>
     /// </summary>
     public void ShowSpecSwitchTip(MOD_Dynamic_Trait trait)
     {
+        TipPanelGroup.DOKill(true);
         IsOpen = true;
         IsTimeAnim = true;
         PrefabSingleton<UIRoot>.Instance.AddOpenPanel(base.gameObject);
@@ -212,6 +214,7 @@ public class UIInterludeTipPanel : PrefabSingleton<UIInterludeTipPanel>
         {
             return;
         }
+        TipPanelGroup.DOKill(true);
         ClearAllEle();
         PrefabSingleton<UIRoot>.Instance.AddOpenPanel(base.gameObject);
         IsOpen = true;
