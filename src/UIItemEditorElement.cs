@@ -7,6 +7,8 @@ public partial class UIItemEditorElement : MonoBehaviour
 {
     public VE_BaseWrapper Wrapper;
 
+    private int _freshVersion;
+
     /// <summary>
     /// Async void, so callers cannot await it. Buttons are wired only after the icon loads, which
     /// leaves the previous listeners live during the await.
@@ -18,8 +20,13 @@ public partial class UIItemEditorElement : MonoBehaviour
         Image_Item.gameObject.SetActive(false);
         
         Wrapper = wrapper;
+        int version = ++_freshVersion;
         // The cast assumes an item wrapper. Any other wrapper type gives null here and throws.
         await (Wrapper as VE_ItemWrapper).LoadIcon();
+        if (version != _freshVersion)
+        {
+            return;
+        }
         
         if (wrapper.Icon != null)
         {
