@@ -53,6 +53,7 @@ public class UIItemElement : MonoBehaviour
     
     // 过程中状态处理
     private bool _isValidInProcess;
+    private int _freshVersion;
 
     public Button Button_Click;
     public Image Image_NormalBG;
@@ -316,14 +317,15 @@ public class UIItemElement : MonoBehaviour
     }
 
     /// <summary>
-    /// Async void: the icon is assigned only after the load completes, so a later refresh can
-    /// finish first and this older load can then overwrite the sprite. Reset runs first and drops
+    /// Async void: the icon is assigned only after the load completes, and only if no Reset has
+    /// run since, so an older load cannot overwrite a later one. Reset runs first and drops
     /// every callback, the ScrollRect and the input registration, so callers must re-register after
     /// each refresh.
     /// </summary>
     public async void FreshView(MOD_Dynamic_Item data = null, bool isShowItemState = true)
     {
         Reset();
+        int version = _freshVersion;
         if (data == null)
         {
             Clear();
@@ -357,6 +359,10 @@ public class UIItemElement : MonoBehaviour
                         loadSpr = o;
                     });
                 }
+                if (version != _freshVersion)
+                {
+                    return;
+                }
                 // When there is no config or no icon reference, loadSpr stays null and the icon is
                 // cleared rather than left at the previous sprite.
                 Image_Icon.sprite = loadSpr;
@@ -372,6 +378,7 @@ public class UIItemElement : MonoBehaviour
     public async void FreshProcessSchemeView(MOD_Dynamic_Item data, int countNeed, int countOnHero, UnityAction action)
     {
         Reset();
+        int version = _freshVersion;
         if (data == null)
         {
             Clear();
@@ -394,6 +401,10 @@ public class UIItemElement : MonoBehaviour
             {
                 loadSpr = o;
             });
+            if (version != _freshVersion)
+            {
+                return;
+            }
             Image_Icon.sprite = loadSpr;
             Text_PNWhiteBlack.text = countOnHero.ToString() + "/" + countNeed.ToString();
             Text_PNRedBlack.text = countOnHero.ToString() + "/" + countNeed.ToString();
@@ -576,6 +587,10 @@ public class UIItemElement : MonoBehaviour
         }
         else
         {
+            Image_EmptyBG.gameObject.SetActive(false);
+            ImageSwitch_EmptyIcon.gameObject.SetActive(false);
+            Image_NormalBG.gameObject.SetActive(true);
+            Image_Icon.gameObject.SetActive(true);
             var data = BattleHelper.GetAttrIcon(attr);
             Sprite loadSpr = null;
             await ResourceLibraryHelper.GetResLoad(data.IconPathReference, (o) =>
@@ -761,6 +776,7 @@ public class UIItemElement : MonoBehaviour
     /// </summary>
     public void Reset()
     {
+        _freshVersion++;
         SetElementVisible(true);
 
         Image_NormalBG.gameObject.SetActive(true);
