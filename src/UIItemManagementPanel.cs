@@ -2596,6 +2596,12 @@ public partial class UIItemManagementPanel: PrefabSingleton<UIItemManagementPane
                     }
                 }
 
+                if (finalTargets.Count == 0)
+                {
+                    _isEnterFuncState = false;
+                    return;
+                }
+
                 // Career skill effects fire after the use, with the same targets and the item's
                 // id.
                 await useData.Use(item, checkRole, finalTargets,false);
