@@ -14,6 +14,7 @@ public class UIItemProcessTypeMenuPanel:PrefabSingleton<UIItemProcessTypeMenuPan
 	public Transform Trans_ElementRoot;
 	public bool IsOpen;
 	private UnityAction _closeAction;
+	private bool _closing;
 	private List<UIItemProcessTypeMenuElement> _selectionElements = new List<UIItemProcessTypeMenuElement>();
 
 	protected override void Awake()
@@ -100,12 +101,14 @@ public class UIItemProcessTypeMenuPanel:PrefabSingleton<UIItemProcessTypeMenuPan
 
 	public async  void Close()
 	{
-		if (IsOpen)
+		if (IsOpen && !_closing)
 		{
+			_closing = true;
 			// Waits one frame before tearing down, so a touch or Escape that closes the menu in
 			// the same frame is not also handled by the menu or by whatever the close callback
 			// opens.
 			await new WaitForEndOfFrame();
+			_closing = false;
 			IsOpen = false;
 			PrefabSingleton<UIRoot>.Instance.RemoveClosePanel(gameObject);
 			Anim_Content.gameObject.SetActive(false);
