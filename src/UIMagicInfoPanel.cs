@@ -1472,7 +1472,7 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
                             break;
                         case ETargetSelect.Ally_Single_ExceptSelf:
                             List<BattleRole> tList =
-                                _sceneUsageTargetFilter.FindAll(o => { return o.IsAlly && o != BattleHelper.SceneHeroInfo; });
+                                _sceneUsageTargetFilter.FindAll(o => { return o.IsAlly && o != heroInfo; });
                             if (tList != null && tList.Count > 0)
                             {
                                 heroInfo.CurrentBehaviourData.Targets.Add(tList[0]);
@@ -1518,7 +1518,7 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
                         case ETargetSelect.Enemy_Random:
                             List<BattleRole> tList6 =
                                 _sceneUsageTargetFilter.FindAll(o => !o.IsAlly);
-                            if (tList6 != null)
+                            if (tList6 != null && tList6.Count > 0)
                             {
                                 if (type == ETargetSelect.Enemy_Single)
                                 {
@@ -1560,6 +1560,7 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
             
                 // The panel and the module menu are closed before the behaviour runs, so the
                 // effect plays without them in front of it.
+                List<BattleRole> sceneRoles = new List<BattleRole>(_sceneAddFilter);
                 Close();
                 if (PrefabSingleton<UIModuleMenuPanel>.Instance.IsOpen)
                 {
@@ -1568,10 +1569,10 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
 
                 // Scene roles are handed to the behaviour only when there are any, and they
                 // replace whatever it held before.
-                if (_sceneAddFilter.Count > 0)
+                if (sceneRoles.Count > 0)
                 {
                     heroInfo.CurrentBehaviourData.SceneAddFilter.Clear();
-                    heroInfo.CurrentBehaviourData.SceneAddFilter.AddRange(_sceneAddFilter);
+                    heroInfo.CurrentBehaviourData.SceneAddFilter.AddRange(sceneRoles);
                 }
                 // The behaviour is cleared after it finishes so the next use starts with no
                 // equipped magic or targets.
