@@ -329,9 +329,10 @@ public class UIMapEventPanel : PrefabSingleton<UIMapEventPanel>
 
         if (_cacheSceneBg != null)
         {
-            // _cacheSceneBg is not cleared. A later open with no SceneBgObj keeps the old
-            // reference, so the next close recycles that object a second time.
+            // _cacheSceneBg is cleared after recycling, so a later open with no SceneBgObj
+            // does not keep the old reference.
             GameHelper.Recycle(_cacheSceneBg.transform);
+            _cacheSceneBg = null;
         }
     }
 
