@@ -181,9 +181,11 @@ public class UIMapNodeElement : MonoBehaviour
                 {
                     //存在绑定地图
                     BaseMapNodeData area_1 = BattleHelper.CurModule.TransferMapConfig.GetMap(node.BindArea);
-                    // GetMap may return null for an unknown key, and the recursion does not check
-                    // for it.
-                    GetAllNodeRoom(area_1, nodeList);
+                    // GetMap may return null for an unknown key; such an area is skipped.
+                    if (area_1 != null)
+                    {
+                        GetAllNodeRoom(area_1, nodeList);
+                    }
                 }
                 else
                 {
