@@ -495,7 +495,7 @@ public class UIMapPanel : PrefabSingleton<UIMapPanel>
 
 
     /// <summary>
-    /// Unlike SetActive, this loop does not skip null roles or null data.
+    /// Like SetActive, this loop skips null roles and roles without data.
     /// </summary>
     public async Task UpdateTeamChangeInfo(int eventId = 0, params object[] parms)
     {
@@ -504,7 +504,8 @@ public class UIMapPanel : PrefabSingleton<UIMapPanel>
             var roles = BattleHelper.GetHeroTeamRoleList();
             for (int i = 0; i < roles.Count; i++)
             {
-                roles[i].Data.UpdataSanBuffState();
+                if (roles[i] != null && roles[i].Data != null)
+                    roles[i].Data.UpdataSanBuffState();
             }
         }
     }
