@@ -886,6 +886,7 @@ public class UIMapViewPanel : PrefabSingleton<UIMapViewPanel>
             return;
         }
 
+        var previousElement = _selectElement;
         _selectElement = touchElement;
 
         #region 是否可前往
@@ -925,9 +926,9 @@ public class UIMapViewPanel : PrefabSingleton<UIMapViewPanel>
             return;
         }
 
-        if (_selectElement != null)
+        if (previousElement != null)
         {
-            _selectElement.SwitchToNotState();
+            previousElement.SwitchToNotState();
         }
 
         _selectElement.SwitchToSelect();
