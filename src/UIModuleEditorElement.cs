@@ -20,6 +20,8 @@ public partial class UIModuleEditorElement : MonoBehaviour
         // LoadIcon.
         VE_ModuleWrapper moduleWrapper = wrapper as VE_ModuleWrapper;
         await moduleWrapper.LoadIcon();
+        if (Wrapper != wrapper)
+            return;
         
         if (wrapper.Icon != null)
         {
