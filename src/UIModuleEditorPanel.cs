@@ -472,17 +472,16 @@ public class UIModuleEditorPanel : PrefabSingleton<UIModuleEditorPanel>
             return;
         }
         // When the pointer is over a different item, that item is selected first and the menu then
-        // acts on it. When the pointer is over the item that is already selected, the method
-        // returns before opening a menu.
+        // acts on it. When the pointer is over the item that is already selected, the menu opens
+        // for it without selecting again.
         if (_enterItem != null)
         {
             TreeViewComponent enterItem = _enterItem as TreeViewComponent;
             TreeNode<TreeViewItem> curNode = TreeView_Hierarchy.SelectedNode;
-            if (enterItem.Node == curNode)
+            if (enterItem.Node != curNode)
             {
-                return;
+                TreeView_Hierarchy.Select(enterItem.Node);
             }
-            TreeView_Hierarchy.Select(enterItem.Node);
         }
       
 
