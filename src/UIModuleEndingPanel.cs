@@ -101,6 +101,8 @@ using UnityEngine.UI;
             endings.AddRange(module.Endings);
             PrefabSingleton<UIRoot>.Instance.AddOpenPanel(gameObject);
             Button_Enter.gameObject.SetActive(isCreate);
+            Button_Enter.onClick.RemoveAllListeners();
+            Button_Enter.onClick.AddListener(() => { OnEnterClick(); });
             Clear();
             if (isCreate)
             {
@@ -127,9 +129,10 @@ using UnityEngine.UI;
 
             // If filtering leaves no endings, the info side keeps no ending shown because Clear
             // has already emptied it.
+            _curEnding = null;
             if (endings != null && endings.Count > 0 && EndingElements.Count > 0)
             {
-                Fresh(endings[0]);
+                SetCurEnding(EndingElements[0]);
             }
 
             Anim_Content.gameObject.SetActive(true);
@@ -187,7 +190,7 @@ using UnityEngine.UI;
             }
 
             FreshModule();
-            // This replaces the OnEnterClick handler bound in Initialize. Only Initialize binds
+            // This replaces the OnEnterClick handler bound in Initialize. The creation Open binds
             // OnEnterClick again.
             Button_Enter.onClick.RemoveAllListeners();
             Button_Enter.onClick.AddListener(OnEnterButtonClick);
