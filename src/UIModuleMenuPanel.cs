@@ -210,9 +210,8 @@ public class UIModuleMenuPanel : PrefabSingleton<UIModuleMenuPanel>
             canvesItem.sortingOrder-= _orderOffest;
         }
         _orderOffest=0;
-        // Forgets the sub-panel shifts without reverting them; RestPanelCanvesSortOrder is the
-        // path that reverts them.
-        _orderChangeDatas.Clear();
+        // The sub-panel shifts are kept; CloseInfoPanel reverts them through
+        // RestPanelCanvesSortOrder before the next sub-panel opens.
         
         Clear();
     }
@@ -370,9 +369,11 @@ public class UIModuleMenuPanel : PrefabSingleton<UIModuleMenuPanel>
     /// </summary>
     public async Task ShowInfoPanel(EInfoPanelType panelType,UIModuleMenuButtonElement btnElement)
     {
-        // Close resets _orderOffest to 0 before the switch runs, so the _orderOffest > 0 checks
-        // below can only see a value that was set again after this point.
+        // Close resets _orderOffest to 0, so the offset is kept here and put back after Close for
+        // the _orderOffest > 0 checks below.
+        var orderOffest = _orderOffest;
         Close();
+        _orderOffest = orderOffest;
         Canvas[] panelAllCanvas=null;
         switch (panelType)
         {
@@ -383,6 +384,7 @@ public class UIModuleMenuPanel : PrefabSingleton<UIModuleMenuPanel>
                 if (!Singleton<GameWorld>.HasInstance || BattleHelper.SceneHeroInfo == null ||
                     !PrefabSingleton<UINewCharacterInfoPanel>.HasInstance||PrefabSingleton<UIItemStoragePanel>.Instance.IsOpen)
                 {
+                    _orderOffest = 0;
                     IsOpenningPanels = false;
                     return;
                 }
@@ -472,7 +474,8 @@ public class UIModuleMenuPanel : PrefabSingleton<UIModuleMenuPanel>
                                 GetComponentsInChildren<Canvas>(true);
                         }
                 }
-                else if (PrefabSingleton<UICluePanel>.Instance.CheckCanShowCluePanel(Data))
+                else if (PrefabSingleton<UICluePanel>.Instance.CheckCanShowCluePanel(Data) ||
+                         BattleHelper.SceneHeroData.Info.TaskChainRecords.Count!=0)
                 {
                         CloseInfoPanel();
 
@@ -531,9 +534,10 @@ public class UIModuleMenuPanel : PrefabSingleton<UIModuleMenuPanel>
 
         if (panelAllCanvas != null)
         {
-            SetPanelCanvasSortOrder(panelAllCanvas);
+            SetPanelCanvasSortOrder(panelAllCanvas, panelType);
         }
 
+        _orderOffest = 0;
         IsOpenningPanels = false;
     }
 
@@ -552,16 +556,16 @@ public class UIModuleMenuPanel : PrefabSingleton<UIModuleMenuPanel>
     }
 
     /// <summary>
-    /// Shifts a sub-panel's canvases by the current offset and records the change under
-    /// CurPanelType. A type already recorded is skipped, so one panel is never shifted twice.
+    /// Shifts a sub-panel's canvases by the current offset and records the change under that
+    /// panel's type. A type already recorded is skipped, so one panel is never shifted twice.
     /// </summary>
-    public void SetPanelCanvasSortOrder(Canvas[] canvasArray)
+    public void SetPanelCanvasSortOrder(Canvas[] canvasArray, EInfoPanelType panelType)
     {
         if (_orderChangeDatas.Count>0)
         {
             for (var i=0;i< _orderChangeDatas.Count;i++)
             {
-                if (_orderChangeDatas[i].PanelType == CurPanelType)
+                if (_orderChangeDatas[i].PanelType == panelType)
                 {
                     return;
                 }
@@ -569,9 +573,7 @@ public class UIModuleMenuPanel : PrefabSingleton<UIModuleMenuPanel>
         }
 
         var changeData = new OrderChangeData();
-        // The record is keyed by CurPanelType, the type the menu was opened with, not by the panel
-        // whose canvases were shifted.
-        changeData.PanelType = CurPanelType;
+        changeData.PanelType = panelType;
         changeData.ChangeValue= _orderOffest;
         
         for (var i = 0; i < canvasArray.Length; i++)
