@@ -13,6 +13,7 @@ public class UIMsgHintPanel : PrefabSingleton<UIMsgHintPanel>
 {
     public bool IsOpen = false;
     private bool _needClick = false;
+    private int _showVersion = 0;
 
     public Animator Anim_Content;
     public Button Button_Mask;
@@ -37,6 +38,7 @@ public class UIMsgHintPanel : PrefabSingleton<UIMsgHintPanel>
         // Local flag so each call waits only on its own close signal, not on state shared with
         // other calls.
         bool closePanel = false;
+        int version = ++_showVersion;
         // Clears listeners from an earlier popup so its closure cannot flip this call's flag.
         Button_Mask.onClick.RemoveAllListeners();
         if(needClick == true)
@@ -53,12 +55,15 @@ public class UIMsgHintPanel : PrefabSingleton<UIMsgHintPanel>
             await new WaitForSeconds(1.5f);
             closePanel = true;
         }
-        while (!closePanel)
+        while (!closePanel && version == _showVersion)
         {
 
             await new WaitForEndOfFrame();
         }
-        await Close();
+        if (version == _showVersion)
+        {
+            await Close();
+        }
     }
 
     /// <summary>
