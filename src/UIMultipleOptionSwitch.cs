@@ -146,6 +146,16 @@ public class UIMultipleOptionSwitch : BaseListSwitch
             if(SelectedIndex == last)
                 return;
 
+            if (SelectedIndex >= 0 && SelectedIndex < Links.Count)
+            {
+                LimitedButton nextBtn = Links[SelectedIndex].GetComponent<LimitedButton>();
+                if (nextBtn != null && !nextBtn.interactable)
+                {
+                    SelectedIndex = last;
+                    return;
+                }
+            }
+
             for (int i = 0; i < Links.Count; i++)
             {
                 if (i != SelectedIndex)
@@ -170,8 +180,8 @@ public class UIMultipleOptionSwitch : BaseListSwitch
             if (SelectedIndex >= 0 && SelectedIndex < Links.Count)
             {
                 lockBtn = Links[SelectedIndex].GetComponent<LimitedButton>();
-                // A non-interactable LimitedButton restores the previous index, but the deselect
-                // loop above has already run, so no option is left visually selected.
+                // A non-interactable LimitedButton restores the previous index; this is checked
+                // before the deselect loop above, so the previous option stays selected.
                 if (lockBtn != null && !lockBtn.interactable)
                 {
                     SelectedIndex = last;
