@@ -472,7 +472,7 @@ public class UIMythicalItemPanel : PrefabSingleton<UIMythicalItemPanel>
                 }
             }
 
-            if (element.Data != null)
+            if (element.Data != null && element.Data.Index != -1)
             {
                 MythicalItemData temp = listData.Find(o => o.Index == element.Data.Index);
                 if (temp != null)
@@ -721,20 +721,20 @@ public class UIMythicalItemPanel : PrefabSingleton<UIMythicalItemPanel>
                 ShowItemList.Remove(dataLast);
                 ShowItemList.Insert(0, dataLast);
 
-                //重新刷新 最后一个 节点 (因为其中存在 Index 为-1 的元素)
+                //重新刷新 第一个 节点 (因为其中存在 Index 为-1 的元素)
                 int count = 0;
                 MythicalItemData dataSecondFromLast = null;
                 for (int i = ShowItemList.Count - 1; i >= 0; i--)
                 {
                     count++;
-                    if (count == 4)
+                    if (count == 3)
                     {
                         dataSecondFromLast = ShowItemList[i];
                         break;
                     }
                 }
 
-                ElementList[4].SetData(dataSecondFromLast);
+                ElementList[0].SetData(dataSecondFromLast);
             }
         }
 
