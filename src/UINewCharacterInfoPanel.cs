@@ -858,6 +858,7 @@ public class UINewCharacterInfoPanel : PrefabSingleton<UINewCharacterInfoPanel>
 
             var role = CurRoleList[index];
             CurRole = role;
+            CurLibraryRole = null;
             await InitProcess();
         }
         else
@@ -901,6 +902,7 @@ public class UINewCharacterInfoPanel : PrefabSingleton<UINewCharacterInfoPanel>
 
             var role = CurRoleList[index];
             CurRole = role;
+            CurLibraryRole = null;
             await InitProcess();
         }
     }
@@ -940,6 +942,7 @@ public class UINewCharacterInfoPanel : PrefabSingleton<UINewCharacterInfoPanel>
 
             var role = CurRoleList[index];
             CurRole = role;
+            CurLibraryRole = null;
             await InitProcess();
         }
         else
@@ -984,6 +987,7 @@ public class UINewCharacterInfoPanel : PrefabSingleton<UINewCharacterInfoPanel>
 
             var role = CurRoleList[index];
             CurRole = role;
+            CurLibraryRole = null;
 
             await InitProcess();
         }
