@@ -44,6 +44,7 @@ public class UINewRoleCardElement : MonoBehaviour
     private UnityAction<UINewRoleCardElement> _onClickRole = null;
     private UnityAction<UINewRoleCardElement> _onSelectEvent = null;
     private UnityAction<UINewRoleCardElement> _onPointEnterEvent = null;
+    private int _freshVersion = 0;
     /// <summary>
     /// Drag and scroll events on the button are forwarded here so the list still scrolls; it stays
     /// null until FreshInCreate or Fresh runs, and the drag handlers would throw before that.
@@ -94,12 +95,14 @@ public class UINewRoleCardElement : MonoBehaviour
     //填充角色信息
     public async void FreshMessageInfo(RoleLibraryData role)
     {
+        int version = ++_freshVersion;
         ChangeBG();
         Text_CareerName.text = "";
         HeroRoleData baseData = role.BaseData;
         // Awaiting the icon load lets a later Fresh start before this one finishes, so an older
-        // load can still write its sprite and names over a newer role.
+        // call stops here once a newer one has started.
         Sprite loadSpr = null; await ResourceLibraryHelper.GetResLoad(baseData.HeadIcon, (o) => loadSpr = o);
+        if (version != _freshVersion) return;
 
         PartnerLibraryData pData = role as PartnerLibraryData;
         Image_Lock.gameObject.SetActive(pData != null);
@@ -124,6 +127,7 @@ public class UINewRoleCardElement : MonoBehaviour
         // Waiting a frame before the profession name; if localization yields an empty string the
         // raw key value is shown instead.
         await new WaitForEndOfFrame();
+        if (version != _freshVersion) return;
         if (baseData.ProfessionName != null)
         {
             GameHelper.SetLocalization(Text_CareerName, baseData.ProfessionName);
