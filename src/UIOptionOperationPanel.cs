@@ -540,6 +540,8 @@ public class UIOptionOperationPanel : PrefabSingleton<UIOptionOperationPanel>
                     _isEndCreat = false;
                     return;
                 }
+
+                await new WaitForEndOfFrame();
             }
 
             await new WaitForEndOfFrame();
@@ -695,6 +697,7 @@ public class UIOptionOperationPanel : PrefabSingleton<UIOptionOperationPanel>
             {
                 Pool_ActionCost.Recycle(o.transform);
             });
+            _actionCostElements.Clear();
         }
     }
 
@@ -710,9 +713,10 @@ public class UIOptionOperationPanel : PrefabSingleton<UIOptionOperationPanel>
             {
                 Pool_ActionCost.Recycle(o.transform);
             });
+            _actionCostElements.Clear();
         }
 
-        if (BattleHelper.MapContent.CheckModuleType(EModuleType.Rule) && actionCost > 0)
+        if (BattleHelper.MapContent != null && BattleHelper.MapContent.CheckModuleType(EModuleType.Rule) && actionCost > 0)
         {
             Trans_ActionCost.gameObject.SetActive(true);
             for (int i = 0; i < actionCost; i++)
