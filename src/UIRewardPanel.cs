@@ -114,7 +114,9 @@ public class UIRewardPanel : PrefabSingleton<UIRewardPanel>
         Trans_GetPanel.gameObject.SetActive(true);
         Anim_Content.gameObject.SetActive(true);
         RewardItems = new List<MOD_Dynamic_Item>();
-        // Unlike DropItems, this adds to _cacheElements without recycling earlier elements first.
+        // Like DropItems, this recycles earlier elements before adding to _cacheElements.
+        _cacheElements.ForEach(o=>Pool_Reward.Recycle(o.transform));
+        _cacheElements.Clear();
         for (int i = 0; i < rewards.Count; i++)
         {
             UIRewardItemElement ele = Pool_Reward.Alloc<UIRewardItemElement>();
