@@ -57,8 +57,8 @@ public class UIRoleChangeElement : MonoBehaviour
 
     /// <summary>
     /// async void, so callers cannot await it. For item changes, everything after the icon await
-    /// runs a frame or more later. A second Refesh during that wait can be overwritten by the first
-    /// call's late writes.
+    /// runs a frame or more later. If a later Refesh or SetEmpty changes the data during that wait,
+    /// the earlier call stops without writing.
     /// </summary>
     public async void Refesh(BaseChangeData changeData, ScrollRect scrollRect)
     {
@@ -161,6 +161,7 @@ public class UIRoleChangeElement : MonoBehaviour
                             {
                                 sprite = o;
                             });
+                            if (!ReferenceEquals(CurChangeData, changeData)) return;
                         }
 
                         // Hover and selection open the item tip, and leaving or deselecting closes
