@@ -33,8 +33,8 @@ public class UIRoomNPCElement : MonoBehaviour
         {
             Sprite avatar = null;
             
-            // role.Data is dereferenced here, before the later null check on it.
-            if (role.Data.HeadIcon != null)
+            // role.Data may be null here; the fallback branch below handles that case.
+            if (role.Data?.HeadIcon != null)
             {
                 await ResourceLibraryHelper.GetResLoad(role.Data.HeadIcon, (Sprite sprite) => { avatar = sprite; });
             }
@@ -69,7 +69,7 @@ public class UIRoomNPCElement : MonoBehaviour
                 }
                 // Human roles with no portrait show an empty image and log the missing config.
                 Image_Avatar.sprite = null;
-                Debug.LogError( role.Data.ConfigId + " 无头像资源");
+                Debug.LogError( role.Data?.ConfigId + " 无头像资源");
             }
             
         }
