@@ -57,10 +57,16 @@ public class UISaveDataElement : MonoBehaviour
         {
             return;
         }
-        // An empty slot keeps whatever name, note, date and screenshot texts the row already
-        // showed, because nothing below runs.
+        // An empty slot clears the name, note, date, screenshot and auto flag the row showed before.
         if (data.IsEmpty)
         {
+            Text_Name.text = string.Empty;
+            Text_Note.text = string.Empty;
+            Text_Date.text = string.Empty;
+            RawImage_Screenshot.texture = null;
+            RawImage_Screenshot.gameObject.SetActive(false);
+            Trans_Auto.gameObject.SetActive(false);
+            ActiveSelect(false);
             return;
         }
         // A custom save name wins; otherwise the localized location name is shown.
