@@ -91,6 +91,10 @@ public class UISavePanel : PrefabSingleton<UISavePanel>
     /// 缓存的格子
     /// </summary>
     private List<UISaveDataElement> _cacheSaveElements = new List<UISaveDataElement>();
+    /// <summary>
+    /// 自动存档图标是否显示
+    /// </summary>
+    private bool _isAutoSaveTipShow;
 
     /// <summary>
     /// Listeners are cleared first so repeated initialization never stacks duplicate menu handlers.
@@ -356,8 +360,8 @@ public class UISavePanel : PrefabSingleton<UISavePanel>
     /// </summary>
     public async Task SetActiveAutoSaveTip(bool isActive)
     {
-        // IsOpen is reused here as the tip's visibility flag, shared with the panel's open state.
-        IsOpen = isActive;
+        // The tip's visibility flag is kept apart from the panel's open state.
+        _isAutoSaveTipShow = isActive;
 
         if (isActive)
         {
@@ -370,7 +374,7 @@ public class UISavePanel : PrefabSingleton<UISavePanel>
         // make the icon flicker.
         await new WaitForSeconds(1.0f);
 
-        if (IsOpen == false)
+        if (_isAutoSaveTipShow == false)
         {
             Anim_Tip.SetBool("IsShow", false);
         }
