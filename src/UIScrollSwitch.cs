@@ -106,9 +106,8 @@ public class UIScrollSwitch : MonoBehaviour
             Index--;
         else
             Index++;
-        // The index is taken after the move. Going down it points at the option just below the old
-        // window's top (Index 2 on a shift from 1), not at the new last row.
-        int index = Index;
+        // The index is taken after the move. Going down it points at the new last row of the window.
+        int index = isAdd ? Index + ShowNum - 1 : Index;
         UIElementMove moved = null;
         if (!isAdd)
         {
