@@ -206,8 +206,9 @@ public class UISelectBoxElement : MonoBehaviour
                 {
                     await PrefabSingleton<UIMsgHintPanel>.Instance.ShowPopup("逃避自我提示");
                     PrefabSingleton<UIMapEventPanel>.Instance.RestToggleIsOnState();
-                    // This return is inside the try and skips the reset below, leaving
-                    // IsRunLockFunc true.
+                    // This return is inside the try and skips the reset below, so
+                    // IsRunLockFunc is reset here first.
+                    PrefabSingleton<UIMapEventPanel>.Instance.IsRunLockFunc = false;
                     return;
                 }
                 Anim.SetBool("IsShow", false);
