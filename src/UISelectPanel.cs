@@ -83,11 +83,11 @@ public class UIRelationSelectPanel : PrefabSingleton<UIRelationSelectPanel>
     public void OnKeyDownEscape()
     {
         // Backing out ends the ShowSkills wait and marks the open call as cancelled.
-        IsActiveOff = true;
         IsSelecting = false;
         AvgPresenterHelper.IsClearWaitList = true;
         AvgPresenterHelper.EnterWaitList = false;
         Close();
+        IsActiveOff = true;
         // The return callback fires only in teammate mode and only when there is at least one
         // teammate.
         if (IsChooseTeameat && BattleHelper.SceneHeroData.TeamMate.Count > 0)
@@ -156,7 +156,7 @@ public class UIRelationSelectPanel : PrefabSingleton<UIRelationSelectPanel>
         if (String.IsNullOrEmpty(Text_Title.text))
         {
             LocalizationKeyData nameStr = new LocalizationGlobalKeyData(){InputText = "选择技能进行检定"};
-            if (data.BestChecks.Count != 0)
+            if (data.BestChecks != null && data.BestChecks.Count != 0)
             {
                 nameStr = data.BestChecks[0].UseCheck.GetNameKey();
             }
