@@ -82,7 +82,8 @@ public class UISetAndTimeCtrlPanel : PrefabSingleton<UISetAndTimeCtrlPanel>
                     PlayerPrefs.SetInt("关闭加速跳过功能提示", 1);
                     _isShowMsgPanel = false;
 
-                    OnClickAutoPlay();
+                    GamePlayStateManager.Instance.SetPlotSpeedUp(true);
+                    Button_SpeedUp.animator.SetTrigger("Click");
                 },
 
                 () =>
