@@ -54,6 +54,8 @@ public class UIShopItemElement : MonoBehaviour
     private CanvasGroup _bgGroup;
     //标记选中状态的字体颜色
     private Color32 SelectColor = new Color32(192, 157, 12, 255);
+    // 刷新序号，用于丢弃过期的异步刷新
+    private int _freshVersion = 0;
     #region Node
     // 背景切换
     public UIImageSwitch ImageSwitch_ShopItemSelectBg;
@@ -111,6 +113,7 @@ public class UIShopItemElement : MonoBehaviour
     {
         // Resets state before anything else, because elements are reused; the config lookup may
         // still return early after this, leaving the element cleared.
+        int freshVersion = ++_freshVersion;
         _InitElement();
 
         // An unknown item id logs an error and leaves the element blank and unbound, with no click
@@ -137,6 +140,11 @@ public class UIShopItemElement : MonoBehaviour
         {
           loadSpr = o;
         });
+
+        if (freshVersion != _freshVersion)
+        {
+            return;
+        }
 
         Sprite spr = loadSpr;
         Image_Icon.sprite = spr;
