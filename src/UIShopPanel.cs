@@ -1582,7 +1582,7 @@ public class UIShopPanel : PrefabSingleton<UIShopPanel>
         }
         else
         {
-            curMoney = (int)NowShopData.ShopMoney;
+            curMoney = (int)ShopRecord.ShopMoney;
         }
         int itemId = CurItem.ItemData.itemId;
         int sellCount = 1;
