@@ -194,10 +194,18 @@ public class UISpecialityInfoElement : MonoBehaviour
                 }
             }
         }
+        else
+        {
+            Text_WakeEffect.text = string.Empty;
+        }
 
         if (data.Config.SleepyEvent != null)
         {
             GameHelper.SetLocalization(Text_SleepEffect, data.Config.SleepyEvent.Localization_Functin);
+        }
+        else
+        {
+            Text_SleepEffect.text = string.Empty;
         }
 
         //当前状态
