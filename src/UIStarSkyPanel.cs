@@ -551,6 +551,11 @@ public class UIStarSkyPanel : PrefabSingleton<UIStarSkyPanel>
         ClearAllText();
         ClearMainText();
 
+        if (SwitchAnimator != null)
+        {
+            SwitchAnimator.gameObject.SetActive(false);
+        }
+
         Anim_Content.gameObject.SetActive(false);
         IsOpen = false;
         NowInsideIndex = 1;
