@@ -18,6 +18,8 @@ public class UISubMenuPanel : PrefabSingleton<UISubMenuPanel>
 
     private UnityAction _closeAction;
 
+    private bool _isClosing;
+
     #region Prefab Obj
 
     public FastPrefabPool Pool_SelectionElement;
@@ -120,14 +122,16 @@ public class UISubMenuPanel : PrefabSingleton<UISubMenuPanel>
 
     public async void Close()
     {
-        if (!IsOpen)
+        if (!IsOpen || _isClosing)
         {
             return;
         }
 
-        // Closing waits to the end of the frame, so IsOpen stays true for the rest of this frame
-        // and a second Close in the same frame passes the IsOpen check too.
+        // Closing waits to the end of the frame, so IsOpen stays true for the rest of this frame;
+        // a second Close while one is pending is ignored.
+        _isClosing = true;
         await new WaitForEndOfFrame();
+        _isClosing = false;
 
         IsOpen = false;
 
@@ -141,8 +145,9 @@ public class UISubMenuPanel : PrefabSingleton<UISubMenuPanel>
 
         // The callback runs last, after the panel is hidden and the close event is sent, so it may
         // open the menu again.
-        _closeAction?.Invoke();
-        _closeAction = null;        
+        var closeAction = _closeAction;
+        _closeAction = null;
+        closeAction?.Invoke();
     }
 
     public void FreshPos(Vector3 pos, ETipAlignmentType alignmentType)
