@@ -86,10 +86,10 @@ public class UITeammateInfoElement : MonoBehaviour
             {
                 loadSpr = spr;
             });
-            // After the await, Role may have been replaced by a later call; if the loaded icon's
-            // key no longer matches the current role's head icon, this result is stale and is
-            // dropped so it cannot overwrite the newer portrait.
-            if (Role.Data.HeadIcon != null && roleIconRef.Key != Role.Data.HeadIcon.Key && loadSpr != null)
+            // After the await, Role may have been replaced by a later call or cleared by Reset; if
+            // it is no longer this call's role, this result is stale and is dropped so it cannot
+            // overwrite the newer portrait.
+            if (Role != role)
             {
                 return;
             }
@@ -139,8 +139,10 @@ public class UITeammateInfoElement : MonoBehaviour
             });
             
             // SwitchShowType returns early when the type is unchanged, so a reused card already in
-            // this mode is not refreshed here; Update refreshes HP, sanity and tokens each frame,
-            // but the effect list is not rebuilt.
+            // basic-info mode has its effect list rebuilt here; Update refreshes HP, sanity and
+            // tokens each frame.
+            if (ShowType == showType && showType == UITeammateInfoPanel.EShowType.BasicInfo)
+                UpdateBuffInfo();
             SwitchShowType(showType);
         }
         catch (System.Exception ex)
