@@ -619,7 +619,7 @@ public class UITeammateInfoPanel : PrefabSingleton<UITeammateInfoPanel>
 
         if (ShowType == EShowType.BasicInfo)
         {
-            _teammateElements.ForEach(e => { e.UpdateTokenShow(); });
+            _teammateElements.ForEach(e => { e.UpdateHpAndSanInfo(); });
         }
         else if (ShowType == EShowType.Token)
         {
