@@ -161,6 +161,7 @@ public class UITraitDeletePanel : PrefabSingleton<UITraitDeletePanel>
         IsOpen = true;
         _cacheList.Clear();
         _allTrait.Clear();
+        _idOfTraits.Clear();
         _data = data;
         // Only Experience traits are listed and counted. Traits of other types are never offered
         // for removal.
