@@ -77,10 +77,10 @@ public class UITutorialContentPanel : PrefabSingleton<UITutorialContentPanel>
     {
         // The panel is registered with UIRoot before its content is built. Close removes it again.
         PrefabSingleton<UIRoot>.Instance.AddOpenPanel(gameObject);
-        Fresh();
         // Enter is re-enabled here because OnEnterClick disables it. OnSelectElement, called from
         // Fresh, may disable it again when the selected tutorial has no room.
         Button_Enter.interactable = true;
+        Fresh();
         Anim_Content.gameObject.SetActive(true);
         Image_BtnFrame.gameObject.SetActive(false);
         IsOpen = true;
@@ -148,6 +148,7 @@ public class UITutorialContentPanel : PrefabSingleton<UITutorialContentPanel>
         var data = targetElement.Data.Config;
         if (data == null)
         {
+            Button_Enter.interactable = false;
             return;
         }
 
