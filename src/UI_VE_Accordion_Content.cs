@@ -10,7 +10,11 @@ using UnityEngine;
         /// </summary>
         public void Fresh(object cfg)
         {
-            Clear();
+            for (int i = 0; i < Childs.Count; i++)
+            {
+                Childs[i].Clear();
+            }
+            Childs.Clear();
         }
         public void Clear()
         {
