@@ -326,6 +326,14 @@ public class UI_VE_Accordion_Fold : MonoBehaviour,I_VEComponent,I_VEContainer
         {
             return;
         }
+        if (ContainerValueType == EFieldValueType.None)
+        {
+            Type elementType = listValue.GetType().GenericTypeArguments[0];
+            if (Mod_TypeReflectionManager.CheckTypeIsValueType(elementType))
+            {
+                ContainerValueType = Mod_TypeReflectionManager.GetFieldEnmuType(elementType);
+            }
+        }
         switch (ContainerValueType)
         {
 
