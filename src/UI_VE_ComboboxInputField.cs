@@ -48,7 +48,7 @@ public class UI_VE_ComboboxInputField : MonoBehaviour, I_VEComponent
 		if (targetIList == null)
 		{ return; }
 
-		_dataList = targetIList;
+		_dataList = new System.Collections.ArrayList(targetIList);
 		_addEmpty = addEmpty;
 		Text_Name.text = showName;
 		_curValue = thisValue;
@@ -180,7 +180,7 @@ public class UI_VE_ComboboxInputField : MonoBehaviour, I_VEComponent
 		{ return; }
 
 		//更新数据结构
-		_dataList = targetIList;
+		_dataList = new System.Collections.ArrayList(targetIList);
 		List<string> datas = new List<string>();
 		if (_addEmpty)
 		{
