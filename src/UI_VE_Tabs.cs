@@ -50,6 +50,7 @@ public class UI_VE_Tabs : MonoBehaviour, I_VEComponent, I_VEContainer
 		_parentContainer = null;
 
 		_curSelectIndex = 0;
+		CurShowChild = null;
 		_parentType = null;
 		PrefabSingleton<UIVisualElementPool>.Instance.Pool_Tabs.Recycle(this.transform);
 	}
