@@ -22,6 +22,7 @@ public class VariableBool : MOD_ES3Data
 	
 	public void SetActive(string sourceKey, bool value)
 	{
+		Remove(sourceKey);
 		_sources.Add(new RecordValue<bool>()
 		{
 			Key = sourceKey,
