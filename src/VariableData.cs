@@ -436,6 +436,14 @@ public class VariableData<T> : MOD_ES3Data where T : struct {
                 // value.
                 _baseValue = _finalValue;
             }
+            else {
+                // With bonuses, the base is resynced to the value minus the bonuses for the same reason.
+                dynamic sourceSum = default(T);
+                for (var i = 0; i < _sources.Count; i++) {
+                    sourceSum += _sources[i].Value;
+                }
+                _baseValue = (dynamic) _finalValue - sourceSum;
+            }
 
             _isRecordMax = _recordFinalValue == maxValue;
         }
