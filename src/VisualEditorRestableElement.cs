@@ -71,14 +71,25 @@ public class VE_BaseWrapper
 
     /// <summary>
     /// IsBusy is set before the short wait so the editor is blocked for the whole save. If Save
-    /// throws, IsBusy stays true.
+    /// throws, IsBusy is reset and the error is logged.
     /// </summary>
     public virtual async void Import()
     {
         CreatorHelper.IsBusy = true;
-        await new WaitForSeconds(0.1f);
-        await this.Data.Save(this.Data.GetFolderName());
-        CreatorHelper.IsBusy = false;
+        try
+        {
+            await new WaitForSeconds(0.1f);
+            await this.Data.Save(this.Data.GetFolderName());
+        }
+        catch (System.Exception e)
+        {
+            Debug.LogException(e);
+            return;
+        }
+        finally
+        {
+            CreatorHelper.IsBusy = false;
+        }
         CreatorHelper.ShowTip("导入完成");
     }
 
