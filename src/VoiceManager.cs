@@ -465,7 +465,7 @@ public class VoiceManager : Singleton<VoiceManager>
                 if (value)
                 {
                     VoicePackageData.FileData fd = new VoicePackageData.FileData();
-                    fd.IsInternal = true;
+                    fd.IsInternal = false;
                     fd.FileName = fileName;
                     fd.Path = tarFilePath;
                     
