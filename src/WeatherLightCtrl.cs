@@ -22,6 +22,8 @@ public class WeatherLightCtrl : MonoBehaviour
 
     private List<Tween> _lightTweens = new List<Tween>();
 
+    private Dictionary<Light2D, Color> _childLightColors = new Dictionary<Light2D, Color>();
+
     /// <summary>
     /// 切换天气
     /// </summary>
@@ -64,6 +66,11 @@ public class WeatherLightCtrl : MonoBehaviour
                 foreach (var light2D in showLights)
                 {
                     light2D.gameObject.SetActive(true);
+                    // Puts back the color that a fade killed mid-way may have left partial.
+                    if (_childLightColors.TryGetValue(light2D, out var color))
+                    {
+                        light2D.color = color;
+                    }
                 }
             }
         }
@@ -122,7 +129,11 @@ public class WeatherLightCtrl : MonoBehaviour
                 showLight.gameObject.SetActive(true);
                 // Each child light fades in from alpha 0 to its own authored color, e.g. (1, 0.8,
                 // 0.5, 1) starts at (1, 0.8, 0.5, 0).
-                var targetColor = showLight.color;
+                if (!_childLightColors.TryGetValue(showLight, out var targetColor))
+                {
+                    targetColor = showLight.color;
+                    _childLightColors[showLight] = targetColor;
+                }
                 var tempColor = new Color(targetColor.r, targetColor.g, targetColor.b, 0);
                 showLight.color = tempColor;
                 // These tweens are added to _lightTweens so the next switch can kill them
