@@ -27,6 +27,7 @@ public class UIBuffElement : MonoBehaviour
         // All text, the icon and the button wiring wait for the icon load, so until it finishes
         // the row shows old data and old listeners.
         await Wrapper.LoadIcon();
+        if (Wrapper != wrapper) return;
         Text_Id.text = Wrapper.Id.ToString();
         Text_Name.text = Wrapper.Name;
         Image_Buff.sprite = wrapper.Icon;
