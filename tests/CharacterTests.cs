@@ -169,6 +169,15 @@ public class CharacterTests : IDisposable
     }
 
     [Fact]
+    public void The_name_given_before_the_career_is_still_shown_after_the_career_is_picked()
+    {
+        Session(HubTests.Enter + Create + Name + "林克\n" + Career);
+        var panel = PrefabSingleton<UICharGenPanel>.Instance;
+        Assert.Equal("林克", panel.RoleName);
+        Assert.Equal("林克", panel.Text_RoleName.text);
+    }
+
+    [Fact]
     public void An_interlude_cost_is_paid_from_the_role_s_time_and_refused_when_the_time_falls_short()
     {
         Session(HubTests.Enter);
