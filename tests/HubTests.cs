@@ -144,4 +144,17 @@ public class HubTests : IDisposable
         Assert.False(PrefabSingleton<UIPersonRoomPanel>.Instance.IsOpen);
         Assert.True(PrefabSingleton<UIHallPanel>.Instance.IsOpen);
     }
+
+    [Fact]
+    public void The_chooser_filter_with_two_progress_states_keeps_the_modules_of_either()
+    {
+        const string State = "click UIChooseModulePanel Pool_State/Content/Element(Clone)#1/Pool_State/Content/Element(Clone)#";
+        Play("click UILoginPanel LimitedButton_StartGame\nclick UIMsgConfirmPanel LimitedButton_N\n" + State + "1/LimitedToggle_Condition\n");
+        var chooser = PrefabSingleton<UIChooseModulePanel>.Instance;
+        Assert.Equal("Prologue", Assert.Single(chooser.ActiveModules).Key);
+        Then(State + "2/LimitedToggle_Condition\n");
+        Assert.Equal("Prologue", Assert.Single(chooser.ActiveModules).Key);
+        Then("click UIChooseModulePanel Button_ScreenDetermine\nclick UIChooseModulePanel LimitedButton_Enter\nclick UIMsgConfirmPanel LimitedButton_Y\n");
+        Assert.True(PrefabSingleton<UIHallPanel>.Instance.IsOpen);
+    }
 }
