@@ -141,7 +141,7 @@ public class UICharacterBaseInfoBaseAttrElement : MonoBehaviour
         this._extraAttr = ERoleExtraAttribute.None;
         this._lifeState = ELifeState.None;
         this._sanState = ESanState.None;
-        ++_refreshVersion;
+        int version = ++_refreshVersion;
 
         if (extraAttrType==ERoleExtraAttribute.None)
         {
@@ -158,6 +158,11 @@ public class UICharacterBaseInfoBaseAttrElement : MonoBehaviour
         {
             loadSpr = o;
         });
+
+        if (version != _refreshVersion)
+        {
+            return;
+        }
 
         Image_SecondAttr_Icon.sprite = loadSpr;
         GameHelper.SetLocalization(Text_SecondAttr_AttrName, BattleHelper.GetLocalizationKeyData(extraAttrType));
@@ -256,7 +261,7 @@ public class UICharacterBaseInfoBaseAttrElement : MonoBehaviour
 
         // Same ordering as above: ExtraAttr reads None until the icon and text are in place.
         this._extraAttr = ERoleExtraAttribute.None;
-        ++_refreshVersion;
+        int version = ++_refreshVersion;
         Trans_BaseAttr.gameObject.SetActive(true);
         Trans_SecondAttr.gameObject.SetActive(false);
 
@@ -266,6 +271,11 @@ public class UICharacterBaseInfoBaseAttrElement : MonoBehaviour
         {
             loadSpr = o;
         });
+
+        if (version != _refreshVersion)
+        {
+            return;
+        }
 
         Image_BaseAttr_Icon.sprite = loadSpr;
         GameHelper.SetLocalization(Text_BaseAttr_AttrName, BattleHelper.GetLocalizationKeyData(extraAttrType));
