@@ -954,7 +954,7 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
         }
 
         string costValue = _GetExtraCostString(data);
-        if (string.IsNullOrEmpty(costValue))
+        if (costValue == "<color=#886540>EXTRA COST:</color> ".Replace(" ", "\u00A0"))
         {
             Text_ExtraCost.gameObject.SetActive(false);
         }
@@ -1500,7 +1500,7 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
                         case ETargetSelect.Self_Random:
                             List<BattleRole> tList4 =
                                 _sceneUsageTargetFilter.FindAll(o => o.IsAlly);
-                            if (tList4 != null)
+                            if (tList4 != null && tList4.Count > 0)
                             {
                                 int rn = BattleHelper.RandomRange(0, tList4.Count);
                                 heroInfo.CurrentBehaviourData.Targets.Add(tList4[rn]);
