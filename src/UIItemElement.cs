@@ -433,6 +433,7 @@ public class UIItemElement : MonoBehaviour
         bool isShowCountOnHero = true)
     {
         Reset();
+        int version = _freshVersion;
         if (attrId <= 0)
         {
             Clear();
@@ -457,6 +458,10 @@ public class UIItemElement : MonoBehaviour
                 {
                     loadSpr = o;
                 });
+                if (version != _freshVersion)
+                {
+                    return;
+                }
                 Image_Icon.sprite = loadSpr;
             }
 
@@ -537,6 +542,7 @@ public class UIItemElement : MonoBehaviour
     public async void FreshTokenData(int attrId, string count)
     {
         Reset();
+        int version = _freshVersion;
         if (attrId <= 0)
         {
             Clear();
@@ -564,6 +570,10 @@ public class UIItemElement : MonoBehaviour
                 {
                     loadSpr = o;
                 });
+                if (version != _freshVersion)
+                {
+                    return;
+                }
                 Image_Icon.sprite = loadSpr;
             }
         }
