@@ -1482,7 +1482,7 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
                             List<BattleRole> tList3 =
                                 _sceneUsageTargetFilter.FindAll(o =>
                                 {
-                                    return o != BattleHelper.SceneHeroInfo;
+                                    return o != heroInfo;
                                 });
                             if (tList3 != null && tList3.Count > 0)
                             {
