@@ -2245,12 +2245,12 @@ public static string GetInterludeStudySavePath()
         get
         {
             ValueDropdownList<int> data = new ValueDropdownList<int>();
+            if (CreatorHelper.ModuleEditorInfo.CacheSheetConfig.SheetMap.Count == 0) return data;
             foreach (var item in CreatorHelper.ModuleEditorInfo.CacheSheetConfig.SheetMap[ESheetType.Buff])
             {
                 // Each sheet entry maps a display name to an id stored as text. A value that is
-                // not an integer makes int.Parse throw and breaks the dropdown. This getter and a
-                // few others index SheetMap without the empty check, so they also throw when the
-                // map is empty or lacks the sheet type.
+                // not an integer makes int.Parse throw and breaks the dropdown, and a map that
+                // lacks the sheet type throws as well.
                 data.Add(item.Key, int.Parse(item.Value));
             }
 
@@ -2569,6 +2569,7 @@ public static string GetInterludeStudySavePath()
         get
         {
             ValueDropdownList<int> data = new ValueDropdownList<int>();
+            if (CreatorHelper.ModuleEditorInfo.CacheSheetConfig.SheetMap.Count == 0) return data;
             foreach (var item in CreatorHelper.ModuleEditorInfo.CacheSheetConfig.SheetMap[ESheetType.Partner])
             {
                 data.Add(item.Key, int.Parse(item.Value));
