@@ -68,6 +68,20 @@ public class TextParserTests
     }
 
     [Fact]
+    public void A_unit_counter_never_set_counts_as_0_in_a_not_equal_check()
+    {
+        var config = UnityEngine.ScriptableObject.CreateInstance<TextParserConfig>();
+        config.TextParsers.Add(new TextParserConfig.TextParserBindData { MatchType = new CheckTextParser(), Patterns = new List<string> { "^<.+>$" } });
+        config.CheckCommands.Add(new TextParserConfig.CheckCommandBindData { MatchType = new CounterCheckCommandConversion(), Patterns = new List<string> { "单位记录:([^,]+),([^,]+),(\\d+)" } });
+        TextParserConfig._instance = config;
+
+        var checks = TextParserHelper.ParseCheckOtherFunc(new List<string> { "<单位记录:次数,不等于,0>", "<单位记录:次数,不等于,1>" });
+
+        Assert.False(checks[0].IsReach(null));
+        Assert.True(checks[1].IsReach(null));
+    }
+
+    [Fact]
     public void A_parser_config_saved_by_a_MOD_is_the_one_the_story_parser_loads()
     {
         var saved = new TextParserSaveData();
