@@ -157,4 +157,16 @@ public class HubTests : IDisposable
         Then("click UIChooseModulePanel Button_ScreenDetermine\nclick UIChooseModulePanel LimitedButton_Enter\nclick UIMsgConfirmPanel LimitedButton_Y\n");
         Assert.True(PrefabSingleton<UIHallPanel>.Instance.IsOpen);
     }
+
+    [Fact]
+    public void The_first_speed_up_confirmed_turns_speed_up_on_and_leaves_auto_play_off()
+    {
+        try
+        {
+            Play(Enter + "click UISetAndTimeCtrlPanel Button_SpeedUp\nclick UIMsgConfirmPanel LimitedButton_Y\n");
+            Assert.True(GamePlayStateManager.Instance.IsPlotSpeedUp);
+            Assert.False(GamePlayStateManager.Instance.IsPlotAutoPlay);
+        }
+        finally { PlayerPrefs.DeleteKey("关闭加速跳过功能提示"); Time.timeScale = 1; } // the prompt and the normal speed come back for the other tests
+    }
 }
