@@ -51,12 +51,13 @@ public class SceneImportEditorView : View
             else
             {
                 var res = PlayerPrefs.GetString("SceneImportEditor");
-                // "None" and "Internal" both read as BuiltIn. Any other stored string leaves
+                // "None", "Internal" and "BuiltIn" read as BuiltIn. Any other stored string leaves
                 // _curMode as it was.
                 switch (res)
                 {
                     case "None":
                     case "Internal":
+                    case "BuiltIn":
                         _curMode = ECreatorMode.BuiltIn;
                         break;
                     case "External":
