@@ -38,12 +38,13 @@ public class ExtraAnimEditorView : View
             }
             else
             {
-                // Only the three known strings are mapped. Any other stored value leaves the
+                // Only the four known strings are mapped. Any other stored value leaves the
                 // cached _curMode unchanged.
                 _curMode = PlayerPrefs.GetString("ExtraAnimEditor") switch
                 {
                     "None" => ECreatorMode.BuiltIn,
                     "Internal" => ECreatorMode.BuiltIn,
+                    "BuiltIn" => ECreatorMode.BuiltIn,
                     "External" => ECreatorMode.External,
                     _ => _curMode
                 };
