@@ -986,10 +986,10 @@ public class RTE_ShapEditorTool : BaseHandle
                 // The handle meshes are in world-scaled units, so dividing by lossyScale converts
                 // them back to the collider's local units.
                 m_boxCol.center = new Vector3(newCenterPos.x / m_localScale.x, newCenterPos.y / m_localScale.y, newCenterPos.z / m_localScale.z);
-                // offset is a half-extent, so the size is twice its absolute value on each axis.
+                // offset is a half-extent, so the size is twice its absolute value on x and y.
                 // The absolute value keeps the size positive when a corner is dragged past the
-                // opposite one.
-                m_boxCol.size = new Vector3(Mathf.Abs(offset.x * 2 / m_localScale.x), Mathf.Abs(offset.y * 2 / m_localScale.y), Mathf.Abs(offset.z * 2 / m_localScale.z));
+                // opposite one. z lies along the drag plane normal, so the box keeps its depth.
+                m_boxCol.size = new Vector3(Mathf.Abs(offset.x * 2 / m_localScale.x), Mathf.Abs(offset.y * 2 / m_localScale.y), m_boxCol.size.z);
                 UpdateBoxMesh();
             }
             else if (m_selectedEdgeIndex >= 0)
