@@ -98,21 +98,31 @@ public class VE_ModuleWrapper : VE_BaseWrapper
         IProjectAsync projectAsyncAsync = IOC.Resolve<IProjectAsync>();
 
         // The editor is marked busy for the whole copy and scene load. If a step throws, the flag
-        // is never cleared.
+        // is cleared and the error is logged.
         MonoSingleton<CreatorProjectManager>.Instance.EditorRTE.IsBusy = true;
 
-        //文件夹复制
-        string selfPath = MODHelper.GetModulePathByMode(Module.ModuleKey, ECreatorMode.BuiltIn);
-        string toPath = MODHelper.GetModulePathByMode(Module.ModuleKey, ECreatorMode.External);
+        try
+        {
+            //文件夹复制
+            string selfPath = MODHelper.GetModulePathByMode(Module.ModuleKey, ECreatorMode.BuiltIn);
+            string toPath = MODHelper.GetModulePathByMode(Module.ModuleKey, ECreatorMode.External);
 
-        // The built-in folder is copied to the external path before the empty scene loads and the
-        // import reads from it.
-        await GameHelper.CopyDirectory(selfPath, toPath, true);
+            // The built-in folder is copied to the external path before the empty scene loads and
+            // the import reads from it.
+            await GameHelper.CopyDirectory(selfPath, toPath, true);
 
-        await SceneManager.LoadSceneAsync("RTE_Empty");
-        await Module.ImportModuleToEditor();
-
-        MonoSingleton<CreatorProjectManager>.Instance.EditorRTE.IsBusy = false;
+            await SceneManager.LoadSceneAsync("RTE_Empty");
+            await Module.ImportModuleToEditor();
+        }
+        catch (System.Exception e)
+        {
+            Debug.LogException(e);
+            return;
+        }
+        finally
+        {
+            MonoSingleton<CreatorProjectManager>.Instance.EditorRTE.IsBusy = false;
+        }
         CreatorHelper.ShowTip("导入完成");
     }
 
