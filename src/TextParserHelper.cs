@@ -860,7 +860,13 @@ public static class TextParserHelper
             if (textParserBindData.MatchType.CheckMatch(contents[0], textParserBindData.Patterns))
             {
                 matchedAny = true;
+                string firstCommand = contents[0];
                 contents = textParserBindData.MatchType.GenParser(contents, out BaseLine line);
+                if (line == null)
+                {
+                    Debug.LogError("解析异常：" + firstCommand);
+                    break;
+                }
                 BaseBranchCheck check = line.CheckParseCommand();
                 checks.Add(check);
                 if (contents.Count == 0)
