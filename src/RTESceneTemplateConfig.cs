@@ -232,7 +232,6 @@ public class RTESceneTemplateConfig : MOD_MonoBehaviour
         {
             CreatorHelper.ModuleEditorInfo.CacheSheetConfig.Refresh();
             CreatorMenu.GenerateReferenceConfigure();
-            MonoSingleton<CreatorProjectManager>.Instance.Editor.IsBusy = false;
         }
         }
         finally

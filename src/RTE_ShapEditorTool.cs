@@ -271,7 +271,6 @@ public class RTE_ShapEditorTool : BaseHandle
     {
         BuildSetPointAndLinePosInfo(m_boxCol.transform);
 
-        Bounds bounds = m_boxCol.bounds;
         // BoxCollider.center and size are local. They are scaled by lossyScale into handle space,
         // which carries rotation but not scale.
         Vector3 centerPos = Vector3.Scale(m_boxCol.center, m_localScale);
@@ -297,7 +296,6 @@ public class RTE_ShapEditorTool : BaseHandle
     /// </summary>
     public void UpdateBoxMesh()
     {
-        Bounds bounds = m_boxCol.bounds;
         Vector3 centerPos = Vector3.Scale(m_boxCol.center, m_localScale);
         Vector3 extents = Vector3.Scale(m_boxCol.size, m_localScale) * 0.5f;
         Vector3[] boxVertices = GetBoxVertices(centerPos, extents);
@@ -1003,7 +1001,6 @@ public class RTE_ShapEditorTool : BaseHandle
                 Vector3 newCenterPos = (p0 + p1 + offset) * 0.5f;
                 m_boxCol.center = new Vector3(newCenterPos.x / m_localScale.x, newCenterPos.y / m_localScale.y, newCenterPos.z / m_localScale.z);
                 // z lies along the drag plane normal, so the box keeps its current depth.
-                newOffset.z = 0;
                 m_boxCol.size = new Vector3(Mathf.Abs(newOffset.x / m_localScale.x), Mathf.Abs(newOffset.y / m_localScale.y), m_boxCol.size.z);
                 UpdateBoxMesh();
             }

@@ -139,8 +139,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
                     // Skills that are not machining skills always pass this gate, whatever their
                     // checks returned. Machining skills need every ShowCheck reached, or at least
                     // one when AnyCheckReach is set.
-                    if ((isShowReach && (!skill.Config.AnyCheckReach || anyReach)) ||
-                        (skill.Config.AnyCheckReach && anyReach) ||
+                    if ((skill.Config.AnyCheckReach ? anyReach : isShowReach) ||
                         !skill.Config.IsMachiningSkill)
                     {
                         // A filter check's results replace all allies and enemies as targets only

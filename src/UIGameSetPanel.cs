@@ -1396,14 +1396,9 @@ public class UIGameSetPanel : PrefabSingleton<UIGameSetPanel>
 
     public void SetLauguage(int index)
     {
-        // Indexes the same filtered option list built in FreshSetButton.
-        var options = new List<string>();
-        foreach (var item in Singleton<LocalizationHandler>.Instance.LanguageTypes)
-        {
-            if (string.IsNullOrEmpty(item) || item == "Remark") continue;
-            options.Add(item);
-        }
-        var type = options[index];
+        // LanguageTypes holds no empty or "Remark" entry (FreshLanguageType strips them), so it is
+        // in the order of the option list built in FreshSetButton.
+        var type = Singleton<LocalizationHandler>.Instance.LanguageTypes[index];
         _SetLanguege(type);
     }
 

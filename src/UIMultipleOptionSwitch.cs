@@ -146,6 +146,8 @@ public class UIMultipleOptionSwitch : BaseListSwitch
             if(SelectedIndex == last)
                 return;
 
+            // A non-interactable LimitedButton restores the previous index before any option is
+            // deselected, so the previous option stays selected.
             if (SelectedIndex >= 0 && SelectedIndex < Links.Count)
             {
                 LimitedButton nextBtn = Links[SelectedIndex].GetComponent<LimitedButton>();
@@ -180,13 +182,6 @@ public class UIMultipleOptionSwitch : BaseListSwitch
             if (SelectedIndex >= 0 && SelectedIndex < Links.Count)
             {
                 lockBtn = Links[SelectedIndex].GetComponent<LimitedButton>();
-                // A non-interactable LimitedButton restores the previous index; this is checked
-                // before the deselect loop above, so the previous option stays selected.
-                if (lockBtn != null && !lockBtn.interactable)
-                {
-                    SelectedIndex = last;
-                    return;
-                }
                 Links[SelectedIndex].Select();
 
                 if (lockBtn != null)
