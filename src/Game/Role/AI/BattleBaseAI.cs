@@ -73,15 +73,15 @@ namespace Game.Role.AI
             {
                 // Spells are matched by Id alone. Battle skills below are matched by Id together
                 // with the monster flag, so a monster skill and a normal skill may share an Id.
-                MagicSkillData local1 = this.Self.Data.MagicSkills.Find(o => o.Id == data.Id);
-                if (local1 == null)
+                MagicSkillData magicSkillData = this.Self.Data.MagicSkills.Find(o => o.Id == data.Id);
+                if (magicSkillData == null)
                 {
                     GameHelper.MyDebug("法术为空，无法使用:" + data.Id, 5);
                     return false;
                 }
                 // A spell counts as usable as soon as one candidate role survives its check list.
                 // An empty list means a check failed or no roles exist.
-                return (this.GetPassCheckRoleList(local1, null).Count > 0);
+                return (this.GetPassCheckRoleList(magicSkillData, null).Count > 0);
             }
             bool needMonsterSkill = data.IsMonster;
             BattleSkillData battleSkillData = this.Self.Data.BattleSkills.Find(o => (needMonsterSkill == o.IsMonsterSkill) && (o.Id == data.Id));
@@ -102,10 +102,10 @@ namespace Game.Role.AI
                 {
                     // A random item action needs just one item that can be used or thrown in
                     // battle and also passes ItemFilterList.
-                    List<MOD_Dynamic_Item> source = this.Self.AllItem.FindAll(o => (o.CheckCanUseInBattle() || o.CheckCanThrowInBattle()) && this._CheckSatisfyItemFilter(o));
-                    bool flag = (source != null) && (source.Count > 0);
-                    GameHelper.MyDebug("可使用道具检查结果:" + flag, 5);
-                    return flag;
+                    List<MOD_Dynamic_Item> usableItems = this.Self.AllItem.FindAll(o => (o.CheckCanUseInBattle() || o.CheckCanThrowInBattle()) && this._CheckSatisfyItemFilter(o));
+                    bool hasUsableItem = (usableItems != null) && (usableItems.Count > 0);
+                    GameHelper.MyDebug("可使用道具检查结果:" + hasUsableItem, 5);
+                    return hasUsableItem;
                 }
                 if (this.Self.AllItem.Find(o => (o.Id == data.ItemId) && this._CheckSatisfyItemFilter(o)) == null)
                 {
@@ -115,33 +115,33 @@ namespace Game.Role.AI
             }
             else if (battleSkillData.Config != null)
             {
-                int num6;
+                int usableWeaponCount;
                 // A melee skill accepts a melee item that either has no charge system or still has
                 // charge above zero. If no such item exists, a melee base weapon also counts.
                 if (battleSkillData.Config.TriggerWeaponType == Game.SkillData.EAttackType.Melee)
                 {
-                    List<MOD_Dynamic_Item> source = this.Self.AllItem.FindAll(o => (o.Config != null) && (o.Config.Weapon != null) && (o.Config.Weapon.AttackType == Game.SkillData.EAttackType.Melee)).ToList<MOD_Dynamic_Item>();
-                    int num = 0;
-                    if (source.Count > 0)
+                    List<MOD_Dynamic_Item> meleeItems = this.Self.AllItem.FindAll(o => (o.Config != null) && (o.Config.Weapon != null) && (o.Config.Weapon.AttackType == Game.SkillData.EAttackType.Melee)).ToList<MOD_Dynamic_Item>();
+                    int usableMeleeCount = 0;
+                    if (meleeItems.Count > 0)
                     {
-                        foreach (MOD_Dynamic_Item local2 in source)
+                        foreach (MOD_Dynamic_Item meleeItem in meleeItems)
                         {
-                            if (local2.IsExitCharge)
+                            if (meleeItem.IsExitCharge)
                             {
-                                if (local2.GetCharge(this.Self.Data) > 0)
+                                if (meleeItem.GetCharge(this.Self.Data) > 0)
                                 {
-                                    num++;
+                                    usableMeleeCount++;
                                 }
                             }
                             else
                             {
-                                num++;
+                                usableMeleeCount++;
                             }
                         }
                     }
-                    bool flag6 = num > 0;
-                    bool flag7 = (this.Self.Data.BaseWeapon != null) && (this.Self.Data.BaseWeapon.Config != null) && ((this.Self.Data.BaseWeapon.Config.Weapon != null) && (this.Self.Data.BaseWeapon.Config.Weapon.AttackType == Game.SkillData.EAttackType.Melee));
-                    if (!flag6 && !flag7)
+                    bool hasMeleeItem = usableMeleeCount > 0;
+                    bool hasMeleeBaseWeapon = (this.Self.Data.BaseWeapon != null) && (this.Self.Data.BaseWeapon.Config != null) && ((this.Self.Data.BaseWeapon.Config.Weapon != null) && (this.Self.Data.BaseWeapon.Config.Weapon.AttackType == Game.SkillData.EAttackType.Melee));
+                    if (!hasMeleeItem && !hasMeleeBaseWeapon)
                     {
                         GameHelper.MyDebug("近战武器筛选为空，无法使用:" + data.Id, 5);
                         return false;
@@ -153,26 +153,26 @@ namespace Game.Role.AI
                     // A ranged weapon counts when it neither uses bullets nor has charge, or when
                     // its charge is above zero. Unlike melee, a ranged skill has no base-weapon
                     // fallback.
-                    List<MOD_Dynamic_Item> source = this.Self.AllItem.FindAll(o => (o.Config != null) && (o.Config.Weapon != null) && (o.Config.Weapon.AttackType == Game.SkillData.EAttackType.Remote)).ToList<MOD_Dynamic_Item>();
-                    int num10 = 0;
-                    if (source.Count > 0)
+                    List<MOD_Dynamic_Item> remoteItems = this.Self.AllItem.FindAll(o => (o.Config != null) && (o.Config.Weapon != null) && (o.Config.Weapon.AttackType == Game.SkillData.EAttackType.Remote)).ToList<MOD_Dynamic_Item>();
+                    int usableRemoteCount = 0;
+                    if (remoteItems.Count > 0)
                     {
-                        foreach (MOD_Dynamic_Item local4 in source)
+                        foreach (MOD_Dynamic_Item remoteItem in remoteItems)
                         {
-                            if (local4.IsUseBullet || local4.IsExitCharge)
+                            if (remoteItem.IsUseBullet || remoteItem.IsExitCharge)
                             {
-                                if (local4.GetCharge(this.Self.Data) > 0)
+                                if (remoteItem.GetCharge(this.Self.Data) > 0)
                                 {
-                                    num10++;
+                                    usableRemoteCount++;
                                 }
                             }
                             else
                             {
-                                num10++;
+                                usableRemoteCount++;
                             }
                         }
                     }
-                    if (num10 <= 0)
+                    if (usableRemoteCount <= 0)
                     {
                         GameHelper.MyDebug("远程武器筛选为空，无法使用:" + data.Id, 5);
                         return false;
@@ -181,52 +181,52 @@ namespace Game.Role.AI
                 }
                 else if ((battleSkillData.Config.TriggerWeaponType == Game.SkillData.EAttackType.Both) || (battleSkillData.Config.NeedDamage && battleSkillData.Config.UseWeaponDamage))
                 {
-                    num6 = 0;
-                    List<MOD_Dynamic_Item> source = this.Self.AllItem.FindAll(o => (o.Config != null) && (o.Config.Weapon != null) && (o.Config.Weapon.AttackType == Game.SkillData.EAttackType.Melee)).ToList<MOD_Dynamic_Item>();
-                    bool flag3 = false;
-                    if (source.Count > 0)
+                    usableWeaponCount = 0;
+                    List<MOD_Dynamic_Item> meleeItems = this.Self.AllItem.FindAll(o => (o.Config != null) && (o.Config.Weapon != null) && (o.Config.Weapon.AttackType == Game.SkillData.EAttackType.Melee)).ToList<MOD_Dynamic_Item>();
+                    bool hasMeleeWeapon = false;
+                    if (meleeItems.Count > 0)
                     {
-                        foreach (MOD_Dynamic_Item local5 in source)
+                        foreach (MOD_Dynamic_Item meleeItem in meleeItems)
                         {
-                            if (local5.IsExitCharge)
+                            if (meleeItem.IsExitCharge)
                             {
-                                if (local5.GetCharge(this.Self.Data) > 0)
+                                if (meleeItem.GetCharge(this.Self.Data) > 0)
                                 {
-                                    num6++;
+                                    usableWeaponCount++;
                                 }
                             }
                             else
                             {
-                                num6++;
+                                usableWeaponCount++;
                             }
                         }
                     }
-                    flag3 = num6 > 0;
-                    bool flag4 = false;
-                    if (num6 == 0)
+                    hasMeleeWeapon = usableWeaponCount > 0;
+                    bool hasRemoteWeapon = false;
+                    if (usableWeaponCount == 0)
                     {
                         List<MOD_Dynamic_Item> remoteSource = this.Self.AllItem.FindAll(o => (o.Config != null) && (o.Config.Weapon != null) && (o.Config.Weapon.AttackType == Game.SkillData.EAttackType.Remote)).ToList<MOD_Dynamic_Item>();
                         if (remoteSource.Count > 0)
                         {
-                            foreach (MOD_Dynamic_Item local6 in remoteSource)
+                            foreach (MOD_Dynamic_Item remoteItem in remoteSource)
                             {
-                                if (local6.IsUseBullet || local6.IsExitCharge)
+                                if (remoteItem.IsUseBullet || remoteItem.IsExitCharge)
                                 {
-                                    if (local6.GetCharge(this.Self.Data) > 0)
+                                    if (remoteItem.GetCharge(this.Self.Data) > 0)
                                     {
-                                        num6++;
+                                        usableWeaponCount++;
                                     }
                                 }
                                 else
                                 {
-                                    num6++;
+                                    usableWeaponCount++;
                                 }
                             }
                         }
-                        flag4 = num6 > 0;
+                        hasRemoteWeapon = usableWeaponCount > 0;
                     }
-                    bool flag5 = (this.Self.Data.BaseWeapon != null) && (this.Self.Data.BaseWeapon.Config != null) && (this.Self.Data.BaseWeapon.Config.Weapon != null);
-                    if ((!flag3 && !flag4) && !flag5)
+                    bool hasBaseWeapon = (this.Self.Data.BaseWeapon != null) && (this.Self.Data.BaseWeapon.Config != null) && (this.Self.Data.BaseWeapon.Config.Weapon != null);
+                    if ((!hasMeleeWeapon && !hasRemoteWeapon) && !hasBaseWeapon)
                     {
                         GameHelper.MyDebug("所有武器筛选为空，无法使用:" + data.Id, 5);
                         return false;
@@ -479,42 +479,42 @@ namespace Game.Role.AI
             this.Self.CurrentBehaviourData.Targets.Clear();
             ETargetSelect targetSelectType = this.Self.CurrentBehaviourData.TargetSelectType;
             int maxSelectCount = this.Self.CurrentBehaviourData.GetMaxSelectCount();
-            bool flag = false;
+            bool canChooseDeathRole = false;
             bool randomSelectTarget = false;
-            List<BattleRole> list = new List<BattleRole>();
+            List<BattleRole> filteredRoles = new List<BattleRole>();
             int targetId = 0;
             // Death-selection, random-target and fixed-target settings come from the equipped
             // skill first, otherwise from the equipped spell. With neither equipped, defaults
             // apply: no dead roles, no random draw, target id 0.
             if ((this.Self.CurrentBehaviourData.BattleSkillData != null) && (this.Self.CurrentBehaviourData.BattleSkillData.CurValidTargetSelectData != null))
             {
-                flag = this.Self.CurrentBehaviourData.BattleSkillData.CurValidTargetSelectData.CanChooseDeathRole;
+                canChooseDeathRole = this.Self.CurrentBehaviourData.BattleSkillData.CurValidTargetSelectData.CanChooseDeathRole;
                 randomSelectTarget = this.Self.CurrentBehaviourData.BattleSkillData.CurValidTargetSelectData.RandomSelectTarget;
                 targetId = this.Self.CurrentBehaviourData.BattleSkillData.CurValidTargetSelectData.TargetId;
                 if (this.Self.CurrentBehaviourData.BattleSkillData.HaveTargetSelectFilter)
                 {
-                    // When the skill has a target-select filter but that filter is empty, list
+                    // When the skill has a target-select filter but that filter is empty, filteredRoles
                     // stays empty, and the method returns with no targets.
                     if (this.Self.CurrentBehaviourData.BattleSkillData.TargetSelectCheckFilterRole.Count > 0)
                     {
                         for (int i = 0; i < roles.Count; i++)
                         {
-                            BattleRole item = roles[i];
-                            if (this.Self.CurrentBehaviourData.BattleSkillData.TargetSelectCheckFilterRole.Contains(item))
+                            BattleRole role = roles[i];
+                            if (this.Self.CurrentBehaviourData.BattleSkillData.TargetSelectCheckFilterRole.Contains(role))
                             {
-                                list.Add(item);
+                                filteredRoles.Add(role);
                             }
                         }
                     }
                 }
                 else
                 {
-                    list.AddRange(roles);
+                    filteredRoles.AddRange(roles);
                 }
             }
             else if ((this.Self.CurrentBehaviourData.MagicData != null) && (this.Self.CurrentBehaviourData.MagicData.CurValidTargetSelectData != null))
             {
-                flag = this.Self.CurrentBehaviourData.MagicData.CurValidTargetSelectData.CanChooseDeathRole;
+                canChooseDeathRole = this.Self.CurrentBehaviourData.MagicData.CurValidTargetSelectData.CanChooseDeathRole;
                 randomSelectTarget = this.Self.CurrentBehaviourData.MagicData.CurValidTargetSelectData.RandomSelectTarget;
                 targetId = this.Self.CurrentBehaviourData.MagicData.CurValidTargetSelectData.TargetId;
                 if (this.Self.CurrentBehaviourData.MagicData.HaveTargetSelectFilter)
@@ -523,36 +523,36 @@ namespace Game.Role.AI
                     {
                         for (int i = 0; i < roles.Count; i++)
                         {
-                            BattleRole item = roles[i];
-                            if (this.Self.CurrentBehaviourData.MagicData.TargetSelectCheckFilterRole.Contains(item))
+                            BattleRole role = roles[i];
+                            if (this.Self.CurrentBehaviourData.MagicData.TargetSelectCheckFilterRole.Contains(role))
                             {
-                                list.Add(item);
+                                filteredRoles.Add(role);
                             }
                         }
                     }
                 }
                 else
                 {
-                    list.AddRange(roles);
+                    filteredRoles.AddRange(roles);
                 }
             }
             else
             {
-                list.AddRange(roles);
+                filteredRoles.AddRange(roles);
             }
             // A charmed role swaps sides. Every "own side" or "opposing side" choice below uses
             // IsAllyAI XOR charmed.
-            bool flag3 = this.Self.HaveRoleTag(ERoleTag.BeCharmed);
+            bool isCharmed = this.Self.HaveRoleTag(ERoleTag.BeCharmed);
             // Checked after the filter so that a filter matching nobody yields no targets,
             // including for the Self type.
-            if (list.Count <= 0)
+            if (filteredRoles.Count <= 0)
             {
                 return;
             }
             switch (targetSelectType)
             {
                 case ETargetSelect.Self:
-                    // Self targeting ignores list membership and adds Self maxSelectCount times.
+                    // Self targeting ignores filteredRoles membership and adds Self maxSelectCount times.
                     // For example, a maximum of 2 gives [Self, Self].
                     for (int i = 0; i < maxSelectCount; i++)
                     {
@@ -564,14 +564,14 @@ namespace Game.Role.AI
                 case ETargetSelect.Self_Single:
                 case ETargetSelect.Ally_Single_ExceptSelf:
                     {
-                        List<BattleRole> list3 = new List<BattleRole>();
+                        List<BattleRole> sideRoles = new List<BattleRole>();
                         // This branch picks the AI's own side: allies for an ally AI and enemies
                         // for an enemy AI, swapped while charmed. Dead roles are kept only when
                         // the skill allows choosing them.
-                        list3 = ((this.IsAllyAI && !flag3) || (!this.IsAllyAI && flag3)) ? (!flag ? list.Where(o => !o.IsDeath && o.IsAlly).ToList<BattleRole>() : (list.Where(o => o.IsAlly)).ToList<BattleRole>()) : (!flag ? (list.Where(o => !o.IsDeath && !o.IsAlly)).ToList<BattleRole>() : (list.Where(o => !o.IsAlly)).ToList<BattleRole>());
+                        sideRoles = ((this.IsAllyAI && !isCharmed) || (!this.IsAllyAI && isCharmed)) ? (!canChooseDeathRole ? filteredRoles.Where(o => !o.IsDeath && o.IsAlly).ToList<BattleRole>() : (filteredRoles.Where(o => o.IsAlly)).ToList<BattleRole>()) : (!canChooseDeathRole ? (filteredRoles.Where(o => !o.IsDeath && !o.IsAlly)).ToList<BattleRole>() : (filteredRoles.Where(o => !o.IsAlly)).ToList<BattleRole>());
                         if (targetSelectType == ETargetSelect.Self_Single)
                         {
-                            BattleRole preferTarget = this.GetPreferTarget(preferData, list3, false);
+                            BattleRole preferTarget = this.GetPreferTarget(preferData, sideRoles, false);
                             if (preferTarget != null)
                             {
                                 for (int i = 0; i < maxSelectCount; i++)
@@ -583,7 +583,7 @@ namespace Game.Role.AI
                         }
                         if (targetSelectType == ETargetSelect.Self_Random)
                         {
-                            if (list3.Count <= 0)
+                            if (sideRoles.Count <= 0)
                             {
                                 break;
                             }
@@ -594,20 +594,20 @@ namespace Game.Role.AI
                             {
                                 for (int i = 0; i < maxSelectCount; i++)
                                 {
-                                    BattleRole item = list3[BattleHelper.RandomRange(0, list3.Count)];
-                                    if (item != null)
+                                    BattleRole drawnRole = sideRoles[BattleHelper.RandomRange(0, sideRoles.Count)];
+                                    if (drawnRole != null)
                                     {
-                                        this.Self.CurrentBehaviourData.Targets.Add(item);
+                                        this.Self.CurrentBehaviourData.Targets.Add(drawnRole);
                                     }
                                 }
                                 break;
                             }
-                            BattleRole role3 = list3[BattleHelper.RandomRange(0, list3.Count)];
-                            if (role3 != null)
+                            BattleRole randomRole = sideRoles[BattleHelper.RandomRange(0, sideRoles.Count)];
+                            if (randomRole != null)
                             {
                                 for (int i = 0; i < maxSelectCount; i++)
                                 {
-                                    this.Self.CurrentBehaviourData.Targets.Add(role3);
+                                    this.Self.CurrentBehaviourData.Targets.Add(randomRole);
                                 }
                             }
                             break;
@@ -616,8 +616,8 @@ namespace Game.Role.AI
                         {
                             // Self is removed by reference here, while GetPreferTarget's
                             // removeSelf matches by role Data.
-                            list3 = list3.Where(o => !ReferenceEquals(o, this.Self)).ToList<BattleRole>();
-                            BattleRole preferTarget = this.GetPreferTarget(preferData, list3, false);
+                            sideRoles = sideRoles.Where(o => !ReferenceEquals(o, this.Self)).ToList<BattleRole>();
+                            BattleRole preferTarget = this.GetPreferTarget(preferData, sideRoles, false);
                             if (preferTarget != null)
                             {
                                 for (int i = 0; i < maxSelectCount; i++)
@@ -633,31 +633,31 @@ namespace Game.Role.AI
                 case ETargetSelect.All_Random:
                 case ETargetSelect.All_Single_ExceptSelf:
                     {
-                        List<BattleRole> list3 = new List<BattleRole>();
-                        if (flag)
+                        List<BattleRole> selectableRoles = new List<BattleRole>();
+                        if (canChooseDeathRole)
                         {
-                            list3.AddRange(list);
+                            selectableRoles.AddRange(filteredRoles);
                         }
                         else
                         {
-                            list3 = list.Where(o => !o.IsDeath).ToList<BattleRole>();
+                            selectableRoles = filteredRoles.Where(o => !o.IsDeath).ToList<BattleRole>();
                         }
                         if (targetSelectType == ETargetSelect.All_Single)
                         {
                             BattleRole preferTarget = null;
                             // A role carrying the PIG_HORN_BUFF_ID buff is taken before any
                             // preference rule. The first such role in list order wins.
-                            for (int i = 0; i < list3.Count; i++)
+                            for (int i = 0; i < selectableRoles.Count; i++)
                             {
-                                if (BuffHelper.HaveBuff(list3[i], GameConstants.PIG_HORN_BUFF_ID))
+                                if (BuffHelper.HaveBuff(selectableRoles[i], GameConstants.PIG_HORN_BUFF_ID))
                                 {
-                                    preferTarget = list3[i];
+                                    preferTarget = selectableRoles[i];
                                     break;
                                 }
                             }
                             if (preferTarget == null)
                             {
-                                preferTarget = this.GetPreferTarget(preferData, list3, false);
+                                preferTarget = this.GetPreferTarget(preferData, selectableRoles, false);
                             }
                             if (preferTarget != null)
                             {
@@ -670,7 +670,7 @@ namespace Game.Role.AI
                         }
                         if (targetSelectType == ETargetSelect.All_Random)
                         {
-                            if (list3.Count <= 0)
+                            if (selectableRoles.Count <= 0)
                             {
                                 break;
                             }
@@ -678,50 +678,50 @@ namespace Game.Role.AI
                             {
                                 for (int i = 0; i < maxSelectCount; i++)
                                 {
-                                    BattleRole item = list3[BattleHelper.RandomRange(0, list3.Count)];
-                                    if (item != null)
+                                    BattleRole drawnRole = selectableRoles[BattleHelper.RandomRange(0, selectableRoles.Count)];
+                                    if (drawnRole != null)
                                     {
-                                        this.Self.CurrentBehaviourData.Targets.Add(item);
+                                        this.Self.CurrentBehaviourData.Targets.Add(drawnRole);
                                     }
                                 }
                                 break;
                             }
-                            BattleRole role3 = list3[BattleHelper.RandomRange(0, list3.Count)];
-                            if (role3 != null)
+                            BattleRole randomRole = selectableRoles[BattleHelper.RandomRange(0, selectableRoles.Count)];
+                            if (randomRole != null)
                             {
                                 for (int i = 0; i < maxSelectCount; i++)
                                 {
-                                    this.Self.CurrentBehaviourData.Targets.Add(role3);
+                                    this.Self.CurrentBehaviourData.Targets.Add(randomRole);
                                 }
                             }
                             break;
                         }
                         if (targetSelectType == ETargetSelect.All_Single_ExceptSelf)
                         {
-                            // This rebuilds the live-or-all list from list rather than reusing
-                            // list3, and then removes Self.
-                            List<BattleRole> list5 = new List<BattleRole>();
-                            if (flag)
+                            // This rebuilds the live-or-all list from filteredRoles rather than reusing
+                            // selectableRoles, and then removes Self.
+                            List<BattleRole> rolesExceptSelf = new List<BattleRole>();
+                            if (canChooseDeathRole)
                             {
-                                list5.AddRange(list);
+                                rolesExceptSelf.AddRange(filteredRoles);
                             }
                             else
                             {
-                                list5 = list.Where(o => !o.IsDeath).ToList<BattleRole>();
+                                rolesExceptSelf = filteredRoles.Where(o => !o.IsDeath).ToList<BattleRole>();
                             }
-                            list5 = list5.Where(o => !ReferenceEquals(o, this.Self)).ToList<BattleRole>();
+                            rolesExceptSelf = rolesExceptSelf.Where(o => !ReferenceEquals(o, this.Self)).ToList<BattleRole>();
                             BattleRole preferTarget = null;
-                            for (int i = 0; i < list5.Count; i++)
+                            for (int i = 0; i < rolesExceptSelf.Count; i++)
                             {
-                                if (BuffHelper.HaveBuff(list5[i], GameConstants.PIG_HORN_BUFF_ID))
+                                if (BuffHelper.HaveBuff(rolesExceptSelf[i], GameConstants.PIG_HORN_BUFF_ID))
                                 {
-                                    preferTarget = list5[i];
+                                    preferTarget = rolesExceptSelf[i];
                                     break;
                                 }
                             }
                             if (preferTarget == null)
                             {
-                                preferTarget = this.GetPreferTarget(preferData, list5, false);
+                                preferTarget = this.GetPreferTarget(preferData, rolesExceptSelf, false);
                             }
                             if (preferTarget != null)
                             {
@@ -735,76 +735,76 @@ namespace Game.Role.AI
                     }
                 case ETargetSelect.Enemy_Single:
                     {
-                        List<BattleRole> list5 = new List<BattleRole>();
-                        BattleRole role3 = null;
+                        List<BattleRole> enemyRoles = new List<BattleRole>();
+                        BattleRole target = null;
                         // For an uncharmed ally AI this keeps non-allies, and the charm flag
                         // inverts that. Roles that reject selection by Self through
                         // CheckCanBeSelectedAsTarget are excluded here only, not in Enemy_Random.
-                        if ((this.IsAllyAI && !flag3) || (!this.IsAllyAI && flag3))
+                        if ((this.IsAllyAI && !isCharmed) || (!this.IsAllyAI && isCharmed))
                         {
-                            if (flag)
+                            if (canChooseDeathRole)
                             {
-                                list5 = list.Where(o => !o.IsAlly && o.CheckCanBeSelectedAsTarget(this.Self, false)).ToList<BattleRole>();
+                                enemyRoles = filteredRoles.Where(o => !o.IsAlly && o.CheckCanBeSelectedAsTarget(this.Self, false)).ToList<BattleRole>();
                             }
                             else
                             {
-                                list5 = list.Where(o => !o.IsDeath && (!o.IsAlly && o.CheckCanBeSelectedAsTarget(this.Self, false))).ToList<BattleRole>();
+                                enemyRoles = filteredRoles.Where(o => !o.IsDeath && (!o.IsAlly && o.CheckCanBeSelectedAsTarget(this.Self, false))).ToList<BattleRole>();
                             }
                         }
-                        else if (flag)
+                        else if (canChooseDeathRole)
                         {
-                            list5 = list.Where(o => o.IsAlly && o.CheckCanBeSelectedAsTarget(this.Self, false)).ToList<BattleRole>();
+                            enemyRoles = filteredRoles.Where(o => o.IsAlly && o.CheckCanBeSelectedAsTarget(this.Self, false)).ToList<BattleRole>();
                         }
                         else
                         {
-                            list5 = list.Where(o => !o.IsDeath && (o.IsAlly && o.CheckCanBeSelectedAsTarget(this.Self, false))).ToList<BattleRole>();
+                            enemyRoles = filteredRoles.Where(o => !o.IsDeath && (o.IsAlly && o.CheckCanBeSelectedAsTarget(this.Self, false))).ToList<BattleRole>();
                         }
-                        for (int i = 0; i < list5.Count; i++)
+                        for (int i = 0; i < enemyRoles.Count; i++)
                         {
-                            if (BuffHelper.HaveBuff(list5[i], GameConstants.PIG_HORN_BUFF_ID))
+                            if (BuffHelper.HaveBuff(enemyRoles[i], GameConstants.PIG_HORN_BUFF_ID))
                             {
-                                role3 = list5[i];
+                                target = enemyRoles[i];
                                 break;
                             }
                         }
-                        if (role3 == null)
+                        if (target == null)
                         {
                             // removeSelf is true only for single enemy targeting.
-                            role3 = this.GetPreferTarget(preferData, list5, true);
+                            target = this.GetPreferTarget(preferData, enemyRoles, true);
                         }
-                        if (role3 != null)
+                        if (target != null)
                         {
                             for (int i = 0; i < maxSelectCount; i++)
                             {
-                                this.Self.CurrentBehaviourData.Targets.Add(role3);
+                                this.Self.CurrentBehaviourData.Targets.Add(target);
                             }
                         }
                         break;
                     }
                 case ETargetSelect.Enemy_Random:
                     {
-                        List<BattleRole> list5 = new List<BattleRole>();
-                        BattleRole role3 = null;
-                        if ((this.IsAllyAI && !flag3) || (!this.IsAllyAI && flag3))
+                        List<BattleRole> enemyRoles = new List<BattleRole>();
+                        BattleRole target = null;
+                        if ((this.IsAllyAI && !isCharmed) || (!this.IsAllyAI && isCharmed))
                         {
-                            if (flag)
+                            if (canChooseDeathRole)
                             {
-                                list5 = list.Where(o => !o.IsAlly).ToList<BattleRole>();
+                                enemyRoles = filteredRoles.Where(o => !o.IsAlly).ToList<BattleRole>();
                             }
                             else
                             {
-                                list5 = list.Where(o => !o.IsDeath && !o.IsAlly).ToList<BattleRole>();
+                                enemyRoles = filteredRoles.Where(o => !o.IsDeath && !o.IsAlly).ToList<BattleRole>();
                             }
                         }
-                        else if (flag)
+                        else if (canChooseDeathRole)
                         {
-                            list5 = list.Where(o => o.IsAlly).ToList<BattleRole>();
+                            enemyRoles = filteredRoles.Where(o => o.IsAlly).ToList<BattleRole>();
                         }
                         else
                         {
-                            list5 = list.Where(o => !o.IsDeath && o.IsAlly).ToList<BattleRole>();
+                            enemyRoles = filteredRoles.Where(o => !o.IsDeath && o.IsAlly).ToList<BattleRole>();
                         }
-                        if (list5.Count <= 0)
+                        if (enemyRoles.Count <= 0)
                         {
                             break;
                         }
@@ -812,46 +812,46 @@ namespace Game.Role.AI
                         {
                             for (int i = 0; i < maxSelectCount; i++)
                             {
-                                role3 = list5[BattleHelper.RandomRange(0, list5.Count)];
-                                if (role3 != null)
+                                target = enemyRoles[BattleHelper.RandomRange(0, enemyRoles.Count)];
+                                if (target != null)
                                 {
-                                    this.Self.CurrentBehaviourData.Targets.Add(role3);
+                                    this.Self.CurrentBehaviourData.Targets.Add(target);
                                 }
                             }
                             break;
                         }
-                        role3 = list5[BattleHelper.RandomRange(0, list5.Count)];
-                        if (role3 != null)
+                        target = enemyRoles[BattleHelper.RandomRange(0, enemyRoles.Count)];
+                        if (target != null)
                         {
                             for (int i = 0; i < maxSelectCount; i++)
                             {
-                                this.Self.CurrentBehaviourData.Targets.Add(role3);
+                                this.Self.CurrentBehaviourData.Targets.Add(target);
                             }
                         }
                         break;
                     }
                 case ETargetSelect.Enemy_All:
                     {
-                        List<BattleRole> list6 = new List<BattleRole>();
+                        List<BattleRole> teamRoles = new List<BattleRole>();
                         // The opposing team is read from the fight lists and then kept only where
-                        // it also appears in list, so target order follows the fight lists. The
+                        // it also appears in filteredRoles, so target order follows the fight lists. The
                         // whole team is repeated maxSelectCount times: 3 enemies with a maximum of
                         // 2 give 6 entries.
-                        if (flag3)
+                        if (isCharmed)
                         {
-                            list6 = this.IsAllyAI ? BattleHelper.FightContent.Allies : BattleHelper.FightContent.CurWaveEnemies.Cast<BattleRole>().ToList<BattleRole>();
+                            teamRoles = this.IsAllyAI ? BattleHelper.FightContent.Allies : BattleHelper.FightContent.CurWaveEnemies.Cast<BattleRole>().ToList<BattleRole>();
                         }
                         else
                         {
-                            list6 = this.IsAllyAI ? BattleHelper.FightContent.CurWaveEnemies.Cast<BattleRole>().ToList<BattleRole>() : BattleHelper.FightContent.Allies;
+                            teamRoles = this.IsAllyAI ? BattleHelper.FightContent.CurWaveEnemies.Cast<BattleRole>().ToList<BattleRole>() : BattleHelper.FightContent.Allies;
                         }
                         for (int i = 0; i < maxSelectCount; i++)
                         {
-                            foreach (BattleRole role5 in list6)
+                            foreach (BattleRole role in teamRoles)
                             {
-                                if (list.Contains(role5))
+                                if (filteredRoles.Contains(role))
                                 {
-                                    this.Self.CurrentBehaviourData.Targets.Add(role5);
+                                    this.Self.CurrentBehaviourData.Targets.Add(role);
                                 }
                             }
                         }
@@ -859,24 +859,24 @@ namespace Game.Role.AI
                     }
                 case ETargetSelect.Self_All:
                     {
-                        List<BattleRole> list6 = new List<BattleRole>();
+                        List<BattleRole> teamRoles = new List<BattleRole>();
                         // Own team for an uncharmed AI, the opposite team while charmed. Order and
                         // repetition follow the same rule as Enemy_All.
-                        if (flag3)
+                        if (isCharmed)
                         {
-                            list6 = this.IsAllyAI ? BattleHelper.FightContent.CurWaveEnemies.Cast<BattleRole>().ToList<BattleRole>() : BattleHelper.FightContent.Allies;
+                            teamRoles = this.IsAllyAI ? BattleHelper.FightContent.CurWaveEnemies.Cast<BattleRole>().ToList<BattleRole>() : BattleHelper.FightContent.Allies;
                         }
                         else
                         {
-                            list6 = this.IsAllyAI ? BattleHelper.FightContent.Allies : BattleHelper.FightContent.CurWaveEnemies.Cast<BattleRole>().ToList<BattleRole>();
+                            teamRoles = this.IsAllyAI ? BattleHelper.FightContent.Allies : BattleHelper.FightContent.CurWaveEnemies.Cast<BattleRole>().ToList<BattleRole>();
                         }
                         for (int i = 0; i < maxSelectCount; i++)
                         {
-                            foreach (BattleRole role5 in list6)
+                            foreach (BattleRole role in teamRoles)
                             {
-                                if (list.Contains(role5))
+                                if (filteredRoles.Contains(role))
                                 {
-                                    this.Self.CurrentBehaviourData.Targets.Add(role5);
+                                    this.Self.CurrentBehaviourData.Targets.Add(role);
                                 }
                             }
                         }
@@ -884,20 +884,20 @@ namespace Game.Role.AI
                     }
                 case ETargetSelect.All:
                     {
-                        List<BattleRole> list7 = new List<BattleRole>();
+                        List<BattleRole> selectableRoles = new List<BattleRole>();
                         // Both sides are included. Dead roles are kept only when the skill allows
                         // choosing them, and the set is repeated maxSelectCount times.
-                        if (!flag)
+                        if (!canChooseDeathRole)
                         {
-                            list7 = list.Where(o => !o.IsDeath).ToList<BattleRole>();
+                            selectableRoles = filteredRoles.Where(o => !o.IsDeath).ToList<BattleRole>();
                         }
                         else
                         {
-                            list7.AddRange(list);
+                            selectableRoles.AddRange(filteredRoles);
                         }
                         for (int i = 0; i < maxSelectCount; i++)
                         {
-                            list7.ForEach(delegate (BattleRole o)
+                            selectableRoles.ForEach(delegate (BattleRole o)
                             {
                                 this.Self.CurrentBehaviourData.Targets.Add(o);
                             });
@@ -906,25 +906,25 @@ namespace Game.Role.AI
                     }
                 case ETargetSelect.Fixed:
                     {
-                        List<BattleRole> list8 = new List<BattleRole>();
+                        List<BattleRole> opposingRoles = new List<BattleRole>();
                         // A fixed target is searched only among roles on the side opposite the AI,
                         // and the charm flag is not applied here. The first role whose ConfigId
                         // equals targetId ends the search. If that role is dead and dead roles are
                         // not allowed, no target is chosen, even if a later role has the same
                         // ConfigId.
-                        list8 = list.Where(o => o.IsAlly != this.IsAllyAI).ToList<BattleRole>();
-                        for (int i = 0; i < list8.Count; i++)
+                        opposingRoles = filteredRoles.Where(o => o.IsAlly != this.IsAllyAI).ToList<BattleRole>();
+                        for (int i = 0; i < opposingRoles.Count; i++)
                         {
-                            BattleRole role5 = list8[i];
-                            if (role5.Data.ConfigId == targetId)
+                            BattleRole role = opposingRoles[i];
+                            if (role.Data.ConfigId == targetId)
                             {
-                                if (role5.IsDeath && !flag)
+                                if (role.IsDeath && !canChooseDeathRole)
                                 {
                                     break;
                                 }
                                 for (int j = 0; j < maxSelectCount; j++)
                                 {
-                                    this.Self.CurrentBehaviourData.Targets.Add(role5);
+                                    this.Self.CurrentBehaviourData.Targets.Add(role);
                                 }
                                 break;
                             }
@@ -967,65 +967,64 @@ namespace Game.Role.AI
         /// </summary>
         public List<BattleRole> GetPassCheckRoleList(BattleSkillData skillData, List<BattleRole> sceneAddFilter = null)
         {
-            List<BattleRole> list = new List<BattleRole>();
+            List<BattleRole> candidates = new List<BattleRole>();
             if (BattleHelper.IsInBattle)
             {
-                list.AddRange(BattleHelper.FightContent.Allies);
-                list.AddRange(BattleHelper.FightContent.CurWaveEnemies);
+                candidates.AddRange(BattleHelper.FightContent.Allies);
+                candidates.AddRange(BattleHelper.FightContent.CurWaveEnemies);
             }
             else
             {
-                list.AddRange(BattleHelper.GetHeroTeamRoleList());
-                list.AddRange(BattleHelper.GetHeroBackupTeamRoleList());
+                candidates.AddRange(BattleHelper.GetHeroTeamRoleList());
+                candidates.AddRange(BattleHelper.GetHeroBackupTeamRoleList());
                 if (sceneAddFilter != null)
                 {
-                    list.AddRange(sceneAddFilter);
+                    candidates.AddRange(sceneAddFilter);
                 }
             }
-            List<BattleRole> collection = new List<BattleRole>();
+            List<BattleRole> filterResults = new List<BattleRole>();
             if (skillData != null)
             {
-                BattleSkillData local1 = skillData;
-                if (local1.Config.ShowCheck != null)
+                if (skillData.Config.ShowCheck != null)
                 {
-                    for (int i = 0; i < local1.Config.ShowCheck.Count; i++)
+                    for (int i = 0; i < skillData.Config.ShowCheck.Count; i++)
                     {
                         // A non-empty sceneAddFilter is copied into the check object itself, so
                         // the change persists on the skill config and affects later IsReach calls.
-                        if (((sceneAddFilter != null) && (sceneAddFilter.Count > 0)) && (local1.Config.ShowCheck[i] is BattleSkillEvent.FilterCheck))
+                        if (((sceneAddFilter != null) && (sceneAddFilter.Count > 0)) && (skillData.Config.ShowCheck[i] is BattleSkillEvent.FilterCheck))
                         {
-                            BattleSkillEvent.FilterCheck check = local1.Config.ShowCheck[i] as BattleSkillEvent.FilterCheck;
-                            check.SceneAddFilter.Clear();
-                            check.SceneAddFilter.AddRange(sceneAddFilter);
+                            BattleSkillEvent.FilterCheck sceneFilterCheck = skillData.Config.ShowCheck[i] as BattleSkillEvent.FilterCheck;
+                            sceneFilterCheck.SceneAddFilter.Clear();
+                            sceneFilterCheck.SceneAddFilter.AddRange(sceneAddFilter);
                         }
-                        if (!local1.Config.ShowCheck[i].IsReach(this.Self))
+                        if (!skillData.Config.ShowCheck[i].IsReach(this.Self))
                         {
-                            if (local1.Config.AnyCheckReach)
+                            if (skillData.Config.AnyCheckReach)
                             {
                                 continue;
                             }
                             return new List<BattleRole>();
                         }
-                        if (local1.Config.ShowCheck[i] is BattleSkillEvent.FilterCheck)
+                        if (skillData.Config.ShowCheck[i] is BattleSkillEvent.FilterCheck)
                         {
-                            BattleSkillEvent.FilterCheck check2 = local1.Config.ShowCheck[i] as BattleSkillEvent.FilterCheck;
+                            BattleSkillEvent.FilterCheck roleFilterCheck = skillData.Config.ShowCheck[i] as BattleSkillEvent.FilterCheck;
                             // Results from every passing role-filter check are concatenated, so a
                             // role matched by two filters appears twice. If at least one filter
                             // produced roles, that union replaces the default candidates.
-                            if ((check2.FilterType == BattleSkillEvent.FilterCheck.EFilterType.RoleFilter) && (check2.RoleFilter != null))
+                            if ((roleFilterCheck.FilterType == BattleSkillEvent.FilterCheck.EFilterType.RoleFilter) && (roleFilterCheck.RoleFilter != null))
                             {
-                                collection.AddRange(check2.RoleFilter.FilterResult);
+                                filterResults.AddRange(roleFilterCheck.RoleFilter.FilterResult);
                             }
                         }
                     }
                 }
             }
-            if (collection.Count > 0)
+            if (filterResults.Count > 0)
             {
-                list.Clear();
-                list.AddRange(collection);
+                candidates.Clear();
+                candidates.AddRange(filterResults);
             }
-            return list;
+            return candidates;
         }
 
         /// <summary>
@@ -1033,60 +1032,59 @@ namespace Game.Role.AI
         /// </summary>
         public List<BattleRole> GetPassCheckRoleList(MagicSkillData skillData, List<BattleRole> sceneAddFilter = null)
         {
-            List<BattleRole> list = new List<BattleRole>();
+            List<BattleRole> candidates = new List<BattleRole>();
             if (BattleHelper.IsInBattle)
             {
-                list.AddRange(BattleHelper.FightContent.Allies);
-                list.AddRange(BattleHelper.FightContent.CurWaveEnemies);
+                candidates.AddRange(BattleHelper.FightContent.Allies);
+                candidates.AddRange(BattleHelper.FightContent.CurWaveEnemies);
             }
             else
             {
-                list.AddRange(BattleHelper.GetHeroTeamRoleList());
-                list.AddRange(BattleHelper.GetHeroBackupTeamRoleList());
+                candidates.AddRange(BattleHelper.GetHeroTeamRoleList());
+                candidates.AddRange(BattleHelper.GetHeroBackupTeamRoleList());
                 if (sceneAddFilter != null)
                 {
-                    list.AddRange(sceneAddFilter);
+                    candidates.AddRange(sceneAddFilter);
                 }
             }
-            List<BattleRole> collection = new List<BattleRole>();
+            List<BattleRole> filterResults = new List<BattleRole>();
             if (skillData != null)
             {
-                MagicSkillData local1 = skillData;
-                if (local1.Config.CheckList != null)
+                if (skillData.Config.CheckList != null)
                 {
-                    for (int i = 0; i < local1.Config.CheckList.Count; i++)
+                    for (int i = 0; i < skillData.Config.CheckList.Count; i++)
                     {
-                        if (((sceneAddFilter != null) && (sceneAddFilter.Count > 0)) && (local1.Config.CheckList[i] is BattleSkillEvent.FilterCheck))
+                        if (((sceneAddFilter != null) && (sceneAddFilter.Count > 0)) && (skillData.Config.CheckList[i] is BattleSkillEvent.FilterCheck))
                         {
-                            BattleSkillEvent.FilterCheck check = local1.Config.CheckList[i] as BattleSkillEvent.FilterCheck;
-                            check.SceneAddFilter.Clear();
-                            check.SceneAddFilter.AddRange(sceneAddFilter);
+                            BattleSkillEvent.FilterCheck sceneFilterCheck = skillData.Config.CheckList[i] as BattleSkillEvent.FilterCheck;
+                            sceneFilterCheck.SceneAddFilter.Clear();
+                            sceneFilterCheck.SceneAddFilter.AddRange(sceneAddFilter);
                         }
-                        if (!local1.Config.CheckList[i].IsReach(this.Self))
+                        if (!skillData.Config.CheckList[i].IsReach(this.Self))
                         {
-                            if (local1.Config.AnyLimitCheckReach)
+                            if (skillData.Config.AnyLimitCheckReach)
                             {
                                 continue;
                             }
                             return new List<BattleRole>();
                         }
-                        if (local1.Config.CheckList[i] is BattleSkillEvent.FilterCheck)
+                        if (skillData.Config.CheckList[i] is BattleSkillEvent.FilterCheck)
                         {
-                            BattleSkillEvent.FilterCheck check2 = local1.Config.CheckList[i] as BattleSkillEvent.FilterCheck;
-                            if ((check2.FilterType == BattleSkillEvent.FilterCheck.EFilterType.RoleFilter) && (check2.RoleFilter != null))
+                            BattleSkillEvent.FilterCheck roleFilterCheck = skillData.Config.CheckList[i] as BattleSkillEvent.FilterCheck;
+                            if ((roleFilterCheck.FilterType == BattleSkillEvent.FilterCheck.EFilterType.RoleFilter) && (roleFilterCheck.RoleFilter != null))
                             {
-                                collection.AddRange(check2.RoleFilter.FilterResult);
+                                filterResults.AddRange(roleFilterCheck.RoleFilter.FilterResult);
                             }
                         }
                     }
                 }
             }
-            if (collection.Count > 0)
+            if (filterResults.Count > 0)
             {
-                list.Clear();
-                list.AddRange(collection);
+                candidates.Clear();
+                candidates.AddRange(filterResults);
             }
-            return list;
+            return candidates;
         }
 
         /// <summary>
@@ -1101,18 +1099,18 @@ namespace Game.Role.AI
             }
             if (!this.RandomSelectSkillAndTargets)
             {
-                List<BattleRole> list = new List<BattleRole>(roles);
+                List<BattleRole> candidates = new List<BattleRole>(roles);
                 for (int i = 0; i < roles.Count; i++)
                 {
                     // removeSelf drops only the first entry whose Data is Self's Data. The loop
                     // stops there, so the index shift caused by RemoveAt does not matter.
                     if ((roles[i].Data == this.Self.Data) & removeSelf)
                     {
-                        list.RemoveAt(i);
+                        candidates.RemoveAt(i);
                         break;
                     }
                 }
-                if (list.Count == 0)
+                if (candidates.Count == 0)
                 {
                     return null;
                 }
@@ -1123,31 +1121,31 @@ namespace Game.Role.AI
                     {
                         // Sorting by negative current HP puts the highest first. Ties keep list
                         // order because OrderBy is stable.
-                        return list.OrderBy(o => -o.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentHp)).First<BattleRole>();
+                        return candidates.OrderBy(o => -o.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentHp)).First<BattleRole>();
                     }
                     if (type == EActionPreferType.LeastHp)
                     {
-                        return list.OrderBy(o => o.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentHp)).First<BattleRole>();
+                        return candidates.OrderBy(o => o.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentHp)).First<BattleRole>();
                     }
                     if (type == EActionPreferType.Lately)
                     {
                         // Distance is the absolute gap in PositionInBattle. Self at 2 and roles at
                         // 0 and 5 give distances 2 and 3, so the role at 0 is nearest.
-                        return list.OrderBy(o => Mathf.Abs(this.Self.PositionInBattle - o.PositionInBattle)).First<BattleRole>();
+                        return candidates.OrderBy(o => Mathf.Abs(this.Self.PositionInBattle - o.PositionInBattle)).First<BattleRole>();
                     }
                     if (type == EActionPreferType.Furthest)
                     {
-                        return list.OrderBy(o => -Mathf.Abs(this.Self.PositionInBattle - o.PositionInBattle)).First<BattleRole>();
+                        return candidates.OrderBy(o => -Mathf.Abs(this.Self.PositionInBattle - o.PositionInBattle)).First<BattleRole>();
                     }
                     if (type == EActionPreferType.ExistItem)
                     {
                         // Returns the first role carrying any item whose Id is in data.Ids, or
                         // null when none does. There is no random fallback for this case.
-                        return list.Find(o => o.AllItem.Find(a => data.Ids.Contains(a.Id)) != null);
+                        return candidates.Find(o => o.AllItem.Find(a => data.Ids.Contains(a.Id)) != null);
                     }
                     if (type == EActionPreferType.ExistRole)
                     {
-                        return list.Find(o => data.Ids.Contains(o.Data.ConfigId));
+                        return candidates.Find(o => data.Ids.Contains(o.Data.ConfigId));
                     }
                     if (type == EActionPreferType.ExistBuff)
                     {
@@ -1155,86 +1153,86 @@ namespace Game.Role.AI
                         // returned.
                         if (data.BuffId == 0)
                         {
-                            return list[0];
+                            return candidates[0];
                         }
-                        BattleRole role1 = null;
+                        BattleRole preferTarget = null;
                         switch (data.BuffType)
                         {
                             case EActionPreferBuffType.None:
                             case EActionPreferBuffType.Exist:
                                 {
-                                    List<BattleRole> list2 = list.FindAll(o => BuffHelper.HaveBuff(o, data.BuffId));
-                                    if ((list2 != null) && (list2.Count != 0))
+                                    List<BattleRole> buffHolders = candidates.FindAll(o => BuffHelper.HaveBuff(o, data.BuffId));
+                                    if ((buffHolders != null) && (buffHolders.Count != 0))
                                     {
                                         // Ordering by new Guids shuffles the roles, so any holder
                                         // of the buff may be chosen. If none holds it, a shuffled
                                         // pick from all roles is used.
-                                        list2 = list2.OrderBy(o => Guid.NewGuid()).ToList<BattleRole>();
-                                        return list2[0];
+                                        buffHolders = buffHolders.OrderBy(o => Guid.NewGuid()).ToList<BattleRole>();
+                                        return buffHolders[0];
                                     }
-                                    role1 = list.OrderBy(o => Guid.NewGuid()).ToList<BattleRole>()[0];
+                                    preferTarget = candidates.OrderBy(o => Guid.NewGuid()).ToList<BattleRole>()[0];
                                     break;
                                 }
                             case EActionPreferBuffType.Least:
                                 {
                                     // Roles without the buff are preferred. If every role has it,
                                     // the roles sharing the lowest layer count are kept.
-                                    List<BattleRole> lastList2 = list.FindAll(o => !BuffHelper.HaveBuff(o, data.BuffId));
-                                    if ((lastList2 != null) && (lastList2.Count != 0))
+                                    List<BattleRole> rolesWithoutBuff = candidates.FindAll(o => !BuffHelper.HaveBuff(o, data.BuffId));
+                                    if ((rolesWithoutBuff != null) && (rolesWithoutBuff.Count != 0))
                                     {
-                                        role1 = lastList2[UnityEngine.Random.Range(0, lastList2.Count - 1)];
+                                        preferTarget = rolesWithoutBuff[UnityEngine.Random.Range(0, rolesWithoutBuff.Count - 1)];
                                         break;
                                     }
                                     // Starts at int.MaxValue so the first role's layer count
                                     // always becomes the minimum. Layers 3, 1, 1 keep the two
                                     // roles with 1.
-                                    int num2 = 0x7fffffff;
-                                    List<BattleRole> listh = new List<BattleRole>();
-                                    for (int i = 0; i < list.Count; i++)
+                                    int leastLayer = 0x7fffffff;
+                                    List<BattleRole> leastLayerRoles = new List<BattleRole>();
+                                    for (int i = 0; i < candidates.Count; i++)
                                     {
-                                        BuffData curBuffData = BuffHelper.GetBuff(list[i], data.BuffId);
-                                        if (curBuffData.CurLayer < num2)
+                                        BuffData curBuffData = BuffHelper.GetBuff(candidates[i], data.BuffId);
+                                        if (curBuffData.CurLayer < leastLayer)
                                         {
-                                            listh.Clear();
-                                            num2 = curBuffData.CurLayer;
-                                            listh.Add(list[i]);
+                                            leastLayerRoles.Clear();
+                                            leastLayer = curBuffData.CurLayer;
+                                            leastLayerRoles.Add(candidates[i]);
                                         }
-                                        else if (curBuffData.CurLayer == num2)
+                                        else if (curBuffData.CurLayer == leastLayer)
                                         {
-                                            listh.Add(list[i]);
+                                            leastLayerRoles.Add(candidates[i]);
                                         }
                                     }
-                                    role1 = listh[UnityEngine.Random.Range(0, listh.Count - 1)];
+                                    preferTarget = leastLayerRoles[UnityEngine.Random.Range(0, leastLayerRoles.Count - 1)];
                                     break;
                                 }
                             case EActionPreferBuffType.Most:
                                 {
-                                    List<BattleRole> lastList4 = list.FindAll(o => BuffHelper.HaveBuff(o, data.BuffId));
-                                    if ((lastList4 != null) && (lastList4.Count != 0))
+                                    List<BattleRole> buffHolders = candidates.FindAll(o => BuffHelper.HaveBuff(o, data.BuffId));
+                                    if ((buffHolders != null) && (buffHolders.Count != 0))
                                     {
                                         // Starts at 0, so a holder at layer 0 joins the tie list
                                         // without clearing it. Layers 2, 5, 5 keep the two roles
                                         // with 5.
-                                        int num4 = 0;
-                                        List<BattleRole> listj = new List<BattleRole>();
-                                        for (int i = 0; i < lastList4.Count; i++)
+                                        int mostLayer = 0;
+                                        List<BattleRole> mostLayerRoles = new List<BattleRole>();
+                                        for (int i = 0; i < buffHolders.Count; i++)
                                         {
-                                            BuffData curBuffData = BuffHelper.GetBuff(lastList4[i], data.BuffId);
-                                            if (curBuffData.CurLayer > num4)
+                                            BuffData curBuffData = BuffHelper.GetBuff(buffHolders[i], data.BuffId);
+                                            if (curBuffData.CurLayer > mostLayer)
                                             {
-                                                listj.Clear();
-                                                num4 = curBuffData.CurLayer;
-                                                listj.Add(lastList4[i]);
+                                                mostLayerRoles.Clear();
+                                                mostLayer = curBuffData.CurLayer;
+                                                mostLayerRoles.Add(buffHolders[i]);
                                             }
-                                            else if (curBuffData.CurLayer == num4)
+                                            else if (curBuffData.CurLayer == mostLayer)
                                             {
-                                                listj.Add(lastList4[i]);
+                                                mostLayerRoles.Add(buffHolders[i]);
                                             }
                                         }
-                                        role1 = listj[UnityEngine.Random.Range(0, listj.Count - 1)];
+                                        preferTarget = mostLayerRoles[UnityEngine.Random.Range(0, mostLayerRoles.Count - 1)];
                                         break;
                                     }
-                                    role1 = list[UnityEngine.Random.Range(0, list.Count - 1)];
+                                    preferTarget = candidates[UnityEngine.Random.Range(0, candidates.Count - 1)];
                                     break;
                                 }
                             default:
@@ -1244,7 +1242,7 @@ namespace Game.Role.AI
                                     break;
                                 }
                         }
-                        return role1;
+                        return preferTarget;
                     }
                 }
             }
@@ -1262,31 +1260,31 @@ namespace Game.Role.AI
             {
                 if (data.RandomUseItem)
                 {
-                    List<MOD_Dynamic_Item> source = this.Self.AllItem.FindAll(o => (o.CheckCanUseInBattle() || o.CheckCanThrowInBattle()) && this._CheckSatisfyItemFilter(o));
-                    if (source.Count > 0)
+                    List<MOD_Dynamic_Item> usableItems = this.Self.AllItem.FindAll(o => (o.CheckCanUseInBattle() || o.CheckCanThrowInBattle()) && this._CheckSatisfyItemFilter(o));
+                    if (usableItems.Count > 0)
                     {
-                        MOD_Dynamic_Item item = source.ElementAt(BattleHelper.RandomRange(0, source.Count));
+                        MOD_Dynamic_Item item = usableItems.ElementAt(BattleHelper.RandomRange(0, usableItems.Count));
                         // Collects the item's battle-use entries and its throw entry, then drops
                         // entries that fail a usage check, entries whose target filter matches
                         // nobody and entries limited to exploration.
-                        List<MOD.ItemInfoData> list2 = new List<MOD.ItemInfoData>();
-                        List<MOD.ItemInfoData> list3 = new List<MOD.ItemInfoData>();
+                        List<MOD.ItemInfoData> validInfos = new List<MOD.ItemInfoData>();
+                        List<MOD.ItemInfoData> itemInfos = new List<MOD.ItemInfoData>();
                         if (item.CheckCanUseInBattle())
                         {
-                            list3.AddRange(item.Config.ConfigData);
+                            itemInfos.AddRange(item.Config.ConfigData);
                         }
                         if (item.CheckCanThrowInBattle())
                         {
-                            list3.Add(item.Config.ThrowConfigData);
+                            itemInfos.Add(item.Config.ThrowConfigData);
                         }
-                        foreach (MOD.ItemInfoData data2 in list3)
+                        foreach (MOD.ItemInfoData info in itemInfos)
                         {
                             bool usable = true;
-                            if ((data2.UsageCheck != null) && (data2.UsageCheck.Count > 0))
+                            if ((info.UsageCheck != null) && (info.UsageCheck.Count > 0))
                             {
-                                for (int i = 0; i < data2.UsageCheck.Count; i++)
+                                for (int i = 0; i < info.UsageCheck.Count; i++)
                                 {
-                                    if (!data2.UsageCheck[i].IsReach(item, this.Self))
+                                    if (!info.UsageCheck[i].IsReach(item, this.Self))
                                     {
                                         usable = false;
                                         break;
@@ -1297,33 +1295,33 @@ namespace Game.Role.AI
                             {
                                 continue;
                             }
-                            if ((data2.TargetFilter != null) && (data2.TargetFilter.RoleFilter.Count > 0))
+                            if ((info.TargetFilter != null) && (info.TargetFilter.RoleFilter.Count > 0))
                             {
-                                List<BattleRole> list = new List<BattleRole>();
-                                list.AddRange(BattleHelper.FightContent.Allies);
-                                list.AddRange(BattleHelper.FightContent.CurWaveEnemies);
-                                data2.TargetFilter.Filter(this.Self, list);
-                                if (data2.TargetFilter.FilterResult.Count == 0)
+                                List<BattleRole> fightRoles = new List<BattleRole>();
+                                fightRoles.AddRange(BattleHelper.FightContent.Allies);
+                                fightRoles.AddRange(BattleHelper.FightContent.CurWaveEnemies);
+                                info.TargetFilter.Filter(this.Self, fightRoles);
+                                if (info.TargetFilter.FilterResult.Count == 0)
                                 {
                                     continue;
                                 }
                             }
-                            if (data2.LimitType != MOD.ItemInfoData.EUseLimit.Explore)
+                            if (info.LimitType != MOD.ItemInfoData.EUseLimit.Explore)
                             {
-                                list2.Add(data2);
+                                validInfos.Add(info);
                             }
                         }
-                        if (list2.Count == 0)
+                        if (validInfos.Count == 0)
                         {
                             return;
                         }
-                        MOD.ItemInfoData data3 = list2.ElementAt(BattleHelper.RandomRange(0, list2.Count));
+                        MOD.ItemInfoData chosenInfo = validInfos.ElementAt(BattleHelper.RandomRange(0, validInfos.Count));
                         Debug.LogError("select item:" + item.Name);
                         this.Self.CurrentBehaviourData.BattleSkillData.AddSelectItem(new List<MOD_Dynamic_Item> { item });
-                        this.Self.CurrentBehaviourData.BattleSkillData.EffectItemInfo = data3;
+                        this.Self.CurrentBehaviourData.BattleSkillData.EffectItemInfo = chosenInfo;
                         // The target-select type from the item entry overrides the one UseSkill
                         // set from the skill.
-                        this.Self.CurrentBehaviourData.TargetSelectType = data3.TargetSelect;
+                        this.Self.CurrentBehaviourData.TargetSelectType = chosenInfo.TargetSelect;
                         this.HaveItem = true;
                     }
                 }
@@ -1355,49 +1353,49 @@ namespace Game.Role.AI
                     }
                     if (item.Config.ConfigData != null)
                     {
-                        MOD.ItemInfoData data4 = null;
-                        // An index at or beyond the ConfigData count leaves data4 null for usage
+                        MOD.ItemInfoData itemInfo = null;
+                        // An index at or beyond the ConfigData count leaves itemInfo null for usage
                         // actions, and no item is selected.
                         if (data.IsItemUsage && (data.ItemConfigIndex < item.Config.ConfigData.Count))
                         {
-                            data4 = item.Config.ConfigData[data.ItemConfigIndex];
+                            itemInfo = item.Config.ConfigData[data.ItemConfigIndex];
                         }
                         else if (data.IsThrowItem)
                         {
-                            data4 = item.Config.ThrowConfigData;
+                            itemInfo = item.Config.ThrowConfigData;
                         }
-                        if (data4 != null)
+                        if (itemInfo != null)
                         {
                             // All usage checks must pass, and a non-empty target filter must match
                             // at least one role on either side.
-                            bool flag = true;
-                            if ((data4.UsageCheck != null) && (data4.UsageCheck.Count > 0))
+                            bool canUse = true;
+                            if ((itemInfo.UsageCheck != null) && (itemInfo.UsageCheck.Count > 0))
                             {
-                                for (int i = 0; i < data4.UsageCheck.Count; i++)
+                                for (int i = 0; i < itemInfo.UsageCheck.Count; i++)
                                 {
-                                    if (!data4.UsageCheck[i].IsReach(item, this.Self))
+                                    if (!itemInfo.UsageCheck[i].IsReach(item, this.Self))
                                     {
-                                        flag = false;
+                                        canUse = false;
                                         break;
                                     }
                                 }
                             }
-                            if ((data4.TargetFilter != null) && (data4.TargetFilter.RoleFilter.Count > 0))
+                            if ((itemInfo.TargetFilter != null) && (itemInfo.TargetFilter.RoleFilter.Count > 0))
                             {
-                                List<BattleRole> list5 = new List<BattleRole>();
-                                list5.AddRange(BattleHelper.FightContent.Allies);
-                                list5.AddRange(BattleHelper.FightContent.CurWaveEnemies);
-                                data4.TargetFilter.Filter(this.Self, list5);
-                                if (data4.TargetFilter.FilterResult.Count == 0)
+                                List<BattleRole> fightRoles = new List<BattleRole>();
+                                fightRoles.AddRange(BattleHelper.FightContent.Allies);
+                                fightRoles.AddRange(BattleHelper.FightContent.CurWaveEnemies);
+                                itemInfo.TargetFilter.Filter(this.Self, fightRoles);
+                                if (itemInfo.TargetFilter.FilterResult.Count == 0)
                                 {
-                                    flag = false;
+                                    canUse = false;
                                 }
                             }
-                            if (flag)
+                            if (canUse)
                             {
                                 this.Self.CurrentBehaviourData.BattleSkillData.AddSelectItem(new List<MOD_Dynamic_Item> { item });
-                                this.Self.CurrentBehaviourData.BattleSkillData.EffectItemInfo = data4;
-                                this.Self.CurrentBehaviourData.TargetSelectType = data4.TargetSelect;
+                                this.Self.CurrentBehaviourData.BattleSkillData.EffectItemInfo = itemInfo;
+                                this.Self.CurrentBehaviourData.TargetSelectType = itemInfo.TargetSelect;
                                 this.HaveItem = true;
                             }
                         }
@@ -1502,17 +1500,17 @@ namespace Game.Role.AI
                 Debug.LogError(this.Self.Data.Name + "没有可执行的行动");
                 return null;
             }
-            List<NpcActionData> list = (from o in actions
+            List<NpcActionData> sortedActions = (from o in actions
                 orderby -o.GetPriorityValue(this.Self)
                 select o).ToList<NpcActionData>();
-            if (list.Count > 1)
+            if (sortedActions.Count > 1)
             {
-                int maxValue = list.First<NpcActionData>().GetPriorityValue(this.Self);
-                list = (from o in list
+                int maxValue = sortedActions.First<NpcActionData>().GetPriorityValue(this.Self);
+                sortedActions = (from o in sortedActions
                     where o.GetPriorityValue(this.Self) == maxValue
                     select o).ToList<NpcActionData>();
             }
-            return list[0];
+            return sortedActions[0];
         }
 
         /// <summary>
@@ -1526,11 +1524,11 @@ namespace Game.Role.AI
             {
                 if (((role.Data.RoleType == ERoleType.Investigator) || (role.Data.RoleType == ERoleType.Partner)) && (BattleHelper.IsInBattle && (BattleHelper.FightContent.EnableRandomEvent && (BattleHelper.FightContent.RandomEventRecorder != null))))
                 {
-                    List<BattleRandomEventData> list = BattleHelper.FightContent.RandomEventRecorder.DrawCards(role);
-                    if (list.Count == 3)
+                    List<BattleRandomEventData> cards = BattleHelper.FightContent.RandomEventRecorder.DrawCards(role);
+                    if (cards.Count == 3)
                     {
-                        int num = BattleHelper.RandomRange(0, 3);
-                        List<BattleRandomEventBaseOption> eventEffects = list[num].EventEffects;
+                        int cardIndex = BattleHelper.RandomRange(0, 3);
+                        List<BattleRandomEventBaseOption> eventEffects = cards[cardIndex].EventEffects;
                         if (eventEffects != null)
                         {
                             for (int i = 0; i < eventEffects.Count; i++)
@@ -1606,17 +1604,17 @@ namespace Game.Role.AI
         {
             GameHelper.MyDebug("---------------AI选取技能: " + this.Self.Data.Name, 5);
             NpcActionData actionData = null;
-            string str = "";
+            string strategyKey = "";
             if ((BattleHelper.FightContent != null) && ((BattleHelper.FightContent.BattleAIStrategyKeyTable != null) && BattleHelper.FightContent.BattleAIStrategyKeyTable.ContainsKey(this.Self.Data.ConfigId)))
             {
-                str = BattleHelper.FightContent.BattleAIStrategyKeyTable[this.Self.Data.ConfigId];
+                strategyKey = BattleHelper.FightContent.BattleAIStrategyKeyTable[this.Self.Data.ConfigId];
             }
             // A change of strategy key discards the remaining pool, so the new strategy starts
             // fresh.
-            if (str != this.CurStrategyKey)
+            if (strategyKey != this.CurStrategyKey)
             {
                 this.CurrentActionPool.Clear();
-                this.CurStrategyKey = str;
+                this.CurStrategyKey = strategyKey;
             }
             if (this.CurrentActionPool.Count == 0)
             {
@@ -1630,7 +1628,7 @@ namespace Game.Role.AI
                 else
                 {
                     NPCAIAddData addData = new NPCAIAddData();
-                    this.CurrentActionPool.AddRange(this.AIConfig.GetStrategy(str, out addData));
+                    this.CurrentActionPool.AddRange(this.AIConfig.GetStrategy(strategyKey, out addData));
                     if (addData != null)
                     {
                         // The selection flags are overwritten only when the strategy supplies
@@ -1662,7 +1660,7 @@ namespace Game.Role.AI
                 else
                 {
                     NPCAIAddData addData = new NPCAIAddData();
-                    this.CurrentActionPool.AddRange(this.AIConfig.GetStrategy(str, out addData));
+                    this.CurrentActionPool.AddRange(this.AIConfig.GetStrategy(strategyKey, out addData));
                     if (addData != null)
                     {
                         this.IsRandomSelect = addData.RandomAction;
