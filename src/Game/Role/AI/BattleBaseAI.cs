@@ -272,7 +272,7 @@ namespace Game.Role.AI
                         if (!action.IsMonster && !action.IsItemUsage && !action.IsMagic && !action.IsThrowItem && (action.Id == 3))
                         {
                             NpcActionData unarmedAction = GameHelper.Clone<NpcActionData>(action);
-                            unarmedAction.Id = 2;
+                            unarmedAction.Id = GameConstants.HAND_ATTACK_ID;
                             unarmedAction.Name = "徒手攻击";
                             usableList.Add(unarmedAction);
                         }
@@ -1186,7 +1186,7 @@ namespace Game.Role.AI
                                     // Starts at int.MaxValue so the first role's layer count
                                     // always becomes the minimum. Layers 3, 1, 1 keep the two
                                     // roles with 1.
-                                    int leastLayer = 0x7fffffff;
+                                    int leastLayer = int.MaxValue;
                                     List<BattleRole> leastLayerRoles = new List<BattleRole>();
                                     for (int i = 0; i < candidates.Count; i++)
                                     {
@@ -1763,7 +1763,7 @@ namespace Game.Role.AI
                 if (this._defaultActionData == null)
                 {
                     this._defaultActionData = new NpcActionData();
-                    this._defaultActionData.Id = 2;
+                    this._defaultActionData.Id = GameConstants.HAND_ATTACK_ID;
                     this._defaultActionData.Name = "徒手攻击";
                     this._defaultActionData.PreferData = new RolePreferSelectData();
                     this._defaultActionData.PreferData.Type = EActionPreferType.LeastHp;
