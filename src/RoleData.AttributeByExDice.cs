@@ -418,7 +418,7 @@ public partial class RoleData : MOD_ES3Data
                         }
                         if (bulletOldValue != Bullet)
                         {
-                            changeInfo.CreatExtraData(attrData.RoleExAttr.Type, bulletOldValue, (int)Bullet, "");
+                            changeInfo.CreatExtraData(attrData.RoleExAttr.Type, bulletOldValue, Bullet, "");
                         }
                         break;
                     case ERoleExtraAttribute.Armor:
@@ -539,11 +539,11 @@ public partial class RoleData : MOD_ES3Data
             //更改系统属性
             if (attrData.RoleSystemAttr.Type != ERoleSystemAttribute.None)
             {
-                // _sanState is reassigned only in the cases that move the SAN bands or the
+                // newSanState is reassigned only in the cases that move the SAN bands or the
                 // maximum. If it differs from the value taken here, the SAN buff state is
                 // refreshed after the switch.
-                var _sanState = SanState;
-                var sanState = SanState;
+                var newSanState = SanState;
+                var oldSanState = SanState;
                 Debug.Log($"{Name}，是否添加：{IsAdd},系统属性：{attrData.RoleSystemAttr.Type}," +
                           $"是否跟踪:{attrData.IsTrackSource},数值:{attrData.RoleSystemAttr.Value},{attrData.RoleSystemAttr.Ratio}");
 
@@ -587,7 +587,7 @@ public partial class RoleData : MOD_ES3Data
                         // sets a maximum of 100.
                         maxValue = Mathf.Min(100, maxValue);
                         San.SetMax(maxValue);
-                        _sanState = SanState;
+                        newSanState = SanState;
                         // A record of type None is added even though no value is logged, so the
                         // change list is never empty after a SAN bound changes.
                         changeInfo.Datas.Add(new BaseChangeData() { Type = EChangeType.None });
@@ -637,7 +637,7 @@ public partial class RoleData : MOD_ES3Data
                         {
                             SystemAttribute.SanRangeData.SanWeakUpperLimit.Remove(sourceKey);
                         }
-                        _sanState = SanState;
+                        newSanState = SanState;
                         changeInfo.Datas.Add(new BaseChangeData() { Type = EChangeType.None });
                         break;
                     case ERoleSystemAttribute.SanCollapseBorder:
@@ -650,7 +650,7 @@ public partial class RoleData : MOD_ES3Data
                         {
                             SystemAttribute.SanRangeData.SanCollapseUpperLimit.Remove(sourceKey);
                         }
-                        _sanState = SanState;
+                        newSanState = SanState;
                         changeInfo.Datas.Add(new BaseChangeData() { Type = EChangeType.None });
                         break;
                     case ERoleSystemAttribute.PersonUseSan:
@@ -685,7 +685,7 @@ public partial class RoleData : MOD_ES3Data
                         {
                             SystemAttribute.SanRangeData.SanNormalUpperLimit.Remove(sourceKey);
                         }
-                        _sanState = SanState;
+                        newSanState = SanState;
                         changeInfo.Datas.Add(new BaseChangeData() { Type = EChangeType.None });
                         break;
                     case ERoleSystemAttribute.StrickBackCount:
@@ -747,7 +747,7 @@ public partial class RoleData : MOD_ES3Data
 
                 // This compares the SanState read before the switch with the one read after a
                 // bound change, so other cases never refresh the buffs.
-                if (sanState != _sanState)
+                if (oldSanState != newSanState)
                 {
                     UpdataSanBuffState();
                 }
