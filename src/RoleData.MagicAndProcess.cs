@@ -56,10 +56,10 @@ public partial class RoleData : MOD_ES3Data
 				MagicSkills.Add(data);
 				if (BattleHelper.CanShowMagicChangeTip && !BattleHelper.IsInBattle)
 				{
-					ChangeInfoData magicData2 = new ChangeInfoData();
-					magicData2.CreatMagicGetData(id);
-					magicData2.SetDefaultTitleStr(EChangeType.MagicGet);
-					await (PrefabSingleton<UIRoleChangeInfoTipPanel>.Instance.Open(magicData2));
+					ChangeInfoData changeInfo = new ChangeInfoData();
+					changeInfo.CreatMagicGetData(id);
+					changeInfo.SetDefaultTitleStr(EChangeType.MagicGet);
+					await (PrefabSingleton<UIRoleChangeInfoTipPanel>.Instance.Open(changeInfo));
 				}
 				
 			}
