@@ -80,13 +80,13 @@ public partial class BattleActiveBehaviorData : BattleActionData
 		{
 			if (BattleSkillData != null && BattleSkillData.Config != null)
 			{
-				// An ActionType of 0 means unset. SkillType is then used, and SkillType All counts
+				// An ActionType of None means unset. SkillType is then used, and SkillType All counts
 				// as an attack.
-				if (BattleSkillData.Config.ActionType != 0)
+				if (BattleSkillData.Config.ActionType != EBattleActionType.None)
 				{
 					return BattleSkillData.Config.ActionType == EBattleActionType.Attack;
 				}
-				if (BattleSkillData.Config.SkillType != 0)
+				if (BattleSkillData.Config.SkillType != ESkillType.None)
 				{
 					if (BattleSkillData.Config.SkillType != ESkillType.Attack)
 					{
@@ -323,9 +323,9 @@ public partial class BattleActiveBehaviorData : BattleActionData
 					}
 					if (checks[i].IsReach(Self))
 					{
-						if (checks[i] is FilterCheck filterCheck2 && filterCheck2.FilterType == FilterCheck.EFilterType.RoleFilter && filterCheck2.RoleFilter != null)
+						if (checks[i] is FilterCheck roleFilterCheck && roleFilterCheck.FilterType == FilterCheck.EFilterType.RoleFilter && roleFilterCheck.RoleFilter != null)
 						{
-							filterResults.AddRange(filterCheck2.RoleFilter.FilterResult);
+							filterResults.AddRange(roleFilterCheck.RoleFilter.FilterResult);
 						}
 						anyReach = true;
 					}
@@ -601,9 +601,9 @@ public partial class BattleActiveBehaviorData : BattleActionData
 			else
 			{
 				EDiceResult battleSkillFixedResult = Self.GetBattleSkillFixedResult(skillId, isMagic, isMonsterSkill);
-				// A result of 0 means no forced result. Only a real forced result is recorded, and
+				// A result of None means no forced result. Only a real forced result is recorded, and
 				// it drives the target dice below.
-				if (battleSkillFixedResult != 0)
+				if (battleSkillFixedResult != EDiceResult.None)
 				{
 					RollDice.FixedResult = battleSkillFixedResult;
 					fixedResult = battleSkillFixedResult;
@@ -628,14 +628,14 @@ public partial class BattleActiveBehaviorData : BattleActionData
 		DiceCheckElementData targetData = checkData.TargetData;
 		if (checkData.TargetData != null)
 		{
-			List<BattleRole> diceCheckTargets2 = _GetDiceCheckTargets(targetData.TargetType);
-			List<DiceResultData> targetDiceList = _GetDiceResultList(targetData, diceCheckTargets2, isCompareDice, isTargetDice: true, checkData.DefenceType);
+			List<BattleRole> diceCheckTargets = _GetDiceCheckTargets(targetData.TargetType);
+			List<DiceResultData> targetDiceList = _GetDiceResultList(targetData, diceCheckTargets, isCompareDice, isTargetDice: true, checkData.DefenceType);
 			// Target dice are added to the list that is already there.
 			_targetDices.AddRange(targetDiceList);
 			for (int i = 0; i < _targetDices.Count; i++)
 			{
 				DiceResultData diceResultData = _targetDices[i];
-				if (fixedResult != 0)
+				if (fixedResult != EDiceResult.None)
 				{
 					// A forced attacker result turns the defenders' result the other way. A
 					// Success-level or better force makes every target die fail, and a weaker
@@ -863,8 +863,8 @@ public partial class BattleActiveBehaviorData : BattleActionData
 			}
 			if (allies.Count > 0)
 			{
-				int index2 = BattleHelper.RandomRange(0, allies.Count);
-				result.Add(allies[index2]);
+				int index = BattleHelper.RandomRange(0, allies.Count);
+				result.Add(allies[index]);
 			}
 			break;
 		}
@@ -890,8 +890,8 @@ public partial class BattleActiveBehaviorData : BattleActionData
 			}
 			if (enemies.Count > 0)
 			{
-				int index3 = BattleHelper.RandomRange(0, enemies.Count);
-				result.Add(enemies[index3]);
+				int index = BattleHelper.RandomRange(0, enemies.Count);
+				result.Add(enemies[index]);
 			}
 			break;
 		}
