@@ -13,21 +13,21 @@ public partial class BattleActiveBehaviorData : BattleActionData
     /// <summary>
     /// 出目结果集合，根据检定数据的类型创建，并返回该组出目
     /// </summary>
-    /// <param name="role">检定目标</param>
+    /// <param name="roles">检定目标</param>
     /// <param name="isSkillCompareDice">是否是技能对抗骰，区别于被动效果检定</param>
     /// <param name="isTargetDice">是否是对抗骰的受检定-目标被动检定</param>
-    private List<DiceResultData> _GetDiceResultList(DiceCheckElementData checkData, List<BattleRole> role,
+    private List<DiceResultData> _GetDiceResultList(DiceCheckElementData checkData, List<BattleRole> roles,
         bool isSkillCompareDice, bool isTargetDice, EBattleDefenceType defenceType = EBattleDefenceType.None)
     {
         // A null checkData or role list yields an empty list; otherwise the list has one die per
         // role, in the same order as the roles.
         List<DiceResultData> dices = new List<DiceResultData>();
-        if (checkData != null && role != null)
+        if (checkData != null && roles != null)
         {
-            for (int i = 0; i < role.Count; i++)
+            for (int i = 0; i < roles.Count; i++)
             {
                 DiceResultData diceData = new DiceResultData();
-                diceData.Role = role[i];
+                diceData.Role = roles[i];
                 diceData.CheckType = checkData.CheckType;
                 int checkValue = 0;
                 int id = 0;
@@ -38,21 +38,21 @@ public partial class BattleActiveBehaviorData : BattleActionData
                         id = (int)checkData.Attr;
                         // Skills are passed as None so that skill bonuses never raise a plain
                         // attribute check.
-                        checkValue = BattleHelper.GetDiceCheckValue(role[i], EExploreSkill.None, //传入None，强行忽略技能对属性的增益
+                        checkValue = BattleHelper.GetDiceCheckValue(roles[i], EExploreSkill.None, //传入None，强行忽略技能对属性的增益
                             checkData.Attr, ERoleExtraAttribute.None, EExploreSkill.None, isSkillCompareDice);
                         locKey = BattleHelper.GetLocalizationKeyData(checkData.Attr, false);
                         diceData.OriginAttr = checkData.Attr;
                         break;
                     case EDiceValueType.ExtraAttr:
                         id = (int)checkData.ExtraAttr;
-                        checkValue = BattleHelper.GetDiceCheckValue(role[i], EExploreSkill.None, EHeroAttribute.None,
+                        checkValue = BattleHelper.GetDiceCheckValue(roles[i], EExploreSkill.None, EHeroAttribute.None,
                             checkData.ExtraAttr, EExploreSkill.None, isSkillCompareDice);
                         locKey = BattleHelper.GetLocalizationKeyData(checkData.ExtraAttr);
                         diceData.OriginExtraAttr = checkData.ExtraAttr;
                         break;
                     case EDiceValueType.Skill:
                         id = (int)checkData.Skill;
-                        checkValue = BattleHelper.GetDiceCheckValue(role[i], checkData.Skill, EHeroAttribute.None,
+                        checkValue = BattleHelper.GetDiceCheckValue(roles[i], checkData.Skill, EHeroAttribute.None,
                             ERoleExtraAttribute.None, EExploreSkill.None, isSkillCompareDice);
                         locKey = BattleHelper.GetLocalizationKeyData(checkData.Skill);
                         diceData.OriginSkill = checkData.Skill;
@@ -63,12 +63,12 @@ public partial class BattleActiveBehaviorData : BattleActionData
                         if (BattleSkillData != null && BattleSkillData.Config != null) //所有BattleSkillData自定义检定都是战斗技能值
                         {
                             // The sanity change is added on top of the fixed skill value.
-                            checkValue = BattleSkillData.Config.SkillValue + role[i].Data.GetSanChange();
+                            checkValue = BattleSkillData.Config.SkillValue + roles[i].Data.GetSanChange();
                             locKey = BattleSkillData.NameKey;
                         }
                         else if (MagicData != null && MagicData.Config != null)
                         {
-                            checkValue = MagicData.Config.SkillValue + role[i].Data.GetSanChange();
+                            checkValue = MagicData.Config.SkillValue + roles[i].Data.GetSanChange();
                             locKey = MagicData.NameKey;
                         }
 
@@ -78,7 +78,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                     case EDiceValueType.Unite:
                         id = (int)checkData.Skill;
                         diceData.UniteSkill = checkData.UniteSkill;
-                        checkValue = BattleHelper.GetDiceCheckValue(role[i], checkData.Skill, EHeroAttribute.None,
+                        checkValue = BattleHelper.GetDiceCheckValue(roles[i], checkData.Skill, EHeroAttribute.None,
                             ERoleExtraAttribute.None, checkData.UniteSkill, isSkillCompareDice);
                         locKey = new LocalizationGlobalKeyData() { InputText = "联合检定" };
                         break;
@@ -87,31 +87,31 @@ public partial class BattleActiveBehaviorData : BattleActionData
                 // A target's battle override replaces the configured check only for the passive
                 // side. Attr wins over Skill, which wins over ExtraAttr. The Origin* fields keep
                 // the configured check, while CheckType follows the override.
-                if (isTargetDice && role[i].OverridePassiveCheckDataInBattle != null)
+                if (isTargetDice && roles[i].OverridePassiveCheckDataInBattle != null)
                 {
-                    if (role[i].OverridePassiveCheckDataInBattle.Attr != EHeroAttribute.None)
+                    if (roles[i].OverridePassiveCheckDataInBattle.Attr != EHeroAttribute.None)
                     {
-                        EHeroAttribute newAttr = role[i].OverridePassiveCheckDataInBattle.Attr;
+                        EHeroAttribute newAttr = roles[i].OverridePassiveCheckDataInBattle.Attr;
                         id = (int)newAttr;
-                        checkValue = BattleHelper.GetDiceCheckValue(role[i], EExploreSkill.None, //传入None，强行忽略技能对属性的增益
+                        checkValue = BattleHelper.GetDiceCheckValue(roles[i], EExploreSkill.None, //传入None，强行忽略技能对属性的增益
                             newAttr, ERoleExtraAttribute.None, EExploreSkill.None, isSkillCompareDice);
                         locKey = BattleHelper.GetLocalizationKeyData(newAttr, false);
                         diceData.CheckType = EDiceValueType.Attr;
                     }
-                    else if (role[i].OverridePassiveCheckDataInBattle.Skill != EExploreSkill.None)
+                    else if (roles[i].OverridePassiveCheckDataInBattle.Skill != EExploreSkill.None)
                     {
-                        EExploreSkill newSkill = role[i].OverridePassiveCheckDataInBattle.Skill;
+                        EExploreSkill newSkill = roles[i].OverridePassiveCheckDataInBattle.Skill;
                         id = (int)newSkill;
-                        checkValue = BattleHelper.GetDiceCheckValue(role[i], newSkill, EHeroAttribute.None,
+                        checkValue = BattleHelper.GetDiceCheckValue(roles[i], newSkill, EHeroAttribute.None,
                             ERoleExtraAttribute.None, EExploreSkill.None, isSkillCompareDice);
                         locKey = BattleHelper.GetLocalizationKeyData(newSkill);
                         diceData.CheckType = EDiceValueType.Skill;
                     }
-                    else if (role[i].OverridePassiveCheckDataInBattle.ExtraAttr != ERoleExtraAttribute.None)
+                    else if (roles[i].OverridePassiveCheckDataInBattle.ExtraAttr != ERoleExtraAttribute.None)
                     {
-                        ERoleExtraAttribute newExtra = role[i].OverridePassiveCheckDataInBattle.ExtraAttr;
+                        ERoleExtraAttribute newExtra = roles[i].OverridePassiveCheckDataInBattle.ExtraAttr;
                         id = (int)newExtra;
-                        checkValue = BattleHelper.GetDiceCheckValue(role[i], EExploreSkill.None, EHeroAttribute.None,
+                        checkValue = BattleHelper.GetDiceCheckValue(roles[i], EExploreSkill.None, EHeroAttribute.None,
                             newExtra, EExploreSkill.None, isSkillCompareDice);
                         locKey = BattleHelper.GetLocalizationKeyData(newExtra);
                         diceData.CheckType = EDiceValueType.ExtraAttr;
@@ -154,12 +154,12 @@ public partial class BattleActiveBehaviorData : BattleActionData
                     }
                     // The same DiceResultData instance is stored as the target's defence roll.
                     // Changes made to it below, such as the unable-to-act reset, also show there.
-                    role[i].CurrentDefenceData.RollDice = diceData;
-                    role[i].CurrentDefenceData.DefenceType = defenceType;
+                    roles[i].CurrentDefenceData.RollDice = diceData;
+                    roles[i].CurrentDefenceData.DefenceType = defenceType;
                 }
 
                 // A role that cannot act keeps its die in the list, but with CheckType None.
-                if (role[i].IsUnableAct)
+                if (roles[i].IsUnableAct)
                 {
                     diceData.CheckType = EDiceValueType.None;
                 }
