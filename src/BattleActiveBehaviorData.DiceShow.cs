@@ -46,10 +46,10 @@ public partial class BattleActiveBehaviorData : BattleActionData
             // checkType None then falls through to the per-target default branch.
             var diceType = EDiceType.None;
             var checkType = EDiceCheckType.None;
-            var resultCkeckType = EDiceResultCheckType.None;
+            var resultCheckType = EDiceResultCheckType.None;
             var isStrickBack = false;
             var isCanStrickBack = false;
-            var isAttackSKill = false;
+            var isAttackSkill = false;
             EAttackType attackType = EAttackType.None;
              
             if (BattleSkillData != null && BattleSkillData.Config != null)
@@ -67,14 +67,14 @@ public partial class BattleActiveBehaviorData : BattleActionData
                     if (item.Config != null && item.Config.ThrowConfigData != null)
                     {
                         checkType = item.Config.ThrowConfigData.DiceCheckType;
-                        resultCkeckType = item.Config.ThrowConfigData.ResultCheckType;
+                        resultCheckType = item.Config.ThrowConfigData.ResultCheckType;
                     }
                     else
                     {
                         // A thrown item that has no throw config falls back to rolling per target,
                         // and any single success counts.
                         checkType = EDiceCheckType.OneByOne;
-                        resultCkeckType = EDiceResultCheckType.Any;
+                        resultCheckType = EDiceResultCheckType.Any;
                     }
                 }
                 else if (BattleSkillData.Config.UseWeaponDiceConfig)
@@ -84,13 +84,13 @@ public partial class BattleActiveBehaviorData : BattleActionData
                     if (weapon != null && weapon.Config != null && weapon.Config.Weapon != null)
                     {
                         checkType = weapon.Config.Weapon.DiceCheckType;
-                        resultCkeckType = weapon.Config.Weapon.ResultCheckType;
+                        resultCheckType = weapon.Config.Weapon.ResultCheckType;
                     }
                 }
                 else
                 {
                     checkType = BattleSkillData.Config.DiceCheckType;
-                    resultCkeckType = BattleSkillData.Config.ResultCheckType;
+                    resultCheckType = BattleSkillData.Config.ResultCheckType;
                 }
 
                 // This flag is later combined with a melee or both attack type. Together they
@@ -105,7 +105,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                 // Equipment attack triggers (before-check and per-result) fire only when this is
                 // true.
-                isAttackSKill = BattleSkillData.Config.SkillType == ESkillType.Attack ||
+                isAttackSkill = BattleSkillData.Config.SkillType == ESkillType.Attack ||
                                 BattleSkillData.Config.SkillType == ESkillType.All;
             }
             else if (MagicData != null && MagicData.Config != null)
@@ -113,9 +113,9 @@ public partial class BattleActiveBehaviorData : BattleActionData
                 //魔法检定
                 diceType = MagicData.Config.DiceType;
                 checkType = MagicData.Config.DiceCheckType;
-                resultCkeckType = MagicData.Config.ResultCheckType;
+                resultCheckType = MagicData.Config.ResultCheckType;
 
-                isAttackSKill = MagicData.Config.Type == EMagicType.Attack;
+                isAttackSkill = MagicData.Config.Type == EMagicType.Attack;
             }
 
             switch (checkType)
@@ -127,7 +127,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                         //在骰子检定流程前的效果处理
                         await TriggeOptionEffect(EBattleSkillTrigger.BeforeDiceCheck);
 
-                        if (isAttackSKill && RollDice != null && RollDice.CheckType != EDiceValueType.None)
+                        if (isAttackSkill && RollDice != null && RollDice.CheckType != EDiceValueType.None)
                         {
                             await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType.BeforeAttackDiceCheck);
                         }
@@ -145,7 +145,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                         await BattleHelper.UpdateLuckAtkEffect(Self, RollDice);
 
-                        await _UpdateRollDiceTmpDiceCount(_targetDices, null, isAttackSKill);
+                        await _UpdateRollDiceTmpDiceCount(_targetDices, null, isAttackSkill);
 
                         await BattleHelper.UpdateDiceResultData(diceList);
 
@@ -190,10 +190,10 @@ public partial class BattleActiveBehaviorData : BattleActionData
                         RollDice.ClearDiceResultList();
                         _targetDices.ForEach(o => o.ClearDiceResultList());
 
-                        // dicheck is the single outcome applied to all Targets in the All mode, or
+                        // diceCheckResult is the single outcome applied to all Targets in the All mode, or
                         // the current group key in the Any mode.
-                        var dicheck = EDiceResult.None;
-                        switch (resultCkeckType)
+                        var diceCheckResult = EDiceResult.None;
+                        switch (resultCheckType)
                         {
                             case EDiceResultCheckType.All:
                             {
@@ -209,15 +209,15 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                     await BattleHelper.UpdateLuckAtkEffect(Self, RollDice);
 
-                                    dicheck = _GetCheckResult(RollDice.Result, _selfDiceTargetResult);
-                                    await ActionEffectProcess(dicheck, Targets, isOffhandCheck, true, null,
+                                    diceCheckResult = _GetCheckResult(RollDice.Result, _selfDiceTargetResult);
+                                    await ActionEffectProcess(diceCheckResult, Targets, isOffhandCheck, true, null,
                                         isPursueAttack);
                                     if (RollDice != null && RollDice.CheckType != EDiceValueType.None)
                                     {
                                         switch (RollDice.Result)
                                         {
                                             case EDiceResult.Success:
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackSuccesss);
@@ -225,7 +225,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                                 break;
                                             case EDiceResult.DiffSuc:
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackDifficultSuccesss);
@@ -233,7 +233,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                                 break;
                                             case EDiceResult.GreatSuccess:
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackGreatSuccesss);
@@ -241,7 +241,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                                 break;
                                             case EDiceResult.Fail:
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackFail);
@@ -249,7 +249,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                                 break;
                                             case EDiceResult.GreatFail:
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackGreatFail);
@@ -275,7 +275,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                     // brings the check below Success. Targets that are null, dead
                                     // (unless dead roles are selectable) or unselectable are
                                     // ignored and cannot cause failure.
-                                    var isReject = true;
+                                    var allTargetsPass = true;
                                     for (var i = 0; i < _targetDices.Count; i++)
                                     {
                                         if (Self.IsDeath)
@@ -308,7 +308,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                                             if (BattleHelper.GetLevel(checkResult) <
                                                                 BattleHelper.GetLevel(EDiceResult.Success))
                                                             {
-                                                                isReject = false;
+                                                                allTargetsPass = false;
                                                                 break;
                                                             }
                                                         }
@@ -320,7 +320,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                                             if (BattleHelper.GetLevel(checkResult) <
                                                                 BattleHelper.GetLevel(EDiceResult.Success))
                                                             {
-                                                                isReject = false;
+                                                                allTargetsPass = false;
                                                                 break;
                                                             }
                                                         }
@@ -330,7 +330,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                                              BattleHelper.GetLevel(RollDice.Result) <=
                                                              BattleHelper.GetLevel(_targetDices[i].Result))
                                                     {
-                                                        isReject = false;
+                                                        allTargetsPass = false;
                                                         break;
                                                     }
                                                 }
@@ -338,23 +338,23 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                         }
                                     }
 
-                                    if (isReject)
+                                    if (allTargetsPass)
                                     {
-                                        dicheck = EDiceResult.Success;
+                                        diceCheckResult = EDiceResult.Success;
                                     }
                                     else
                                     {
-                                        dicheck = EDiceResult.Fail;
+                                        diceCheckResult = EDiceResult.Fail;
                                     }
 
-                                    await ActionEffectProcess(dicheck, Targets, isOffhandCheck, true, null,
+                                    await ActionEffectProcess(diceCheckResult, Targets, isOffhandCheck, true, null,
                                         isPursueAttack);
                                     if (RollDice != null && RollDice.CheckType != EDiceValueType.None)
                                     {
                                         switch (RollDice.Result)
                                         {
                                             case EDiceResult.Success:
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackSuccesss);
@@ -362,7 +362,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                                 break;
                                             case EDiceResult.DiffSuc:
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackDifficultSuccesss);
@@ -370,7 +370,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                                 break;
                                             case EDiceResult.GreatSuccess:
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackGreatSuccesss);
@@ -378,7 +378,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                                 break;
                                             case EDiceResult.Fail:
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackFail);
@@ -386,7 +386,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                                 break;
                                             case EDiceResult.GreatFail:
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackGreatFail);
@@ -421,8 +421,8 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                     await BattleHelper.UpdateLuckAtkEffect(Self, RollDice);
 
-                                    dicheck = _GetCheckResult(RollDice.Result, _selfDiceTargetResult);
-                                    await ActionEffectProcess(dicheck, Targets, isOffhandCheck, true, null,
+                                    diceCheckResult = _GetCheckResult(RollDice.Result, _selfDiceTargetResult);
+                                    await ActionEffectProcess(diceCheckResult, Targets, isOffhandCheck, true, null,
                                         isPursueAttack);
 
                                     if (RollDice != null && RollDice.CheckType != EDiceValueType.None)
@@ -430,7 +430,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                         switch (RollDice.Result)
                                         {
                                             case EDiceResult.Success:
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackSuccesss);
@@ -438,7 +438,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                                 break;
                                             case EDiceResult.DiffSuc:
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackDifficultSuccesss);
@@ -446,7 +446,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                                 break;
                                             case EDiceResult.GreatSuccess:
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackGreatSuccesss);
@@ -454,7 +454,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                                 break;
                                             case EDiceResult.Fail:
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackFail);
@@ -462,7 +462,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                                 break;
                                             case EDiceResult.GreatFail:
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackGreatFail);
@@ -517,7 +517,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                                             // A counterattack is possible only when the target
                                                             // rolled Dodge and has an active defence that is
                                                             // neither None nor DodgeOnly.
-                                                            var isRateDiceVec = _targetDices[i]
+                                                            var isDodgeDefence = _targetDices[i]
                                                                                     .OriginExtraAttr ==
                                                                                 ERoleExtraAttribute.Dodge
                                                                                 &&
@@ -541,13 +541,13 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                                                 // The target's dodge level must be strictly higher
                                                                 // than the attacker's level, so a tie gives no
                                                                 // counterattack.
-                                                                isCanStrickBack = isRateDiceVec &&
+                                                                isCanStrickBack = isDodgeDefence &&
                                                                                   BattleHelper.GetLevel(
                                                                                       _targetDices[i]
                                                                                           .Result) >
                                                                                   BattleHelper.GetLevel(
                                                                                       RollDice.Result);
-                                                                var emp = new DiceCheckResultData()
+                                                                var resultEntry = new DiceCheckResultData()
                                                                 {
                                                                     Role = role,
                                                                     CanStrickBack = isCanStrickBack
@@ -558,7 +558,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                                                         new List<DiceCheckResultData>();
                                                                 }
 
-                                                                resultGroups[checkResult].Add(emp);
+                                                                resultGroups[checkResult].Add(resultEntry);
                                                             }
                                                             else
                                                             {
@@ -568,13 +568,13 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                                                 // Without an attacker roll, the target
                                                                 // counterattacks only if its result is strictly
                                                                 // above Success.
-                                                                isCanStrickBack = isRateDiceVec &&
+                                                                isCanStrickBack = isDodgeDefence &&
                                                                                   BattleHelper.GetLevel(
                                                                                       _targetDices[i]
                                                                                           .Result) >
                                                                                   BattleHelper.GetLevel(
                                                                                       EDiceResult.Success);
-                                                                var emp = new DiceCheckResultData()
+                                                                var resultEntry = new DiceCheckResultData()
                                                                 {
                                                                     Role = role,
                                                                     CanStrickBack = isCanStrickBack
@@ -585,7 +585,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                                                         new List<DiceCheckResultData>();
                                                                 }
 
-                                                                resultGroups[checkResult].Add(emp);
+                                                                resultGroups[checkResult].Add(resultEntry);
                                                             }
                                                         }
                                                     }
@@ -593,7 +593,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                                     {
                                                         // Opposed dice never produce counterattacks in this
                                                         // mode.
-                                                        var emp = new DiceCheckResultData()
+                                                        var resultEntry = new DiceCheckResultData()
                                                         {
                                                             Role = role,
                                                             CanStrickBack = false
@@ -606,19 +606,19 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                                             BattleHelper.GetLevel(
                                                                 _targetDices[i].Result))
                                                         {
-                                                            dicheck = EDiceResult.Success;
+                                                            diceCheckResult = EDiceResult.Success;
                                                         }
                                                         else
                                                         {
-                                                            dicheck = EDiceResult.Fail;
+                                                            diceCheckResult = EDiceResult.Fail;
                                                         }
 
-                                                        if (!resultGroups.ContainsKey(dicheck))
+                                                        if (!resultGroups.ContainsKey(diceCheckResult))
                                                         {
-                                                            resultGroups[dicheck] = new List<DiceCheckResultData>();
+                                                            resultGroups[diceCheckResult] = new List<DiceCheckResultData>();
                                                         }
 
-                                                        resultGroups[dicheck].Add(emp);
+                                                        resultGroups[diceCheckResult].Add(resultEntry);
                                                     }
                                                 }
                                             }
@@ -632,7 +632,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                     bool isNeedPursueAttack = false; //攻击可触发的攻击流程
                                     foreach (var pair in resultGroups)
                                     {
-                                        dicheck = pair.Key;
+                                        diceCheckResult = pair.Key;
                                         var list = pair.Value;
                                         groupCount += 1;
                                         var roles = new List<BattleRole>();
@@ -653,7 +653,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                         // groups start their effects together. Each group reports
                                         // back through the callback, and the wait loop below
                                         // blocks until every group has done so.
-                                        _ = ActionEffectProcess(dicheck, roles, isOffhandCheck,
+                                        _ = ActionEffectProcess(diceCheckResult, roles, isOffhandCheck,
                                             diceType == EDiceType.Normal,
                                             () =>
                                             {
@@ -668,7 +668,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                             switch (RollDice.Result)
                                             {
                                                 case EDiceResult.Success:
-                                                    if (isAttackSKill)
+                                                    if (isAttackSkill)
                                                     {
                                                         await Self.TriggerEquipItemsEffect(
                                                             FixedSkill.ESkillTriggerType.AttackSuccesss);
@@ -676,7 +676,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                                     break;
                                                 case EDiceResult.DiffSuc:
-                                                    if (isAttackSKill)
+                                                    if (isAttackSkill)
                                                     {
                                                         await Self.TriggerEquipItemsEffect(
                                                             FixedSkill.ESkillTriggerType
@@ -685,7 +685,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                                     break;
                                                 case EDiceResult.GreatSuccess:
-                                                    if (isAttackSKill)
+                                                    if (isAttackSkill)
                                                     {
                                                         await Self.TriggerEquipItemsEffect(
                                                             FixedSkill.ESkillTriggerType
@@ -694,7 +694,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                                     break;
                                                 case EDiceResult.Fail:
-                                                    if (isAttackSKill)
+                                                    if (isAttackSkill)
                                                     {
                                                         await Self.TriggerEquipItemsEffect(
                                                             FixedSkill.ESkillTriggerType.AttackFail);
@@ -702,7 +702,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                                     break;
                                                 case EDiceResult.GreatFail:
-                                                    if (isAttackSKill)
+                                                    if (isAttackSkill)
                                                     {
                                                         await Self.TriggerEquipItemsEffect(
                                                             FixedSkill.ESkillTriggerType.AttackGreatFail);
@@ -752,15 +752,15 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                             // StrickBackCount replaces the default of one
                                             // counterattack. A value of zero or less means none.
-                                            var dirCount = 1;
+                                            var strickBackCount = 1;
                                             if (strickBackRoles[i].Data != null &&
                                                 strickBackRoles[i].Data.ExtraDamageData != null)
                                             {
-                                                dirCount = strickBackRoles[i].Data.ExtraDamageData
+                                                strickBackCount = strickBackRoles[i].Data.ExtraDamageData
                                                     .StrickBackCount.Value;
                                             }
 
-                                            for (var j = 0; j < dirCount; j++)
+                                            for (var j = 0; j < strickBackCount; j++)
                                             {
                                                 // The counterattacker can die during its own
                                                 // counterattack sequence, for example through a
@@ -828,7 +828,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                     //在骰子检定流程前的效果处理
                                     await TriggeOptionEffect(EBattleSkillTrigger.BeforeDiceCheck);
 
-                                    if (isAttackSKill && RollDice != null && RollDice.CheckType != EDiceValueType.None)
+                                    if (isAttackSkill && RollDice != null && RollDice.CheckType != EDiceValueType.None)
                                     {
                                         await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                             .BeforeAttackDiceCheck);
@@ -848,7 +848,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                         await BattleHelper.UpdateLuckAtkEffect(Self, RollDice);
 
                                         await _UpdateRollDiceTmpDiceCount(new List<DiceResultData> { targetDice }, null,
-                                            isAttackSKill);
+                                            isAttackSkill);
 
                                         await BattleHelper.UpdateDiceResultData(diceList);
 
@@ -857,7 +857,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                         // This is the same counterattack precondition as in the
                                         // Any mode: a Dodge roll plus an active defence that is
                                         // not DodgeOnly.
-                                        var isDodgeVec =
+                                        var isDodgeDefence =
                                             targetDice.OriginExtraAttr == ERoleExtraAttribute.Dodge
                                             && targetDice.Role.CurrentDefenceData != null &&
                                             targetDice.Role.CurrentDefenceData.DefenceType !=
@@ -866,7 +866,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                             EBattleDefenceType.DodgeOnly;
                                         // This placeholder is always replaced in one of the two
                                         // branches below.
-                                        var pre = new BattleDiceData(false, false, null, null, EDiceResult.None);
+                                        var diceElement = new BattleDiceData(false, false, null, null, EDiceResult.None);
                                         if (RollDice != null && RollDice.CheckType != EDiceValueType.None)
                                         {
                                             var checkResult = _GetCheckResult(RollDice.Result,
@@ -878,7 +878,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                             // CheckInCurWaveRoles, equipment triggers) need the
                                             // live BattleRole, not a cloned one.
                                             cloneData.Role = RollDice.Role;
-                                            pre = new BattleDiceData(false, isDodgeVec, cloneData,
+                                            diceElement = new BattleDiceData(false, isDodgeDefence, cloneData,
                                                 targetDice, checkResult);
                                         }
                                         else
@@ -888,11 +888,11 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                             // When only the target rolls, the element is flagged
                                             // through the first argument. It then goes through the
                                             // branch below that never resolves counterattacks.
-                                            pre = new BattleDiceData(true, false,
+                                            diceElement = new BattleDiceData(true, false,
                                                 null, targetDice, checkResult);
                                         }
 
-                                        diceElements.Add(pre);
+                                        diceElements.Add(diceElement);
                                         
                                         if (BattleHelper.IsInBattle && BattleHelper.FightContent.LogRecorder != null)
                                         {
@@ -924,34 +924,34 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                         await BattleHelper.UpdateLuckAtkEffect(Self, RollDice);
 
                                         await _UpdateRollDiceTmpDiceCount(new List<DiceResultData> { targetDice }, null,
-                                            isAttackSKill);
+                                            isAttackSkill);
 
                                         await BattleHelper.UpdateDiceResultData(diceList);
 
                                         DiceCheckedCount += 1;
 
-                                        var pre = new BattleDiceData(false, false, null, null, EDiceResult.None);
+                                        var diceElement = new BattleDiceData(false, false, null, null, EDiceResult.None);
                                         //20230110 重构数据类型，不然数据记录的回合值会随AP变化自己顺便更改
                                         var cloneData = GameHelper.Clone(RollDice);
                                         // The clone keeps the original role reference so that
                                         // later lookups by role still match the live battle role.
                                         cloneData.Role = RollDice.Role;
-                                        pre.SelfData = cloneData;
-                                        pre.TargetData = targetDice;
-                                        pre.IsCompare = true;
+                                        diceElement.SelfData = cloneData;
+                                        diceElement.TargetData = targetDice;
+                                        diceElement.IsCompare = true;
                                         // Ties go to the target, so only a strictly higher
                                         // attacker level succeeds.
                                         if (BattleHelper.GetLevel(RollDice.Result) >
                                             BattleHelper.GetLevel(targetDice.Result))
                                         {
-                                            pre.BattleDiceResult = EDiceResult.Success;
+                                            diceElement.BattleDiceResult = EDiceResult.Success;
                                         }
                                         else
                                         {
-                                            pre.BattleDiceResult = EDiceResult.Fail;
+                                            diceElement.BattleDiceResult = EDiceResult.Fail;
                                         }
 
-                                        diceElements.Add(pre);
+                                        diceElements.Add(diceElement);
 
                                         if (BattleHelper.IsInBattle && BattleHelper.FightContent.LogRecorder != null)
                                         {
@@ -990,7 +990,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                 //在骰子检定流程前的效果处理
                                 await TriggeOptionEffect(EBattleSkillTrigger.BeforeDiceCheck);
 
-                                if (isAttackSKill && RollDice != null && RollDice.CheckType != EDiceValueType.None)
+                                if (isAttackSkill && RollDice != null && RollDice.CheckType != EDiceValueType.None)
                                 {
                                     await Self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                         .BeforeAttackDiceCheck);
@@ -1002,7 +1002,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                 await BattleHelper.UpdateLuckAtkEffect(Self, RollDice);
 
                                 await _UpdateRollDiceTmpDiceCount(null, new List<BattleRole> { target },
-                                    isAttackSKill);
+                                    isAttackSkill);
 
                                 await BattleHelper.UpdateDiceResultData(new List<DiceResultData> { RollDice });
 
@@ -1011,16 +1011,16 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                 var checkResult = _GetCheckResult(cloneData.Result, _selfDiceTargetResult);
                                 // The target side is a stub with no roll. It only carries the
                                 // target role for the dice element and for effect application.
-                                var pre = new DiceResultData();
-                                pre.IsNoRoll = true;
-                                pre.Role = target;
+                                var targetStub = new DiceResultData();
+                                targetStub.IsNoRoll = true;
+                                targetStub.Role = target;
                                 // The first argument is true for non-hero attackers, which sends
                                 // these elements through the branch with no counterattack
                                 // handling.
-                                BattleDiceData bat = new BattleDiceData(!Self.IsHero, false, cloneData,
-                                    pre, checkResult);
+                                BattleDiceData diceElement = new BattleDiceData(!Self.IsHero, false, cloneData,
+                                    targetStub, checkResult);
                                 
-                                diceElements.Add(bat);
+                                diceElements.Add(diceElement);
                                 
                                 if (BattleHelper.IsInBattle && BattleHelper.FightContent.LogRecorder != null)
                                 {
@@ -1053,17 +1053,17 @@ public partial class BattleActiveBehaviorData : BattleActionData
                             await TriggeOptionEffect(EBattleSkillTrigger.BeforeTrigger);
                             for (var i = 0; i < diceElements.Count; i++)
                             {
-                                var d = diceElements[i];
+                                var diceElement = diceElements[i];
                                 BattleRole self = null;
-                                if (d.SelfData != null)
+                                if (diceElement.SelfData != null)
                                 {
-                                    self = d.SelfData.Role;
+                                    self = diceElement.SelfData.Role;
                                 }
 
                                 BattleRole target = null;
-                                if (d.TargetData != null)
+                                if (diceElement.TargetData != null)
                                 {
-                                    target = d.TargetData.Role;
+                                    target = diceElement.TargetData.Role;
                                 }
 
                                 // The element is removed from the panel before the validity
@@ -1094,7 +1094,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                     }
                                 }
 
-                                if (!d.IsEnemyDice)
+                                if (!diceElement.IsEnemyDice)
                                 {
                                     if (CanSelectDeathRole == false && target != null && target.IsDeath)
                                     {
@@ -1104,7 +1104,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                     if (!isCompare)
                                     {
-                                        await ActionEffectProcess(d.BattleDiceResult, new List<BattleRole>() { target },
+                                        await ActionEffectProcess(diceElement.BattleDiceResult, new List<BattleRole>() { target },
                                             isOffhandCheck, false,
                                             () =>
                                             {
@@ -1115,12 +1115,12 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                     {
                                         BattleSkillEvent.ParamTransmitionData param = new BattleSkillEvent.ParamTransmitionData();
                                         param.SourceType = BattleSkillEvent.ParamTransmitionData.EDataSourceType.Target;
-                                        param.ParamData = new List<BattleRole>(){d.TargetData.Role};
+                                        param.ParamData = new List<BattleRole>(){diceElement.TargetData.Role};
                                         
                                         // This call is not awaited, so the next element can start
                                         // while this one's effects run. Completion is tracked only
                                         // through callBackNum.
-                                        _ = ActionEffectProcess(d.BattleDiceResult, new List<BattleRole>() { target },
+                                        _ = ActionEffectProcess(diceElement.BattleDiceResult, new List<BattleRole>() { target },
                                             isOffhandCheck, false,
                                             () =>
                                             {
@@ -1128,14 +1128,14 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                             }, isPursueAttack,param);
                                     }
 
-                                    if (self != null && d.SelfData != null &&
-                                        d.SelfData.CheckType != EDiceValueType.None)
+                                    if (self != null && diceElement.SelfData != null &&
+                                        diceElement.SelfData.CheckType != EDiceValueType.None)
                                     {
                                         switch (RollDice.Result)
                                         {
                                             case EDiceResult.Success:
                                             {
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackSuccesss);
@@ -1145,7 +1145,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                             }
                                             case EDiceResult.DiffSuc:
                                             {
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackDifficultSuccesss);
@@ -1155,7 +1155,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                             }
                                             case EDiceResult.GreatSuccess:
                                             {
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackGreatSuccesss);
@@ -1165,7 +1165,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                             }
                                             case EDiceResult.Fail:
                                             {
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackFail);
@@ -1175,7 +1175,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                             }
                                             case EDiceResult.GreatFail:
                                             {
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackGreatFail);
@@ -1189,9 +1189,9 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                     // The counterattack flag stored when the element was built
                                     // only allows a counterattack. The target's level still has to
                                     // strictly exceed the attacker's level.
-                                    isCanStrickBack = d.IsTargetCanStrickBack &&
-                                                      BattleHelper.GetLevel(d.TargetData.Result) >
-                                                      BattleHelper.GetLevel(d.SelfData.Result);
+                                    isCanStrickBack = diceElement.IsTargetCanStrickBack &&
+                                                      BattleHelper.GetLevel(diceElement.TargetData.Result) >
+                                                      BattleHelper.GetLevel(diceElement.SelfData.Result);
                                     // The counterattack is skipped when the target cannot act, the
                                     // attacker has died, or the attacker holds the attack-prepare
                                     // buff.
@@ -1199,16 +1199,16 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                         !target.IsUnableAct && Self.IsDeath == false &&
                                         !BuffHelper.HaveBuff(Self, GameConstants.ATTACK_PREPARE_BUFF_ID))
                                     {
-                                        var dirCount = 1;
+                                        var strickBackCount = 1;
                                         if (target.Data != null && target.Data.ExtraDamageData != null)
                                         {
-                                            dirCount = target.Data.ExtraDamageData
+                                            strickBackCount = target.Data.ExtraDamageData
                                                 .StrickBackCount.Value;
                                         }
 
                                         // The default of one counterattack is replaced by
                                         // StrickBackCount. Repeats stop once the target dies.
-                                        for (var j = 0; j < dirCount; j++)
+                                        for (var j = 0; j < strickBackCount; j++)
                                         {
                                             if (!target.IsDeath)
                                             {
@@ -1235,7 +1235,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                 {
                                     if (!isCompare)
                                     {
-                                        await ActionEffectProcess(d.BattleDiceResult, new List<BattleRole> { target },
+                                        await ActionEffectProcess(diceElement.BattleDiceResult, new List<BattleRole> { target },
                                             isOffhandCheck, false,
                                             () =>
                                             {
@@ -1250,7 +1250,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                         
                                         // This call is not awaited, the same as the compare branch
                                         // for player dice. It is counted only through callBackNum.
-                                        _ = ActionEffectProcess(d.BattleDiceResult, new List<BattleRole>() { target },
+                                        _ = ActionEffectProcess(diceElement.BattleDiceResult, new List<BattleRole>() { target },
                                             isOffhandCheck, false,
                                             () =>
                                             {
@@ -1258,13 +1258,13 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                             }, isPursueAttack,param);
                                     }
 
-                                    if (self != null && d.SelfData != null && d.SelfData.CheckType != EDiceValueType.None)
+                                    if (self != null && diceElement.SelfData != null && diceElement.SelfData.CheckType != EDiceValueType.None)
                                     {
                                         switch (RollDice.Result)
                                         {
                                             case EDiceResult.Success:
                                             {
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackSuccesss);
@@ -1274,7 +1274,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                             }
                                             case EDiceResult.DiffSuc:
                                             {
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackDifficultSuccesss);
@@ -1284,7 +1284,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                             }
                                             case EDiceResult.GreatSuccess:
                                             {
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackGreatSuccesss);
@@ -1294,7 +1294,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                             }
                                             case EDiceResult.Fail:
                                             {
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackFail);
@@ -1304,7 +1304,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                             }
                                             case EDiceResult.GreatFail:
                                             {
-                                                if (isAttackSKill)
+                                                if (isAttackSkill)
                                                 {
                                                     await self.TriggerEquipItemsEffect(FixedSkill.ESkillTriggerType
                                                         .AttackGreatFail);
