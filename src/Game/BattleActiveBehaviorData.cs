@@ -245,19 +245,19 @@ using Game.FubenCreator;
                 {
                     addData.AddEffectTypes = new();
                     // 非武器技能添加附加效果属性
-                    DamageData dtmpData = null;
+                    DamageData skillDamageData = null;
                     if (BattleSkillData != null)
                     {
-                        dtmpData = BattleSkillData.GetDamageData(isOffhandEffect);
+                        skillDamageData = BattleSkillData.GetDamageData(isOffhandEffect);
                     }
                     else if (MagicData != null)
                     {
-                        dtmpData = MagicData.GetDamageData();
+                        skillDamageData = MagicData.GetDamageData();
                     }
 
-                    if (dtmpData != null)
+                    if (skillDamageData != null)
                     {
-                        attackAdditionalEffects = _GetAttackAdditionalEffect(dtmpData);
+                        attackAdditionalEffects = _GetAttackAdditionalEffect(skillDamageData);
                         addData.AddEffectTypes.AddRange(attackAdditionalEffects);
                     }
 
@@ -422,8 +422,8 @@ using Game.FubenCreator;
                     {
                         for (int i = 0; i < finalTargets.Count; i++)
                         {
-                            var tmpTarget = finalTargets[i];
-                            if (tmpTarget.IsDeath && !CanSelectDeathRole)
+                            var target = finalTargets[i];
+                            if (target.IsDeath && !CanSelectDeathRole)
                             {
                                 continue;
                             }
@@ -436,14 +436,14 @@ using Game.FubenCreator;
                                 // Damage already computed in the pre-pass is reused for its
                                 // target. Any other target is calculated here against the same
                                 // addData.
-                                var damageResultData = damageResult.Find(o => o.Target == tmpTarget);
+                                var damageResultData = damageResult.Find(o => o.Target == target);
                                 if (damageResultData != null)
                                 {
                                     skillDamage = damageResultData.DamageValue;
                                 }
                                 else
                                 {
-                                    skillDamage = BattleHelper.CalculationDamage(damageData, Self, tmpTarget,
+                                    skillDamage = BattleHelper.CalculationDamage(damageData, Self, target,
                                         addData);
                                 }
 
@@ -452,12 +452,12 @@ using Game.FubenCreator;
                                 // Buffs triggered on behaviour damage may rewrite the value
                                 // through valueData, so skillDamage is read back after the
                                 // trigger.
-                                await Self.TriggerBuffs(EBuffTriggerType.BattleBehaviorDamage, tmpTarget, valueData);
+                                await Self.TriggerBuffs(EBuffTriggerType.BattleBehaviorDamage, target, valueData);
                                 skillDamage = valueData.Value;
-                                BattleSkillEffectLogData dlog = null;
+                                BattleSkillEffectLogData damageLog = null;
                                 if (BattleHelper.IsInBattle && BattleHelper.FightContent.LogRecorder != null)
                                 {
-                                    dlog = new BattleSkillEffectLogData()
+                                    damageLog = new BattleSkillEffectLogData()
                                     { LogType = EBattleLogType.BattleSkill, EffectType = EBattleLogEffectType.Damage };
                                 }
 
@@ -466,31 +466,31 @@ using Game.FubenCreator;
                                 // finishes before the next one begins.
                                 if (damageData.IsNotBlock)
                                 {
-                                    tmpTarget.OnHit(Self, skillDamage, damageData, addData,
-                                        sourceRecord, dlog);
+                                    target.OnHit(Self, skillDamage, damageData, addData,
+                                        sourceRecord, damageLog);
                                 }
                                 else
                                 {
-                                    await tmpTarget.OnHit(Self, skillDamage, damageData, addData,
-                                        sourceRecord, dlog);
+                                    await target.OnHit(Self, skillDamage, damageData, addData,
+                                        sourceRecord, damageLog);
                                 }
                             }
                             else
                             {
-                                if (tmpTarget.Model != null && tmpTarget.Model.Hud != null)
+                                if (target.Model != null && target.Model.Hud != null)
                                 {
-                                    tmpTarget.Model.Hud.ShowMissTip(tmpTarget.Model.transform);
+                                    target.Model.Hud.ShowMissTip(target.Model.transform);
                                 }
 
-                                if (tmpTarget.CurrentDefenceData != null)
+                                if (target.CurrentDefenceData != null)
                                 {
                                     if (damageData.IsNotBlock)
                                     {
-                                        tmpTarget.CurrentDefenceData.Run();
+                                        target.CurrentDefenceData.Run();
                                     }
                                     else
                                     {
-                                        await tmpTarget.CurrentDefenceData.Run();
+                                        await target.CurrentDefenceData.Run();
                                     }
                                 }
                             }
@@ -809,7 +809,7 @@ using Game.FubenCreator;
                             var info = infos[i];
                             if (info != null && info.BaseOptions != null)
                             {
-                                var isChageCost = false;
+                                var isChargeCost = false;
                                 for (int j = 0; j < info.BaseOptions.Count; j++)
                                 {
                                     var optionBase = info.BaseOptions[j];
@@ -819,12 +819,12 @@ using Game.FubenCreator;
                                         if (chargingOption.IsSelf &&
                                             chargingOption.CalculateType == ECalculationType.Reduce)
                                         {
-                                            isChageCost = true;
+                                            isChargeCost = true;
                                         }
                                     }
                                 }
 
-                                if (isChageCost && BattleHelper.IsInBattle)
+                                if (isChargeCost && BattleHelper.IsInBattle)
                                 {
                                     DiceResultData dice = new DiceResultData();
                                     dice.Role = Self;
@@ -878,13 +878,13 @@ using Game.FubenCreator;
             }
         }
 
-        private async Task _PlayReloadEffectAfterAction(bool isOffhanWeapon = false)
+        private async Task _PlayReloadEffectAfterAction(bool isOffhandWeapon = false)
         {
             // Reload plays only while Self can act, and only when the bullet or charge weapon
             // still has charge left. It also needs the weapon configured to show a reload effect.
             if (IsAttackAction && BattleSkillData != null && !Self.IsUnableAct)
             {
-                var weapon = isOffhanWeapon ? BattleSkillData.OffHandWeapon : BattleSkillData.MasterHandWeapon;
+                var weapon = isOffhandWeapon ? BattleSkillData.OffHandWeapon : BattleSkillData.MasterHandWeapon;
                 if (weapon != null)
                 {
                     var isUseBullet = weapon.IsUseBullet;
