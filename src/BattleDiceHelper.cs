@@ -261,55 +261,55 @@ public static class BattleDiceHelper
     public static int GetTarRangeRoll(EDiceResult tarResult, bool isCreatMode, int checkValue,
         int maxCreatSucValue = 0, int minCreatFailValue = 0, bool isFixedResult = false)
     {
-        int num = 0;
+        int roll = 0;
         switch (tarResult)
         {
             case EDiceResult.GreatSuccess:
                 // A fixed result returns the border value itself, such as the top of the great
                 // success band or 100 for failures, rather than a random point inside the band.
-                num = isFixedResult ? maxCreatSucValue : UnityEngine.Random.Range(1, maxCreatSucValue + 1);
+                roll = isFixedResult ? maxCreatSucValue : UnityEngine.Random.Range(1, maxCreatSucValue + 1);
                 break;
             case EDiceResult.Success:
                 if (isCreatMode)
                 {
                     // Range's int overload excludes its maximum, hence the +1; in create mode
                     // success starts above the great success band.
-                    num = isFixedResult ? checkValue : UnityEngine.Random.Range(maxCreatSucValue + 1, checkValue + 1);
+                    roll = isFixedResult ? checkValue : UnityEngine.Random.Range(maxCreatSucValue + 1, checkValue + 1);
                 }
                 else
                 {
-                    num = isFixedResult ? checkValue : UnityEngine.Random.Range(1, checkValue + 1);
+                    roll = isFixedResult ? checkValue : UnityEngine.Random.Range(1, checkValue + 1);
                 }
 
                 break;
             case EDiceResult.Fail:
                 if (isCreatMode)
                 {
-                    num = isFixedResult ? minCreatFailValue - 1 : UnityEngine.Random.Range(checkValue + 1, minCreatFailValue);
+                    roll = isFixedResult ? minCreatFailValue - 1 : UnityEngine.Random.Range(checkValue + 1, minCreatFailValue);
                 }
                 else
                 {
-                    num = isFixedResult ? 100 : UnityEngine.Random.Range(checkValue + 1, 101);
+                    roll = isFixedResult ? 100 : UnityEngine.Random.Range(checkValue + 1, 101);
                 }
 
                 break;
             case EDiceResult.GreatFail:
-                num = isFixedResult ? 100 : UnityEngine.Random.Range(minCreatFailValue, 101);
+                roll = isFixedResult ? 100 : UnityEngine.Random.Range(minCreatFailValue, 101);
                 break;
         }
 
         // Empty or inverted bands can give 0 or a value past the scale, so the result is forced
         // into 1 to 100.
-        if (num <= 0)
+        if (roll <= 0)
         {
-            num = GetRollVaule();
+            roll = GetRollVaule();
         }
-        if (num > 100)
+        if (roll > 100)
         {
-            num = 100;
+            roll = 100;
         }
         
-        return num;
+        return roll;
     }
 
     /// <summary>
@@ -407,10 +407,10 @@ public static class BattleDiceHelper
             AgainCombatRangeData targetData = null;
             for (int i = 0; i < CombatAgainDatas.Count; i++)
             {
-                AgainCombatRangeData data1 = CombatAgainDatas[i];
-                if (data1.AtkResult == atkResult && data1.DefResult == defResult)
+                AgainCombatRangeData rangeData = CombatAgainDatas[i];
+                if (rangeData.AtkResult == atkResult && rangeData.DefResult == defResult)
                 {
-                    targetData = data1;
+                    targetData = rangeData;
                     break;
                 }
             }
@@ -423,8 +423,8 @@ public static class BattleDiceHelper
             float allPro = 0;
             for (int i = 0; i < CombatAgainDatas.Count; i++)
             {
-                AgainCombatRangeData data2 = CombatAgainDatas[i];
-                allPro += data2.CalcProValue;
+                AgainCombatRangeData rangeData = CombatAgainDatas[i];
+                allPro += rangeData.CalcProValue;
             }
             for (int i = 0; i < CombatAgainDatas.Count; i++)
             {
@@ -566,12 +566,12 @@ public static class BattleDiceHelper
         {
             value = 100f;
         }
-        float result = 0;
+        float runningTotal = 0;
         for (int i = 0; i < CombatAgainDatas.Count; i++)
         {
             var data = CombatAgainDatas[i];
-            result += data.CalcProValue * 100f;
-            if (value < result)
+            runningTotal += data.CalcProValue * 100f;
+            if (value < runningTotal)
             {
                 return data;
             }
@@ -635,35 +635,35 @@ public static class BattleDiceHelper
         atkDiffValueSuccess = Mathf.Max(atkDiffValueSuccess, atkMaxValueSuccess + 1);
 
         //重新计算 范围/概率  已区分超级成功、困难成功、成功、失败、大失败
-        AgainCombatDiceRangeData ggs = new AgainCombatDiceRangeData();
-        AgainCombatDiceRangeData gss = new AgainCombatDiceRangeData();
-        AgainCombatDiceRangeData gs = new AgainCombatDiceRangeData();
-        AgainCombatDiceRangeData gf = new AgainCombatDiceRangeData();
-        AgainCombatDiceRangeData ggf = new AgainCombatDiceRangeData();
+        AgainCombatDiceRangeData greatSuccessRange = new AgainCombatDiceRangeData();
+        AgainCombatDiceRangeData diffSuccessRange = new AgainCombatDiceRangeData();
+        AgainCombatDiceRangeData successRange = new AgainCombatDiceRangeData();
+        AgainCombatDiceRangeData failRange = new AgainCombatDiceRangeData();
+        AgainCombatDiceRangeData greatFailRange = new AgainCombatDiceRangeData();
 
-        ggs.DiceResult = EDiceResult.GreatSuccess;
+        greatSuccessRange.DiceResult = EDiceResult.GreatSuccess;
         // Example, check 60 with no borders: great success 6, hard success 30, great fail from 96,
         // giving chances .06, .24, .30, .35, .05.
-        ggs.ProValue = (float) atkMaxValueSuccess / 100f;
+        greatSuccessRange.ProValue = (float) atkMaxValueSuccess / 100f;
         
-        gss.DiceResult = EDiceResult.DiffSuc;
-        gss.ProValue = (float) (atkDiffValueSuccess - atkMaxValueSuccess) / 100f;
+        diffSuccessRange.DiceResult = EDiceResult.DiffSuc;
+        diffSuccessRange.ProValue = (float) (atkDiffValueSuccess - atkMaxValueSuccess) / 100f;
         
-        gs.DiceResult = EDiceResult.Success;
-        gs.ProValue = (float) (checkData.CheckValue - atkDiffValueSuccess) / 100f;
+        successRange.DiceResult = EDiceResult.Success;
+        successRange.ProValue = (float) (checkData.CheckValue - atkDiffValueSuccess) / 100f;
         
-        gf.DiceResult = EDiceResult.Fail;
-        gf.ProValue = (float) (atkMinValueFailed - checkData.CheckValue) / 100f;
+        failRange.DiceResult = EDiceResult.Fail;
+        failRange.ProValue = (float) (atkMinValueFailed - checkData.CheckValue) / 100f;
         
-        ggf.DiceResult = EDiceResult.GreatFail;
-        ggf.ProValue = (float) (100 - atkMinValueFailed) / 100f;
+        greatFailRange.DiceResult = EDiceResult.GreatFail;
+        greatFailRange.ProValue = (float) (100 - atkMinValueFailed) / 100f;
         
         List<AgainCombatDiceRangeData> checkRanges = new List<AgainCombatDiceRangeData>();
-        checkRanges.Add(ggs);
-        checkRanges.Add(gss);
-        checkRanges.Add(gs);
-        checkRanges.Add(gf);
-        checkRanges.Add(ggf);
+        checkRanges.Add(greatSuccessRange);
+        checkRanges.Add(diffSuccessRange);
+        checkRanges.Add(successRange);
+        checkRanges.Add(failRange);
+        checkRanges.Add(greatFailRange);
 
         return checkRanges;
     }
@@ -802,7 +802,7 @@ public static class BattleDiceHelper
             
             int maxSucValue = 0;
             int diffValue = 0;
-            int reValue = 0;
+            int successValue = 0;
             int minFailValue = 0;
             
             switch (diceShowType)
@@ -812,7 +812,7 @@ public static class BattleDiceHelper
                 case EDiceShowType.DarkDiceNone:
                     maxSucValue = GetGreatSuccessValue(checkValue, GreatSuccessBorder);
                     diffValue = GetDifficultySuccessValue(checkValue, DifficultySuccessBorder);
-                    reValue = checkValue;
+                    successValue = checkValue;
                     // The minus 1 makes minFailValue the last plain fail value, so the great fail
                     // band starts one above it.
                     minFailValue = GetGreatFailureValue(checkValue, GreatFailureBorder) - 1;
@@ -822,7 +822,7 @@ public static class BattleDiceHelper
                 case EDiceShowType.DarkNotBigSuc:
                     maxSucValue = checkValue;
                     diffValue = checkValue;
-                    reValue = checkValue;
+                    successValue = checkValue;
                     minFailValue = GetGreatFailureValue(checkValue, GreatFailureBorder) - 1;
                     break;
                 //不算必败
@@ -830,7 +830,7 @@ public static class BattleDiceHelper
                 case EDiceShowType.DarkNotBigFail:
                     maxSucValue = GetGreatSuccessValue(checkValue, GreatSuccessBorder);
                     diffValue = GetDifficultySuccessValue(checkValue, DifficultySuccessBorder);
-                    reValue = checkValue;
+                    successValue = checkValue;
                     // At 100 there is no great fail band; the great fail case below then gives
                     // every value above the check instead.
                     minFailValue = 100;
@@ -840,7 +840,7 @@ public static class BattleDiceHelper
                 case EDiceShowType.DarkNotBigAll:
                     maxSucValue = checkValue;
                     diffValue = checkValue;
-                    reValue = checkValue;
+                    successValue = checkValue;
                     minFailValue = 100;
                     break;
                 //判定和判定对抗
@@ -848,7 +848,7 @@ public static class BattleDiceHelper
                 case EDiceShowType.DarkSkillCompare:
                     maxSucValue = GetGreatSuccessValue(checkValue, GreatSuccessBorder);
                     diffValue = GetDifficultySuccessValue(checkValue, DifficultySuccessBorder);
-                    reValue = checkValue;
+                    successValue = checkValue;
                     minFailValue = GetGreatFailureValue(checkValue, GreatFailureBorder) - 1;
                     break;
             }
@@ -861,9 +861,9 @@ public static class BattleDiceHelper
                     case EDiceResult.Success:
                         // If hard success takes up the whole success range, success uses 1 to the
                         // check value instead and overlaps the better bands.
-                        if (reValue > diffValue)
+                        if (successValue > diffValue)
                         {
-                            for (int j = diffValue + 1; j < reValue + 1; j++)
+                            for (int j = diffValue + 1; j < successValue + 1; j++)
                             {
                                 if (!rollValueList.Contains(j))
                                 {
@@ -873,7 +873,7 @@ public static class BattleDiceHelper
                         }
                         else
                         {
-                            for (int j = 1; j < reValue + 1; j++)
+                            for (int j = 1; j < successValue + 1; j++)
                             {
                                 if (!rollValueList.Contains(j))
                                 {
@@ -914,9 +914,9 @@ public static class BattleDiceHelper
                         }
                         break;
                     case EDiceResult.Fail:
-                        if (minFailValue > reValue)
+                        if (minFailValue > successValue)
                         {
-                            for (int j = reValue + 1; j < minFailValue + 1; j++)
+                            for (int j = successValue + 1; j < minFailValue + 1; j++)
                             {
                                 if (!rollValueList.Contains(j))
                                 {
@@ -926,11 +926,11 @@ public static class BattleDiceHelper
                         }
                         break;
                     case EDiceResult.GreatFail:
-                        if (minFailValue > reValue)
+                        if (minFailValue > successValue)
                         {
                             if (minFailValue == 100)
                             {
-                                for (int j = reValue + 1; j < 101; j++)
+                                for (int j = successValue + 1; j < 101; j++)
                                 {
                                     if (!rollValueList.Contains(j))
                                     {
