@@ -58,8 +58,7 @@ public static class BuffHelper
         // below decides instead.
         if (oldBuffData != null && oldBuffData.Config != null && !(unit.IsDeath && oldBuffData.Config.IsDeathClear))
         {
-            EBuffOverlyingType type = oldBuffData.Config.OverlayType;
-            switch (type)
+            switch (oldBuffData.Config.OverlayType)
             {
                 // 当前存在的buff不会被新加buff取代
                 case EBuffOverlyingType.OverlyLayer:
@@ -83,11 +82,11 @@ public static class BuffHelper
                     break;
                 // 当前存在的buff与新加buff叠加
                 case EBuffOverlyingType.Multiple:
-                    BuffData data1 = Singleton<ResManager>.Instance.BuffFactory.GetData(id);
-                    if (data1 != null)
+                    BuffData newInstance = Singleton<ResManager>.Instance.BuffFactory.GetData(id);
+                    if (newInstance != null)
                     {
-                        await data1.AddBuff(unit, source, param);
-                        buffLayer = data1.CurLayer;
+                        await newInstance.AddBuff(unit, source, param);
+                        buffLayer = newInstance.CurLayer;
                     }
                     break;
                 // 不可叠加
