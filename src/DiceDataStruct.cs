@@ -293,10 +293,10 @@ public class DiceResultData
                     }
                     break;
                 case EDiceValueType.ExtraAttr:
-                    var attr2 = (ERoleExtraAttribute)CheckId;
-                    if (Role != null && Role.Data != null && attr2 != ERoleExtraAttribute.None)
+                    var extraAttr = (ERoleExtraAttribute)CheckId;
+                    if (Role != null && Role.Data != null && extraAttr != ERoleExtraAttribute.None)
                     {
-                        result = Role.Data.GetRoleExtraAttrMaxValue(attr2);
+                        result = Role.Data.GetRoleExtraAttrMaxValue(extraAttr);
                     }
                     break;
                 default:
@@ -329,10 +329,10 @@ public class DiceResultData
                     }
                     break;
                 case EDiceValueType.ExtraAttr:
-                    var attr2 = (ERoleExtraAttribute)CheckId;
-                    if (Role != null && Role.Data != null && attr2 != ERoleExtraAttribute.None)
+                    var extraAttr = (ERoleExtraAttribute)CheckId;
+                    if (Role != null && Role.Data != null && extraAttr != ERoleExtraAttribute.None)
                     {
-                        result = Role.Data.GetRoleExtraAttrMinValue(attr2);
+                        result = Role.Data.GetRoleExtraAttrMinValue(extraAttr);
                     }
                     break;
                 default:
@@ -406,8 +406,8 @@ public class DiceResultData
         if (BattleHelper.IsInBattle)
         {
             //处理后排buff减少惩罚骰的效果，这里只做减免1个
-            var isRoleHasOneBuff = Role.CurrentBehaviourData != null && Role.CurrentBehaviourData.IsRunning && BuffHelper.HaveBuff(Role, GameConstants.BACK_POS_BUFF_ID);
-            if (isRoleHasOneBuff)
+            var hasBackRowBuff = Role.CurrentBehaviourData != null && Role.CurrentBehaviourData.IsRunning && BuffHelper.HaveBuff(Role, GameConstants.BACK_POS_BUFF_ID);
+            if (hasBackRowBuff)
             {
                 var isNeedRemove = false;
                 if (Role.CurrentBehaviourData.IsAttackAction)
