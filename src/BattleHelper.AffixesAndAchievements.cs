@@ -444,7 +444,7 @@ public static partial class BattleHelper
     {
         if (datas != null && datas.Count > 0)
         {
-            List<UIItemManagementNumDetailElementData> m_Datas = new List<UIItemManagementNumDetailElementData>();
+            List<UIItemManagementNumDetailElementData> detailDatas = new List<UIItemManagementNumDetailElementData>();
             for (int i = 0; i < datas.Count; i++)
             {
                 ChangeAttrData changeAttrData = datas[i];
@@ -453,75 +453,75 @@ public static partial class BattleHelper
                 if (changeAttrData.RoleAttr != null && changeAttrData.RoleAttr.Type != EHeroAttribute.None)
                 {
                     //添加
-                    var data0 = new UIItemManagementNumDetailElementData();
-                    data0.eElementDataType = EUIItemManagementNumDetailElementDataType.Value;
-                    data0.eHeroAttribute = changeAttrData.RoleAttr.Type;
+                    var detailData = new UIItemManagementNumDetailElementData();
+                    detailData.eElementDataType = EUIItemManagementNumDetailElementDataType.Value;
+                    detailData.eHeroAttribute = changeAttrData.RoleAttr.Type;
                     // Ratio changes store Ratio and set isRatio. Otherwise the Value text is
                     // parsed as an int, and on failure changeValue is left at 0. A dice text such
                     // as "1D4" therefore shows as 0 here.
                     if (changeAttrData.RoleAttr.IsRatio)
                     {
-                        data0.changeValueRatio = changeAttrData.RoleAttr.Ratio;
-                        data0.isRatio = true;
+                        detailData.changeValueRatio = changeAttrData.RoleAttr.Ratio;
+                        detailData.isRatio = true;
                     }
                     else
                     {
-                        Int32.TryParse(changeAttrData.RoleAttr.Value, out data0.changeValue);
+                        Int32.TryParse(changeAttrData.RoleAttr.Value, out detailData.changeValue);
                     }
-                    data0.name = BattleHelper.GetLocalizationKeyData(changeAttrData.RoleAttr.Type, false).GetValue();
+                    detailData.name = BattleHelper.GetLocalizationKeyData(changeAttrData.RoleAttr.Type, false).GetValue();
                     // Rows whose localized name is empty or blank are dropped, so types without a
                     // localization entry produce no row. IsNullOrWhiteSpace alone would already
                     // cover both cases.
-                    if (!string.IsNullOrEmpty(data0.name) &&
-                        !string.IsNullOrWhiteSpace(data0.name))
+                    if (!string.IsNullOrEmpty(detailData.name) &&
+                        !string.IsNullOrWhiteSpace(detailData.name))
                     {
-                        m_Datas.Add(data0);
+                        detailDatas.Add(detailData);
                     }
                 }
                 //角色额外属性
                 if (changeAttrData.RoleExAttr != null && changeAttrData.RoleExAttr.Type != ERoleExtraAttribute.None)
                 {
                     //添加
-                    var data0 = new UIItemManagementNumDetailElementData();
-                    data0.eElementDataType = EUIItemManagementNumDetailElementDataType.Value;
-                    data0.eRoleExtraAttribute = changeAttrData.RoleExAttr.Type;
+                    var detailData = new UIItemManagementNumDetailElementData();
+                    detailData.eElementDataType = EUIItemManagementNumDetailElementDataType.Value;
+                    detailData.eRoleExtraAttribute = changeAttrData.RoleExAttr.Type;
                     if (changeAttrData.RoleExAttr.IsRatio)
                     {
-                        data0.changeValueRatio = changeAttrData.RoleExAttr.Ratio;
-                        data0.isRatio = true;
+                        detailData.changeValueRatio = changeAttrData.RoleExAttr.Ratio;
+                        detailData.isRatio = true;
                     }
                     else
                     {
-                        Int32.TryParse(changeAttrData.RoleExAttr.Value, out data0.changeValue);
+                        Int32.TryParse(changeAttrData.RoleExAttr.Value, out detailData.changeValue);
                     }
-                    data0.name = BattleHelper.GetLocalizationKeyData(changeAttrData.RoleExAttr.Type).GetValue();
-                    if (!string.IsNullOrEmpty(data0.name) &&
-                        !string.IsNullOrWhiteSpace(data0.name))
+                    detailData.name = BattleHelper.GetLocalizationKeyData(changeAttrData.RoleExAttr.Type).GetValue();
+                    if (!string.IsNullOrEmpty(detailData.name) &&
+                        !string.IsNullOrWhiteSpace(detailData.name))
                     {
-                        m_Datas.Add(data0);
+                        detailDatas.Add(detailData);
                     }
                 }
                 //角色技能
                 if (changeAttrData.RoleSkill != null && changeAttrData.RoleSkill.Type != GamePlayEvent.EExploreSkill.None)
                 {
                     //添加
-                    var data0 = new UIItemManagementNumDetailElementData();
-                    data0.eElementDataType = EUIItemManagementNumDetailElementDataType.Value;
-                    data0.eExploreSkill = changeAttrData.RoleSkill.Type;
+                    var detailData = new UIItemManagementNumDetailElementData();
+                    detailData.eElementDataType = EUIItemManagementNumDetailElementDataType.Value;
+                    detailData.eExploreSkill = changeAttrData.RoleSkill.Type;
                     if (changeAttrData.RoleSkill.IsRatio)
                     {
-                        data0.changeValueRatio = changeAttrData.RoleSkill.Ratio;
-                        data0.isRatio = true;
+                        detailData.changeValueRatio = changeAttrData.RoleSkill.Ratio;
+                        detailData.isRatio = true;
                     }
                     else
                     {
-                        Int32.TryParse(changeAttrData.RoleSkill.Value, out data0.changeValue);
+                        Int32.TryParse(changeAttrData.RoleSkill.Value, out detailData.changeValue);
                     }
-                    data0.name = BattleHelper.GetLocalizationKeyData(changeAttrData.RoleSkill.Type).GetValue();
-                    if (!string.IsNullOrEmpty(data0.name) &&
-                        !string.IsNullOrWhiteSpace(data0.name))
+                    detailData.name = BattleHelper.GetLocalizationKeyData(changeAttrData.RoleSkill.Type).GetValue();
+                    if (!string.IsNullOrEmpty(detailData.name) &&
+                        !string.IsNullOrWhiteSpace(detailData.name))
                     {
-                        m_Datas.Add(data0);
+                        detailDatas.Add(detailData);
                     }
                 }
                 //骰子
@@ -532,18 +532,18 @@ public static partial class BattleHelper
                         !changeAttrData.ExDiceData.HeroAttribute.IsTemp)
                     {
                         //添加
-                        var data0 = new UIItemManagementNumDetailElementData();
-                        data0.eElementDataType = EUIItemManagementNumDetailElementDataType.Dice;
-                        data0.eHeroAttribute = changeAttrData.ExDiceData.HeroAttribute.Type;
-                        data0.diceCount = changeAttrData.ExDiceData.HeroAttribute.Value;
+                        var detailData = new UIItemManagementNumDetailElementData();
+                        detailData.eElementDataType = EUIItemManagementNumDetailElementDataType.Dice;
+                        detailData.eHeroAttribute = changeAttrData.ExDiceData.HeroAttribute.Type;
+                        detailData.diceCount = changeAttrData.ExDiceData.HeroAttribute.Value;
                         // diceCount keeps its sign. isReduceDice is derived from the same value,
                         // so a count of 0 is treated as a non-reducing row.
-                        data0.isReduceDice = changeAttrData.ExDiceData.HeroAttribute.Value < 0;
-                        data0.name = BattleHelper.GetLocalizationKeyData(changeAttrData.ExDiceData.HeroAttribute.Type, false).GetValue();
-                        if (!string.IsNullOrEmpty(data0.name) &&
-                            !string.IsNullOrWhiteSpace(data0.name))
+                        detailData.isReduceDice = changeAttrData.ExDiceData.HeroAttribute.Value < 0;
+                        detailData.name = BattleHelper.GetLocalizationKeyData(changeAttrData.ExDiceData.HeroAttribute.Type, false).GetValue();
+                        if (!string.IsNullOrEmpty(detailData.name) &&
+                            !string.IsNullOrWhiteSpace(detailData.name))
                         {
-                            m_Datas.Add(data0);
+                            detailDatas.Add(detailData);
                         }
                     }
                     //角色额外属性
@@ -551,16 +551,16 @@ public static partial class BattleHelper
                         !changeAttrData.ExDiceData.ExtraAttribute.IsTemp)
                     {
                         //添加
-                        var data0 = new UIItemManagementNumDetailElementData();
-                        data0.eElementDataType = EUIItemManagementNumDetailElementDataType.Dice;
-                        data0.eRoleExtraAttribute = changeAttrData.ExDiceData.ExtraAttribute.Type;
-                        data0.diceCount = changeAttrData.ExDiceData.ExtraAttribute.Value;
-                        data0.isReduceDice = changeAttrData.ExDiceData.ExtraAttribute.Value < 0;
-                        data0.name = BattleHelper.GetLocalizationKeyData(changeAttrData.ExDiceData.ExtraAttribute.Type).GetValue();
-                        if (!string.IsNullOrEmpty(data0.name) &&
-                            !string.IsNullOrWhiteSpace(data0.name))
+                        var detailData = new UIItemManagementNumDetailElementData();
+                        detailData.eElementDataType = EUIItemManagementNumDetailElementDataType.Dice;
+                        detailData.eRoleExtraAttribute = changeAttrData.ExDiceData.ExtraAttribute.Type;
+                        detailData.diceCount = changeAttrData.ExDiceData.ExtraAttribute.Value;
+                        detailData.isReduceDice = changeAttrData.ExDiceData.ExtraAttribute.Value < 0;
+                        detailData.name = BattleHelper.GetLocalizationKeyData(changeAttrData.ExDiceData.ExtraAttribute.Type).GetValue();
+                        if (!string.IsNullOrEmpty(detailData.name) &&
+                            !string.IsNullOrWhiteSpace(detailData.name))
                         {
-                            m_Datas.Add(data0);
+                            detailDatas.Add(detailData);
                         }
                     }
                     //角色技能
@@ -568,21 +568,21 @@ public static partial class BattleHelper
                         !changeAttrData.ExDiceData.ExploreSkill.IsTemp)
                     {
                         //添加
-                        var data0 = new UIItemManagementNumDetailElementData();
-                        data0.eElementDataType = EUIItemManagementNumDetailElementDataType.Dice;
-                        data0.eExploreSkill = changeAttrData.ExDiceData.ExploreSkill.Type;
-                        data0.diceCount = changeAttrData.ExDiceData.ExploreSkill.Value;
-                        data0.isReduceDice = changeAttrData.ExDiceData.ExploreSkill.Value < 0;
-                        data0.name = BattleHelper.GetLocalizationKeyData(changeAttrData.ExDiceData.ExploreSkill.Type).GetValue();
-                        if (!string.IsNullOrEmpty(data0.name) &&
-                            !string.IsNullOrWhiteSpace(data0.name))
+                        var detailData = new UIItemManagementNumDetailElementData();
+                        detailData.eElementDataType = EUIItemManagementNumDetailElementDataType.Dice;
+                        detailData.eExploreSkill = changeAttrData.ExDiceData.ExploreSkill.Type;
+                        detailData.diceCount = changeAttrData.ExDiceData.ExploreSkill.Value;
+                        detailData.isReduceDice = changeAttrData.ExDiceData.ExploreSkill.Value < 0;
+                        detailData.name = BattleHelper.GetLocalizationKeyData(changeAttrData.ExDiceData.ExploreSkill.Type).GetValue();
+                        if (!string.IsNullOrEmpty(detailData.name) &&
+                            !string.IsNullOrWhiteSpace(detailData.name))
                         {
-                            m_Datas.Add(data0);
+                            detailDatas.Add(detailData);
                         }
                     }
                 }
             }
-            return m_Datas;
+            return detailDatas;
         }
         return null;
     }
@@ -811,8 +811,8 @@ public static partial class BattleHelper
         {
             for (int i=0;i< list.Count;i++)
             {
-                var r = list[i];
-                var baseData = r.BaseData;
+                var libraryRole = list[i];
+                var baseData = libraryRole.BaseData;
                 if (baseData != null)
                 {
                     TraitHelper.CheckCrazyTraitWakeAchievements(baseData);
@@ -841,8 +841,8 @@ public static partial class BattleHelper
             int unlockCount = 0;
             for (int i=0;i< list.Count;i++)
             {
-                var p = list[i];
-                if (p.Unlock)
+                var partner = list[i];
+                if (partner.Unlock)
                 {
                     unlockCount++;
                 }
