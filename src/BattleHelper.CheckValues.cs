@@ -693,39 +693,39 @@ public static partial class BattleHelper
     {
         if (data == null)
             return null;
-        global::Game.SkillData.BattleSkillData tempData = new global::Game.SkillData.BattleSkillData();
+        global::Game.SkillData.BattleSkillData copy = new global::Game.SkillData.BattleSkillData();
         // The whole skill is cloned first. Selected fields are then reassigned so they point back
         // to the source's live role and weapons instead of clones.
-        tempData = GameHelper.Clone(data);
+        copy = GameHelper.Clone(data);
         if (data.Config != null)
         {
-            tempData.Config = GameHelper.Clone(data.Config);
+            copy.Config = GameHelper.Clone(data.Config);
         }
-        tempData.Role = data.Role;
-        tempData.MasterHandWeapon = data.MasterHandWeapon;
-        tempData.OffHandWeapon = data.OffHandWeapon;
-        tempData.CurrentWeapon = data.CurrentWeapon;
+        copy.Role = data.Role;
+        copy.MasterHandWeapon = data.MasterHandWeapon;
+        copy.OffHandWeapon = data.OffHandWeapon;
+        copy.CurrentWeapon = data.CurrentWeapon;
         if (data.SelectItems != null)
         {
-            tempData.SelectItems = new List<MOD_Dynamic_Item>();
+            copy.SelectItems = new List<MOD_Dynamic_Item>();
             // A fresh list that still holds the same item objects, so item state stays shared with
             // the source.
-            tempData.SelectItems.AddRange(data.SelectItems);
+            copy.SelectItems.AddRange(data.SelectItems);
         }
-        tempData.EffectItemInfo = data.EffectItemInfo;
-        return tempData;
+        copy.EffectItemInfo = data.EffectItemInfo;
+        return copy;
     }
 
     public static global::Game.SkillData.MagicSkillData CopyMagicSkillData(global::Game.SkillData.MagicSkillData data)
     {
         if (data == null)
             return null;
-        global::Game.SkillData.MagicSkillData tempData = new global::Game.SkillData.MagicSkillData();
+        global::Game.SkillData.MagicSkillData copy = new global::Game.SkillData.MagicSkillData();
         // The config is cloned separately from the rest of the magic skill.
-        tempData = GameHelper.Clone(data);
-        tempData.Config = GameHelper.Clone(data.Config);
-        tempData.UnlockLevel = data.UnlockLevel;
-        return tempData;
+        copy = GameHelper.Clone(data);
+        copy.Config = GameHelper.Clone(data.Config);
+        copy.UnlockLevel = data.UnlockLevel;
+        return copy;
     }
 
     public static BattleActiveBehaviorData CopyBattleBehaviorData(BattleActiveBehaviorData data)
@@ -733,39 +733,39 @@ public static partial class BattleHelper
         if (data == null)
             return null;
 
-        BattleActiveBehaviorData tempData = new BattleActiveBehaviorData();
+        BattleActiveBehaviorData copy = new BattleActiveBehaviorData();
         // After cloning, roles are reassigned to the live battle roles, and the role lists are
         // rebuilt over the same roles. Targets, CurDiceCheckTargets, SceneAddFilter and
         // FilterRoles must be non-null in the source.
-        tempData = GameHelper.Clone(data);
-        tempData.ActionType = data.ActionType;
+        copy = GameHelper.Clone(data);
+        copy.ActionType = data.ActionType;
         if (data.BattleSkillData != null)
         {
             // Nested skill data goes through its own copy helper, so its role and weapon
             // references are also kept live.
-            tempData.BattleSkillData = CopyBattleSkillData(data.BattleSkillData);
+            copy.BattleSkillData = CopyBattleSkillData(data.BattleSkillData);
         }
         if (data.MagicData != null)
         {
-            tempData.MagicData = CopyMagicSkillData(data.MagicData);
+            copy.MagicData = CopyMagicSkillData(data.MagicData);
         }
-        tempData.Self = data.Self;
-        tempData.Targets = new List<BattleRole>();
-        tempData.Targets.AddRange(data.Targets);
-        tempData.CurDiceCheckTargets = new List<BattleRole>();
-        tempData.CurDiceCheckTargets.AddRange(data.CurDiceCheckTargets);
-        tempData.SceneAddFilter = new List<BattleRole>();
-        tempData.SceneAddFilter.AddRange(data.SceneAddFilter);
-        tempData.InterceptTarget = data.InterceptTarget;
+        copy.Self = data.Self;
+        copy.Targets = new List<BattleRole>();
+        copy.Targets.AddRange(data.Targets);
+        copy.CurDiceCheckTargets = new List<BattleRole>();
+        copy.CurDiceCheckTargets.AddRange(data.CurDiceCheckTargets);
+        copy.SceneAddFilter = new List<BattleRole>();
+        copy.SceneAddFilter.AddRange(data.SceneAddFilter);
+        copy.InterceptTarget = data.InterceptTarget;
         if (data.CurrentDiceElementData != null)
         {
-            tempData.CurrentDiceElementData = GameHelper.Clone(data.CurrentDiceElementData);
+            copy.CurrentDiceElementData = GameHelper.Clone(data.CurrentDiceElementData);
         }
-        tempData.MagicNoCost = data.MagicNoCost;
-        tempData.IsCompleted = data.IsCompleted;
-        tempData.FilterRoles = new List<BattleRole>();
-        tempData.FilterRoles.AddRange(data.FilterRoles);
-        return tempData;
+        copy.MagicNoCost = data.MagicNoCost;
+        copy.IsCompleted = data.IsCompleted;
+        copy.FilterRoles = new List<BattleRole>();
+        copy.FilterRoles.AddRange(data.FilterRoles);
+        return copy;
     }
 
     //强化词条的名字(魔法石光源、点火、易燃...)
