@@ -124,11 +124,11 @@ public static partial class BattleHelper
         {
             // Adds one D4 for every 4 points of current MP, rounding down. For example, 13 MP
             // gives 3, so "+3D4" is appended. Below 4 MP nothing is added.
-            int sp = source.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentMp) / 4;
-            if (sp > 0)
+            int mpDiceCount = source.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentMp) / 4;
+            if (mpDiceCount > 0)
             {
-                string s = "+" + sp.ToString() + "D4";
-                baseDamageStr += s;
+                string mpDiceStr = "+" + mpDiceCount.ToString() + "D4";
+                baseDamageStr += mpDiceStr;
             }
         }
 
@@ -150,7 +150,7 @@ public static partial class BattleHelper
             bonusRoll = source.Data.DamageBonus;
 
         // 对非普通类型的伤害，无视护甲
-        if ((int)damageData.DamageType != 0 || isDirectDamage)
+        if (damageData.DamageType != Game.SkillData.EDamageType.Ordinary || isDirectDamage)
         {
             ignoreArmor = true;
             GameHelper.MyDebug("非普通伤害，无视护甲",5);
@@ -357,16 +357,16 @@ public static partial class BattleHelper
                                 // to the running total, so later elements compound on earlier
                                 // ones. For example, with a total of 12, Percent 0.1 and a floor
                                 // of 3, the element adds 3 (not 1.2), giving 15.
-                                float temp = addDamageValue * addElement.Percent;
+                                float percentValue = addDamageValue * addElement.Percent;
                                 float result = 0;
                                 if (addElement.Percent > 0 && addElement.FloorDamageValue > 0)
                                 {
-                                    result = Mathf.Max(temp, addElement.FloorDamageValue);
+                                    result = Mathf.Max(percentValue, addElement.FloorDamageValue);
 
                                 }
                                 else if (addElement.Percent < 0 && addElement.FloorDamageValue < 0)
                                 {
-                                    result = Mathf.Min(temp, addElement.FloorDamageValue);
+                                    result = Mathf.Min(percentValue, addElement.FloorDamageValue);
                                 }
                                 addDamageValue += result;
                                 floorDamageValue += result;
@@ -413,16 +413,16 @@ public static partial class BattleHelper
                         {
                             if (addElement.FloorDamageValue != 0)
                             {
-                                float temp = addDamageValue * addElement.Percent;
+                                float percentValue = addDamageValue * addElement.Percent;
                                 float result = 0;
                                 if (addElement.Percent > 0 && addElement.FloorDamageValue > 0)
                                 {
-                                    result = Mathf.Max(temp, addElement.FloorDamageValue);
+                                    result = Mathf.Max(percentValue, addElement.FloorDamageValue);
 
                                 }
                                 else if (addElement.Percent < 0 && addElement.FloorDamageValue < 0)
                                 {
-                                    result = Mathf.Min(temp, addElement.FloorDamageValue);
+                                    result = Mathf.Min(percentValue, addElement.FloorDamageValue);
                                 }
                                 addDamageValue += result;
                                 floorDamageValue += result;
@@ -457,12 +457,12 @@ public static partial class BattleHelper
                         {
                             if (weapon.Armor > 0)
                             {
-                                int offset = hurtValue;
+                                int damageBefore = hurtValue;
                                 hurtValue = Mathf.Max(hurtValue - weapon.Armor, 0);
-                                int temp = offset - hurtValue;
-                                if (temp > 0)
+                                int absorbed = damageBefore - hurtValue;
+                                if (absorbed > 0)
                                 {
-                                    disArmorAmount += temp;
+                                    disArmorAmount += absorbed;
                                 }
                             }
                             // Once damage reaches 0, later pieces and the role's own armour are
@@ -485,12 +485,12 @@ public static partial class BattleHelper
                         {
                             if (equip.Armor > 0)
                             {
-                                int offset = hurtValue;
+                                int damageBefore = hurtValue;
                                 hurtValue = Mathf.Max(hurtValue - equip.Armor, 0);
-                                int temp = offset - hurtValue;
-                                if (temp > 0)
+                                int absorbed = damageBefore - hurtValue;
+                                if (absorbed > 0)
                                 {
-                                    disArmorAmount += temp;
+                                    disArmorAmount += absorbed;
                                 }
                             }
                             if (hurtValue <= 0)
@@ -506,12 +506,12 @@ public static partial class BattleHelper
                 // 计算人物自身护甲
                 if (!armorOver && target.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.Armor) > 0)
                 {
-                    int cur = hurtValue;
+                    int damageBefore = hurtValue;
                     hurtValue = Mathf.Max(hurtValue - target.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.Armor), 0);
-                    int temp = cur - hurtValue;
-                    if (temp > 0)
+                    int absorbed = damageBefore - hurtValue;
+                    if (absorbed > 0)
                     {
-                        disArmorAmount += temp;
+                        disArmorAmount += absorbed;
                     }
                 }
             }
@@ -835,11 +835,11 @@ public static partial class BattleHelper
                         data.DiceType = EExDiceType.Reward;
                         for (int j = 0; j < diff; j++)
                         {
-                            int roll2 = diceValue.GetValue();
-                            data.DiceResultList.Add(roll2);
-                            if (roll2 < data.ResultValue)
+                            int extraRoll = diceValue.GetValue();
+                            data.DiceResultList.Add(extraRoll);
+                            if (extraRoll < data.ResultValue)
                             {
-                                data.ResultValue = roll2;
+                                data.ResultValue = extraRoll;
                             }
                         }
                     }
@@ -848,11 +848,11 @@ public static partial class BattleHelper
                         data.DiceType = EExDiceType.Punish;
                         for (int j = 0; j < Mathf.Abs(diff); j++)
                         {
-                            int roll2 = diceValue.GetValue();
-                            data.DiceResultList.Add(roll2);
-                            if (roll2 > data.ResultValue)
+                            int extraRoll = diceValue.GetValue();
+                            data.DiceResultList.Add(extraRoll);
+                            if (extraRoll > data.ResultValue)
                             {
-                                data.ResultValue = roll2;
+                                data.ResultValue = extraRoll;
                             }
                         }
                     }
