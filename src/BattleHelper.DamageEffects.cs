@@ -627,10 +627,10 @@ public static partial class BattleHelper
             // Anything other than exactly one D (such as "1d6d2") gives an empty string.
             if (strs.Length == 2)
             {
-                int tmpValue = 0;
+                int diceCount = 0;
                 // A count that can't be parsed (such as "d6") is kept as it is and not multiplied.
-                if (int.TryParse(strs[0], out tmpValue))
-                    strs[0] = (tmpValue * layer).ToString();
+                if (int.TryParse(strs[0], out diceCount))
+                    strs[0] = (diceCount * layer).ToString();
                 result = string.Format("{0}D{1}", strs[0], strs[1]);
             }
         }
@@ -653,23 +653,19 @@ public static partial class BattleHelper
     {
         if (data.RoleAttr != null)
         {
-            var tmpStr = data.RoleAttr.Value;
-            data.RoleAttr.Value = DoubleChangeValue(tmpStr, layer);
+            data.RoleAttr.Value = DoubleChangeValue(data.RoleAttr.Value, layer);
         }
         if (data.RoleExAttr != null)
         {
-            var tmpStr = data.RoleExAttr.Value;
-            data.RoleExAttr.Value = DoubleChangeValue(tmpStr, layer);
+            data.RoleExAttr.Value = DoubleChangeValue(data.RoleExAttr.Value, layer);
         }
         if (data.RoleSkill != null)
         {
-            var tmpStr = data.RoleSkill.Value;
-            data.RoleSkill.Value = DoubleChangeValue(tmpStr, layer);
+            data.RoleSkill.Value = DoubleChangeValue(data.RoleSkill.Value, layer);
         }
         if (data.RoleSystemAttr != null)
         {
-            var tmpStr = data.RoleSystemAttr.Value;
-            data.RoleSystemAttr.Value = DoubleChangeValue(tmpStr, layer);
+            data.RoleSystemAttr.Value = DoubleChangeValue(data.RoleSystemAttr.Value, layer);
         }
         return data;
     }
@@ -707,7 +703,7 @@ public static partial class BattleHelper
 
         // The facing direction is saved before the swap and put back afterwards, because the new
         // model would otherwise face its default way.
-        ERoleDir tmpDir = role.CurrentRecordData.Loaction.Dir;
+        ERoleDir savedDir = role.CurrentRecordData.Loaction.Dir;
         GameObject resModelObj = null;
         // An override name takes priority over the model reference.
         if (!string.IsNullOrEmpty(overrideModelName))
@@ -753,7 +749,7 @@ public static partial class BattleHelper
         // role point to it.
         newModelScript.enabled = false;
         rRole.Model = newModelScript;
-        role.FreshDir(tmpDir);
+        role.FreshDir(savedDir);
 
         // The chosen model is written to the role data; the reference is cloned, so later edits to
         // the caller's reference do not change it.
@@ -799,17 +795,17 @@ public static partial class BattleHelper
                 int paramLength = 1;
                 if (param != null)
                     paramLength += param.Length;
-                var o = new object[paramLength];
-                for (int j = 0; j < o.Length; j++)
+                var args = new object[paramLength];
+                for (int j = 0; j < args.Length; j++)
                 {
                     if (j == 0)
-                        o[j] = role;
+                        args[j] = role;
                     else
-                        o[j] = param[j - 1];
+                        args[j] = param[j - 1];
                 }
                 // Each role's event is awaited before the next one fires, so handlers run one at a
                 // time in team order.
-                await Singleton<GameEventManager>.Instance.TriggerEvent(eventId, o);
+                await Singleton<GameEventManager>.Instance.TriggerEvent(eventId, args);
             }
         }
     }
@@ -831,15 +827,15 @@ public static partial class BattleHelper
                 int paramLength = 1;
                 if (param != null)
                     paramLength += param.Length;
-                var o = new object[paramLength];
-                for (int j = 0; j < o.Length; j++)
+                var args = new object[paramLength];
+                for (int j = 0; j < args.Length; j++)
                 {
                     if (j == 0)
-                        o[j] = role;
+                        args[j] = role;
                     else
-                        o[j] = param[j - 1];
+                        args[j] = param[j - 1];
                 }
-                await Singleton<GameEventManager>.Instance.TriggerEvent(eventId, o);
+                await Singleton<GameEventManager>.Instance.TriggerEvent(eventId, args);
             }
         }
     }
@@ -860,15 +856,15 @@ public static partial class BattleHelper
                 int paramLength = 1;
                 if (param != null)
                     paramLength += param.Length;
-                var o = new object[paramLength];
-                for (int j = 0; j < o.Length; j++)
+                var args = new object[paramLength];
+                for (int j = 0; j < args.Length; j++)
                 {
                     if (j == 0)
-                        o[j] = role;
+                        args[j] = role;
                     else
-                        o[j] = param[j-1];
+                        args[j] = param[j-1];
                 }
-                await Singleton<GameEventManager>.Instance.TriggerEvent(eventId, o);
+                await Singleton<GameEventManager>.Instance.TriggerEvent(eventId, args);
             }
         }
     }
