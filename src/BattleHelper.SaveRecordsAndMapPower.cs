@@ -494,8 +494,8 @@ using Object = UnityEngine.Object;
                 List<MapRecordValue> list = SceneHeroData.Info.EventRecords;
                 if (list != null)
                 {
-                    MapRecordValue m = list.Find(o => o.Key == key);
-                    if (m != null)
+                    MapRecordValue record = list.Find(o => o.Key == key);
+                    if (record != null)
                     {
                         return true;
                     }
@@ -521,8 +521,8 @@ using Object = UnityEngine.Object;
                     return;
                 }
 
-                MapRecordValue m = list.Find(o => o.Key == savePowerKey);
-                if (m == null)
+                MapRecordValue record = list.Find(o => o.Key == savePowerKey);
+                if (record == null)
                 {
                     MapRecordValue value = new MapRecordValue();
                     value.Key = savePowerKey;
@@ -531,7 +531,7 @@ using Object = UnityEngine.Object;
                 }
                 else
                 {
-                    m.Count = movePower;
+                    record.Count = movePower;
                 }
             }
             
@@ -550,8 +550,8 @@ using Object = UnityEngine.Object;
                     return 0;
                 }
 
-                MapRecordValue m = list.Find(o => o.Key == savePowerKey); 
-                if (m == null)
+                MapRecordValue record = list.Find(o => o.Key == savePowerKey); 
+                if (record == null)
                 {
                     int result = 0;
                     StoryModuleData module = BattleHelper.CurModule;
@@ -571,7 +571,7 @@ using Object = UnityEngine.Object;
                 }
                 else
                 {
-                    return m.Count;
+                    return record.Count;
                 }
             }
             
@@ -587,8 +587,8 @@ using Object = UnityEngine.Object;
                     return;
                 }
 
-                MapRecordValue m = list.Find(o => o.Key == savePowerKey);
-                if (m == null)
+                MapRecordValue record = list.Find(o => o.Key == savePowerKey);
+                if (record == null)
                 {
                     MapRecordValue value = new MapRecordValue();
                     value.Key = savePowerKey;
@@ -597,7 +597,7 @@ using Object = UnityEngine.Object;
                 }
                 else
                 {
-                    m.Count = maxPower;
+                    record.Count = maxPower;
                 }
             }
             
@@ -614,8 +614,8 @@ using Object = UnityEngine.Object;
                     return 0;
                 }
 
-                MapRecordValue m = list.Find(o => o.Key == savePowerKey); 
-                if (m == null)
+                MapRecordValue record = list.Find(o => o.Key == savePowerKey); 
+                if (record == null)
                 {
                     //获取到最大值
                     int result = 0;
@@ -628,7 +628,7 @@ using Object = UnityEngine.Object;
                 }
                 else
                 {
-                    return m.Count;
+                    return record.Count;
                 }
             }
             
@@ -641,14 +641,14 @@ using Object = UnityEngine.Object;
                 int power = 0;
                 
                 string savePowerKey = "MaxPowerKey";
-                MapRecordValue savem = null;
+                MapRecordValue savedRecord = null;
                 List<MapRecordValue> list = SceneHeroData.Info.EventRecords;
                 if (list != null)
                 {
-                    MapRecordValue m = list.Find(o => o.Key == savePowerKey); 
-                    if (m != null)
+                    MapRecordValue record = list.Find(o => o.Key == savePowerKey); 
+                    if (record != null)
                     {
-                        savem = m;
+                        savedRecord = record;
                     }
                 }
                 
@@ -656,9 +656,9 @@ using Object = UnityEngine.Object;
                 // With module info present, a saved maximum wins over the map's MovePower.
                 if (module != null && module.Config != null && module.Config.Map != null)
                 {
-                    if (savem != null)
+                    if (savedRecord != null)
                     {
-                        power = savem.Count;
+                        power = savedRecord.Count;
                     }
                     else
                     {
