@@ -94,7 +94,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     }
 
    
-#if OTHER_VERSION // uses BattleRole.Skills, BattleHelper.FightWave, InjectManager, IBattleActionService and the extend-action elements, which this version lacks; nothing calls it (this version lists skills in _ShowSkillSelectMenu, UIBattlePanel.10.cs)
+#if OTHER_VERSION // uses BattleRole.Skills, BattleHelper.FightWave, InjectManager, IBattleActionService and the extend-action elements, which this version lacks; nothing calls it (this version lists skills in _ShowSkillSelectMenu, UIBattlePanel.SkillSelectMenu.cs)
     /// <summary>
     /// 显示技能列表
     /// </summary>

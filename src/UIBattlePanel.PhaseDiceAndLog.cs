@@ -210,7 +210,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
         }
     }
 
-#if OTHER_VERSION // dice shown through HUD members (RandomDiceAnim, DiceValueBox, CreateBattleDiceElement) and EDiceResult.Greater/Less, which this version lacks; this version's copy is in UIBattlePanel.12.cs
+#if OTHER_VERSION // dice shown through HUD members (RandomDiceAnim, DiceValueBox, CreateBattleDiceElement) and EDiceResult.Greater/Less, which this version lacks; this version's copy is in UIBattlePanel.DiceAndLog.cs
     public async Task CreateDiceElement(List<BattleDiceData> list, bool isCompare = false)
     {
         if(list == null || list.Count == 0)
@@ -307,7 +307,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
         }
     }
 
-#if OTHER_VERSION // dice shown through HUD members (RandomDiceAnim, DiceValueBox, CreateBattleDiceElement) and EDiceResult.Greater/Less, which this version lacks; this version's copy is in UIBattlePanel.12.cs
+#if OTHER_VERSION // dice shown through HUD members (RandomDiceAnim, DiceValueBox, CreateBattleDiceElement) and EDiceResult.Greater/Less, which this version lacks; this version's copy is in UIBattlePanel.DiceAndLog.cs
     public async Task PlayDiceAnim(DiceResultData target, bool ignoreDeath = false)
     {
         if (target == null)
@@ -1021,7 +1021,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
         }
     }
 
-#if OTHER_VERSION // uses BattleLogRecorder.SetContentText and FightContent.StaticTipRecord, which this version lacks; this version's copies are in UIBattlePanel.12.cs and UIBattlePanel.13.cs
+#if OTHER_VERSION // uses BattleLogRecorder.SetContentText and FightContent.StaticTipRecord, which this version lacks; this version's copies are in UIBattlePanel.DiceAndLog.cs and UIBattlePanel.TipsAndTeamPosition.cs
     /// <summary>
     /// 展示战报日志
     /// </summary>
