@@ -212,85 +212,85 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
         Button_ReorganizeItem.interactable = !reorganizeItemDisable;
         Button_ChangeTeamPos.interactable = !changePosDisable;
 
-        var selectable = Button_ReorganizeEquip.navigation;
+        var equipNavigation = Button_ReorganizeEquip.navigation;
         if (reorganizeItemDisable)
         {
             //物品栏关掉了，如果换位也关了就跳转到战斗日志，否则换位
             if (changePosDisable)
             {
-                selectable.selectOnRight = Button_BattleLog;
+                equipNavigation.selectOnRight = Button_BattleLog;
             }
             else
             {
-                selectable.selectOnRight = Button_ChangeTeamPos;
+                equipNavigation.selectOnRight = Button_ChangeTeamPos;
             }
         }
         else
         {
             //改为物品栏
-            selectable.selectOnRight = Button_ReorganizeItem;
+            equipNavigation.selectOnRight = Button_ReorganizeItem;
         }
-        Button_ReorganizeEquip.navigation = selectable;
+        Button_ReorganizeEquip.navigation = equipNavigation;
 
-        var selectable1 = Button_ReorganizeItem.navigation;
+        var itemNavigation = Button_ReorganizeItem.navigation;
         if (reorganizeItemDisable)
         {
             // A disabled button gets navigation mode None, so no other button's link can land on
             // it.
-            selectable1.mode = Navigation.Mode.None;
+            itemNavigation.mode = Navigation.Mode.None;
         }
         else
         {
-            selectable1.mode = Navigation.Mode.Explicit;
-            selectable1.selectOnLeft = Button_ReorganizeEquip;
+            itemNavigation.mode = Navigation.Mode.Explicit;
+            itemNavigation.selectOnLeft = Button_ReorganizeEquip;
             if (changePosDisable)
             {
-                selectable1.selectOnRight = Button_BattleLog;
+                itemNavigation.selectOnRight = Button_BattleLog;
             }
             else
             {
-                selectable1.selectOnRight = Button_ChangeTeamPos;
+                itemNavigation.selectOnRight = Button_ChangeTeamPos;
             }
         }
-        Button_ReorganizeItem.navigation = selectable1;
+        Button_ReorganizeItem.navigation = itemNavigation;
 
-        var selectable2 = Button_ChangeTeamPos.navigation;
+        var changePosNavigation = Button_ChangeTeamPos.navigation;
         if (changePosDisable)
         {
-            selectable2.mode = Navigation.Mode.None;
+            changePosNavigation.mode = Navigation.Mode.None;
         }
         else
         {
-            selectable2.mode = Navigation.Mode.Explicit;
-            selectable2.selectOnRight = Button_BattleLog;
+            changePosNavigation.mode = Navigation.Mode.Explicit;
+            changePosNavigation.selectOnRight = Button_BattleLog;
             if (reorganizeItemDisable)
             {
-                selectable2.selectOnLeft = Button_ReorganizeEquip;
+                changePosNavigation.selectOnLeft = Button_ReorganizeEquip;
             }
             else
             {
-                selectable2.selectOnLeft = Button_ReorganizeItem;
+                changePosNavigation.selectOnLeft = Button_ReorganizeItem;
             }
         }
-        Button_ChangeTeamPos.navigation = selectable2;
+        Button_ChangeTeamPos.navigation = changePosNavigation;
 
-        var selectable3 = Button_BattleLog.navigation;
+        var battleLogNavigation = Button_BattleLog.navigation;
         if (changePosDisable)
         {
             if (reorganizeItemDisable)
             {
-                selectable3.selectOnLeft = Button_ReorganizeEquip;
+                battleLogNavigation.selectOnLeft = Button_ReorganizeEquip;
             }
             else
             {
-                selectable3.selectOnLeft = Button_ReorganizeItem;
+                battleLogNavigation.selectOnLeft = Button_ReorganizeItem;
             }
         }
         else
         {
-            selectable3.selectOnLeft = Button_ChangeTeamPos;
+            battleLogNavigation.selectOnLeft = Button_ChangeTeamPos;
         }
-        Button_BattleLog.navigation = selectable3;
+        Button_BattleLog.navigation = battleLogNavigation;
     }
 
     private void _CloseReorganizeEquipMenu()
@@ -338,7 +338,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     {
         // The three arguments are the config index, normal throw and weapon throw. The callback
         // does nothing if the panel has already closed or nothing is selected.
-        UnityAction<int, bool, bool> callback = new UnityAction<int, bool, bool>((int o, bool a, bool b) =>
+        UnityAction<int, bool, bool> callback = new UnityAction<int, bool, bool>((int configIndex, bool isNormalThrow, bool isWeaponThrow) =>
         {
             if (PrefabSingleton<UIItemManagementPanel>.Instance.IsOpen)
             {
@@ -346,7 +346,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
                 var item = PrefabSingleton<UIItemManagementPanel>.Instance.SelectUsageItem;
                 if (item != null)
                 {
-                    UseItemProcess(item, o, a, b);
+                    UseItemProcess(item, configIndex, isNormalThrow, isWeaponThrow);
                 }
             }
         });
@@ -567,8 +567,8 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
                             {
                                 // The upper bound filterRole.Count is used as the exclusive end,
                                 // since every index up to Count-1 must stay valid.
-                                var index1 = BattleHelper.RandomRange(0, filterRole.Count);
-                                targets.Add(filterRole[index1]);
+                                var randomIndex = BattleHelper.RandomRange(0, filterRole.Count);
+                                targets.Add(filterRole[randomIndex]);
                             }
                         }
                         break;
@@ -605,8 +605,8 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
                             }
                             if (filterRole.Count > 0)
                             {
-                                var index1 = BattleHelper.RandomRange(0, filterRole.Count);
-                                targets.Add(filterRole[index1]);
+                                var randomIndex = BattleHelper.RandomRange(0, filterRole.Count);
+                                targets.Add(filterRole[randomIndex]);
                             }
                         }
                         break;
@@ -665,8 +665,8 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
                             }
                             if (filterRole.Count > 0)
                             {
-                                var index1 = BattleHelper.RandomRange(0, filterRole.Count);
-                                targets.Add(filterRole[index1]);
+                                var randomIndex = BattleHelper.RandomRange(0, filterRole.Count);
+                                targets.Add(filterRole[randomIndex]);
                             }
                         }
                         break;
@@ -736,7 +736,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
         }
     }
 
-    // 战斗行动界面点击 （改进2版）
+    // 战斗行动界面点击
     private async Task _OnClickActionTypeButton(EBattleActionType type)
     {
         if (type == EBattleActionType.None) return;
@@ -798,18 +798,18 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
         }
 
         //检查是否有法术
-        bool hasMagicSkill = false;
+        bool hasAvailableSkill = false;
         // Magic counts as available if the hero has any magic skill or any entry in
         // MagicUnlockRecord. The skill scan below is skipped for Magic.
         if (type == EBattleActionType.Magic)
         {
-            hasMagicSkill = _heroRole.Data.MagicSkills != null && _heroRole.Data.MagicSkills.Count > 0
+            hasAvailableSkill = _heroRole.Data.MagicSkills != null && _heroRole.Data.MagicSkills.Count > 0
                             || _heroRole.Data.MagicUnlockRecord.Count > 0;
         }
         else if (_heroRole.Data.BattleSkills != null &&
                  _heroRole.Data.BattleSkills.Find(o => o.Config != null && o.Config.ActionType == type) != null)
         {
-            var r1 = 0;
+            var availableSkillCount = 0;
             var battleSkillDatas = _heroRole.Data.BattleSkills.FindAll(o =>
             {
                 var con = o.Config != null && o.Config.ActionType == type;
@@ -850,21 +850,21 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
 
                     if (reach || anyReach && battleSkillData.Config.AnyCheckReach)
                     {
-                        r1++;
+                        availableSkillCount++;
                     }
                     else if (battleSkillData.Config != null && !battleSkillData.Config.IsMachiningSkill)
                     {
-                        r1++;
+                        availableSkillCount++;
                     }
                 }
             }
 
-            hasMagicSkill = r1 > 0;
+            hasAvailableSkill = availableSkillCount > 0;
         }
 
         // When nothing is available, Magic and the other types each show their own hint. Throw
         // returns without any popup.
-        if (!hasMagicSkill)
+        if (!hasAvailableSkill)
         {
             if (type == EBattleActionType.Magic)
             {
