@@ -322,9 +322,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
         // count leaves the selection open.
         if (PrefabSingleton<UIItemUsagePanel>.Instance.SelectElements.Count == needSelectCount)
         {
-            var audioMgr = PrefabSingleton<AudioManager>.Instance;
-                        
-            audioMgr.PlaySound(BattleConfig.Instance.SoundFxCfg.NormalButton);
+            PrefabSingleton<AudioManager>.Instance.PlaySound(BattleConfig.Instance.SoundFxCfg.NormalButton);
             List<MOD_Dynamic_Item> itemList = new List<MOD_Dynamic_Item>();
             for (int i = 0; i < PrefabSingleton<UIItemUsagePanel>.Instance.SelectElements.Count; i++)
             {
@@ -777,9 +775,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
 
     public void OnClickSwitchSelectSkillShowButton()
     {
-        var audioMgr = PrefabSingleton<AudioManager>.Instance;
-                        
-        audioMgr.PlaySound(BattleConfig.Instance.SoundFxCfg.NormalButton);
+        PrefabSingleton<AudioManager>.Instance.PlaySound(BattleConfig.Instance.SoundFxCfg.NormalButton);
         _isSkillCheckDetailShow = !_isSkillCheckDetailShow;
         Text_SelectSkillInfo.gameObject.SetActive(!_isSkillCheckDetailShow);
         // The dice check values show only in detail mode and only when the skill needs a dice
