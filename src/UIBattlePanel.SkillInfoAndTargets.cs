@@ -233,13 +233,13 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
                         {
                             if (_heroRole != null && _heroRole.Data.RoleSkills != null)
                             {
-                                var s = _heroRole.Data.RoleSkills.Find(o =>
+                                var roleSkill = _heroRole.Data.RoleSkills.Find(o =>
                                     o.SkillType == skill);
-                                if (s != null)
+                                if (roleSkill != null)
                                 {
                                     checkBySkill = true;
-                                    checkValue = s.SkillValue;
-                                    diceValue = s.SkillValue;
+                                    checkValue = roleSkill.SkillValue;
+                                    diceValue = roleSkill.SkillValue;
                                 }
                             }
                         }
@@ -251,37 +251,37 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
 
                         break;
                     case EDiceValueType.ExtraAttr:
-                        var ea = diceCheck.ExtraAttr;
-                        nameKeyData = BattleHelper.GetLocalizationKeyData(ea);
+                        var extraAttr = diceCheck.ExtraAttr;
+                        nameKeyData = BattleHelper.GetLocalizationKeyData(extraAttr);
                         checkValueType = EDiceValueType.ExtraAttr;
-                        checkValueParam = (int)ea;
+                        checkValueParam = (int)extraAttr;
                         if (_heroRole != null)
                         {
                             // Current HP, MP, armor and luck have no dice source, so diceValue
                             // stays empty for them; SAN and dodge carry their own extra dice.
-                            if (ea == ERoleExtraAttribute.CurrentHp)
+                            if (extraAttr == ERoleExtraAttribute.CurrentHp)
                             {
                                 checkValue = _heroRole.Data.Hp;
                             }
-                            else if (ea == ERoleExtraAttribute.CurrentMp)
+                            else if (extraAttr == ERoleExtraAttribute.CurrentMp)
                             {
                                 checkValue = _heroRole.Data.Mp;
                             }
-                            else if (ea == ERoleExtraAttribute.CurrentSan)
+                            else if (extraAttr == ERoleExtraAttribute.CurrentSan)
                             {
                                 checkValue = _heroRole.Data.San;
                                 diceValue = _heroRole.Data.CurrentSanExDice;
                             }
-                            else if (ea == ERoleExtraAttribute.Dodge)
+                            else if (extraAttr == ERoleExtraAttribute.Dodge)
                             {
                                 checkValue = _heroRole.Data.ExtraDodgeValue;
                                 diceValue = _heroRole.Data.DodgeExDice;
                             }
-                            else if (ea == ERoleExtraAttribute.Armor)
+                            else if (extraAttr == ERoleExtraAttribute.Armor)
                             {
                                 checkValue = _heroRole.Data.Armor;
                             }
-                            else if (ea == ERoleExtraAttribute.Luck)
+                            else if (extraAttr == ERoleExtraAttribute.Luck)
                             {
                                 checkValue = _heroRole.Data.Luck;
                             }
@@ -289,7 +289,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
                             {
                                 // Other extra attributes are copied by value with Assign rather
                                 // than replacing the variable reference.
-                                checkValue.Assign(_heroRole.Data.GetRoleExtraAttrValue(ea));
+                                checkValue.Assign(_heroRole.Data.GetRoleExtraAttrValue(extraAttr));
                             }
                         }
 
