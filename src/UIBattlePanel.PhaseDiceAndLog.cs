@@ -854,15 +854,15 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     {
         for (int i = 0; i < BattleHelper.FightContent.Allies.Count; i++)
         {
-            var r = BattleHelper.FightContent.Allies[i];
+            var ally = BattleHelper.FightContent.Allies[i];
             
-            if (r.Model == null)
+            if (ally.Model == null)
                 continue;
 
-            if (r.Model.Hud == null)
+            if (ally.Model.Hud == null)
                 continue;
             
-            UpdateRoleBuffShow(r);
+            UpdateRoleBuffShow(ally);
         }
 
         _UpdateEnemyElements();
@@ -872,15 +872,15 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
     {
         for (int i = 0; i < BattleHelper.FightContent.CurWaveEnemies.Count; i++)
         {
-            var r = BattleHelper.FightContent.CurWaveEnemies[i];
+            var enemy = BattleHelper.FightContent.CurWaveEnemies[i];
             
-            if (r.Model == null)
+            if (enemy.Model == null)
                 continue;
 
-            if (r.Model.Hud == null)
+            if (enemy.Model.Hud == null)
                 continue;
             
-            UpdateRoleBuffShow(r);
+            UpdateRoleBuffShow(enemy);
         }
     }
 
@@ -991,13 +991,13 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
             
             Trans_SwitchToRoleInfoState.gameObject.SetActive(true);
 
-            var res = Button_BattleLogPage.GetComponent<InputResponseData>();
-            if (res != null)
-                res.IsSelected = false;
+            var logPageResponse = Button_BattleLogPage.GetComponent<InputResponseData>();
+            if (logPageResponse != null)
+                logPageResponse.IsSelected = false;
             
-            var res2 = Button_BattleTipPage.GetComponent<InputResponseData>();
-            if (res2 != null)
-                res2.IsSelected = false;
+            var tipPageResponse = Button_BattleTipPage.GetComponent<InputResponseData>();
+            if (tipPageResponse != null)
+                tipPageResponse.IsSelected = false;
             
             _showBattleLog = false;
 
