@@ -785,11 +785,11 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
 
                 for (int i = 0; i < BattleHelper.FightContent.Allies.Count; i++)
                 {
-                    var role_i = BattleHelper.FightContent.Allies[i];
-                    if (role_i.Model != null && role_i.Model.Hud != null)
+                    var ally = BattleHelper.FightContent.Allies[i];
+                    if (ally.Model != null && ally.Model.Hud != null)
                     {
                         // Only one ally at a time shows the selection marker.
-                        role_i.Model.Hud.ActiveTargetSelectShow(false);
+                        ally.Model.Hud.ActiveTargetSelectShow(false);
                     }
                 }
 
