@@ -51,10 +51,10 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
                     // 如果是进阶效果，则移除
                     if (record.IsAdvanceEffect)
                     {
-                        var temp = dataCopy.Find(o => o.Id == record.ConfigId);
-                        if (null != temp)
+                        var advancedConfig = dataCopy.Find(o => o.Id == record.ConfigId);
+                        if (null != advancedConfig)
                         {
-                            dataCopy.Remove(temp);
+                            dataCopy.Remove(advancedConfig);
                         }
                     }
                 }
