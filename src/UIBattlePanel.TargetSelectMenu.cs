@@ -534,27 +534,27 @@ using Random = UnityEngine.Random;
 
         public async Task _UpdateSwitchSelectSkillShowButtonHeight()
         {
-            var top = Button_SwitchSelectSkillShow_Left.GetComponent<RectTransform>();
-            var bottom = Button_SwitchSelectSkillShow_Right.GetComponent<RectTransform>();
-            var checkDetailGo = Trans_CheckDetailInfoRoot.GetComponent<RectTransform>();
-            if(checkDetailGo != null)
+            var leftButtonRect = Button_SwitchSelectSkillShow_Left.GetComponent<RectTransform>();
+            var rightButtonRect = Button_SwitchSelectSkillShow_Right.GetComponent<RectTransform>();
+            var checkDetailRect = Trans_CheckDetailInfoRoot.GetComponent<RectTransform>();
+            if(checkDetailRect != null)
             {
                 // Rebuilding first makes sizeDelta reflect the panel's current content rather than
                 // last frame's layout.
-                LayoutRebuilder.ForceRebuildLayoutImmediate(checkDetailGo);
+                LayoutRebuilder.ForceRebuildLayoutImmediate(checkDetailRect);
                 await new WaitForEndOfFrame();
 
                 // Buttons follow the panel height but never exceed
                 // MAX_CHECK_DETAIL_SWITCH_BUTTON_HEIGHT.
-                var value = Mathf.Min(checkDetailGo.sizeDelta.y, MAX_CHECK_DETAIL_SWITCH_BUTTON_HEIGHT);
-                if(top != null)
+                var buttonHeight = Mathf.Min(checkDetailRect.sizeDelta.y, MAX_CHECK_DETAIL_SWITCH_BUTTON_HEIGHT);
+                if(leftButtonRect != null)
                 {
                     // Only height changes; width is kept.
-                    top.sizeDelta = new Vector2(top.sizeDelta.x, value);
+                    leftButtonRect.sizeDelta = new Vector2(leftButtonRect.sizeDelta.x, buttonHeight);
                 }
-                if(bottom != null)
+                if(rightButtonRect != null)
                 {
-                    bottom.sizeDelta = new Vector2(bottom.sizeDelta.x, value);
+                    rightButtonRect.sizeDelta = new Vector2(rightButtonRect.sizeDelta.x, buttonHeight);
                 }
             }
         }
