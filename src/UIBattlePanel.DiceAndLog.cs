@@ -238,7 +238,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
             sourceData.ClearDiceCount();
             targetData.ClearDiceCount();
             UpdateSkillIconShowOnDiceAnimFinish(new List<DiceResultData> { sourceData, targetData });
-            // Unlike ShowBattleDiceResult, every event and effect here is awaited, so the source's
+            // Unlike CreateDiceElement, every event and effect here is awaited, so the source's
             // report, equipment and buffs finish before the target's start.
             await Singleton<GameEventManager>.Instance.TriggerEvent<EGameEvent_GamePlay>(EGameEvent_GamePlay.SkillCheckOver, sourceData.Role, (int)sourceData.CheckType, sourceData.CheckId, (int)sourceData.Result); //完成检定骰点时触发
             if(sourceData.CheckType == EDiceValueType.Skill)
@@ -247,7 +247,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
             }
             EDiceResult sourceResult = EDiceResult.None;
             EDiceResult targetResult = EDiceResult.None;
-            // Ties go to the target, as in ShowBattleDiceResult.
+            // Ties go to the target, as in CreateDiceElement.
             if (BattleHelper.GetLevel(sourceData.Result) > BattleHelper.GetLevel(targetData.Result))
             {
                 sourceResult = EDiceResult.Success;
