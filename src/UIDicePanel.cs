@@ -432,20 +432,20 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
             eventTrigger = Button_CheckAgain.gameObject.AddComponent<EventTrigger>();
         }
         eventTrigger.triggers = new List<EventTrigger.Entry>();
-        EventTrigger.Entry entry = new EventTrigger.Entry();
-        entry.eventID = EventTriggerType.PointerEnter;
-        entry.callback.AddListener(delegate
+        EventTrigger.Entry pointerEnterEntry = new EventTrigger.Entry();
+        pointerEnterEntry.eventID = EventTriggerType.PointerEnter;
+        pointerEnterEntry.callback.AddListener(delegate
         {
             _EnterAgainClick();
         });
-        EventTrigger.Entry entry2 = new EventTrigger.Entry();
-        entry2.eventID = EventTriggerType.PointerExit;
-        entry2.callback.AddListener(delegate
+        EventTrigger.Entry pointerExitEntry = new EventTrigger.Entry();
+        pointerExitEntry.eventID = EventTriggerType.PointerExit;
+        pointerExitEntry.callback.AddListener(delegate
         {
             _ExitAgainClick();
         });
-        eventTrigger.triggers.Add(entry);
-        eventTrigger.triggers.Add(entry2);
+        eventTrigger.triggers.Add(pointerEnterEntry);
+        eventTrigger.triggers.Add(pointerExitEntry);
         Button_CheckAgain.onClick.RemoveAllListeners();
         Button_CheckAgain.onClick.AddListener(delegate
         {
@@ -501,14 +501,14 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
         ActiveAgainFrame(active: false);
         ActiveCountinueFrame(active: false);
         PrefabSingleton<UIRoot>.Instance.AddOpenPanel(base.gameObject);
-        bool isCanShowAgain2 = true;
+        bool isCanShowAgain = true;
         RoleExDiceRecords = new List<RoleExDiceRecordData>();
         // A skill check made by a role tagged CannotUseLuck never offers a reroll. With no source
         // role, the scene hero is checked.
         if (chekData != null && chekData.RollType == EDiceValueType.Skill)
         {
             BattleRole roleData = ((chekData.Source != null) ? chekData.Source : BattleHelper.SceneHeroInfo);
-            isCanShowAgain2 = !roleData.HaveRoleTag(ERoleTag.CannotUseLuck);
+            isCanShowAgain = !roleData.HaveRoleTag(ERoleTag.CannotUseLuck);
         }
         // The check value is raised to at least 1, so the threshold math and the dial never work
         // with zero or negative skill.
@@ -556,7 +556,7 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
         // them.
         _CalcResultVaule(_checkData.CheckValue, rollType, chekData.Source, _checkData.RoleAttr, _checkData.CheckSkill, _checkData.HeroAttr);
         _OpenToTarTypeDisplay(rollType);
-        _isLoopRoll = isLoop && isCanShowAgain2;
+        _isLoopRoll = isLoop && isCanShowAgain;
         Button_CheckContinue.gameObject.SetActive(value: false);
         Button_CheckAgain.gameObject.SetActive(value: false);
         Trans_SanCheckLayout.gameObject.SetActive(_isSanCheck);
@@ -651,20 +651,20 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
         {
             return;
         }
-        int num = RollResultValue;
+        int keptRoll = RollResultValue;
         for (int i = 0; i < rollValueList.Count; i++)
         {
-            if (rollValueList[i] > num && !isReward)
+            if (rollValueList[i] > keptRoll && !isReward)
             {
-                num = rollValueList[i];
+                keptRoll = rollValueList[i];
             }
-            if (rollValueList[i] < num && isReward)
+            if (rollValueList[i] < keptRoll && isReward)
             {
-                num = rollValueList[i];
+                keptRoll = rollValueList[i];
             }
         }
-        CurrentResult = BattleDiceHelper.CalcNormalRoll(_checkData.Source, num, _checkData.CheckValue, _panelType, _checkData.RoleAttr, _checkData.CheckSkill, _checkData.HeroAttr);
-        RollResultValue = num;
+        CurrentResult = BattleDiceHelper.CalcNormalRoll(_checkData.Source, keptRoll, _checkData.CheckValue, _panelType, _checkData.RoleAttr, _checkData.CheckSkill, _checkData.HeroAttr);
+        RollResultValue = keptRoll;
         if (_checkData.Source != null)
         {
             _checkData.Source.TriggerEquipItemsEffect(ESkillTriggerType.ExploreRollComplete);
@@ -680,7 +680,7 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
                 _checkData.Source.TriggerEquipItemsEffect(ESkillTriggerType.ExploreCalcFail);
             }
         }
-        _atkPointTarAngel = _CalcBigPointAngle(CurrentResult, num);
+        _atkPointTarAngel = _CalcBigPointAngle(CurrentResult, keptRoll);
         IsCheckVec = _CalcNoneResult(CurrentResult, _checkDiff);
     }
 
@@ -730,10 +730,10 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
             atkRole.PseudorandomDiceData = atkPseudorandomDiceData;
             if (atkRole.Source != null)
             {
-                FixedDiceResultData.FixedResultElement fixedDiceElement = atkRole.Source.GetFixedDiceElement(atkRole.RoleAttr, atkRole.CheckSkill, atkRole.HeroAttr);
-                if (fixedDiceElement != null)
+                FixedDiceResultData.FixedResultElement atkFixedDiceElement = atkRole.Source.GetFixedDiceElement(atkRole.RoleAttr, atkRole.CheckSkill, atkRole.HeroAttr);
+                if (atkFixedDiceElement != null)
                 {
-                    atkRole.FixedResult = fixedDiceElement.FixedResult;
+                    atkRole.FixedResult = atkFixedDiceElement.FixedResult;
                 }
             }
         }
@@ -742,10 +742,10 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
             defRole.PseudorandomDiceData = defPseudorandomDiceData;
             if (defRole.Source != null)
             {
-                FixedDiceResultData.FixedResultElement fixedDiceElement2 = defRole.Source.GetFixedDiceElement(defRole.RoleAttr, defRole.CheckSkill, defRole.HeroAttr);
-                if (fixedDiceElement2 != null)
+                FixedDiceResultData.FixedResultElement defFixedDiceElement = defRole.Source.GetFixedDiceElement(defRole.RoleAttr, defRole.CheckSkill, defRole.HeroAttr);
+                if (defFixedDiceElement != null)
                 {
-                    defRole.FixedResult = fixedDiceElement2.FixedResult;
+                    defRole.FixedResult = defFixedDiceElement.FixedResult;
                 }
             }
         }
@@ -786,21 +786,21 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
         // Grades the defender first with the defender's thresholds. The attacker's thresholds then
         // overwrite the shared fields and stay in place for the display.
         _CalcResultVaule(_combatData.CheckValue, _panelType, defRole.Source, _combatData.RoleAttr, _combatData.CheckSkill, _combatData.HeroAttr);
-        int finalRoleRollValue = _GetFinalRollValue(defRole);
+        int defRollValue = _GetFinalRollValue(defRole);
         if (setNpcVaule > 0)
         {
-            finalRoleRollValue = setNpcVaule;
+            defRollValue = setNpcVaule;
         }
-        _skillRollDefVaule = finalRoleRollValue;
-        EDiceResult eDiceResult = (DefResult = _CalcCombatRoll(_skillRollDefVaule, defRole.CheckValue));
+        _skillRollDefVaule = defRollValue;
+        EDiceResult defResult = (DefResult = _CalcCombatRoll(_skillRollDefVaule, defRole.CheckValue));
         _CalcResultVaule(_checkData.CheckValue, _panelType, atkRole.Source, _checkData.RoleAttr, _checkData.CheckSkill, _checkData.HeroAttr);
-        int finalRoleRollValue2 = _GetFinalRollValue(atkRole);
+        int atkRollValue = _GetFinalRollValue(atkRole);
         if (setRoleVaule > 0)
         {
-            finalRoleRollValue2 = setRoleVaule;
+            atkRollValue = setRoleVaule;
         }
-        _skillRollAtkVaule = finalRoleRollValue2;
-        EDiceResult eDiceResult2 = (CurrentResult = _CalcCombatRoll(_skillRollAtkVaule, atkRole.CheckValue));
+        _skillRollAtkVaule = atkRollValue;
+        EDiceResult atkResult = (CurrentResult = _CalcCombatRoll(_skillRollAtkVaule, atkRole.CheckValue));
         if (_checkData.Source != null)
         {
             // The rolls are saved before the equipment effects run. If the effects change either
@@ -808,28 +808,28 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
             int skillRollDefVaule = _skillRollDefVaule;
             int skillRollAtkVaule = _skillRollAtkVaule;
             await _checkData.Source.TriggerEquipItemsEffect(ESkillTriggerType.ExploreRollComplete);
-            bool flag = false;
+            bool rollChanged = false;
             if (skillRollDefVaule != _skillRollDefVaule || skillRollAtkVaule != _skillRollAtkVaule)
             {
-                flag = true;
+                rollChanged = true;
             }
-            if (flag)
+            if (rollChanged)
             {
                 _CalcResultVaule(_combatData.CheckValue, _panelType, defRole.Source, _combatData.RoleAttr, _combatData.CheckSkill, _combatData.HeroAttr);
-                eDiceResult = _CalcCombatRoll(_skillRollDefVaule, defRole.CheckValue);
-                DefResult = eDiceResult;
+                defResult = _CalcCombatRoll(_skillRollDefVaule, defRole.CheckValue);
+                DefResult = defResult;
                 _CalcResultVaule(_checkData.CheckValue, _panelType, atkRole.Source, _checkData.RoleAttr, _checkData.CheckSkill, _checkData.HeroAttr);
-                eDiceResult2 = _CalcCombatRoll(_skillRollAtkVaule, atkRole.CheckValue);
-                CurrentResult = eDiceResult2;
+                atkResult = _CalcCombatRoll(_skillRollAtkVaule, atkRole.CheckValue);
+                CurrentResult = atkResult;
             }
         }
-        EDiceResult eDiceResult3 = _CalcCombatRoll(_skillRollDefVaule, defRole.CheckValue);
-        _defPointTarAngel = _CalcBigPointAngle(eDiceResult3, _skillRollDefVaule);
+        EDiceResult defNeedleResult = _CalcCombatRoll(_skillRollDefVaule, defRole.CheckValue);
+        _defPointTarAngel = _CalcBigPointAngle(defNeedleResult, _skillRollDefVaule);
         // The defender's needle is mirrored by 180 degrees because it reads the same dial from the
         // opposite side.
         _defPointTarAngel -= 180f;
-        float num = _CalcPointToTargetAngle(_combatData.CheckValue);
-        Trans_EnemySkillAnchorPoint.localRotation = Quaternion.Euler(0f, 0f, num);
+        float enemyAnchorAngle = _CalcPointToTargetAngle(_combatData.CheckValue);
+        Trans_EnemySkillAnchorPoint.localRotation = Quaternion.Euler(0f, 0f, enemyAnchorAngle);
         _atkPointTarAngel = _CalcBigPointAngle(CurrentResult, _skillRollAtkVaule);
         if (_darkType == EDarkType.LeftDark)
         {
@@ -854,11 +854,11 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
         else
         {
             _CheckAgainBtnTouch();
-            _CalcCombatResult(eDiceResult2, eDiceResult);
+            _CalcCombatResult(atkResult, defResult);
             _SetResultText(IsCombatVec);
             Singleton<GameRecordManager>.Instance.AddGameRecord(atkRole, null, null, CurrentResult);
             Singleton<GameRecordManager>.Instance.AddGameRecord(defRole, null, null, CurrentResult);
-            GameHelper.MyDebug("玩家：" + _skillRollAtkVaule + "投掷结果：" + eDiceResult2 + "NPC:" + _skillRollDefVaule + "投掷结果：" + eDiceResult + "结果：" + IsCombatVec, 2);
+            GameHelper.MyDebug("玩家：" + _skillRollAtkVaule + "投掷结果：" + atkResult + "NPC:" + _skillRollDefVaule + "投掷结果：" + defResult + "结果：" + IsCombatVec, 2);
         }
         while (IsOpen)
         {
@@ -881,43 +881,43 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
         }
         // Win or loss passed to buffs. The attacker wins only with a strictly higher level, so a
         // tie counts as the attacker's loss and the defender's win.
-        EDiceResult eDiceResult4 = EDiceResult.None;
-        EDiceResult eDiceResult5 = EDiceResult.None;
+        EDiceResult atkCompareResult = EDiceResult.None;
+        EDiceResult defCompareResult = EDiceResult.None;
         if (BattleHelper.GetLevel(CurrentResult) > BattleHelper.GetLevel(DefResult))
         {
-            eDiceResult4 = EDiceResult.Success;
-            eDiceResult5 = EDiceResult.Fail;
+            atkCompareResult = EDiceResult.Success;
+            defCompareResult = EDiceResult.Fail;
         }
         else
         {
-            eDiceResult4 = EDiceResult.Fail;
-            eDiceResult5 = EDiceResult.Success;
+            atkCompareResult = EDiceResult.Fail;
+            defCompareResult = EDiceResult.Success;
         }
         if (atkRole.Source != null)
         {
-            BuffEventData.DiceCheckElement diceElement = new BuffEventData.DiceCheckElement
+            BuffEventData.DiceCheckElement atkDiceElement = new BuffEventData.DiceCheckElement
             {
                 Attr = atkRole.RoleAttr,
                 CheckSkill = atkRole.CheckSkill,
                 ExtraAttr = atkRole.HeroAttr,
                 CheckResult = CurrentResult
             };
-            await atkRole.Source.TriggerBuffs(EBuffTriggerType.AfterDiceCheck, diceElement, true, eDiceResult4);
-            await CareerHelper.TriggerCareerFocusSkillEffect(atkRole.Source, ECareerEffectTrigger.AfterDiceCheck, diceElement, true, eDiceResult4);
+            await atkRole.Source.TriggerBuffs(EBuffTriggerType.AfterDiceCheck, atkDiceElement, true, atkCompareResult);
+            await CareerHelper.TriggerCareerFocusSkillEffect(atkRole.Source, ECareerEffectTrigger.AfterDiceCheck, atkDiceElement, true, atkCompareResult);
         }
         // defRole is dereferenced here without a null check, so an opposed roll expects a
         // defender.
         if (defRole.Source != null)
         {
-            BuffEventData.DiceCheckElement diceElement2 = new BuffEventData.DiceCheckElement
+            BuffEventData.DiceCheckElement defDiceElement = new BuffEventData.DiceCheckElement
             {
                 Attr = defRole.RoleAttr,
                 CheckSkill = defRole.CheckSkill,
                 ExtraAttr = defRole.HeroAttr,
                 CheckResult = DefResult
             };
-            await defRole.Source.TriggerBuffs(EBuffTriggerType.AfterDiceCheck, diceElement2, true, eDiceResult5);
-            await CareerHelper.TriggerCareerFocusSkillEffect(defRole.Source, ECareerEffectTrigger.AfterDiceCheck, diceElement2, true, eDiceResult5);
+            await defRole.Source.TriggerBuffs(EBuffTriggerType.AfterDiceCheck, defDiceElement, true, defCompareResult);
+            await CareerHelper.TriggerCareerFocusSkillEffect(defRole.Source, ECareerEffectTrigger.AfterDiceCheck, defDiceElement, true, defCompareResult);
         }
     }
 
@@ -1124,8 +1124,8 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
                 Text_CheckTarget.text = "????";
                 break;
         }
-        float num = _CalcPointToTargetAngle(_checkData.CheckValue);
-        Trans_PlayerSkillAnchorPoint.localRotation = Quaternion.Euler(0f, 0f, num);
+        float anchorAngle = _CalcPointToTargetAngle(_checkData.CheckValue);
+        Trans_PlayerSkillAnchorPoint.localRotation = Quaternion.Euler(0f, 0f, anchorAngle);
         _SetPointText(Text_RoleSkillCount, _checkData);
     }
 
@@ -1175,18 +1175,18 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
         _ClearAllRewardDice();
         IsRewardDice = false;
         TarRollValueList.Clear();
-        int num = 0;
+        int extraDiceCount = 0;
         RewardDiceType diceType = RewardDiceType.Ordinary;
         if (_diffCount > 0)
         {
             IsRewardDice = true;
-            num = _diffCount;
+            extraDiceCount = _diffCount;
             diceType = RewardDiceType.Reward;
         }
         else if (_diffCount < 0)
         {
             IsRewardDice = false;
-            num = Mathf.Abs(_diffCount);
+            extraDiceCount = Mathf.Abs(_diffCount);
             diceType = RewardDiceType.Punishment;
         }
         else
@@ -1206,23 +1206,23 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
             _mainDice.Fresh(RewardDiceType.Ordinary, RollResultValue, isNoneDarkDice);
             TarRollValueList.Add(RollResultValue);
         }
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < extraDiceCount; i++)
         {
-            FastPrefabPool fastPrefabPool = null;
-            List<UIRewardDiceElement> list = null;
+            FastPrefabPool dicePool = null;
+            List<UIRewardDiceElement> diceList = null;
             if (i < _diceShowCount)
             {
-                fastPrefabPool = Pool_StartDice;
-                list = _startDiceList;
+                dicePool = Pool_StartDice;
+                diceList = _startDiceList;
             }
             else
             {
-                fastPrefabPool = Pool_EndDice;
-                list = _endDiceList;
+                dicePool = Pool_EndDice;
+                diceList = _endDiceList;
             }
-            UIRewardDiceElement uIRewardDiceElement = fastPrefabPool.Alloc<UIRewardDiceElement>();
-            list.Add(uIRewardDiceElement);
-            int num2 = 0;
+            UIRewardDiceElement diceElement = dicePool.Alloc<UIRewardDiceElement>();
+            diceList.Add(diceElement);
+            int rollValue = 0;
             if (_panelType == EDiceShowType.SkillCompare || _panelType == EDiceShowType.DarkSkillCompare)
             {
                 // When the helper returns a negative roll for either side, the opposed reroll
@@ -1230,32 +1230,32 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
                 CombatAgainRollData againCombatRoll = BattleDiceHelper.GetAgainCombatRoll(_upAtkResult, DefResult, _checkData, _combatData, true, _panelType);
                 if (againCombatRoll.AtkRoll < 0 || againCombatRoll.DefRoll < 0)
                 {
-                    num2 = BattleDiceHelper.GetRollVaule();
+                    rollValue = BattleDiceHelper.GetRollVaule();
                 }
                 else if (diceData == _checkData)
                 {
-                    num2 = againCombatRoll.AtkRoll;
+                    rollValue = againCombatRoll.AtkRoll;
                 }
                 else
                 {
-                    num2 = againCombatRoll.DefRoll;
+                    rollValue = againCombatRoll.DefRoll;
                 }
             }
             else
             {
-                num2 = BattleDiceHelper.CalcAgainResultRoll(CurrentResult, _checkData, _panelType, _panelType == EDiceShowType.None, _greatSucVaule, _greatFailVaule, true);
-                if (num2 < 0)
+                rollValue = BattleDiceHelper.CalcAgainResultRoll(CurrentResult, _checkData, _panelType, _panelType == EDiceShowType.None, _greatSucVaule, _greatFailVaule, true);
+                if (rollValue < 0)
                 {
-                    num2 = BattleDiceHelper.GetRollVaule();
+                    rollValue = BattleDiceHelper.GetRollVaule();
                 }
             }
             // A roll of 0 is stored as 100, since 100 is shown as "00".
-            if (num2 == 0)
+            if (rollValue == 0)
             {
-                num2 = 100;
+                rollValue = 100;
             }
-            uIRewardDiceElement.Fresh(diceType, num2, isNoneDarkDice);
-            TarRollValueList.Add(num2);
+            diceElement.Fresh(diceType, rollValue, isNoneDarkDice);
+            TarRollValueList.Add(rollValue);
         }
     }
 
@@ -1307,8 +1307,8 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
     {
         if (useLeft)
         {
-            EDiceResult eDiceResult = _CalcCombatRoll(tarValue, _checkData.CheckValue);
-            CurrentResult = eDiceResult;
+            EDiceResult atkResult = _CalcCombatRoll(tarValue, _checkData.CheckValue);
+            CurrentResult = atkResult;
             _atkPointTarAngel = _CalcBigPointAngle(CurrentResult, tarValue);
             if ((_panelType == EDiceShowType.DarkSkillCompare && _darkType == EDarkType.LeftDark) || (_panelType == EDiceShowType.DarkSkillCompare && _darkType == EDarkType.None))
             {
@@ -1319,9 +1319,9 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
             _SetRollVauleText(Text_AgainstCountLeft, Text_AgainstCountRight, tarValue);
             return;
         }
-        EDiceResult eDiceResult2 = _CalcCombatRoll(tarValue, _combatData.CheckValue);
-        DefResult = eDiceResult2;
-        _defPointTarAngel = _CalcBigPointAngle(eDiceResult2, tarValue);
+        EDiceResult defResult = _CalcCombatRoll(tarValue, _combatData.CheckValue);
+        DefResult = defResult;
+        _defPointTarAngel = _CalcBigPointAngle(defResult, tarValue);
         _defPointTarAngel -= 180f;
         if ((_panelType == EDiceShowType.DarkSkillCompare && _darkType == EDarkType.RightDark) || (_panelType == EDiceShowType.DarkSkillCompare && _darkType == EDarkType.None))
         {
@@ -1533,11 +1533,11 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
 
     private void _SetCheckTitleText()
     {
-        string globalValue = Singleton<LocalizationHandler>.Instance.GetGlobalValue("检定提示");
-        string value = BattleHelper.GetLocalization(_checkDiff).GetValue();
+        string targetFormat = Singleton<LocalizationHandler>.Instance.GetGlobalValue("检定提示");
+        string diffName = BattleHelper.GetLocalization(_checkDiff).GetValue();
         string typeName = _checkData.TypeName;
-        Text_CheckDiff.text = string.Format(Singleton<LocalizationHandler>.Instance.GetGlobalValue("检定难度提示"), value);
-        typeName = string.Format(globalValue, typeName);
+        Text_CheckDiff.text = string.Format(Singleton<LocalizationHandler>.Instance.GetGlobalValue("检定难度提示"), diffName);
+        typeName = string.Format(targetFormat, typeName);
         Text_CheckTarget.text = typeName;
     }
 
@@ -1550,14 +1550,14 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
                 Text_CheckTarget.text = "????";
                 return;
             }
-            string globalValue = Singleton<LocalizationHandler>.Instance.GetGlobalValue("对抗");
-            string text = _checkData.TypeName + " " + globalValue + " " + _combatData.TypeName;
+            string versusWord = Singleton<LocalizationHandler>.Instance.GetGlobalValue("对抗");
+            string text = _checkData.TypeName + " " + versusWord + " " + _combatData.TypeName;
             Text_CheckTarget.text = text;
         }
         else
         {
-            string globalValue2 = Singleton<LocalizationHandler>.Instance.GetGlobalValue("对抗");
-            string text = _checkData.TypeName + " " + globalValue2 + " " + _combatData.TypeName;
+            string versusWord = Singleton<LocalizationHandler>.Instance.GetGlobalValue("对抗");
+            string text = _checkData.TypeName + " " + versusWord + " " + _combatData.TypeName;
             Text_CheckTarget.text = text;
         }
     }
@@ -1568,29 +1568,29 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
     /// </summary>
     private float _CalcPointToTargetAngle(int tarPointVaule)
     {
-        float num = 0f;
-        float num2 = 0f;
+        float offset = 0f;
+        float baseAngle = 0f;
         switch (_panelType)
         {
             case EDiceShowType.None:
             case EDiceShowType.NotBigFail:
-                num = tarPointVaule - _greatSucVaule;
-                num2 = _sucAngleMin;
+                offset = tarPointVaule - _greatSucVaule;
+                baseAngle = _sucAngleMin;
                 break;
             case EDiceShowType.NotBigSuc:
             case EDiceShowType.NotBigAll:
-                num = tarPointVaule;
-                num2 = _sucAngleMin;
+                offset = tarPointVaule;
+                baseAngle = _sucAngleMin;
                 break;
             case EDiceShowType.SkillCompare:
             case EDiceShowType.DarkSkillCompare:
-                num = tarPointVaule - _sucCheckVaule;
-                num2 = _skillSucMin;
+                offset = tarPointVaule - _sucCheckVaule;
+                baseAngle = _skillSucMin;
                 break;
             default:
                 return 0f;
         }
-        return num2 + _sucDelta * num;
+        return baseAngle + _sucDelta * offset;
     }
 
     /// <summary>
@@ -1600,90 +1600,90 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
     /// </summary>
     private float _CalcBigPointAngle(EDiceResult diceResult, int tarPointVaule)
     {
-        float num = 0f;
-        float num2 = 0f;
-        float num3 = 0f;
+        float offset = 0f;
+        float baseAngle = 0f;
+        float angleStep = 0f;
         switch (diceResult)
         {
             case EDiceResult.GreatSuccess:
-                num2 = _greatSucAngleMin;
-                num = _greatSucVaule - tarPointVaule;
-                num3 = _greatSucDelta;
+                baseAngle = _greatSucAngleMin;
+                offset = _greatSucVaule - tarPointVaule;
+                angleStep = _greatSucDelta;
                 break;
             case EDiceResult.Success:
             case EDiceResult.Fail:
                 if (_panelType == EDiceShowType.SkillCompare || _panelType == EDiceShowType.DarkSkillCompare)
                 {
-                    num2 = _skillSucMin;
-                    num = tarPointVaule - _sucCheckVaule;
-                    num3 = _sucDelta;
+                    baseAngle = _skillSucMin;
+                    offset = tarPointVaule - _sucCheckVaule;
+                    angleStep = _sucDelta;
                 }
                 else
                 {
-                    num2 = _sucAngleMin;
-                    num = tarPointVaule - _sucCheckVaule;
-                    num3 = _sucDelta;
+                    baseAngle = _sucAngleMin;
+                    offset = tarPointVaule - _sucCheckVaule;
+                    angleStep = _sucDelta;
                 }
                 break;
             case EDiceResult.GreatFail:
-                num2 = _greatFailAngleMax;
-                num = tarPointVaule - _greatFailVaule;
+                baseAngle = _greatFailAngleMax;
+                offset = tarPointVaule - _greatFailVaule;
                 // The sign is flipped so that higher rolls move the needle toward -138.
-                num3 = _greatFailDelta * -1f;
+                angleStep = _greatFailDelta * -1f;
                 break;
             case EDiceResult.DiffSuc:
-                num2 = _skillDiffSucMax;
-                num = tarPointVaule - _greatSucVaule;
-                num3 = _skillDifSucDelta * -1f;
+                baseAngle = _skillDiffSucMax;
+                offset = tarPointVaule - _greatSucVaule;
+                angleStep = _skillDifSucDelta * -1f;
                 break;
         }
-        float num4 = num2 + num * num3;
+        float angle = baseAngle + offset * angleStep;
         switch (diceResult)
         {
             case EDiceResult.Success:
             case EDiceResult.Fail:
                 if (_panelType == EDiceShowType.SkillCompare || _panelType == EDiceShowType.DarkSkillCompare)
                 {
-                    if (num4 > _skillSucMin)
+                    if (angle > _skillSucMin)
                     {
-                        num4 = _skillSucMin;
+                        angle = _skillSucMin;
                     }
-                    else if (num4 < _failAngleMax)
+                    else if (angle < _failAngleMax)
                     {
-                        num4 = _failAngleMax;
+                        angle = _failAngleMax;
                     }
                 }
-                else if (num4 > _sucAngleMin)
+                else if (angle > _sucAngleMin)
                 {
-                    num4 = _sucAngleMin;
+                    angle = _sucAngleMin;
                 }
-                else if (num4 < _failAngleMax)
+                else if (angle < _failAngleMax)
                 {
-                    num4 = _failAngleMax;
+                    angle = _failAngleMax;
                 }
                 break;
             case EDiceResult.GreatFail:
-                if (num4 > _greatFailAngleMax)
+                if (angle > _greatFailAngleMax)
                 {
-                    num4 = _greatFailAngleMax;
+                    angle = _greatFailAngleMax;
                 }
-                else if (num4 < _greafFailAngleMin)
+                else if (angle < _greafFailAngleMin)
                 {
-                    num4 = _greafFailAngleMin;
+                    angle = _greafFailAngleMin;
                 }
                 break;
             case EDiceResult.DiffSuc:
-                if (num4 < _skillDiffSucMin)
+                if (angle < _skillDiffSucMin)
                 {
-                    num4 = _skillDiffSucMin;
+                    angle = _skillDiffSucMin;
                 }
-                else if (num4 > _skillDiffSucMax)
+                else if (angle > _skillDiffSucMax)
                 {
-                    num4 = _skillDiffSucMax;
+                    angle = _skillDiffSucMax;
                 }
                 break;
         }
-        return num4;
+        return angle;
     }
 
     private void _SetPointText(Text showText, CheckDiceData diceData)
@@ -1696,8 +1696,8 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
     /// </summary>
     private void _PlayRotaAnim(Transform pointTrs, float tarAngel)
     {
-        Quaternion value = Quaternion.Euler(0f, 0f, tarAngel);
-        pointTrs.DOLocalRotateQuaternion(value, RotaTime).SetEase(Ease.Linear);
+        Quaternion targetRotation = Quaternion.Euler(0f, 0f, tarAngel);
+        pointTrs.DOLocalRotateQuaternion(targetRotation, RotaTime).SetEase(Ease.Linear);
         Debug.Log("播放旋转动画");
     }
 
@@ -2014,26 +2014,26 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
                     {
                         _diffCount = _combatData.GetExDiceCount();
                         _CreatRewardDice(_combatData);
-                        int roll2 = _CalcCheckDataValue(_checkData, isLeft: true);
-                        int tarValue2 = _CalcRollResultValue(_skillRollDefVaule, TarRollValueList, IsRewardDice);
+                        int checkRoll = _CalcCheckDataValue(_checkData, isLeft: true);
+                        int combatRoll = _CalcRollResultValue(_skillRollDefVaule, TarRollValueList, IsRewardDice);
                         CombatRoleCollect = new AvgDiceCollectData();
                         CombatRoleCollect.CheckRole = _combatData.Source;
                         CombatRoleCollect.CheckModeKey = AvgPresenterHelper.GetCheckModeKey(_combatData.CheckSkill, _combatData.RoleAttr, _combatData.HeroAttr);
-                        CombatRoleCollect.DiceResult = _CalcCombatRoll(tarValue2, _combatData.CheckValue);
+                        CombatRoleCollect.DiceResult = _CalcCombatRoll(combatRoll, _combatData.CheckValue);
                         CombatRoleCollect.IsRewardDice = IsRewardDice;
-                        CombatRoleCollect.RollResultValue = tarValue2;
+                        CombatRoleCollect.RollResultValue = combatRoll;
                         CombatRoleCollect.RollLists = new List<int>();
                         CombatRoleCollect.RollLists.AddRange(TarRollValueList);
                         CheckRoleCollect = new AvgDiceCollectData();
                         CheckRoleCollect.CheckRole = _checkData.Source;
                         CheckRoleCollect.CheckModeKey = AvgPresenterHelper.GetCheckModeKey(_checkData.CheckSkill, _checkData.RoleAttr, _checkData.HeroAttr);
-                        CheckRoleCollect.DiceResult = _CalcCombatRoll(roll2, _checkData.CheckValue);
+                        CheckRoleCollect.DiceResult = _CalcCombatRoll(checkRoll, _checkData.CheckValue);
                         CheckRoleCollect.IsRewardDice = _npcIsRewardDice;
-                        CheckRoleCollect.RollResultValue = roll2;
+                        CheckRoleCollect.RollResultValue = checkRoll;
                         CheckRoleCollect.RollLists = new List<int>();
                         CheckRoleCollect.RollLists.AddRange(_allRollValue);
-                        _CalcRestSkillVaule(roll2, useLeft: true);
-                        _CalcRestSkillVaule(tarValue2, useLeft: false);
+                        _CalcRestSkillVaule(checkRoll, useLeft: true);
+                        _CalcRestSkillVaule(combatRoll, useLeft: false);
                     }
                     else
                     {
@@ -2081,10 +2081,10 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
                 }
             case EDiceShowType.DarkSkillCompare:
                 {
-                    int roll4 = _CalcCheckDataValue(_checkData, isLeft: true);
-                    int tarValue4 = _CalcCheckDataValue(_combatData, isLeft: false);
-                    _CalcRestSkillVaule(roll4, useLeft: true);
-                    _CalcRestSkillVaule(tarValue4, useLeft: false);
+                    int checkRoll = _CalcCheckDataValue(_checkData, isLeft: true);
+                    int combatRoll = _CalcCheckDataValue(_combatData, isLeft: false);
+                    _CalcRestSkillVaule(checkRoll, useLeft: true);
+                    _CalcRestSkillVaule(combatRoll, useLeft: false);
                     _CalcSkillRewardResult();
                     break;
                 }
@@ -2099,13 +2099,13 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
     private int _CalcCheckDataValue(CheckDiceData diceData, bool isLeft)
     {
         _allRollValue.Clear();
-        int num = ((diceData.FixedResult == EDiceResult.None) ? diceData.GetExDiceCount() : 0);
+        int exDiceCount = ((diceData.FixedResult == EDiceResult.None) ? diceData.GetExDiceCount() : 0);
         bool positive = false;
-        if (num > 0)
+        if (exDiceCount > 0)
         {
             positive = true;
         }
-        else if (num < 0)
+        else if (exDiceCount < 0)
         {
             positive = false;
         }
@@ -2117,25 +2117,25 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
             }
             return _skillRollDefVaule;
         }
-        int num2 = 0;
+        int keptRoll = 0;
         if (isLeft)
         {
             _allRollValue.Add(_skillRollAtkVaule);
-            num2 = _skillRollAtkVaule;
+            keptRoll = _skillRollAtkVaule;
         }
         else
         {
             _allRollValue.Add(_skillRollDefVaule);
-            num2 = _skillRollDefVaule;
+            keptRoll = _skillRollDefVaule;
         }
-        int num3 = Math.Abs(num);
-        for (int i = 0; i < num3; i++)
+        int diceCount = Math.Abs(exDiceCount);
+        for (int i = 0; i < diceCount; i++)
         {
             int rollVaule = BattleDiceHelper.GetRollVaule();
             _allRollValue.Add(rollVaule);
         }
-        num2 = _CalcRollResultValue(num2, _allRollValue, positive);
-        return num2;
+        keptRoll = _CalcRollResultValue(keptRoll, _allRollValue, positive);
+        return keptRoll;
     }
 
     /// <summary>
@@ -2144,19 +2144,19 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
     /// </summary>
     private int _CalcRollResultValue(int startValue, List<int> allRoll, bool isReward)
     {
-        int num = startValue;
+        int keptRoll = startValue;
         for (int i = 0; i < allRoll.Count; i++)
         {
-            if (num < allRoll[i] && !isReward)
+            if (keptRoll < allRoll[i] && !isReward)
             {
-                num = allRoll[i];
+                keptRoll = allRoll[i];
             }
-            if (num > allRoll[i] && isReward)
+            if (keptRoll > allRoll[i] && isReward)
             {
-                num = allRoll[i];
+                keptRoll = allRoll[i];
             }
         }
-        return num;
+        return keptRoll;
     }
 
     /// <summary>
@@ -2304,8 +2304,8 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
         Trans_PointRota4.localRotation = Quaternion.identity;
         // The reroll value comes from the helper based on the previous result, not from a fresh
         // random call.
-        int num = BattleDiceHelper.CalcAgainResultRoll(CurrentResult, _checkData, _panelType, _panelType == EDiceShowType.None, _greatSucVaule, _greatFailVaule, false);
-        RollResultValue = num;
+        int rerollValue = BattleDiceHelper.CalcAgainResultRoll(CurrentResult, _checkData, _panelType, _panelType == EDiceShowType.None, _greatSucVaule, _greatFailVaule, false);
+        RollResultValue = rerollValue;
         if (_checkData.Source != null)
         {
             _checkData.Source.TriggerEquipItemsEffect(ESkillTriggerType.ExploreRollComplete);
@@ -2398,15 +2398,15 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
             _combatData.FixedResult = fixedDiceElement.FixedResult;
         }
         _CalcResultVaule(_checkData.CheckValue, _panelType, _checkData.Source, _checkData.RoleAttr, _checkData.CheckSkill, _checkData.HeroAttr);
-        EDiceResult eDiceResult = (CurrentResult = _CalcCombatRoll(_skillRollAtkVaule, _checkData.CheckValue));
+        EDiceResult atkResult = (CurrentResult = _CalcCombatRoll(_skillRollAtkVaule, _checkData.CheckValue));
         _defPointTarAngel = _CalcBigPointAngle(defResult, _skillRollDefVaule);
         _defPointTarAngel -= 180f;
-        _atkPointTarAngel = _CalcBigPointAngle(eDiceResult, _skillRollAtkVaule);
+        _atkPointTarAngel = _CalcBigPointAngle(atkResult, _skillRollAtkVaule);
         _SetSkillRollsText(_skillRollAtkVaule, _skillRollDefVaule);
-        _CalcCombatResult(eDiceResult, defResult);
+        _CalcCombatResult(atkResult, defResult);
         _SetResultText(IsCombatVec);
         _SwitchRangeImg(_panelType);
-        Debug.Log("玩家：" + _skillRollAtkVaule + "投掷结果：" + eDiceResult + "NPC:" + _skillRollDefVaule + "投掷结果：" + defResult + "结果：" + IsCombatVec);
+        Debug.Log("玩家：" + _skillRollAtkVaule + "投掷结果：" + atkResult + "NPC:" + _skillRollDefVaule + "投掷结果：" + defResult + "结果：" + IsCombatVec);
         if (_checkData.Source != null)
         {
             if (_restartCount == 0)
@@ -2477,9 +2477,9 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
     /// </summary>
     private void _CalcCombatResult(EDiceResult atkResult, EDiceResult defResult)
     {
-        int level = BattleHelper.GetLevel(atkResult);
-        int level2 = BattleHelper.GetLevel(defResult);
-        if (level > level2)
+        int atkLevel = BattleHelper.GetLevel(atkResult);
+        int defLevel = BattleHelper.GetLevel(defResult);
+        if (atkLevel > defLevel)
         {
             IsCombatVec = true;
         }
@@ -2494,9 +2494,9 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
     /// </summary>
     private bool _CalcNoneResult(EDiceResult rollResult, EDiceResult checkResult)
     {
-        int level = BattleHelper.GetLevel(rollResult);
-        int level2 = BattleHelper.GetLevel(checkResult);
-        if (level >= level2)
+        int rollLevel = BattleHelper.GetLevel(rollResult);
+        int checkLevel = BattleHelper.GetLevel(checkResult);
+        if (rollLevel >= checkLevel)
         {
             return true;
         }
@@ -2522,18 +2522,18 @@ public class UIDicePanel : PrefabSingleton<UIDicePanel>
         string result = "";
         if (role != null)
         {
-            int roleExtraAttrValue = role.GetRoleExtraAttrValue(ERoleExtraAttribute.Luck);
+            int currentLuck = role.GetRoleExtraAttrValue(ERoleExtraAttribute.Luck);
             switch (_consumeMode)
             {
                 case EConsumeMode.None:
                     {
-                        string globalValue3 = Singleton<LocalizationHandler>.Instance.GetGlobalValue("投点幸运变化");
-                        int num = roleExtraAttrValue - _againConsume;
-                        if (num <= 0)
+                        string luckChangeFormat = Singleton<LocalizationHandler>.Instance.GetGlobalValue("投点幸运变化");
+                        int luckAfterCost = currentLuck - _againConsume;
+                        if (luckAfterCost <= 0)
                         {
-                            num = 0;
+                            luckAfterCost = 0;
                         }
-                        result = string.Format(globalValue3, roleExtraAttrValue, num);
+                        result = string.Format(luckChangeFormat, currentLuck, luckAfterCost);
                         break;
                     }
                 case EConsumeMode.NotLoop:
