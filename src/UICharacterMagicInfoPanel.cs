@@ -499,28 +499,28 @@ public class UICharacterMagicInfoPanel : PrefabSingleton<UICharacterMagicInfoPan
             }
         }
 
-        int data = roleData.GetRoleExtraAttrValue(ERoleExtraAttribute.Luck);
+        int luck = roleData.GetRoleExtraAttrValue(ERoleExtraAttribute.Luck);
         // Splits luck into digits. For example, 57 gives 0, 5 and 7, and 105 gives 1, 0 and 5.
         // Only the last three digits are kept, so 1234 shows as 234.
-        int Number0 = (data % 1000) / 100;
-        int Number1 = (data % 100) / 10;
-        int Number2 = data % 10;
+        int hundredsDigit = (luck % 1000) / 100;
+        int tensDigit = (luck % 100) / 10;
+        int unitsDigit = luck % 10;
         
         // Leading zeros are hidden: the hundreds digit shows only when non-zero, and the tens
         // digit whenever hundreds shows or it is non-zero. For example, 105 shows "105" and 7
         // shows "7".
-        ImageSwitch_CurLuckValueHundred.gameObject.SetActive(Number0 > 0);
-        ImageSwitch_CurLuckValueHundred.SetImage(Number0);
+        ImageSwitch_CurLuckValueHundred.gameObject.SetActive(hundredsDigit > 0);
+        ImageSwitch_CurLuckValueHundred.SetImage(hundredsDigit);
         
-        if (Number0 > 0)
+        if (hundredsDigit > 0)
             ImageSwitch_CurLuckValueDecade.gameObject.SetActive(true);
         else
-            ImageSwitch_CurLuckValueDecade.gameObject.SetActive(Number1 > 0);
-        ImageSwitch_CurLuckValueDecade.SetImage(Number1);
+            ImageSwitch_CurLuckValueDecade.gameObject.SetActive(tensDigit > 0);
+        ImageSwitch_CurLuckValueDecade.SetImage(tensDigit);
 
         // The units digit is always shown, so a luck of 0 still displays "0".
         ImageSwitch_CurLuckValueUnit.gameObject.SetActive(true);
-        ImageSwitch_CurLuckValueUnit.SetImage(Number2);
+        ImageSwitch_CurLuckValueUnit.SetImage(unitsDigit);
     }
 
     /// <summary>
@@ -614,34 +614,34 @@ public class UICharacterMagicInfoPanel : PrefabSingleton<UICharacterMagicInfoPan
                     case ERoleExtraAttribute.CurrentSan:
                         if (roundCost.GetMinValue() > 0)
                             Trans_SanCost.gameObject.SetActive(true);
-                        string SwallowOfflineFireTraitHealthString = costString;
-                        MOD_Dynamic_Trait SwallowOfflineFireTraitTraitData = null;
+                        string sanCostString = costString;
+                        MOD_Dynamic_Trait swallowFireTrait = null;
                         // The swallow-fire trait is read from the live role first, then from the
                         // library record, so library-only characters are covered too.
                         if (CurRole != null && TraitHelper.HaveTrait(CurRole, GameConstants.SWALLOW_FIRE_TRAIT_ID))
-                            SwallowOfflineFireTraitTraitData = TraitHelper.GetTraitData(CurRole, GameConstants.SWALLOW_FIRE_TRAIT_ID);
+                            swallowFireTrait = TraitHelper.GetTraitData(CurRole, GameConstants.SWALLOW_FIRE_TRAIT_ID);
                         else if (CurLibraryData != null)
                         {
                             if (CurLibraryData.BaseData != null)
                             {
                                 if (CurLibraryData.BaseData.Traits != null)
-                                    SwallowOfflineFireTraitTraitData = CurLibraryData.BaseData.Traits.Find(o => o.Id == GameConstants.SWALLOW_FIRE_TRAIT_ID);
+                                    swallowFireTrait = CurLibraryData.BaseData.Traits.Find(o => o.Id == GameConstants.SWALLOW_FIRE_TRAIT_ID);
                             }
                         }
                         
                         // While that trait is Sleepy the sanity cost is shown doubled at both
                         // ends. For example, a cost of 2-4 is shown as "4-8", and a fixed 3 is
                         // shown as "6".
-                        if (SwallowOfflineFireTraitTraitData != null && SwallowOfflineFireTraitTraitData.CurrentState == ETraitState.Sleepy)
+                        if (swallowFireTrait != null && swallowFireTrait.CurrentState == ETraitState.Sleepy)
                         {
                             // The doubling affects only the text; the sanity row's visibility
                             // above was already decided from the undoubled minimum.
-                            int offlineMinValue = roundCost.GetMinValue() * 2;
-                            int offlineMaxValue = roundCost.GetValue(true) * 2;
-                            SwallowOfflineFireTraitHealthString = offlineMinValue == offlineMaxValue ? $"{offlineMinValue}" : $"{offlineMinValue}-{offlineMaxValue}";
+                            int doubledMinValue = roundCost.GetMinValue() * 2;
+                            int doubledMaxValue = roundCost.GetValue(true) * 2;
+                            sanCostString = doubledMinValue == doubledMaxValue ? $"{doubledMinValue}" : $"{doubledMinValue}-{doubledMaxValue}";
                         }
                         
-                        Text_SanCost.text = SwallowOfflineFireTraitHealthString;
+                        Text_SanCost.text = sanCostString;
                         break;
                 }
             }
@@ -720,56 +720,56 @@ public class UICharacterMagicInfoPanel : PrefabSingleton<UICharacterMagicInfoPan
             return;
         
         string costSubString = "";
-        DiceValueData data1 = new DiceValueData();
-        data1.FreshDiceValue(data.Count);
-        string showValueString = data1.GetShowValueString();
-        int minValue = data1.GetMinValue();
+        DiceValueData costDice = new DiceValueData();
+        costDice.FreshDiceValue(data.Count);
+        string showValueString = costDice.GetShowValueString();
+        int minValue = costDice.GetMinValue();
         // GetValue(true) is treated as the upper end of the dice range. The affordability check
         // compares against this maximum, not the minimum.
-        int value = data1.GetValue(true);
+        int maxValue = costDice.GetValue(true);
         bool isSatisfyCost = false;
 
         switch (data.DataType)
         {
             case ERoleDataChangeType.Extra:
                 ERoleExtraAttribute roleExAttr = data.ExtraAttr;
-                isSatisfyCost = RoleData.GetRoleExtraAttrValue(data.ExtraAttr) >= value;
+                isSatisfyCost = RoleData.GetRoleExtraAttrValue(data.ExtraAttr) >= maxValue;
 
                 // An MP cost goes straight to the MP row and leaves costSubString empty, so MP
                 // never appears in the extra-cost line. The MP text turns _notEnoughColor when the
                 // maximum cannot be paid.
                 if (roleExAttr == ERoleExtraAttribute.CurrentMp)
                 {
-                    bool isFixedValue = minValue == value;
+                    bool isFixedValue = minValue == maxValue;
                     Text_MPCost.gameObject.SetActive(true);
                     // A fixed cost shows a single number, such as "5"; a ranged cost shows
                     // "min-max", such as "2-5".
-                    Text_MPCost.text = string.Format(isFixedValue ? $"{value}" : $"{minValue}-{value}");
+                    Text_MPCost.text = string.Format(isFixedValue ? $"{maxValue}" : $"{minValue}-{maxValue}");
                     Text_MPCost.color = isSatisfyCost ? Color.white : _notEnoughColor;
                 }
                 else
                 {
                     if (roleExAttr == ERoleExtraAttribute.CurrentSan)
                     {
-                        MOD_Dynamic_Trait SwallowOfflineFireTraitTraitData = null;
+                        MOD_Dynamic_Trait swallowFireTrait = null;
                         if (CurRole != null && TraitHelper.HaveTrait(CurRole, GameConstants.SWALLOW_FIRE_TRAIT_ID))
-                            SwallowOfflineFireTraitTraitData = TraitHelper.GetTraitData(CurRole, GameConstants.SWALLOW_FIRE_TRAIT_ID);
+                            swallowFireTrait = TraitHelper.GetTraitData(CurRole, GameConstants.SWALLOW_FIRE_TRAIT_ID);
                         else if (CurLibraryData != null)
                         {
                             if (CurLibraryData.BaseData != null)
                             {
                                 if (CurLibraryData.BaseData.Traits != null)
-                                    SwallowOfflineFireTraitTraitData = CurLibraryData.BaseData.Traits.Find(o => o.Id == GameConstants.SWALLOW_FIRE_TRAIT_ID);
+                                    swallowFireTrait = CurLibraryData.BaseData.Traits.Find(o => o.Id == GameConstants.SWALLOW_FIRE_TRAIT_ID);
                             }
                         }
                         
                         // Same Sleepy-trait doubling as the sanity row, so the card and the
                         // extra-cost line agree.
-                        if (SwallowOfflineFireTraitTraitData != null && SwallowOfflineFireTraitTraitData.CurrentState == ETraitState.Sleepy)
+                        if (swallowFireTrait != null && swallowFireTrait.CurrentState == ETraitState.Sleepy)
                         {
-                            int offlineMinValue = data1.GetMinValue() * 2;
-                            int offlineMaxValue = data1.GetValue(true) * 2;
-                            showValueString = offlineMinValue == offlineMaxValue ? $"{offlineMinValue}" : $"{offlineMinValue}-{offlineMaxValue}";
+                            int doubledMinValue = costDice.GetMinValue() * 2;
+                            int doubledMaxValue = costDice.GetValue(true) * 2;
+                            showValueString = doubledMinValue == doubledMaxValue ? $"{doubledMinValue}" : $"{doubledMinValue}-{doubledMaxValue}";
                         }
                     }
                     
@@ -779,11 +779,11 @@ public class UICharacterMagicInfoPanel : PrefabSingleton<UICharacterMagicInfoPan
             case ERoleDataChangeType.Attr:
                 costSubString =
                     $"{showValueString} {BattleHelper.GetLocalizationKeyData(data.Attribute, false).GetValue()}";
-                isSatisfyCost = RoleData.GetAttributeValue(data.Attribute) >= value;
+                isSatisfyCost = RoleData.GetAttributeValue(data.Attribute) >= maxValue;
                 break;
             case ERoleDataChangeType.Skill:
                 costSubString = $"{showValueString} {BattleHelper.GetLocalizationKeyData(data.Skill).GetValue()}";
-                isSatisfyCost = RoleData.GetSkillValue(data.Skill) >= value;
+                isSatisfyCost = RoleData.GetSkillValue(data.Skill) >= maxValue;
                 break;
             case ERoleDataChangeType.Item:
                 // Item costs with no filter, or with an IdFilter whose item id is not in the
@@ -855,11 +855,11 @@ public class UICharacterMagicInfoPanel : PrefabSingleton<UICharacterMagicInfoPan
                 // Editing the config entry itself would change the spell for every later check.
                 var cost = GameHelper.Clone(data.Config.Costs[i]);
                 bool isSatisfy = false;
-                DiceValueData value = new DiceValueData();
-                value.FreshDiceValue(cost.Count);
-                value.GetMinValue();
+                DiceValueData costDice = new DiceValueData();
+                costDice.FreshDiceValue(cost.Count);
+                costDice.GetMinValue();
 
-                int needValue = value.GetValue(true);
+                int needValue = costDice.GetValue(true);
 
                 // A Magic conversion record moves a cost from OriginAttr onto TargetAttr and
                 // scales it by Ratio. Only costs whose type matches the record's filled-in target
@@ -1010,54 +1010,54 @@ public class UICharacterMagicInfoPanel : PrefabSingleton<UICharacterMagicInfoPan
                             break;
                         case ETargetSelect.Ally_Single_ExceptSelf:
                             // update role target
-                            var temp1 = _sceneUsageTargetFilter.FindAll(o => o.IsAlly == true && o != BattleHelper.SceneHeroInfo);
+                            var otherAllies = _sceneUsageTargetFilter.FindAll(o => o.IsAlly == true && o != BattleHelper.SceneHeroInfo);
 
-                            if (temp1 != null)
+                            if (otherAllies != null)
                             {
-                                if (temp1.Count > 0)
-                                    heroInfo.CurrentBehaviourData.Targets.Add(temp1[0]);
+                                if (otherAllies.Count > 0)
+                                    heroInfo.CurrentBehaviourData.Targets.Add(otherAllies[0]);
                             }
 
                             break;
                         case ETargetSelect.All_Single_ExceptSelf:
                             // update role target
-                            var temp2 = _sceneUsageTargetFilter.FindAll(o => o != BattleHelper.SceneHeroInfo);
+                            var otherRoles = _sceneUsageTargetFilter.FindAll(o => o != BattleHelper.SceneHeroInfo);
 
-                            if (temp2 != null)
+                            if (otherRoles != null)
                             {
-                                if (temp2.Count > 0)
-                                    heroInfo.CurrentBehaviourData.Targets.Add(temp2[0]);
+                                if (otherRoles.Count > 0)
+                                    heroInfo.CurrentBehaviourData.Targets.Add(otherRoles[0]);
                             }
 
                             break;
                         case ETargetSelect.Self_All:
                             // update role target
-                            var temp3 = _sceneUsageTargetFilter.FindAll(o => o.IsAlly == true);
+                            var allyTargets = _sceneUsageTargetFilter.FindAll(o => o.IsAlly == true);
 
-                            if (temp3 != null)
+                            if (allyTargets != null)
                             {
-                                heroInfo.CurrentBehaviourData.Targets.AddRange(temp3);
+                                heroInfo.CurrentBehaviourData.Targets.AddRange(allyTargets);
                             }
 
                             break;
                         case ETargetSelect.Self_Random:
                             // update role target
-                            var temp4 = _sceneUsageTargetFilter.FindAll(o => o.IsAlly == true);
+                            var allyCandidates = _sceneUsageTargetFilter.FindAll(o => o.IsAlly == true);
 
-                            if (temp4 != null && temp4.Count > 0)
+                            if (allyCandidates != null && allyCandidates.Count > 0)
                             {
-                                int num4 = BattleHelper.RandomRange(0, temp4.Count);
-                                heroInfo.CurrentBehaviourData.Targets.Add(temp4[num4]);
+                                int randomIndex = BattleHelper.RandomRange(0, allyCandidates.Count);
+                                heroInfo.CurrentBehaviourData.Targets.Add(allyCandidates[randomIndex]);
                             }
 
                             break;
                         case ETargetSelect.Enemy_All:
                             // update role target
-                            var temp5 = _sceneUsageTargetFilter.FindAll(o => o.IsAlly == false);
+                            var allEnemies = _sceneUsageTargetFilter.FindAll(o => o.IsAlly == false);
 
-                            if (temp5 != null)
+                            if (allEnemies != null)
                             {
-                                heroInfo.CurrentBehaviourData.Targets.AddRange(temp5);
+                                heroInfo.CurrentBehaviourData.Targets.AddRange(allEnemies);
                             }
 
                             break;
@@ -1076,8 +1076,8 @@ public class UICharacterMagicInfoPanel : PrefabSingleton<UICharacterMagicInfoPan
                                 }
                                 else if (selectType == ETargetSelect.Enemy_Random)
                                 {
-                                    int num = BattleHelper.RandomRange(0, enemyTargets.Count);
-                                    heroInfo.CurrentBehaviourData.Targets.Add(enemyTargets[num]);
+                                    int randomIndex = BattleHelper.RandomRange(0, enemyTargets.Count);
+                                    heroInfo.CurrentBehaviourData.Targets.Add(enemyTargets[randomIndex]);
                                 }
                             }
 
@@ -1086,8 +1086,8 @@ public class UICharacterMagicInfoPanel : PrefabSingleton<UICharacterMagicInfoPan
                         case ETargetSelect.All_Random:
                             if (_sceneUsageTargetFilter.Count > 0)
                             {
-                                int num3 = BattleHelper.RandomRange(0, _sceneUsageTargetFilter.Count);
-                                heroInfo.CurrentBehaviourData.Targets.Add(_sceneUsageTargetFilter[num3]);
+                                int randomIndex = BattleHelper.RandomRange(0, _sceneUsageTargetFilter.Count);
+                                heroInfo.CurrentBehaviourData.Targets.Add(_sceneUsageTargetFilter[randomIndex]);
                             }
                             break;
                         case ETargetSelect.Fixed:
