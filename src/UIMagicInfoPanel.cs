@@ -581,15 +581,15 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
                     {
                         // With show checks present, by default all of them must pass. When
                         // AnyCheckReach is set, one passing check is enough, which is why
-                        // hitCheckReach is tracked separately from flag.
+                        // hitCheckReach is tracked separately from allReached.
                         if (data.Config != null && data.Config.ShowCheckList is { Count: > 0 })
                         {
-                            bool flag = true;
+                            bool allReached = true;
                             for (int j = 0; j < data.Config.ShowCheckList.Count; j++)
                             {
                                 if (!data.Config.ShowCheckList[j].IsReach(Role))
                                 {
-                                    flag = false;
+                                    allReached = false;
                                     if (!data.Config.AnyCheckReach)
                                     {
                                         break;
@@ -607,19 +607,19 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
                                 {
                                     if (data.Config.UseLimit == MOD.ItemInfoData.EUseLimit.Battle)
                                     {
-                                        flag = false;
+                                        allReached = false;
                                         hitCheckReach = false;
                                         break;
                                     }
                                     if (data.CurValidTargetSelectData != null 
                                         && data.CurValidTargetSelectData.TargetType == ETargetSelect.Self)
                                     {
-                                        flag = false;
+                                        allReached = false;
                                         break;
                                     }
                                 }
                             }
-                            if (flag || (data.Config.AnyCheckReach & hitCheckReach))
+                            if (allReached || (data.Config.AnyCheckReach & hitCheckReach))
                             {
                                 cache.Add(data);
                             }
@@ -897,20 +897,20 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
         {
             for (int i = 0; i < costs.Count; i++)
             {
-                MOD.MagicCostData item = costs[i];
-                if (item.DataType == MOD.ERoleDataChangeType.Extra)
+                MOD.MagicCostData cost = costs[i];
+                if (cost.DataType == MOD.ERoleDataChangeType.Extra)
                 {
-                    DiceValueData bonus = new DiceValueData();
-                    bonus.FreshDiceValue(item.Count);
-                    string count = bonus.GetShowValueString();
+                    DiceValueData costDice = new DiceValueData();
+                    costDice.FreshDiceValue(cost.Count);
+                    string count = costDice.GetShowValueString();
 
-                    switch (item.ExtraAttr)
+                    switch (cost.ExtraAttr)
                     {
                         case ERoleExtraAttribute.CurrentMp:
                             Text_MPCost.text = count;
                             break;
                         case ERoleExtraAttribute.CurrentHp:
-                            if (bonus.GetMinValue() > 0)
+                            if (costDice.GetMinValue() > 0)
                             {
                                 Trans_HPCost.gameObject.SetActive(true);
                             }
@@ -918,7 +918,7 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
                             Text_HPCost.text = count;
                             break;
                         case ERoleExtraAttribute.CurrentSan:
-                            if (bonus.GetMinValue() > 0)
+                            if (costDice.GetMinValue() > 0)
                             {
                                 Trans_SanCost.gameObject.SetActive(true);
                             }
@@ -933,8 +933,8 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
                                     // With the trait in its Sleepy state the displayed San cost
                                     // doubles at both ends. A dice cost with a minimum of 2 and a
                                     // value of 6 shows as "4-12", and equal ends show one number.
-                                    int minValue = bonus.GetMinValue() * 2;
-                                    int realValue = bonus.GetValue(true) * 2;
+                                    int minValue = costDice.GetMinValue() * 2;
+                                    int realValue = costDice.GetValue(true) * 2;
                                     if (minValue == realValue)
                                     {
                                         countStr = minValue.ToString();
@@ -1106,11 +1106,11 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
         }
 
         string costStr = "";
-        DiceValueData bonus = new DiceValueData();
-        bonus.FreshDiceValue(data.Count);
-        string count = bonus.GetShowValueString();
-        int minValue = bonus.GetMinValue();
-        int realValue = bonus.GetValue(true);
+        DiceValueData costDice = new DiceValueData();
+        costDice.FreshDiceValue(data.Count);
+        string count = costDice.GetShowValueString();
+        int minValue = costDice.GetMinValue();
+        int realValue = costDice.GetValue(true);
         bool satisfy = false;
         switch (data.DataType)
         {
@@ -1146,15 +1146,15 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
                                 // The same doubling as in the San cost display is applied here, so
                                 // the extra-cost line and the San field agree while the trait is
                                 // Sleepy.
-                                int mValue = bonus.GetMinValue() * 2;
-                                int rValue = bonus.GetValue(true) * 2;
-                                if (mValue == rValue)
+                                int doubledMinValue = costDice.GetMinValue() * 2;
+                                int doubledMaxValue = costDice.GetValue(true) * 2;
+                                if (doubledMinValue == doubledMaxValue)
                                 {
-                                    count = mValue.ToString();
+                                    count = doubledMinValue.ToString();
                                 }
                                 else
                                 {
-                                    count = mValue + "-" + rValue;
+                                    count = doubledMinValue + "-" + doubledMaxValue;
                                 }
                             }
                         }
@@ -1233,10 +1233,10 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
                 // Editing the shared config entry would change the spell's cost for every later
                 // check.
                 MOD.MagicCostData cost = GameHelper.Clone<MOD.MagicCostData>(data.Config.Costs[i]);
-                DiceValueData bonus = new DiceValueData();
-                bonus.FreshDiceValue(cost.Count);
-                int minValue = bonus.GetMinValue();
-                int realValue = bonus.GetValue(true);
+                DiceValueData costDice = new DiceValueData();
+                costDice.FreshDiceValue(cost.Count);
+                int minValue = costDice.GetMinValue();
+                int realValue = costDice.GetValue(true);
                 bool satisfy = false;
 
                 if (BuffHelper.HaveSwitchCostType(Role, ESwitchCostType.Magic))
@@ -1288,8 +1288,8 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
                                 // An MP shortfall can be paid with San at three San per missing
                                 // MP. Needing 5 MP with 2 on hand asks for (5 - 2) * 3 = 9 San. A
                                 // role whose San is fixed gets no such fallback.
-                                int scost = (realValue - curAttr) * 3;
-                                satisfy = Role.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentSan) >= scost;
+                                int sanCost = (realValue - curAttr) * 3;
+                                satisfy = Role.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentSan) >= sanCost;
                             }
                         }
                         break;
@@ -1374,10 +1374,10 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
                 // The scene roles are copied into each FilterCheck before it is evaluated, because
                 // IsReach reads SceneAddFilter. The list is cleared first so roles from an earlier
                 // call do not linger.
-                if (_sceneAddFilter != null && data.Config.CheckList[i] is BattleSkillEvent.FilterCheck checkList)
+                if (_sceneAddFilter != null && data.Config.CheckList[i] is BattleSkillEvent.FilterCheck filterCheck)
                 {
-                    checkList.SceneAddFilter.Clear();
-                    checkList.SceneAddFilter.AddRange(_sceneAddFilter);
+                    filterCheck.SceneAddFilter.Clear();
+                    filterCheck.SceneAddFilter.AddRange(_sceneAddFilter);
                 }
                 
                 if (data.Config.CheckList[i].IsReach(Role))
@@ -1471,71 +1471,71 @@ public class UIMagicInfoPanel : PrefabSingleton<UIMagicInfoPanel>
                             heroInfo.CurrentBehaviourData.Targets.Add(heroInfo);
                             break;
                         case ETargetSelect.Ally_Single_ExceptSelf:
-                            List<BattleRole> tList =
+                            List<BattleRole> otherAllies =
                                 _sceneUsageTargetFilter.FindAll(o => { return o.IsAlly && o != heroInfo; });
-                            if (tList != null && tList.Count > 0)
+                            if (otherAllies != null && otherAllies.Count > 0)
                             {
-                                heroInfo.CurrentBehaviourData.Targets.Add(tList[0]);
+                                heroInfo.CurrentBehaviourData.Targets.Add(otherAllies[0]);
                             }
                             break;
                         case ETargetSelect.All_Single_ExceptSelf:
-                            List<BattleRole> tList3 =
+                            List<BattleRole> otherRoles =
                                 _sceneUsageTargetFilter.FindAll(o =>
                                 {
                                     return o != heroInfo;
                                 });
-                            if (tList3 != null && tList3.Count > 0)
+                            if (otherRoles != null && otherRoles.Count > 0)
                             {
-                                heroInfo.CurrentBehaviourData.Targets.Add(tList3[0]);
+                                heroInfo.CurrentBehaviourData.Targets.Add(otherRoles[0]);
                             }
                             break;
                         case ETargetSelect.Self_All:
-                            List<BattleRole> tList2 =
+                            List<BattleRole> allyTargets =
                                 _sceneUsageTargetFilter.FindAll(o => o.IsAlly);
-                            if (tList2 != null)
+                            if (allyTargets != null)
                             {
-                                heroInfo.CurrentBehaviourData.Targets.AddRange(tList2);
+                                heroInfo.CurrentBehaviourData.Targets.AddRange(allyTargets);
                             }
                             break;
                         case ETargetSelect.Self_Random:
-                            List<BattleRole> tList4 =
+                            List<BattleRole> allyCandidates =
                                 _sceneUsageTargetFilter.FindAll(o => o.IsAlly);
-                            if (tList4 != null && tList4.Count > 0)
+                            if (allyCandidates != null && allyCandidates.Count > 0)
                             {
-                                int rn = BattleHelper.RandomRange(0, tList4.Count);
-                                heroInfo.CurrentBehaviourData.Targets.Add(tList4[rn]);
+                                int randomIndex = BattleHelper.RandomRange(0, allyCandidates.Count);
+                                heroInfo.CurrentBehaviourData.Targets.Add(allyCandidates[randomIndex]);
                             }
                             break;
                         case ETargetSelect.Enemy_All:
-                            List<BattleRole> tList5 =
+                            List<BattleRole> allEnemies =
                                 _sceneUsageTargetFilter.FindAll(o => !o.IsAlly);
-                            if (tList5 != null)
+                            if (allEnemies != null)
                             {
-                                heroInfo.CurrentBehaviourData.Targets.AddRange(tList5);
+                                heroInfo.CurrentBehaviourData.Targets.AddRange(allEnemies);
                             }
                             break;
                         case ETargetSelect.Enemy_Single:
                         case ETargetSelect.Enemy_Random:
-                            List<BattleRole> tList6 =
+                            List<BattleRole> enemyTargets =
                                 _sceneUsageTargetFilter.FindAll(o => !o.IsAlly);
-                            if (tList6 != null && tList6.Count > 0)
+                            if (enemyTargets != null && enemyTargets.Count > 0)
                             {
                                 if (type == ETargetSelect.Enemy_Single)
                                 {
-                                    heroInfo.CurrentBehaviourData.Targets.Add(tList6[0]);
+                                    heroInfo.CurrentBehaviourData.Targets.Add(enemyTargets[0]);
                                 }
                                 else if (type == ETargetSelect.Enemy_Random)
                                 {
-                                    int rn = BattleHelper.RandomRange(0, tList6.Count);
-                                    heroInfo.CurrentBehaviourData.Targets.Add(tList6[rn]);
+                                    int randomIndex = BattleHelper.RandomRange(0, enemyTargets.Count);
+                                    heroInfo.CurrentBehaviourData.Targets.Add(enemyTargets[randomIndex]);
                                 }
                             }
                             break;
                         case ETargetSelect.All_Random:
                             // This indexes the whole scene candidate list. _UpdateMagicInfoShow
                             // only enables the button when that list is not empty.
-                            int rn2 = BattleHelper.RandomRange(0, _sceneUsageTargetFilter.Count);
-                            heroInfo.CurrentBehaviourData.Targets.Add(_sceneUsageTargetFilter[rn2]);
+                            int randomRoleIndex = BattleHelper.RandomRange(0, _sceneUsageTargetFilter.Count);
+                            heroInfo.CurrentBehaviourData.Targets.Add(_sceneUsageTargetFilter[randomRoleIndex]);
                             break;
                         case ETargetSelect.Fixed:
                             BattleRole role = _sceneUsageTargetFilter.Find(o =>
