@@ -12,7 +12,7 @@ namespace Game
 {
     public partial class BattleFightContent
     {
-#if OTHER_VERSION // another version's RoleComeToFront (RefreshRolePos); no callers, the game's InsertRoleToPosition is in BattleFightContent.3.cs
+#if OTHER_VERSION // another version's RoleComeToFront (RefreshRolePos); no callers, the game's InsertRoleToPosition is in BattleFightContent.SummonsAndRecords.cs
         /// <summary>
         /// 将指定角色换到前排, 并延迟更新前后排
         /// </summary>

@@ -219,7 +219,7 @@ namespace Game
             }
 
         }
-#if OTHER_VERSION // another version's summon (AllyMainRole, RoleInfo, Entity_MapEntity_Builder); no callers, the game's is in BattleFightContent.9.cs
+#if OTHER_VERSION // another version's summon (AllyMainRole, RoleInfo, Entity_MapEntity_Builder); no callers, the game's is in BattleFightContent.SummonAndQuit.cs
         /// <summary>
         /// Summons a partner or an enemy into posIndex. The last non-main ally, or the last enemy
         /// of the wave, is faded out first to free room for it. A partner gets 80% of the

@@ -240,7 +240,7 @@ namespace Game
             return source;
         }
 
-#if OTHER_VERSION // another version's RemoveBattleRole/RestoreBattleRole (ConfigData.PlaceHolder, no key); the game's are in BattleFightContent.8.cs
+#if OTHER_VERSION // another version's RemoveBattleRole/RestoreBattleRole (ConfigData.PlaceHolder, no key); the game's are in BattleFightContent.RemoveAndRestore.cs
         /// <summary>
         /// Removes a role from AllAllies or AllEnemies only; Allies and CurWaveEnemies are left as
         /// they are. It plays the same exit animation as an escape, then reports through callBack
@@ -496,7 +496,7 @@ namespace Game
             }
         }
 
-#if OTHER_VERSION // another version's summon (Data_NpcData, Init_Simple, BuffManager); the game's is in BattleFightContent.9.cs
+#if OTHER_VERSION // another version's summon (Data_NpcData, Init_Simple, BuffManager); the game's is in BattleFightContent.SummonAndQuit.cs
         /// <summary>
         /// Builds a new NPC role from character config id and puts it at posIndex. It copies loot
         /// or limit break from orginRole, assigns a fight id and a global summon order, installs
@@ -941,7 +941,7 @@ namespace Game
             return null;
         }
 
-#if OTHER_VERSION // another version's show models (RenderModel, WorldMapNpcModel, PrefabPoolManager); the game's are in BattleFightContent.10.cs
+#if OTHER_VERSION // another version's show models (RenderModel, WorldMapNpcModel, PrefabPoolManager); the game's are in BattleFightContent.MovesAndShowModels.cs
         /// <summary>
         /// Turns a world entity into a temporary show model tied to source. If source is holding a
         /// grabbed role, the model is loaded under the grabbed role's model; otherwise it is bound

@@ -109,7 +109,7 @@ namespace Game
             }
         }
 
-#if OTHER_VERSION // another version's Install (AllyIds, ClientPlayer, AddAlly: not in this game); the game's is in BattleFightContent.5.cs
+#if OTHER_VERSION // another version's Install (AllyIds, ClientPlayer, AddAlly: not in this game); the game's is in BattleFightContent.Install.cs
         /// <summary>
         /// async void: callers cannot await completion. Resets per-fight state, builds allies
         /// according to BattleHeroInfo.Mode, then builds enemies wave by wave from CreateInfo.
@@ -1124,7 +1124,7 @@ namespace Game
             return false;
         }
 
-#if OTHER_VERSION // another version's EnterPhase and _CheckRoleComaProcess; the game's are in BattleFightContent.6.cs and .7.cs
+#if OTHER_VERSION // another version's EnterPhase and _CheckRoleComaProcess; the game's are in BattleFightContent.Phases.cs and BattleFightContent.RoundSteps.cs
         /// <summary>
         /// Sets CurrentPhase before running, so listeners see the new phase while its work is still
         /// in progress.
@@ -1391,7 +1391,7 @@ namespace Game
             }
         }
 
-#if OTHER_VERSION // another version's OnCalculationResult; the game's is in BattleFightContent.7.cs
+#if OTHER_VERSION // another version's OnCalculationResult; the game's is in BattleFightContent.RoundSteps.cs
         public async Task OnCalculationResult()
         {
             BattleHelper.BattleHeroInfo.Sequence = 0;
