@@ -989,51 +989,51 @@ namespace Game
                         }
                         return isAllSevereWound;
                     case EBattleOverCheck.Rounds:
-                        bool flag1 = false;
-                        int result1;
+                        bool isRoundLimitReached = false;
+                        int roundLimit;
                         // A round limit counts only when includeRound is set; an unparsable
                         // parameter never fails the fight. Example: FailParam "10" fails the fight
                         // on round 10 or later.
-                        if (includeRound && int.TryParse(CreateInfo.OverCheck.FailParam, out result1))
+                        if (includeRound && int.TryParse(CreateInfo.OverCheck.FailParam, out roundLimit))
                         {
-                            flag1 = Round >= result1;
+                            isRoundLimitReached = Round >= roundLimit;
                         }
-                        return flag1;
+                        return isRoundLimitReached;
                     case EBattleOverCheck.SpecRoleSevereWound:
-                        bool flag2 = false;
-                        int result2;
+                        bool isSpecRoleDown = false;
+                        int specRoleId;
                         // The named config id is searched among both allies and current-wave
                         // enemies, so losing a protected enemy can also end the fight.
-                        if (int.TryParse(CreateInfo.OverCheck.FailParam, out result2))
+                        if (int.TryParse(CreateInfo.OverCheck.FailParam, out specRoleId))
                         {
                             for (int i = 0; i < Allies.Count; i++)
                             {
-                                if (Allies[i].Data.ConfigId == result2)
+                                if (Allies[i].Data.ConfigId == specRoleId)
                                 {
                                     if (Allies[i].Data.LifeState == ELifeState.SevereWound || Allies[i].Data.LifeState == ELifeState.Death)
                                     {
                                         if (!Allies[i].IsGrabbed)
                                         {
-                                            flag2 = true;
+                                            isSpecRoleDown = true;
                                         }
                                     }
                                 }
                             }
                             for (int i = 0; i < CurWaveEnemies.Count; i++)
                             {
-                                if (CurWaveEnemies[i].Data.ConfigId == result2)
+                                if (CurWaveEnemies[i].Data.ConfigId == specRoleId)
                                 {
                                     if (CurWaveEnemies[i].Data.LifeState == ELifeState.SevereWound || CurWaveEnemies[i].Data.LifeState == ELifeState.Death)
                                     {
                                         if (!CurWaveEnemies[i].IsGrabbed)
                                         {
-                                            flag2 = true;
+                                            isSpecRoleDown = true;
                                         }
                                     }
                                 }
                             }
                         }
-                        return flag2;
+                        return isSpecRoleDown;
                 }
             }
             return false;
@@ -1079,46 +1079,46 @@ namespace Game
                         }
                         return isAllSevereWound;
                     case EBattleOverCheck.Rounds:
-                        bool flag1 = false;
-                        int result1;
-                        if (includeRound && int.TryParse(CreateInfo.OverCheck.VictoryParam, out result1))
+                        bool isRoundLimitReached = false;
+                        int roundLimit;
+                        if (includeRound && int.TryParse(CreateInfo.OverCheck.VictoryParam, out roundLimit))
                         {
-                            flag1 = Round >= result1;
+                            isRoundLimitReached = Round >= roundLimit;
                         }
-                        return flag1;
+                        return isRoundLimitReached;
                     case EBattleOverCheck.SpecRoleSevereWound:
-                        bool flag2 = false;
-                        int result2;
-                        if (int.TryParse(CreateInfo.OverCheck.VictoryParam, out result2))
+                        bool isSpecRoleDown = false;
+                        int specRoleId;
+                        if (int.TryParse(CreateInfo.OverCheck.VictoryParam, out specRoleId))
                         {
                             for (int i = 0; i < Allies.Count; i++)
                             {
-                                if (Allies[i].Data.ConfigId == result2)
+                                if (Allies[i].Data.ConfigId == specRoleId)
                                 {
                                     if (Allies[i].Data.LifeState == ELifeState.SevereWound || Allies[i].Data.LifeState == ELifeState.Death)
                                     {
                                         if (!Allies[i].IsGrabbed)
                                         {
-                                            flag2 = true;
+                                            isSpecRoleDown = true;
                                         }
                                     }
                                 }
                             }
                             for (int i = 0; i < CurWaveEnemies.Count; i++)
                             {
-                                if (CurWaveEnemies[i].Data.ConfigId == result2)
+                                if (CurWaveEnemies[i].Data.ConfigId == specRoleId)
                                 {
                                     if (CurWaveEnemies[i].Data.LifeState == ELifeState.SevereWound || CurWaveEnemies[i].Data.LifeState == ELifeState.Death)
                                     {
                                         if (!CurWaveEnemies[i].IsGrabbed)
                                         {
-                                            flag2 = true;
+                                            isSpecRoleDown = true;
                                         }
                                     }
                                 }
                             }
                         }
-                        return flag2;
+                        return isSpecRoleDown;
                 }
             }
             return false;
