@@ -213,7 +213,7 @@ namespace BattleSkillEvent
                 // Picks one fighter from the opposing side that is not already a selected target.
                 // Outside battle, or when every candidate is selected, the result is empty.
                 case ETargetType.RandomEnemyExceptSelectTarget:
-                    var list20 = new List<BattleRole>();
+                    var randomEnemyCandidates = new List<BattleRole>();
                     if (BattleHelper.IsInBattle)
                     {
                         if ((data.Self.IsAlly && !isCharm) || (!data.Self.IsAlly && isCharm))
@@ -225,7 +225,7 @@ namespace BattleSkillEvent
                                 if ((!BattleHelper.FightContent.CurWaveEnemies[i].IsDeath || canChooseDeathRole) &&
                                     data.Targets != null && !data.Targets.Contains(BattleHelper.FightContent.CurWaveEnemies[i]))
                                 {
-                                    list20.Add(BattleHelper.FightContent.CurWaveEnemies[i]);
+                                    randomEnemyCandidates.Add(BattleHelper.FightContent.CurWaveEnemies[i]);
                                 }
                             }
                         }
@@ -236,7 +236,7 @@ namespace BattleSkillEvent
                                 if ((!BattleHelper.FightContent.Allies[i].IsDeath || canChooseDeathRole) &&
                                     data.Targets != null && !data.Targets.Contains(BattleHelper.FightContent.Allies[i]))
                                 {
-                                    list20.Add(BattleHelper.FightContent.Allies[i]);
+                                    randomEnemyCandidates.Add(BattleHelper.FightContent.Allies[i]);
                                 }
                             }
                         }
@@ -244,17 +244,17 @@ namespace BattleSkillEvent
 
                     // At most one fighter is added, chosen by BattleHelper.RandomRange over the
                     // candidate indices.
-                    if (list20.Count > 0)
+                    if (randomEnemyCandidates.Count > 0)
                     {
-                        var index20 = BattleHelper.RandomRange(0, list20.Count);
-                        result.Add(list20[index20]);
+                        var index = BattleHelper.RandomRange(0, randomEnemyCandidates.Count);
+                        result.Add(randomEnemyCandidates[index]);
                     }
 
                     break;
                 // Every fighter on the caster's own side except the selected targets. As above, a
                 // null data.Targets yields nothing.
                 case ETargetType.AllAllyExceptSelectTarget:
-                    var list21 = new List<BattleRole>();
+                    var otherAllies = new List<BattleRole>();
                     if (BattleHelper.IsInBattle)
                     {
                         if ((data.Self.IsAlly && !isCharm) || (!data.Self.IsAlly && isCharm))
@@ -264,7 +264,7 @@ namespace BattleSkillEvent
                                 if ((!BattleHelper.FightContent.Allies[i].IsDeath || canChooseDeathRole) &&
                                     data.Targets != null && !data.Targets.Contains(BattleHelper.FightContent.Allies[i]))
                                 {
-                                    list21.Add(BattleHelper.FightContent.Allies[i]);
+                                    otherAllies.Add(BattleHelper.FightContent.Allies[i]);
                                 }
                             }
                         }
@@ -275,7 +275,7 @@ namespace BattleSkillEvent
                                 if ((!BattleHelper.FightContent.CurWaveEnemies[i].IsDeath || canChooseDeathRole) &&
                                     data.Targets != null && !data.Targets.Contains(BattleHelper.FightContent.CurWaveEnemies[i]))
                                 {
-                                    list21.Add(BattleHelper.FightContent.CurWaveEnemies[i]);
+                                    otherAllies.Add(BattleHelper.FightContent.CurWaveEnemies[i]);
                                 }
                             }
                         }
@@ -288,17 +288,17 @@ namespace BattleSkillEvent
                             if ((!team[i].IsDeath || canChooseDeathRole) &&
                                 data.Targets != null && !data.Targets.Contains(team[i]))
                             {
-                                list21.Add(team[i]);
+                                otherAllies.Add(team[i]);
                             }
                         }
                     }
 
-                    result.AddRange(list21);
+                    result.AddRange(otherAllies);
                     break;
                 // Every fighter on the opposing side except the selected targets. Outside battle
                 // the result is empty.
                 case ETargetType.AllEnemyExceptSelectTarget:
-                    var list22 = new List<BattleRole>();
+                    var otherEnemies = new List<BattleRole>();
                     if (BattleHelper.IsInBattle)
                     {
                         if ((data.Self.IsAlly && !isCharm) || (!data.Self.IsAlly && isCharm))
@@ -308,7 +308,7 @@ namespace BattleSkillEvent
                                 if ((!BattleHelper.FightContent.CurWaveEnemies[i].IsDeath || canChooseDeathRole) &&
                                     data.Targets != null && !data.Targets.Contains(BattleHelper.FightContent.CurWaveEnemies[i]))
                                 {
-                                    list22.Add(BattleHelper.FightContent.CurWaveEnemies[i]);
+                                    otherEnemies.Add(BattleHelper.FightContent.CurWaveEnemies[i]);
                                 }
                             }
                         }
@@ -319,13 +319,13 @@ namespace BattleSkillEvent
                                 if ((!BattleHelper.FightContent.Allies[i].IsDeath || canChooseDeathRole) &&
                                     data.Targets != null && !data.Targets.Contains(BattleHelper.FightContent.Allies[i]))
                                 {
-                                    list22.Add(BattleHelper.FightContent.Allies[i]);
+                                    otherEnemies.Add(BattleHelper.FightContent.Allies[i]);
                                 }
                             }
                         }
                     }
 
-                    result.AddRange(list22);
+                    result.AddRange(otherEnemies);
                     break;
                 // The fighter that Self is grabbing, added regardless of whether it is dead.
                 case ETargetType.GrabbedRole:
@@ -338,7 +338,7 @@ namespace BattleSkillEvent
                 // One random fighter from the caster's own side. Outside battle it comes from the
                 // hero team.
                 case ETargetType.RandomAlly:
-                    var list30 = new List<BattleRole>();
+                    var allyCandidates = new List<BattleRole>();
                     if (BattleHelper.IsInBattle)
                     {
                         if ((data.Self.IsAlly && !isCharm) || (!data.Self.IsAlly && isCharm))
@@ -347,7 +347,7 @@ namespace BattleSkillEvent
                             {
                                 if (!BattleHelper.FightContent.Allies[i].IsDeath || canChooseDeathRole)
                                 {
-                                    list30.Add(BattleHelper.FightContent.Allies[i]);
+                                    allyCandidates.Add(BattleHelper.FightContent.Allies[i]);
                                 }
                             }
                         }
@@ -357,7 +357,7 @@ namespace BattleSkillEvent
                             {
                                 if (!BattleHelper.FightContent.CurWaveEnemies[i].IsDeath || canChooseDeathRole)
                                 {
-                                    list30.Add(BattleHelper.FightContent.CurWaveEnemies[i]);
+                                    allyCandidates.Add(BattleHelper.FightContent.CurWaveEnemies[i]);
                                 }
                             }
                         }
@@ -369,22 +369,22 @@ namespace BattleSkillEvent
                         {
                             if (!team[i].IsDeath || canChooseDeathRole)
                             {
-                                list30.Add(team[i]);
+                                allyCandidates.Add(team[i]);
                             }
                         }
                     }
 
-                    if (list30.Count > 0)
+                    if (allyCandidates.Count > 0)
                     {
-                        var index = BattleHelper.RandomRange(0, list30.Count);
-                        result.Add(list30[index]);
+                        var index = BattleHelper.RandomRange(0, allyCandidates.Count);
+                        result.Add(allyCandidates[index]);
                     }
 
                     break;
                 // One random fighter from the opposing side. Outside battle the result is always
                 // empty.
                 case ETargetType.RandomEnemy:
-                    var list40 = new List<BattleRole>();
+                    var enemyCandidates = new List<BattleRole>();
                     if (BattleHelper.IsInBattle)
                     {
                         if ((data.Self.IsAlly && !isCharm) || (!data.Self.IsAlly && isCharm))
@@ -393,7 +393,7 @@ namespace BattleSkillEvent
                             {
                                 if (!BattleHelper.FightContent.CurWaveEnemies[i].IsDeath || canChooseDeathRole)
                                 {
-                                    list40.Add(BattleHelper.FightContent.CurWaveEnemies[i]);
+                                    enemyCandidates.Add(BattleHelper.FightContent.CurWaveEnemies[i]);
                                 }
                             }
                         }
@@ -403,16 +403,16 @@ namespace BattleSkillEvent
                             {
                                 if (!BattleHelper.FightContent.Allies[i].IsDeath || canChooseDeathRole)
                                 {
-                                    list40.Add(BattleHelper.FightContent.Allies[i]);
+                                    enemyCandidates.Add(BattleHelper.FightContent.Allies[i]);
                                 }
                             }
                         }
                     }
 
-                    if (list40.Count > 0)
+                    if (enemyCandidates.Count > 0)
                     {
-                        var index = BattleHelper.RandomRange(0, list40.Count);
-                        result.Add(list40[index]);
+                        var index = BattleHelper.RandomRange(0, enemyCandidates.Count);
+                        result.Add(enemyCandidates[index]);
                     }
 
                     break;
