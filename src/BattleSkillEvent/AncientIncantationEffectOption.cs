@@ -35,13 +35,13 @@ namespace BattleSkillEvent
                     continue;
                 }
                 List<BattleRole> checkFilterRole = new List<BattleRole>();
-                MagicSkillData data2 = new MagicSkillData();
-                data2.Install(magic);
+                MagicSkillData magicData = new MagicSkillData();
+                magicData.Install(magic);
                 // Valid targets are refreshed before the filter check below reads
                 // TargetSelectCheckFilterRole.
-                data2.UpdateValidTargetSelectData(data.Self, null);
+                magicData.UpdateValidTargetSelectData(data.Self, null);
 
-                if (CheckMagicDataSatisfy(data.Self, data2, out var filterResult) == false)     //检查是否满足基础要求
+                if (CheckMagicDataSatisfy(data.Self, magicData, out var filterResult) == false)     //检查是否满足基础要求
                 {
                     continue;
                 }
@@ -51,14 +51,14 @@ namespace BattleSkillEvent
                     // When a spell has a dynamic target filter, only roles that pass both that
                     // filter and the config checks count. A filter with an empty role list leaves
                     // no targets, so the spell is dropped.
-                    if (data2.HaveTargetSelectFilter)//动态判定法术,不满足条件则不予召唤
+                    if (magicData.HaveTargetSelectFilter)//动态判定法术,不满足条件则不予召唤
                     {
-                        if (data2.TargetSelectCheckFilterRole.Count > 0)
+                        if (magicData.TargetSelectCheckFilterRole.Count > 0)
                         {//动态检查
                             for (int i = 0; i < filterResult.Count; i++)
                             {
                                 BattleRole role = filterResult[i];
-                                if (data2.TargetSelectCheckFilterRole.Contains(role))
+                                if (magicData.TargetSelectCheckFilterRole.Contains(role))
                                 {
                                     checkFilterRole.Add(role);//汇总合格目标
                                 }
@@ -71,13 +71,13 @@ namespace BattleSkillEvent
                     }
                     // The spell's use limit must allow battle use, and at least one valid target
                     // is required.
-                    bool limitUse = data2.Config.UseLimit == ItemInfoData.EUseLimit.All || data2.Config.UseLimit == ItemInfoData.EUseLimit.Battle;
+                    bool limitUse = magicData.Config.UseLimit == ItemInfoData.EUseLimit.All || magicData.Config.UseLimit == ItemInfoData.EUseLimit.Battle;
                     bool flag = true;
                     flag &= limitUse;
                     flag &= checkFilterRole.Count > 0;
                     if (flag)
                     {
-                        filterMagics.Add(data2);
+                        filterMagics.Add(magicData);
                     } 
                 } 
             }
