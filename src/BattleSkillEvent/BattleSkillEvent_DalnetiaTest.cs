@@ -495,7 +495,7 @@ namespace BattleSkillEvent
             {
                 var changeData = DiceChangeList[i];
                 bool isPunish = changeData.DiceType == EDiceType.Punish || changeData.DiceType == EDiceType.TempPunish;
-                var count1 = 0;
+                var changeCount = 0;
                 if (changeData.UseDiceCheckedCount)
                 {
                     //使用自定义累计骰子
@@ -505,29 +505,29 @@ namespace BattleSkillEvent
 
                         if (changeData.CustomRoundDiceTable.ContainsKey(idx))
                         {
-                            count1 = changeData.CustomRoundDiceTable[idx];
+                            changeCount = changeData.CustomRoundDiceTable[idx];
                         }
                         else
                         {
-                            count1 = 0;
+                            changeCount = 0;
                         }
                     }
                     else
                     {
-                        count1 = 0;
+                        changeCount = 0;
                     }
                 }
                 else
                 {
-                    count1 = changeData.DiceCount;
+                    changeCount = changeData.DiceCount;
                 }
 
                 if (isPunish)
                 {
-                    count1 = -count1;
+                    changeCount = -changeCount;
                 }
 
-                if (count1 == 0)
+                if (changeCount == 0)
                 {
                     continue;
                 }
@@ -541,12 +541,12 @@ namespace BattleSkillEvent
                     // All and CurDiceCheck add to every value type, so they are included whatever
                     // the type and id.
                     case EDiceAddType.CurDiceCheck:
-                        count += count1;
+                        count += changeCount;
                         break;
                     case EDiceAddType.AllAttr:
                         if (type == EDiceValueType.Attr)
                         {
-                            count += count1;
+                            count += changeCount;
                         }
                         break;
                     case EDiceAddType.AllSkill:
@@ -554,27 +554,27 @@ namespace BattleSkillEvent
                         // apply to them.
                         if (type == EDiceValueType.Skill || type == EDiceValueType.Unite)
                         {
-                            count += count1;
+                            count += changeCount;
                         }
                         break;
                     case EDiceAddType.SpecificAttr:
                         // id is compared against the enum's integer value, so callers must pass
                         // the same enum value cast to int.
-                        if (type == EDiceValueType.Attr && changeData.Attribute != 0 && (int)changeData.Attribute == id)
+                        if (type == EDiceValueType.Attr && changeData.Attribute != EHeroAttribute.None && (int)changeData.Attribute == id)
                         {
-                            count += count1;
+                            count += changeCount;
                         }
                         break;
                     case EDiceAddType.SpecificSkill:
-                        if ((type == EDiceValueType.Skill || type == EDiceValueType.Unite) && changeData.Skill != 0 && (int)changeData.Skill == id)
+                        if ((type == EDiceValueType.Skill || type == EDiceValueType.Unite) && changeData.Skill != EExploreSkill.None && (int)changeData.Skill == id)
                         {
-                            count += count1;
+                            count += changeCount;
                         }
                         break;
                     case EDiceAddType.SpecificExtraAttr:
-                        if (type == EDiceValueType.ExtraAttr && changeData.ExtraAttr != 0 && (int)changeData.ExtraAttr == id)
+                        if (type == EDiceValueType.ExtraAttr && changeData.ExtraAttr != ERoleExtraAttribute.None && (int)changeData.ExtraAttr == id)
                         {
-                            count += count1;
+                            count += changeCount;
                         }
 
                         break;
