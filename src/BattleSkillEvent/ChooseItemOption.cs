@@ -57,14 +57,14 @@ namespace BattleSkillEvent
                             //2. 选择道具生效配置
                             for (int j = 0; j < item.Config.ConfigData.Count; j++)
                             {
-                                MOD.ItemInfoData data1 = item.Config.ConfigData[j];
+                                MOD.ItemInfoData configData = item.Config.ConfigData[j];
                                 //2.1当前属性/状态的达成判定
                                 bool isReach = true;
-                                if (data1.UsageCheck != null && data1.UsageCheck.Count > 0)
+                                if (configData.UsageCheck != null && configData.UsageCheck.Count > 0)
                                 {
-                                    for (int k = 0; k < data1.UsageCheck.Count; k++)
+                                    for (int k = 0; k < configData.UsageCheck.Count; k++)
                                     {
-                                        ItemEvent.BaseItemCheck isReachParam = data1.UsageCheck[k];
+                                        ItemEvent.BaseItemCheck isReachParam = configData.UsageCheck[k];
                                         // An entry whose checks are not all reached is skipped.
                                         if (!isReachParam.IsReach(item, data.Self))
                                         {
@@ -78,7 +78,7 @@ namespace BattleSkillEvent
                                     continue;
                                 }
 
-                                if (data1.TargetFilter != null && data1.TargetFilter.RoleFilter.Count > 0)
+                                if (configData.TargetFilter != null && configData.TargetFilter.RoleFilter.Count > 0)
                                 {
                                     List<Game.BattleRole> targetRoles = new List<Game.BattleRole>();
                                     // Outside battle the candidates are the hero team and the
@@ -94,8 +94,8 @@ namespace BattleSkillEvent
                                         targetRoles.AddRange(BattleHelper.GetHeroBackupTeamRoleList());
                                     }
                                     
-                                    data1.TargetFilter.Filter(BattleHelper.BattleHeroInfo, targetRoles);
-                                    if (data1.TargetFilter.FilterResult.Count == 0)
+                                    configData.TargetFilter.Filter(BattleHelper.BattleHeroInfo, targetRoles);
+                                    if (configData.TargetFilter.FilterResult.Count == 0)
                                     {
                                         // An entry whose filter leaves no target is skipped in
                                         // favour of the next one.
@@ -104,10 +104,10 @@ namespace BattleSkillEvent
                                 }
                                 
                                 //2.2 行动前需要选择的道具列表
-                                if (data1.TargetSelect == targetType)
+                                if (configData.TargetSelect == targetType)
                                 {
                                     // The first matching entry wins; later entries are ignored.
-                                    data.BattleSkillData.EffectItemInfo = data1;
+                                    data.BattleSkillData.EffectItemInfo = configData;
                                     break;
                                 }
                             }
