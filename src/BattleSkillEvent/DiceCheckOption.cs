@@ -827,7 +827,7 @@ namespace BattleSkillEvent
                                     {
                                         if (recordData.TargetDices != null)
                                         {
-                                            var tmp = true;
+                                            var allPassed = true;
                                             for (int i = 0; i < recordData.TargetDices.Count; i++)
                                             {
                                                 if (recordData.TargetDices[i].Role != null)
@@ -850,7 +850,7 @@ namespace BattleSkillEvent
                                                                 }
                                                                 else
                                                                 {
-                                                                    tmp = false;
+                                                                    allPassed = false;
                                                                     break;
                                                                 }
                                                             }
@@ -865,7 +865,7 @@ namespace BattleSkillEvent
                                                                 }
                                                                 else
                                                                 {
-                                                                    tmp = false;
+                                                                    allPassed = false;
                                                                     break;
                                                                 }
                                                             }
@@ -880,7 +880,7 @@ namespace BattleSkillEvent
                                                                 BattleHelper.GetLevel(
                                                                     recordData.TargetDices[i].Result))
                                                             {
-                                                                tmp = false;
+                                                                allPassed = false;
                                                                 break;
                                                             }
                                                         }
@@ -889,7 +889,7 @@ namespace BattleSkillEvent
                                             }
 
 
-                                            if (tmp)
+                                            if (allPassed)
                                             {
                                                 res = EDiceResult.Success;
                                             }
@@ -1280,10 +1280,10 @@ namespace BattleSkillEvent
                 // Any other pairing of target results judges each dice on its own, and both must
                 // reach Success level. This path only ever yields Success or Fail, never a great
                 // or hard outcome.
-                var tmp = _GetCheckResult(selfResult, selfTargetResult);
-                var tmp2 = _GetCheckResult(targetResult, targetTargetResult);
-                if (BattleHelper.GetLevel(tmp) >= BattleHelper.GetLevel(EDiceResult.Success) &&
-                    BattleHelper.GetLevel(tmp2) >= BattleHelper.GetLevel(EDiceResult.Success))
+                var selfCheckResult = _GetCheckResult(selfResult, selfTargetResult);
+                var targetCheckResult = _GetCheckResult(targetResult, targetTargetResult);
+                if (BattleHelper.GetLevel(selfCheckResult) >= BattleHelper.GetLevel(EDiceResult.Success) &&
+                    BattleHelper.GetLevel(targetCheckResult) >= BattleHelper.GetLevel(EDiceResult.Success))
                 {
                     res = EDiceResult.Success;
                 }
