@@ -73,36 +73,36 @@ namespace BattleSkillEvent
                         case EItemChangeType.ItemTag:
                             // The first item in the table with this tag is chosen, so every pass
                             // adds the same item.
-                            var tmp = itemTable.Find((o) => o.TagList.Contains(ItemTag));
-                            if (tmp == null)
+                            var taggedItem = itemTable.Find((o) => o.TagList.Contains(ItemTag));
+                            if (taggedItem == null)
                             {
                                 // Skips this pass when no item matches. The remaining passes try
                                 // again and also find nothing.
                                 continue;
                             }
                             canAddLog = true;
-                            finalItemId = tmp.GetUniqueId();
-                            await data.Self.Data.AddItem(tmp.GetUniqueId());
+                            finalItemId = taggedItem.GetUniqueId();
+                            await data.Self.Data.AddItem(taggedItem.GetUniqueId());
                             break;
                         case EItemChangeType.ItemAttr:
-                            var tmp2 = itemTable.Find((o) => o.ItemAttrValue.Contains(ItemAttr));
-                            if (tmp2 == null)
+                            var attrItem = itemTable.Find((o) => o.ItemAttrValue.Contains(ItemAttr));
+                            if (attrItem == null)
                             {
                                 continue;
                             }
                             canAddLog = true;
-                            finalItemId = tmp2.GetUniqueId();
-                            await data.Self.Data.AddItem(tmp2.GetUniqueId());
+                            finalItemId = attrItem.GetUniqueId();
+                            await data.Self.Data.AddItem(attrItem.GetUniqueId());
                             break;
                         case EItemChangeType.DamageAttr:
-                            var tmp3 = itemTable.Find((o) => o.GetConfigDamageAttr().Contains(DamageAttr));
-                            if (tmp3 == null)
+                            var damageAttrItem = itemTable.Find((o) => o.GetConfigDamageAttr().Contains(DamageAttr));
+                            if (damageAttrItem == null)
                             {
                                 continue;
                             }
                             canAddLog = true;
-                            finalItemId = tmp3.GetUniqueId();
-                            await data.Self.Data.AddItem(tmp3.GetUniqueId());
+                            finalItemId = damageAttrItem.GetUniqueId();
+                            await data.Self.Data.AddItem(damageAttrItem.GetUniqueId());
                             break;
                     }
                 }
