@@ -74,38 +74,38 @@ namespace MOD
             //结算输出记录
             if (BattleHelper.IsInBattle && BattleHelper.FightContent.CurrentPhase == EFightPhase.ResultStage && BattleHelper.FightContent.LogRecorder != null)
             {
-                foreach (var item2 in logRecord)
+                foreach (var record in logRecord)
                 {
                     LocalizationKeyData name = new LocalizationKeyData();
                     // changeValue holds the old value here. The logged delta is new minus old,
                     // e.g. 30 to 25 logs -5.
-                    int changeValue = item2.Value;
+                    int changeValue = record.Value;
                     int targetValue = 0;
-                    if(item2.Key.RoleAttr.Type != EHeroAttribute.None)
+                    if(record.Key.RoleAttr.Type != EHeroAttribute.None)
                     {
-                        name = BattleHelper.GetLocalizationKeyData(item2.Key.RoleAttr.Type);
-                        targetValue = role.Data.GetAttributeValue(item2.Key.RoleAttr.Type);
+                        name = BattleHelper.GetLocalizationKeyData(record.Key.RoleAttr.Type);
+                        targetValue = role.Data.GetAttributeValue(record.Key.RoleAttr.Type);
                     }
                     else
                     {
-                        if (item2.Key.RoleExAttr.Type != ERoleExtraAttribute.None)
+                        if (record.Key.RoleExAttr.Type != ERoleExtraAttribute.None)
                         {
-                            name = BattleHelper.GetLocalizationKeyData(item2.Key.RoleExAttr.Type);
-                            targetValue = role.Data.GetRoleExtraAttrValue(item2.Key.RoleExAttr.Type);
+                            name = BattleHelper.GetLocalizationKeyData(record.Key.RoleExAttr.Type);
+                            targetValue = role.Data.GetRoleExtraAttrValue(record.Key.RoleExAttr.Type);
                             // Only a drop in current sanity sets isSanReduce, and only when
                             // logging at the result stage, so the enemy-action event can fire only
                             // then.
-                            if (item2.Key.RoleExAttr.Type == ERoleExtraAttribute.CurrentSan && targetValue - changeValue < 0)
+                            if (record.Key.RoleExAttr.Type == ERoleExtraAttribute.CurrentSan && targetValue - changeValue < 0)
                             {
                                 isSanReduce = true;
                             }
                         }
                         else
                         {
-                            if (item2.Key.RoleSkill.Type != EExploreSkill.None)
+                            if (record.Key.RoleSkill.Type != EExploreSkill.None)
                             {
-                                name = BattleHelper.GetLocalizationKeyData(item2.Key.RoleSkill.Type);
-                                targetValue = role.Data.GetSkillValue(item2.Key.RoleSkill.Type);
+                                name = BattleHelper.GetLocalizationKeyData(record.Key.RoleSkill.Type);
+                                targetValue = role.Data.GetSkillValue(record.Key.RoleSkill.Type);
                             }
                         }
                     }
