@@ -164,8 +164,8 @@ namespace MOD
                     allRoles.AddRange(BattleHelper.FightContent.Allies);
                     allRoles.AddRange(BattleHelper.FightContent.CurWaveEnemies);
                     List<Game.BattleRole> checkRoleList = new List<Game.BattleRole>();
-                    bool result = true;
-                    bool result2 = false;
+                    bool allReached = true;
+                    bool anyReached = false;
                     if (checkList != null)
                     {
                         for (int i = 0; i < checkList.Count; i++)
@@ -182,11 +182,11 @@ namespace MOD
                                         checkRoleList.AddRange(t.RoleFilter.FilterResult);
                                     }
                                 }
-                                result2 = true;
+                                anyReached = true;
                             }
                             else
                             {
-                                result = false;
+                                allReached = false;
                                 if (!anyCheckPass)
                                 {
                                     break;
@@ -201,10 +201,10 @@ namespace MOD
                         allRoles.AddRange(checkRoleList);
                     }
                     // Example with three checks where only the second passes: all-mode fails
-                    // (result false), while any-mode passes (result2 true).
-                    bool flag = !anyCheckPass && result;
-                    bool flag2 = anyCheckPass && result2;
-                    if (!flag && !flag2)
+                    // (allReached false), while any-mode passes (anyReached true).
+                    bool allModePass = !anyCheckPass && allReached;
+                    bool anyModePass = anyCheckPass && anyReached;
+                    if (!allModePass && !anyModePass)
                         return false;
                     filterRole.AddRange(allRoles);
                 }
@@ -247,8 +247,8 @@ namespace MOD
                     allRoles.AddRange(BattleHelper.FightContent.Allies);
                     allRoles.AddRange(BattleHelper.FightContent.CurWaveEnemies);
                     List<Game.BattleRole> checkRoleList = new List<Game.BattleRole>();
-                    bool result = true; 
-                    bool result2 = false;
+                    bool allReached = true; 
+                    bool anyReached = false;
                     if (checkList != null)
                     {
                         for (int i = 0; i < checkList.Count; i++)
@@ -263,11 +263,11 @@ namespace MOD
                                         checkRoleList.AddRange(t.RoleFilter.FilterResult);
                                     }
                                 }
-                                result2 = true;
+                                anyReached = true;
                             }
                             else
                             {
-                                result = false;
+                                allReached = false;
                                 if (!anyCheckPass)
                                 {
                                     break;
@@ -281,9 +281,9 @@ namespace MOD
                         allRoles.Clear();
                         allRoles.AddRange(checkRoleList);
                     }
-                    bool flag = !anyCheckPass && result;
-                    bool flag2 = anyCheckPass && result2;
-                    if (!flag && !flag2)
+                    bool allModePass = !anyCheckPass && allReached;
+                    bool anyModePass = anyCheckPass && anyReached;
+                    if (!allModePass && !anyModePass)
                         return;
                     filterRole.AddRange(allRoles);
                 }
