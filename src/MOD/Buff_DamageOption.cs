@@ -120,25 +120,25 @@ namespace MOD
                                     forDiceCount = int.Parse(_value);
                                 }
 
-                                string str1 = "";
+                                string layeredValue = "";
                                 // Layers multiply the dice count, not the die size: "2D6+3" at 3
                                 // layers becomes "6D6+9". A plain "5" at 3 layers becomes "15".
                                 if (realCount > 0)
                                 {
                                     realCount *= curLayer;
-                                    str1 = $"{realCount}D{forDiceCount}";
+                                    layeredValue = $"{realCount}D{forDiceCount}";
                                 }
                                 else
                                 {
                                     forDiceCount *= curLayer;
-                                    str1 = $"{forDiceCount}";
+                                    layeredValue = $"{forDiceCount}";
                                 }
                                 if (numCount > 0)
                                 {
                                     numCount *= curLayer;
-                                    str1 += $"+{numCount}";
+                                    layeredValue += $"+{numCount}";
                                 }
-                                damageValue = str1;
+                                damageValue = layeredValue;
                             }
                         }
                         else if (HitToSevereWound)
@@ -247,7 +247,7 @@ namespace MOD
                             if (AvgPresenterHelper.CheckAvgShowBuffLog())
                             {
                                 await AvgPresenterHelper.ShowHpChangeToTextMode(buff.Config.Name,
-                                    target.Data.NameKeyData, (int)preCurHp, (int)cutCurHp);
+                                    target.Data.NameKeyData, preCurHp, cutCurHp);
                             }
                         }
                     }
