@@ -33,19 +33,19 @@ namespace MOD
 
             // One role is picked from those dead with buff 302 or holding 301 (alive or dead).
             // That role gains 3 to CurrentSan.
-            var condition1 = targets.FindAll(o => (o.IsDeath && BuffHelper.HaveBuff(o, 302)) || BuffHelper.HaveBuff(o, 301));
-            if (condition1 != null && condition1.Count > 0)
+            var sanCandidates = targets.FindAll(o => (o.IsDeath && BuffHelper.HaveBuff(o, GameConstants.SAN_COLLAPSE_BUFF_ID)) || BuffHelper.HaveBuff(o, GameConstants.SAN_WEAK_BUFF_ID));
+            if (sanCandidates != null && sanCandidates.Count > 0)
             {
-                var res1 = condition1[BattleHelper.RandomRange(0, condition1.Count)];
+                var chosenRole = sanCandidates[BattleHelper.RandomRange(0, sanCandidates.Count)];
                 ChangeAttrData changeAttrData = new ChangeAttrData();
                 changeAttrData.RoleExAttr = new RoleParamVariableData<ERoleExtraAttribute>();
                 changeAttrData.RoleExAttr.Value = 3.ToString();
                 changeAttrData.RoleExAttr.Type = ERoleExtraAttribute.CurrentSan;
-                await res1.Data.ChangeAttr(true, changeAttrData, "", true, true);
+                await chosenRole.Data.ChangeAttr(true, changeAttrData, "", true, true);
             }
             
             //随机为一名未满血的角色恢复3点生命
-            List<Game.BattleRole> res2 = new List<Game.BattleRole>();
+            List<Game.BattleRole> woundedRoles = new List<Game.BattleRole>();
             // Roles whose current HP differs from max HP count as wounded. One of them, picked at
             // random, gains 3 HP. Dead roles are skipped.
             for (var i = 0; i < targets.Count; i++)
@@ -53,22 +53,22 @@ namespace MOD
                 var o = targets[i];
                 if (!o.IsDeath)
                 {
-                    var val1 = o.Data.GetRoleExtraAttrMaxValue(ERoleExtraAttribute.CurrentHp);
-                    var val2 = o.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentHp);
-                    if (val1 != val2)
+                    var maxHp = o.Data.GetRoleExtraAttrMaxValue(ERoleExtraAttribute.CurrentHp);
+                    var curHp = o.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentHp);
+                    if (maxHp != curHp)
                     {
-                        res2.Add(o);
+                        woundedRoles.Add(o);
                     }
                 }
             }
-            if (res2.Count > 0)
+            if (woundedRoles.Count > 0)
             {
-                var res1 = res2[BattleHelper.RandomRange(0, res2.Count)];
+                var chosenRole = woundedRoles[BattleHelper.RandomRange(0, woundedRoles.Count)];
                 ChangeAttrData changeAttrData = new ChangeAttrData();
                 changeAttrData.RoleExAttr = new RoleParamVariableData<ERoleExtraAttribute>();
                 changeAttrData.RoleExAttr.Value = 3.ToString();
                 changeAttrData.RoleExAttr.Type = ERoleExtraAttribute.CurrentHp;
-                await res1.Data.ChangeAttr(true, changeAttrData, "", true, true);
+                await chosenRole.Data.ChangeAttr(true, changeAttrData, "", true, true);
             }
         }
 
