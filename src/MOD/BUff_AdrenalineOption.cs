@@ -60,11 +60,11 @@ namespace MOD
             sourceRecord.SourceKey = "";
             if (BuffHelper.HaveBuff(target, GameConstants.FRACTURE_BUFF_ID))
             {
-                BuffData buff1 = BuffHelper.GetBuff(target, GameConstants.FRACTURE_BUFF_ID);
-                if (buff1 != null)
+                BuffData fractureBuff = BuffHelper.GetBuff(target, GameConstants.FRACTURE_BUFF_ID);
+                if (fractureBuff != null)
                 {
                     //本来骨折buff执行顺序比该buff要慢，但记录骨折的数据要比该buff瞬间减少回去的数据还快。
-                    sourceRecord.SourceKey = buff1.SourceKey;
+                    sourceRecord.SourceKey = fractureBuff.SourceKey;
                 }
 
                 //本次骰子检定中，清空骨折本次检定使用为目标的 骰子以及属性
