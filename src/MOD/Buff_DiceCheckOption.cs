@@ -1159,10 +1159,10 @@ namespace MOD
             }
             else
             {
-                var result01 = _GetCheckResult(selfResult, selfTargetResult);
-                var result02 = _GetCheckResult(targetResult, targetTargetResult);
+                var selfCheckResult = _GetCheckResult(selfResult, selfTargetResult);
+                var targetCheckResult = _GetCheckResult(targetResult, targetTargetResult);
                 //这里不需要判断大成功;
-                if (BattleHelper.GetLevel(result01) >= BattleHelper.GetLevel(EDiceResult.Success) && BattleHelper.GetLevel(result02) >= BattleHelper.GetLevel(EDiceResult.Success))
+                if (BattleHelper.GetLevel(selfCheckResult) >= BattleHelper.GetLevel(EDiceResult.Success) && BattleHelper.GetLevel(targetCheckResult) >= BattleHelper.GetLevel(EDiceResult.Success))
                 {
                     result = EDiceResult.Success;
                 }
