@@ -74,13 +74,13 @@ namespace MOD
                     // room entity or mesh room gives false.
                     if (RoomEntity != null && RoomEntity.MeshRoom != null)
                     {
-                        bool tmp = true;
+                        bool isInitHide = true;
                         var meshConfig = RoomEntity.MeshRoom.GetMeshMapConfig();
                         if (meshConfig != null)
                         {
-                            tmp = meshConfig.InitHide;
+                            isInitHide = meshConfig.InitHide;
                         }
-                        return !tmp;
+                        return !isInitHide;
                     }
                 }
                 return false;
@@ -143,8 +143,7 @@ namespace MOD
         {
             get
             {
-                var tmp = RoomEntity.PerformaceStatus;
-                return tmp;
+                return RoomEntity.PerformaceStatus;
             }
         }
         
@@ -340,10 +339,10 @@ namespace MOD
             }
             if (RoomEntity.DesignRoot.BranchDatas != null)
             {
-                var tmp = RoomEntity.DesignRoot.BranchDatas.Find(o => o.Index == Record.ActiveBranchId);
-                if (tmp != null && tmp.Node != null)
+                var branchData = RoomEntity.DesignRoot.BranchDatas.Find(o => o.Index == Record.ActiveBranchId);
+                if (branchData != null && branchData.Node != null)
                 {
-                    return tmp.Node;
+                    return branchData.Node;
                 }
             }
             return RoomEntity.DesignRoot.Common;
@@ -378,10 +377,10 @@ namespace MOD
             {
                 if (Nodes[i].Data.Scenario != null && Nodes[i].Data.Scenario.IsRoomScenario)
                 {
-                    var tmp = Nodes[i].GetScenarioContentViewData();
-                    if (tmp != null)
+                    var contentData = Nodes[i].GetScenarioContentViewData();
+                    if (contentData != null)
                     {
-                        return tmp;
+                        return contentData;
                     }
                 }
             }
@@ -397,10 +396,10 @@ namespace MOD
             {
                 for (int i = 0; i < Nodes.Count; i++)
                 {
-                    var tmp = Nodes[i].GetSearchOptions();
-                    if (tmp != null)
+                    var nodeOptions = Nodes[i].GetSearchOptions();
+                    if (nodeOptions != null)
                     {
-                        options.AddRange(tmp);
+                        options.AddRange(nodeOptions);
                     }
                 }
             }
@@ -629,7 +628,7 @@ namespace MOD
             GameHelper.RestTransform(artRoot.transform, roomObj.transform);
             
             // 克隆设计地图
-            Component designRoot = (Component)GameObject.Instantiate(copyRoom.RoomEntity.DesignRoot);
+            Component designRoot = GameObject.Instantiate(copyRoom.RoomEntity.DesignRoot);
             designRoot.transform.name = "DesignRoot_Orgin";
             GameHelper.RestTransform(designRoot.transform, roomObj.transform);
             // Roles cloned with the design root are renamed and hidden so they do not act as live
@@ -657,10 +656,10 @@ namespace MOD
             }
             
             //克隆BattleRoot
-            Component designRoot2 = (Component)GameObject.Instantiate(((Component)copyRoom.RoomEntity).gameObject.transform.Find("BattleRoot"));
-            designRoot2.transform.name = "DesignRoot";
-            GameHelper.RestTransform(designRoot2.transform, roomObj.transform);
-            designRoot2.gameObject.SetActive(true);
+            Component battleRoot = GameObject.Instantiate(copyRoom.RoomEntity.gameObject.transform.Find("BattleRoot"));
+            battleRoot.transform.name = "DesignRoot";
+            GameHelper.RestTransform(battleRoot.transform, roomObj.transform);
+            battleRoot.gameObject.SetActive(true);
 
             //相机同样重新创建一份
             Transform cameraTemp = GameHelper.Alloc<Transform>("GameModule/Common/Prefabs/BattleCamera");
@@ -684,8 +683,8 @@ namespace MOD
                     SceneType = roomConfig.BattleConfig.SceneType
                 };
             }
-            MOD_Data_Room tmpRoom2 = roomObj.GetComponent<MOD_Data_Room>();
-            await tmpRoom2.Config.CreateEntity(tmpRoom2.gameObject, o =>
+            MOD_Data_Room dataRoom = roomObj.GetComponent<MOD_Data_Room>();
+            await dataRoom.Config.CreateEntity(dataRoom.gameObject, o =>
             {
                 RoomEntity = o;
             });
@@ -859,12 +858,11 @@ namespace MOD
         public async Task ConstructModels(Vector3 start ,float dis,MOD_Entity_Npc tarNpc, Action<List<MOD_Entity_BaseUnit>> callback = null)
         {
             _cacheModels.Clear();
-            var tmpElement = tarNpc;
-            await ABFind(start, tmpElement.transform.position, o =>
+            await ABFind(start, tarNpc.transform.position, o =>
             {
                 if (o.GetTotalLength() < dis)
                 {
-                    _cacheModels.Add(tmpElement);
+                    _cacheModels.Add(tarNpc);
                 }
             });
             callback?.Invoke(_cacheModels);
@@ -1021,10 +1019,10 @@ namespace MOD
         {
             if (RoomEntity != null && RoomEntity.MeshRoom != null)
             {
-                var tmp = RoomEntity.MeshRoom.GetMeshMapConfig();
-                if (tmp != null)
+                var meshConfig = RoomEntity.MeshRoom.GetMeshMapConfig();
+                if (meshConfig != null)
                 {
-                    return tmp;
+                    return meshConfig;
                 }
             }
             return null;
