@@ -55,7 +55,7 @@ namespace BattleSkillEvent
             // Each target whose value passes the comparison adds one repetition. For example, 3
             // targets with 2 passing run the Opts list twice.
             List<BattleRole> targets = GetTargets(data, TargetType, param);
-            int num = 0;
+            int passCount = 0;
             if (targets.Count > 0)
             {
                 // The self value stays 0 when no self source is set. The first non-None field
@@ -98,16 +98,16 @@ namespace BattleSkillEvent
                     // of CompareType is self against target.
                     if (BattleHelper.CheckCompareResult(CompareType, selfValue, targetValue))
                     {
-                        num++;
+                        passCount++;
                     }
                 }
             }
 
-            if (num > 0 && Opts != null)
+            if (passCount > 0 && Opts != null)
             {
                 // Every repetition runs all Opts in order, awaiting each one, then waits a frame
                 // before the next repetition.
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < passCount; i++)
                 {
                     for (int o = 0; o < Opts.Count; o++)
                     {
