@@ -53,53 +53,53 @@ namespace MOD
                     {
                         if (tmpData.Config.BuffEffectType == EBuffEffectType.Negative)
                         {
-                            var tmp = new BuffLayerData();
-                            tmp.Layer = tmpData.CurLayer;
+                            var movedBuff = new BuffLayerData();
+                            movedBuff.Layer = tmpData.CurLayer;
                             // A layer of 0 is stored as 1, so a buff without layers still moves as
                             // one stack.
-                            if (tmp.Layer == 0)
+                            if (movedBuff.Layer == 0)
                             {
-                                tmp.Layer = 1;
+                                movedBuff.Layer = 1;
                             }
-                            tmp.Id = tmpData.Id;
-                            buffList.Add(tmp);
+                            movedBuff.Id = tmpData.Id;
+                            buffList.Add(movedBuff);
                             await tmpData.RemoveBuff(buff.TargetRole);
                         }
                     }
                 }
 
                 //随机一个目标
-                var res = targetList[BattleHelper.RandomRange(0, targetList.Count)];
-                if (res != null)
+                var receiver = targetList[BattleHelper.RandomRange(0, targetList.Count)];
+                if (receiver != null)
                 {
                     //赋予buff
                     for (int i = 0; i < buffList.Count; i++)
                     {
-                        var val = 0;
-                        var tmp = buffList[i];
-                        if (!BuffHelper.HaveBuff(res, tmp.Id))
+                        var addLayer = 0;
+                        var movedBuff = buffList[i];
+                        if (!BuffHelper.HaveBuff(receiver, movedBuff.Id))
                         {
                             // A fresh buff starts with its default layers, so only the difference
                             // is added. Example: 5 moved, 1 on add, so 4 are added for a total of
                             // 5.
-                            await BuffHelper.AddBuff(res, res, tmp.Id, true);
-                            var resBuff = BuffHelper.GetBuff(res, tmp.Id);
-                            if (resBuff != null)
+                            await BuffHelper.AddBuff(receiver, receiver, movedBuff.Id, true);
+                            var addedBuff = BuffHelper.GetBuff(receiver, movedBuff.Id);
+                            if (addedBuff != null)
                             {
-                                val = tmp.Layer - resBuff.CurLayer;
+                                addLayer = movedBuff.Layer - addedBuff.CurLayer;
                             }
                         }
                         else
                         {
                             // If the receiver already has the buff, the full moved layer count is
                             // added on top.
-                            val = tmp.Layer;
+                            addLayer = movedBuff.Layer;
                         }
 
-                        var resBuff2 = BuffHelper.GetBuff(res, tmp.Id);
-                        if (resBuff2 != null)
+                        var receiverBuff = BuffHelper.GetBuff(receiver, movedBuff.Id);
+                        if (receiverBuff != null)
                         {
-                            await resBuff2.ChangeLayer(res, val, false, false);
+                            await receiverBuff.ChangeLayer(receiver, addLayer, false, false);
                         }
                     }
                 }
@@ -152,46 +152,46 @@ namespace MOD
                             {
                                 if (tmpData.Config.BuffEffectType == EBuffEffectType.Negative)
                                 {
-                                    var tmp = new BuffLayerData();
-                                    tmp.Layer = tmpData.CurLayer;
-                                    if (tmp.Layer == 0)
+                                    var movedBuff = new BuffLayerData();
+                                    movedBuff.Layer = tmpData.CurLayer;
+                                    if (movedBuff.Layer == 0)
                                     {
-                                        tmp.Layer = 1;
+                                        movedBuff.Layer = 1;
                                     }
-                                    tmp.Id = tmpData.Id;
-                                    buffList.Add(tmp);
+                                    movedBuff.Id = tmpData.Id;
+                                    buffList.Add(movedBuff);
                                     await tmpData.RemoveBuff(buff.TargetRole);
                                 }
                             }
                         }
 
                         //随机一个目标
-                        var res = targetList[BattleHelper.RandomRange(0, targetList.Count)];
-                        if (res != null)
+                        var receiver = targetList[BattleHelper.RandomRange(0, targetList.Count)];
+                        if (receiver != null)
                         {
                             //赋予buff
                             for (int i = 0; i < buffList.Count; i++)
                             {
-                                var val = 0;
-                                var tmp = buffList[i];
-                                if (!BuffHelper.HaveBuff(res, tmp.Id))
+                                var addLayer = 0;
+                                var movedBuff = buffList[i];
+                                if (!BuffHelper.HaveBuff(receiver, movedBuff.Id))
                                 {
-                                    await BuffHelper.AddBuff(res, res, tmp.Id, true);
-                                    var resBuff = BuffHelper.GetBuff(res, tmp.Id);
-                                    if (resBuff != null)
+                                    await BuffHelper.AddBuff(receiver, receiver, movedBuff.Id, true);
+                                    var addedBuff = BuffHelper.GetBuff(receiver, movedBuff.Id);
+                                    if (addedBuff != null)
                                     {
-                                        val = tmp.Layer - resBuff.CurLayer;
+                                        addLayer = movedBuff.Layer - addedBuff.CurLayer;
                                     }
                                 }
                                 else
                                 {
-                                    val = tmp.Layer;
+                                    addLayer = movedBuff.Layer;
                                 }
 
-                                var resBuff2 = BuffHelper.GetBuff(res, tmp.Id);
-                                if (resBuff2 != null)
+                                var receiverBuff = BuffHelper.GetBuff(receiver, movedBuff.Id);
+                                if (receiverBuff != null)
                                 {
-                                    await resBuff2.ChangeLayer(res, val, false, false);
+                                    await receiverBuff.ChangeLayer(receiver, addLayer, false, false);
                                 }
                             }
                         }
