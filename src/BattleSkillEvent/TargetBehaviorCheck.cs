@@ -44,9 +44,9 @@ namespace BattleSkillEvent
                             bool isMultiEnemyTarget = select == ETargetSelect.Enemy_All;
                             // IsSingleEnemyTarget asks for random or single enemy selection;
                             // cleared, it asks for all enemies. Every target that acts must match.
-                            bool searchResult = this.IsSingleEnemyTarget && isSingleEnemyTarget;
-                            bool searchResult1 = !this.IsSingleEnemyTarget && isMultiEnemyTarget;
-                            if (!searchResult && !searchResult1)
+                            bool singleMatch = this.IsSingleEnemyTarget && isSingleEnemyTarget;
+                            bool multiMatch = !this.IsSingleEnemyTarget && isMultiEnemyTarget;
+                            if (!singleMatch && !multiMatch)
                             {
                                 isResult = false;
                                 break;
