@@ -86,33 +86,33 @@ namespace MOD
                                 // part that is not an integer makes int.Parse throw.
                                 if (_value.Contains("+"))
                                 {
-                                    var arr0 = _value.Split('+');
-                                    if (arr0.Length == 2)
+                                    var plusParts = _value.Split('+');
+                                    if (plusParts.Length == 2)
                                     {
-                                        numCount = int.Parse(arr0[1]);
+                                        numCount = int.Parse(plusParts[1]);
 
-                                        if (arr0[0].Contains("D"))
+                                        if (plusParts[0].Contains("D"))
                                         {
-                                            var arr00 = arr0[0].Split('D');
-                                            if (arr00.Length == 2)
+                                            var diceParts = plusParts[0].Split('D');
+                                            if (diceParts.Length == 2)
                                             {
-                                                realCount = int.Parse(arr00[0]);
-                                                forDiceCount = int.Parse(arr00[1]);
+                                                realCount = int.Parse(diceParts[0]);
+                                                forDiceCount = int.Parse(diceParts[1]);
                                             }
                                         }
                                         else
                                         {
-                                            forDiceCount = int.Parse(arr0[0]);
+                                            forDiceCount = int.Parse(plusParts[0]);
                                         }
                                     }
                                 }
                                 else if (_value.Contains("D"))
                                 {
-                                    var arr0 = _value.Split('D');
-                                    if (arr0.Length == 2)
+                                    var diceParts = _value.Split('D');
+                                    if (diceParts.Length == 2)
                                     {
-                                        realCount = int.Parse(arr0[0]);
-                                        forDiceCount = int.Parse(arr0[1]);
+                                        realCount = int.Parse(diceParts[0]);
+                                        forDiceCount = int.Parse(diceParts[1]);
                                     }
                                 }
                                 else
