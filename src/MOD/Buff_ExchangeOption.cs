@@ -33,9 +33,9 @@ namespace MOD
                     await tmpData.UnEquipWeapon(target, false);
                 }
             }
-            var res = Singleton<ResManager>.Instance.ItemFactory.GetData(ItemId);
+            var tempWeapon = Singleton<ResManager>.Instance.ItemFactory.GetData(ItemId);
             // Slot 0 is used for the temporary item.
-            await res.EquipWeapon(target, 0, true);
+            await tempWeapon.EquipWeapon(target, 0, true);
 
             // Repeats the holder's last recorded action on its last targets, now using the
             // temporary weapon.
@@ -62,10 +62,10 @@ namespace MOD
             }
 
             // The temporary item is then taken out of the bag so the swap leaves nothing behind.
-            var res2 = target.Data.BagItems.Find(o => o.Id == ItemId);
-            if (res2 != null)
+            var bagItem = target.Data.BagItems.Find(o => o.Id == ItemId);
+            if (bagItem != null)
             {
-                await res2.RemoveItem(target);
+                await bagItem.RemoveItem(target);
             }
         }
     }
