@@ -36,19 +36,19 @@ namespace MOD
                 var attacker = tmpData.Attacker;
                 // Rounded up: damage 7 with Ratio 0.5 heals 4. Damage 0 heals 0.
                 var changeVal = Mathf.CeilToInt(tmpData.Damage * Ratio);
-                ChangeAttrData changeAttrData1 = new ChangeAttrData(ERoleExtraAttribute.CurrentHp, changeVal.ToString());
+                ChangeAttrData changeAttrData = new ChangeAttrData(ERoleExtraAttribute.CurrentHp, changeVal.ToString());
                 if (AddToAttacker)
                 {
                     if (attacker != null)
                     {
-                        await attacker.Data.ChangeAttr(true, changeAttrData1);
+                        await attacker.Data.ChangeAttr(true, changeAttrData);
                     }
                 }
                 else if (AddToBeHitPlayer)
                 {
                     if (beHit != null)
                     {
-                        await beHit.Data.ChangeAttr(true, changeAttrData1);
+                        await beHit.Data.ChangeAttr(true, changeAttrData);
                     }
                 }
             }
