@@ -102,7 +102,7 @@ namespace MOD
                 var newSkill = curTarget.Data.BattleSkills.Find(o => o.Config != null && !o.IsMonsterSkill && o.Id == PrioritySkill);
                 if (newSkill != null)
                 {
-                    var checkRes1 = true;
+                    var allReach = true;
                     var reachOne = false;
                     if (newSkill.Config.ShowCheck != null)
                     {
@@ -113,7 +113,7 @@ namespace MOD
                         {
                             if (!newSkill.Config.ShowCheck[i].IsReach(curTarget))
                             {
-                                checkRes1 = false;
+                                allReach = false;
                                 if (newSkill.Config.AnyCheckReach)
                                 {
                                     continue;
@@ -126,7 +126,7 @@ namespace MOD
                             reachOne = true;
                         }
                     }
-                    if (checkRes1 || (newSkill.Config.AnyCheckReach && reachOne))
+                    if (allReach || (newSkill.Config.AnyCheckReach && reachOne))
                     {
                         found = true;
                         // Registers that this skill skips its dice roll while the forced cast
@@ -149,7 +149,7 @@ namespace MOD
                     newSkill = curTarget.Data.BattleSkills.Find(o => o.Config != null && !o.IsMonsterSkill && o.Id == BackupSkill);
                     if (newSkill != null)
                     {
-                        var checkRes1 = true;
+                        var allReach = true;
                         var reachOne = false;
                         if (newSkill.Config.ShowCheck != null)
                         {
@@ -157,7 +157,7 @@ namespace MOD
                             {
                                 if (!newSkill.Config.ShowCheck[i].IsReach(curTarget))
                                 {
-                                    checkRes1 = false;
+                                    allReach = false;
                                     if (newSkill.Config.AnyCheckReach)
                                     {
                                         continue;
@@ -170,7 +170,7 @@ namespace MOD
                                 reachOne = true;
                             }
                         }
-                        if (checkRes1 || (newSkill.Config.AnyCheckReach && reachOne))
+                        if (allReach || (newSkill.Config.AnyCheckReach && reachOne))
                         {
                             found = true;
                             curTarget.AddBattleSkillSkipDiceRecord(key, newSkill.Id, false, newSkill.IsMonsterSkill);
