@@ -460,11 +460,11 @@ namespace MOD
                             
                             if (Opts != null && Opts.Count > 0)
                             {
-                                for (int o1 = 0; o1 < Opts.Count; o1++)
+                                for (int optionIndex = 0; optionIndex < Opts.Count; optionIndex++)
                                 {
                                     // Follow-up options receive the acting unit as their target
                                     // and the same trigger arguments.
-                                    await Opts[o1].OnAction(buff, finalTarget, paramArgs);
+                                    await Opts[optionIndex].OnAction(buff, finalTarget, paramArgs);
                                 }
                             }
                         }
