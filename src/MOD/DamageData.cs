@@ -123,11 +123,11 @@ namespace MOD
                 {
                     // Fallback looks up the common show by this exact key; if absent, no animation
                     // plays and hitCallback is not invoked.
-                    var showData1 = ResManager.Instance.CommonBattleEffectShowList.Find(o => o.Key == "通用徒手攻击");
-                    if (showData1 != null && showData1.EffectShow != null && showData1.EffectShow.EffectShows.Count > 0)
+                    var unarmedShowData = ResManager.Instance.CommonBattleEffectShowList.Find(o => o.Key == "通用徒手攻击");
+                    if (unarmedShowData != null && unarmedShowData.EffectShow != null && unarmedShowData.EffectShow.EffectShows.Count > 0)
                     {
                         
-                        await showData1.EffectShow.Play(self, targets, hitCallback);
+                        await unarmedShowData.EffectShow.Play(self, targets, hitCallback);
                     }
                 }
                 else if (hitCallback != null)
