@@ -408,48 +408,48 @@ namespace MOD
                         case ETargetSelect.Self_Random:
                         case ETargetSelect.Self_Single:
                         {
-                            List<Game.BattleRole> filterRole2 = new List<Game.BattleRole>();
+                            List<Game.BattleRole> candidates = new List<Game.BattleRole>();
                             if (canSelectDeathRole)
                             {
                                 if (role.IsAlly && !isCharm || !role.IsAlly && isCharm)
                                 {
-                                    filterRole2 = filterRole.Where(o => o.IsAlly).ToList();
+                                    candidates = filterRole.Where(o => o.IsAlly).ToList();
                                 }
                                 else
                                 {
-                                    filterRole2 = filterRole.Where(o => !o.IsAlly).ToList();
+                                    candidates = filterRole.Where(o => !o.IsAlly).ToList();
                                 }
                             }
                             else
                             {
                                 if (role.IsAlly && !isCharm || !role.IsAlly && isCharm)
                                 {
-                                    filterRole2 = filterRole.Where(o => !o.IsDeath && o.IsAlly).ToList();
+                                    candidates = filterRole.Where(o => !o.IsDeath && o.IsAlly).ToList();
                                 }
                                 else
                                 {
-                                    filterRole2 = filterRole.Where(o => !o.IsDeath && !o.IsAlly).ToList();
+                                    candidates = filterRole.Where(o => !o.IsDeath && !o.IsAlly).ToList();
                                 }
                             }
 
-                            if (filterRole2 != null && filterRole2.Count > 0)
+                            if (candidates != null && candidates.Count > 0)
                             {
                                 if (randomTarget)
                                 {
                                     for (int i = 0; i < selectCount; i++)
                                     {
-                                        int randomIndex = BattleHelper.RandomRange(0, filterRole2.Count);
-                                        record.Targets.Add(filterRole2[randomIndex]);
+                                        int randomIndex = BattleHelper.RandomRange(0, candidates.Count);
+                                        record.Targets.Add(candidates[randomIndex]);
                                     }
                                 }
                                 else
                                 {
                                     // One index is rolled and reused, so every pick is the same
                                     // role.
-                                    int randomIndex = BattleHelper.RandomRange(0, filterRole2.Count);
+                                    int randomIndex = BattleHelper.RandomRange(0, candidates.Count);
                                     for (int i = 0; i < selectCount; i++)
                                     {
-                                        record.Targets.Add(filterRole2[randomIndex]);
+                                        record.Targets.Add(candidates[randomIndex]);
                                     }
                                 }
                             }
@@ -459,45 +459,45 @@ namespace MOD
                         case ETargetSelect.Enemy_Single:
                         case ETargetSelect.Enemy_Random:
                         {
-                            List<Game.BattleRole> filterRole3 = new List<Game.BattleRole>();
+                            List<Game.BattleRole> candidates = new List<Game.BattleRole>();
                             if (canSelectDeathRole)
                             {
                                 if (role.IsAlly && !isCharm || !role.IsAlly && isCharm)
                                 {
-                                    filterRole3 = filterRole.Where(o => !o.IsAlly).ToList();
+                                    candidates = filterRole.Where(o => !o.IsAlly).ToList();
                                 }
                                 else
                                 {
-                                    filterRole3 = filterRole.Where(o => o.IsAlly).ToList();
+                                    candidates = filterRole.Where(o => o.IsAlly).ToList();
                                 }
                             }
                             else
                             {
                                 if (role.IsAlly && !isCharm || !role.IsAlly && isCharm)
                                 {
-                                    filterRole3 = filterRole.Where(o => !o.IsDeath && !o.IsAlly).ToList();
+                                    candidates = filterRole.Where(o => !o.IsDeath && !o.IsAlly).ToList();
                                 }
                                 else
                                 {
-                                    filterRole3 = filterRole.Where(o => !o.IsDeath && o.IsAlly).ToList();
+                                    candidates = filterRole.Where(o => !o.IsDeath && o.IsAlly).ToList();
                                 }
                             }
-                            if (filterRole3 != null && filterRole3.Count > 0)
+                            if (candidates != null && candidates.Count > 0)
                             {
                                 if (randomTarget)
                                 {
                                     for (int i = 0; i < selectCount; i++)
                                     {
-                                        int randomIndex = BattleHelper.RandomRange(0, filterRole3.Count);
-                                        record.Targets.Add(filterRole3[randomIndex]);
+                                        int randomIndex = BattleHelper.RandomRange(0, candidates.Count);
+                                        record.Targets.Add(candidates[randomIndex]);
                                     }
                                 }
                                 else
                                 {
-                                    int randomIndex = BattleHelper.RandomRange(0, filterRole3.Count);
+                                    int randomIndex = BattleHelper.RandomRange(0, candidates.Count);
                                     for (int i = 0; i < selectCount; i++)
                                     {
-                                        record.Targets.Add(filterRole3[randomIndex]);
+                                        record.Targets.Add(candidates[randomIndex]);
                                     }
                                 }
                             }
@@ -505,31 +505,31 @@ namespace MOD
                         }
                         case ETargetSelect.All_Random:
                         {
-                            List<Game.BattleRole> filterRole4 = new List<Game.BattleRole>();
+                            List<Game.BattleRole> candidates = new List<Game.BattleRole>();
                             if (canSelectDeathRole)
                             {
-                                filterRole4.AddRange(filterRole);
+                                candidates.AddRange(filterRole);
                             }
                             else
                             {
-                                filterRole4 = filterRole.Where(o => !o.IsDeath).ToList();
+                                candidates = filterRole.Where(o => !o.IsDeath).ToList();
                             }
-                            if (filterRole4 != null && filterRole4.Count > 0)
+                            if (candidates != null && candidates.Count > 0)
                             {
                                 if (randomTarget)
                                 {
                                     for (int i = 0; i < selectCount; i++)
                                     {
-                                        int randomIndex = BattleHelper.RandomRange(0, filterRole4.Count);
-                                        record.Targets.Add(filterRole4[randomIndex]);
+                                        int randomIndex = BattleHelper.RandomRange(0, candidates.Count);
+                                        record.Targets.Add(candidates[randomIndex]);
                                     }
                                 }
                                 else
                                 {
-                                    int randomIndex = BattleHelper.RandomRange(0, filterRole4.Count);
+                                    int randomIndex = BattleHelper.RandomRange(0, candidates.Count);
                                     for (int i = 0; i < selectCount; i++)
                                     {
-                                        record.Targets.Add(filterRole4[randomIndex]);
+                                        record.Targets.Add(candidates[randomIndex]);
                                     }
                                 }
                             }
@@ -538,31 +538,31 @@ namespace MOD
                         }
                         case ETargetSelect.Ally_Single_ExceptSelf:
                         {
-                            List<Game.BattleRole> filterRole5 = new List<Game.BattleRole>();
+                            List<Game.BattleRole> candidates = new List<Game.BattleRole>();
                             if (role.IsAlly && !isCharm || !role.IsAlly && isCharm)
                             {
-                                filterRole5 = filterRole.Where(o => (o.IsAlly && o != role)).ToList();
+                                candidates = filterRole.Where(o => (o.IsAlly && o != role)).ToList();
                             }
                             else
                             {
-                                filterRole5 = filterRole.Where(o => (!o.IsAlly && o != role)).ToList();
+                                candidates = filterRole.Where(o => (!o.IsAlly && o != role)).ToList();
                             }
-                            if (filterRole5 != null && filterRole5.Count > 0)
+                            if (candidates != null && candidates.Count > 0)
                             {
                                 if (randomTarget)
                                 {
                                     for (int i = 0; i < selectCount; i++)
                                     {
-                                        int randomIndex = BattleHelper.RandomRange(0, filterRole5.Count);
-                                        record.Targets.Add(filterRole5[randomIndex]);
+                                        int randomIndex = BattleHelper.RandomRange(0, candidates.Count);
+                                        record.Targets.Add(candidates[randomIndex]);
                                     }
                                 }
                                 else
                                 {
-                                    int randomIndex = BattleHelper.RandomRange(0, filterRole5.Count);
+                                    int randomIndex = BattleHelper.RandomRange(0, candidates.Count);
                                     for (int i = 0; i < selectCount; i++)
                                     {
-                                        record.Targets.Add(filterRole5[randomIndex]);
+                                        record.Targets.Add(candidates[randomIndex]);
                                     }
                                 }
                             }
@@ -571,30 +571,30 @@ namespace MOD
                         }
                         case ETargetSelect.All_Single:
                         {
-                            List<Game.BattleRole> filterRole6 = new List<Game.BattleRole>();
+                            List<Game.BattleRole> candidates = new List<Game.BattleRole>();
                             for (int i = 0; i < filterRole.Count; i++)
                             {
                                 if (filterRole[i].IsDeath && !canSelectDeathRole)
                                     continue;
-                                filterRole6.Add(filterRole[i]);
+                                candidates.Add(filterRole[i]);
                             }
 
-                            if (filterRole6 != null && filterRole6.Count > 0)
+                            if (candidates != null && candidates.Count > 0)
                             {
                                 if (randomTarget)
                                 {
                                     for (int i = 0; i < selectCount; i++)
                                     {
-                                        int randomIndex = BattleHelper.RandomRange(0, filterRole6.Count);
-                                        record.Targets.Add(filterRole6[randomIndex]);
+                                        int randomIndex = BattleHelper.RandomRange(0, candidates.Count);
+                                        record.Targets.Add(candidates[randomIndex]);
                                     }
                                 }
                                 else
                                 {
-                                    int randomIndex = BattleHelper.RandomRange(0, filterRole6.Count);
+                                    int randomIndex = BattleHelper.RandomRange(0, candidates.Count);
                                     for (int i = 0; i < selectCount; i++)
                                     {
-                                        record.Targets.Add(filterRole6[randomIndex]);
+                                        record.Targets.Add(candidates[randomIndex]);
                                     }
                                 }
                             }
@@ -603,30 +603,30 @@ namespace MOD
                         }
                         case ETargetSelect.All_Single_ExceptSelf:
                         {
-                            List<Game.BattleRole> filterRole7 = new List<Game.BattleRole>();
+                            List<Game.BattleRole> candidates = new List<Game.BattleRole>();
                             for (int i = 0; i < filterRole.Count; i++)
                             {
                                 if (filterRole[i].IsDeath && !canSelectDeathRole || filterRole[i] == role)
                                     continue;
-                                filterRole7.Add(filterRole[i]);
+                                candidates.Add(filterRole[i]);
                             }
 
-                            if (filterRole7 != null && filterRole7.Count > 0)
+                            if (candidates != null && candidates.Count > 0)
                             {
                                 if (randomTarget)
                                 {
                                     for (int i = 0; i < selectCount; i++)
                                     {
-                                        int randomIndex = BattleHelper.RandomRange(0, filterRole7.Count);
-                                        record.Targets.Add(filterRole7[randomIndex]);
+                                        int randomIndex = BattleHelper.RandomRange(0, candidates.Count);
+                                        record.Targets.Add(candidates[randomIndex]);
                                     }
                                 }
                                 else
                                 {
-                                    int randomIndex = BattleHelper.RandomRange(0, filterRole7.Count);
+                                    int randomIndex = BattleHelper.RandomRange(0, candidates.Count);
                                     for (int i = 0; i < selectCount; i++)
                                     {
-                                        record.Targets.Add(filterRole7[randomIndex]);
+                                        record.Targets.Add(candidates[randomIndex]);
                                     }
                                 }
                             }
