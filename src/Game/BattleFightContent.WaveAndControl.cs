@@ -454,25 +454,25 @@ namespace Game
                 {
                     for (int i = indexOfControl + 1; i < CurRoundControlRoleList.Count; i++)
                     {
-                        BattleRole temp = CurRoundControlRoleList[i];
+                        BattleRole nextRole = CurRoundControlRoleList[i];
                         bool addCondition = false;
                         // When ignoreSelectFinish is true, roles that have already picked an
                         // action can be handed control again. Roles that cannot act or are grabbed
                         // are always skipped.
                         if (ignoreSelectFinish)
                         {
-                            addCondition = !temp.IsUnableAct && !temp.IsGrabbed;
+                            addCondition = !nextRole.IsUnableAct && !nextRole.IsGrabbed;
                         }
                         else
                         {
-                            addCondition = !temp.IsUnableAct && !temp.IsGrabbed && !temp.IsActionSelectionFinish;
+                            addCondition = !nextRole.IsUnableAct && !nextRole.IsGrabbed && !nextRole.IsActionSelectionFinish;
                         }
                         if (addCondition)
                         {
                             // Moves the IsHero flag to the new control role so that only one of
                             // them carries it.
                             CurControlRole.IsHero = false;
-                            SetCurrentControlRole(temp);
+                            SetCurrentControlRole(nextRole);
                             CurControlRole.IsHero = true;
                             return;
                         }
@@ -514,13 +514,13 @@ namespace Game
                 Allies.Sort((x, y) => y.PositionInBattle.CompareTo(x.PositionInBattle));
                 for (int i = 0; i < Allies.Count; i++)
                 {
-                    BattleRole temp = Allies[i];
-                    if (temp.Data.CanControlAI || temp == Hero)
+                    BattleRole ally = Allies[i];
+                    if (ally.Data.CanControlAI || ally == Hero)
                     {
                         // 非AI角色, 非行动权无法操控, 角色的可行动权限
-                        if (!temp.IsUnableAct && !temp.IsEscape && !temp.SkipBattleAction)
+                        if (!ally.IsUnableAct && !ally.IsEscape && !ally.SkipBattleAction)
                         {
-                            CurRoundControlRoleList.Add(temp);
+                            CurRoundControlRoleList.Add(ally);
                         }
                     }
                 }
