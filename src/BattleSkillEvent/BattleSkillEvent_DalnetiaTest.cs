@@ -367,7 +367,7 @@ namespace BattleSkillEvent
                             // An unset attribute (value 0) skips this target. This continue
                             // advances the target loop, not the entry loop, since continue inside
                             // a switch applies to the enclosing for.
-                            if (changeData.Attribute == 0)
+                            if (changeData.Attribute == EHeroAttribute.None)
                             {
                                 continue;
                             }
@@ -386,7 +386,7 @@ namespace BattleSkillEvent
                         case EDiceAddType.SpecificSkill:
                             // An unset skill skips this target, and so does a target that does not
                             // have the skill.
-                            if (changeData.Skill == 0)
+                            if (changeData.Skill == EExploreSkill.None)
                             {
                                 continue;
                             }
@@ -406,7 +406,7 @@ namespace BattleSkillEvent
                             }
                             break;
                         case EDiceAddType.SpecificExtraAttr:
-                            if (changeData.ExtraAttr == 0)
+                            if (changeData.ExtraAttr == ERoleExtraAttribute.None)
                             {
                                 continue;
                             }
