@@ -80,8 +80,7 @@ namespace ES3Types
 			ExploreRoomConfig exploreRoomConfig = (ExploreRoomConfig)obj;
 			foreach (string text in reader.Properties)
 			{
-				string text2 = text;
-				switch (text2)
+				switch (text)
 				{
 				case "CameraSizeType":
 					exploreRoomConfig.CameraSizeType = reader.Read<ECameraRoomType>(ES3Type_enum.Instance);
