@@ -34,9 +34,9 @@ namespace ES3Types
 			ExploreSkillFixedResultData exploreSkillFixedResultData = (ExploreSkillFixedResultData)obj;
 			// Any key other than "Records" is skipped, so on load the object keeps its existing
 			// value for everything else.
-			foreach (object obj2 in reader.Properties)
+			foreach (object propertyName in reader.Properties)
 			{
-				string text = (string)obj2;
+				string text = (string)propertyName;
 				if (text == "Records")
 				{
 					exploreSkillFixedResultData.Records = reader.Read<List<ExploreSkillFixedResultData.ExploreSkillFixedResultRecord>>();
