@@ -35,16 +35,15 @@ namespace ES3Types
 			ExploreSkillFixedResultData.ExploreSkillFixedResultElement exploreSkillFixedResultElement = (ExploreSkillFixedResultData.ExploreSkillFixedResultElement)obj;
 			foreach (string text in reader.Properties)
 			{
-				string text2 = text;
 				// A null key matches neither name and falls through to Skip, like any unknown key.
-				if (text2 != null)
+				if (text != null)
 				{
-					if (text2 == "RelationId")
+					if (text == "RelationId")
 					{
 						exploreSkillFixedResultElement.RelationId = reader.Read<int>(ES3Type_int.Instance);
 						continue;
 					}
-					if (text2 == "FixedResult")
+					if (text == "FixedResult")
 					{
 						exploreSkillFixedResultElement.FixedResult = reader.Read<EDiceResult>(ES3Type_enum.Instance);
 						continue;
