@@ -35,17 +35,16 @@ namespace ES3Types
 			ExploreSkillFixedResultData.ExploreSkillFixedResultRecord exploreSkillFixedResultRecord = (ExploreSkillFixedResultData.ExploreSkillFixedResultRecord)obj;
 			foreach (string text in reader.Properties)
 			{
-				string text2 = text;
 				// Keys are compared exactly. A null or unmatched key skips its value, so one odd
 				// entry does not stop the remaining fields from loading.
-				if (text2 != null)
+				if (text != null)
 				{
-					if (text2 == "SourceKey")
+					if (text == "SourceKey")
 					{
 						exploreSkillFixedResultRecord.SourceKey = reader.Read<string>(ES3Type_string.Instance);
 						continue;
 					}
-					if (text2 == "FixedResultElement")
+					if (text == "FixedResultElement")
 					{
 						// The element is read with the same converter used to write it, keeping
 						// both directions symmetric.
