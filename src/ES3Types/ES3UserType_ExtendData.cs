@@ -35,17 +35,16 @@ namespace ES3Types
 			ResourceData.ExtendData extendData = (ResourceData.ExtendData)obj;
 			foreach (string text in reader.Properties)
 			{
-				string text2 = text;
 				// Null or unrecognised keys reach Skip, which consumes that value so the next key
 				// is read correctly.
-				if (text2 != null)
+				if (text != null)
 				{
-					if (text2 == "ExtraFolderPath")
+					if (text == "ExtraFolderPath")
 					{
 						extendData.ExtraFolderPath = reader.Read<string>(ES3Type_string.Instance);
 						continue;
 					}
-					if (text2 == "LoadMethod")
+					if (text == "LoadMethod")
 					{
 						extendData.LoadMethod = reader.Read<EResourceLoadMethod>(ES3Type_enum.Instance);
 						continue;
