@@ -49,35 +49,34 @@ namespace ES3Types
 			// unchanged, and unknown keys are skipped.
 			foreach (string text in reader.Properties)
 			{
-				string text2 = text;
-				if (text2 != null)
+				if (text != null)
 				{
-					if (text2 == "AnimSprite")
+					if (text == "AnimSprite")
 					{
 						extraAnimSpriteConfigData.AnimSprite = reader.Read<TextureResourceReference>(ES3UserType_TextureResourceReference.Instance);
 						continue;
 					}
-					if (text2 == "IsInternal")
+					if (text == "IsInternal")
 					{
 						extraAnimSpriteConfigData.IsInternal = reader.Read<bool>(ES3Type_bool.Instance);
 						continue;
 					}
-					if (text2 == "ResLoadPath")
+					if (text == "ResLoadPath")
 					{
 						extraAnimSpriteConfigData.ResLoadPath = reader.Read<string>(ES3Type_string.Instance);
 						continue;
 					}
-					if (text2 == "UseAtals")
+					if (text == "UseAtals")
 					{
 						extraAnimSpriteConfigData.UseAtals = reader.Read<bool>(ES3Type_bool.Instance);
 						continue;
 					}
-					if (text2 == "SpriteName")
+					if (text == "SpriteName")
 					{
 						extraAnimSpriteConfigData.SpriteName = reader.Read<string>(ES3Type_string.Instance);
 						continue;
 					}
-					if (text2 == "ShowCount")
+					if (text == "ShowCount")
 					{
 						extraAnimSpriteConfigData.ShowCount = reader.Read<float>(ES3Type_float.Instance);
 						continue;
