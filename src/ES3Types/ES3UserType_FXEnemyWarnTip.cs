@@ -33,9 +33,9 @@ namespace ES3Types
 		{
 			FXEnemyWarnTip fxenemyWarnTip = (FXEnemyWarnTip)obj;
 			// Every key other than "Sprite_Render" is skipped.
-			foreach (object obj2 in reader.Properties)
+			foreach (object propertyName in reader.Properties)
 			{
-				string text = (string)obj2;
+				string text = (string)propertyName;
 				if (text == "Sprite_Render")
 				{
 					fxenemyWarnTip.Sprite_Render = reader.Read<SpriteRenderer>(ES3Internal.ES3TypeMgr.GetES3Type(typeof(UnityEngine.SpriteRenderer)));
