@@ -33,9 +33,9 @@ namespace ES3Types
 		{
 			FXGroupSpriteAlpha fxgroupSpriteAlpha = (FXGroupSpriteAlpha)obj;
 			// Any other key is skipped, so Alpha is the only field a load changes.
-			foreach (object obj2 in reader.Properties)
+			foreach (object propertyName in reader.Properties)
 			{
-				string text = (string)obj2;
+				string text = (string)propertyName;
 				if (text == "Alpha")
 				{
 					fxgroupSpriteAlpha.Alpha = reader.Read<float>(ES3Type_float.Instance);
