@@ -45,32 +45,31 @@ namespace ES3Types
 			FXRecordData fxrecordData = (FXRecordData)obj;
 			foreach (string text in reader.Properties)
 			{
-				string text2 = text;
 				// Keys are matched exactly. A null or unknown key is skipped so the following
 				// values still line up.
-				if (text2 != null)
+				if (text != null)
 				{
-					if (text2 == "Path")
+					if (text == "Path")
 					{
 						fxrecordData.Path = reader.Read<string>(ES3Type_string.Instance);
 						continue;
 					}
-					if (text2 == "FxReference")
+					if (text == "FxReference")
 					{
 						fxrecordData.FxReference = reader.Read<PrefabResoureReference>(ES3UserType_PrefabResoureReference.Instance);
 						continue;
 					}
-					if (text2 == "EffectName")
+					if (text == "EffectName")
 					{
 						fxrecordData.EffectName = reader.Read<string>(ES3Type_string.Instance);
 						continue;
 					}
-					if (text2 == "EffectAnimName")
+					if (text == "EffectAnimName")
 					{
 						fxrecordData.EffectAnimName = reader.Read<string>(ES3Type_string.Instance);
 						continue;
 					}
-					if (text2 == "Type")
+					if (text == "Type")
 					{
 						fxrecordData.Type = reader.Read<ERolePointType>(ES3Type_enum.Instance);
 						continue;
