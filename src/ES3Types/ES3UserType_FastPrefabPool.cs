@@ -40,21 +40,20 @@ namespace ES3Types
 			FastPrefabPool fastPrefabPool = (FastPrefabPool)obj;
 			foreach (string text in reader.Properties)
 			{
-				string text2 = text;
-				if (text2 != null)
+				if (text != null)
 				{
-					if (text2 == "Element")
+					if (text == "Element")
 					{
 						// The reference is read back through the Transform converter.
 						fastPrefabPool.Element = reader.Read<Transform>(ES3Type_Transform.Instance);
 						continue;
 					}
-					if (text2 == "Content")
+					if (text == "Content")
 					{
 						fastPrefabPool.Content = reader.Read<Transform>(ES3Type_Transform.Instance);
 						continue;
 					}
-					if (text2 == "PreloadAmount")
+					if (text == "PreloadAmount")
 					{
 						fastPrefabPool.PreloadAmount = reader.Read<int>(ES3Type_int.Instance);
 						continue;
