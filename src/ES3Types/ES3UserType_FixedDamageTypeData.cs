@@ -36,17 +36,16 @@ namespace ES3Types
 			FixedDamageTypeData fixedDamageTypeData = (FixedDamageTypeData)obj;
 			foreach (string text in reader.Properties)
 			{
-				string text2 = text;
 				// Null or unknown keys fall through to Skip so the reader stays aligned with the
 				// stream.
-				if (text2 != null)
+				if (text != null)
 				{
-					if (text2 == "DamageType")
+					if (text == "DamageType")
 					{
 						fixedDamageTypeData.DamageType = reader.Read<EDamageType>(ES3Type_enum.Instance);
 						continue;
 					}
-					if (text2 == "SourceKey")
+					if (text == "SourceKey")
 					{
 						fixedDamageTypeData.SourceKey = reader.Read<string>(ES3Type_string.Instance);
 						continue;
