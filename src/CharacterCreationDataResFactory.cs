@@ -36,34 +36,34 @@ public class CharacterCreationDataResFactory : BaseFactory<CharacterCreationData
         List<MOD.ChooseModelData> peripheralRoleResDataList = Singleton<ResManager>.Instance.PeripheralFactory.Data.Models;
         for (int i = 0; i < peripheralRoleResDataList.Count; i++)
         {
-            MOD.ChooseModelData temp = peripheralRoleResDataList[i];
-            if (temp != null)
+            MOD.ChooseModelData model = peripheralRoleResDataList[i];
+            if (model != null)
             {
                 bool isLoadedUGC = false;
                 for (int j = 0; j < _characterCreationDatas.Count; j++)
                 {
-                    CharacterCreationData temp1 = _characterCreationDatas[j];
+                    CharacterCreationData existingData = _characterCreationDatas[j];
                     // A built-in entry with the same name is never touched; only entries flagged
                     // FormUGC are updated.
-                    if (temp1.Name == temp.Res && temp1.FormUGC)
+                    if (existingData.Name == model.Res && existingData.FormUGC)
                     {
-                        temp1.HeadIcon = temp.HeadIcon;
-                        if (temp1.HeadIconReferenece == null)
-                            temp1.HeadIconReferenece = new TextureResourceReference();
+                        existingData.HeadIcon = model.HeadIcon;
+                        if (existingData.HeadIconReferenece == null)
+                            existingData.HeadIconReferenece = new TextureResourceReference();
 
-                        if (temp.HeadIconReferenece != null)
+                        if (model.HeadIconReferenece != null)
                         {
-                            temp1.HeadIconReferenece.Key = temp.HeadIconReferenece.Key;
-                            temp1.HeadIconReferenece.ReferenceType = temp.HeadIconReferenece.ReferenceType;
+                            existingData.HeadIconReferenece.Key = model.HeadIconReferenece.Key;
+                            existingData.HeadIconReferenece.ReferenceType = model.HeadIconReferenece.ReferenceType;
                         }
 
-                        if (temp1.RoleModelReference == null)
-                            temp1.RoleModelReference = new PrefabResoureReference();
+                        if (existingData.RoleModelReference == null)
+                            existingData.RoleModelReference = new PrefabResoureReference();
 
-                        if (temp.RoleModelReference != null)
+                        if (model.RoleModelReference != null)
                         {
-                            temp1.RoleModelReference.Key = temp.RoleModelReference.Key;
-                            temp1.RoleModelReference.ReferenceType = temp.RoleModelReference.ReferenceType;
+                            existingData.RoleModelReference.Key = model.RoleModelReference.Key;
+                            existingData.RoleModelReference.ReferenceType = model.RoleModelReference.ReferenceType;
                         }
 
                         isLoadedUGC = true;
@@ -75,26 +75,26 @@ public class CharacterCreationDataResFactory : BaseFactory<CharacterCreationData
                 if (!isLoadedUGC)
                 {
                     // Unmatched models become new UGC entries added to the built-in list.
-                    CharacterCreationData temp2 = new CharacterCreationData();
-                    temp2.FormUGC = true;
-                    temp2.Name = temp.Res;
+                    CharacterCreationData newData = new CharacterCreationData();
+                    newData.FormUGC = true;
+                    newData.Name = model.Res;
 
-                    temp2.HeadIcon = temp.HeadIcon;
-                    temp2.HeadIconReferenece = new TextureResourceReference();
-                    if (temp.HeadIconReferenece != null)
+                    newData.HeadIcon = model.HeadIcon;
+                    newData.HeadIconReferenece = new TextureResourceReference();
+                    if (model.HeadIconReferenece != null)
                     {
-                        temp2.HeadIconReferenece.Key = temp.HeadIconReferenece.Key;
-                        temp2.HeadIconReferenece.ReferenceType = temp.HeadIconReferenece.ReferenceType;
+                        newData.HeadIconReferenece.Key = model.HeadIconReferenece.Key;
+                        newData.HeadIconReferenece.ReferenceType = model.HeadIconReferenece.ReferenceType;
                     }
 
-                    temp2.RoleModelReference = new PrefabResoureReference();
-                    if (temp.RoleModelReference != null)
+                    newData.RoleModelReference = new PrefabResoureReference();
+                    if (model.RoleModelReference != null)
                     {
-                        temp2.RoleModelReference.Key = temp.RoleModelReference.Key;
-                        temp2.RoleModelReference.ReferenceType = temp.RoleModelReference.ReferenceType;
+                        newData.RoleModelReference.Key = model.RoleModelReference.Key;
+                        newData.RoleModelReference.ReferenceType = model.RoleModelReference.ReferenceType;
                     }
 
-                    this.BuildIn.Add(temp2);
+                    this.BuildIn.Add(newData);
                 }
             }
         }
