@@ -62,9 +62,9 @@ public class CheckSelectOperationData : MOD_ES3Data
         {
             await selectRole.TriggerBuffs(EBuffTriggerType.BeforeSteal);
         }
-        await PrefabSingleton<UIRelationSelectPanel>.Instance.Open(callback, this, target, selectRole, canBack, nameKey, assignName, isCompareCheck,chooseTeameat, o =>
+        await PrefabSingleton<UIRelationSelectPanel>.Instance.Open(callback, this, target, selectRole, canBack, nameKey, assignName, isCompareCheck,chooseTeameat, enterAgain =>
         {
-            isEnterAgain = o;
+            isEnterAgain = enterAgain;
         });
 
         if (isSteal)
@@ -85,12 +85,12 @@ public class CheckSelectOperationData : MOD_ES3Data
     {
         get
         {
-            var check1 = BestChecks == null || BestChecks.Count == 0;
-            var check2 = GenerallyChecks == null || GenerallyChecks.Count == 0;
-            var check3 = BadChecks == null || BadChecks.Count == 0;
-            var check4 = PassSelects == null || PassSelects.Count == 0;
+            var bestEmpty = BestChecks == null || BestChecks.Count == 0;
+            var generallyEmpty = GenerallyChecks == null || GenerallyChecks.Count == 0;
+            var badEmpty = BadChecks == null || BadChecks.Count == 0;
+            var passEmpty = PassSelects == null || PassSelects.Count == 0;
 
-            if (check1 && check2 && check3 && check4)
+            if (bestEmpty && generallyEmpty && badEmpty && passEmpty)
             {
                 return true;
             }
