@@ -54,10 +54,10 @@ public class ConfigureFactory : Sirenix.OdinInspector.SerializedScriptableObject
 
     static public void Reload()
     {
-        var load0 = Resources.Load<ConfigureFactory>("Config/ConfigureFactory");
-        if (load0 != null)
+        var loadedConfig = Resources.Load<ConfigureFactory>("Config/ConfigureFactory");
+        if (loadedConfig != null)
         {
-            _instance = GameObject.Instantiate<ConfigureFactory>(load0);
+            _instance = GameObject.Instantiate<ConfigureFactory>(loadedConfig);
         }
     }
 }
