@@ -115,10 +115,9 @@ namespace Game.TextParser
                             for (int cc = 0; cc < checkContent.Count; cc++)
                             {
                                 var check = checkContent[cc];
-                                var tempStr = check.ParamContent;
                                 if (check.Type == TextParserConfig.ParamCommandBindData.EType.Voice)
                                 {
-                                    targetData.OverrideSpeaker = tempStr;
+                                    targetData.OverrideSpeaker = check.ParamContent;
                                 }
                             }
                         }
@@ -225,7 +224,7 @@ namespace Game.TextParser
                         headStr = string.Empty;
                     }
                     //添加配置
-                    var subContentsL = Contents.Skip(i).ToList();
+                    var startContents = Contents.Skip(i).ToList();
                     var subContents = Contents.Skip(i).ToList();
                     List<TextParserConfig.TextParserBindData> textBinds = TextParserConfig.Instance.TextParsers;
                     BaseStoryData storyData = new BaseStoryData();
@@ -257,7 +256,7 @@ namespace Game.TextParser
                         }
                     }
                     //清除已被使用的 - 1是需要计算本身
-                    i += subContentsL.Count - subContents.Count - 1;
+                    i += startContents.Count - subContents.Count - 1;
                 }
                 //背景音乐
                 else if (TextParserHelper.CheckKeyword(lineContent, "背景音乐"))
@@ -360,11 +359,10 @@ namespace Game.TextParser
             list.Add(textStory);
 
             //人
-            string head = titleLine;
             string voice = string.Empty;
 
             // Only the first voice parameter on the title line is used.
-            List<TextParserConfig.ParamData> souceCheck = TextParserHelper.GetParams(head);
+            List<TextParserConfig.ParamData> souceCheck = TextParserHelper.GetParams(titleLine);
             if (souceCheck != null && souceCheck.Count > 0)
             {
                 for (int i = 0; i < souceCheck.Count; i++)
@@ -385,14 +383,14 @@ namespace Game.TextParser
             }
 
             textStory.Texts = new List<MOD.SpeakerTextData>();
-            var tempData = new MOD.SpeakerTextData();
-            tempData.Localization_Desc = new LocalizationKeyData();
-            tempData.Localization_Desc.InputText = textLine;
+            var speakerText = new MOD.SpeakerTextData();
+            speakerText.Localization_Desc = new LocalizationKeyData();
+            speakerText.Localization_Desc.InputText = textLine;
             if (!string.IsNullOrEmpty(voice))
             {
-                tempData.OverrideSpeaker = voice;
+                speakerText.OverrideSpeaker = voice;
             }
-            textStory.Texts.Add(tempData);
+            textStory.Texts.Add(speakerText);
         }
 
         /// <summary>
@@ -424,12 +422,12 @@ namespace Game.TextParser
             StoryCommandLine line = new StoryCommandLine();
             line.StartLine = this.StartLine;
             line.Contents = this.Contents;
-            var temp = line.ParseCommand() as ShowStorySwitchOption;
+            var storyOption = line.ParseCommand() as ShowStorySwitchOption;
             return new GamePlayEvent.TimeLine.StorySwitchAddContentOption
             {
-                IsNoBackRoomBgm = temp.IsNoBackRoomBgm,
-                Data = temp.Data,
-                Nodes = temp.Nodes
+                IsNoBackRoomBgm = storyOption.IsNoBackRoomBgm,
+                Data = storyOption.Data,
+                Nodes = storyOption.Nodes
             };
         }
     }
@@ -523,22 +521,22 @@ namespace Game.TextParser
                     opt.CheckSkill = check.CheckSkillId;
                     opt.CheckDialogSkill = check.CheckExtraId;
 
-                    var check2 = m.Groups[3].Value.Trim();
+                    var difficulty = m.Groups[3].Value.Trim();
                     // Great success and great fail are tested before plain fail and success,
                     // because those words also contain the plain ones.
-                    if (TextParserHelper.CheckKeyword(check2, "大成功"))
+                    if (TextParserHelper.CheckKeyword(difficulty, "大成功"))
                     {
                         opt.CheckDifficulty = EDiceResult.GreatSuccess;
                     }
-                    else if (TextParserHelper.CheckKeyword(check2, "大失败"))
+                    else if (TextParserHelper.CheckKeyword(difficulty, "大失败"))
                     {
                         opt.CheckDifficulty = EDiceResult.GreatFail;
                     }
-                    else if (TextParserHelper.CheckKeyword(check2, "失败"))
+                    else if (TextParserHelper.CheckKeyword(difficulty, "失败"))
                     {
                         opt.CheckDifficulty = EDiceResult.Fail;
                     }
-                    else if (TextParserHelper.CheckKeyword(check2, "成功"))
+                    else if (TextParserHelper.CheckKeyword(difficulty, "成功"))
                     {
                         opt.CheckDifficulty = EDiceResult.Success;
                     }
@@ -562,10 +560,10 @@ namespace Game.TextParser
             var sectionDatas = TextParserHelper.GetSections(Contents, sections);
             // Only the first section group is used. Later repeats of the section headers are
             // ignored.
-            var temp = sectionDatas.First();
-            opt.ConfigChecks = temp.GetValue<BaseBranchCheck>("检定内容");
-            opt.ConfigSuccessOpts = temp.GetValue<BaseOption>("成功事件");
-            opt.ConfigFailOpts = temp.GetValue<BaseOption>("失败事件");
+            var firstSection = sectionDatas.First();
+            opt.ConfigChecks = firstSection.GetValue<BaseBranchCheck>("检定内容");
+            opt.ConfigSuccessOpts = firstSection.GetValue<BaseOption>("成功事件");
+            opt.ConfigFailOpts = firstSection.GetValue<BaseOption>("失败事件");
             return opt;
         }
     }
