@@ -665,9 +665,9 @@ public static class GameHelper
         // or other tags placed before the color tags, changes what gets removed.
         while (str.Contains("</color>") || str.Contains("</Color>"))
         {
-            int length1 = str.IndexOf("<");
-            int length2 = str.IndexOf(">");
-            str = str.Remove(length1, length2 - length1 + 1);
+            int tagStart = str.IndexOf("<");
+            int tagEnd = str.IndexOf(">");
+            str = str.Remove(tagStart, tagEnd - tagStart + 1);
         }
         return str;
     }
@@ -1654,12 +1654,12 @@ public static class GameHelper
                 // Only the first test-config character is used as the player.
                 MOD.CharacterData characterData = tarTestConfig.Charators[0];
 
-                HeroRoleData role1 = new HeroRoleData();
-                role1.IsCustomRole = true;
-                role1.LoadConfigData(characterData.CharacterId, true, characterData);
+                HeroRoleData heroData = new HeroRoleData();
+                heroData.IsCustomRole = true;
+                heroData.LoadConfigData(characterData.CharacterId, true, characterData);
 
                 Game.BattlePlayerRole playerRole = new Game.BattlePlayerRole();
-                playerRole.Data = role1;
+                playerRole.Data = heroData;
                 playerRole.Install(true);
                 role = playerRole;
             }
@@ -1752,13 +1752,13 @@ public static class GameHelper
             tarList = new List<BaseBranchCheck>();
             for (int i = 0; i < valueList.Count; i++)
             {
-                IBranchCheck temp = valueList[i];
-                if (temp != null)
+                IBranchCheck value = valueList[i];
+                if (value != null)
                 {
-                    BaseBranchCheck tempCheck = temp as BaseBranchCheck;
-                    if (tempCheck != null)
+                    BaseBranchCheck branchCheck = value as BaseBranchCheck;
+                    if (branchCheck != null)
                     {
-                        tarList.Add(tempCheck);
+                        tarList.Add(branchCheck);
                     }
                 }
             }
@@ -1791,13 +1791,13 @@ public static class GameHelper
             tarList = new List<GamePlayEvent.BaseOption>();
             for (int i = 0; i < valueList.Count; i++)
             {
-                GamePlayEvent.IOptionFunction temp = valueList[i];
-                if (temp != null)
+                GamePlayEvent.IOptionFunction value = valueList[i];
+                if (value != null)
                 {
-                    GamePlayEvent.BaseOption tempCheck = temp as GamePlayEvent.BaseOption;
-                    if (tempCheck != null)
+                    GamePlayEvent.BaseOption option = value as GamePlayEvent.BaseOption;
+                    if (option != null)
                     {
-                        tarList.Add(tempCheck);
+                        tarList.Add(option);
                     }
                 }
             }
@@ -1943,32 +1943,32 @@ public static class GameHelper
     public static string GetPathToMatchParentString(this Transform currentObject, string matchStr)
     {
         StringBuilder stringBuilder = new StringBuilder();
-        var temp = currentObject;
-        while (temp != null)
+        var node = currentObject;
+        while (node != null)
         {
             // Builds the path from currentObject up to and including the first ancestor whose name
             // starts with matchStr. With no match, the path runs to the scene root.
-            if (temp.name.StartsWith(matchStr))
+            if (node.name.StartsWith(matchStr))
             {
                 if (stringBuilder.Length > 0)
                 {
-                    stringBuilder.Insert(0, temp.name + "/");
+                    stringBuilder.Insert(0, node.name + "/");
                 }
                 else
                 {
-                    stringBuilder.Append(temp.name);
+                    stringBuilder.Append(node.name);
                 }
                 return stringBuilder.ToString();
             }
             if (stringBuilder.Length > 0)
             {
-                stringBuilder.Insert(0, temp.name + "/");
+                stringBuilder.Insert(0, node.name + "/");
             }
             else
             {
-                stringBuilder.Append(temp.name);
+                stringBuilder.Append(node.name);
             }
-            temp = temp.parent;
+            node = node.parent;
         }
         return stringBuilder.ToString();
     }
@@ -2034,17 +2034,17 @@ public static class GameHelper
         {
             for (int i = 0; i < tarList.Count; i++)
             {
-                LocalizationSheet temp = tarList[i];
+                LocalizationSheet sheet = tarList[i];
                 // A null and an empty characteristic are treated as the same. Otherwise the first
                 // exact match wins.
-                if (string.IsNullOrEmpty(temp.Characteristic) && string.IsNullOrEmpty(characteristic))
+                if (string.IsNullOrEmpty(sheet.Characteristic) && string.IsNullOrEmpty(characteristic))
                 {
-                    target = temp;
+                    target = sheet;
                     break;
                 }
-                else if (temp.Characteristic == characteristic)
+                else if (sheet.Characteristic == characteristic)
                 {
-                    target = temp;
+                    target = sheet;
                     break;
                 }
             }
