@@ -63,11 +63,10 @@ namespace GamePlayEvent.ModuleGamePlay
             if (light == null)
                 return;
 
-            var iD = strength;
             // Strength sets the outer radius, and the inner radius goes to half of it. For
             // example, 4 gives 4 and 2, both over 0.5 s.
-            DOTween.To(() => light.pointLightOuterRadius, x => light.pointLightOuterRadius = x, iD, 0.5f);
-            DOTween.To(() => light.pointLightInnerRadius, x => light.pointLightInnerRadius = x, iD * 0.5f, 0.5f);
+            DOTween.To(() => light.pointLightOuterRadius, x => light.pointLightOuterRadius = x, strength, 0.5f);
+            DOTween.To(() => light.pointLightInnerRadius, x => light.pointLightInnerRadius = x, strength * 0.5f, 0.5f);
             // This waits out the 0.5 s tween before the option finishes.
             await new WaitForSeconds(0.5f);
         }
@@ -332,7 +331,7 @@ namespace GamePlayEvent.ModuleGamePlay
         public override async Task Run(MOD_Entity_BaseUnit element)
         {
             //检查免检定
-            var dc = true;
+            var needCheck = true;
             var room = BattleHelper.WorldContent.CurrentActiveRoom;
             var canSearchOpts = new List<CheckOption>();
             var unSearchOpts = new List<CheckOption>();
@@ -354,7 +353,7 @@ namespace GamePlayEvent.ModuleGamePlay
             if (count == 1)
             {
                 //第一次不用检查
-                dc = false;
+                needCheck = false;
             }
             else if (count == 2)
             {
@@ -363,15 +362,15 @@ namespace GamePlayEvent.ModuleGamePlay
 
                     if (UseDefaultSuccessConfig)
                     {
-                        var l = BattleHelper.SceneHeroData.GetSkillValue(EExploreSkill.Scout);
-                        var e = BattleHelper.SceneHeroData.GetSkillValue(EExploreSkill.Listen);
-                        var int_ = BattleHelper.SceneHeroData.GetAttributeValue(EHeroAttribute.INT);
-                        var luc = BattleHelper.SceneHeroData.GetRoleExtraAttrValue(ERoleExtraAttribute.Luck);
+                        var scout = BattleHelper.SceneHeroData.GetSkillValue(EExploreSkill.Scout);
+                        var listen = BattleHelper.SceneHeroData.GetSkillValue(EExploreSkill.Listen);
+                        var intelligence = BattleHelper.SceneHeroData.GetAttributeValue(EHeroAttribute.INT);
+                        var luck = BattleHelper.SceneHeroData.GetRoleExtraAttrValue(ERoleExtraAttribute.Luck);
                         // With the default config, any of Scout, Listen, INT or Luck at 70 or more
                         // skips the check on the second search.
-                        if (l >= 70 || e >= 70 || int_ >= 70 || luc >= 70)
+                        if (scout >= 70 || listen >= 70 || intelligence >= 70 || luck >= 70)
                         {
-                            dc = false;
+                            needCheck = false;
                         }
                     }
                     else
@@ -383,29 +382,29 @@ namespace GamePlayEvent.ModuleGamePlay
                             // at SkipValue or more skips the check. Empty lists never skip it.
                             if (BattleHelper.SceneHeroData.GetAttributeValue(Attributes[i]) >= SkipValue)
                             {
-                                dc = false;
+                                needCheck = false;
                                 break;
                             }
                         }
                         //技能检查
-                        if (dc)
+                        if (needCheck)
                         {
                             for (var i = 0; i < Skills.Count; i++)
                             {
                                 if (BattleHelper.SceneHeroData.GetSkillValue(Skills[i]) >= SkipValue)
                                 {
-                                    dc = false;
+                                    needCheck = false;
                                     break;
                                 }
                             }
                             //额外属性检查
-                            if (dc)
+                            if (needCheck)
                             {
                                 for (var i = 0; i < ExtraAttrs.Count; i++)
                                 {
                                     if (BattleHelper.SceneHeroData.GetRoleExtraAttrValue(ExtraAttrs[i]) >= SkipValue)
                                     {
-                                        dc = false;
+                                        needCheck = false;
                                         break;
                                     }
 
@@ -451,7 +450,7 @@ namespace GamePlayEvent.ModuleGamePlay
             // success starts true, so a search that needs no check, or has neither check type
             // enabled, draws straight from the pool.
             var success = true;
-            if (dc)
+            if (needCheck)
             {
                 // Penalty dice start with the fourth search of this room. count is the stored
                 // search count plus one, so three earlier searches give count 4.
@@ -476,10 +475,10 @@ namespace GamePlayEvent.ModuleGamePlay
                     {
                         BaseSelectData baseSelectData = null;
                         BattleRole role = null;
-                        await selectData.Run((data, r) =>
+                        await selectData.Run((data, selectedRole) =>
                         {
                             baseSelectData = data;
-                            role = r;
+                            role = selectedRole;
                         }, BattleHelper.MapHero, true);
 
                         var result = EDiceResult.None;
@@ -694,8 +693,8 @@ namespace GamePlayEvent.ModuleGamePlay
                     for (var i = 0; i < Results.Count; i++)
                     {
                         var one = Results[i];
-                        var r = RecordHelper.LoadRecord(one.BaseKey, ERecordType.Element, element);
-                        if (r is null)
+                        var record = RecordHelper.LoadRecord(one.BaseKey, ERecordType.Element, element);
+                        if (record is null)
                         {
                             if (one.IsReach(element))
                             {
@@ -747,15 +746,15 @@ namespace GamePlayEvent.ModuleGamePlay
             for (int i = 0; i < Records.Count; i++)
             {
                 ScenarioConfig.ScenarioRecord currentRecord = Records[i];
-                List<ScenarioConfig.ScenarioRecord> records2 = target.CurrentRecordData.ScenarioRecords;
+                List<ScenarioConfig.ScenarioRecord> targetRecords = target.CurrentRecordData.ScenarioRecords;
                 // Records are matched by Data.Key. An existing record with the same key is
                 // removed, so each key appears once, and the new record goes to the end.
-                ScenarioConfig.ScenarioRecord record = records2.Find(o => o.Data.Key == currentRecord.Data.Key);
+                ScenarioConfig.ScenarioRecord record = targetRecords.Find(o => o.Data.Key == currentRecord.Data.Key);
                 if (record != null)
                 {
-                    records2.Remove(record);
+                    targetRecords.Remove(record);
                 }
-                records2.Add(currentRecord);
+                targetRecords.Add(currentRecord);
             }
         }
     }
