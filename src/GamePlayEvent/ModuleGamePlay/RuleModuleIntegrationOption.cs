@@ -98,21 +98,21 @@ namespace GamePlayEvent.ModuleGamePlay
                 Dictionary<EExploreSkill, int> preSkillValue = new Dictionary<EExploreSkill, int>();
                 for (var i = 0; i < AttrChangeDatas.Count; i++)
                 {
-                    var changeData1 = AttrChangeDatas[i];
-                    if (changeData1.RoleAttr.Type != EHeroAttribute.None && !preAttrValue.ContainsKey(changeData1.RoleAttr.Type))
+                    var attrChange = AttrChangeDatas[i];
+                    if (attrChange.RoleAttr.Type != EHeroAttribute.None && !preAttrValue.ContainsKey(attrChange.RoleAttr.Type))
                     {
-                        var attr = role.Model.Role.Data.GetAttributeValue(changeData1.RoleAttr.Type);
-                        preAttrValue.Add(changeData1.RoleAttr.Type, attr);
+                        var attr = role.Model.Role.Data.GetAttributeValue(attrChange.RoleAttr.Type);
+                        preAttrValue.Add(attrChange.RoleAttr.Type, attr);
                     }
-                    if (changeData1.RoleSkill.Type != EExploreSkill.None && !preSkillValue.ContainsKey(changeData1.RoleSkill.Type))
+                    if (attrChange.RoleSkill.Type != EExploreSkill.None && !preSkillValue.ContainsKey(attrChange.RoleSkill.Type))
                     {
-                        var skill = role.Model.Role.Data.GetSkillValue(changeData1.RoleSkill.Type);
-                        preSkillValue.Add(changeData1.RoleSkill.Type, skill);
+                        var skill = role.Model.Role.Data.GetSkillValue(attrChange.RoleSkill.Type);
+                        preSkillValue.Add(attrChange.RoleSkill.Type, skill);
                     }
-                    if (changeData1.RoleExAttr.Type != ERoleExtraAttribute.None && !preExtraAttrValue.ContainsKey(changeData1.RoleExAttr.Type))
+                    if (attrChange.RoleExAttr.Type != ERoleExtraAttribute.None && !preExtraAttrValue.ContainsKey(attrChange.RoleExAttr.Type))
                     {
-                        var exValue = role.Model.Role.Data.GetRoleExtraAttrValue(changeData1.RoleExAttr.Type);
-                        preExtraAttrValue.Add(changeData1.RoleExAttr.Type, exValue);
+                        var exValue = role.Model.Role.Data.GetRoleExtraAttrValue(attrChange.RoleExAttr.Type);
+                        preExtraAttrValue.Add(attrChange.RoleExAttr.Type, exValue);
                     }
                 }
 
