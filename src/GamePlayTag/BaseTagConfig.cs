@@ -45,7 +45,7 @@ namespace GamePlayTag
         [ShowIf("@IsCloseEnter==false&&CreatorHelper.ModuleEditorInfo.RoomType==typeof(MeshRoomConfig)")]
         public bool IsNoTitleShow;
 
-        /// F1.6.x_挂表_新需求：主角死亡后，按钮为灰色且无法点击
+        /// 主角死亡后，按钮为灰色且无法点击
         [TabGroup("扩展")]
         [LabelText("锁住时显示按钮名")]
         [ShowIf("@IsCloseEnter==false")]
@@ -125,46 +125,46 @@ namespace GamePlayTag
         {
             if (!CheckCreatOption(element)) return null;
 
-            var temp = new OperationViewData.OptionViewData(null);
+            var viewData = new OperationViewData.OptionViewData(null);
 
             var check = GetCheckSkill();
             //按钮名称
-            temp.OptionNameKey = GetTagActionKey();
+            viewData.OptionNameKey = GetTagActionKey();
             //按钮提示
             var isAssignIcon = false;
             if (Button_IconTip != null && !string.IsNullOrEmpty(Button_IconTip.Key))
             {
-                temp.OptionIcon.Key = Button_IconTip.Key;
+                viewData.OptionIcon.Key = Button_IconTip.Key;
                 // For Clone, the reference type already on the view data is kept, and only the key
                 // is copied.
                 if (Button_IconTip.ReferenceType != ETextureReferenceType.Clone)
                     //从策划那边拿到配置的引用控制信息
-                    temp.OptionIcon.ReferenceType = Button_IconTip.ReferenceType;
+                    viewData.OptionIcon.ReferenceType = Button_IconTip.ReferenceType;
                 isAssignIcon = true;
             }
 
-            temp.ActionCost = ActionCostLimit;
+            viewData.ActionCost = ActionCostLimit;
 
             // A configured icon takes priority over the repeat mark, and the DoubleAction flag is
             // then not set either. The skill-check and loop-dialog icons below still overwrite any
             // icon, including a configured one.
             if (IsDouble && !isAssignIcon)
             {
-                temp.ActionType |= EOperationActionType.DoubleAction;
-                temp.OptionIcon.Key = "optionPanel_repeatMark";
+                viewData.ActionType |= EOperationActionType.DoubleAction;
+                viewData.OptionIcon.Key = "optionPanel_repeatMark";
             }
 
             //技能检定
             if (check != null)
             {
-                temp.ActionType |= EOperationActionType.RollSkill;
-                temp.OptionIcon.Key = "optionPanel_warningMark";
+                viewData.ActionType |= EOperationActionType.RollSkill;
+                viewData.OptionIcon.Key = "optionPanel_warningMark";
             }
 
             //对话循环图标改成循环
             if (GetTagType() == EMapTag.LoopDialog)
             {
-                temp.OptionIcon.Key = "optionPanel_repeatMark";
+                viewData.OptionIcon.Key = "optionPanel_repeatMark";
             }
 
             #region
@@ -190,14 +190,14 @@ namespace GamePlayTag
                     locKeyData = BattleHelper.GetLocalizationKeyData(check.CheckAttr, false);
                 else if (check.CheckSkillId != EExploreSkill.None)
                     locKeyData = BattleHelper.GetLocalizationKeyData(check.CheckSkillId);
-                else if (check.CheckExtraId != 0)
+                else if (check.CheckExtraId != ERoleExtraAttribute.None)
                     locKeyData = BattleHelper.GetLocalizationKeyData(check.CheckExtraId);
 
-                var temp2 = Singleton<LocalizationHandler>.Instance.GetGlobalValue("使用技能提示");
+                var hintFormat = Singleton<LocalizationHandler>.Instance.GetGlobalValue("使用技能提示");
                 // The hint is the formatted skill hint, then whether the check is once or
                 // repeated, then whether luck can be burned, joined by commas.
-                var temp1 = string.Format(temp2, "<color=#FFA500>" + locKeyData.GetValue() + "</color>");
-                temp.OptionDes.CheckDes = temp1 + "," + textRepeat + "," + types;
+                var skillHint = string.Format(hintFormat, "<color=#FFA500>" + locKeyData.GetValue() + "</color>");
+                viewData.OptionDes.CheckDes = skillHint + "," + textRepeat + "," + types;
             }
 
             #endregion
@@ -211,48 +211,48 @@ namespace GamePlayTag
                     nameDes = Localization_ButtonDes.GetValue();
 
                 // A custom button name replaces the name key from GetTagActionKey.
-                temp.OptionNameKey = new TextParamPlotViewData();
-                temp.OptionNameKey.KeyData = Localization_ButtonName;
-                temp.OptionDes.OtherDes = nameDes;
+                viewData.OptionNameKey = new TextParamPlotViewData();
+                viewData.OptionNameKey.KeyData = Localization_ButtonName;
+                viewData.OptionDes.OtherDes = nameDes;
             }
 
-            temp.UseNormalLocOnLocked = UseNormalLocOnLocked;
+            viewData.UseNormalLocOnLocked = UseNormalLocOnLocked;
 
             if (!string.IsNullOrEmpty(ClueKey))
             {
-                temp.ClueKey = ClueKey;
+                viewData.ClueKey = ClueKey;
             }
 
             if (TaskChainCheck != null)
             {
-                temp.TaskChainCheck = TaskChainCheck;
+                viewData.TaskChainCheck = TaskChainCheck;
             }
 
             if (NeedItems != null && NeedItems.Ids != null && NeedItems.Ids.Count > 0)
             {
-                temp.NeedItems = NeedItems;
+                viewData.NeedItems = NeedItems;
             }
-            // The use callback reads this delegate back from temp. A subclass override of
+            // The use callback reads this delegate back from viewData. A subclass override of
             // CanTriggerActionCost can then stop the action-point charge without blocking the run.
-            temp.CanTriggerActionCostCallback += () =>
+            viewData.CanTriggerActionCostCallback += () =>
             {
                 return CanTriggerActionCost(element);
             };
-            temp.Callback += async () =>
+            viewData.Callback += async () =>
             {
                 bool canTrigger = true;
                 // A failed action-point charge is logged and the tag still runs. Only
                 // GameOptionIsBreak stops TagRun.
                 try 
                 {
-                    if (temp.CanTriggerActionCostCallback != null)
+                    if (viewData.CanTriggerActionCostCallback != null)
                     {
-                        canTrigger = temp.CanTriggerActionCostCallback();
+                        canTrigger = viewData.CanTriggerActionCostCallback();
                     }
                     //触发行动点消耗
-                    if (BattleHelper.MapContent != null && BattleHelper.MapContent.CheckCanTriggerRuleModuleActionCost(temp.ActionCost) && canTrigger) {
-                        await BattleHelper.MapContent.TriggerActionPointCostInRuleModule(temp.ActionCost.ActionCost,
-                            temp.ActionCost.Key);
+                    if (BattleHelper.MapContent != null && BattleHelper.MapContent.CheckCanTriggerRuleModuleActionCost(viewData.ActionCost) && canTrigger) {
+                        await BattleHelper.MapContent.TriggerActionPointCostInRuleModule(viewData.ActionCost.ActionCost,
+                            viewData.ActionCost.Key);
                     }
                 } catch (System.Exception ex) {
                     Debug.LogError(ex);
@@ -264,9 +264,9 @@ namespace GamePlayTag
             };
             //判旧存档 触发条件失败是否显示按钮
             if (UseNormalLocOnLocked && !GamePlayEvent.MapEventHelper.IsReach(TagChecks, element))
-                temp.IsLockBtn = true;
+                viewData.IsLockBtn = true;
 
-            return temp;
+            return viewData;
         }
 
         public virtual string GetTagActionName()
@@ -322,7 +322,7 @@ namespace GamePlayTag
             // hiding it. In other module types a failed condition always hides the button.
             if (!GamePlayEvent.MapEventHelper.IsReach(TagChecks, element))
             {
-                //F1.6.x_挂表_需求修改：主角死亡或完成结局后不再探索时，交互按钮改为灰色
+                //主角死亡或完成结局后不再探索时，交互按钮改为灰色
                 if (BattleHelper.MapContent.CheckModuleType(EModuleType.Exploration))
                 {
                     if (!UseNormalLocOnLocked)
@@ -339,8 +339,8 @@ namespace GamePlayTag
                 // The stage key is appended, so each stage gets its own record and the tag becomes
                 // available again when the stage changes. This must build the same key as the
                 // stage branch of SaveUseRecord, or the tag is never hidden after use.
-                var tmpKey = _GetTagKey() + BattleHelper.Record.StageKey;
-                if (element.CurrentRecordData.Records.Find(o => o.Key == tmpKey) != null)
+                var stageRecordKey = _GetTagKey() + BattleHelper.Record.StageKey;
+                if (element.CurrentRecordData.Records.Find(o => o.Key == stageRecordKey) != null)
                     return false;
             }
             else if (!IsDouble && GetTagRecordSaveData(element) != null)
@@ -361,7 +361,7 @@ namespace GamePlayTag
         }
 
         /// 记录带有 "BaseKey_TagRecord" 的记录
-        /// 2023/08 1.5.1热更更新目的 增加不同序号的配置单位记录
+        /// 增加不同序号的配置单位记录
         /// 会读取到对应的序号下的Key记录
         /// 新的存储采用Index序号+按钮名称Key+ +"_TagRecord"
         private MapRecordValue GetTagRecordSaveData(MOD_Entity_BaseUnit element)
@@ -518,7 +518,7 @@ namespace GamePlayTag
         [ShowIf("CheckIsShowButtonInfo")]
         public LocalizationKeyData Localization_ButtonDes = new LocalizationKeyData();
 
-        // 挂表_需求修改: 禁止遇事不决的循环沙
+        // 禁止遇事不决的循环沙
         // 部分交互后不重新打开交互面板
         [Sirenix.OdinInspector.TabGroup("扩展")]
         [LabelText("结束不重新激活交互")]
