@@ -20,12 +20,12 @@ public class TaskChange : BaseChangeData
             return;
         }
 
-        TaskNodeConfig taskConfig2 = taskConfig.Nodes.Find((o) => o.NodeKey.Equals(taskData.NodeKey));
+        TaskNodeConfig nodeConfig = taskConfig.Nodes.Find((o) => o.NodeKey.Equals(taskData.NodeKey));
 
         // Delete and Close may name no node, so a missing node config only aborts the other types.
         if (taskData.TaskDataType != GamePlayEvent.Record.SaveTaskChainOption.TaskData.ETaskDataType.Delete && taskData.TaskDataType != GamePlayEvent.Record.SaveTaskChainOption.TaskData.ETaskDataType.Close)
         {
-            if (taskConfig2 == null)
+            if (nodeConfig == null)
             {
                 Debug.Log("获取任务节点KEY异常： " + taskData.NodeKey);
                 return;
@@ -34,10 +34,10 @@ public class TaskChange : BaseChangeData
 
         // Looked up even when SubTaskDataNodeKey is empty; the result is only used when that key
         // is non-empty.
-        TaskNodeConfig taskConfig3 = taskConfig.Nodes.Find((o) => o.NodeKey.Equals(taskData.SubTaskDataNodeKey));
+        TaskNodeConfig subNodeConfig = taskConfig.Nodes.Find((o) => o.NodeKey.Equals(taskData.SubTaskDataNodeKey));
 
         // An empty sub key is allowed, but a non-empty one that matches no node aborts the record.
-        if (!string.IsNullOrEmpty(taskData.SubTaskDataNodeKey) && taskConfig3 == null)
+        if (!string.IsNullOrEmpty(taskData.SubTaskDataNodeKey) && subNodeConfig == null)
         {
             Debug.Log("获取子任务节点KEY异常： " + taskData.SubTaskDataNodeKey);
             return;
@@ -69,31 +69,31 @@ public class TaskChange : BaseChangeData
         //2.2 节点名
         string nodKeyName = string.Empty;
 
-        if (taskConfig2 != null && taskConfig2.NodeName != null)
+        if (nodeConfig != null && nodeConfig.NodeName != null)
         {
-            nodKeyName = taskConfig2.NodeName.GetValue();
+            nodKeyName = nodeConfig.NodeName.GetValue();
         }
 
         // When the node config is missing (Delete or Close), nodKeyName stays empty instead of
         // getting the marker.
-        if (string.IsNullOrEmpty(nodKeyName) && taskConfig2 != null)
+        if (string.IsNullOrEmpty(nodKeyName) && nodeConfig != null)
         {
-            nodKeyName = "错误nodeKeyName:" + taskConfig2.NodeKey;
+            nodKeyName = "错误nodeKeyName:" + nodeConfig.NodeKey;
         }
 
         //2.3 子节点名 组合任务
         string subNodeKeyName = string.Empty;
 
-        // This line and the one below both test the sub key first; taskConfig3 is non-null
+        // This line and the one below both test the sub key first; subNodeConfig is non-null
         // whenever that key is non-empty, because of the check above.
-        if (!string.IsNullOrEmpty(taskData.SubTaskDataNodeKey) && taskConfig3.NodeName != null)
+        if (!string.IsNullOrEmpty(taskData.SubTaskDataNodeKey) && subNodeConfig.NodeName != null)
         {
-            subNodeKeyName = taskConfig3.NodeName.GetValue();
+            subNodeKeyName = subNodeConfig.NodeName.GetValue();
         }
 
         if (!string.IsNullOrEmpty(taskData.SubTaskDataNodeKey) && string.IsNullOrEmpty(subNodeKeyName))
         {
-            subNodeKeyName = "错误子NodeKeyName:" + taskConfig3.NodeKey;
+            subNodeKeyName = "错误子NodeKeyName:" + subNodeConfig.NodeKey;
         }
 
         //3. 赋值Title
@@ -106,43 +106,43 @@ public class TaskChange : BaseChangeData
         switch (taskData.TaskDataType)
         {
             case GamePlayEvent.Record.SaveTaskChainOption.TaskData.ETaskDataType.New:
-                string temp1 = Singleton<LocalizationHandler>.Instance.GetGlobalValue("获得任务", "");
-                endText = string.Format(Mask_Format1, temp1, chainKeyName, nodKeyName);
+                string newLabel = Singleton<LocalizationHandler>.Instance.GetGlobalValue("获得任务", "");
+                endText = string.Format(Mask_Format1, newLabel, chainKeyName, nodKeyName);
                 break;
             case GamePlayEvent.Record.SaveTaskChainOption.TaskData.ETaskDataType.Complete:
-                // taskConfig2 is non-null here, since Complete passed the node check. A
+                // nodeConfig is non-null here, since Complete passed the node check. A
                 // non-endpoint node shows the sub node as a newly obtained task.
-                if (taskConfig2.IsEndpoint)
+                if (nodeConfig.IsEndpoint)
                 {
-                    string temp2 = Singleton<LocalizationHandler>.Instance.GetGlobalValue("任务完成", "");
-                    endText = string.Format(Mask_Format1, temp2, chainKeyName, nodKeyName);
+                    string completeLabel = Singleton<LocalizationHandler>.Instance.GetGlobalValue("任务完成", "");
+                    endText = string.Format(Mask_Format1, completeLabel, chainKeyName, nodKeyName);
                 }
                 else
                 {
-                    string temp3 = Singleton<LocalizationHandler>.Instance.GetGlobalValue("获得任务", "");
-                    endText = string.Format(Mask_Format2, temp3, subNodeKeyName);
+                    string subNodeLabel = Singleton<LocalizationHandler>.Instance.GetGlobalValue("获得任务", "");
+                    endText = string.Format(Mask_Format2, subNodeLabel, subNodeKeyName);
                 }
                 break;
             case GamePlayEvent.Record.SaveTaskChainOption.TaskData.ETaskDataType.Change:
-                string temp4 = Singleton<LocalizationHandler>.Instance.GetGlobalValue("获得任务", "");
-                endText = string.Format(Mask_Format2, temp4, nodKeyName);
+                string changeLabel = Singleton<LocalizationHandler>.Instance.GetGlobalValue("获得任务", "");
+                endText = string.Format(Mask_Format2, changeLabel, nodKeyName);
                 break;
             case GamePlayEvent.Record.SaveTaskChainOption.TaskData.ETaskDataType.Delete:
-                string temp5 = Singleton<LocalizationHandler>.Instance.GetGlobalValue("任务删除", "");
+                string deleteLabel = Singleton<LocalizationHandler>.Instance.GetGlobalValue("任务删除", "");
 
                 // A delete with no node key names the chain; otherwise it names the node.
                 if (!string.IsNullOrEmpty(taskData.NodeKey))
                 {
-                    endText = string.Format(Mask_Format2, temp5, nodKeyName);
+                    endText = string.Format(Mask_Format2, deleteLabel, nodKeyName);
                 }
                 else
                 {
-                    endText = string.Format(Mask_Format2, temp5, chainKeyName);
+                    endText = string.Format(Mask_Format2, deleteLabel, chainKeyName);
                 }
                 break;
             case GamePlayEvent.Record.SaveTaskChainOption.TaskData.ETaskDataType.Close:
-                string temp6 = Singleton<LocalizationHandler>.Instance.GetGlobalValue("任务链关闭", "");
-                endText = string.Format(Mask_Format1, temp6, chainKeyName, nodKeyName);
+                string closeLabel = Singleton<LocalizationHandler>.Instance.GetGlobalValue("任务链关闭", "");
+                endText = string.Format(Mask_Format1, closeLabel, chainKeyName, nodKeyName);
                 break;
         }
 
