@@ -244,8 +244,8 @@ public static class MODHelper
                     // Reversed so creator-project folders are searched before config mods.
                     // Combined with first-name-wins, creator projects take priority.
                     paths.Reverse();
-                    var tmp = folderName.Split('/');
-                    if (tmp!=null&&tmp.Length>0) matchStr = tmp[^1];
+                    var pathParts = folderName.Split('/');
+                    if (pathParts!=null&&pathParts.Length>0) matchStr = pathParts[^1];
                     else matchStr = folderName;
                 }
                 break;
@@ -269,19 +269,19 @@ public static class MODHelper
             paths.Add(GetCreateAssetPath(ECreatorMode.External) + "/" + folderName);
         if (MonoSingleton<UGCManager>.HasInstance)
         {
-            var tmp = new List<string>();
+            var modPaths = new List<string>();
 
             for (int i = 0; i < UGCManager.Instance.ConfigModItems.Count; i++)
             {
-                tmp.Add(UGCManager.Instance.ConfigModItems[i].SaveFolderPath);
+                modPaths.Add(UGCManager.Instance.ConfigModItems[i].SaveFolderPath);
             }
 
             for (int i = 0; i < UGCManager.Instance.CreatorProjectModItems.Count; i++)
             {
-                tmp.Add(UGCManager.Instance.CreatorProjectModItems[i].SaveFolderPath);
+                modPaths.Add(UGCManager.Instance.CreatorProjectModItems[i].SaveFolderPath);
             }
-            tmp.Reverse();
-            paths.AddRange(tmp);
+            modPaths.Reverse();
+            paths.AddRange(modPaths);
         }
         
         paths.Add(GetCreateAssetPath(ECreatorMode.BuiltIn) + "/" + folderName);
@@ -345,11 +345,11 @@ public static class MODHelper
                 if (_ignorePaths.Find((o => tmpFileName.Contains(o)||_IgnorePathCheck(tmpFilePath)))!=null)
                     continue;
                 var tmpAllPaths = Path.GetDirectoryName(tmpFilePath).Split(Path.DirectorySeparatorChar);
-                var tmpPath1 = string.Empty;
-                if (tmpAllPaths != null && tmpAllPaths.Length>0) tmpPath1 = tmpAllPaths[^1];
+                var parentFolderName = string.Empty;
+                if (tmpAllPaths != null && tmpAllPaths.Length>0) parentFolderName = tmpAllPaths[^1];
                 // Files directly inside a "Room" or "Config" folder are never offered to the
                 // factories through this list.
-                if (tmpPath1 == "Room" || tmpPath1 == "Config") continue;
+                if (parentFolderName == "Room" || parentFolderName == "Config") continue;
                 tmpUGCCanMatchModels.Add(tmpFilePath);
             }
         }
@@ -391,8 +391,8 @@ public static class MODHelper
                 var tmpBuildInFiles = GetAllFolderTxtFiles(tmpPath);
                 for (int j = 0; j < tmpBuildInFiles.Count; j++)
                 {
-                    var tmpPath1 = tmpBuildInFiles[j];
-                    await LoadFileFunc(tmpPath1, EResLoadType.BuildIn, loadBuildInErrorPath);
+                    var filePath = tmpBuildInFiles[j];
+                    await LoadFileFunc(filePath, EResLoadType.BuildIn, loadBuildInErrorPath);
                 }
             }
             #endregion
@@ -408,8 +408,8 @@ public static class MODHelper
 
                 for (int j = 0; j < tmpExternalFiles.Count; j++)
                 {
-                    var tmpPath1 = tmpExternalFiles[j];
-                    await LoadFileFunc(tmpPath1, EResLoadType.RTE, loadRTEErrorPath);
+                    var filePath = tmpExternalFiles[j];
+                    await LoadFileFunc(filePath, EResLoadType.RTE, loadRTEErrorPath);
                 }
             }
             #endregion
@@ -925,9 +925,9 @@ public static List<InterludeData> GetCustomInterludeTable()
         {
             if (item.FullName.IndexOf(".meta") == -1)
             {
-                var tmp = GameHelper.ESLoad<InterludeData>("CustomInterlude", item.FullName);
-                if (tmp != null)
-                    returnData.Add(tmp);
+                var interlude = GameHelper.ESLoad<InterludeData>("CustomInterlude", item.FullName);
+                if (interlude != null)
+                    returnData.Add(interlude);
             }
         }
     }
@@ -975,9 +975,9 @@ public static List<string> GetCompleteKeyData()
         if (ES3.FileExists(tmpPath))
         {
             // A null load is turned into an empty list, so this never returns null.
-            var tmp = GameHelper.ESLoad<List<string>>("InterludeRoleKeys",tmpPath);
-            tmp ??= new List<string>();
-            return tmp;
+            var roleKeys = GameHelper.ESLoad<List<string>>("InterludeRoleKeys",tmpPath);
+            roleKeys ??= new List<string>();
+            return roleKeys;
         }
     }
     catch (Exception e)
@@ -1559,13 +1559,13 @@ public static string GetInterludeStudySavePath()
     /// </summary>
     public static RecordSignConfig GetHallRecordConfig()
     {
-        var temp = ES3.Load<RecordSignConfig>("ModuleRecord", GetMainHallAssetPath());
-        if (temp == null)
+        var recordConfig = ES3.Load<RecordSignConfig>("ModuleRecord", GetMainHallAssetPath());
+        if (recordConfig == null)
         {
             return new RecordSignConfig();
         }
 
-        return temp;
+        return recordConfig;
     }
 
     /// <summary>
@@ -1751,9 +1751,9 @@ public static string GetInterludeStudySavePath()
         {
             if (newScript.Config.GetType() == typeof(BattleRoomConfig))
             {
-                var tmp = GameHelper.Alloc<Transform>("GameModule/Common/Prefabs/BattleCamera");
-                GameHelper.RestTransform(tmp, newRoom.transform);
-                tmp.gameObject.name = "Camera";
+                var battleCamera = GameHelper.Alloc<Transform>("GameModule/Common/Prefabs/BattleCamera");
+                GameHelper.RestTransform(battleCamera, newRoom.transform);
+                battleCamera.gameObject.name = "Camera";
             }
             else if (newScript.Config.GetType() != typeof(TextRoomConfig)
                      && newScript.Config.GetType() != typeof(MeshRoomConfig)
@@ -1962,9 +1962,9 @@ public static string GetInterludeStudySavePath()
                                                      && !roomItem.FullName.Contains(".rtview"))
             {
                 // Skips editor side files, and ignores files that load no map config.
-                var tmp = ES3.Load<MapConfig>("BigMapConfig", roomItem.FullName);
-                if (tmp != null && string.IsNullOrEmpty(tmp.MapKey) is false)
-                    returnData.Add(tmp.MapKey);
+                var mapConfig = ES3.Load<MapConfig>("BigMapConfig", roomItem.FullName);
+                if (mapConfig != null && string.IsNullOrEmpty(mapConfig.MapKey) is false)
+                    returnData.Add(mapConfig.MapKey);
             }
         }
 
@@ -2036,9 +2036,9 @@ public static string GetInterludeStudySavePath()
                                                               && !roomItem.FullName.Contains(".rtview"))
             {
                 Debug.Log(roomItem.FullName);
-                var tmp = ES3.Load<MapConfig>("BigMapConfig", roomItem.FullName);
-                if (string.IsNullOrEmpty(tmp.MapKey) is false)
-                    returnData.Add(tmp.MapKey);
+                var mapConfig = ES3.Load<MapConfig>("BigMapConfig", roomItem.FullName);
+                if (string.IsNullOrEmpty(mapConfig.MapKey) is false)
+                    returnData.Add(mapConfig.MapKey);
             }
         }
 
@@ -2077,10 +2077,10 @@ public static string GetInterludeStudySavePath()
             if (tmpModels == null || tmpModels.Count <= 0) return;
             for (int i = 0; i < tmpModels.Count; i++)
             {
-                var tmp = tmpModels[i];
-                if (tmp != null&&tmp.ModelName==modelName)
+                var modelConfig = tmpModels[i];
+                if (modelConfig != null&&modelConfig.ModelName==modelName)
                 {
-                    tarModelConfig = tmp;
+                    tarModelConfig = modelConfig;
                     break;
                 }
             }
@@ -2117,12 +2117,12 @@ public static string GetInterludeStudySavePath()
         HeadIconData returnData = null;
         for (int i = 0; i < modelData.HeadIcons.Count; i++)
         {
-            var tmp = modelData.HeadIcons[i];
-            if (tmp != null&& tmp.IconResference != null)
+            var headIcon = modelData.HeadIcons[i];
+            if (headIcon != null&& headIcon.IconResference != null)
             {
-                if (tmp.IconResference.Key == headKey)
+                if (headIcon.IconResference.Key == headKey)
                 {
-                    returnData = tmp;
+                    returnData = headIcon;
                     break;
                 }
             }
@@ -3074,14 +3074,14 @@ public static string GetInterludeStudySavePath()
     public static List<string> GetAllResPostProcessNames()
     {
         List<string> data = new List<string>();
-        var tmp = ConfigureFactory.Instance.PostProcessList;
-        for (int i = 0; i < tmp.Count; i++)
+        var postProcessPaths = ConfigureFactory.Instance.PostProcessList;
+        for (int i = 0; i < postProcessPaths.Count; i++)
         {
             // Keeps only the last '/' segment of each path. Example:
             // "GameModule/Common/PostProcess/Night" becomes "Night". GetPostProcessResPath
             // rebuilds the full path from that name.
-            var tmp1 = tmp[i].Split('/');
-            data.Add(tmp1[^1]);
+            var pathParts = postProcessPaths[i].Split('/');
+            data.Add(pathParts[^1]);
         }
         return data;
     }
