@@ -51,9 +51,8 @@ public static class TextParserHelper
             List<string> repercussions = new List<string>();
             foreach (Sirenix.OdinInspector.ValueDropdownItem<int> opt in editorList)
             {
-                string tmpStr = opt.Text;
-                string repWord = tmpStr;
-                Match idmatch = Regex.Match(tmpStr, IdMatchStr);
+                string repWord = opt.Text;
+                Match idmatch = Regex.Match(opt.Text, IdMatchStr);
 
                 if (idmatch.Success)
                 {
@@ -79,7 +78,7 @@ public static class TextParserHelper
                     id = arr.Length > 1 ? arr[1] : string.Empty;
                     if (arr.Length != 2)
                     {
-                        Debug.LogError("提取异常： " + tmpStr);
+                        Debug.LogError("提取异常： " + opt.Text);
                     }
                 }
 
@@ -311,9 +310,9 @@ public static class TextParserHelper
             return Vector2.zero;
         }
 
-        if (float.TryParse(targetStr[0].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out float content1) && float.TryParse(targetStr[1].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out float content2))
+        if (float.TryParse(targetStr[0].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out float x) && float.TryParse(targetStr[1].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out float y))
         {
-            return new Vector2(content1, content2);
+            return new Vector2(x, y);
         }
         else
         {
@@ -402,7 +401,7 @@ public static class TextParserHelper
             List<string> paramInfos = GetCommandSplits(parameters[i], separator);
             if (paramInfos.Count > 1)
             {
-                if (float.TryParse(paramInfos[0].Trim(), out float content1) && float.TryParse(paramInfos[1].Trim(), out float content2))
+                if (float.TryParse(paramInfos[0].Trim(), out float firstValue) && float.TryParse(paramInfos[1].Trim(), out float secondValue))
                 {
                     tmpparameters.Add(parameters[i]);
                 }
@@ -617,12 +616,10 @@ public static class TextParserHelper
                 switch (item.Key[i].Type)
                 {
                     case TextParserConfig.ParamCommandBindData.EType.TraitLimitInfo:
-                        string content1 = item.Key[i].ParamContent;
-                        option.TraitLocks.AddRange(content1.Split('|').ToList());
+                        option.TraitLocks.AddRange(item.Key[i].ParamContent.Split('|').ToList());
                         break;
                     case TextParserConfig.ParamCommandBindData.EType.TraitRewardInfo:
-                        string content2 = item.Key[i].ParamContent;
-                        option.TraitAwards.AddRange(content2.Split('|').ToList());
+                        option.TraitAwards.AddRange(item.Key[i].ParamContent.Split('|').ToList());
                         break;
                     case TextParserConfig.ParamCommandBindData.EType.EventOptionDecInfo:
                         option.Localization_OptionTip = new LocalizationKeyData();
@@ -1016,12 +1013,11 @@ public static class TextParserHelper
 
     public static bool CheckCommandIsHead(string comandStr, List<string> parmList)
     {
-        List<string> paternList = parmList;
         bool result = false;
 
-        for (int i = 0; i < paternList.Count; i++)
+        for (int i = 0; i < parmList.Count; i++)
         {
-            if (Regex.IsMatch(comandStr, paternList[i]))
+            if (Regex.IsMatch(comandStr, parmList[i]))
             {
                 result = true;
                 break;
@@ -1347,7 +1343,7 @@ public static class TextParserHelper
     {
         string result = string.Empty;
         //赋值指令加变体 获取关键id
-        string temTComplate1 = @"(.+)(?={0})";
+        string headTemplate = @"(.+)(?={0})";
 
         TextParserConfig.KeywordCommandBindData parsers = TextParserConfig.Instance.KeywordCommands.Find(o => o.Key == checkKeyWord);
 
@@ -1366,11 +1362,11 @@ public static class TextParserHelper
         {
             //(#ID3501$|##3501_0_赋值=接近对象|##3501_0_替换=接近接近对象)(.+)(?=#|$|。|\n)
 
-            string tmpTCmpStr = string.Format(temTComplate1, checkTIds[i]);
-            Match match1 = Regex.Match(titleLine, tmpTCmpStr);
-            if (match1.Success)
+            string headPattern = string.Format(headTemplate, checkTIds[i]);
+            Match headMatch = Regex.Match(titleLine, headPattern);
+            if (headMatch.Success)
             {
-                return match1.Groups[1].Value.Trim();
+                return headMatch.Groups[1].Value.Trim();
             }
         }
 
