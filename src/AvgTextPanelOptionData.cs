@@ -187,9 +187,9 @@ public class TextParamPlotViewData : BasePlotViewData
 				return Singleton<LocalizationHandler>.Instance.GetGlobalValue(text);
 			}
 			// Throws on a null value; the catch returns whatever was resolved so far.
-			if (int.TryParse(value.ToString(), out var value2))
+			if (int.TryParse(value.ToString(), out var number))
 			{
-				result = value2.ToString();
+				result = number.ToString();
 			}
 			return result;
 		}
@@ -222,14 +222,14 @@ public class TextParamPlotViewData : BasePlotViewData
 		}
 		if (Params != null && Params.Count > 0)
 		{
-			List<string> list2 = new List<string>();
+			List<string> paramValues = new List<string>();
 			for (num = 0; num < Params.Count; num++)
 			{
 				string item = GetArgsValue(Params[num]);
-				list2.Add(item);
+				paramValues.Add(item);
 			}
 			string global = GetLocalValue();
-			object[] array = list2.ToArray();
+			object[] array = paramValues.ToArray();
 			return string.Format(global, array);
 		}
 		return GetLocalValue();
