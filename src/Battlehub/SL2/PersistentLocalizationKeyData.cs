@@ -25,8 +25,8 @@ namespace Battlehub.SL2
 				return null;
 			}
 
-			object obj2 = Activator.CreateInstance(type);
-			return surrogate.WriteTo(obj2) as LocalizationKeyData;
+			object instance = Activator.CreateInstance(type);
+			return surrogate.WriteTo(instance) as LocalizationKeyData;
 		}
 
 		public static implicit operator PersistentLocalizationKeyData<TID>(LocalizationKeyData obj)
