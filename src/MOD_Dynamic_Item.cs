@@ -114,12 +114,12 @@ public class MOD_Dynamic_Item : MOD_ES3Data
                 // Armor counts only while the item has charges left, or when it has no charge
                 // system at all; an exhausted charged item gives 0 base armor but still gets its
                 // affix modifiers.
-                bool cond1 = this.IsShowCharge && this.ChargeCount > 0;
-                bool cond2 = !this.IsShowCharge;
+                bool hasChargesLeft = this.IsShowCharge && this.ChargeCount > 0;
+                bool hasNoChargeSystem = !this.IsShowCharge;
                 int armor = 0;
                 if (Config.Equip != null && Config.Equip.Def != null)
                 {
-                    if (cond1 || cond2)
+                    if (hasChargesLeft || hasNoChargeSystem)
                     {
                         armor = Config.Equip.Def.ArmorValue;
                     }
@@ -127,7 +127,7 @@ public class MOD_Dynamic_Item : MOD_ES3Data
                 }
                 else if (Config.Weapon != null && Config.Weapon.Def != null)
                 {
-                    if (cond1 || cond2)
+                    if (hasChargesLeft || hasNoChargeSystem)
                     {
                         armor = Config.Weapon.Def.ArmorValue;    
                     }
@@ -1794,7 +1794,7 @@ public class MOD_Dynamic_Item : MOD_ES3Data
                     }
                     if (data.IsValueChange)
                     {
-                        string str2 = "";
+                        string valueChangeDes = "";
                         string attrDes = "";
                         for (int i = 0; i < data.Attr.Count; i++)
                         {
@@ -1823,18 +1823,18 @@ public class MOD_Dynamic_Item : MOD_ES3Data
 
                         if (!string.IsNullOrEmpty(attrDes))
                         {
-                            str2 += attrDes;
+                            valueChangeDes += attrDes;
                         }
                         if (!string.IsNullOrEmpty(exploreSkillDes))
                         {
-                            str2 += exploreSkillDes;
+                            valueChangeDes += exploreSkillDes;
                         }
                         if (!string.IsNullOrEmpty(extraAttrDes))
                         {
-                            str2 += extraAttrDes;
+                            valueChangeDes += extraAttrDes;
                         }
 
-                        str += str2;
+                        str += valueChangeDes;
                     }
                     else
                     {
@@ -2957,12 +2957,12 @@ public class MOD_Dynamic_Item : MOD_ES3Data
     /// <returns></returns>
     public bool CheckCanThrowInBattle()
     {
-        bool cond1 = false;
+        bool outOfCharges = false;
         // A charged item with no charges left cannot be thrown; items without a charge system are
         // not affected by this check.
         if (IsShowCharge && ChargeCount <= 0)
         {
-            cond1 = true;
+            outOfCharges = true;
         }
 
         if (Config != null 
@@ -2970,7 +2970,7 @@ public class MOD_Dynamic_Item : MOD_ES3Data
           && Config.ThrowConfigData != null
           && Config.ThrowConfigData.LimitType != MOD.ItemInfoData.EUseLimit.Explore 
           && Config.ThrowConfigData.N_ResultFuncs.Count > 0
-          && !cond1
+          && !outOfCharges
           )
         {
             return true;
