@@ -379,14 +379,14 @@ public class MOD_Entity_Role : MOD_Entity_BaseUnit
         var posC = transform.position +
                    new Vector3(0f, 0.35f * BattleConfig.Instance.MapAreaRange, 0f) + BattleConfig.Instance.MapAreaOffset;
 
-        var result1 = UnityEngine.Physics.OverlapSphere(posA, 0.01f);
-        var result2 = UnityEngine.Physics.OverlapSphere(posB, 0.01f);
-        var result3 = UnityEngine.Physics.OverlapSphere(posC, 0.01f);
+        var hitsA = UnityEngine.Physics.OverlapSphere(posA, 0.01f);
+        var hitsB = UnityEngine.Physics.OverlapSphere(posB, 0.01f);
+        var hitsC = UnityEngine.Physics.OverlapSphere(posC, 0.01f);
 
         Debug.DrawLine(posA, posB, Color.red);
         Debug.DrawLine(posB, posC, Color.red);
         Debug.DrawLine(posC, posA, Color.red);
-        var result = result1.Intersect(result2).Intersect(result3).ToArray();
+        var result = hitsA.Intersect(hitsB).Intersect(hitsC).ToArray();
 
         AreaElements.Clear();
         for (int i = 0; i < result.Length; i++)
