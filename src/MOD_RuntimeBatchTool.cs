@@ -73,19 +73,19 @@ public class MOD_RuntimeBatchTool
       return false;
     ICollection keys = objDic.Keys;
     ICollection values = objDic.Values;
-    IEnumerator enumerator1 = keys.GetEnumerator();
-    IEnumerator enumerator2 = values.GetEnumerator();
+    IEnumerator keyEnumerator = keys.GetEnumerator();
+    IEnumerator valueEnumerator = values.GetEnumerator();
     // All keys are visited first, then all values, so the callback never receives a key and its
     // value as a pair.
-    while (enumerator1.MoveNext())
+    while (keyEnumerator.MoveNext())
     {
-      object current = enumerator1.Current;
+      object current = keyEnumerator.Current;
       callBack(current);
       MOD_RuntimeBatchTool.SearchOptionAndBatch<object>(current, callBack);
     }
-    while (enumerator2.MoveNext())
+    while (valueEnumerator.MoveNext())
     {
-      object current = enumerator2.Current;
+      object current = valueEnumerator.Current;
       callBack(current);
       MOD_RuntimeBatchTool.SearchOptionAndBatch<object>(current, callBack);
     }
