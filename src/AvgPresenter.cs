@@ -598,19 +598,19 @@ public class AvgPresenter : MonoSingleton<AvgPresenter>
                             LocalizationKeyData dess = new LocalizationKeyData();
                             MeshRoomConfig.EMeshRoomTipType type = MeshRoomConfig.EMeshRoomTipType.None;
                             MeshRoomConfig config = room.RoomEntity.MeshRoom.GetMeshMapConfig();
-                            var data1 = room.RoomEntity.MeshRoom.GetValidTipSwitchData();
-                            if (data1 != null)
+                            var tipSwitchData = room.RoomEntity.MeshRoom.GetValidTipSwitchData();
+                            if (tipSwitchData != null)
                             {
-                                type = data1.TipType;
-                                if (data1.UseDefaultDesc)
+                                type = tipSwitchData.TipType;
+                                if (tipSwitchData.UseDefaultDesc)
                                 {
-                                    dess = BattleHelper.GetLocalizationKeyData(data1.TipType);
+                                    dess = BattleHelper.GetLocalizationKeyData(tipSwitchData.TipType);
                                 }
                                 else
                                 {
-                                    if (data1.OverrideSceneDesc != null)
+                                    if (tipSwitchData.OverrideSceneDesc != null)
                                     {
-                                        dess = data1.OverrideSceneDesc;
+                                        dess = tipSwitchData.OverrideSceneDesc;
                                     }
                                 }
                             }
