@@ -76,9 +76,9 @@ public class StealRelation : BaseRelation
         }
 
         // The NPC defends with its Scout skill in the contested check.
-        CheckDiceData data1 = new CheckDiceData(Role.GetRoleData(), EExploreSkill.Scout, true);
+        CheckDiceData defendData = new CheckDiceData(Role.GetRoleData(), EExploreSkill.Scout, true);
         EDiceResult atkFixedResult = GetRelationIdFixedResult(selectRole);
-        data1.FixedResult = GetCompareCheckFixedResult(atkFixedResult);
+        defendData.FixedResult = GetCompareCheckFixedResult(atkFixedResult);
 
         EDiceResult result = EDiceResult.None;
 
@@ -86,7 +86,7 @@ public class StealRelation : BaseRelation
         //走的过关流程
         if (!selectRole.IsRelationPass)
         {
-            await selectData.GetResultByCompare(delegate (EDiceResult o) { result = o; }, selectRole, data1, atkFixedResult);
+            await selectData.GetResultByCompare(delegate (EDiceResult o) { result = o; }, selectRole, defendData, atkFixedResult);
         }
         else
         {
