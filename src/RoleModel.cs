@@ -457,7 +457,7 @@ public class RoleModel : MOD_MonoBehaviour
 		HeadIconDialogData selectHeadIcon = new HeadIconDialogData();
 		if (!closeHead)
 		{
-			HeadIconData data2;
+			HeadIconData headIconData;
 			// Portrait priority: an explicit override reference, then the role's own head icon for
 			// a Default expression with no icon string, then a HeadIcons entry matched by icon
 			// string or by expression.
@@ -477,29 +477,29 @@ public class RoleModel : MOD_MonoBehaviour
 				}
 				else
 				{
-					data2 = null;
+					headIconData = null;
 					if (!string.IsNullOrEmpty(data.HeadIconStr))
 					{
-						data2 = HeadIcons.Find((HeadIconData o) =>
+						headIconData = HeadIcons.Find((HeadIconData o) =>
 							o.MatchParames != null && o.MatchParames.Contains(data.HeadIconStr));
 					}
 					else
 					{
-						data2 = HeadIcons.Find((HeadIconData o) => o.Type == data.Expression);
+						headIconData = HeadIcons.Find((HeadIconData o) => o.Type == data.Expression);
 					}
 
-					if (data2 != null)
+					if (headIconData != null)
 					{
-						if (data2.IconResference != null && !string.IsNullOrEmpty(data2.IconResference.Key))
+						if (headIconData.IconResference != null && !string.IsNullOrEmpty(headIconData.IconResference.Key))
 						{
 							Sprite loadSpr = null;
-							await ResourceLibraryHelper.GetResLoad(data2.IconResference,
+							await ResourceLibraryHelper.GetResLoad(headIconData.IconResference,
 								delegate(Sprite o) { loadSpr = o; });
 							selectHeadIcon.HeadImage = loadSpr;
 						}
 						else
 						{
-							selectHeadIcon.HeadImage = data2.Icon;
+							selectHeadIcon.HeadImage = headIconData.Icon;
 						}
 					}
 				}
