@@ -458,46 +458,46 @@ public class UIGameSetPanel : PrefabSingleton<UIGameSetPanel>
                 // actions get no Full entry.
                 if (action.name != "Option Switch" && action.name != "Common_Switch")
                 {
-                    RewiredActionData data1 = new RewiredActionData(action, AxisRange.Full);
+                    RewiredActionData fullData = new RewiredActionData(action, AxisRange.Full);
                     if (!string.IsNullOrEmpty(key))
                     {
                         if (!ContainsGroup.ContainsKey(key))
                         {
                             List<RewiredActionData> dataList = new List<RewiredActionData>();
-                            dataList.Add(data1);
+                            dataList.Add(fullData);
                             ContainsGroup.Add(key, dataList);
                         }
                         else
                         {
-                            ContainsGroup[key].Add(data1);
+                            ContainsGroup[key].Add(fullData);
                         }
                     }
                     else
                     {
-                        handlerList.Add(data1);
+                        handlerList.Add(fullData);
                     }
                 }
-                RewiredActionData data2 = new RewiredActionData(action, AxisRange.Positive);
-                RewiredActionData data3 = new RewiredActionData(action, AxisRange.Negative);
+                RewiredActionData positiveData = new RewiredActionData(action, AxisRange.Positive);
+                RewiredActionData negativeData = new RewiredActionData(action, AxisRange.Negative);
                 if (!string.IsNullOrEmpty(key))
                 {
                     if (!ContainsGroup.ContainsKey(key))
                     {
                         List<RewiredActionData> dataList = new List<RewiredActionData>();
-                        dataList.Add(data2);
-                        dataList.Add(data3);
+                        dataList.Add(positiveData);
+                        dataList.Add(negativeData);
                         ContainsGroup.Add(key, dataList);
                     }
                     else
                     {
-                        ContainsGroup[key].Add(data2);
-                        ContainsGroup[key].Add(data3);
+                        ContainsGroup[key].Add(positiveData);
+                        ContainsGroup[key].Add(negativeData);
                     }
                 }
                 else
                 {
-                    handlerList.Add(data2);
-                    handlerList.Add(data3);
+                    handlerList.Add(positiveData);
+                    handlerList.Add(negativeData);
                 }
             }
         }
@@ -506,9 +506,9 @@ public class UIGameSetPanel : PrefabSingleton<UIGameSetPanel>
         // handlerList are collected but never shown here.
         foreach (KeyValuePair<string, List<RewiredActionData>> item in ContainsGroup)
         {
-            UIInputSetElement item2 = Pool_Input.Alloc<UIInputSetElement>();
-            item2.SetTitle(item.Key);
-            InputElements.Add(item2);
+            UIInputSetElement titleEle = Pool_Input.Alloc<UIInputSetElement>();
+            titleEle.SetTitle(item.Key);
+            InputElements.Add(titleEle);
             for (int i = 0; i < item.Value.Count; i++)
             {
                 RewiredActionData data = item.Value[i];
