@@ -240,9 +240,9 @@ using UnityEngine.UI;
         /// </summary>
         public void OnElementSelect(UIModuleInheritElement element)
         {
-            foreach (var element1 in ModuleElements)
+            foreach (var moduleElement in ModuleElements)
             {
-                element1.ActiveFrame(element1 == element);
+                moduleElement.ActiveFrame(moduleElement == element);
             }
         }
 
@@ -376,10 +376,10 @@ using UnityEngine.UI;
             for (int i = 0; i < EndingElements.Count; i++)
             {
                 var ele = EndingElements[i];
-                ModuleEndingData data2 = ele.Data;
+                ModuleEndingData endingData = ele.Data;
                 bool isSelect =
-                    EndingDatas.Find(o => o.ModuleKey == data2.ModuleKey && o.Ending != null &&
-                                          o.Ending.EndingKey == data2.EndingKey) != null;
+                    EndingDatas.Find(o => o.ModuleKey == endingData.ModuleKey && o.Ending != null &&
+                                          o.Ending.EndingKey == endingData.EndingKey) != null;
                 ele.ActiveSelect(isSelect);
             }
 
