@@ -6,8 +6,8 @@ using UnityEngine.Events;
 using Rewired;
 
 /// <summary>
-/// One row of the controls list. It is either a title or an action with two pooled cells, element1
-/// for the keyboard and element2 for the joystick, added to Elements in that order.
+/// One row of the controls list. It is either a title or an action with two pooled cells, one for
+/// the keyboard and one for the joystick, added to Elements in that order.
 /// </summary>
 public class UIInputSetElement : MonoBehaviour
 {
@@ -54,8 +54,8 @@ public class UIInputSetElement : MonoBehaviour
         });
         Elements.Clear();
         
-        UIInputControllerElement element1 = Pool_Element.Alloc<UIInputControllerElement>(null);
-        UIInputControllerElement element2 = Pool_Element.Alloc<UIInputControllerElement>(null);
+        UIInputControllerElement keyboardElement = Pool_Element.Alloc<UIInputControllerElement>(null);
+        UIInputControllerElement joystickElement = Pool_Element.Alloc<UIInputControllerElement>(null);
         ActionElementMap keyboardActionMap = UIHelper.GetActionElementMap(action.id, ControllerType.Keyboard, axisRange, false);
         // The two switch actions pass true for the joystick lookup, and only they get a joystick
         // cell on a half-axis below.
@@ -65,20 +65,20 @@ public class UIInputSetElement : MonoBehaviour
             //按钮类
             if (keyboardActionMap != null)
             {
-                element1.Fresh(keyboardActionMap, ControllerType.Keyboard, axisRange);
+                keyboardElement.Fresh(keyboardActionMap, ControllerType.Keyboard, axisRange);
             }
             else
             {
-                element1.SetEmpty();
+                keyboardElement.SetEmpty();
             }
             
             if (joystickActionMap != null)
             {
-                element2.Fresh(joystickActionMap, ControllerType.Joystick, axisRange);
+                joystickElement.Fresh(joystickActionMap, ControllerType.Joystick, axisRange);
             }
             else
             {
-                element2.SetEmpty();
+                joystickElement.SetEmpty();
             }
         }
         else
@@ -88,48 +88,48 @@ public class UIInputSetElement : MonoBehaviour
             if (axisRange != AxisRange.Full)
             {
                 // keyboardActionMap is not null-checked on this path, unlike the button path.
-                element1.Fresh(keyboardActionMap, ControllerType.Keyboard, axisRange);
+                keyboardElement.Fresh(keyboardActionMap, ControllerType.Keyboard, axisRange);
                 
                 if (action.name == "Option Switch" || action.name == "Common_Switch")
                 {
                     if (joystickActionMap != null)
                     {
-                        element2.Fresh(joystickActionMap, ControllerType.Joystick, axisRange);
+                        joystickElement.Fresh(joystickActionMap, ControllerType.Joystick, axisRange);
                     }
                     else
                     {
-                        element2.SetEmpty();
+                        joystickElement.SetEmpty();
                     }
                 }
                 else
                 {
-                    element2.SetEmpty();
+                    joystickElement.SetEmpty();
                 }
             }
             else
             {
                 if (joystickActionMap != null)
                 {
-                    element2.Fresh(joystickActionMap, ControllerType.Joystick, axisRange);
+                    joystickElement.Fresh(joystickActionMap, ControllerType.Joystick, axisRange);
                 }
                 else
                 {
-                    element2.SetEmpty();
+                    joystickElement.SetEmpty();
                 }
 
-                element1.SetEmpty();
+                keyboardElement.SetEmpty();
             }
         }
 
-        // This runs after all branches, so a disabled keyboard empties element1 whatever was drawn
+        // This runs after all branches, so a disabled keyboard empties keyboardElement whatever was drawn
         // into it above.
         if (!ReInput.controllers.Keyboard.enabled)
         {
-            element1.SetEmpty();
+            keyboardElement.SetEmpty();
         }
 
-        Elements.Add(element1);
-        Elements.Add(element2);
+        Elements.Add(keyboardElement);
+        Elements.Add(joystickElement);
     }
 
     public void SetTitle(string title)
