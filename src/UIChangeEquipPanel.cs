@@ -274,11 +274,11 @@ public class UIChangeEquipPanel : PrefabSingleton<UIChangeEquipPanel>
 				_equipElements[1].SetSelectEventCallBack(o => OnSelectElement(o), o => OnDeselectElement(o));
 			}
 
-			foreach (var item1 in headerItems)
+			foreach (var headerItem in headerItems)
 			{
-				if (item1 != null)
+				if (headerItem != null)
 				{
-					equips.Remove(item1);
+					equips.Remove(headerItem);
 				}
 			}
 
