@@ -213,33 +213,33 @@ public class UIHallPanel : PrefabSingleton<UIHallPanel>
         }
 
         List<MOD_Extend_Performance> performanceStatuss = new List<MOD_Extend_Performance>();
-        MOD_Extend_Performance performanceStatus1 = null;
+        MOD_Extend_Performance gachaPerformance = null;
         for (int i = 0; i < BattleHelper.WorldContent.Rooms.Count; i++)
         {
             var item = BattleHelper.WorldContent.Rooms[i];
             for (int j = 0; j < item.PerformaceStatusList.Count; j++)
             {
-                var item1 = item.PerformaceStatusList[j];
+                var performance = item.PerformaceStatusList[j];
 
                 // Only performances under the travel-position parent become buttons; duplicates
                 // across rooms are skipped.
-                if (!performanceStatuss.Contains(item1) && item1.transform.parent.name == "传送位置")
+                if (!performanceStatuss.Contains(performance) && performance.transform.parent.name == "传送位置")
                 {
                     // The gacha performance is held aside and appended last so its button always
                     // comes after the others.
-                    if (item1.transform.name == "PS_扭蛋机")
+                    if (performance.transform.name == "PS_扭蛋机")
                     {
-                        performanceStatus1 = item1;
+                        gachaPerformance = performance;
                     }
                     else
                     {
-                        performanceStatuss.Add(item1);
+                        performanceStatuss.Add(performance);
                     }
                
                 }
             }
         }
-        if (performanceStatus1 != null) performanceStatuss.Add(performanceStatus1);
+        if (gachaPerformance != null) performanceStatuss.Add(gachaPerformance);
         for (int i = 0; i < performanceStatuss.Count; i++)
         {
             // The gacha button is skipped until the partner unlock check passes; its index i is
