@@ -2283,11 +2283,11 @@ public class UICharGenPanel : PrefabSingleton<UICharGenPanel>
         //damage
         string damage = GetAddDamage(Mathf.CeilToInt(GetAttrData(EHeroAttribute.STR).Value));
         Text_Damage.text = damage;
-        int temp1 = GetAttrData(EHeroAttribute.DEX).Value;
+        int dex = GetAttrData(EHeroAttribute.DEX).Value;
         // Integer division happens before rounding, so DEX 45 gives a dodge of 22.
-        int value1 = Mathf.CeilToInt(temp1 / 2);
-        Text_Dodge.text = value1.ToString();
-        Text_SPEED.text = temp1.ToString();
+        int dodge = Mathf.CeilToInt(dex / 2);
+        Text_Dodge.text = dodge.ToString();
+        Text_SPEED.text = dex.ToString();
         FreshRightOtherInfo();
     }
 
@@ -2380,8 +2380,8 @@ public class UICharGenPanel : PrefabSingleton<UICharGenPanel>
         }
         else
         {
-            int temp1 = (int)System.Math.Ceiling(str / 20f);
-            text = temp1 == 1 ? "1" : "1-" + temp1;
+            int maxDamage = (int)System.Math.Ceiling(str / 20f);
+            text = maxDamage == 1 ? "1" : "1-" + maxDamage;
         }
         return text;
     }
