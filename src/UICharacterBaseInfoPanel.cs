@@ -325,36 +325,36 @@ public class UICharacterBaseInfoPanel : PrefabSingleton<UICharacterBaseInfoPanel
 
         // The allocation order here sets the on-screen order: HP, SAN, MP, Speed, Dodge, then
         // damage bonus.
-        var element1 = Pool_SecondAttr.Alloc<UICharacterBaseInfoBaseAttrElement>();
+        var hpElement = Pool_SecondAttr.Alloc<UICharacterBaseInfoBaseAttrElement>();
         // Only the HP row passes the real life state; the other rows pass Healthy as a neutral
         // value.
-        element1.FreshExtraAttributeData(ERoleExtraAttribute.CurrentHp,
+        hpElement.FreshExtraAttributeData(ERoleExtraAttribute.CurrentHp,
             roleData.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentHp),
             roleData.GetRoleExtraAttrMaxValue(ERoleExtraAttribute.CurrentHp), roleData.LifeState, ESanState.None);
-        _cacheSecondAttr.Add(element1);
+        _cacheSecondAttr.Add(hpElement);
 
-        var element2 = Pool_SecondAttr.Alloc<UICharacterBaseInfoBaseAttrElement>();
+        var sanElement = Pool_SecondAttr.Alloc<UICharacterBaseInfoBaseAttrElement>();
         // Only the SAN row passes the real sanity state.
-        element2.FreshExtraAttributeData(ERoleExtraAttribute.CurrentSan,
+        sanElement.FreshExtraAttributeData(ERoleExtraAttribute.CurrentSan,
             roleData.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentSan),
             roleData.GetRoleExtraAttrMaxValue(ERoleExtraAttribute.CurrentSan), ELifeState.Healthy, roleData.SanState);
-        _cacheSecondAttr.Add(element2);
+        _cacheSecondAttr.Add(sanElement);
 
-        var element3 = Pool_SecondAttr.Alloc<UICharacterBaseInfoBaseAttrElement>();
-        element3.FreshExtraAttributeData(ERoleExtraAttribute.CurrentMp,
+        var mpElement = Pool_SecondAttr.Alloc<UICharacterBaseInfoBaseAttrElement>();
+        mpElement.FreshExtraAttributeData(ERoleExtraAttribute.CurrentMp,
             roleData.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentMp),
             roleData.GetRoleExtraAttrMaxValue(ERoleExtraAttribute.CurrentMp), ELifeState.Healthy, ESanState.None);
-        _cacheSecondAttr.Add(element3);
+        _cacheSecondAttr.Add(mpElement);
 
-        var element4 = Pool_SecondAttr.Alloc<UICharacterBaseInfoBaseAttrElement>();
-        element4.FreshExtraAttributeData(ERoleExtraAttribute.Speed,
+        var speedElement = Pool_SecondAttr.Alloc<UICharacterBaseInfoBaseAttrElement>();
+        speedElement.FreshExtraAttributeData(ERoleExtraAttribute.Speed,
             roleData.Speed.ToString());
-        _cacheSecondAttr.Add(element4);
+        _cacheSecondAttr.Add(speedElement);
 
-        var element5 = Pool_SecondAttr.Alloc<UICharacterBaseInfoBaseAttrElement>();
-        element5.FreshExtraAttributeData(ERoleExtraAttribute.Dodge,
+        var dodgeElement = Pool_SecondAttr.Alloc<UICharacterBaseInfoBaseAttrElement>();
+        dodgeElement.FreshExtraAttributeData(ERoleExtraAttribute.Dodge,
             roleData.Dodge.ToString());
-        _cacheSecondAttr.Add(element5);
+        _cacheSecondAttr.Add(dodgeElement);
 
         string damageStr = "";
         // A missing or empty damage dice shows "0"; otherwise the text is the range, such as
@@ -370,10 +370,10 @@ public class UICharacterBaseInfoPanel : PrefabSingleton<UICharacterBaseInfoPanel
         {
             damageStr = "0";
         }
-        var element6 = Pool_SecondAttr.Alloc<UICharacterBaseInfoBaseAttrElement>();
-        element6.FreshExtraAttributeData(ERoleExtraAttribute.AddDamage,
+        var damageElement = Pool_SecondAttr.Alloc<UICharacterBaseInfoBaseAttrElement>();
+        damageElement.FreshExtraAttributeData(ERoleExtraAttribute.AddDamage,
                        damageStr);
-        _cacheSecondAttr.Add(element6);
+        _cacheSecondAttr.Add(damageElement);
 
         // Hover callbacks are attached only after all six elements exist, so each handler can
         // clear the highlight on every sibling.
@@ -410,26 +410,26 @@ public class UICharacterBaseInfoPanel : PrefabSingleton<UICharacterBaseInfoPanel
     {
         RoleData roleData = CurRole.Data;
 
-        var element1 = Pool_Asset.Alloc<UICharacterBaseInfoAssetElement>();
-        element1.FreshExtraAttributeData(ERoleExtraAttribute.Parts,
+        var partsElement = Pool_Asset.Alloc<UICharacterBaseInfoAssetElement>();
+        partsElement.FreshExtraAttributeData(ERoleExtraAttribute.Parts,
                        roleData.Parts.ToString());
-        _cacheAsset.Add(element1);
+        _cacheAsset.Add(partsElement);
 
-        var element2 = Pool_Asset.Alloc<UICharacterBaseInfoAssetElement>();
-        element2.FreshExtraAttributeData(ERoleExtraAttribute.Gold,
+        var goldElement = Pool_Asset.Alloc<UICharacterBaseInfoAssetElement>();
+        goldElement.FreshExtraAttributeData(ERoleExtraAttribute.Gold,
                        roleData.Gold.ToString());
-        _cacheAsset.Add(element2);
+        _cacheAsset.Add(goldElement);
 
-        var element3 = Pool_Asset.Alloc<UICharacterBaseInfoAssetElement>();
+        var luckElement = Pool_Asset.Alloc<UICharacterBaseInfoAssetElement>();
         // A null Luck shows an empty value instead of throwing.
-        element3.FreshExtraAttributeData(ERoleExtraAttribute.Luck,
+        luckElement.FreshExtraAttributeData(ERoleExtraAttribute.Luck,
                        roleData.Luck?.ToString() ?? "");
-        _cacheAsset.Add(element3);
+        _cacheAsset.Add(luckElement);
 
-        var element4 = Pool_Asset.Alloc<UICharacterBaseInfoAssetElement>();
-        element4.FreshExtraAttributeData(ERoleExtraAttribute.Bullet,
+        var bulletElement = Pool_Asset.Alloc<UICharacterBaseInfoAssetElement>();
+        bulletElement.FreshExtraAttributeData(ERoleExtraAttribute.Bullet,
                        roleData.Bullet.ToString());
-        _cacheAsset.Add(element4);
+        _cacheAsset.Add(bulletElement);
 
         foreach (var element in _cacheAsset)
         {
