@@ -28,7 +28,7 @@ public static class UIHelper
     public static Selectable FindNextSelectable(Selectable selectable, Transform transform, Vector3 direction)
     {
         Selectable fNeareast = null;
-        Selectable fNeareast2 = null;
+        Selectable fNeareastHit = null;
         try
         {
             RectTransform rectTransform = transform as RectTransform;
@@ -64,10 +64,10 @@ public static class UIHelper
             Vector2 pointOnEdge = UITools.GetPointOnRectEdge(rectTransform, a);
 
             // 如果水平可选
-            bool flag = (a == Vector2.right * -1 || a == Vector2.right);
+            bool isHorizontal = (a == Vector2.right * -1 || a == Vector2.right);
 
-            float num = float.PositiveInfinity;
-            float num2 = float.PositiveInfinity;
+            float nearestSqrLength = float.PositiveInfinity;
+            float nearestHitDistance = float.PositiveInfinity;
 
             // 在父上创建线末端的点
             Vector3 v = pointOnEdge + a * 999999f;
@@ -86,29 +86,29 @@ public static class UIHelper
                         // 如果不可交互时跳过
                         if (current.IsInteractable() || ReflectionTools.GetPrivateField<Selectable, bool>(current, "m_GroupsAllowInteraction"))
                         {
-                            RectTransform rectTransform2 = current.transform as RectTransform;
-                            if (!(rectTransform2 == null))
+                            RectTransform currentRect = current.transform as RectTransform;
+                            if (!(currentRect == null))
                             {
                                 // The candidate's rect is brought into this transform's space and
                                 // its Y flipped before the intersection test, so it matches the
                                 // space of the ray points.
-                                Rect tempRect = UITools.InvertY(UITools.TransformRectTo(rectTransform2, transform, rectTransform2.rect));
-                                if (MathTools.LineIntersectsRect(pointOnEdge, v, tempRect, out var num3))
+                                Rect tempRect = UITools.InvertY(UITools.TransformRectTo(currentRect, transform, currentRect.rect));
+                                if (MathTools.LineIntersectsRect(pointOnEdge, v, tempRect, out var hitDistance))
                                 {
                                     // 在与当前左上角其他选择的交叉线以内，找距离最短的一个
-                                    if (flag)
+                                    if (isHorizontal)
                                     {
                                         // On a pure left or right move the ray distance is cut to
                                         // a quarter, so controls the ray crosses in the same row
                                         // beat the angle-based pick more easily. For example, a
                                         // hit at 400 counts as 100.
-                                        num3 *= 0.25f;
+                                        hitDistance *= 0.25f;
                                     }
 
-                                    if (num3 < num2)
+                                    if (hitDistance < nearestHitDistance)
                                     {
-                                        num2 = num3;
-                                        fNeareast2 = current;
+                                        nearestHitDistance = hitDistance;
+                                        fNeareastHit = current;
                                     }
                                 }
 
@@ -118,13 +118,13 @@ public static class UIHelper
                                 // squared length wins. For example, moving right with a center 100
                                 // right and 100 up gives 45 degrees, so it is kept with a squared
                                 // length of 20000.
-                                Vector2 vector = (Vector2) UnityTools.TransformPoint(rectTransform2, transform, rectTransform2.rect.center) - pointOnEdge;
+                                Vector2 vector = (Vector2) UnityTools.TransformPoint(currentRect, transform, currentRect.rect.center) - pointOnEdge;
                                 if (!(Mathf.Abs(Vector2.Angle(a, vector)) > 75f))
                                 {
-                                    float num4 = vector.sqrMagnitude;
-                                    if (num4 < num)
+                                    float sqrLength = vector.sqrMagnitude;
+                                    if (sqrLength < nearestSqrLength)
                                     {
-                                        num = num4;
+                                        nearestSqrLength = sqrLength;
                                         fNeareast = current;
                                     }
                                 }
@@ -134,12 +134,12 @@ public static class UIHelper
                 }
             }
 
-            if (fNeareast2 != null && fNeareast != null)
+            if (fNeareastHit != null && fNeareast != null)
             {
                 // 存在与指定方向中最近的 又存在相交的 比较距离
-                if (num2 > num) return fNeareast;
+                if (nearestHitDistance > nearestSqrLength) return fNeareast;
 
-                return fNeareast2;
+                return fNeareastHit;
             }
         }
         catch
@@ -148,7 +148,7 @@ public static class UIHelper
 
         // With only one kind found, the ray hit is preferred. The result is null when nothing
         // qualifies or when the search throws, because the empty catch swallows it.
-        return fNeareast2 ?? fNeareast;
+        return fNeareastHit ?? fNeareast;
     }
 
     // 防止不同UI域中的Selectable继续链接
@@ -416,17 +416,17 @@ public static class UIHelper
         List<ControllerMap> allMaps = new List<ControllerMap>();
         for (int i = 0; i < controlMapCategoryCount; i++)
         {
-            List<ControllerMap> temp = new List<ControllerMap>();
+            List<ControllerMap> joystickMaps = new List<ControllerMap>();
             // The player is read from KeyboardEventManager for each category, so a current player
             // must exist before this is called.
             KeyboardEventManager.Instance.CurPlayer.controllers.maps.GetAllMapsInCategory(i, ControllerType.Joystick,
-                temp);
-            allMaps.AddRange(temp);
+                joystickMaps);
+            allMaps.AddRange(joystickMaps);
 
-            List<ControllerMap> temp1 = new List<ControllerMap>();
+            List<ControllerMap> keyboardMaps = new List<ControllerMap>();
             KeyboardEventManager.Instance.CurPlayer.controllers.maps.GetAllMapsInCategory(i, ControllerType.Keyboard,
-                temp1);
-            allMaps.AddRange(temp1);
+                keyboardMaps);
+            allMaps.AddRange(keyboardMaps);
         }
 
         List<ActionElementMap> allRewiredActionElementMap = new List<ActionElementMap>();
@@ -452,13 +452,13 @@ public static class UIHelper
 
         // 当前所有按键的集合
         Pole pole = axisRange == AxisRange.Negative ? Pole.Negative : Pole.Positive;
-        List<ActionElementMap> temp2 = new List<ActionElementMap>();
+        List<ActionElementMap> matchedMaps = new List<ActionElementMap>();
 
         switch (controllerType)
         {
             // For the keyboard, a match needs the same action, controller type and pole.
             case ControllerType.Keyboard:
-                temp2 = allRewiredActionElementMap.FindAll(o =>
+                matchedMaps = allRewiredActionElementMap.FindAll(o =>
                     o.actionId == action && o.controllerMap != null && o.controllerMap.controllerType == controllerType &&
                     o.axisContribution == pole);
                 break;
@@ -469,13 +469,13 @@ public static class UIHelper
                     // and the range is not Full. Otherwise the axis range must match exactly.
                     if (allDisplay && axisRange != AxisRange.Full)
                     {
-                        temp2 = allRewiredActionElementMap.FindAll(o =>
+                        matchedMaps = allRewiredActionElementMap.FindAll(o =>
                             o.actionId == action && o.controllerMap != null &&
                             o.controllerMap.controllerType == controllerType && o.axisContribution == pole);
                     }
                     else
                     {
-                        temp2 = allRewiredActionElementMap.FindAll(o =>
+                        matchedMaps = allRewiredActionElementMap.FindAll(o =>
                             o.actionId == action && o.controllerMap != null &&
                             o.controllerMap.controllerType == controllerType && o.axisRange == axisRange);
                     }
@@ -484,7 +484,7 @@ public static class UIHelper
                 {
                     // For a joystick button action, any element bound to the action matches,
                     // whatever its pole or range.
-                    temp2 = allRewiredActionElementMap.FindAll(o =>
+                    matchedMaps = allRewiredActionElementMap.FindAll(o =>
                         o.actionId == action && o.controllerMap != null &&
                         o.controllerMap.controllerType == controllerType);
                 }
@@ -492,16 +492,16 @@ public static class UIHelper
                 break;
         }
 
-        if (temp2.Count != 0)
+        if (matchedMaps.Count != 0)
         {
             // Axis actions take the first match, and button actions take the last.
             if (inputAction.type != InputActionType.Button)
             {
-                rewiredActionElementMap = temp2[0];
+                rewiredActionElementMap = matchedMaps[0];
             }
             else
             {
-                rewiredActionElementMap = temp2[temp2.Count - 1];
+                rewiredActionElementMap = matchedMaps[matchedMaps.Count - 1];
             }
         }
 
