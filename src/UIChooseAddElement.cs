@@ -61,25 +61,24 @@ public class UIChooseAddElement : UnityEngine.MonoBehaviour
       return;
     // Only the first matching career counts; later entries with the same CareerId are ignored.
     System.Collections.Generic.List<MOD.InterludeCareerDiscount> discounts = studyConfig.discounts;
-    int num1 = 0;
-    bool flag = false;
+    int discountGold = 0;
+    bool hasDiscount = false;
     for (int index = 0; index < discounts.Count; ++index)
     {
       MOD.InterludeCareerDiscount interludeCareerDiscount = discounts[index];
       if (interludeCareerDiscount.CareerId == tarRole.ProfessionId)
       {
-        num1 = interludeCareerDiscount.Discount;
-        flag = true;
+        discountGold = interludeCareerDiscount.Discount;
+        hasDiscount = true;
         break;
       }
     }
     MOD.InterludeExtraData extraData = new MOD.InterludeExtraData();
-    if (flag)
+    if (hasDiscount)
     {
       extraData.InterludeTime = this._curExtra.InterludeTime;
       extraData.SpaceTimePoint = this._curExtra.SpaceTimePoint;
-      int num2 = num1;
-      extraData.Gold = num2;
+      extraData.Gold = discountGold;
       this._curExtra = extraData;
     }
     else
