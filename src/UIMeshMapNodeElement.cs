@@ -152,9 +152,9 @@ public class UIMeshMapNodeElement : MonoBehaviour
 	{
 		get
 		{
-			float x = Image_Selected.rectTransform.sizeDelta.x;
-			float x2 = ImageSwitch_RoomName.GetComponent<RectTransform>().sizeDelta.x;
-			return Mathf.Max(x, x2);
+			float selectedWidth = Image_Selected.rectTransform.sizeDelta.x;
+			float nameWidth = ImageSwitch_RoomName.GetComponent<RectTransform>().sizeDelta.x;
+			return Mathf.Max(selectedWidth, nameWidth);
 		}
 	}
 
@@ -162,9 +162,9 @@ public class UIMeshMapNodeElement : MonoBehaviour
 	{
 		get
 		{
-			float y = Image_Selected.rectTransform.sizeDelta.y;
-			float y2 = Trans_NpcRoot.GetComponent<RectTransform>().sizeDelta.y;
-			return y + y2;
+			float selectedHeight = Image_Selected.rectTransform.sizeDelta.y;
+			float npcRootHeight = Trans_NpcRoot.GetComponent<RectTransform>().sizeDelta.y;
+			return selectedHeight + npcRootHeight;
 		}
 	}
 
@@ -418,20 +418,20 @@ public class UIMeshMapNodeElement : MonoBehaviour
 		{
 			return;
 		}
-		CanvasGroup canvasGroup = Image_LockedIcon.GetComponent<CanvasGroup>();
-		CanvasGroup canvasGroup2 = Image_ImportantNodeIcon.GetComponent<CanvasGroup>();
+		CanvasGroup lockedIconGroup = Image_LockedIcon.GetComponent<CanvasGroup>();
+		CanvasGroup importantIconGroup = Image_ImportantNodeIcon.GetComponent<CanvasGroup>();
 		Image_NormalNodeIcon.gameObject.SetActive(value: false);
 		if (RoomConfig != null)
 		{
-			if (canvasGroup != null)
+			if (lockedIconGroup != null)
 			{
-				canvasGroup.DOFade(0f, 0.3f);
+				lockedIconGroup.DOFade(0f, 0.3f);
 				await new WaitForSeconds(0.3f);
 			}
 			Image_LockedIcon.gameObject.SetActive(value: false);
-			if (canvasGroup2 != null)
+			if (importantIconGroup != null)
 			{
-				canvasGroup2.alpha = 0f;
+				importantIconGroup.alpha = 0f;
 			}
 			Image_ImportantNodeIcon.gameObject.SetActive(value: true);
 			// Clearing the sprite first stops the previous room's icon from showing while the new
@@ -445,9 +445,9 @@ public class UIMeshMapNodeElement : MonoBehaviour
 					Image_ImportantNodeIcon.sprite = o;
 				});
 			}
-			if (canvasGroup2 != null)
+			if (importantIconGroup != null)
 			{
-				canvasGroup2.DOFade(1f, 0.5f);
+				importantIconGroup.DOFade(1f, 0.5f);
 				await new WaitForSeconds(0.5f);
 			}
 		}
@@ -462,10 +462,10 @@ public class UIMeshMapNodeElement : MonoBehaviour
 	{
 		if (RoomType == MeshRoomConfig.EMeshRoomType.Important)
 		{
-			CanvasGroup component = Image_LockedIcon.GetComponent<CanvasGroup>();
-			CanvasGroup component2 = Image_ImportantNodeIcon.GetComponent<CanvasGroup>();
-			component.alpha = 0f;
-			component2.alpha = 0f;
+			CanvasGroup lockedIconGroup = Image_LockedIcon.GetComponent<CanvasGroup>();
+			CanvasGroup importantIconGroup = Image_ImportantNodeIcon.GetComponent<CanvasGroup>();
+			lockedIconGroup.alpha = 0f;
+			importantIconGroup.alpha = 0f;
 		}
 	}
 
@@ -479,19 +479,19 @@ public class UIMeshMapNodeElement : MonoBehaviour
 		{
 			return;
 		}
-		CanvasGroup canvasGroup = Image_LockedIcon.GetComponent<CanvasGroup>();
-		CanvasGroup canvasGroup2 = Image_ImportantNodeIcon.GetComponent<CanvasGroup>();
+		CanvasGroup lockedIconGroup = Image_LockedIcon.GetComponent<CanvasGroup>();
+		CanvasGroup importantIconGroup = Image_ImportantNodeIcon.GetComponent<CanvasGroup>();
 		if (Locked)
 		{
-			if (canvasGroup != null)
+			if (lockedIconGroup != null)
 			{
-				canvasGroup.DOFade(1f, 1f);
+				lockedIconGroup.DOFade(1f, 1f);
 				await new WaitForSeconds(1f);
 			}
 		}
-		else if (canvasGroup2 != null)
+		else if (importantIconGroup != null)
 		{
-			canvasGroup2.DOFade(1f, 1f);
+			importantIconGroup.DOFade(1f, 1f);
 			await new WaitForSeconds(1f);
 		}
 	}
