@@ -180,11 +180,11 @@ public class UIMapNodeElement : MonoBehaviour
                 if (!string.IsNullOrEmpty(node.BindArea))
                 {
                     //存在绑定地图
-                    BaseMapNodeData area_1 = BattleHelper.CurModule.TransferMapConfig.GetMap(node.BindArea);
+                    BaseMapNodeData bindArea = BattleHelper.CurModule.TransferMapConfig.GetMap(node.BindArea);
                     // GetMap may return null for an unknown key; such an area is skipped.
-                    if (area_1 != null)
+                    if (bindArea != null)
                     {
-                        GetAllNodeRoom(area_1, nodeList);
+                        GetAllNodeRoom(bindArea, nodeList);
                     }
                 }
                 else
@@ -240,11 +240,11 @@ public class UIMapNodeElement : MonoBehaviour
             {
                 for (int j = 0; j < baseMap.NodeList.Count; j++)
                 {
-                    TransferMapNodeData node1 = baseMap.NodeList[j];
+                    TransferMapNodeData areaNode = baseMap.NodeList[j];
 
-                    if (node1 != null && !string.IsNullOrEmpty(node1.RoomKey))
+                    if (areaNode != null && !string.IsNullOrEmpty(areaNode.RoomKey))
                     {
-                        BattleRoom room = BattleHelper.MapContent.GetRoom(node1.RoomKey);
+                        BattleRoom room = BattleHelper.MapContent.GetRoom(areaNode.RoomKey);
                         if (room != null && room.RoomEntity != null && room.RoomEntity.Config != null && room.RoomEntity.Config.Localization_RoomName != null)
                         {
                             des += room.RoomEntity.Config.Localization_RoomName.GetValue();
