@@ -257,7 +257,7 @@ public class UIRoleSelectPanel : PrefabSingleton<UIRoleSelectPanel>
 
         if (CurRole.BaseData .IsHuman && CurRole.BaseData.CareerUnlockRecord != null)
         {
-            SubMenuSelectionViewData item2 = new SubMenuSelectionViewData
+            SubMenuSelectionViewData careerItem = new SubMenuSelectionViewData
             {
                 ButtonLocKey = "职业强化",
                 Callback = async delegate
@@ -266,10 +266,10 @@ public class UIRoleSelectPanel : PrefabSingleton<UIRoleSelectPanel>
                        ENewCharacterInfoPanelShowType.None, true, ENewCharacterInfoSubPanelType.Career);
                 }
             };
-            list.Add(item2);
+            list.Add(careerItem);
         }
 
-        SubMenuSelectionViewData item3 = new SubMenuSelectionViewData
+        SubMenuSelectionViewData mythicalItem = new SubMenuSelectionViewData
         {
             ButtonLocKey = ClickedNewRoleElement.Data is PartnerLibraryData ? "查看神话物品" : "调整神话物品",
             Callback = async delegate
@@ -278,8 +278,8 @@ public class UIRoleSelectPanel : PrefabSingleton<UIRoleSelectPanel>
                     null, ENewCharacterInfoPanelShowType.None, true, ENewCharacterInfoSubPanelType.MythicalItem);
 			}
 		};
-		list.Add(item3);
-		SubMenuSelectionViewData item4 = new SubMenuSelectionViewData
+		list.Add(mythicalItem);
+		SubMenuSelectionViewData carriedItem = new SubMenuSelectionViewData
 		{
 			ButtonLocKey = "查看携带物品",
 			Callback = delegate
@@ -287,7 +287,7 @@ public class UIRoleSelectPanel : PrefabSingleton<UIRoleSelectPanel>
 				PrefabSingleton<UIGameStartGetItemPanel>.Instance.Open(CurRole, EGameStartItemState.Base);
 			}
 		};
-		list.Add(item4);
+		list.Add(carriedItem);
 		StoryModuleData curModule = BattleHelper.CurModule;
 		// Roles already in the team get only the remove entry.
 		if (SelectedRoleDatas.Find((RoleLibraryData o) => o.Key.Equals(ClickedNewRoleElement.Data.Key)) == null)
@@ -765,11 +765,11 @@ public class UIRoleSelectPanel : PrefabSingleton<UIRoleSelectPanel>
             // pending mark is cleared only when the charge succeeds.
             if (currentRole.BaseData.NotFinishedRuleModule.Contains(moudle.Key))
 			{
-                string text1 = string.Format(
+                string restartTip = string.Format(
                     Singleton<LocalizationHandler>.Instance.GetGlobalValue("规则模组再次进入模组提示", ""),
                     BattleConfig.Instance.RestartRuleModuleCost);
 
-                await PrefabSingleton<UIMsgConfirmPanel>.Instance.ShowOpt(text1, "确定", "取消", null, null, true, true, false);
+                await PrefabSingleton<UIMsgConfirmPanel>.Instance.ShowOpt(restartTip, "确定", "取消", null, null, true, true, false);
 
                 if (PrefabSingleton<UIMsgConfirmPanel>.Instance.State == UIMsgConfirmPanel.EState.Yes)
                 {
