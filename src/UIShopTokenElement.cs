@@ -33,23 +33,23 @@ public class UIShopTokenElement : MonoBehaviour
         {
             case ETokenType.Gold:
                 ImageSwitch_Token.SetImage(0);
-                int num = CurRole.GetRoleExtraAttrValue(ERoleExtraAttribute.Gold);
-                SetTxtDisplay(num);
+                int gold = CurRole.GetRoleExtraAttrValue(ERoleExtraAttribute.Gold);
+                SetTxtDisplay(gold);
                 break;
             case ETokenType.Bullet:
                 ImageSwitch_Token.SetImage(1);
-                int num2 = CurRole.GetRoleExtraAttrValue(ERoleExtraAttribute.Bullet);
-                SetTxtDisplay(num2);
+                int bullet = CurRole.GetRoleExtraAttrValue(ERoleExtraAttribute.Bullet);
+                SetTxtDisplay(bullet);
                 break;
             case ETokenType.Origin:
                 ImageSwitch_Token.SetImage(2);
-                int num3 = CurRole.GetRoleExtraAttrValue(ERoleExtraAttribute.Parts);
-                SetTxtDisplay(num3);
+                int parts = CurRole.GetRoleExtraAttrValue(ERoleExtraAttribute.Parts);
+                SetTxtDisplay(parts);
                 break;
             case ETokenType.Luck:
                 ImageSwitch_Token.SetImage(3);
-                int num4 = CurRole.GetRoleExtraAttrValue(ERoleExtraAttribute.Luck);
-                SetTxtDisplay(num4);
+                int luck = CurRole.GetRoleExtraAttrValue(ERoleExtraAttribute.Luck);
+                SetTxtDisplay(luck);
                 break;
         }
     }
