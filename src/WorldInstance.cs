@@ -84,13 +84,13 @@ public class WorldInstance : GameWorldInstance
                             {
                                 if (BattleHelper.World.World.RecordSign != null)
                                 {
-                                    string key2 = "";
+                                    string classifyKey = "";
                                     var classifyies = BattleHelper.World.World.RecordSign.RuleModuleClueClassifies;
                                     if (classifyies != null && classifyies.Count > 0)
                                     {
-                                        key2 = classifyies[0].ClassifyKey;
+                                        classifyKey = classifyies[0].ClassifyKey;
                                     }
-                                    await SetRuleModuleStage(key2,Data, true);
+                                    await SetRuleModuleStage(classifyKey,Data, true);
                                 }
                             }
                         }
@@ -117,13 +117,13 @@ public class WorldInstance : GameWorldInstance
                                         {
                                             // A clue with no matching config is logged and keeps
                                             // its stored state, but it is still added below.
-                                            var config2 = clueConfigs.Find(o => o.Key.Equals(clueData.Key));
-                                            if (config2 == null)
+                                            var clueConfig = clueConfigs.Find(o => o.Key.Equals(clueData.Key));
+                                            if (clueConfig == null)
                                             {
                                                 Debug.LogError("出现空的线索Key: " + clueData.Key);
                                                 continue;
                                             }
-                                            clueData.State = config2.InheritState;
+                                            clueData.State = clueConfig.InheritState;
                                         }
                                     }
                                     BattleHelper.SceneHeroData.Info.RuleModuleClueDatas.AddRange(comModuleClues);
