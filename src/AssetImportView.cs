@@ -100,13 +100,13 @@ public class AssetImportView : View
 
         // The extra prefab entry takes the next colour in the alternating sequence, so with 3
         // config entries (Count 3, odd) it gets Colors[0].
-        Color c1 = Elements.Count % 2 == 1 ? Colors[0] : Colors[1];
+        Color prefabColor = Elements.Count % 2 == 1 ? Colors[0] : Colors[1];
         UIImportElement prefabEle = Pool_Buttons.Alloc<UIImportElement>();
         // The prefab entry is built here rather than read from ImportPathList; its Key and Path
         // are left at their defaults, and only its Type is set.
         RTELayoutConfig.ImportPathData pd = new RTELayoutConfig.ImportPathData();
         pd.Type = FsImportObjectType.Prefab;
-        prefabEle.Fresh(pd, OnElementSelect, c1, "预制体");
+        prefabEle.Fresh(pd, OnElementSelect, prefabColor, "预制体");
         Elements.Add(prefabEle);
     }
 
