@@ -425,8 +425,8 @@ public static class AvgPresenterHelper
     /// </summary>
     public static async Task ShowSkillCombatToTextMode(AvgDiceCollectData atkData, AvgDiceCollectData defData, bool IsCombatVec)
     {
-        LocalizationKeyData roleKeyData = atkData.CheckRole.Data.NameKeyData;
-        LocalizationKeyData roleKeyData1 = defData.CheckRole.Data.NameKeyData;
+        LocalizationKeyData atkRoleKeyData = atkData.CheckRole.Data.NameKeyData;
+        LocalizationKeyData defRoleKeyData = defData.CheckRole.Data.NameKeyData;
         var contentKey = "文字团对抗检定记录显示";
         TextParamPlotViewData textParamData = new TextParamPlotViewData();
         textParamData.KeyData = new LocalizationGlobalKeyData()
@@ -435,8 +435,8 @@ public static class AvgPresenterHelper
         };
 
         textParamData.Params = new List<object>();
-        textParamData.Params.Add(roleKeyData);    
-        textParamData.Params.Add(roleKeyData1);    
+        textParamData.Params.Add(atkRoleKeyData);    
+        textParamData.Params.Add(defRoleKeyData);    
         textParamData.Params.Add(atkData.CheckModeKey);    
         textParamData.Params.Add(defData.CheckModeKey);
         
@@ -450,7 +450,7 @@ public static class AvgPresenterHelper
             InputText = globalValue
         };
         atkPlotViewData.Params = new List<object>();
-        atkPlotViewData.Params.Add(roleKeyData);
+        atkPlotViewData.Params.Add(atkRoleKeyData);
         atkPlotViewData.Params.Add(atkData.CheckModeKey); 
         atkPlotViewData.Params.Add(BattleHelper.GetLocalizationKey(atkData.DiceResult));
         if (atkData.RollLists != null && atkData.RollLists.Count > 0)
@@ -469,7 +469,7 @@ public static class AvgPresenterHelper
             InputText = globalValue
         };
         defPlotViewData.Params = new List<object>();
-        defPlotViewData.Params.Add(roleKeyData1);
+        defPlotViewData.Params.Add(defRoleKeyData);
         defPlotViewData.Params.Add(defData.CheckModeKey);
         defPlotViewData.Params.Add(BattleHelper.GetLocalizationKey(defData.DiceResult));
         if (defData.RollLists != null && defData.RollLists.Count > 0)
