@@ -394,26 +394,26 @@ namespace Battlehub.RTEditor
                 RegisterMoveToTop(editorUI, topItem);
                 args.MenuItems.Add(topItem);
 
-                MenuItemViewModel topItem2 = new MenuItemViewModel
+                MenuItemViewModel bottomItem = new MenuItemViewModel
                 {
                     Path = "移动到末尾",
                 };
-                RegisterMoveToBottom(editorUI, topItem2);
-                args.MenuItems.Add(topItem2);
+                RegisterMoveToBottom(editorUI, bottomItem);
+                args.MenuItems.Add(bottomItem);
 
-                MenuItemViewModel topItem3 = new MenuItemViewModel
+                MenuItemViewModel upItem = new MenuItemViewModel
                 {
                     Path = "移动到上一级",
                 };
-                RegisterMoveToUp(editorUI, topItem3);
-                args.MenuItems.Add(topItem3);
+                RegisterMoveToUp(editorUI, upItem);
+                args.MenuItems.Add(upItem);
 
-                MenuItemViewModel topItem4 = new MenuItemViewModel
+                MenuItemViewModel downItem = new MenuItemViewModel
                 {
                     Path = "移动到下一级",
                 };
-                RegisterMoveToButtom(editorUI, topItem4);
-                args.MenuItems.Add(topItem4);
+                RegisterMoveToButtom(editorUI, downItem);
+                args.MenuItems.Add(downItem);
 
             };
         }
