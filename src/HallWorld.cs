@@ -1731,8 +1731,7 @@ public class HallWorld : Singleton<HallWorld>
 
         for (int i = 0; i < roleDatas.Count; i++)
         {
-            HeroRoleData tmpRoleHeroData2 = roleDatas[i] as HeroRoleData;
-            HeroRoleData tmpRoleData=tmpRoleHeroData2;
+            HeroRoleData tmpRoleData=roleDatas[i] as HeroRoleData;
             BattleRole tmpRole = new BattleRole();
             tmpRoleData.Install(tmpRole);
             tmpRoleData.BagItems = new List<MOD_Dynamic_Item>();
