@@ -387,12 +387,12 @@ public class InterludeControl
             // Rebuilds the absolute file path from the Easy Save default directory:
             // persistentDataPath when that is the configured location, otherwise dataPath, with
             // the relative save path appended.
-            string path2 = ES3Settings.defaultSettings.directory == ES3.Directory.PersistentDataPath ?
+            string fullPath = ES3Settings.defaultSettings.directory == ES3.Directory.PersistentDataPath ?
                  Application.persistentDataPath : Application.dataPath;
-            path2 += "/" + path;
-            if (File.Exists(path2))
+            fullPath += "/" + path;
+            if (File.Exists(fullPath))
             {
-                File.Delete(path2);
+                File.Delete(fullPath);
                 Debug.Log("删除成功");
             }
         }
@@ -473,12 +473,12 @@ public class InterludeControl
             {
                 var path = MODHelper.GetInterludeSavePath();
                 CacheHistorys.Clear();
-                string path2 = ES3Settings.defaultSettings.directory == ES3.Directory.PersistentDataPath ?
+                string fullPath = ES3Settings.defaultSettings.directory == ES3.Directory.PersistentDataPath ?
                     Application.persistentDataPath : Application.dataPath;
-                path2 += "/" + path;
-                if (File.Exists(path2) && (SaveDatas == null || SaveDatas.Count <= 0))
+                fullPath += "/" + path;
+                if (File.Exists(fullPath) && (SaveDatas == null || SaveDatas.Count <= 0))
                 {
-                    File.Delete(path2);
+                    File.Delete(fullPath);
                     Debug.Log("删除成功");
                 }
             }
