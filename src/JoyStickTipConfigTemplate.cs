@@ -41,10 +41,10 @@ public class JoyStickTipConfig : Sirenix.OdinInspector.SerializedScriptableObjec
 
     static public void Reload()
     {
-        var load0 = Resources.Load<JoyStickTipConfig>("Config/JoyStickTipConfig");
-        if (load0 != null)
+        var loaded = Resources.Load<JoyStickTipConfig>("Config/JoyStickTipConfig");
+        if (loaded != null)
         {
-            _instance = GameObject.Instantiate<JoyStickTipConfig>(load0);
+            _instance = GameObject.Instantiate<JoyStickTipConfig>(loaded);
         }
     }
 
