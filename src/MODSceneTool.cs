@@ -410,9 +410,9 @@ public class MODToolConfig : SerializedScriptableObject
     [Button("生成多语言")]
     public void GenLocal()
     {
-        string path2 = "RTE/Scenes/SceneTemplatePrefabs";
+        string templatePath = "RTE/Scenes/SceneTemplatePrefabs";
         List<RTESceneTemplateConfig> configs = new List<RTESceneTemplateConfig>();
-        GameObject[] ggos = Resources.LoadAll<GameObject>(path2);
+        GameObject[] ggos = Resources.LoadAll<GameObject>(templatePath);
         foreach (var go in ggos)
         {
             if (go == null)
