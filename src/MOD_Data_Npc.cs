@@ -360,8 +360,8 @@ public class MOD_Data_Npc : MOD_Data_BaseUnit
             {
                 await MODHelper.GetConfigDatas<CharacterData>("Game/Charator", o =>
                 {
-                    CharacterData o2 = o.Find(p => p.CharacterId == RoleConfigId);
-                    data.LoadConfigData(RoleConfigId, true,o2);
+                    CharacterData characterConfig = o.Find(p => p.CharacterId == RoleConfigId);
+                    data.LoadConfigData(RoleConfigId, true,characterConfig);
                 });
             }
 
