@@ -309,17 +309,17 @@ public class MOD_Entity_Node : MOD_Entity_BaseUnit
         }
 
         MOD_Entity_Npc npc = BattleHelper.GetTarNpcModel(mapNode.BindNpc);
-        OperationViewData o1 = npc.GetSelfOptions(false);
-        OperationViewData o2 = new OperationViewData();
-        o2.Options.AddRange(o1.Options);
+        OperationViewData selfOptions = npc.GetSelfOptions(false);
+        OperationViewData npcOptions = new OperationViewData();
+        npcOptions.Options.AddRange(selfOptions.Options);
         // A character refusing relations yields only its own options, dropping this point's tag
         // options.
         if (npc.IsRefuseRelation)
         {
-            return o2;
+            return npcOptions;
         }
 
-        result.Options.AddRange(o2.Options);
+        result.Options.AddRange(npcOptions.Options);
         return result;
     }
 
