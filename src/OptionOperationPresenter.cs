@@ -38,10 +38,10 @@ public class OptionOperationPresenter : Singleton<OptionOperationPresenter>
             CloseOptionPanel();
             return;
         }
-        // isNoKey is true when neither list has options, so nothing is shown. isNoKey2 is true
+        // isNoKey is true when neither list has options, so nothing is shown. closeRight is true
         // when only the normal list has options, and it is passed on to the panel.
         var isNoKey = true;
-        var isNoKey2 = false;
+        var closeRight = false;
         if (viewData != null && viewData.Options.Count > 0)
         {
             isNoKey = false;
@@ -68,7 +68,7 @@ public class OptionOperationPresenter : Singleton<OptionOperationPresenter>
         // panel gets told that the keyed list is empty.
         if (viewData == null || viewData.Options.Count <= 0)
         {
-            isNoKey2 = true;
+            closeRight = true;
         }
 
         var heroData = BattleHelper.SceneHeroInfo;
@@ -140,7 +140,7 @@ public class OptionOperationPresenter : Singleton<OptionOperationPresenter>
                     };
                 }
 
-                await PrefabSingleton<UIOptionOperationPanel>.Instance.Open(viewData, normalViewData, isForce, isPerson, isNoKey2,
+                await PrefabSingleton<UIOptionOperationPanel>.Instance.Open(viewData, normalViewData, isForce, isPerson, closeRight,
                     isExplore);
 
                 // When explore mode has no keyed options, only the panel opened above is shown and
@@ -172,7 +172,7 @@ public class OptionOperationPresenter : Singleton<OptionOperationPresenter>
             // This is read by OnActionOption, which only turns to and approaches the target when
             // moving is allowed.
             CanUseMoveNode = MoveNode;
-            await PrefabSingleton<UIOptionOperationPanel>.Instance.Open(viewData, normalViewData, isForce, isPerson, isNoKey2,
+            await PrefabSingleton<UIOptionOperationPanel>.Instance.Open(viewData, normalViewData, isForce, isPerson, closeRight,
                 isExplore);
         }
     }
