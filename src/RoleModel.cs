@@ -1396,8 +1396,8 @@ public class RoleModel : MOD_MonoBehaviour
 	{
 		Color tmpColor = SpriteRender.color;
 		SpriteRender.color = new Color(tmpColor.r, tmpColor.g, tmpColor.b, alpha);
-		Color tmpColor2 = ShadowSprite.color;
-		ShadowSprite.color = new Color(tmpColor2.r, tmpColor2.g, tmpColor2.b, alpha);
+		Color tmpShadowColor = ShadowSprite.color;
+		ShadowSprite.color = new Color(tmpShadowColor.r, tmpShadowColor.g, tmpShadowColor.b, alpha);
 	}
 
 	/// <summary>
