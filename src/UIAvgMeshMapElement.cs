@@ -801,7 +801,7 @@ public class UIAvgMeshMapElement : MonoBehaviour
                 targetElement.CenterOnElement();
                 // The target room is captured before the awaits, since CurSelectElement may change
                 // while they run.
-                var targetRoom1 = targetElement.Room;
+                var targetRoom = targetElement.Room;
                 curElement.SetCurPos();
                 if (_lineElements != null && BattleHelper.MapHero.Room != null)
                 {
@@ -809,7 +809,7 @@ public class UIAvgMeshMapElement : MonoBehaviour
                     // checked.
                     UIMeshMapNodeLineElement curToTargetLine = _lineElements.Find(o =>
                     {
-                        return o.LineData != null && o.LineData.SourceRoom != null && o.LineData.TargetRoom != null && (o.LineData.SourceRoom.Data.DataKey == BattleHelper.MapHero.Room.Data.DataKey && o.LineData.TargetRoom.Data.DataKey == targetRoom1.Data.DataKey || o.LineData.TargetRoom.Data.DataKey == BattleHelper.MapHero.Room.Data.DataKey && o.LineData.SourceRoom.Data.DataKey == targetRoom1.Data.DataKey);
+                        return o.LineData != null && o.LineData.SourceRoom != null && o.LineData.TargetRoom != null && (o.LineData.SourceRoom.Data.DataKey == BattleHelper.MapHero.Room.Data.DataKey && o.LineData.TargetRoom.Data.DataKey == targetRoom.Data.DataKey || o.LineData.TargetRoom.Data.DataKey == BattleHelper.MapHero.Room.Data.DataKey && o.LineData.SourceRoom.Data.DataKey == targetRoom.Data.DataKey);
                     });
                     if (curToTargetLine != null)
                     {
@@ -829,7 +829,7 @@ public class UIAvgMeshMapElement : MonoBehaviour
                     return;
                 // The hero enters at the position of the door from the current room toward the
                 // target.
-                await BattleHelper.MapHero.EnterRoom(targetRoom1, tData.transform.position, false);
+                await BattleHelper.MapHero.EnterRoom(targetRoom, tData.transform.position, false);
             }
             catch (Exception e)
             {
