@@ -37,8 +37,8 @@ public class UIBuffIconElement : MonoBehaviour
                 var describeLocalization = _nowShowData.Description;
                 // The tooltip is anchored 5 units below the icon and aligned bottom-centre.
                 Vector3 curPos = new Vector3(transform.position.x, transform.position.y - 5, transform.position.z);
-                 var panel1 = PrefabSingleton<UIDetailedTipPanel>.Instance;
-                 panel1.Open(describeLocalization, curPos , titleLocalization, ETipAlignmentType.BottomCenter);
+                 var tipPanel = PrefabSingleton<UIDetailedTipPanel>.Instance;
+                 tipPanel.Open(describeLocalization, curPos , titleLocalization, ETipAlignmentType.BottomCenter);
             }),
             PointExitCallBack = (() =>
             {
