@@ -380,9 +380,9 @@ public class UICareerSelectElement : MonoBehaviour
                             Image_SpecialSkillCheckSkillIcon.sprite = loadSpr;
                             break;
                         case EDiceValueType.ExtraAttr:
-                            var attributeIcon2 = BattleHelper.GetExtraAttrIcon(data.DiceConfig.SelfDiceData.ExtraAttr);
+                            var extraAttrIcon = BattleHelper.GetExtraAttrIcon(data.DiceConfig.SelfDiceData.ExtraAttr);
                             Sprite loadExtraSpr = null;
-                            await ResourceLibraryHelper.GetResLoad(attributeIcon2.IconPathReference, (o) =>
+                            await ResourceLibraryHelper.GetResLoad(extraAttrIcon.IconPathReference, (o) =>
                             {
                                 loadExtraSpr = o;
                             });
@@ -432,9 +432,9 @@ public class UICareerSelectElement : MonoBehaviour
                                 Image_SpecialSkillLeftSkill.sprite = loadSpr;
                                 break;
                             case EDiceValueType.ExtraAttr:
-                                var attributeIcon2 = BattleHelper.GetExtraAttrIcon(data.DiceConfig.SelfDiceData.ExtraAttr);
+                                var extraAttrIcon = BattleHelper.GetExtraAttrIcon(data.DiceConfig.SelfDiceData.ExtraAttr);
                                 Sprite loadExtraSpr = null;
-                                await ResourceLibraryHelper.GetResLoad(attributeIcon2.IconPathReference, (o) =>
+                                await ResourceLibraryHelper.GetResLoad(extraAttrIcon.IconPathReference, (o) =>
                                 {
                                     loadExtraSpr = o;
                                 });
@@ -483,9 +483,9 @@ public class UICareerSelectElement : MonoBehaviour
                                 Image_SpecialSkillRightSkill.sprite = loadSpr;
                                 break;
                             case EDiceValueType.ExtraAttr:
-                                var attributeIcon2 = BattleHelper.GetExtraAttrIcon(data.DiceConfig.TargetDiceData.ExtraAttr);
+                                var extraAttrIcon = BattleHelper.GetExtraAttrIcon(data.DiceConfig.TargetDiceData.ExtraAttr);
                                 Sprite loadExtraSpr = null;
-                                await ResourceLibraryHelper.GetResLoad(attributeIcon2.IconPathReference, (o) =>
+                                await ResourceLibraryHelper.GetResLoad(extraAttrIcon.IconPathReference, (o) =>
                                 {
                                  
                                     loadExtraSpr = o;
