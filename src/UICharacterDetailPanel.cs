@@ -814,7 +814,7 @@ public class UICharacterDetailPanel : PrefabSingleton<UICharacterDetailPanel>
         await new WaitForEndOfFrame();
         var roleData = CurRole.Data;
         UnityAction<UIItemElement> itemCallBack = o => _ShowItemDetailPanel(o);
-        UnityAction<UIItemElement> itemCallBack2 = o => _CloseDetailTipPanel();
+        UnityAction<UIItemElement> itemExitCallBack = o => _CloseDetailTipPanel();
         // Both weapon slots start in the "None" empty state and are then filled from Weapons.
         _weaponElements[0].SetEmptyState(UIItemElement.EItemEmptyIconType.None);
         _weaponElements[1].SetEmptyState(UIItemElement.EItemEmptyIconType.None);
@@ -824,7 +824,7 @@ public class UICharacterDetailPanel : PrefabSingleton<UICharacterDetailPanel>
             {
                 var weapon = roleData.Weapons[0];
                 _weaponElements[0].FreshData(roleData.Weapons[0]);
-                _weaponElements[0].SetPointerEventCallBack(itemCallBack, itemCallBack2);
+                _weaponElements[0].SetPointerEventCallBack(itemCallBack, itemExitCallBack);
                 // A two-handed weapon also fills the off-hand slot with the same item, shown
                 // masked and without hover callbacks.
                 if (weapon.IsNeedBoth)
@@ -838,7 +838,7 @@ public class UICharacterDetailPanel : PrefabSingleton<UICharacterDetailPanel>
             if (roleData.Weapons.Count == 2 && roleData.Weapons[1] != null)
             {
                 _weaponElements[1].FreshData(roleData.Weapons[1]);
-                _weaponElements[1].SetPointerEventCallBack(itemCallBack, itemCallBack2);
+                _weaponElements[1].SetPointerEventCallBack(itemCallBack, itemExitCallBack);
             }
         }
         _equipElements.ForEach(o => o.SetEmptyState(UIItemElement.EItemEmptyIconType.None)); 
@@ -851,7 +851,7 @@ public class UICharacterDetailPanel : PrefabSingleton<UICharacterDetailPanel>
                 if (roleData.Equips[i] != null)
                 {
                     _equipElements[i].FreshData(roleData.Equips[i]);
-                    _equipElements[i].SetPointerEventCallBack(itemCallBack, itemCallBack2);
+                    _equipElements[i].SetPointerEventCallBack(itemCallBack, itemExitCallBack);
                 }
             }
         }
