@@ -116,7 +116,7 @@ public class UICharacterSkillInfoElement : MonoBehaviour
             int def = (int)(skillNum - finalAttrBaseValue);
             // The current maximum is compared with the stored base maximum. A positive difference
             // shows it green and a negative one red.
-            int def1 = (int)(basevalue.MaxValue - (float)basevalue._maxValue);
+            int maxDef = (int)(basevalue.MaxValue - (float)basevalue._maxValue);
 
             if (def != 0)
             {
@@ -133,9 +133,9 @@ public class UICharacterSkillInfoElement : MonoBehaviour
             {
                 lvStr = successRateStr;
             }
-            if (def1 != 0)
+            if (maxDef != 0)
             {
-                if (def1 > 0)
+                if (maxDef > 0)
                 {
                     variableStr = "<color=#" + colorGreenStr + ">" + basevalue.MaxValue.ToString() + "</color>";
                 }
