@@ -85,9 +85,9 @@ public class UICharacterTraitInfoPanel : PrefabSingleton<UICharacterTraitInfoPan
         _allTrait.AddRange(_data.Traits);
         _numOfTraits = _allTrait.Count;
         
-        bool active1 = false;
-        bool active2 = false;
-        bool active3 = false;
+        bool hasInitTrait = false;
+        bool hasCrazyTrait = false;
+        bool hasOtherTrait = false;
         for (int i = 0; i < _allTrait.Count; ++i)
         {
             MOD_Dynamic_Trait dynamicTraitData = _allTrait[i];
@@ -104,17 +104,17 @@ public class UICharacterTraitInfoPanel : PrefabSingleton<UICharacterTraitInfoPan
             // trait. The crazy group only gets crazy traits that were not gained at creation.
             if (dynamicTraitData.IsInitGet)
             {
-                active1 = true;
+                hasInitTrait = true;
                 element = Pool_Traits.Alloc<UICharacterTraitInfoElement>(Trans_InitTraitRoot);
             }
             else if (dynamicTraitData.IsCrazyTrait)
             {
-                active2 = true;
+                hasCrazyTrait = true;
                 element = Pool_Traits.Alloc<UICharacterTraitInfoElement>(Trans_CrazyTraitRoot);
             }
             else
             {
-                active3 = true;
+                hasOtherTrait = true;
                 element = Pool_Traits.Alloc<UICharacterTraitInfoElement>(Trans_OtherTraitRoot);
             }
 
@@ -127,9 +127,9 @@ public class UICharacterTraitInfoPanel : PrefabSingleton<UICharacterTraitInfoPan
         }
 
         // A group with no entries is hidden, so an empty header is never shown.
-        Trans_InitTraitRoot.gameObject.SetActive(active1);
-        Trans_CrazyTraitRoot.gameObject.SetActive(active2);
-        Trans_OtherTraitRoot.gameObject.SetActive(active3);
+        Trans_InitTraitRoot.gameObject.SetActive(hasInitTrait);
+        Trans_CrazyTraitRoot.gameObject.SetActive(hasCrazyTrait);
+        Trans_OtherTraitRoot.gameObject.SetActive(hasOtherTrait);
         
         // The first entry gets the UI focus so it can be navigated to. This does not click it, so
         // the detail view is not filled until a trait is clicked.
