@@ -849,15 +849,15 @@ public class UIChooseModulePanel : PrefabSingleton<UIChooseModulePanel>
 
         string strDuration = "模组时长" + ((int)module.ModuleDuration).ToString();
         string duration = new LocalizationKeyData() { TarKey = strDuration, InputText = strDuration }.GetValue();
-        UIChooseModuleTagElement tag1 = Pool_Tag.Alloc<UIChooseModuleTagElement>();
-        tag1.Fresh(duration);
-        TagElements.Add(tag1);
+        UIChooseModuleTagElement durationTag = Pool_Tag.Alloc<UIChooseModuleTagElement>();
+        durationTag.Fresh(duration);
+        TagElements.Add(durationTag);
 
         string strYear = "模组年代" + ((int)module.ModuleYear).ToString();
         string year = new LocalizationKeyData() { TarKey = strYear, InputText = strYear }.GetValue();
-        UIChooseModuleTagElement tag2 = Pool_Tag.Alloc<UIChooseModuleTagElement>();
-        tag2.Fresh(year);
-        TagElements.Add(tag2);
+        UIChooseModuleTagElement yearTag = Pool_Tag.Alloc<UIChooseModuleTagElement>();
+        yearTag.Fresh(year);
+        TagElements.Add(yearTag);
 
         //推荐
         _FreshRecommend();
