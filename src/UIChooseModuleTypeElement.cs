@@ -46,8 +46,8 @@ public class UIChooseModuleTypeElement : UnityEngine.MonoBehaviour
 
         // The count is the number of public static fields, i.e. the enum's members; starting at 1
         // skips the first member, so an enum with 5 members yields toggles 1 to 4.
-        int length1 = typeof (EModuleProgressState).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public).Length;
-        for (int index = 1; index < length1; ++index)
+        int stateCount = typeof (EModuleProgressState).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public).Length;
+        for (int index = 1; index < stateCount; ++index)
         {
           UIChooseModuleToggleElement toggleElement = this.Pool_State.Alloc<UIChooseModuleToggleElement>();
           // Copied into a per-iteration local so each lambda captures its own index.
@@ -64,8 +64,8 @@ public class UIChooseModuleTypeElement : UnityEngine.MonoBehaviour
       case EChooseModuleType.Years:
         GameHelper.SetLocalization(this.Text_Title, "模组年代");
 
-        int length2 = typeof (EModuleYear).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public).Length;
-        for (int index = 1; index < length2; ++index)
+        int yearCount = typeof (EModuleYear).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public).Length;
+        for (int index = 1; index < yearCount; ++index)
         {
           UIChooseModuleToggleElement toggleElement = this.Pool_State.Alloc<UIChooseModuleToggleElement>();
           int year = index;
@@ -77,8 +77,8 @@ public class UIChooseModuleTypeElement : UnityEngine.MonoBehaviour
         break;
       case EChooseModuleType.Freedoms:
         GameHelper.SetLocalization(this.Text_Title, "调查员限制");
-        int length3 = typeof (EModuleLimit).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public).Length;
-        for (int index = 1; index < length3; ++index)
+        int limitCount = typeof (EModuleLimit).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public).Length;
+        for (int index = 1; index < limitCount; ++index)
         {
           UIChooseModuleToggleElement toggleElement = this.Pool_State.Alloc<UIChooseModuleToggleElement>();
           int limit = index;
@@ -91,8 +91,8 @@ public class UIChooseModuleTypeElement : UnityEngine.MonoBehaviour
       case EChooseModuleType.Durations:
         GameHelper.SetLocalization(this.Text_Title, "模组时长");
 
-        int length4 = typeof (EModuleDuration).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public).Length;
-        for (int index = 1; index < length4; ++index)
+        int durationCount = typeof (EModuleDuration).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public).Length;
+        for (int index = 1; index < durationCount; ++index)
         {
           UIChooseModuleToggleElement toggleElement = this.Pool_State.Alloc<UIChooseModuleToggleElement>();
           int duration = index;
@@ -105,9 +105,9 @@ public class UIChooseModuleTypeElement : UnityEngine.MonoBehaviour
       case EChooseModuleType.ModuleTypes:
         GameHelper.SetLocalization(this.Text_Title, "模组类型");
 
-        int length5 = typeof (EModuleType).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public).Length;
+        int typeCount = typeof (EModuleType).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public).Length;
         // Module types and origins start at 0, so every enum member gets a toggle.
-        for (int index = 0; index < length5; ++index)
+        for (int index = 0; index < typeCount; ++index)
         {
           UIChooseModuleToggleElement toggleElement = this.Pool_State.Alloc<UIChooseModuleToggleElement>();
           int mtype = index;
@@ -120,8 +120,8 @@ public class UIChooseModuleTypeElement : UnityEngine.MonoBehaviour
       case EChooseModuleType.Origin:
         GameHelper.SetLocalization(this.Text_Title, "模组来源");
 
-        int length6 = typeof (EModuleOrigin).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public).Length;
-        for (int index = 0; index < length6; ++index)
+        int originCount = typeof (EModuleOrigin).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public).Length;
+        for (int index = 0; index < originCount; ++index)
         {
           UIChooseModuleToggleElement toggleElement = this.Pool_State.Alloc<UIChooseModuleToggleElement>();
           int mtype = index;
