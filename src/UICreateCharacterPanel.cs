@@ -712,12 +712,12 @@ public class UICreateCharacterPanel : PrefabSingleton<UICreateCharacterPanel>
 		// slots show different traits when there are two or more. An empty expList makes the
 		// modulo divide by zero.
 		int idxSecond = (idxFirst + 1) % expList.Count;
-		var expElement1 = Pool_TraitExp.Alloc<UISpecialityElement>();
-		expElement1.FreshTraits(expList, FreshTraitList, true, idxFirst);
-		ExpTraitElements.Add(expElement1);
-		var expElement2 = Pool_TraitExp.Alloc<UISpecialityElement>();
-		expElement2.FreshTraits(expList, FreshTraitList, true, idxSecond);
-		ExpTraitElements.Add(expElement2);
+		var firstExpElement = Pool_TraitExp.Alloc<UISpecialityElement>();
+		firstExpElement.FreshTraits(expList, FreshTraitList, true, idxFirst);
+		ExpTraitElements.Add(firstExpElement);
+		var secondExpElement = Pool_TraitExp.Alloc<UISpecialityElement>();
+		secondExpElement.FreshTraits(expList, FreshTraitList, true, idxSecond);
+		ExpTraitElements.Add(secondExpElement);
 
 		var inheritElement = Pool_TraitInherit.Alloc<UISpecialityElement>();
 		List<TraitData> inheritTraitList = HallWorld.Instance.GetRoleInherit();
