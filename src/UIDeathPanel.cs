@@ -128,9 +128,9 @@ public class UIDeathPanel : PrefabSingleton<UIDeathPanel>
         // 重开战斗
         if (IsDeathInBattle)
         {
-            UIDeathButtonElement btnElement1 = Pool_Btn.Alloc<UIDeathButtonElement>();
-            btnElement1.Fresh("重新战斗", "重新战斗并获得强化效果", ()=> { OnClickRestartBattle(isGuideModule); }, UIDeathButtonElement.EButtonType.RestartBattle, 0);
-            ButtonElements.Add(btnElement1);
+            UIDeathButtonElement restartBtnElement = Pool_Btn.Alloc<UIDeathButtonElement>();
+            restartBtnElement.Fresh("重新战斗", "重新战斗并获得强化效果", ()=> { OnClickRestartBattle(isGuideModule); }, UIDeathButtonElement.EButtonType.RestartBattle, 0);
+            ButtonElements.Add(restartBtnElement);
         }
 
         // 导航
@@ -150,17 +150,17 @@ public class UIDeathPanel : PrefabSingleton<UIDeathPanel>
         {
             if (isRuleModule == true)
             {
-                UIDeathButtonElement btnElement2;
-                btnElement2 = Pool_Btn.Alloc<UIDeathButtonElement>();
-                btnElement2.Fresh("开始结算", "开始结算", () => { ClearModuleOnRoleDeath(); }, UIDeathButtonElement.EButtonType.GiveUp);
-                ButtonElements.Add(btnElement2);
+                UIDeathButtonElement settleBtnElement;
+                settleBtnElement = Pool_Btn.Alloc<UIDeathButtonElement>();
+                settleBtnElement.Fresh("开始结算", "开始结算", () => { ClearModuleOnRoleDeath(); }, UIDeathButtonElement.EButtonType.GiveUp);
+                ButtonElements.Add(settleBtnElement);
             }
             else
             {
-                UIDeathButtonElement btnElement3;
-                btnElement3 = Pool_Btn.Alloc<UIDeathButtonElement>();
-                btnElement3.Fresh("意识分解", "意识分解提示", () => { OnClickCancelRole(); }, UIDeathButtonElement.EButtonType.GiveUp);
-                ButtonElements.Add(btnElement3);
+                UIDeathButtonElement dissolveBtnElement;
+                dissolveBtnElement = Pool_Btn.Alloc<UIDeathButtonElement>();
+                dissolveBtnElement.Fresh("意识分解", "意识分解提示", () => { OnClickCancelRole(); }, UIDeathButtonElement.EButtonType.GiveUp);
+                ButtonElements.Add(dissolveBtnElement);
             }
         }
         
