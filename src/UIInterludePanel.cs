@@ -1810,19 +1810,19 @@ public class UIInterludePanel : PrefabSingleton<UIInterludePanel>
             CreatExtraElement();
         }
         
-        UICharacterExtraAttrElement ele1;
-        UICharacterExtraAttrElement ele2;
+        UICharacterExtraAttrElement hpEle;
+        UICharacterExtraAttrElement sanEle;
 
-        ele1 = ExtraElements[0];
-        ele2 = ExtraElements[1];
+        hpEle = ExtraElements[0];
+        sanEle = ExtraElements[1];
 
-        ele1.SetExtraAttrElement(ERoleExtraAttribute.CurrentHp
+        hpEle.SetExtraAttrElement(ERoleExtraAttribute.CurrentHp
         , role.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentHp)
         , role.GetRoleExtraAttrMaxValue(ERoleExtraAttribute.CurrentHp)
         , role.LifeState
         , ESanState.None);
 
-        ele2.SetExtraAttrElement(ERoleExtraAttribute.CurrentSan
+        sanEle.SetExtraAttrElement(ERoleExtraAttribute.CurrentSan
             , role.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentSan)
             , role.GetRoleExtraAttrMaxValue(ERoleExtraAttribute.CurrentSan)
             , ELifeState.None
@@ -2067,8 +2067,8 @@ public class UIInterludePanel : PrefabSingleton<UIInterludePanel>
                     // sooner on a click. Either way the voice is stopped before the next line.
                     float endTime = await PrefabSingleton<AudioManager>.Instance.PlayVoice(string.IsNullOrEmpty(content.SegmentData.NarratorData.OverrideSpeaker) ?
                         VoiceConfig.Instance.DefaultSpeakerRole : content.SegmentData.NarratorData.OverrideSpeaker, strItem);
-                    uint voiceId1 = PrefabSingleton<AudioManager>.Instance.CurrentPlayVoiceId;
-                    _curPlayClipId.Add(voiceId1);
+                    uint voiceId = PrefabSingleton<AudioManager>.Instance.CurrentPlayVoiceId;
+                    _curPlayClipId.Add(voiceId);
 
 
                     _isClickEndTalk = false;
@@ -2125,8 +2125,8 @@ public class UIInterludePanel : PrefabSingleton<UIInterludePanel>
                     await SetScrollVert();
 
                     await PrefabSingleton<AudioManager>.Instance.PlayVoice(string.IsNullOrEmpty(content.SegmentData.RoleDialog.OverrideSpeaker) ? VoiceConfig.Instance.DefaultSpeakerRole : content.SegmentData.RoleDialog.OverrideSpeaker, tmpLstr);
-                    uint voiceId2 = PrefabSingleton<AudioManager>.Instance.CurrentPlayVoiceId;
-                    _curPlayClipId.Add(voiceId2);
+                    uint voiceId = PrefabSingleton<AudioManager>.Instance.CurrentPlayVoiceId;
+                    _curPlayClipId.Add(voiceId);
 
                     _isClickEndTalk = false;
                     while (IsOpen)
@@ -2151,11 +2151,11 @@ public class UIInterludePanel : PrefabSingleton<UIInterludePanel>
                                 _curPlayClipId.Remove(PrefabSingleton<AudioManager>.Instance.CurrentCloseVoiceId);
                             }
 
-                            if (_curPlayClipId.Count <= 0 || PrefabSingleton<AudioManager>.Instance.CurrentCloseVoiceId == voiceId2)
+                            if (_curPlayClipId.Count <= 0 || PrefabSingleton<AudioManager>.Instance.CurrentCloseVoiceId == voiceId)
                             {
                                 break;
                             }
-                            PrefabSingleton<AudioManager>.Instance.CurrentPlayVoiceId = voiceId2;
+                            PrefabSingleton<AudioManager>.Instance.CurrentPlayVoiceId = voiceId;
                         }
                         if (_isClickEndTalk)
                         {
