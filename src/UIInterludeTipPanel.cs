@@ -252,21 +252,21 @@ public class UIInterludeTipPanel : PrefabSingleton<UIInterludeTipPanel>
         if (extraData.SpaceTimePoint != 0)
         {
             UIInterludeTipAttrElement ele = Pool_AttrTipElement.Alloc<UIInterludeTipAttrElement>();
-            string tex2 = Singleton<LocalizationHandler>.Instance.GetGlobalValue("时空点数");
-            ele.Fresh(tex2, extraData.SpaceTimePoint * -1);
+            string spaceTimeName = Singleton<LocalizationHandler>.Instance.GetGlobalValue("时空点数");
+            ele.Fresh(spaceTimeName, extraData.SpaceTimePoint * -1);
             AttrElements.Add(ele);
         }
         if (extraData.Gold != 0)
         {
-            UIInterludeTipAttrElement ele2 = Pool_AttrTipElement.Alloc<UIInterludeTipAttrElement>();
-            ele2.Fresh(ERoleExtraAttribute.Gold, extraData.Gold * -1);
-            AttrElements.Add(ele2);
+            UIInterludeTipAttrElement goldEle = Pool_AttrTipElement.Alloc<UIInterludeTipAttrElement>();
+            goldEle.Fresh(ERoleExtraAttribute.Gold, extraData.Gold * -1);
+            AttrElements.Add(goldEle);
         }
         if (timeChange != 0)
         {
-            UIInterludeTimeAttrElement ele3 = Pool_InterludeTimeTipElement.Alloc<UIInterludeTimeAttrElement>();
-            ele3.Fresh(timeChange);
-            TimeElements.Add(ele3);
+            UIInterludeTimeAttrElement timeEle = Pool_InterludeTimeTipElement.Alloc<UIInterludeTimeAttrElement>();
+            timeEle.Fresh(timeChange);
+            TimeElements.Add(timeEle);
         }
         // An empty list is logged as an error but leaves the panel open, and it can still be
         // dismissed by a click.
@@ -283,15 +283,15 @@ public class UIInterludeTipPanel : PrefabSingleton<UIInterludeTipPanel>
             // the same ChangeValue, and each row is skipped when its type is 0 or the value is 0.
             if (dataE.AttrType != 0 && dataE.ChangeValue != 0)
             {
-                UIInterludeTipAttrElement ele4 = Pool_AttrTipElement.Alloc<UIInterludeTipAttrElement>();
-                ele4.Fresh(BattleHelper.GetLocalizationKeyData(dataE.AttrType, false).GetValue(), dataE.ChangeValue * -1);
-                AttrElements.Add(ele4);
+                UIInterludeTipAttrElement attrEle = Pool_AttrTipElement.Alloc<UIInterludeTipAttrElement>();
+                attrEle.Fresh(BattleHelper.GetLocalizationKeyData(dataE.AttrType, false).GetValue(), dataE.ChangeValue * -1);
+                AttrElements.Add(attrEle);
             }
             if (dataE.ExtraType != 0 && dataE.ChangeValue != 0)
             {
-                UIInterludeTipAttrElement ele5 = Pool_AttrTipElement.Alloc<UIInterludeTipAttrElement>();
-                ele5.Fresh(dataE.ExtraType, dataE.ChangeValue * -1);
-                AttrElements.Add(ele5);
+                UIInterludeTipAttrElement extraEle = Pool_AttrTipElement.Alloc<UIInterludeTipAttrElement>();
+                extraEle.Fresh(dataE.ExtraType, dataE.ChangeValue * -1);
+                AttrElements.Add(extraEle);
             }
         }
     }
@@ -310,16 +310,16 @@ public class UIInterludeTipPanel : PrefabSingleton<UIInterludeTipPanel>
         }
         if (extraData.SpaceTimePoint != 0)
         {
-            UIInterludeTipAttrElement ele2 = Pool_AttrTipElement.Alloc<UIInterludeTipAttrElement>();
-            string tex2 = Singleton<LocalizationHandler>.Instance.GetGlobalValue("时空点数");
-            ele2.Fresh(tex2, extraData.SpaceTimePoint * -1);
-            AttrElements.Add(ele2);
+            UIInterludeTipAttrElement spaceTimeEle = Pool_AttrTipElement.Alloc<UIInterludeTipAttrElement>();
+            string spaceTimeName = Singleton<LocalizationHandler>.Instance.GetGlobalValue("时空点数");
+            spaceTimeEle.Fresh(spaceTimeName, extraData.SpaceTimePoint * -1);
+            AttrElements.Add(spaceTimeEle);
         }
         if (extraData.InterludeTime != 0)
         {
-            UIInterludeTimeAttrElement ele3 = Pool_InterludeTimeTipElement.Alloc<UIInterludeTimeAttrElement>();
-            ele3.Fresh(extraData.InterludeTime * -1);
-            TimeElements.Add(ele3);
+            UIInterludeTimeAttrElement timeEle = Pool_InterludeTimeTipElement.Alloc<UIInterludeTimeAttrElement>();
+            timeEle.Fresh(extraData.InterludeTime * -1);
+            TimeElements.Add(timeEle);
         }
     }
 
