@@ -1258,9 +1258,9 @@ public class UIItemUsagePanel : PrefabSingleton<UIItemUsagePanel>
 
         if (SelectElements.Count == 0)
         {
-            LocalizationKeyData locData0 = new LocalizationKeyData();
+            LocalizationKeyData firstDamageAttrKey = new LocalizationKeyData();
 
-            LocalizationKeyData locData1 = new LocalizationKeyData();
+            LocalizationKeyData secondDamageAttrKey = new LocalizationKeyData();
 
             for (int i = 0; i < _selectList.Count; ++i)
             {
@@ -1269,20 +1269,20 @@ public class UIItemUsagePanel : PrefabSingleton<UIItemUsagePanel>
                 {
                     if (data.DamageAttr != EDamageAttr.None)
                     {
-                        locData0 = BattleHelper.GetLocalizationKey(_selectList[i].DamageAttr);
+                        firstDamageAttrKey = BattleHelper.GetLocalizationKey(_selectList[i].DamageAttr);
                     }
                 }
                 else
                 {
                     if (data.DamageAttr != EDamageAttr.None)
                     {
-                        locData1 = BattleHelper.GetLocalizationKey(_selectList[i].DamageAttr);
+                        secondDamageAttrKey = BattleHelper.GetLocalizationKey(_selectList[i].DamageAttr);
                     }
                 }
             }
 
             Text_SelectItemInfo.gameObject.SetActive(true);
-            GameHelper.SetLocalization(Text_SelectItemInfo, "使用组合道具提示", locData0, locData1);
+            GameHelper.SetLocalization(Text_SelectItemInfo, "使用组合道具提示", firstDamageAttrKey, secondDamageAttrKey);
         }
         else if (SelectElements.Count == 1)
         {
