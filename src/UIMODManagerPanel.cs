@@ -297,10 +297,10 @@ public async void SetUploadContent(string path)
 /// </summary>
 public async Task GetUploadFilePath(string path, UnityAction<UGCUploaderData> callback)
 {
-    string path2 = path + "/Uploader";
-    if (GameHelper.ESCheckValid(path2, "Uploader"))
+    string uploaderPath = path + "/Uploader";
+    if (GameHelper.ESCheckValid(uploaderPath, "Uploader"))
     {
-        await GameHelper.ESLoad("Uploader", path2, delegate(UGCUploaderData o)
+        await GameHelper.ESLoad("Uploader", uploaderPath, delegate(UGCUploaderData o)
         {
             callback?.Invoke(o);
         });
