@@ -60,22 +60,22 @@ public class UIMagicAttrElement : MonoBehaviour
         ImageSwitch_CurValueUnit.SetImage(unitValue);
 
         // The maximum value uses the same three-digit rule as the current value.
-        int hundredValue1 = maxValue % 1000 / 100; //百位
-        int decadeValue1 = maxValue % 100 / 10;    //十位
-        int unitValue1 = maxValue % 10;            //个位
-        ImageSwitch_MaxValueHundred.gameObject.SetActive(hundredValue1 > 0);
-        ImageSwitch_MaxValueHundred.SetImage(hundredValue1);
-        if (hundredValue1 > 0)
+        int maxHundredValue = maxValue % 1000 / 100; //百位
+        int maxDecadeValue = maxValue % 100 / 10;    //十位
+        int maxUnitValue = maxValue % 10;            //个位
+        ImageSwitch_MaxValueHundred.gameObject.SetActive(maxHundredValue > 0);
+        ImageSwitch_MaxValueHundred.SetImage(maxHundredValue);
+        if (maxHundredValue > 0)
         {
             ImageSwitch_MaxValueDecade.gameObject.SetActive(true);
         }
         else
         {
-            ImageSwitch_MaxValueDecade.gameObject.SetActive(decadeValue1 > 0);
+            ImageSwitch_MaxValueDecade.gameObject.SetActive(maxDecadeValue > 0);
         }
-        ImageSwitch_MaxValueDecade.SetImage(decadeValue1);
+        ImageSwitch_MaxValueDecade.SetImage(maxDecadeValue);
         ImageSwitch_MaxValueUnit.gameObject.SetActive(true);
-        ImageSwitch_MaxValueUnit.SetImage(unitValue1);
+        ImageSwitch_MaxValueUnit.SetImage(maxUnitValue);
     }
 
     public void Awake()
