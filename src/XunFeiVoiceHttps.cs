@@ -169,10 +169,10 @@ public class XunFeiVoiceHttps : BaseXunFeiVoiceHttps
                 if (request.Response != null && request.Response.StatusCode == 200)
                 {
                     //写入
-                    string url1 = Path.Combine(audioPath, data.FileName);
-                    File.WriteAllBytes(url1, request.Response.Data);
+                    string filePath = Path.Combine(audioPath, data.FileName);
+                    File.WriteAllBytes(filePath, request.Response.Data);
                     _isDownLoad = true;
-                    Debug.Log("文件写入完成："+url1+","+data.Content);
+                    Debug.Log("文件写入完成："+filePath+","+data.Content);
                     
                 }
                 else
