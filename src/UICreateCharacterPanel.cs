@@ -1076,11 +1076,10 @@ public class UICreateCharacterPanel : PrefabSingleton<UICreateCharacterPanel>
 		{
 			await ResourceLibraryHelper.GetResLoad(data.RoleModelReference, true,  (o) => loadObj = o);
 		}
-		var obj = loadObj;
-		if (obj != null)
+		if (loadObj != null)
 		{
-			GameHelper.RestTransform(obj.transform, Trans_RoleModel);
-			var transformSprite = obj.transform.Find("Scale/Sprite_Render");
+			GameHelper.RestTransform(loadObj.transform, Trans_RoleModel);
+			var transformSprite = loadObj.transform.Find("Scale/Sprite_Render");
 			if (transformSprite != null)
 			{
 				var spriteRenderer = transformSprite.GetComponent<SpriteRenderer>();
@@ -1094,7 +1093,7 @@ public class UICreateCharacterPanel : PrefabSingleton<UICreateCharacterPanel>
 					spriteRenderer.gameObject.layer = 5;
 					spriteRenderer.sortingLayerName = "UI";
 					spriteRenderer.sortingOrder = 15;
-					obj.transform.localScale = new Vector3(60f,60f,1f);
+					loadObj.transform.localScale = new Vector3(60f,60f,1f);
 				}
 			}
 		}
