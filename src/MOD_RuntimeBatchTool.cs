@@ -25,13 +25,13 @@ public class MOD_RuntimeBatchTool
     FieldInfo[] fields = value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
     for (int i = 0; i < fields.Length; ++i)
     {
-      object obj = fields[i].GetValue((object) value);
+      object fieldValue = fields[i].GetValue((object) value);
       // The filter uses the declared field type, so a primitive held in an object-typed field
       // still reaches the callback.
-      if (obj != null && MOD_RuntimeBatchTool.CheckTypeCanSearch(fields[i].FieldType))
+      if (fieldValue != null && MOD_RuntimeBatchTool.CheckTypeCanSearch(fields[i].FieldType))
       {
-        callBack((object) obj);
-        MOD_RuntimeBatchTool.SearchOptionAndBatch<object>(obj, callBack);
+        callBack(fieldValue);
+        MOD_RuntimeBatchTool.SearchOptionAndBatch<object>(fieldValue, callBack);
       }
     }
   }
