@@ -206,13 +206,13 @@ public class TextParamPlotViewData : BasePlotViewData
 	public string GetValue()
 	{
 		List<string> list;
-		int num;
+		int i;
 		if (ContentParamKeys != null && ContentParamKeys.Count > 0)
 		{
 			list = new List<string>();
-			for (num = 0; num < ContentParamKeys.Count; num++)
+			for (i = 0; i < ContentParamKeys.Count; i++)
 			{
-				list.Add(GetArgsValue(ContentParamKeys[num]));
+				list.Add(GetArgsValue(ContentParamKeys[i]));
 			}
 			string global = GetLocalValue();
 			object[] array = list.ToArray();
@@ -223,9 +223,9 @@ public class TextParamPlotViewData : BasePlotViewData
 		if (Params != null && Params.Count > 0)
 		{
 			List<string> paramValues = new List<string>();
-			for (num = 0; num < Params.Count; num++)
+			for (i = 0; i < Params.Count; i++)
 			{
-				string item = GetArgsValue(Params[num]);
+				string item = GetArgsValue(Params[i]);
 				paramValues.Add(item);
 			}
 			string global = GetLocalValue();
