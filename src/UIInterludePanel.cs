@@ -1888,8 +1888,7 @@ public class UIInterludePanel : PrefabSingleton<UIInterludePanel>
         txtScript = Pool_LogTxtElement.Alloc<UIInterludeTxtElement>();
         txtScript.FreshKey(formatStr, previewNameKey);
         TxtElements.Add(txtScript);
-        string tmpStr = previewKey;
-        List<string> results = _GenerateGroup(tmpStr);
+        List<string> results = _GenerateGroup(previewKey);
         for (int i = 0; i < results.Count; i++)
         {
             string strItem = results[i];
