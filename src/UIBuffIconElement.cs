@@ -58,7 +58,6 @@ public class UIBuffIconElement : MonoBehaviour
     
     public void Awake()
     {
-        var tld = gameObject;
-        Image_Icon = tld.transform.Find("Image_Icon").GetComponent<Image>();
+        Image_Icon = gameObject.transform.Find("Image_Icon").GetComponent<Image>();
     }
 }
