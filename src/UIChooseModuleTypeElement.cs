@@ -124,9 +124,9 @@ public class UIChooseModuleTypeElement : UnityEngine.MonoBehaviour
         for (int index = 0; index < originCount; ++index)
         {
           UIChooseModuleToggleElement toggleElement = this.Pool_State.Alloc<UIChooseModuleToggleElement>();
-          int mtype = index;
+          int origin = index;
           toggleElement.LimitedToggle_Condition.onValueChanged.RemoveAllListeners();
-          toggleElement.LimitedToggle_Condition.onValueChanged.AddListener((UnityEngine.Events.UnityAction<bool>) (o => OnValueChanged.Invoke(type, mtype, o)));
+          toggleElement.LimitedToggle_Condition.onValueChanged.AddListener((UnityEngine.Events.UnityAction<bool>) (o => OnValueChanged.Invoke(type, origin, o)));
           toggleElement.Fresh("模组来源" + index.ToString());
           this.StateToggleList.Add(toggleElement);
         }
