@@ -419,10 +419,10 @@ private void _ClearModItems()
 {
     // Each element is cleared before its transform goes back to the pool so a reused element
     // starts empty.
-    for (int num = ModItems.Count - 1; num >= 0; num--)
+    for (int i = ModItems.Count - 1; i >= 0; i--)
     {
-        ModItems[num].Clear();
-        Pool_ModElement.Recycle(ModItems[num].transform);
+        ModItems[i].Clear();
+        Pool_ModElement.Recycle(ModItems[i].transform);
     }
     ModItems.Clear();
 }
