@@ -555,15 +555,15 @@ public class UIMeshMapNodeElement : MonoBehaviour
 			Trans_SearchCount.gameObject.SetActive(value: false);
 			return;
 		}
-		int num = 0;
+		int searchCount = 0;
 		if (Room != null)
 		{
-			num = Room.GetValidSearchOptionCount();
+			searchCount = Room.GetValidSearchOptionCount();
 		}
-		Trans_SearchCount.gameObject.SetActive(num > 0);
-		if (num > 0)
+		Trans_SearchCount.gameObject.SetActive(searchCount > 0);
+		if (searchCount > 0)
 		{
-			Text_SearchCount.text = num.ToString();
+			Text_SearchCount.text = searchCount.ToString();
 		}
 	}
 
