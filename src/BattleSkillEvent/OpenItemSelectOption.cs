@@ -111,15 +111,15 @@ namespace BattleSkillEvent
                 {
                     // Each filter starts from a fresh copy of the unthrown items, so one item can
                     // match several filters and appear in filterItems more than once.
-                    List<MOD_Dynamic_Item> items1 = new List<MOD_Dynamic_Item>();
-                    items1.AddRange(items);
+                    List<MOD_Dynamic_Item> candidateItems = new List<MOD_Dynamic_Item>();
+                    candidateItems.AddRange(items);
                     ItemFilterData itemFilter = ItemFilterList[i];
-                    List<MOD_Dynamic_Item> singleItem = _GetItemsByType(itemFilter, items1);
-                    items1.Clear();
-                    items1.AddRange(singleItem);
-                    if (items1.Count > 0)
+                    List<MOD_Dynamic_Item> singleItem = _GetItemsByType(itemFilter, candidateItems);
+                    candidateItems.Clear();
+                    candidateItems.AddRange(singleItem);
+                    if (candidateItems.Count > 0)
                     {
-                        filterItems.AddRange(items1);
+                        filterItems.AddRange(candidateItems);
                     }
 
                     // One ItemSelectData is added per filter even when nothing matched, so the
