@@ -117,7 +117,7 @@ namespace GamePlayEvent
                     additional_data.AddEffectTypes = BattleHelper.GetBattleAttackEffectByDamageAttr(damage);
                     int result = BattleHelper.CalculationDamage(damage, source, target, additional_data);
                     // The result is negated so that a positive damage number lowers the attribute.
-                    change_data = new MOD.ChangeAttrData((ERoleExtraAttribute)101, (-result).ToString(), false);
+                    change_data = new MOD.ChangeAttrData(ERoleExtraAttribute.CurrentHp, (-result).ToString(), false);
                     // With IsUnblock set, each target's change is started without awaiting it, so
                     // all targets take damage together. Without it, targets are hit one after
                     // another in list order.
