@@ -504,8 +504,7 @@ public class GameWorldInstance
     public async Task AddGameTime(float changeValue)
     {
         if (BattleHelper.WorldContent == null) return;
-        var oldTime = changeValue;
-        BattleHelper.Record.GameTime += oldTime;
+        BattleHelper.Record.GameTime += changeValue;
         await SetGameTime(BattleHelper.Record.GameTime);
     }
 
