@@ -29,8 +29,7 @@ namespace GamePlayEvent
             {
                 return;
             }
-            var checkEvent = trigger; 
-            if (checkEvent.Checks != null && checkEvent.Checks.Find(o => { return !o.IsReach(element); }) != null)
+            if (trigger.Checks != null && trigger.Checks.Find(o => { return !o.IsReach(element); }) != null)
             {
                 return;
             }
@@ -56,13 +55,13 @@ namespace GamePlayEvent
                 {
                     // Without IsContinued, the trigger fires once on entering the range and
                     // re-arms only after the key is removed, when the condition is false.
-                    if (!checkEvent.IsContinued && element.CurrentRecordData.IsTriggerEvents.Contains(checkEvent.Key))
+                    if (!trigger.IsContinued && element.CurrentRecordData.IsTriggerEvents.Contains(trigger.Key))
                     {
                         return;
                     }
-                    if (!element.CurrentRecordData.IsTriggerEvents.Contains(checkEvent.Key))
+                    if (!element.CurrentRecordData.IsTriggerEvents.Contains(trigger.Key))
                     {
-                        element.CurrentRecordData.IsTriggerEvents.Add(checkEvent.Key);
+                        element.CurrentRecordData.IsTriggerEvents.Add(trigger.Key);
                     }
                     isDistanceCheck = true;
                 }
@@ -70,7 +69,7 @@ namespace GamePlayEvent
                 {
                     // Leaving the condition re-arms a one-shot trigger for the next time it
                     // becomes true.
-                    element.CurrentRecordData.IsTriggerEvents.Remove(checkEvent.Key);
+                    element.CurrentRecordData.IsTriggerEvents.Remove(trigger.Key);
                 }
             });
             // The functions run after the path callback returns, and only when the condition held
