@@ -63,7 +63,7 @@ public class ShrinkText : Text
 
         // We don't care if we the font Texture changes while we are doing our Update.
         // The end result of cachedTextGenerator will be valid for this instance.
-        // Otherwise we can get issues like Case 619238.
+        // Otherwise a font texture rebuild during this call can break the mesh.
         m_DisableFontTextureRebuiltCallback = true;
 
         _UseFitSettings();
