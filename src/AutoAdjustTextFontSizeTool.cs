@@ -47,16 +47,16 @@ public class AutoAdjustTextFontSizeTool : MonoBehaviour
 		{
 			return;
 		}
-		int num = MaxTextFontSize;
+		int fontSize = MaxTextFontSize;
 		float y = textComponent.rectTransform.sizeDelta.y;
-		while (num >= MinTextFontSize)
+		while (fontSize >= MinTextFontSize)
 		{
-			textComponent.fontSize = num;
+			textComponent.fontSize = fontSize;
 			if (!(textComponent.preferredHeight > y))
 			{
 				break;
 			}
-			num--;
+			fontSize--;
 			await new WaitForEndOfFrame();
 			if (version != _adjustVersion)
 			{
