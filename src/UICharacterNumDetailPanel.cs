@@ -398,18 +398,18 @@ public class UICharacterNumDetailPanel : PrefabSingleton<UICharacterNumDetailPan
 		// The parse can fail when the culture puts other characters, such as a space, around the
 		// number. In that case the colors keep whatever they were set to on the previous open, but
 		// the text is still written below.
-		if (int.TryParse(rateValue.TrimEnd('%'), out int aa))
+		if (int.TryParse(rateValue.TrimEnd('%'), out int shownRate))
 		{
 			// The shown rate is compared with the base value from the top row. The bottom left
 			// number turns positive or negative colored only when they differ, for example base 40
 			// and rate 46 gives a positive color.
-			float num = aa - checkBaseValue;
+			float rateChange = shownRate - checkBaseValue;
 			// The bottom right color compares the current MaxValue with the raw _maxValue shown in
 			// the top row, so it reflects only max-value modifiers.
 			float checkChange = attrData.MaxValue - attrData._maxValue;
-			if (num != 0)
+			if (rateChange != 0)
 			{
-                this.Text_ButtomLeftValue.color = num > 0 ? _valuePositiveColor : _valueNegativeColor;
+                this.Text_ButtomLeftValue.color = rateChange > 0 ? _valuePositiveColor : _valueNegativeColor;
 			}
 			else
 			{
