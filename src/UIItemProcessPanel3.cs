@@ -1146,7 +1146,7 @@ public class UIItemProcessPanel3 : PrefabSingleton<UIItemProcessPanel3>
     public void CheckDataValidity(ItemProcessData processData)
     {
         // 遍历当前可执行的选项
-        var flag = false;
+        var anySchemeCanProcess = false;
         for (int j = 0; j < processData.ItemProcessSchemes.Count; j++)
         {
             var scheme = processData.ItemProcessSchemes[j];
@@ -1201,12 +1201,12 @@ public class UIItemProcessPanel3 : PrefabSingleton<UIItemProcessPanel3>
             // Check this Item Can Be Process
             if (scheme.IsSchemeCanProcess)
             {
-                flag = true;
+                anySchemeCanProcess = true;
             }
         }
 
         // Root Can Be Process
-        processData.IsItemCanProcess = flag;
+        processData.IsItemCanProcess = anySchemeCanProcess;
 
         if (processData.IsItemCanProcess)
         {
