@@ -388,8 +388,7 @@ namespace MOD
             }
 
             // Example: three matching clues with CompareValue 2 are compared as 3 against 2.
-            int num = records.Count;
-            return BattleHelper.CheckCompareResult(CompareType, CompareValue, num);
+            return BattleHelper.CheckCompareResult(CompareType, CompareValue, records.Count);
         }
     }
 
@@ -405,8 +404,7 @@ namespace MOD
         {
             if (data == null || data.TargetRole == null || data.TargetRole.Data == null)
                 return false;
-            int num = data.TargetRole.Data.MagicSkipCostCount;
-            return BattleHelper.CheckCompareResult(CompareType, CompareValue, num);
+            return BattleHelper.CheckCompareResult(CompareType, CompareValue, data.TargetRole.Data.MagicSkipCostCount);
         }
     }
 
