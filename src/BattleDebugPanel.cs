@@ -778,29 +778,29 @@ public class BattleDebugPanel : DebugPanel
         if (string.IsNullOrEmpty(index))
         {
             List<MOD.TraitData> traitList = Singleton<ResManager>.Instance.TraitFactory.Traits;
-            var dd = Singleton<HallWorld>.Instance.GetRoleInherit();
+            var roleInherits = Singleton<HallWorld>.Instance.GetRoleInherit();
             for (int i = 0; i < traitList.Count; i++)
             {
                 if (traitList[i].Type == MOD.ETraitType.Experience)
                 {
                     // A trait is skipped when the existing inherit list already has an entry whose
                     // Id equals the trait id.
-                    if (dd.Find(o => o.Id == traitList[i].Id) == null)
+                    if (roleInherits.Find(o => o.Id == traitList[i].Id) == null)
                     {
-                        RoleInheritData dataa = new RoleInheritData();
-                        dataa.Name = "X0705";
-                        dataa.Traits.Add(traitList[i].Id);
-                        Singleton<HallWorld>.Instance.HallData.HallLibrary.RoleInherits.Add(dataa);
+                        RoleInheritData inheritData = new RoleInheritData();
+                        inheritData.Name = "X0705";
+                        inheritData.Traits.Add(traitList[i].Id);
+                        Singleton<HallWorld>.Instance.HallData.HallLibrary.RoleInherits.Add(inheritData);
                     }
                 }
             }
         }
         else
         {
-            RoleInheritData dataa = new RoleInheritData();
-            dataa.Name = "X0705";
-            dataa.Traits.Add(int.Parse(index));
-            Singleton<HallWorld>.Instance.HallData.HallLibrary.RoleInherits.Add(dataa);
+            RoleInheritData inheritData = new RoleInheritData();
+            inheritData.Name = "X0705";
+            inheritData.Traits.Add(int.Parse(index));
+            Singleton<HallWorld>.Instance.HallData.HallLibrary.RoleInherits.Add(inheritData);
         }
     }
 
