@@ -256,16 +256,14 @@ namespace MOD
                 }
                 else if (!string.IsNullOrEmpty(IconPath))
                 {
-                    Sprite ss = GameHelper.LoadRes<Sprite>(IconPath);
-                    ItemIcon = ss;
+                    ItemIcon = GameHelper.LoadRes<Sprite>(IconPath);
                 }
             }
             else
             {
                 if (!string.IsNullOrEmpty(IconPath))
                 {
-                    Sprite ss = GameHelper.LoadRes<Sprite>(IconPath);
-                    ItemIcon = ss;
+                    ItemIcon = GameHelper.LoadRes<Sprite>(IconPath);
                 }
             }
         }
