@@ -81,10 +81,10 @@ public class UISaveDataElement : MonoBehaviour
         Text_Note.text = data.Note;
         // Pads each part to two digits, e.g. 2024, 3, 7, 9, 5 gives "2024/03/07 09:05".
         Text_Date.text = $"{data.SaveTime.Year}/{_CalculationDate(data.SaveTime.Month)}/{_CalculationDate(data.SaveTime.Day)} {_CalculationDate(data.SaveTime.Hour)}:{_CalculationDate(data.SaveTime.Minute)}";
-        var ss = data.GetScreenshot();
-        RawImage_Screenshot.texture = ss;
+        var screenshot = data.GetScreenshot();
+        RawImage_Screenshot.texture = screenshot;
         // The screenshot image is hidden when the save has no texture.
-        RawImage_Screenshot.gameObject.SetActive(ss != null);
+        RawImage_Screenshot.gameObject.SetActive(screenshot != null);
         Trans_Auto.gameObject.SetActive(Data.IsAuto);
         // Deselecting also recycles any open action buttons left from the row's last use.
         ActiveSelect(false);
