@@ -40,7 +40,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
                          _heroRole.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.Luck) >= BattleConfig.Instance.LuckAtkCost;
 
             int curLuck = _heroRole.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.Luck);
-            bool isLuckCostFree = false;
+            bool isZlhpSpRole = false;
 
             // 该角色不因幸运消耗不足而无法施展技能或强化
             if (TraitHelper.HaveTrait(_heroRole, GameConstants.HATE_THEOLOGY_TRAIT_ID))
@@ -48,13 +48,13 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
                 MOD_Dynamic_Trait traitState = TraitHelper.GetTraitData(_heroRole, GameConstants.HATE_THEOLOGY_TRAIT_ID);
                 if (traitState!=null && traitState.CurrentState == ETraitState.Wake
                     && _heroRole.Data != null && _heroRole.Data.SanState == ESanState.Collapse)
-                    isLuckCostFree = true;
+                    isZlhpSpRole = true;
             }
 
             // The preview shows luck left after the attack. For example, curLuck 5 with cost 3
             // gives 2, and curLuck 2 gives 0 (clamped, never negative). With LuckAtkNoCost, or a
             // woken hate-theology trait during Collapse, nothing is deducted and 5 stays 5.
-            int usedCost = _heroRole.LuckAtkNoCost || isLuckCostFree ? curLuck : Mathf.Max(curLuck - BattleConfig.Instance.LuckAtkCost, 0);
+            int usedCost = _heroRole.LuckAtkNoCost || isZlhpSpRole ? curLuck : Mathf.Max(curLuck - BattleConfig.Instance.LuckAtkCost, 0);
 
             await _SetLuckAtkState(useLuckAtk, curLuck, usedCost);
         }
@@ -376,7 +376,7 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
             _heroRole.UseLuckAtk               = !oldUseLuckAtk;
 
             int curLuck = _heroRole.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.Luck);
-            bool isLuckCostFree = false;
+            bool isZlhpSpRole = false;
 
             // 该角色不因幸运消耗不足而无法施展技能或强化
             if (TraitHelper.HaveTrait(_heroRole, GameConstants.HATE_THEOLOGY_TRAIT_ID))
@@ -384,12 +384,12 @@ public partial class UIBattlePanel : PrefabSingleton<UIBattlePanel>
                 MOD_Dynamic_Trait traitState = TraitHelper.GetTraitData(_heroRole, GameConstants.HATE_THEOLOGY_TRAIT_ID);
                 if (traitState!=null && traitState.CurrentState == ETraitState.Wake
                     && _heroRole.Data != null && _heroRole.Data.SanState == ESanState.Collapse)
-                    isLuckCostFree = true;
+                    isZlhpSpRole = true;
             }
 
             // This uses the same no-cost rule as _ShowSkillSelectMenu. Both copies must stay in
             // step, or the preview differs between opening the list and toggling.
-            int usedCost = _heroRole.LuckAtkNoCost || isLuckCostFree ? curLuck : Mathf.Max(curLuck - BattleConfig.Instance.LuckAtkCost, 0);
+            int usedCost = _heroRole.LuckAtkNoCost || isZlhpSpRole ? curLuck : Mathf.Max(curLuck - BattleConfig.Instance.LuckAtkCost, 0);
 
             await _SetLuckAtkState(!oldUseLuckAtk, curLuck, usedCost);
             await new WaitForSeconds(0.1f);
