@@ -224,7 +224,7 @@ public partial class RoleData : MOD_ES3Data
     /// </summary>
     public string RoleSaveStr = string.Empty;
 
-#if OTHER_VERSION // uses AttrEffector, ChangeAttrData.Value, VariableData.ChangeValue, BattleRole.RoleAdapter, Tables, GameManager, which this version lacks; nothing calls it (RoleData.EquipAndAttributes.cs calls _ChangeAttr)
+#if OTHER_VERSION // uses AttrEffector, ChangeAttrData.Value, VariableData.ChangeValue, BattleRole.RoleAdapter, Tables, GameManager, which this version lacks; nothing calls it (RoleData.EquipAndAttributes.cs holds ChangeAttr)
     /// <summary>
     /// 设置角色动态属性
     /// </summary>
