@@ -18,7 +18,7 @@ namespace ES3Types
 
 		
 		/// <summary>
-		/// Six fields are written. _baseKey is listed in the attribute but is not written here.
+		/// Six fields and the inherited _baseKey are written.
 		/// </summary>
 		protected override void WriteObject(object obj, ES3Writer writer)
 		{
@@ -31,6 +31,7 @@ namespace ES3Types
 			writer.WriteProperty("BuffEffectType", instance.BuffEffectType, ES3Type_enum.Instance);
 			writer.WriteProperty("CheckAllAlly", instance.CheckAllAlly, ES3Type_bool.Instance);
 			writer.WriteProperty("IsExist", instance.IsExist, ES3Type_bool.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		
@@ -62,6 +63,9 @@ namespace ES3Types
 						break;
 					case "IsExist":
 						instance.IsExist = reader.Read<System.Boolean>(ES3Type_bool.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					// Skip moves the reader past the unread value.
 					default:

@@ -28,6 +28,7 @@ namespace ES3Types
 			writer.WriteProperty("BuffId", instance.BuffId, ES3Type_int.Instance);
 			writer.WriteProperty("CompareType", instance.CompareType, ES3Type_enum.Instance);
 			writer.WriteProperty("CompareValue", instance.CompareValue, ES3Type_int.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		
@@ -50,6 +51,9 @@ namespace ES3Types
 						break;
 					case "CompareValue":
 						instance.CompareValue = reader.Read<System.Int32>(ES3Type_int.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					// Skipping keeps the reader aligned.
 					default:

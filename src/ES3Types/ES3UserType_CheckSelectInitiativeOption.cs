@@ -37,6 +37,7 @@ namespace ES3Types
 			writer.WriteProperty("IsCanBack", instance.IsCanBack, ES3Type_bool.Instance);
 			writer.WriteProperty("IsOnlyHero", instance.IsOnlyHero, ES3Type_bool.Instance);
 			writer.WriteProperty("ResultData", instance.ResultData, ES3UserType_InitiativeResultFuncData.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		/// <summary>
@@ -68,6 +69,9 @@ namespace ES3Types
 						break;
 					case "ResultData":
 						instance.ResultData = reader.Read<global::InitiativeResultFuncData>(ES3UserType_InitiativeResultFuncData.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					// Skipping unknown keys lets saves written with extra or renamed fields still
 					// load.

@@ -21,8 +21,7 @@ namespace ES3Types
 		{
 			var instance = (global::ChooseRole_BuffCheck)obj;
 			
-			// Only these five fields are written. Nothing else, including any inherited key, is
-			// stored or read.
+			// These five fields and the inherited key are written. Nothing else is stored or read.
 			writer.WriteProperty("BuffId", instance.BuffId, ES3Type_int.Instance);
 			writer.WriteProperty("CheckBuffType", instance.CheckBuffType, ES3Type_bool.Instance);
 			// Both enums go through ES3Type_enum. Renumbering EBuffType or EBuffEffectType members
@@ -30,6 +29,7 @@ namespace ES3Types
 			writer.WriteProperty("BuffType", instance.BuffType, ES3Type_enum.Instance);
 			writer.WriteProperty("BuffEffectType", instance.BuffEffectType, ES3Type_enum.Instance);
 			writer.WriteProperty("IsExist", instance.IsExist, ES3Type_bool.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		
@@ -56,6 +56,9 @@ namespace ES3Types
 						break;
 					case "IsExist":
 						instance.IsExist = reader.Read<System.Boolean>(ES3Type_bool.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					default:
 						// Unknown keys, including any written by other versions of the type, are

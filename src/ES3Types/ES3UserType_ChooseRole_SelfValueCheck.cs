@@ -40,6 +40,7 @@ namespace ES3Types
 			writer.WriteProperty("CompareAttribute", instance.CompareAttribute, ES3Type_enum.Instance);
 			writer.WriteProperty("CompareSkill", instance.CompareSkill, ES3Type_enum.Instance);
 			writer.WriteProperty("CompareExtraAttr", instance.CompareExtraAttr, ES3Type_enum.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		
@@ -87,6 +88,9 @@ namespace ES3Types
 						break;
 					case "CompareExtraAttr":
 						instance.CompareExtraAttr = reader.Read<global::ERoleExtraAttribute>(ES3Type_enum.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					default:
 						// Unknown keys are skipped so this check still loads after fields are

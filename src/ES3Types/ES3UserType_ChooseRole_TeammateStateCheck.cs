@@ -5,7 +5,7 @@ using UnityEngine.Scripting;
 namespace ES3Types
 {
 	/// <summary>
-	/// Easy Save type for ChooseRole_TeammateStateCheck. Only Id is persisted.
+	/// Easy Save type for ChooseRole_TeammateStateCheck. Id and the inherited key are persisted.
 	/// </summary>
 	[UnityEngine.Scripting.PreserveAttribute]
 	[ES3PropertiesAttribute(new string[] {"Id", "_baseKey"})]
@@ -21,15 +21,17 @@ namespace ES3Types
 		{
 			var instance = (global::ChooseRole_TeammateStateCheck)obj;
 			
-			// Id is the only value written. Everything else comes from construction on load.
+			// Id and the key are the only values written. Everything else comes from construction
+			// on load.
 			writer.WriteProperty("Id", instance.Id, ES3Type_int.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
 		{
 			var instance = (global::ChooseRole_TeammateStateCheck)obj;
-			// Only Id is recognised. If Id is absent it keeps its default.
+			// Only Id and the key are recognised. An absent one keeps its default.
 			foreach(string propertyName in reader.Properties)
 			{
 				switch(propertyName)
@@ -37,6 +39,9 @@ namespace ES3Types
 					
 					case "Id":
 						instance.Id = reader.Read<System.Int32>(ES3Type_int.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					default:
 						// Other keys are skipped, not treated as errors.

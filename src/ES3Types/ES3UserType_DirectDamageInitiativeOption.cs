@@ -1,8 +1,7 @@
 namespace ES3Types
 {
     /// <summary>
-    /// _baseKey appears in the property list, but this serializer's write and read methods do not
-    /// handle it.
+    /// _baseKey is private to the base option, so it is written and read by field name.
     /// </summary>
     [UnityEngine.Scripting.PreserveAttribute]
     [ES3PropertiesAttribute(new string[] {"Damage", "IsMaxDamage", "IsDirectDamage", "IsCritical", "DamageRatio", "IsBuffLayer", "BuffId", "IsAwait", "_baseKey"})]
@@ -34,6 +33,7 @@ namespace ES3Types
             // the game loads.
             writer.WriteProperty("BuffId", instance.BuffId, ES3Type_int.Instance);
             writer.WriteProperty("IsAwait", instance.IsAwait, ES3Type_bool.Instance);
+            writer.WritePrivateField("_baseKey", instance);
         }
 
         protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -66,6 +66,9 @@ namespace ES3Types
                         break;
                     case "IsAwait":
                         instance.IsAwait = reader.Read<System.Boolean>(ES3Type_bool.Instance);
+                        break;
+                    case "_baseKey":
+                        reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
                         break;
                     default:
                         reader.Skip();

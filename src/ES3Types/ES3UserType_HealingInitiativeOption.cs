@@ -2,8 +2,8 @@ using System.Collections.Generic;
 
 namespace ES3Types {
 	/// <summary>
-	/// Serializer for HealingInitiativeOption. Three fields are written: RecoverHp as a string,
-	/// RemoveBuffCount as an int, and CanRemoveBuffList as a List&lt;int&gt;.
+	/// Serializer for HealingInitiativeOption. Four fields are written: RecoverHp as a string,
+	/// RemoveBuffCount as an int, CanRemoveBuffList as a List&lt;int&gt; and the inherited _baseKey.
 	/// </summary>
 	[UnityEngine.Scripting.Preserve]
 	[ES3Properties(new string[]{"RecoverHp", "RemoveBuffCount", "CanRemoveBuffList", "_baseKey"})]
@@ -25,6 +25,7 @@ namespace ES3Types {
 			writer.WriteProperty("RecoverHp", instance.RecoverHp, ES3Type_string.Instance);
 			writer.WriteProperty("RemoveBuffCount", instance.RemoveBuffCount, ES3Type_int.Instance);
 			writer.WriteProperty("CanRemoveBuffList", instance.CanRemoveBuffList, ES3Internal.ES3TypeMgr.GetES3Type(typeof(List<int>)));
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		
@@ -46,9 +47,12 @@ namespace ES3Types {
 					case "CanRemoveBuffList":
 						instance.CanRemoveBuffList = reader.Read<System.Collections.Generic.List<System.Int32>>();
 						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
+						break;
 					default:
 						reader.Skip();
-						// Unknown keys are skipped, so a save holding more fields than these three
+						// Unknown keys are skipped, so a save holding more fields than these four
 						// still loads.
 						break;
 				}

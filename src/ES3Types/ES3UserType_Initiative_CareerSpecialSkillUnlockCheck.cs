@@ -28,10 +28,10 @@ namespace ES3Types
 		{
             var instance = (Initiative_CareerSpecialSkillUnlockCheck)obj;
 			
-			// Only SkillId and Not are written here. The _baseKey listed in the attribute is not
-			// saved by this writer.
+			// SkillId, Not and the inherited private _baseKey are written here.
 			writer.WriteProperty("SkillId", instance.SkillId, ES3Type_int.Instance);
 			writer.WriteProperty("Not", instance.Not, ES3Type_bool.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		/// <summary>
@@ -50,6 +50,9 @@ namespace ES3Types
 						break;
 					case "Not":
 						instance.Not = reader.Read<System.Boolean>(ES3Type_bool.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					default:
 						// A field this reader does not know is stepped over, so older or newer

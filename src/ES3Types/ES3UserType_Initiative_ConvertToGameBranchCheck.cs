@@ -4,8 +4,8 @@ using ES3Internal;
 namespace ES3Types
 {
 	/// <summary>
-	/// Only Check is saved. On load, a file without it leaves Check at whatever the new instance
-	/// starts with.
+	/// Check and the inherited _baseKey are saved. On load, a file without Check leaves Check at
+	/// whatever the new instance starts with.
 	/// </summary>
 	[UnityEngine.Scripting.Preserve]
 	[ES3PropertiesAttribute("Check", "_baseKey")]
@@ -22,6 +22,7 @@ namespace ES3Types
 			// The nested branch check is written with its own user type, so that type must already
 			// be registered when this one writes.
 			writer.WriteProperty("Check", instance.Check, ES3UserType_BaseBranchCheck.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -36,6 +37,9 @@ namespace ES3Types
 						// Reads through the same BaseBranchCheck serializer used on write. Reading
 						// with another type would not match the saved layout.
 						instance.Check = reader.Read<global::BaseBranchCheck>(ES3UserType_BaseBranchCheck.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					default:
 						reader.Skip();

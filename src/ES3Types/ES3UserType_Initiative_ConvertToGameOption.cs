@@ -5,7 +5,7 @@ using ES3Internal;
 namespace ES3Types
 {
 	/// <summary>
-	/// Only Opts is stored. The _baseKey named in the attribute is neither written nor read back.
+	/// Opts and the inherited _baseKey are stored and read back.
 	/// </summary>
 	[UnityEngine.Scripting.Preserve]
 	[ES3PropertiesAttribute("Opts", "_baseKey")]
@@ -22,6 +22,7 @@ namespace ES3Types
 			// The list serializer is looked up by type at write time, so every element is saved
 			// through whatever type is registered for BaseOption.
 			writer.WriteProperty("Opts", instance.Opts, ES3Internal.ES3TypeMgr.GetES3Type(typeof(System.Collections.Generic.List<GamePlayEvent.BaseOption>)));
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -36,6 +37,9 @@ namespace ES3Types
 						// No explicit serializer is given here, so the reader resolves the list
 						// type itself. A missing key leaves Opts as the instance default.
 						instance.Opts = reader.Read<System.Collections.Generic.List<GamePlayEvent.BaseOption>>();
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					default:
 						reader.Skip();

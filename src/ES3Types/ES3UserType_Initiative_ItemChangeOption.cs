@@ -6,8 +6,8 @@ using ES3Internal;
 namespace ES3Types
 {
 	/// <summary>
-	/// Four fields are saved by name. Reordering writes is harmless because the reader switches on
-	/// names, not positions.
+	/// Four fields and the inherited _baseKey are saved by name. Reordering writes is harmless
+	/// because the reader switches on names, not positions.
 	/// </summary>
 	[UnityEngine.Scripting.Preserve]
 	[ES3PropertiesAttribute("ChangeType", "ItemIds", "AddByRandomPool", "RandomItemIds", "_baseKey")]
@@ -29,6 +29,7 @@ namespace ES3Types
 			// not check that they agree.
 			writer.WriteProperty("AddByRandomPool", instance.AddByRandomPool, ES3Type_bool.Instance);
 			writer.WriteProperty("RandomItemIds", instance.RandomItemIds, ES3Internal.ES3TypeMgr.GetES3Type(typeof(System.Collections.Generic.List<System.Int32>)));
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -52,6 +53,9 @@ namespace ES3Types
 						break;
 					case "RandomItemIds":
 						instance.RandomItemIds = reader.Read<System.Collections.Generic.List<System.Int32>>();
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					default:
 						// Unrecognised keys are skipped, so a field renamed later simply stops

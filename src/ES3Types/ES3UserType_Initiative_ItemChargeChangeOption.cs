@@ -6,8 +6,8 @@ using ES3Internal;
 namespace ES3Types
 {
 	/// <summary>
-	/// The saved fields are the item id list, an all-equips flag and two int counts. _baseKey is
-	/// named in the attribute but not written.
+	/// The saved fields are the item id list, an all-equips flag, two int counts and the inherited
+	/// _baseKey.
 	/// </summary>
 	[UnityEngine.Scripting.Preserve]
 	[ES3PropertiesAttribute("ItemIds", "ChangeAllEquips", "ChangeCount", "ChargeLimit", "_baseKey")]
@@ -29,6 +29,7 @@ namespace ES3Types
 			// or zero values round-trip unchanged.
 			writer.WriteProperty("ChangeCount", instance.ChangeCount, ES3Type_int.Instance);
 			writer.WriteProperty("ChargeLimit", instance.ChargeLimit, ES3Type_int.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -52,6 +53,9 @@ namespace ES3Types
 						break;
 					case "ChargeLimit":
 						instance.ChargeLimit = reader.Read<System.Int32>(ES3Type_int.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					default:
 						// Keeps loading working when the saved data carries fields this class no

@@ -5,8 +5,8 @@ using ES3Internal;
 namespace ES3Types
 {
 	/// <summary>
-	/// Only the int Id is persisted. A file lacking it leaves Id at the new instance's default
-	/// value.
+	/// The int Id and the inherited _baseKey are persisted. A file lacking Id leaves Id at the new
+	/// instance's default value.
 	/// </summary>
 	[UnityEngine.Scripting.Preserve]
 	[ES3PropertiesAttribute("Id", "_baseKey")]
@@ -23,6 +23,7 @@ namespace ES3Types
 			// Id is written through the int serializer and read back the same way, so the two must
 			// keep the same type.
 			writer.WriteProperty("Id", instance.Id, ES3Type_int.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -35,6 +36,9 @@ namespace ES3Types
 					
 					case "Id":
 						instance.Id = reader.Read<System.Int32>(ES3Type_int.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					default:
 						// Extra fields in older or newer saves are skipped rather than treated as

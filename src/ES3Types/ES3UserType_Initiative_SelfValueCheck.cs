@@ -5,8 +5,9 @@ using ES3Internal;
 namespace ES3Types
 {
 	/// <summary>
-	/// Thirteen fields are saved by name. Several of them, such as Attribute, Skill and ExtraAttr,
-	/// and their Compare counterparts, are stored whether or not the flags make them relevant.
+	/// Thirteen fields and the inherited _baseKey are saved by name. Several of them, such as
+	/// Attribute, Skill and ExtraAttr, and their Compare counterparts, are stored whether or not
+	/// the flags make them relevant.
 	/// </summary>
 	[UnityEngine.Scripting.Preserve]
 	[ES3PropertiesAttribute("Attribute", "Skill", "ExtraAttr", "CompareType", "CompareValue", "CompareWithMaxValue", "MaxValueRatio", "IsRoundCompareType", "CompareWithOtherAttr", "CompareAttribute", "CompareSkill", "CompareExtraAttr", "CheckAllAlly", "_baseKey")]
@@ -40,9 +41,10 @@ namespace ES3Types
 			writer.WriteProperty("CompareAttribute", instance.CompareAttribute, ES3Type_enum.Instance);
 			writer.WriteProperty("CompareSkill", instance.CompareSkill, ES3Type_enum.Instance);
 			writer.WriteProperty("CompareExtraAttr", instance.CompareExtraAttr, ES3Type_enum.Instance);
-			// CheckAllAlly is the last field written. Order does not matter on load, since the
-			// reader matches by name.
+			// CheckAllAlly is the last of the class's own fields written. Order does not matter on
+			// load, since the reader matches by name.
 			writer.WriteProperty("CheckAllAlly", instance.CheckAllAlly, ES3Type_bool.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -95,6 +97,9 @@ namespace ES3Types
 						break;
 					case "CheckAllAlly":
 						instance.CheckAllAlly = reader.Read<System.Boolean>(ES3Type_bool.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					default:
 						// Unknown keys are skipped so that saves stay loadable across field

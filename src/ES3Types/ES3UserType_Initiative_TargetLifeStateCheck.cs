@@ -5,7 +5,7 @@ using ES3Internal;
 namespace ES3Types
 {
 	/// <summary>
-	/// Stores a life-state enum and a Not flag. _baseKey is named in the attribute but not written.
+	/// Stores a life-state enum, a Not flag and the inherited _baseKey.
 	/// </summary>
 	[UnityEngine.Scripting.Preserve]
 	[ES3PropertiesAttribute("State", "Not", "_baseKey")]
@@ -25,6 +25,7 @@ namespace ES3Types
 			// The Not flag is saved alongside State. The reader restores it independently, so a
 			// file may hold either field alone.
 			writer.WriteProperty("Not", instance.Not, ES3Type_bool.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -39,6 +40,9 @@ namespace ES3Types
 						break;
 					case "Not":
 						instance.Not = reader.Read<System.Boolean>(ES3Type_bool.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					default:
 						// Unknown fields are stepped over, so added or removed fields do not break

@@ -24,6 +24,7 @@ namespace ES3Types
 			// load.
 			writer.WriteProperty("State", instance.State, ES3Type_enum.Instance);
 			writer.WriteProperty("Not", instance.Not, ES3Type_bool.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -40,6 +41,9 @@ namespace ES3Types
 						break;
 					case "Not":
 						instance.Not = reader.Read<System.Boolean>(ES3Type_bool.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					default:
 						// Unrecognised keys are skipped rather than treated as errors.

@@ -5,7 +5,7 @@ using ES3Internal;
 namespace ES3Types
 {
 	/// <summary>
-	/// Only Id is saved. _baseKey is listed in the attribute but not written.
+	/// Id and the inherited _baseKey are saved.
 	/// </summary>
 	[UnityEngine.Scripting.Preserve]
 	[ES3PropertiesAttribute("Id", "_baseKey")]
@@ -22,6 +22,7 @@ namespace ES3Types
 			// Written through the int serializer and read back the same way, so both sides must
 			// change together.
 			writer.WriteProperty("Id", instance.Id, ES3Type_int.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -34,6 +35,9 @@ namespace ES3Types
 					
 					case "Id":
 						instance.Id = reader.Read<System.Int32>(ES3Type_int.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					default:
 						// Skipping unknown keys keeps older saves loadable.

@@ -5,7 +5,8 @@ using ES3Internal;
 namespace ES3Types
 {
 	/// <summary>
-	/// Persists the single int Id. A missing key leaves the default of the new instance.
+	/// Persists the int Id and the inherited _baseKey. A missing key leaves the default of the new
+	/// instance.
 	/// </summary>
 	[UnityEngine.Scripting.Preserve]
 	[ES3PropertiesAttribute("Id", "_baseKey")]
@@ -21,6 +22,7 @@ namespace ES3Types
 			
 			// Written through the int serializer. The reader below must use the same one.
 			writer.WriteProperty("Id", instance.Id, ES3Type_int.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -33,6 +35,9 @@ namespace ES3Types
 					
 					case "Id":
 						instance.Id = reader.Read<System.Int32>(ES3Type_int.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					default:
 						reader.Skip();

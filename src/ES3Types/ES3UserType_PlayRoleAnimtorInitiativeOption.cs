@@ -23,12 +23,13 @@ namespace ES3Types
 			// The target is written through its own handler, so that handler must be registered
 			// and initialised first.
 			writer.WriteProperty("Target_Role", instance.Target_Role, ES3UserType_GamePlayEvent_TargetData.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
 		{
             var instance = (PlayRoleAnimtorInitiativeOption)obj;
-			// Only AnimName and Target_Role are restored; other fields keep their constructed
+			// Only AnimName, Target_Role and the key are restored; other fields keep their constructed
 			// values.
 			foreach(string propertyName in reader.Properties)
 			{
@@ -42,6 +43,9 @@ namespace ES3Types
 						// The nested TargetData is read with the same handler used on write,
 						// keeping the stored layout consistent.
 						instance.Target_Role = reader.Read<GamePlayEvent.TargetData>(ES3UserType_GamePlayEvent_TargetData.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					default:
 						reader.Skip();

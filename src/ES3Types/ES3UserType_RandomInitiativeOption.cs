@@ -22,6 +22,7 @@ namespace ES3Types
 			// Element types of the list are resolved through the type manager, so each concrete
 			// option type needs a registered handler.
 			writer.WriteProperty("RandomList", instance.RandomList, ES3Internal.ES3TypeMgr.GetES3Type(typeof(List<BaseInitiativeSkillOption>)));
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -35,6 +36,9 @@ namespace ES3Types
 					case "RandomList":
 						// The stored list replaces the current one whole.
 						instance.RandomList = reader.Read<System.Collections.Generic.List<BaseInitiativeSkillOption>>();
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					default:
 						reader.Skip();

@@ -4,8 +4,7 @@ using ES3Internal;
 namespace ES3Types
 {
 	/// <summary>
-	/// Easy Save type for ShowTipOption. Only the Loc key is written, even though _baseKey is
-	/// listed in the attribute.
+	/// Easy Save type for ShowTipOption. The Loc key and the inherited _baseKey are written.
 	/// </summary>
 	[UnityEngine.Scripting.Preserve]
 	[ES3PropertiesAttribute("Loc", "_baseKey")]
@@ -26,6 +25,7 @@ namespace ES3Types
 			// Loc uses the LocalizationKeyData type's Instance directly. That type must already be
 			// constructed, or the value is written with a null type.
 			writer.WriteProperty("Loc", instance.Loc, ES3UserType_LocalizationKeyData.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -38,8 +38,11 @@ namespace ES3Types
 					case "Loc":
 						instance.Loc = reader.Read<global::LocalizationKeyData>(ES3UserType_LocalizationKeyData.Instance);
 						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
+						break;
 					default:
-						// Any other key, including _baseKey if it is present, is skipped.
+						// Any other key is skipped.
 						reader.Skip();
 						break;
 				}

@@ -21,12 +21,14 @@ namespace ES3Types
 		}
 
 
-		// Only Id is written. Any other field of the option comes back at its constructor value.
+		// Only Id and the inherited _baseKey are written. Any other field of the option comes back
+		// at its constructor value.
 		protected override void WriteObject(object obj, ES3Writer writer)
 		{
 			var instance = (global::WaitRoundInitiativeOption)obj;
 			
 			writer.WriteProperty("Id", instance.Id, ES3Type_int.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -41,6 +43,9 @@ namespace ES3Types
 					
 					case "Id":
 						instance.Id = reader.Read<System.Int32>(ES3Type_int.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					default:
 						reader.Skip();

@@ -472,7 +472,7 @@ namespace ES3Types
 	}
 	
 	/// <summary>
-	/// Save type for ChangeValueInitiativeOption. Only the six fields written below round-trip
+	/// Save type for ChangeValueInitiativeOption. Only the seven fields written below round-trip
 	/// through WriteObject and ReadObject.
 	/// </summary>
 	[UnityEngine.Scripting.PreserveAttribute]
@@ -507,6 +507,7 @@ namespace ES3Types
 			// Value is kept as a string, not a number, and is written as it stands.
 			writer.WriteProperty("Value", dataInstance.Value, ES3Type_string.Instance);
 			writer.WriteProperty("IsTrackSource", dataInstance.IsTrackSource, ES3Type_bool.Instance);
+			writer.WritePrivateField("_baseKey", dataInstance);
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -534,6 +535,9 @@ namespace ES3Types
 						break;
 					case "IsTrackSource":
 						dataInstance.IsTrackSource = reader.Read<System.Boolean>(ES3Type_bool.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), dataInstance);
 						break;
 					default:
 						reader.Skip();
@@ -868,6 +872,7 @@ namespace ES3Types
 			// would swap success and failure outcomes in loaded saves.
 			writer.WriteProperty("SucOpts", dataInstance.SucOpts, ES3Internal.ES3TypeMgr.GetES3Type(typeof(System.Collections.Generic.List<BaseInitiativeSkillOption>)));
 			writer.WriteProperty("FailOpts", dataInstance.FailOpts, ES3Internal.ES3TypeMgr.GetES3Type(typeof(System.Collections.Generic.List<BaseInitiativeSkillOption>)));
+			writer.WritePrivateField("_baseKey", dataInstance);
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -887,6 +892,9 @@ namespace ES3Types
 					
 					case "FailOpts":
 						dataInstance.FailOpts = reader.Read<System.Collections.Generic.List<BaseInitiativeSkillOption>>();
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), dataInstance);
 						break;
 					default:
 						reader.Skip();

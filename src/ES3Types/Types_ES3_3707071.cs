@@ -7,8 +7,8 @@ using UnityEngine.Scripting;
 namespace ES3Types
 {
 	/// <summary>
-	/// Easy Save 3 type for RoleModelHideInitiativeOption. _baseKey is in the property list but is
-	/// never written or read here, so it is not saved through this type.
+	/// Easy Save 3 type for RoleModelHideInitiativeOption. The inherited _baseKey is private, so it
+	/// is written and read here by field name.
 	/// </summary>
 	[UnityEngine.Scripting.PreserveAttribute]
 	[ES3PropertiesAttribute(new string[]{"Id", "Round", "_baseKey"})]
@@ -27,6 +27,7 @@ namespace ES3Types
 			// round-trip unchanged.
 			writer.WriteProperty("Id", instance.Id, ES3Type_int.Instance);
 			writer.WriteProperty("Round", instance.Round, ES3Type_int.Instance);
+			writer.WritePrivateField("_baseKey", instance);
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -44,6 +45,9 @@ namespace ES3Types
 						break;
 					case "Round":
 						instance.Round = reader.Read<System.Int32>(ES3Type_int.Instance);
+						break;
+					case "_baseKey":
+						reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
 						break;
 					default:
 						reader.Skip();

@@ -39,12 +39,13 @@ namespace ES3Types
             writer.WriteProperty("BuffType", instance.BuffType, ES3Type_enum.Instance);
             writer.WriteProperty("BuffEffectType", instance.BuffEffectType, ES3Type_enum.Instance);
             writer.WriteProperty("ChangeRoomActiveNpcBuff", instance.ChangeRoomActiveNpcBuff, ES3Type_bool.Instance);
+            writer.WritePrivateField("_baseKey", instance);
         }
 
         protected override void ReadObject<T>(ES3Reader reader, object obj)
         {
             global::BuffChangeInitiativeOption instance = (global::BuffChangeInitiativeOption)obj;
-            // Properties are matched by name, so the write order of these eight fields does not
+            // Properties are matched by name, so the write order of these nine fields does not
             // matter.
             foreach(string propertyName in reader.Properties)
             {
@@ -77,6 +78,9 @@ namespace ES3Types
                         break;
                     case "ChangeRoomActiveNpcBuff":
                         instance.ChangeRoomActiveNpcBuff = reader.Read<System.Boolean>(ES3Type_bool.Instance);
+                        break;
+                    case "_baseKey":
+                        reader.SetPrivateField("_baseKey", reader.Read<System.String>(), instance);
                         break;
                     default:
                         reader.Skip();
