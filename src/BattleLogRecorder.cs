@@ -75,8 +75,7 @@ public class BattleLogRecorder
     }
 
     /// <summary>
-    /// Adds to both the round table and the current list. Callers that also add to CurLogList
-    /// directly put the record in it twice.
+    /// Adds to both the round table and the current list.
     /// </summary>
     public void AddToTotalLog(LogRecordData data)
     {
@@ -152,8 +151,6 @@ public class BattleLogRecorder
             }
         }
         
-        // Together with AddToTotalLog, this puts logData into CurLogList twice.
-        CurLogList.Add(logData);
         AddToTotalLog(logData);
         return str;
     }
@@ -238,7 +235,6 @@ public class BattleLogRecorder
             }
         }
         
-        CurLogList.Add(logData);
         AddToTotalLog(logData);
         return str;
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using Game;
 using MOD;
@@ -133,5 +134,17 @@ public class BattleTests : IDisposable
         Run(() => fight.CheckFightOver());
         Assert.True(fight.IsFightOver);
         Assert.Equal(result, fight.CurrentResult);
+    }
+    [Fact]
+    public void Each_flushed_skill_or_buff_log_record_is_listed_once_in_the_current_log()
+    {
+        Play(Enter + ToGhoul + Attack);
+        var log = Fight.LogRecorder;
+        Assert.NotEmpty(log.CurLogList);
+        Assert.Equal(log.CurLogList.Distinct().Count(), log.CurLogList.Count);
+        int count = log.CurLogList.Count;
+        log.GetBattleSkillLog();
+        log.GetBuffLog(true);
+        Assert.Equal(count + 2, log.CurLogList.Count);
     }
 }
