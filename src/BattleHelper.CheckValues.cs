@@ -18,8 +18,8 @@ public static partial class BattleHelper
     public static int GetFinalCheckValue(BattleRole role,VariableData<int> valueData, int baseValue, List<CheckDetailData> valueDetailList,bool isDodgeCheck)
     {
         // Modifiers only take effect when they sum to a non-zero amount. With no modifiers, or
-        // with modifiers that cancel out, the base value is returned unchanged, with no clamping
-        // and no dodge base added.
+        // with modifiers that cancel out, the base value is returned unchanged, with no clamping.
+        // A dodge base value already holds the role's base dodge.
         var finalValue = baseValue;
         int totalAddValue = 0;
 
@@ -31,8 +31,8 @@ public static partial class BattleHelper
 
         if(totalAddValue != 0)
         {
-            // The clamp applies only to values that declare bounds, and it runs before the dodge
-            // base is added. The dodge cap below is therefore a separate limit.
+            // The clamp applies only to values that declare bounds. The dodge cap below is a
+            // separate limit.
             if(valueData._isExitMinMax)
             {
                 int min = valueData._minValue;
@@ -43,16 +43,16 @@ public static partial class BattleHelper
             if(isDodgeCheck)
             {
                 // Player-side roles (own hero, investigators, partners) are capped at
-                // MaxDodgeValue. Every other role is only floored at 0. For example, base dodge 20
-                // + value 50 with a max of 60 gives 60 for a hero, but 70 for an enemy.
+                // MaxDodgeValue. Every other role is only floored at 0. For example, a dodge value
+                // of 70 with a max of 60 gives 60 for a hero, but 70 for an enemy.
                 if(role.Data.RoleType==ERoleType.Human||role.Data.RoleType==ERoleType.Investigator||role.Data.RoleType==ERoleType.Partner)
                 {
                     int max = role.Data.MaxDodgeValue.Value;
-                    finalValue = Mathf.Max(0,Mathf.Min(role.Data.BaseDodgeValue + finalValue,max));
+                    finalValue = Mathf.Max(0,Mathf.Min(finalValue,max));
                 }
                 else
                 {
-                    finalValue = Mathf.Max(0,role.Data.BaseDodgeValue+finalValue);
+                    finalValue = Mathf.Max(0,finalValue);
                 }
             }
         }

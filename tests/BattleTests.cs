@@ -135,6 +135,7 @@ public class BattleTests : IDisposable
         Assert.True(fight.IsFightOver);
         Assert.Equal(result, fight.CurrentResult);
     }
+
     [Fact]
     public void Each_flushed_skill_or_buff_log_record_is_listed_once_in_the_current_log()
     {
@@ -146,5 +147,15 @@ public class BattleTests : IDisposable
         log.GetBattleSkillLog();
         log.GetBuffLog(true);
         Assert.Equal(count + 2, log.CurLogList.Count);
+    }
+
+    [Fact]
+    public void A_dodge_check_with_a_luck_bonus_counts_the_base_dodge_once()
+    {
+        Play(Enter + ToGhoul);
+        var luck = new CheckDetailAdditionalData { LuckAtkType = ELuckAtkResultType.Result2 };
+        Assert.Equal(Hero.Data.Dodge + 20, BattleHelper.GetFinalCheckValue(Hero, EDiceValueType.ExtraAttr, (int)ERoleExtraAttribute.Dodge, luck));
+        Assert.Equal(Ghoul.Data.Dodge + 20, BattleHelper.GetFinalCheckValue(Ghoul, EDiceValueType.ExtraAttr, (int)ERoleExtraAttribute.Dodge, luck));
+        Assert.Equal(Hero.Data.Dodge, BattleHelper.GetFinalCheckValue(Hero, EDiceValueType.ExtraAttr, (int)ERoleExtraAttribute.Dodge, new CheckDetailAdditionalData()));
     }
 }
