@@ -41,9 +41,9 @@ public class EventSelectLimitData : MOD_ES3Data
     }
 
     /// <summary>
-    /// Re-sorts and picks the highest-priority limit as SelectLimit. A null role or empty list
-    /// leaves SelectLimit unchanged, so after the last removal it keeps the old value. OrderBy is
-    /// stable, so among equal priorities the entry listed last wins.
+    /// Re-sorts and picks the highest-priority limit as SelectLimit. A null role leaves
+    /// SelectLimit unchanged, and an empty list clears it. OrderBy is stable, so among equal
+    /// priorities the entry listed last wins.
     /// </summary>
     public void Fresh(RoleData role)
     {
@@ -59,6 +59,10 @@ public class EventSelectLimitData : MOD_ES3Data
                 _eventSelectLimits = _eventSelectLimits.OrderBy(q => q.GetPriority(role)).ToList();
 
                 SelectLimit = _eventSelectLimits.Last();
+            }
+            else
+            {
+                SelectLimit = null;
             }
             
         }

@@ -91,6 +91,18 @@ public class StoryTests : System.IDisposable
     }
 
     [Fact]
+    public void A_trait_s_option_limit_ends_when_the_last_such_trait_goes()
+    {
+        Play(Enter + CreateRole);
+        var limit = new MOD.TraitEvent.EventSelectLimitOption { Limit = EventSelectLimitData.EEventSelectLimit.Option_One };
+        var trait = new MOD_Dynamic_Trait { SourceKey = "限制" };
+        limit.Active(Role.BaseData, trait).Wait();
+        Assert.NotNull(Role.BaseData.SystemAttribute.Limit.SelectLimit);
+        limit.UnActive(Role.BaseData, trait).Wait();
+        Assert.Null(Role.BaseData.SystemAttribute.Limit.SelectLimit);
+    }
+
+    [Fact]
     public void The_tutorial_question_answered_yes_plays_the_tutorial_whose_quit_leads_on_to_the_prologue()
     {
         Play("click UILoginPanel LimitedButton_StartGame\nclick UIMsgConfirmPanel LimitedButton_Y\n");
