@@ -103,6 +103,19 @@ public class StoryTests : System.IDisposable
     }
 
     [Fact]
+    public void A_one_time_check_once_run_is_still_done_for_its_config_loaded_again()
+    {
+        Play(Enter + CreateRole + ChooseStory + Start);
+        var node = BattleHelper.MapHero.Room.Nodes[0];
+        var check = new GamePlayEvent.SkillContent();
+        check.TrackData.CheckSkill = GamePlayEvent.EExploreSkill.Persuade;
+        var loaded = ES3.Deserialize<GamePlayEvent.SkillContent>(ES3.Serialize(check)); // as a loaded save reads the module anew
+        _ = check.Run(node);
+        Then("click UIDicePanel Button_CheckContinue\nwait 2\n");
+        Assert.True(loaded.CheckEnter(node));
+    }
+
+    [Fact]
     public void The_tutorial_question_answered_yes_plays_the_tutorial_whose_quit_leads_on_to_the_prologue()
     {
         Play("click UILoginPanel LimitedButton_StartGame\nclick UIMsgConfirmPanel LimitedButton_Y\n");

@@ -427,14 +427,20 @@ namespace GamePlayEvent
             {
                 return false;
             }
-            // Must build the key the same way as Run does, or visited branches will never be
-            // found.
-            string key = this.GetHashCode().ToString();
+            string key = _GetRecordKey();
             if (element.CurrentRecordData.Records.Find(o => { return o.Key == key; }) == null)
             {
                 return false;
             }
             return true;
+        }
+        /// <summary>
+        /// Key of the visit record, made from the configured check and its texts, so the same
+        /// config loaded again (after a save is loaded) finds the record written before.
+        /// </summary>
+        string _GetRecordKey()
+        {
+            return $"{TrackData.CheckSkill}_{TrackData.CheckAttr}_{TrackData.CheckDifficulty}_{TrackData.Localization_Des?.InputText}_{TrackData.Des}_{Localization_TipDes?.InputText}_{OtherDes}";
         }
         /// <summary>
         /// 检测是否满足配置条件
@@ -489,10 +495,7 @@ namespace GamePlayEvent
             if (!IsDouble)
             {
                 MapRecordValue mapRecordValue = new MapRecordValue();
-                // The record key is this instance's hash code, so it matches only the same object
-                // in memory; a reloaded or copied SkillContent yields a different key and will not
-                // find records written by an earlier instance.
-                mapRecordValue.Key = this.GetHashCode().ToString();
+                mapRecordValue.Key = _GetRecordKey();
                 element.CurrentRecordData.Records.Add(mapRecordValue);
             }
             CheckDiceData checkData = new CheckDiceData();
