@@ -105,4 +105,20 @@ public class SceneTests : IDisposable
         Assert.Equal("石块压住了你的脚。", Line(check.ConfigResultFuncs.FailOpts));
         Assert.Empty(check.ConfigResultFuncs.GreatFailOpts);
     }
+
+    [Fact]
+    public void An_event_text_without_a_name_hides_the_name_an_earlier_one_showed()
+    {
+        Play(Enter + "key MoveRight 720\nkey Enter Unit\n"); // the hub's star sky event
+        Assert.True(PrefabSingleton<UIMapEventPanel>.Instance.IsOpen);
+        var name = PrefabSingleton<UIMapEventPanel>.Instance.Text_ContentName;
+        var named = new GamePlayEvent.AddEventContentOption { Localization_Name = { InputText = "林" }, localization_Str = { InputText = "门开了。" } }.Run(null);
+        bool shownWithName = name.gameObject.activeSelf;
+        var unnamed = new GamePlayEvent.AddEventContentOption { localization_Str = { InputText = "风停了。" } }.Run(null);
+        bool shownWithout = name.gameObject.activeSelf;
+        Then("click UIMapEventPanel Pool_Select/Content/Element(Clone)#1\n"); // the event closes, ending the texts' waits
+        Assert.True(named.IsCompletedSuccessfully && unnamed.IsCompletedSuccessfully);
+        Assert.True(shownWithName);
+        Assert.False(shownWithout);
+    }
 }

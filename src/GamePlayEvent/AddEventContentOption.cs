@@ -35,13 +35,16 @@ namespace GamePlayEvent
             }
             
 
-            // The name label is changed only when a name is given, so with no name the label keeps
-            // whatever state it already had.
+            // With no name the label is hidden, so an earlier speaker's name does not stay shown.
             if (!string.IsNullOrEmpty(namekey))
             {
                 Text nameText = PrefabSingleton<UIMapEventPanel>.Instance.Text_ContentName;
                 nameText.gameObject.SetActive(string.IsNullOrEmpty(namekey) ? false : true);
                 nameText.text = Localization_Name.GetValue();
+            }
+            else
+            {
+                PrefabSingleton<UIMapEventPanel>.Instance.Text_ContentName.gameObject.SetActive(false);
             }
             await PrefabSingleton<UIMapEventPanel>.Instance.ShowDialogContent(null, IsScreenTip, contentKey);
         }
