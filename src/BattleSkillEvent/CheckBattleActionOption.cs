@@ -111,12 +111,9 @@ namespace BattleSkillEvent
                         {
                             if (CheckId)
                             {
-                                // With CheckMagicSkill set but no magic in the record, the
-                                // battle-skill branch runs and compares its id without the monster
-                                // flag matching magic.
-                                if (CheckMagicSkill && lastUse.MagicData != null)
+                                if (CheckMagicSkill)
                                 {
-                                    isUse = lastUse.MagicData.Id == SkillId;
+                                    isUse = lastUse.MagicData != null && lastUse.MagicData.Id == SkillId;
                                 }
                                 else if (lastUse.BattleSkillData != null)
                                 {
