@@ -40,4 +40,16 @@ public class BattleRuleTests : IDisposable
         Then(Magic);
         Assert.True(usedMagic.IsReach(Hero));
     }
+
+    [Fact]
+    public void An_any_reach_check_list_fails_when_it_is_empty_or_no_check_passes_and_passes_on_one_passing_check()
+    {
+        Play(Enter + ToGhoul);
+        var list = new BattleSkillEvent.CheckListOption { AnyReach = true };
+        Assert.False(list.IsReach(Hero));
+        list.Checks.Add(new BattleSkillEvent.CheckBattleActionOption { CheckLastUseRecord = true, CheckHaveLastRecord = true });
+        Assert.False(list.IsReach(Hero));
+        list.Checks.Add(new BattleSkillEvent.CheckBattleActionOption { CheckLastUseRecord = true, CheckHaveLastRecord = true, Not = true });
+        Assert.True(list.IsReach(Hero));
+    }
 }

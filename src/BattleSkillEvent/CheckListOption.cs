@@ -14,16 +14,15 @@ namespace BattleSkillEvent
 
         /// <summary>
         /// AnyReach false means every check must pass, and an empty list passes. AnyReach true
-        /// means the first passing check wins, yet an empty list or one with no passing check still
-        /// returns true, because reach starts true and only the all-must-pass path clears it. Null
-        /// Checks or null source fails.
+        /// means the first passing check wins, and an empty list or one with no passing check
+        /// fails. Null Checks or null source fails.
         /// </summary>
         public override bool IsReach(Game.BattleRole source)
         {
             if (Checks != null
                 && source != null)
             {
-                bool reach = true;
+                bool reach = !AnyReach;
                 for (int i = 0; i < Checks.Count; i++)
                 {
                     if (Checks[i].IsReach(source))
