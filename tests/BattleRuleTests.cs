@@ -52,4 +52,17 @@ public class BattleRuleTests : IDisposable
         list.Checks.Add(new BattleSkillEvent.CheckBattleActionOption { CheckLastUseRecord = true, CheckHaveLastRecord = true, Not = true });
         Assert.True(list.IsReach(Hero));
     }
+
+    [Fact]
+    public void The_lion_rage_buff_takes_back_its_damage_and_attack_dice_when_it_is_removed()
+    {
+        Play(Enter + ToGhoul);
+        var rage = new Buff_LionViolentBuff { AddDamage = "2", AddAttackPunishDice = 1 };
+        var buff = Enemy.Data.BuffList[0];
+        int damage = Hero.Data.DamageBonus.GetValue(true), dice = Hero.Data.AttackExtraDice.ExDiceCount;
+        Run(() => rage.OnAction(buff, Hero));
+        Assert.Equal((damage + 2, dice + 1), (Hero.Data.DamageBonus.GetValue(true), Hero.Data.AttackExtraDice.ExDiceCount));
+        Run(() => rage.OnRemove(buff, Hero));
+        Assert.Equal((damage, dice), (Hero.Data.DamageBonus.GetValue(true), Hero.Data.AttackExtraDice.ExDiceCount));
+    }
 }

@@ -27,7 +27,6 @@ namespace MOD
             {
                 target.Data.DamageBonus.AddDiceValue(AddDamage, buff.SourceKey);
             }
-            // The dice are added under SourceKey, and OnRemove does not remove them.
             target.Data.AttackExtraDice.AddDice(true, AddAttackPunishDice, buff.SourceKey);
         } 
         
@@ -39,10 +38,10 @@ namespace MOD
         {
             if (target.Data.DamageBonus != null)
             {
-                // The damage bonus is rebuilt from its own StrValue, dropping the AddDamage entry
-                // that OnAction added.
-                target.Data.DamageBonus.FreshDiceValue(target.Data.DamageBonus.StrValue);
+                // Drops the AddDamage entry that OnAction added under SourceKey.
+                target.Data.DamageBonus.RemoveVariableDiceValue(buff.SourceKey);
             }
+            target.Data.AttackExtraDice.RemoveDice(buff.SourceKey);
         }
     }
 }
