@@ -621,7 +621,7 @@ public class GameWorld : Singleton<GameWorld>
                         {
                             bool isHero = (ally as BattleNpcRole).IsHeroNpc;
                             var roleKey = (ally as BattleNpcRole).RoleLibraryKey;
-                            (ally as BattleNpcRole).Install(GameHelper.Clone(dataRole), isHero, roleKey);
+                            await (ally as BattleNpcRole).Install(GameHelper.Clone(dataRole), isHero, roleKey);
 
                             await ally.Reload();
                             await ally.CurrentBehaviourData.Clear();
@@ -647,7 +647,7 @@ public class GameWorld : Singleton<GameWorld>
                                     var dataRole = dataRoleWaveList[i];
                                     if (dataRole != null)
                                     {
-                                        enemy.Install(GameHelper.Clone(dataRole));
+                                        await enemy.Install(GameHelper.Clone(dataRole));
 
                                         await enemy.Reload();
                                         await enemy.CurrentBehaviourData.Clear();
@@ -673,7 +673,7 @@ public class GameWorld : Singleton<GameWorld>
                             var dataRole = EnemiesData[i];
                             if (dataRole != null)
                             {
-                                enemy.Install(GameHelper.Clone(dataRole));
+                                await enemy.Install(GameHelper.Clone(dataRole));
 
                                 await enemy.Reload();
                                 await enemy.CurrentBehaviourData.Clear();

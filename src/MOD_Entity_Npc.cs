@@ -219,7 +219,7 @@ public class MOD_Entity_Npc : MOD_Entity_Role
         // saved battle role instead of rebuilding it from config.
         if (CurrentRecordData.RoleInfo == null)
         {
-            CurrentRecordData.RoleInfo = CreateInitNpc(npcData);
+            CurrentRecordData.RoleInfo = await CreateInitNpc(npcData);
         }
 
         BattleRole = CurrentRecordData.RoleInfo;
@@ -323,7 +323,7 @@ public class MOD_Entity_Npc : MOD_Entity_Role
     /// 创建
     /// </summary>
     /// <returns></returns>
-    public BattleNpcRole CreateInitNpc(MOD_Data_Npc npcData)
+    public async Task<BattleNpcRole> CreateInitNpc(MOD_Data_Npc npcData)
     {
         // Hero NPCs are built from the matching teammate's hero data. Other NPCs are built from
         // RoleConfigId, with the role type switched to Partner when configured.
@@ -333,7 +333,7 @@ public class MOD_Entity_Npc : MOD_Entity_Role
             var npcRData =
                 BattleHelper.TransferHeroToNpcData(
                     BattleHelper.Record.Teammates.Find(o => o.Key == npcData.LibraryRoleKey).Data);
-            npcA.Install(npcRData, true, npcData.LibraryRoleKey);
+            await npcA.Install(npcRData, true, npcData.LibraryRoleKey);
         }
         else
         {
@@ -344,7 +344,7 @@ public class MOD_Entity_Npc : MOD_Entity_Role
             }
 
             npcRData.Install(npcData.RoleConfigId, npcA);
-            npcA.Install(npcRData, false);
+            await npcA.Install(npcRData, false);
         }
 
         if (npcData.Items != null)

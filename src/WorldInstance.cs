@@ -260,7 +260,7 @@ public class WorldInstance : GameWorldInstance
            IsAddingTeammate = false;
            if (newRole != null)
            {
-               newRole.Install(role.Data, true, libraryRoleKey);
+               await newRole.Install(role.Data, true, libraryRoleKey);
                var npcEntity = newRole.Model.MapModel as MOD_Entity_Npc;
                if (npcEntity != null)
                {

@@ -29,11 +29,9 @@ namespace Game
 
         public string RoleLibraryKey;
 
-        public async void Install(RoleData data, bool isHeroNpc = false, string libraryKey = "", bool addListener = false,
+        public async Task Install(RoleData data, bool isHeroNpc = false, string libraryKey = "", bool addListener = false,
             bool installConfigData = true)
         {
-            // Install is async void, so FightCreateInfo.Install returns before these awaits
-            // finish; enemies may still be loading when the fight info is used.
             IsHero = false;
             IsHeroNpc = isHeroNpc;
             RoleLibraryKey = libraryKey;
