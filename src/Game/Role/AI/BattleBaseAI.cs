@@ -58,7 +58,7 @@ namespace Game.Role.AI
         /// skills this check also swaps the equipped weapon, so calling it is not free of side
         /// effects.
         /// </summary>
-        public bool CheckActionCanUse(NpcActionData data)
+        public async Task<bool> CheckActionCanUse(NpcActionData data)
         {
             if (data == null)
             {
@@ -146,7 +146,7 @@ namespace Game.Role.AI
                         GameHelper.MyDebug("近战武器筛选为空，无法使用:" + data.Id, 5);
                         return false;
                     }
-                    this.ChangeWeaponBySkill(battleSkillData);
+                    await this.ChangeWeaponBySkill(battleSkillData);
                 }
                 else if (battleSkillData.Config.TriggerWeaponType == Game.SkillData.EAttackType.Remote)
                 {
@@ -177,7 +177,7 @@ namespace Game.Role.AI
                         GameHelper.MyDebug("远程武器筛选为空，无法使用:" + data.Id, 5);
                         return false;
                     }
-                    this.ChangeWeaponBySkill(battleSkillData);
+                    await this.ChangeWeaponBySkill(battleSkillData);
                 }
                 else if ((battleSkillData.Config.TriggerWeaponType == Game.SkillData.EAttackType.Both) || (battleSkillData.Config.NeedDamage && battleSkillData.Config.UseWeaponDamage))
                 {
@@ -231,7 +231,7 @@ namespace Game.Role.AI
                         GameHelper.MyDebug("所有武器筛选为空，无法使用:" + data.Id, 5);
                         return false;
                     }
-                    this.ChangeWeaponBySkill(battleSkillData);
+                    await this.ChangeWeaponBySkill(battleSkillData);
                 }
             }
             // Even when the weapon or item requirement is met, the action is rejected if no role
@@ -250,7 +250,7 @@ namespace Game.Role.AI
         /// random, first in pool order, or by highest priority. Returns null when nothing is
         /// usable.
         /// </summary>
-        public NpcActionData GetValidActionData()
+        public async Task<NpcActionData> GetValidActionData()
         {
             NpcActionData actionData = null;
             if ((this.CurrentActionPool != null) && (this.CurrentActionPool.Count > 0))
@@ -260,7 +260,7 @@ namespace Game.Role.AI
                 for (int i = 0; i < this.CurrentActionPool.Count; i++)
                 {
                     NpcActionData action = this.CurrentActionPool[i];
-                    if (this.CheckActionCanUse(action))
+                    if (await this.CheckActionCanUse(action))
                     {
                         usableList.Add(action);
                     }
@@ -1639,7 +1639,7 @@ namespace Game.Role.AI
                     }
                 }
             }
-            actionData = this.GetValidActionData();
+            actionData = await this.GetValidActionData();
             if (actionData != null)
             {
                 GameHelper.MyDebug("AI选取技能: " + actionData.Name, 5);
@@ -1668,7 +1668,7 @@ namespace Game.Role.AI
                         this.IsReserveAfterSelect = addData.ReserveAfterSelect;
                     }
                 }
-                actionData = this.GetValidActionData();
+                actionData = await this.GetValidActionData();
                 if (actionData != null)
                 {
                     GameHelper.MyDebug("AI再选取技能: " + actionData.Name, 5);
