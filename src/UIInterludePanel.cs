@@ -1683,7 +1683,7 @@ public class UIInterludePanel : PrefabSingleton<UIInterludePanel>
         BattleHelper.MapContent.BackRoomBgm();
         Trans_MovePoint.DOLocalMoveY(0f, 0.5f).SetEase(Ease.Linear);
         // Waits 0.5 s, the length of the slide, before selecting the role again.
-        await Task.Delay(TimeSpan.FromSeconds(0.5f));
+        await new WaitForSeconds(0.5f);
         OnClickElement(CurRoleEle);
         UpdataPreviewDisplay(CurRoleEle);
         IsContentBreak = false;
