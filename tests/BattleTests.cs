@@ -29,7 +29,7 @@ public class BattleTests : IDisposable
     static int Hp(BattleRole role) => role.Data.GetRoleExtraAttrValue(ERoleExtraAttribute.CurrentHp);
 
     /// <summary>Runs the frame loop until the game's task is done, as a session's frames would.</summary>
-    static void Run(Func<Task> work)
+    internal static void Run(Func<Task> work)
     {
         Task task = null;
         UnityEngine.EngineLoop.RunUntil(() => (task ??= work()).IsCompleted, 600);

@@ -51,15 +51,15 @@ namespace MOD
                     // scales each by 2.
                     dataA = BattleHelper.DoubleChangeValue(dataA, Mathf.Abs(record.ExDiceCount));
                     dataB = BattleHelper.DoubleChangeValue(dataB, Mathf.Abs(record.ExDiceCount));
-                    // A positive count means bonus dice are turning into penalty dice, so DataA is
-                    // applied; otherwise DataB is applied.
+                    // A positive count means bonus dice are turning into penalty dice, so DataB is
+                    // applied; otherwise DataA is applied.
                     if (record.ExDiceCount > 0)
                     {
-                        await target.Data.ChangeAttr(true, dataA);
+                        await target.Data.ChangeAttr(true, dataB);
                     }
                     else
                     {
-                        await target.Data.ChangeAttr(true, dataB);
+                        await target.Data.ChangeAttr(true, dataA);
                     }
                     record.ExDiceCount *= -1;
                 }
