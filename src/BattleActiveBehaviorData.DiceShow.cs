@@ -1131,7 +1131,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
                                     if (self != null && diceElement.SelfData != null &&
                                         diceElement.SelfData.CheckType != EDiceValueType.None)
                                     {
-                                        switch (RollDice.Result)
+                                        switch (diceElement.SelfData.Result)
                                         {
                                             case EDiceResult.Success:
                                             {
@@ -1260,7 +1260,7 @@ public partial class BattleActiveBehaviorData : BattleActionData
 
                                     if (self != null && diceElement.SelfData != null && diceElement.SelfData.CheckType != EDiceValueType.None)
                                     {
-                                        switch (RollDice.Result)
+                                        switch (diceElement.SelfData.Result)
                                         {
                                             case EDiceResult.Success:
                                             {
