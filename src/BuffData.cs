@@ -281,10 +281,9 @@ public class BuffData : MOD_ES3Data
             for (int i = 0; i < Config.Events.Count; i++)
             {
                 await BattleHelper.TriggerRemoveOpts(Config.Events[i].Funcs, this, TargetRole);
-                // The Stable trigger runs once per event, so a config with several events fires
-                // the Stable effects several times.
-                await TriggerBuff(TargetRole, EBuffTriggerType.Stable);
             }
+            // The Stable trigger runs once, after every event's effects were removed.
+            await TriggerBuff(TargetRole, EBuffTriggerType.Stable);
         }
 
     }

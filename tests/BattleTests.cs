@@ -195,4 +195,17 @@ public class BattleTests : IDisposable
         Run(() => rage.OnRemove(buff, Hero));
         Assert.Equal((damage, dice), (Hero.Data.DamageBonus.GetValue(true), Hero.Data.AttackExtraDice.ExDiceCount));
     }
+
+    [Fact]
+    public void A_reloaded_wheelchair_buff_applies_its_stable_effects_once_whatever_its_events()
+    {
+        Play(Enter + ToGhoul);
+        var stable = new BuffEventData { EBuffTrigger = EBuffTriggerType.Stable };
+        stable.Funcs.Add(new Buff_RoleAttrOption { Datas = { new ChangeAttrData(EHeroAttribute.STR, "5", true) } });
+        ResManager.Instance.BuffFactory.BuildIn.Add(new BuffTableData { Id = GameConstants.WHEELCHAIR_BUFF_ID, Events = { stable, new BuffEventData { EBuffTrigger = EBuffTriggerType.RoundStart } } });
+        Run(() => BuffHelper.AddBuff(Hero, Hero, GameConstants.WHEELCHAIR_BUFF_ID));
+        int strength = Hero.Data.GetAttributeValue(EHeroAttribute.STR);
+        Run(() => BuffHelper.GetBuff(Hero, GameConstants.WHEELCHAIR_BUFF_ID).Reload(Hero)); // as a loaded save does
+        Assert.Equal(strength, Hero.Data.GetAttributeValue(EHeroAttribute.STR));
+    }
 }
