@@ -198,6 +198,12 @@ public class UIMsgConfirmPanel: PrefabSingleton<UIMsgConfirmPanel>
             if (State != EState.None)
                 break;
         }
+        LimitedButton_N.gameObject.SetActive(false);
+        LimitedButton_Y.gameObject.SetActive(false);
+
+        Text_Content.text = "";
+        Close();
+        // The panel is closed before the callback runs, so a dialog the callback opens stays open.
         // A None state here means the loop ended because the panel was hidden, so no callback is
         // invoked.
         switch (State)
@@ -209,11 +215,6 @@ public class UIMsgConfirmPanel: PrefabSingleton<UIMsgConfirmPanel>
                 cancelCallback?.Invoke();
                 break;
         }
-        LimitedButton_N.gameObject.SetActive(false);
-        LimitedButton_Y.gameObject.SetActive(false);
-
-        Text_Content.text = "";
-        Close();
     }
 
     /// <summary>

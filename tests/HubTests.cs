@@ -169,4 +169,21 @@ public class HubTests : IDisposable
         }
         finally { PlayerPrefs.DeleteKey("关闭加速跳过功能提示"); Time.timeScale = 1; } // the prompt and the normal speed come back for the other tests
     }
+
+    [Fact]
+    public void A_popup_whose_answer_opens_another_popup_leaves_the_second_open_for_its_own_answer()
+    {
+        Play(Enter);
+        LocalizationKeyData Key(string text) => new LocalizationKeyData { InputText = text };
+        var second = new GamePlayEvent.ShowMsgInfoOption { LocalizationKey_ShowDes = Key("第二个"), LocalizationKey_ConfirmDes = Key("是"), LocalizationKey_CancelDes = Key("否") };
+        var first = new GamePlayEvent.ShowMsgInfoOption { LocalizationKey_ShowDes = Key("第一个"), LocalizationKey_ConfirmDes = Key("是"), LocalizationKey_CancelDes = Key("否") };
+        first.ConfigConfirmOpts.Add(second);
+        first.ConfigCancelOpts.Add(second);
+        _ = first.Enter(BattleHelper.MapHero, true);
+        Then("click UIMsgConfirmPanel LimitedButton_Y\n");
+        Assert.True(PrefabSingleton<UIMsgConfirmPanel>.Instance.IsOpen);
+        Assert.Equal("第二个", PrefabSingleton<UIMsgConfirmPanel>.Instance.Text_Content.text);
+        Then("click UIMsgConfirmPanel LimitedButton_N\n");
+        Assert.False(PrefabSingleton<UIMsgConfirmPanel>.Instance.IsOpen);
+    }
 }
