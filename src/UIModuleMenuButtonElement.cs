@@ -132,15 +132,14 @@ public class UIModuleMenuButtonElement : MonoBehaviour
             colot = EnabledColor;
         }
 
-        // This cut-off is a fixed 4, not the TopRowButtonsCount rule that SetElement uses to pick
-        // the visible label. The two agree only when TopRowButtonsCount is 3.
-        if ((int)BtnType < 4)
+        // The same TopRowButtonsCount rule that SetElement uses to pick the visible label.
+        if ((int)BtnType < PrefabSingleton<UIModuleMenuPanel>.Instance.TopRowButtonsCount + 1)
         {
-            Text_NameUp.color = colot;
+            Text_NameDown.color = colot;
         }
         else
         {
-            Text_NameDown.color = colot;
+            Text_NameUp.color = colot;
         }
 
         // Only the unselected icon is tinted. The selected icon keeps its own color.

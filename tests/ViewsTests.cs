@@ -42,6 +42,11 @@ public class ViewsTests : System.IDisposable
     {
         Play(Story + Menu(1, 1));
         Assert.Equal("林", PrefabSingleton<UINewCharacterInfoPanel>.Instance.CurRole.Data.Name);
+        // Each menu button shows its name (row 1 the lower one, row 2 the upper one) in the colour of its state.
+        var buttons = PrefabSingleton<UIModuleMenuPanel>.Instance.GetComponentsInChildren<UIModuleMenuButtonElement>(true);
+        Assert.Equal(9, buttons.Length);
+        Assert.All(buttons, b => Assert.Equal(b.LimitedButton_PanelBtn.interactable ? b.EnabledColor : b.UnEnabledColor,
+            (b.Text_NameDown.gameObject.activeSelf ? b.Text_NameDown : b.Text_NameUp).color));
         Assert.Equal(new[] { "生命值", "理智值", "魔法值" }, Shown(PrefabSingleton<UICharacterBaseInfoPanel>.Instance, "Text_SecondAttr_AttrName"));
         Then("key Common_Switch\n");
         Assert.True(PrefabSingleton<UICharacterSkillInfoPanel>.Instance.IsOpen);
