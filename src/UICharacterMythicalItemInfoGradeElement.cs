@@ -422,12 +422,12 @@ public class UICharacterMythicalItemInfoGradeElement : MonoBehaviour
     /// </summary>
     public void Clear()
     {
-        ActiveFrame(false);
-        ActiveArrow(false);
         ProjectionData = null;
         Data = null;
         panelShowType = EUICharacterMythicalItemInfoPanelEnterType.None;
         elementShowType = EUICharacterMythicalItemInfoGradeElement.None;
+        ActiveFrame(false);
+        ActiveArrow(false);
     }
 
     public EUICharacterMythicalItemInfoPanelEnterType PanelShowType
