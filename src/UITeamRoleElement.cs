@@ -53,12 +53,16 @@ public class UITeamRoleElement : MonoBehaviour
         SwitchSelectState(false);
 
         Sprite loadSpr = null;
-        // Unlike the teammate card, no check after the await confirms the role is unchanged;
-        // overlapping calls apply icons in load completion order.
         await ResourceLibraryHelper.GetResLoad(TeamRole.HeadIcon,spr =>
         {
             loadSpr = spr;
         });
+        // As in the teammate card, a result whose role a later call has replaced in EleRole is
+        // stale and is dropped.
+        if (EleRole != role)
+        {
+            return;
+        }
         var icon = loadSpr;
         if (icon == null)
         {
