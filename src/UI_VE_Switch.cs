@@ -22,8 +22,8 @@ public class UI_VE_Switch : MonoBehaviour, I_VEComponent
 	public void BindData( string key, bool value, UnityAction<bool> onValueChange)
 	{
 		Text_Name.text = key;
-		Switch_Content.IsOn = value;
 		Switch_Content.OnValueChanged.RemoveAllListeners();
+		Switch_Content.IsOn = value;
 		Switch_Content.OnValueChanged.AddListener(onValueChange);
 	}
 
@@ -49,11 +49,10 @@ public class UI_VE_Switch : MonoBehaviour, I_VEComponent
 			isOn = System.Convert.ToBoolean(curValue);
 		}
 
-		Switch_Content.IsOn = isOn;
-
-		// The switch is set before the handler is attached, so showing the value does not write it
-		// back.
+		// The switch is set after the old handlers are removed and before the handler is attached, so
+		// showing the value does not write it back, nor to the field or key bound before.
 		Switch_Content.OnValueChanged.RemoveAllListeners();
+		Switch_Content.IsOn = isOn;
 		Switch_Content.OnValueChanged.AddListener(OnClickSwitch);
 	}
 
