@@ -166,8 +166,8 @@ public class UIHallNpcDialogPanel : PrefabSingleton<UIHallNpcDialogPanel>
                         _isRuning = false;
                         return;
                     }
-                    Trans_ChatInput.gameObject.SetActive(true);
                 }
+                Trans_ChatInput.gameObject.SetActive(true);
             });
 
             // Reached after SendChatMeggess completes; the callback may already have cleared the
