@@ -277,6 +277,7 @@ public class UIItemUsagePanel : PrefabSingleton<UIItemUsagePanel>
     {
         IsSkillConsume = false;
         IsThrowItem = false;
+        IsNoCost = false;
         IsOpen = true;
 
         Role = role;
@@ -1319,7 +1320,7 @@ public class UIItemUsagePanel : PrefabSingleton<UIItemUsagePanel>
 
                     // Other items that satisfy the already-covered requirement are masked so the
                     // second pick must cover the remaining one.
-                    if (firstMatchData != null && firstMatchData.DamageAttr != EDamageAttr.None && item.HaveWeaponDamageAttr(firstMatchData.DamageAttr))
+                    if (item != null && firstMatchData != null && firstMatchData.DamageAttr != EDamageAttr.None && item.HaveWeaponDamageAttr(firstMatchData.DamageAttr))
                     {
                         allElements[i].SetMasked(true);
                     }
