@@ -2501,6 +2501,7 @@ public class UIInterludePanel : PrefabSingleton<UIInterludePanel>
 
     public void TraitElementMove(RectTransform _transform)
     {
+        _nevigation = _transform.GetComponentInParent<ScrollViewNevigation>();
         _nevigation.Navigate(_transform, false);
     }
 
