@@ -56,7 +56,7 @@ public class ModuleEndingCheck : BaseBranchCheck
         {
             //转化成结局key
             if (Localization_Name != null)
-                key = Localization_Name.TargetKey;
+                key = Localization_Name.InputText;
         }
 
         for (int i = 0; i < Endings.Count; i++)

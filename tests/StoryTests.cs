@@ -35,6 +35,9 @@ public class StoryTests : System.IDisposable
         Assert.Equal(EModuleProgressState.Finish, story.ModuleProgress);
         Assert.Contains(story.Endings, o => o.EndingKey == "故事结局");
         Assert.Contains(Role.Experiences, o => o.ModuleKey == "Story");
+        Then(PosButton(3) + "key Enter Unit\n" + ChooseStory.Substring(ChooseStory.IndexOf("click")) + Start + "click UIMsgConfirmPanel LimitedButton_Y\n");
+        var reached = new ModuleEndingCheck { ModuleKey = "Story", Localization_Name = { InputText = "故事结局" }, IsExit = true };
+        Assert.True(reached.IsReach(BattleHelper.MapHero));
     }
 
     [Fact]
