@@ -239,10 +239,9 @@ public partial class RoleData : MOD_ES3Data
                     }
                     else
                     {
-                        // This makes the cache reference the config's own key object. Later writes
-                        // to the cache's TargetKey or InputText in the branches above would then
-                        // modify the config's CharacterName.
-                        _cacheNameKeyData = ConfigData.CharacterName;
+                        // The config's own key object is returned as it is; the cache is not
+                        // pointed at it, so writes to the cache never reach the config.
+                        return ConfigData.CharacterName;
                     }
                 }
                 else if (!string.IsNullOrEmpty(Custom_Name))

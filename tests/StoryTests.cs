@@ -83,6 +83,17 @@ public class StoryTests : System.IDisposable
     }
 
     [Fact]
+    public void An_npc_whose_name_is_hidden_shows_it_hidden_and_leaves_its_config_s_name_alone()
+    {
+        Play(Enter + CreateRole + ChooseStory + Start + ToRoom2);
+        var ghoul = BattleHelper.GetTarNpcModel("GhoulKing").GetRoleData();
+        Assert.Equal("食尸鬼王", ghoul.NameKeyData.InputText);
+        new GamePlayEvent.TimeLine.VisibleNpcNameOption { IsVisible = false, Target_Role = { TargetNpcKey = "GhoulKing" } }.Run(BattleHelper.MapHero).Wait();
+        Assert.Equal("???", ghoul.NameKeyData.InputText);
+        Assert.Equal("食尸鬼王", ghoul.ConfigData.CharacterName.InputText);
+    }
+
+    [Fact]
     public void A_role_dead_in_the_story_gives_itself_up_and_the_hub_comes_back_without_it()
     {
         Play(Enter + CreateRole + ChooseStory + Start + ToRoom2 + "key MoveLeft 90\nkey Enter Unit\n");
