@@ -280,13 +280,12 @@ public class MOD_Entity_Hero : MOD_Entity_Role
         for (int i = 0; i < BattleHelper.SceneHeroData.Info.TaskChainRecords.Count; i++)
         {
             var taskChainRecord = BattleHelper.SceneHeroData.Info.TaskChainRecords[i];
-            if (taskChainRecord.ChainStatus == MOD.ETaskChainStatus.None && taskChainRecord.NodeRecords != null)
+            if (taskChainRecord.ChainStatus == MOD.ETaskChainStatus.None && taskChainRecord.NodeRecords != null && taskChainRecord.NodeRecords.Count > 0)
             {
                 var taskChainConfigs = Singleton<GameWorld>.Instance.GameInstance.World.RecordSign.TaskChainConfigs;
                 taskChainRecord.ChainStatus = ETaskChainStatus.Started;
                 // 这里再判断schedule是不是段落最后一个节点
                 var chainConfig = taskChainConfigs.Find(o => o.ChainKey == taskChainRecord.ChainKey);
-                // Last() throws on an empty node record list; this code only guards against null.
                 var lastRecord = taskChainRecord.NodeRecords.Last();
                 if (chainConfig != null)
                 {

@@ -44,6 +44,17 @@ public class SaveSlotTests : System.IDisposable
     }
 
     [Fact]
+    public void A_slot_whose_role_holds_an_unstarted_chain_without_nodes_loads_and_leaves_the_chain_unstarted()
+    {
+        Play(Story);
+        BattleHelper.SceneHeroData.Info.TaskChainRecords.Add(new MOD.TaskChainRecord { ChainKey = "线索", NodeRecords = new() }); // as an older save holds it
+        Then(OpenSaves + NewSlot + "key MoveRight 90\nkey Enter Unit\n" + OpenSaves + Slot(2, 1));
+
+        Assert.Equal("Room1", BattleHelper.MapHero.Room.Data.DataKey);
+        Assert.Equal(MOD.ETaskChainStatus.None, BattleHelper.SceneHeroData.Info.TaskChainRecords.Find(o => o.ChainKey == "线索").ChainStatus);
+    }
+
+    [Fact]
     public void An_overwritten_slot_keeps_its_key_a_deleted_one_leaves_the_list_and_the_auto_slot_is_only_emptied()
     {
         Play(Story + SavePoint + OpenSaves + Slot(3, 2));
