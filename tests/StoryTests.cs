@@ -83,14 +83,19 @@ public class StoryTests : System.IDisposable
     }
 
     [Fact]
-    public void An_npc_whose_name_is_hidden_shows_it_hidden_and_leaves_its_config_s_name_alone()
+    public void Options_on_an_npc_hide_its_name_leaving_its_config_s_name_alone_and_set_its_trust_skills()
     {
         Play(Enter + CreateRole + ChooseStory + Start + ToRoom2);
-        var ghoul = BattleHelper.GetTarNpcModel("GhoulKing").GetRoleData();
+        var npc = BattleHelper.GetTarNpcModel("GhoulKing");
+        var ghoul = npc.GetRoleData();
         Assert.Equal("食尸鬼王", ghoul.NameKeyData.InputText);
         new GamePlayEvent.TimeLine.VisibleNpcNameOption { IsVisible = false, Target_Role = { TargetNpcKey = "GhoulKing" } }.Run(BattleHelper.MapHero).Wait();
         Assert.Equal("???", ghoul.NameKeyData.InputText);
         Assert.Equal("食尸鬼王", ghoul.ConfigData.CharacterName.InputText);
+        var trust = new GamePlayEvent.NPC.RoleRelationDataOption { Target_Role = { TargetNpcKey = "GhoulKing" } };
+        trust.RelationData.TrustSkills.Add(ERoleTrustSkill.Give);
+        trust.Run(BattleHelper.MapHero).Wait();
+        Assert.Equal(new[] { ERoleTrustSkill.Give }, npc.CurrentRecordData.RelationState.RecordData.TrustSkills);
     }
 
     [Fact]

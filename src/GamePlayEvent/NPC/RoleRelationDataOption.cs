@@ -36,9 +36,8 @@ namespace GamePlayEvent.NPC
             {
                 return;
             }
-            // Trust skills are written only when the configured list is null or empty and
-            // IsNotTriggerTrustSkill is set, so this option can clear them but never replace them
-            // with a non-empty list.
+            // A non-empty configured list replaces the trust skills; a null or empty one clears
+            // them only when IsNotTriggerTrustSkill is set.
             bool writeTrustSkill = false;
             var recordRelation = roleMode.CurrentRecordData.RelationState.RecordData;
             if (RelationData.TrustSkills == null || (RelationData.TrustSkills!=null && RelationData.TrustSkills.Count==0))
@@ -50,7 +49,7 @@ namespace GamePlayEvent.NPC
             }
             else
             {
-                writeTrustSkill = false;
+                writeTrustSkill = true;
             }
             if (writeTrustSkill)
             {
