@@ -141,9 +141,13 @@ namespace GamePlayEvent.TimeLine
             {
                 targetRole = element;
             }
-            // The sprite is loaded from SpritePath, which is hidden in the inspector.
-            // SpriteReference, the field shown in the inspector, is not read here.
+            // The sprite is loaded from SpritePath, which is hidden in the inspector; when that
+            // gives none, the texture picked in SpriteReference is loaded.
             var spr = GameHelper.LoadRes<Sprite>(SpritePath);
+            if (spr == null)
+            {
+                await ResourceLibraryHelper.GetResLoad(SpriteReference, (Sprite o) => spr = o);
+            }
             targetRole.SetUnitSprite(Index, spr);
         }
     }
