@@ -1,11 +1,7 @@
-using MOD;
 using Xunit;
-using static HubTests;
 
-public class DiceCheckTests : System.IDisposable
+public class DiceCheckTests
 {
-    public void Dispose() => Stop();
-
     // Skill 50 with no borders: 1-5 great success, 6-50 success, 51-94 fail, 95-100 great fail.
     [Theory]
     [InlineData(5, EDiceResult.GreatSuccess)]
@@ -57,25 +53,5 @@ public class DiceCheckTests : System.IDisposable
             int roll = BattleDiceHelper.GetRollVaule();
             Assert.InRange(roll, 1, 100);
         }
-    }
-
-    [Fact]
-    public void Reversed_bonus_dice_apply_the_bonus_to_penalty_change_and_reversed_penalty_dice_the_other()
-    {
-        // OldHouse's strength check (the second object east of the entry) opens the dice panel.
-        Play(Enter + StoryTests.CreateRole + StoryTests.ChooseStory + StoryTests.Start + "key MoveLeft 180\nkey Enter Unit\nkey MoveRight 180\nkey Enter Unit\n");
-        var panel = PrefabSingleton<UIDicePanel>.Instance;
-        Assert.True(panel.IsOpen);
-        var hero = BattleHelper.Record.HeroRole;
-        int strength = hero.Data.GetAttributeValue(EHeroAttribute.STR);
-        var reversal = new Buff_ReversalExtraDiceBuff { DataA = new ChangeAttrData(EHeroAttribute.STR, "1"), DataB = new ChangeAttrData(EHeroAttribute.STR, "-1") };
-        var record = panel.RoleExDiceRecords.Find(o => o.IsHero);
-        record.ExDiceCount = 2; // two bonus dice
-        BattleTests.Run(() => reversal.OnAction(null, hero));
-        Assert.Equal((strength - 2, -2), (hero.Data.GetAttributeValue(EHeroAttribute.STR), record.ExDiceCount));
-        record.IsReverse = false;
-        BattleTests.Run(() => reversal.OnAction(null, hero));
-        Assert.Equal(strength, hero.Data.GetAttributeValue(EHeroAttribute.STR));
-        Then("click UIDicePanel Button_CheckContinue\n");
     }
 }

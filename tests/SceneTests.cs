@@ -121,4 +121,23 @@ public class SceneTests : IDisposable
         Assert.True(shownWithName);
         Assert.False(shownWithout);
     }
+
+    [Fact]
+    public void Reversed_bonus_dice_apply_the_bonus_to_penalty_change_and_reversed_penalty_dice_the_other()
+    {
+        Play(Enter + ToOldHouse + Walk(2)); // the strength check opens the dice panel
+        var panel = PrefabSingleton<UIDicePanel>.Instance;
+        Assert.True(panel.IsOpen);
+        var hero = BattleHelper.Record.HeroRole;
+        int strength = hero.Data.GetAttributeValue(EHeroAttribute.STR);
+        var reversal = new MOD.Buff_ReversalExtraDiceBuff { DataA = new MOD.ChangeAttrData(EHeroAttribute.STR, "1"), DataB = new MOD.ChangeAttrData(EHeroAttribute.STR, "-1") };
+        var record = panel.RoleExDiceRecords.Find(o => o.IsHero);
+        record.ExDiceCount = 2; // two bonus dice
+        BattleTests.Run(() => reversal.OnAction(null, hero));
+        Assert.Equal((strength - 2, -2), (hero.Data.GetAttributeValue(EHeroAttribute.STR), record.ExDiceCount));
+        record.IsReverse = false;
+        BattleTests.Run(() => reversal.OnAction(null, hero));
+        Assert.Equal(strength, hero.Data.GetAttributeValue(EHeroAttribute.STR));
+        Then(Roll);
+    }
 }
