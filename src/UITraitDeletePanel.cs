@@ -310,11 +310,16 @@ public class UITraitDeletePanel : PrefabSingleton<UITraitDeletePanel>
 
     /// <summary>
     /// async void, so the click handler does not block. Each removal is awaited in turn, in pick
-    /// order, before the event fires and the panel closes.
+    /// order, before the event fires and the panel closes. A panel that cannot be exited stays open
+    /// until the whole surplus is picked.
     /// </summary>
     private async void _OnSaveClick()
     {
         _PlaySound();
+        if (!_isCanExit && _idOfTraits.Count < _numOfTraits)
+        {
+            return;
+        }
         foreach (var id in _idOfTraits)
         {
             await TraitHelper.RemoveTrait(_data, id);
