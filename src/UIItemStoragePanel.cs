@@ -902,7 +902,7 @@ public class UIItemStoragePanel : PrefabSingleton<UIItemStoragePanel>
     }
 
     /// <summary>
-    /// Clears the list first because both branches build it again from the data source.
+    /// Clears the list first because both branches build it again from the data source, when there is one.
     /// </summary>
     public async Task PutItem(MOD_Dynamic_Item data)
     {
@@ -932,15 +932,14 @@ public class UIItemStoragePanel : PrefabSingleton<UIItemStoragePanel>
         }
         else
         {
-            // The null check guards only the AddItem call. The lines after it read
-            // Node.Npc.BattleRole without a check, so a null Node or Npc fails there.
+            // Without a Node or Npc nothing is added or listed; the panel still closes below.
             if (Node != null && Node.Npc != null)
             {
                 Node.Npc.BattleRole.Data.AddItem(data.Id);
+                // Lists only items that can be stolen, matching what a steal may take.
+                var listItem = Node.Npc.BattleRole.Data.BagItems.FindAll((MOD_Dynamic_Item o)=>!o.IsCannotBeStolen);
+                _FreshItemElement(listItem);
             }
-            // Lists only items that can be stolen, matching what a steal may take.
-            var listItem = Node.Npc.BattleRole.Data.BagItems.FindAll((MOD_Dynamic_Item o)=>!o.IsCannotBeStolen);
-            _FreshItemElement(listItem);
             // Short pause so the refreshed bag is visible before the panel closes.
             await new WaitForSeconds(0.2f);
             Close();
