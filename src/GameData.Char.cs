@@ -202,7 +202,6 @@ public class HeroRoleData : RoleData
         //重新赋值神话物品
         if (!PlayerPrefs.HasKey("RESET_LIBROLE_MYTHICALDATA"))
         {
-            PlayerPrefs.SetString("RESET_LIBROLE_MYTHICALDATA", "Reset");
             for (int i = 0; i < this.RoleMythicalItemDatas.Count; i++)
             {
                 this.RoleMythicalItemDatas[i].MythicalId = 0;

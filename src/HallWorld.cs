@@ -495,6 +495,8 @@ public class HallWorld : Singleton<HallWorld>
             list[i].Reload();
             data.Reassign();
         }
+        //所有角色重新赋值神话物品后再记录
+        PlayerPrefs.SetString("RESET_LIBROLE_MYTHICALDATA", "Reset");
     }
     
     //刷新角色库 已有的伙伴

@@ -83,6 +83,22 @@ public class CharacterTests : IDisposable
     }
 
     [Fact]
+    public void The_one_time_reset_of_unique_item_ids_on_a_start_resets_every_library_role_s_slots()
+    {
+        Session(HubTests.Enter + Create + Name + "林克\n" + Career + "click UICharGenPanel Button_Confirm\n"
+            + "click UILibraryPanel Pool_Role/Content/Element(Clone)#1/Button_Click\nwait 2\n" + Name + "艾达\n" + Career + "click UICharGenPanel Button_Confirm\n");
+        // A device whose hall save holds ids from before the reset, and no reset done yet.
+        Singleton<HallWorld>.Instance.HallData.HallLibrary.LibraryRoles.ForEach(r => r.BaseData.GetMythicalItem(EMythicalItemPriceGrade.First).MythicalId = 1);
+        Singleton<SaveManager>.Instance.SaveHallData();
+        PlayerPrefs.DeleteKey("RESET_LIBROLE_MYTHICALDATA");
+
+        Session("click UILoginPanel LimitedButton_StartGame\n", firstRun: false);
+        var roles = Singleton<HallWorld>.Instance.HallData.HallLibrary.LibraryRoles;
+        Assert.Equal(2, roles.Count);
+        Assert.All(roles, r => Assert.Equal(0, r.BaseData.GetMythicalItem(EMythicalItemPriceGrade.First).MythicalId));
+    }
+
+    [Fact]
     public void A_role_back_from_the_story_plays_the_interlude_story_to_its_end_and_the_next_start_keeps_it_and_refuses_it_again()
     {
         const string Entrust = "click UIInterludePanel Pool_FirstMenu/Content/Element(Clone)#4/Button_Click\n";
