@@ -254,7 +254,7 @@ public class UIItemProcessPanel3 : PrefabSingleton<UIItemProcessPanel3>
             return;
         }
         AllItemDatas = Singleton<ResManager>.Instance.ItemFactory.Items;
-        processDataList = Singleton<ResManager>.Instance.ItemProcessResFactory.ProcessDatas;
+        processDataList = new List<ItemProcessData>(Singleton<ResManager>.Instance.ItemProcessResFactory.ProcessDatas);
         IsOpen = true;
 
         PrefabSingleton<UIRoot>.Instance.AddOpenPanel(gameObject);
@@ -397,9 +397,9 @@ public class UIItemProcessPanel3 : PrefabSingleton<UIItemProcessPanel3>
                     {
                         if (processDataList[i].Id == processdata.Id)
                         {
-                            // The config entry with the same Id is replaced by the hero's own
-                            // object. The makeable flags and counts written below then land on the
-                            // hero's instance.
+                            // The config entry with the same Id is replaced, in the panel's copy of
+                            // the list, by the hero's own object. The makeable flags and counts
+                            // written below then land on the hero's instance.
                             processDataList[i] = processdata;
                         }
                     }

@@ -123,6 +123,20 @@ public class ItemTests : System.IDisposable
     }
 
     [Fact]
+    public void A_recipe_unlocked_then_locked_for_the_hero_is_hidden_in_his_list_alone_and_the_craft_panel_leaves_the_table_its_own()
+    {
+        Play(Enter + StoryTests.CreateRole + StoryTests.ChooseStory + StoryTests.Start);
+        var table = Singleton<ResManager>.Instance.ItemProcessResFactory.ProcessDatas;
+        var recipe = table.Find(o => o.Id == 1903);
+        _ = new GamePlayEvent.Record.ItemProcessUnlockOption { TarProcessId = 1903 }.Run(null);
+        _ = new GamePlayEvent.Record.ItemProcessLockOption { TarProcessId = 1903 }.Run(null);
+        Then("click UIMapPanel Button_OpenMenu\nclick UIModuleMenuPanel Pool_ButtonElementRow1/Content/Element(Clone)#3/LimitedButton_PanelBtn\n");
+        Assert.False(BattleHelper.SceneHeroData.ProcessDatas.Single().IsShow);
+        Assert.Same(recipe, table.Find(o => o.Id == 1903));
+        Assert.True(recipe.IsShow);
+    }
+
+    [Fact]
     public void A_bargain_won_cuts_the_price_to_the_shop_rate_a_bargain_lost_keeps_it_and_neither_can_be_tried_again()
     {
         Play(Enter + ToMarket + $"key MoveRight 180\nkey Enter Unit\nclick UIShopPanel {Goods}3/Button_IconClick\n");

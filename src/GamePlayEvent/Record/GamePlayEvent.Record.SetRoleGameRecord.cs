@@ -362,9 +362,9 @@ namespace GamePlayEvent.Record
             // stays hidden here because its entry already exists.
             if (BattleHelper.SceneHeroData.ProcessDatas.Find(o => o.Id.Equals(TarProcessId)) == null)
             {
-                // The shared table entry is added to the hero's list as is, so a later lock that
-                // sets IsShow on it acts on that same object.
-                BattleHelper.SceneHeroData.ProcessDatas.Add(processData);
+                // A copy of the table entry is added to the hero's list, so a later lock that
+                // sets IsShow on it leaves the shared table alone.
+                BattleHelper.SceneHeroData.ProcessDatas.Add(processData.Clone());
                 BattleHelper.SceneHeroData.ProcessDataIds.Add(processData.Id);
             }
         }
