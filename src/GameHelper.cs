@@ -1169,13 +1169,15 @@ public static class GameHelper
     /// </summary>
     public static void SaveFile(string key, object data, string path)
     {
-        // Write failures are swallowed, so callers cannot tell whether the data was saved.
+        // Write failures are logged as errors, not thrown, so callers such as SaveHallWorld still
+        // restore their data after the save.
         try
         {
             ES3.Save(key, data, path);
         }
-        catch
+        catch (Exception e)
         {
+            Debug.LogError(e);
         }
     }
 

@@ -46,6 +46,21 @@ public class SaveTests
         Assert.Equal(0, Singleton<HallWorld>.Instance.HallData.SpacePoint);
     }
 
+    [Fact]
+    public void A_hall_save_that_cannot_be_written_logs_the_error()
+    {
+        var saves = FreshSaves(out string hallFile);
+        Singleton<HallWorld>.Instance.HallData = new GameHallData();
+        saves.SaveHallData();
+        File.WriteAllText(hallFile, "not a save");
+        string errors = "";
+        Application.LogCallback log = (message, stack, type) => errors += type == LogType.Error ? message : "";
+        Application.logMessageReceived += log;
+        try { saves.SaveHallData(); }
+        finally { Application.logMessageReceived -= log; }
+        Assert.Contains("Exception", errors);
+    }
+
     // An exploration skill's table, as the creator saves it and the game loads it, keeps the key of each of its parts.
     [Theory]
     [InlineData(typeof(BuffChangeInitiativeOption))] [InlineData(typeof(ChangeValueInitiativeOption))] [InlineData(typeof(CheckInitiativeOption))]
